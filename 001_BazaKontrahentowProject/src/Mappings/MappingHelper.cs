@@ -1,0 +1,89 @@
+namespace BazaKontrahentowProject.Mappings
+{
+    /// <summary>
+    /// Registers the entity mappings with a Fluent NHibernate configuration, either the full set or
+    /// the reduced import set.
+    /// </summary>
+    public static class MappingHelper
+    {
+        /// <summary>
+        /// Full set used for normal work; each map is built with its parameterless constructor,
+        /// which means forImport is false.
+        /// </summary>
+        public static void GetMappings(FluentNHibernate.Cfg.MappingConfiguration mappingCfg)
+        {
+            mappingCfg.FluentMappings
+                .Add<DokumentMap>()
+                .Add<DictionaryValueMap>()
+                .Add<KontaktHistoriaMap>()
+                .Add<KontaktMap>()
+                .Add<KontrahentMap>()
+                .Add<KontrahentRelacjaMap>()
+                .Add<SettingsMap>()
+                .Add<SlownikMap>()
+                .Add<UsersMap>()
+                .Add<FakturaToZestawienieJPKFAMap>()
+                .Add<FakturaMap>()
+                .Add<FakturaWierszMap>()
+                .Add<PKPiRToJPK_PKPiRMap>()
+                .Add<PKPiRWierszToJPK_PKPiRMap>()
+                .Add<ZestawienieJPKFAMap>()
+                .Add<JPK_PKPIRMap>()
+                .Add<PKPiRMap>()
+                .Add<PKPiRWierszMap>()
+                .Add<PKPiRSpisZNaturyMap>()
+                .Add<EWPToJPK_EWPMap>()
+                .Add<EWPWierszToJPK_EWPMap>()
+                .Add<EWPMap>()
+                .Add<EWPWierszMap>()
+                .Add<JPK_EWPMap>()
+                .Add<KontrahentStatusVatMap>()
+                .Add<KontrahentStatusKontaMap>()
+                .Add<DocumentRelatedFileMap>()
+                .Add<ZamowienieMap>()
+                .Add<ZamowienieWierszMap>()
+                ;
+        }
+
+        /// <summary>
+        /// Import set: every class here must map the same entities as its counterpart above,
+        /// because one configuration cannot hold two maps of one entity. A table missing from this
+        /// list cannot be written during import.
+        /// </summary>
+        public static void GetMappingsForImport(FluentNHibernate.Cfg.MappingConfiguration mappingCfg)
+        {
+            mappingCfg.FluentMappings
+                .Add<Import.DokumentMapImport>()
+                .Add<Import.DictionaryValueMapImport>()
+                .Add<Import.KontaktHistoriaMapImport>()
+                .Add<Import.KontaktMapImport>()
+                .Add<Import.KontrahentMapImport>()
+                .Add<Import.KontrahentRelacjaMapImport>()
+                .Add<Import.SettingsMapImport>()
+                .Add<Import.SlownikMapImport>()
+                .Add<Import.UsersMapImport>()
+
+                .Add<Import.FakturaToZestawienieJPKFAMapImport>()
+                .Add<Import.FakturaMapImport>()
+                .Add<Import.FakturaWierszMapImport>()
+                .Add<Import.PKPiRToJPK_PKPiRMapImport>()
+                .Add<Import.PKPiRWierszToJPK_PKPiRMapImport>()
+                .Add<Import.ZestawienieJPKFAMapImport>()
+                .Add<Import.JPK_PKPIRMapImport>()
+                .Add<Import.PKPiRMapImport>()
+                .Add<Import.PKPiRWierszMapImport>()
+                .Add<Import.PKPiRSpisZNaturyMapImport>()
+                .Add<Import.EWPToJPK_EWPMapImport>()
+                .Add<Import.EWPWierszToJPK_EWPMapImport>()
+                .Add<Import.EWPMapImport>()
+                .Add<Import.EWPWierszMapImport>()
+                .Add<Import.JPK_EWPMapImport>()
+                .Add<Import.KontrahentStatusVatImport>()
+                .Add<Import.KontrahentStatusKontaImport>()
+                .Add<Import.DocumentRelatedFileMapImport>()
+                .Add<Import.ZamowienieMapImport>()
+                .Add<Import.ZamowienieWierszMapImport>()
+                ;
+        }
+    }
+}

@@ -1,0 +1,68 @@
+using System;
+using System.ComponentModel;
+using System.Threading.Tasks;
+using StatusOperacji;
+using Microsoft.Threading.Tasks;
+using Nordazo.XmlTools;
+using DrukProject.ElectronicFinancialStatements.Enums;
+using DostawcaDrukowProject.Calculations.ManagingPackageForms;
+using DostawcaDrukowProject.Calculations.Interfaces;
+
+namespace DostawcaDrukowProject.Entities
+{
+	public partial class OtwartyDruk : MarshalByRefObject, INotifyPropertyChanged, IContextValidationLogger, ICalculationOpenedForm
+	{
+		/// <summary>
+		/// Wraps the calculation's conversion so that callers always get a Status rather than an
+		/// exception; every failure comes back with false.
+		/// </summary>
+		public async Task<Status> ConvertDeklaracjeXmlFileIntoNordazoPackage(string xmlFilePath, IDeklaracjeFromXmlObjectCreator deklaracjeObjectCreator, IPackageFormsManipulator packageFormsManipulator)
+		{
+			try
+			{
+				return await calculation.ConvertDeklaracjeXmlFileIntoNordazoPackage(xmlFilePath, deklaracjeObjectCreator, packageFormsManipulator);
+			}
+			catch (OutOfMemoryException)
+			{
+				return new Status(false, WzoryDrukowUstawienia.Ustawienia.ErrorOutOfMemoryException);
+			}
+			catch (Exception e)
+			{
+				Status status = new Status(false, Texts.Errors.ErrorConvertingDeklaracjeXmlFileIntoNordazoPackage + Environment.NewLine + e.Message);
+				return status;
+			}
+		}
+
+		public async Task<Status> ConvertFinancialStatementXmlFileIntoNordazoPackage(string financialStatementXmlFilePath, IDeklaracjeFromXmlObjectCreator financialStatementObjectCreator, IPackageFormsManipulator packageFormsManipulator, TypeOfCalculationsUnit calculationsUnit)
+		{
+			try
+			{
+				// Only whole units and thousands have handlers; any other enum value, including an
+				// undefined cast, falls through to the throw below.
+				switch (calculationsUnit)
+				{
+					case TypeOfCalculationsUnit.Złotówki:
+						return await calculation.ConvertFinancialStatementXmlFileIntoNordazoPackageZlotowki(financialStatementXmlFilePath, financialStatementObjectCreator, packageFormsManipulator);
+
+					case TypeOfCalculationsUnit.Tysiące:
+						return await calculation.ConvertFinancialStatementXmlFileIntoNordazoPackageTysiace(financialStatementXmlFilePath, financialStatementObjectCreator, packageFormsManipulator);
+				}
+
+				// This throw is caught by the general handler in this method, so callers see it as
+				// a failed Status with the message appended.
+				throw new ArgumentOutOfRangeException("calculationsUnit",
+					Texts.Errors.ErrorNotDefinedHandlerMethodForElectronicFinancialStatementCalculationUnit(calculationsUnit));
+			}
+			catch (OutOfMemoryException)
+			{
+				return new Status(false, WzoryDrukowUstawienia.Ustawienia.ErrorOutOfMemoryException);
+			}
+			catch (Exception e)
+			{
+				var status = new Status(false,
+					Texts.Errors.ErrorConvertingFinancialStatementXmlFileIntoNordazoPackage + Environment.NewLine + e.Message);
+				return status;
+			}
+		}
+	}
+}

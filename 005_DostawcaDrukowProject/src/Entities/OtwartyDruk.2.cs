@@ -1,0 +1,251 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.IO;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Ink;
+using System.Xml.Linq;
+using ClassExtensionProject;
+using DesignerCanvasProject;
+using DostawcaDrukowProject.Calculations.FormsChanges;
+using DostawcaDrukowProject.Calculations.Helpers;
+using DostawcaDrukowProject.Calculations.Interfaces;
+using DostawcaDrukowProject.Enums;
+using DostawcaDrukowProject.Events;
+using DostawcaDrukowProject.Texts;
+using DrukProject;
+using DrukProject.Enums;
+using DrukProject.Interfejsy;
+using DrukProject.Sumator;
+using ExceptionExtensionProject;
+using FileSystemTools;
+using Nordazo.Annotations;
+using Nordazo.StatusOperacji;
+using DostawcaDrukowProject.Interfaces;
+
+namespace DostawcaDrukowProject.Entities
+{
+    public partial class OtwartyDruk : MarshalByRefObject, INotifyPropertyChanged,
+        IContextValidationLogger, ICalculationOpenedForm
+    {
+        public event EventHandler<ChcePokazacSlownikEventArgs> ChcePokazacListeWielokrotnegoWyboruEvent
+        {
+            add { oQBKjNJdlf += value; }
+            remove { oQBKjNJdlf -= value; }
+        }
+
+        public event EventHandler ChceSchowacListeWielokrotnegoWyboruEvent
+        {
+            add { Tu5KHp9qvp += value; }
+            remove { Tu5KHp9qvp -= value; }
+        }
+
+        public event EventHandler<ChcePokazacKomunikatEventArgs> ChcePokazacKomunikatEvent
+        {
+            add { Y0fKJ8sD8K += value; }
+            remove { Y0fKJ8sD8K -= value; }
+        }
+
+        public event EventHandler ChceSchowacKomunikatEvent
+        {
+            add { zOaKPL2yUZ += value; }
+            remove { zOaKPL2yUZ -= value; }
+        }
+
+        public bool TrwaZamykanieOknaProgramu
+        {
+            get { return iDxKOvlZxC; }
+            set { iDxKOvlZxC = value; }
+        }
+
+        /// <summary>
+        /// Gives an empty string while no form is held, for example after closing.
+        /// </summary>
+        public string FormFilesDirectory => Druk != null ? Druk.FormFilesDirectory : string.Empty;
+
+        public Control AktywnaKontrolka
+        {
+            get { return MlLK7lApji; }
+            private set
+            {
+                // Before switching controls, the Uid of the control being left is stored on the
+                // form. When the value was null, nothing is stored.
+                if (MlLK7lApji != null)
+                    Druk.OstatniaEdytowanaKontrolkaIndex = MlLK7lApji.Uid;
+                MlLK7lApji = value;
+                OnPropertyChanged(MembersOf<OtwartyDruk>.GetName(x => x.AktywnaKontrolka));
+            }
+        }
+
+        public Strona AktualnaStrona
+        {
+            get { return JefKmnDwvo; }
+            set
+            {
+                JefKmnDwvo = value;
+                OnPropertyChanged(MembersOf<OtwartyDruk>.GetName(x => x.AktualnaStrona));
+            }
+        }
+
+        /// <summary>
+        /// With no current page this falls back to page 1, so callers always get a page number.
+        /// </summary>
+        public int AktualnaStronaNumer => (AktualnaStrona == null) ? 1 : AktualnaStrona.PageNumber;
+
+        public Druk Druk
+        {
+            get { return yuvKahsmv7; }
+            private set
+            {
+                yuvKahsmv7 = value;
+                OnPropertyChanged(MembersOf<OtwartyDruk>.GetName(x => x.Druk));
+            }
+        }
+
+        public Guid IdentyfikatorDruku => OicKArT629.Id;
+
+        public bool DisplayAsReadOnly
+        {
+            get { return QkuKu1j0H1; }
+            internal set
+            {
+                // Repeating the same value raises no notification.
+                if (QkuKu1j0H1 == value) return;
+
+                QkuKu1j0H1 = value;
+                OnPropertyChanged(MembersOf<OtwartyDruk>.GetName(x => x.DisplayAsReadOnly));
+            }
+        }
+
+        public RodzajDeklaracji DeclarationKind
+        {
+            get { return igMKYkYNf8; }
+            private set { igMKYkYNf8 = value; }
+        }
+
+        public OtwartyDruk(IFormsProvider formsProvider,
+            IGeneralFormsContainerElement generalFormContainerElement,
+            Druk form, FormsChangesRegistry formsChangesRegistry,
+            DesignerCanvas warstwaKontrolkiDruku,
+            RodzajDeklaracji declarationKind,
+            bool licenseIsCommercial,
+            ApplicationInfo applicationInfo)
+        {
+            OZAK3kJdrV = new FormsDataManipulator();
+
+            pF8KM7Kppv = formsProvider;
+
+            DeclarationKind = declarationKind;
+            oOFKdv8vlx = licenseIsCommercial;
+
+            pShK931KGV = formsChangesRegistry;
+
+            OicKArT629 = generalFormContainerElement;
+
+            Uj7KN3aK6J = warstwaKontrolkiDruku;
+
+            VltKI9tBLK = new Dictionary<string, UIElement>();
+
+            TMZKZh5k2V = applicationInfo;
+
+            Druk = form;
+            // Attaching the handlers comes after Druk is set, because the attach step reads Druk's
+            // pages and does nothing while Druk is null.
+            ObslugaKontrolekNaFormie(true);
+        }
+
+        private void ObslugaKontrolekNaFormie(bool attach)
+        {
+            if (Druk == null) return;
+
+            // The query runs again on each enumeration. It is turned into a list before
+            // subscribing, so each control is handled from a fixed snapshot.
+            var controls = from strona in Druk.Strony from kontrolka in strona.Kontrolki select kontrolka;
+
+            if (!controls.Any()) return;
+
+            if (attach)
+            {
+                controls.ToList().ForEach(o => o.UnloadKontrolki += OnUnloadKontrolki);
+            }
+            else
+            {
+                controls.ToList().ForEach(o => o.UnloadKontrolki -= this.OnUnloadKontrolki);
+            }
+        }
+
+        /// <summary>
+        /// Raised when any control on the form unloads. The registry's steps for this form are
+        /// removed, a failure is shown and logged, and the form is then marked as having changes to
+        /// save whether or not the removal succeeded.
+        /// </summary>
+        private void OnUnloadKontrolki(object sender, EventArgs e)
+        {
+            var status = pShK931KGV.RemoveStepsForControl(this);
+            if(!status.Success)
+            {
+                WPFMessages.ErrorMessages.ShowAndLogException(Errors.Error_FormsChanges_RegisteringFormChange, 
+                    status.Message, Application.Current.MainWindow);
+            }
+
+            InformAboutChangesToSave();
+        }
+
+        internal void RozpocznijZamykanieDruku(bool save)
+        {
+            PrzygotujZamkniecie();
+
+            // Removes the current page's image from the canvas layer and clears the page's
+            // reference to it, so the layer does not keep this form's page once the form is gone.
+            if (Uj7KN3aK6J != null)
+            {
+                if (AktualnaStrona != null)
+                {
+                    if (AktualnaStrona.CanvasObrazek != null && Uj7KN3aK6J.Children.Count > 0)
+                    {
+                        // Only tried when the layer has children; with an empty layer there is
+                        // nothing to remove.
+                        Uj7KN3aK6J.Children.Remove(AktualnaStrona.CanvasObrazek);
+                        AktualnaStrona.CanvasObrazek = null;
+                    }
+                }
+            }
+
+            // Detaches the unload handler from every control on every page, so controls that
+            // unload after closing no longer report changes to this closed form.
+            ObslugaKontrolekNaFormie(false);
+
+            if (save)
+            {
+                try
+                {
+                    // Deletes the form's working directory only when saving. Any failure is
+                    // swallowed, so closing still finishes even if files are locked or already
+                    // gone.
+                    if (Directory.Exists(FormFilesDirectory))
+                    {
+                        DirectoryTools.DeleteDirectory(FormFilesDirectory);
+                        Directory.Delete(FormFilesDirectory, true);
+                    }
+                }
+                    // ReSharper disable once EmptyGeneralCatchClause
+                catch
+                {
+                }
+            }
+
+            // The order matters: AktywnaKontrolka is cleared while Druk is still set, because its
+            // setter writes the previous control's Uid into Druk.OstatniaEdytowanaKontrolkaIndex.
+            // Clearing Druk first would make that write fail.
+            AktywnaKontrolka = null;
+
+            AktualnaStrona = null;
+
+            wb8KbXi7jX = null;
+
+            Druk = null;
+        }
+    }
+}

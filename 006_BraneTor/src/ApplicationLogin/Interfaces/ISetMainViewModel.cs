@@ -1,0 +1,10 @@
+namespace BraneTor.ApplicationLogin.Interfaces
+{
+	/// <summary>
+	/// Lets a child view model receive the main view model it reports to.
+	/// </summary>
+	public interface ISetMainViewModel
+	{
+		void SetMainViewModel(IManageViews viewModel);
+	}
+}

@@ -1,0 +1,11 @@
+namespace BraneTor.Enums
+{
+	/// <summary>
+	/// Display mode of the license differences window.
+	/// </summary>
+	public enum WindowLicenseDifferencesMode
+	{
+		NORMAL,
+		LICENSE_ACTIVATION
+	}
+}

@@ -1,0 +1,245 @@
+using System;
+using System.Linq;
+using System.Windows.Input;
+using ApplicationUpdateChecker.Interfaces;
+using BazaKontrahentowProject.Entities;
+using BazaKontrahentowProject.Entities.Helpers;
+using BazaKontrahentowProject.Enums;
+using BazaKontrahentowProject.Proxy;
+using DostawcaDrukowProject.Entities;
+using DostawcaDrukowProject.FormsManager.Reload;
+using DostawcaDrukowProject.Interfaces;
+using BraneTor.Enums;
+using BraneTor.Teksty;
+using BraneTor.Teksty.Naglowki;
+using DrukProject.Enums;
+using ExceptionExtensionProject;
+using Nordazo.AktywacjaAplikacji;
+using WPFMessages;
+using WPFMessages.Enums;
+
+namespace BraneTor.Okna
+{
+	/// <summary>
+	/// Okno główne aplikacji BraneTor
+	/// </summary>
+	public partial class OknoGlowneAplikacja : IPackageFormReloader, IPackageStoreDeclarationId, IAktualizacjaCheckWindow, IActivationProcessWatcher, IPackageFormsProvider
+	{
+		#region Metody w XAML
+		private void EdycjaOpakowaniaFormatuTXT_CanExecute(object sender, CanExecuteRoutedEventArgs e)
+		{
+			e.CanExecute = packageForms != null && packageForms.PackageForms != null && packageForms.PackageForms.Any();
+		}
+
+		private void EdycjaOpakowaniaFormatuTXT_Executed(object sender, ExecutedRoutedEventArgs e)
+		{
+			OtworzDruki(FormatDruku.TXT, string.Empty, false);
+		}
+
+		private void Druki_CanExecute(object sender, CanExecuteRoutedEventArgs e)
+		{
+			e.CanExecute = packageForms != null && IsModified(packageForms);
+		}
+
+		private void Druki_Executed(object sender, ExecutedRoutedEventArgs e)
+		{
+			// A package already opened in another browser is not processed here; the user is only
+			// told where it is open.
+			if(!VRNYCu42Na.CanOpenInThisBrowser(packageForms, false))
+			{
+				VRNYCu42Na.ShowOpenedInOtherBrowser(packageForms, false, this);
+
+				return;
+			}
+
+			var shouldExeecute = SaZmianyPytanieZapiszOrazKontynuacja(PackagesText.CurrentPackageOpen_Info, true);
+
+			if(!shouldExeecute)
+			{
+				return;
+			}
+
+			// Opening goes ahead only if the foreground update check allows it.
+			var canContinue = GaHYBwRY61.CheckForUpdateInForeground(packageForms, Dostawca, !eIPYjQ04uV.Faktury.PokazujStronyPoKonwersji);
+
+			if(!canContinue)
+			{
+				return;
+			}
+
+			// The queue is cleared before the selected form is processed so no earlier entries are
+			// handled with it; a null selection passes a null id.
+			OtworzDokumenty();
+			vagY2cuMxn.Clear();
+
+			vagY2cuMxn.ProcessForm(WybranyDruk?.Id);
+		}
+
+		private void TrybPracyZFakturami_Executed(object sender, ExecutedRoutedEventArgs e)
+		{
+			USTryb(TrybyAplikacji.Faktury);
+		}
+
+		private void TrybPracySzkolenie_Executed(object sender, ExecutedRoutedEventArgs e)
+		{
+			PrzelaczTryb(TrybyAplikacji.Szkolenie);
+		}
+
+		private void TrybPracyTestowy_Executed(object sender, ExecutedRoutedEventArgs e)
+		{
+			USTryb(TrybyAplikacji.Testowy);
+		}
+		#endregion
+
+		#region Metody pomocnicze
+		/// <summary>
+		/// Import stops silently when the user declines to save or continue, or when the form check
+		/// fails; only a missing invoice, a failed existence check or an exception shows an error.
+		/// </summary>
+		private void ImportujFakture()
+		{
+			try
+			{
+				var result = SaZmianyPytanieZapiszOrazKontynuacja(MenuGlowneTextsFaktury.Main_ImportPippi, true);
+
+				if(!result)
+				{
+					return;
+				}
+
+				var status = SprawdzDrukDoImportu();
+
+				if(!status.Success)
+				{
+					return;
+				}
+
+				var glownyDruk = packageForms.GetMainForm();
+				var otwartyDruk = ((DostawcaDrukow)Dostawca).DrukPobierz(glownyDruk.Id);
+				var fakturaProxy = otwartyDruk.FakturaProxy;
+
+				if(fakturaProxy == null)
+				{
+					WPFMessages.Error.Show(Teksty.Bledy.Faktury.BrakFaktury, this);
+
+					return;
+				}
+
+				// The duplicate lookup uses the taxpayer's EU VAT number, the invoice number and
+				// the KSeF number together.
+				status = SprawdzCzyFakturaIstnieje(fakturaProxy, out var invoiceExists);
+
+				if(!status.Success)
+				{
+					WPFMessages.Error.Show(status.Message, status.Details, this);
+
+					return;
+				}
+
+				var dodaj = true;
+
+				// Cancel is treated like No, so closing the question never adds a duplicate
+				// invoice.
+				if(invoiceExists)
+				{
+					var question = Question.Show(Teksty.Pytania.Faktury.CzyDodacFaktureJuzIstniejaca, this);
+
+					if(question == ResponseEnum.No || question == ResponseEnum.Cancel)
+					{
+						dodaj = false;
+					}
+				}
+
+				// The invoice window opens only for an invoice that FakturaHelper reports as new,
+				// even after the user agreed to add a duplicate.
+				if(dodaj && FakturaHelper.FakturaNowa(fakturaProxy.Faktura))
+				{
+					FakturaBrowser.PokazObsluzFakture(this);
+				}
+			}
+			catch(Exception ex)
+			{
+				WPFMessages.Error.Show(Teksty.Bledy.Faktury.ImportError, ex.ErrorInfo(), this);
+			}
+		}
+
+		private StatusOperacji.Status SprawdzCzyFakturaIstnieje(FakturaProxy fakturaProxy, out bool invoiceExists)
+		{
+			invoiceExists = false;
+
+			return FakturaHelper.CheckIfInvoiceExist(fakturaProxy.NrVATUEPodatnika, fakturaProxy.NrFaktury, fakturaProxy.NrKSeF, out invoiceExists);
+		}
+
+		/// <summary>
+		/// Returns false rather than throwing when no package, main form, opened form or summary
+		/// data is present; an unlisted kind leaves the data null and also gives false.
+		/// </summary>
+		private bool ZawieraDaneZestawienia(JPKKind rodzaj)
+		{
+			string dane = null;
+
+			if(packageForms == null)
+			{
+				return false;
+			}
+
+			var glownyDruk = packageForms.GetMainForm();
+
+			if(glownyDruk == null)
+			{
+				return false;
+			}
+
+			var otwartyDruk = ((DostawcaDrukow)Dostawca).DrukPobierz(glownyDruk.Id);
+
+			if(otwartyDruk == null || otwartyDruk.DaneJPK == null)
+			{
+				return false;
+			}
+
+			switch(rodzaj)
+			{
+				case JPKKind.FA:
+					// FA and PKPiR data are read from the form itself, EWP from the summary data.
+					dane = otwartyDruk.Druk.DaneFA;
+					break;
+				case JPKKind.PKPiR:
+					dane = otwartyDruk.Druk.DanePKPiR;
+					break;
+				case JPKKind.EWP:
+					dane = otwartyDruk.DaneJPK.DaneEWP;
+					break;
+			}
+
+			return !string.IsNullOrEmpty(dane);
+		}
+
+		private StatusOperacji.Status GetBasicData(out ZestawienieJPKFA zestawFA, out JPK_PKPiR jpkPKPiR, out JPK_EWP jpkEWP)
+		{
+			zestawFA = null;
+			jpkPKPiR = null;
+			jpkEWP = null;
+
+			// The parts are loaded in order FA, PKPiR, EWP; the first failure is returned and
+			// later outputs stay null.
+			var status = GetBasicDataFA(out zestawFA);
+
+			if(!status.Success)
+			{
+				return status;
+			}
+
+			status = GetBasicDataJPK_PKPiR(out jpkPKPiR);
+
+			if(!status.Success)
+			{
+				return status;
+			}
+
+			status = GetBasicDataEWP(out jpkEWP);
+
+			return status;
+		}
+		#endregion
+	}
+}

@@ -1,0 +1,378 @@
+using System;
+using System.ComponentModel;
+using System.Linq;
+using System.Reflection;
+using System.ServiceModel;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using ApplicationUpdateChecker.Interfaces;
+using AssemblyInfoProject;
+using BazaKontrahentowProject.Entities;
+using BazaKontrahentowProject.Enums;
+using PelraVia;
+using DostawcaDrukowProject.Calculations.Helpers;
+using DostawcaDrukowProject.FormsManager.Reload;
+using DostawcaDrukowProject.Interfaces;
+using BraneTor.DrukowanieWspolne;
+using BraneTor.Helpers;
+using BraneTor.Messages.FillInExamples.Controls;
+using BraneTor.Tools;
+using BraneTorCloudStorage.Entities;
+using DrukProject.Entities;
+using DrukProject.Entities.Package;
+using DrukProject.WpfWindows.WindowHeaders;
+using IxraVo;
+using EksportDrukow.Interfaces;
+using ExceptionExtensionProject;
+using Nordazo.AktywacjaAplikacji;
+using Nordazo.AktywacjaAplikacji.AktywacjaWebService;
+using StatusOperacji;
+using Nordazo.WindowsRegistryHandler;
+using KonfiguracjaUzytkownikaProjekt;
+using KonwerteryProject;
+using KonwerteryProject.Messages;
+using Microsoft.Win32;
+using WpfHelper;
+using WPFMessages;
+using WzoryDrukowDrukowanie.Interfaces;
+using WzoryDrukowUstawienia.Entities;
+using WzoryDrukowUstawienia.Konfiguracja;
+using OknoPrzykladyWypelnien = BraneTor.Messages.FillInExamples.Windows.OknoPrzykladyWypelnien;
+
+namespace BraneTor.Okna
+{
+    /// <summary>
+    /// Interaction logic for OknoGlowneAplikacja.xaml
+    /// </summary>
+    public partial class OknoGlowneAplikacja : Window, IPackageFormReloader, IPackageStoreDeclarationId, IAktualizacjaCheckWindow, IActivationProcessWatcher, IPackageFormsProvider, INotifyPropertyChanged
+    {
+        #region Methods
+
+        /// <summary>
+        /// Fills the simplified ledger document only when the open form defines a fill formula;
+        /// otherwise returns a successful status with jpkEwp left null, so callers must check both.
+        /// </summary>
+        private StatusOperacji.Status FillJPKEwp(out JPK_EWP jpkEwp)
+        {
+            var result = new Status(true);
+            jpkEwp = null;
+
+            try
+            {
+
+                if (!string.IsNullOrEmpty(Vm7YhECNjC().Druk.FillJPK_EWPDocumentFormula))
+                {
+                    // A null forms list is reported to the user as information and the status
+                    // fails without attempting the fill.
+                    if (FaVYH9t3SX().GetPackageForms() == null)
+                    {
+                        result.Success = false;
+                        result.Message = Teksty.Bledy.JPKEWP.OpenedFormsProviderNotFound;
+                        WPFMessages.Information.Show(result.Message, this);
+                    }
+                    else
+                    {
+                        result = Vm7YhECNjC().FillJPK_EWPDocument(FaVYH9t3SX(), out jpkEwp);
+
+                        if (result.Success)
+                        {
+                            // Validation replaces the fill status, so a successful fill can still
+                            // return failure; validation messages are not shown here and are left
+                            // to the caller.
+                            result = jpkEwp.Validate();
+                        }
+                        else
+                        {
+                            WPFMessages.Error.Show(result.Message, result.Details, this);
+                        }
+                    }
+                }
+            }
+            catch (Exception e)
+            {
+                // Any exception becomes a failed status carrying the error details; jpkEwp may
+                // then be null or partly filled.
+                result.Success = false;
+                result.Details = e.ErrorInfo();
+                result.Message = Teksty.Bledy.JPKEWP.FillingDocumentFailed;
+                WPFMessages.Error.Show(result.Message, result.Details, this);
+            }
+
+            return result;
+
+        }
+        
+        /// <summary>
+        /// Otwiera okno modułu e-Deklaracji dla wskazanego dokumentu
+        /// </summary>
+        private void StartPrograma(Dokument dokument, TrybyAplikacji trybAplikacji, string pierwszyParametr, string drugiParametr, bool czyPelnaAktywacja, string nazwaProduktu, bool drukujInformacje, bool wylaczoneDrukowanieStopki, string dodatkowyParametr)
+        {
+            // A new helper is created per launch and handed to the module window.
+            var wsHelper = new WsHelper();
+
+            var programPomocniczy = new OknoModulEDeklaracje(dokument, trybAplikacji, pierwszyParametr, drugiParametr, S2NY0jDuoG.AplikacjaJestKomercyjnaAktywna, (UstawieniaEDeklaracje)eIPYjQ04uV.UstawieniaEDeklaracje,
+                WIUYJeYPBO, new DrukowanieWspolne.DrukowanieWspolne() { UstawieniaPodgladuWydruku = new UstawieniaPodgladuWydruku(eIPYjQ04uV.UstawieniaDrukowanie, S2NY0jDuoG.AplikacjaJestKomercyjnaAktywna)}, czyPelnaAktywacja, nazwaProduktu, drukujInformacje, wylaczoneDrukowanieStopki, wsHelper, new DrukiEksportTextsProvider(), dodatkowyParametr,
+                new UpoFactory(), this, zoQYuATDHE, GetOpenedMainForm().Id);
+
+            // The module is shown modally and disposed in finally, so it is released even when
+            // ShowDialog throws.
+            try
+            {
+                programPomocniczy.Owner = this;
+                programPomocniczy.ShowDialog();
+            }
+            finally
+            {
+                programPomocniczy?.Dispose();
+            }
+        }
+
+        /// <summary>
+        /// Records which declaration document belongs to the open main form, keeping at most one
+        /// pair per form id: an existing pair is overwritten, otherwise a new one is added.
+        /// </summary>
+        public void SaveDeclarationDocumentId(string documentId)
+        {
+            try
+            {
+                // Stays true only while no pair for the open form has been found; true means a new
+                // pair must be appended.
+                var change = true;
+
+                var packageForm = GetOpenedMainForm();
+
+                if (packageForm == null)
+                {
+                    // With no open main form there is no id to key the pair on, so nothing is
+                    // stored.
+                    return;
+                }
+
+                foreach (var pair in kv3YqAfmml().DeclarationDocumentIdPackageFormIdPairs)
+                {
+                    if (pair.PackageFormId == packageForm.Id)
+                    {
+                        pair.DeclarationDocumentId = documentId;
+                        change = false;
+                        // Stops after the first match, so only the first pair with this form id is
+                        // updated.
+                        break;
+                    }
+                }
+
+                if (change)
+                {
+                    kv3YqAfmml().DeclarationDocumentIdPackageFormIdPairs.Add(new DeclarationDocumentIdPackageFormIdPair { DeclarationDocumentId = documentId, PackageFormId = packageForm.Id });
+                }
+
+                // Runs only after the pair list changed, so the stored mapping includes the new
+                // id.
+                b7O1HKQdOY(true, false, pWMYxDlfjc != null);
+            }
+            catch
+            {
+
+            }
+        }
+
+        /// <summary>
+        /// Otwiera okno modułu e-Deklaracji w podanym trybie
+        /// </summary>
+        private void StartPrograma(TrybyAplikacji e)
+        {
+            // Full activation is derived from activation type 1 only; any other type passes false.
+            var czyPelnaAktywacja = S2NY0jDuoG.TypAktywacji == 1;
+
+            var wsHelper = new WsHelper();
+
+
+            // The v2 module is opened with the declaration id stored for the open form, while the
+            // other modes start without one.
+            if (e != TrybyAplikacji.EDeklaracjeV2)//Zwykly EDeklaracje
+            {
+                var programPomocniczy = new OknoModulEDeklaracje(e, S2NY0jDuoG.AplikacjaJestKomercyjnaAktywna, eIPYjQ04uV.UstawieniaEDeklaracje,
+                        WIUYJeYPBO, new DrukowanieWspolne.DrukowanieWspolne() { UstawieniaPodgladuWydruku = new UstawieniaPodgladuWydruku(eIPYjQ04uV.UstawieniaDrukowanie, S2NY0jDuoG.AplikacjaJestKomercyjnaAktywna) }, czyPelnaAktywacja, new AssemblyInfoClass().GetAssemblyInfo(Assembly.GetExecutingAssembly()).AssemblyProduct,
+                        UstawieniaProgram.DrukujInformacjaNordazo, eIPYjQ04uV.UstawieniaDrukowanie.CzyWylaczoneDrukowanieStopki, wsHelper, new DrukiEksportTextsProvider(), new UpoFactory(), this, zoQYuATDHE);
+
+                try
+                {
+                    programPomocniczy.Owner = this;
+                    programPomocniczy.ShowDialog();
+                }
+                finally
+                {
+                    programPomocniczy?.Dispose();
+                }
+            }
+            else//EDeklaracje v2.0
+            {
+                var aktywationInfo = new AssemblyInfoClass().GetAssemblyInfo(Assembly.GetExecutingAssembly());
+                // GetOpenedMainForm() is dereferenced directly, so this mode expects a form to be
+                // open.
+                var programPomocniczy = new OknoModulEDeklaracje(kv3YqAfmml().GetDeclarationDocumentId(GetOpenedMainForm().Id), e,
+                    S2NY0jDuoG.AplikacjaJestKomercyjnaAktywna, eIPYjQ04uV.UstawieniaEDeklaracje, WIUYJeYPBO,
+                    new DrukowanieWspolne.DrukowanieWspolne() { UstawieniaPodgladuWydruku = new UstawieniaPodgladuWydruku((UstawieniaDrukowania)eIPYjQ04uV.UstawieniaDrukowanie, S2NY0jDuoG.AplikacjaJestKomercyjnaAktywna) },
+                    czyPelnaAktywacja, aktywationInfo.AssemblyProduct, WKX5R0atGKueRcsVhXQ(),
+                    eIPYjQ04uV.UstawieniaDrukowanie.CzyWylaczoneDrukowanieStopki, wsHelper,
+                    new DrukiEksportTextsProvider(), new UpoFactory(), zoQYuATDHE);
+
+                try
+                {
+                    programPomocniczy.Owner = this;
+                    programPomocniczy.ShowDialog();
+                }
+                finally
+                {
+                    programPomocniczy?.Dispose();
+                }
+            }
+
+        }
+
+        #region Events
+
+        /// <summary>
+        /// The command is enabled only when the package has forms and the current form is marked to
+        /// show fill-in examples; the dismissed flag is not checked, so the menu stays available
+        /// after the notice is closed.
+        /// </summary>
+        private void SprawdzCanExecutePrzykladyWypelnien(object sender, CanExecuteRoutedEventArgs e)
+        {
+            var packageForm = kv3YqAfmml() != null && Vm7YhECNjC() != null && kv3YqAfmml().GetPackageForms().Any() ? kv3YqAfmml().GetPackageForm(Vm7YhECNjC().IdentyfikatorDruku) : null;
+
+            e.CanExecute = packageForm != null
+                && packageForm.ShowFillInExamplesNotification;
+        }
+
+        private void WykonajPrzykladyWypelnien(object sender, ExecutedRoutedEventArgs e)
+        {
+            ShowFillInExamples();
+        }
+
+        private void ShowFillInExamples()
+        {
+            // When the check fails, the else branch is taken instead of opening the examples
+            // window.
+            if (VRNYCu42Na.rh4qdg9ism(kv3YqAfmml(), false))
+            {
+                var exampleFillWindow = new OknoPrzykladyWypelnien(kv3YqAfmml().GetPackageForm(Vm7YhECNjC().IdentyfikatorDruku));
+
+                try
+                {
+                    exampleFillWindow.Owner = this;
+                    // Show is non-modal and returns at once, so the finally block disposes the
+                    // window right after it is displayed.
+                    exampleFillWindow.Show();
+                }
+                finally
+                {
+                    exampleFillWindow?.Dispose();
+                }
+            }
+            else
+            {
+                G04u8RhwncnvuPdgyNm(VRNYCu42Na, kv3YqAfmml(), false, this);
+            }
+        }
+
+        private void FillInExamplesNotificationMessageControl_ShowFillInExamples(object sender, EventArgs e)
+        {
+            ShowFillInExamples();
+        }
+
+        /// <summary>
+        /// Only sets the dismissed flag on the form; visibility is recomputed in
+        /// UstawWidocznoscPrzykladowWypelnien.
+        /// </summary>
+        private void FillInExamplesNotificationMessageControl_CloseButtonClick(object sender, EventArgs e)
+        {
+            var package = kv3YqAfmml() != null && Vm7YhECNjC() != null ? kv3YqAfmml().GetPackageForm(Vm7YhECNjC().IdentyfikatorDruku) : null;
+
+            if (package != null)
+            {
+                package.FillInExamplesNotificationClosed = true;
+            }
+        }
+
+        #region Menu
+
+        /// <summary>
+        /// The notice is visible only when every condition holds: package, form and settings are
+        /// present, the application is commercially active, examples are not hidden in the general
+        /// settings, and the form wants the notice and has not had it dismissed.
+        /// </summary>
+        private void UstawWidocznoscPrzykladowWypelnien()
+        {
+            // Any missing object collapses the notice instead of failing on a null reference
+            // below.
+            if (kv3YqAfmml() == null || Vm7YhECNjC() == null
+                || S2NY0jDuoG == null || S2NY0jDuoG.AplikacjaJestKomercyjnaAktywna == false
+                || eIPYjQ04uV == null || eIPYjQ04uV.Ogolne == null)
+            {
+                fillInExamplesMessage.Visibility = Visibility.Collapsed;
+                return;
+            }
+
+            if (eIPYjQ04uV.Ogolne.UkryjPrzykladyWypelnien)
+            {
+                fillInExamplesMessage.Visibility = Visibility.Collapsed;
+                return;
+            }
+
+            var opakowanie = kv3YqAfmml().GetPackageForm(Vm7YhECNjC().IdentyfikatorDruku);
+
+            if (opakowanie == null
+                || opakowanie.ShowFillInExamplesNotification == false
+                || opakowanie.FillInExamplesNotificationClosed)
+            {
+                fillInExamplesMessage.Visibility = Visibility.Collapsed;
+                return;
+            }
+
+            fillInExamplesMessage.Visibility = Visibility.Visible;
+        }
+
+        /// <summary>
+        /// Menu items carry their message in Tag; a missing or empty tag means the item has no
+        /// action.
+        /// </summary>
+        private void MenuItemZTagiem_Click(object sender, RoutedEventArgs e)
+        {
+            var menu = sender as MenuItem;
+
+            var item = menu?.Tag;
+
+            if (item == null)
+            {
+                return;
+            }
+
+            var message = item.ToString();
+
+            // Only an exactly empty string is skipped; whitespace-only tags are still passed on.
+            if (message == string.Empty)
+            {
+                return;
+            }
+
+            fJdl0mX7lHRqNn6H4Te(Vn8k0eXjg5hpRPy3MVA(), message);
+        }
+
+        private void btnWariantPodstawowy_Click(object sender, RoutedEventArgs e)
+        {
+            g3vJkWDslV(false);
+        }
+
+        private void btnWariantRozszerzony_Click(object sender, RoutedEventArgs e)
+        {
+            g3vJkWDslV(true);
+        }
+
+        #endregion
+
+        #endregion
+
+        #endregion
+    }
+}

@@ -1,0 +1,434 @@
+using ApplicationUpdateChecker.Interfaces;
+using ApplicationUpdateChecker.Windows;
+using BazaKontrahentowProject.Entities.Helpers;
+using BazaKontrahentowProject.Proxy;
+using DebugerLog;
+using DostawcaDrukowProject;
+using DostawcaDrukowProject.FormsManager;
+using DostawcaDrukowProject.Entities;
+using DostawcaDrukowProject.FormsManager.Reload;
+using DostawcaDrukowProject.FormsManager.Interfaces;
+using DostawcaDrukowProject.Calculations.Helpers;
+using Nordazo.AktywacjaAplikacji;
+using Nordazo.AktywacjaAplikacji.AktywacjaWebService;
+using Nordazo.StatusOperacji;
+using KonfiguracjaUzytkownikaProjekt;
+using PackageConverter;
+using System;
+using System.Windows;
+using WPFMessages;
+using DostawcaDrukowProject.Interfaces;
+using ExceptionExtensionProject;
+using WzoryDrukowMechanizmy;
+using BraneTor.ApplicationLogin;
+using BraneTor.ApplicationLogin.Windows;
+using BraneTor.ApplicationLogin.Enums;
+using BraneTor.Enums;
+using BraneTor.FirmDetailsSettings.Windows;
+using BraneTor.Windows;
+using BraneTor.EwidencjaFaktur.Windows.Initializers;
+using BraneTor.EwidencjaFaktur.Windows;
+using BraneTor.TimeoutForm.Windows;
+using System.Windows.Input;
+using BraneTor.Preview.Windows.Window;
+using BraneTor.Prints.Windows.Window;
+using BazaKontrahentowProject.Interfaces;
+using ElectronicFinancialStatements.Enums;
+using StatusOperacji.Interfaces;
+using BraneTor.Ksiegowosc;
+using BraneTor.ReportGenerator;
+using DrukProject.Tools;
+using KonfiguracjaUzytkownikaProjekt.Domyslne;
+using BazaKontrahentowProject.Entities.NordazoSynchronization;
+using BraneTor.StanowiskoPersonelChange.Windows;
+using BazaKontrahentowProject.Entities.Dictionaries;
+using BraneTor.ImportXml.Windows;
+using BraneTor.Preview.Windows.Window.Initialize;
+using BraneTor.Preview.Service;
+using ElectronicFinancialStatements.Symbols.Enums;
+using ElectronicFinancialStatements.Balances.Enums;
+using BraneTor.ElectronicFinancialStatements.Windows;
+using DostawcaDrukowProject.Entities.Deklaracje;
+using BraneTor.BankMenager.Windows;
+using StatusOperacji;
+using BazaKontrahentowProject.Proxy.EDeklaracje;
+using BraneTor.StatementDetails.Teksty;
+using BraneTor.JPK.FakturyZarzadzanie.Windows;
+using DrukProject.Enums;
+using BraneTor.JPK.FakturyZarzadzanie.Windows.Initialize;
+using KonfiguracjaUzytkownikaProjekt.Models.FiremnyCzasopismo;
+using BraneTor.JPK.JPKFAZarzadzanie.Windows.Initialize;
+using BraneTor.JPK.JPKFAZarzadzanie.Windows;
+using BraneTor.Dodatki.Gus.Windows;
+using BraneTor.WPIS.Windows;
+using BazaKontrahentowProject.EF;
+using BraneTor.Helpers;
+using DrukProject.Dialogs;
+using System.Security;
+using BraneTor.Teksty;
+using BraneTor.ApplicationLogin.Teksty;
+using WpfHelper;
+using KsiegowoscKontrnahentaProschem;
+using BraneTor.Dodatki.WNT;
+using BraneTor.Umowy.MechanizmyDlaFormularzy.Register;
+using DostawcaDrukowProject.Entities.Interfaces;
+using BraneTor.JPK.EWPZarzadzanie.Windows.Initialize;
+using BraneTor.JPK.EWPZarzadzanie.Windows;
+using StatusOperacji.Exceptions;
+using WzoryDrukowOpis.Tools;
+using BraneTor.ContextValidation.Config;
+using BraneTor.JPK.PKPiRZarzadzanie.WIndows;
+using BraneTor.JPK.PKPiRZarzadzanie.WIndows.Initialize;
+using BraneTor.JPK.JPKEWPZarzadzanie.Windows.Initialize;
+using BraneTor.JPK.JPKEWPZarzadzanie.Windows;
+using OknoInformacyjne;
+using BraneTor.Statements.Windows.Initialize;
+using BraneTor.Statements.Windows;
+using BazaKontrahentowProject.Entities;
+using BraneTor.StartWindow.Windows;
+using KonfiguracjaUzytkownikaProjekt.Models.DaneBiura;
+using BraneTor.Preview.Helpers;
+using DrukProject.Entities.Package;
+using BraneTor.Formularz.Buttons;
+using BraneTor.Statements.Windows.BiznesPlan;
+using BraneTor.JPK.JPKPKPiRZarzadzanie.Windows.Initialize;
+using BraneTor.JPK.JPKPKPiRZarzadzanie.Windows;
+using ApplicationUpdateChecker;
+using BraneTor.ApplicationLogin.Windows.Initialize;
+
+namespace BraneTor.Okna
+{
+    public partial class OknoGlowneAplikacja : Window, IPackageFormReloader, IPackageStoreDeclarationId, IAktualizacjaCheckWindow, IActivationProcessWatcher, IPackageFormsProvider, System.ComponentModel.INotifyPropertyChanged
+    {
+        private void MenuPomoc_Click(object sender, RoutedEventArgs e)
+        {
+            // Marking the event handled stops it from bubbling further up the element tree.
+            e.Handled = true;
+            fJdl0mX7lHRqNn6H4Te(Vn8k0eXjg5hpRPy3MVA(), e6oUy8Lcje3FWjkwjFX());
+        }
+
+        private void WylogujUzytkownika_Click(object sender, RoutedEventArgs e)
+        {
+            LogoutUser();
+        }
+
+        /// <summary>
+        /// The current user is cleared before Restartuj is set, so nothing that runs next still
+        /// sees the logged-out account.
+        /// </summary>
+        public void LogoutUser()
+        {
+            AccountManager.CurrentUserSet(null);
+            Restartuj = true;
+            d34Yk8gT7Z = true;
+            zok7jAXzXrUhiD4rC8F(this);
+        }
+
+        private void EdytujUzytkownika_Click(object sender, RoutedEventArgs e)
+        {
+            WindowLogin okno;
+            // A failed lookup and a lookup that finds no user are kept apart: the first shows the
+            // status message, the second names the account.
+            StatusOperacji.Status status = UsersHelper.UserGetById(AccountManager.CurrentUser.Id, out BazaKontrahentowProject.Entities.User uzytkownik);
+            if (!status.Success)
+            {
+                WPFMessages.Error.Show(Nordazo.StatusOperacji.Strings.StatusOperacji.UserEditFailed, status.Message, this);
+                return;
+            }
+            if (uzytkownik == null)
+            {
+                AccountManager konta = AccountManager;
+                // The name falls back to null when the manager or its current user is missing, so
+                // building the message never throws.
+                string nazwaUzytkownika = konta != null && konta.CurrentUser != null ? konta.CurrentUser.UserName : null;
+                A7m0FRIHIdpVfRjVDud(NKGjXwKcrvQ9GxLvqKm(mYA4oyIfZMlACUwWXt8(50006), nazwaUzytkownika, mYA4oyIfZMlACUwWXt8(50032)), this);
+                return;
+            }
+            WindowLogin oknoEdycji = new WindowLogin(WindowMode.EDIT_USER, uzytkownik);
+            YnX4saXxr0PcMRKgbN9(oknoEdycji, this);
+            okno = oknoEdycji;
+            okno.ShowDialog();
+            // Only a confirmed edit refreshes the cached current user; closing or cancelling the
+            // dialog leaves it as it was.
+            if (!okno.ActionSuccess)
+            {
+                return;
+            }
+            AccountManager.RefreshCurrentUser();
+        }
+
+        private void UstawieniaUzytkownikow_Click(object sender, RoutedEventArgs e)
+        {
+            // The default tab is BRAK_DANYCH; the users tab is chosen only when the check on
+            // AccountManager passes.
+            ZakladkiUstawienia zakladka = ZakladkiUstawienia.BRAK_DANYCH;
+            if (OCnHlpLa1EtgcXEmbY7(AccountManager))
+            {
+                zakladka = ZakladkiUstawienia.UZYTKOWNICY;
+            }
+            bLw9FuMh0G(zakladka, true);
+        }
+
+        private void OtworzOkno_Click(object sender, RoutedEventArgs e)
+        {
+            YVRJvaEnRw();
+        }
+
+        private void ZestawienieFaktur_Click(object sender, RoutedEventArgs e)
+        {
+            OtworzZestawienieFaktur();
+        }
+
+        private void OtworzZestawienieFaktur()
+        {
+            // Invoice, JPK and ledger lists are for paying customers only; others get an
+            // information message and no window opens.
+            if (!snHa18IgGOXGJwW6u64(S2NY0jDuoG))
+            {
+                A7JImXKWeiF8k89Lq7U(DrukProject.Teksty.General.FunkcjonalnoscDostepnaKomercyjnie, this);
+                return;
+            }
+            new OknoZestawienieFaktur(this, zoQYuATDHE){ Owner = this}.ShowDialog();
+        }
+
+        private void ZestawienieJPKFA_Click(object sender, RoutedEventArgs e)
+        {
+            OtworzZestawienieJPKFA();
+        }
+        
+        private void OtworzZestawienieJPKFA()
+        {
+            if (!snHa18IgGOXGJwW6u64(S2NY0jDuoG))
+            {
+                A7JImXKWeiF8k89Lq7U(DrukProject.Teksty.General.FunkcjonalnoscDostepnaKomercyjnie, this);
+                return;
+            }
+            // Unlike the import paths, this prompt is called with false as its second argument. A
+            // false result means the user chose not to go on, so the window is not opened.
+            bool kontynuuj = SaZmianyPytanieZapiszOrazKontynuacja((string)mVoc1wLLAhPilgh6XUG(), false);
+            if (!kontynuuj)
+            {
+                return;
+            }
+            OknoZestawienieJPKFA okno = new OknoZestawienieJPKFA(this, zoQYuATDHE);
+            YnX4saXxr0PcMRKgbN9(okno, this);
+            okno.ShowDialog();
+        }
+
+        private void ZestawienieJPKPKPiR_Click(object sender, RoutedEventArgs e)
+        {
+            OtworzZestawienieJPKPKPiR();
+        }
+
+        private void OtworzZestawienieJPKPKPiR()
+        {
+            if (!snHa18IgGOXGJwW6u64(S2NY0jDuoG))
+            {
+                A7JImXKWeiF8k89Lq7U(mmUBDXGiXyBQoZWZqtR(), this);
+                return;
+            }
+            new OknoZestawienieJPKPKPiR(this, zoQYuATDHE){ Owner = this}.ShowDialog();
+        }
+
+        private void ZestawienieJPKEWP_Click(object sender, RoutedEventArgs e)
+        {
+            OtworzZestawienieJPKEWP();
+        }
+
+        private void OtworzZestawienieJPKEWP()
+        {
+            if (!snHa18IgGOXGJwW6u64(S2NY0jDuoG))
+            {
+                A7JImXKWeiF8k89Lq7U(DrukProject.Teksty.General.FunkcjonalnoscDostepnaKomercyjnie, this);
+                return;
+            }
+            new OknoZestawienieJPKEWP(this, zoQYuATDHE){ Owner = this}.ShowDialog();
+        }
+
+        private void ImportPKPiR_Click(object sender, RoutedEventArgs e)
+        {
+            ImportujPKPiR();
+        }
+
+        /// <summary>
+        /// Order matters: unsaved changes are settled first, then the form is checked, then ledger
+        /// data is read from the main form of the package. Any exception is caught and shown here,
+        /// so a failed import never reaches the caller.
+        /// </summary>
+        private void ImportujPKPiR()
+        {
+            try
+            {
+                bool kontynuuj = SaZmianyPytanieZapiszOrazKontynuacja(BraneTor.Teksty.Pytania.Inne.PytanieDrukCzyZapisacZmianyPrzedImportemPKPiR, true);
+                if (kontynuuj)
+                {
+                    StatusOperacji.Status status = SprawdzDrukPrzedImportem();
+                    if (!status.Success)
+                    {
+                        return;
+                    }
+                    DostawcaDrukowProject.Entities.OtwartyDruk druk;
+                    DrukProject.Entities.Package.PackageForm formularz = kv3YqAfmml().GetMainForm();
+                    druk = (DostawcaDrukowProject.Entities.OtwartyDruk)clx4ZefnEq2nnaKENtM(FaVYH9t3SX(), formularz.Id);
+                    PKPiRProxy dane = (PKPiRProxy)nTEFBtLl7GAtkaV5gep(druk);
+                    // A null proxy means no ledger data could be taken from the open form, so
+                    // nothing is imported.
+                    if (dane == null)
+                    {
+                        WPFMessages.Error.Show(BraneTor.Teksty.Bledy.PKPiR.ImportFailed, this);
+                    }
+                    else if (bAG7MpLtpgh3ukab6BS(wCh54OLimDeyhWxVUmd(dane)))
+                    {
+                        A7JImXKWeiF8k89Lq7U(mYA4oyIfZMlACUwWXt8(50198), this);
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                WPFMessages.Error.Show((string)pWZo4nLHsoTnKZQjlvZ(), ExceptionExtensionProject.ExceptionExtension.ErrorInfo(ex), this);
+            }
+        }
+
+        /// <summary>
+        /// Same flow as the PKPiR import. Success is reported only after the import call passes its
+        /// check; a failed check returns without a message.
+        /// </summary>
+        private void ImportujEWP()
+        {
+            try
+            {
+                bool kontynuuj = SaZmianyPytanieZapiszOrazKontynuacja((string)Rpj1JrLBkKvqOy5yjGg(), true);
+                if (!kontynuuj)
+                {
+                    return;
+                }
+                StatusOperacji.Status status = SprawdzDrukPrzedImportem();
+                if (!status.Success)
+                {
+                    return;
+                }
+                DrukProject.Entities.Package.PackageForm formularz = (DrukProject.Entities.Package.PackageForm)xU3tRALqKgnaVJCFsK2(kv3YqAfmml());
+                DostawcaDrukowProject.Entities.OtwartyDruk druk = ((DostawcaDrukowProject.Entities.DostawcaDrukow)FaVYH9t3SX()).DrukPobierz(formularz.Id);
+                BazaKontrahentowProject.Proxy.EWPProxy dane = druk.GetEWPDocumentData();
+                if (dane == null)
+                {
+                    A7m0FRIHIdpVfRjVDud(QvmL8oLeurcpwYRmtdS(), this);
+                    return;
+                }
+                if (!IFKTbdLb326cmhygxtp(Ju8XIlLnLOxQIVDleH6(dane)))
+                {
+                    return;
+                }
+                WPFMessages.Information.Show((string)mYA4oyIfZMlACUwWXt8(50280), this);
+            }
+            catch (Exception ex)
+            {
+                WPFMessages.Error.Show((string)vNbUqLLPQbO9MAV1aiu(), (string)qyak2Gf7u7ncKUSDYg4(ex), this);
+            }
+        }
+
+        /// <summary>
+        /// Runs the pre-import checks and returns Success=false if the import must stop. Each
+        /// failing branch shows its own message here, so callers only test Success and return
+        /// quietly. If the app is not an active commercial one, or form checking is turned off in
+        /// settings, the check is skipped and the status still counts as success.
+        /// </summary>
+        private StatusOperacji.Status SprawdzDrukPrzedImportem()
+        {
+            // This check runs first in every case, so even non-commercial users are stopped when
+            // the package needs updating.
+            StatusOperacji.Status status = WIUYJeYPBO.CheckIfThereIsPackageUpdate(kv3YqAfmml(), new StatusOperacji.EmptyStatusLoggerWithSummary(), out bool wymagaAktualizacji);
+            if (!status.Success)
+            {
+                A7m0FRIHIdpVfRjVDud(BraneTor.Teksty.Bledy.Faktury.PackageUpdatedFailes, this);
+                return status;
+            }
+            if (wymagaAktualizacji)
+            {
+                A7JImXKWeiF8k89Lq7U(BraneTor.Teksty.Informacje.Faktury.PackageNeedsToBeUpdatedBeforeImport, this);
+                // The update query itself worked, so its status is reused with Success forced to
+                // false to stop the import.
+                status.Success = false;
+                return status;
+            }
+            if (!S2NY0jDuoG.AplikacjaJestKomercyjnaAktywna)
+            {
+                return status;
+            }
+            if (!eIPYjQ04uV.Ogolne.CzyWeryfikowacDruk)
+            {
+                return status;
+            }
+            // The form check runs only after the update and licence conditions pass. It uses the
+            // rules built for the step before writing to the database.
+            if (W8v9I5xtla(ValidationConfigCreator.GetForBeforeImportingToDatabase()))
+            {
+                return status;
+            }
+            status.Success = false;
+            return status;
+        }
+
+        private void ZestawieniePKPiR_Click(object sender, RoutedEventArgs e)
+        {
+            if (!snHa18IgGOXGJwW6u64(S2NY0jDuoG))
+            {
+                WPFMessages.Information.Show(DrukProject.Teksty.General.FunkcjonalnoscDostepnaKomercyjnie, this);
+                return;
+            }
+            OknoZestawieniePKPiR okno = new OknoZestawieniePKPiR(this, zoQYuATDHE){ Owner = this};
+            okno.ShowDialog();
+        }
+
+        private void ImportEWP_Click(object sender, RoutedEventArgs e)
+        {
+            ImportujEWP();
+        }
+
+        private void ZestawienieEWP_Click(object sender, RoutedEventArgs e)
+        {
+            if (!snHa18IgGOXGJwW6u64(S2NY0jDuoG))
+            {
+                WPFMessages.Information.Show(DrukProject.Teksty.General.FunkcjonalnoscDostepnaKomercyjnie, this);
+                return;
+            }
+            OknoZestawienieEWP okno = new OknoZestawienieEWP(this, zoQYuATDHE);
+            YnX4saXxr0PcMRKgbN9(okno, this);
+            okno.ShowDialog();
+        }
+
+        private void SprawozdanieFinansowe_Click(object sender, RoutedEventArgs e)
+        {
+            // Open changes must be settled before the statement is generated; declining stops
+            // here.
+            bool kontynuuj = SaZmianyPytanieZapiszOrazKontynuacja((string)WDvWqnL1cXhPxZihxWZ(), true);
+            if (kontynuuj == false)
+            {
+                return;
+            }
+            cYCtmbHtXr(false);
+        }
+
+        /// <summary>
+        /// With no form provider the command is disabled. Otherwise it is enabled only when the
+        /// statement has formulas, KRS generation is not disabled, and the statement is not for a
+        /// samorzadowy zaklad budzetowy.
+        /// </summary>
+        private void SprawozdanieFinansowe_CanExecute(object sender, CanExecuteRoutedEventArgs e)
+        {
+            if (FaVYH9t3SX() == null)
+            {
+                e.CanExecute = false;
+                return;
+            }
+            e.CanExecute = ((DostawcaDrukowProject.Entities.DostawcaDrukow)FaVYH9t3SX()).FinancialStatementHaveFormulas() && !((DostawcaDrukowProject.Entities.DostawcaDrukow)FaVYH9t3SX()).IsGeneratingFinancialStatementForKRSDisabled() && !((DostawcaDrukowProject.Entities.DostawcaDrukow)FaVYH9t3SX()).IsFinancialStatementForSamorzadowyZakladBudzetowy();
+        }
+
+        private void SprawozdanieFinansowe_Executed(object sender, ExecutedRoutedEventArgs e)
+        {
+            // The command always generates the balance sheet together with the profit and loss
+            // account.
+            tsK3B0Tv4C(FinancialStatementKind.BILANZ_I_RZIS, false, true);
+        }
+    }
+}

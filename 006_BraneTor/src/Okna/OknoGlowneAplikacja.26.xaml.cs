@@ -1,0 +1,496 @@
+using ApplicationUpdateChecker;
+using ApplicationUpdateChecker.Interfaces;
+using PelraVia.FinancialStatement.Tools.ConversionManager;
+using PelraVia.FinancialStatement.Tools.Exceptions;
+using PelraVia.FinancialStatement.Tools.TagConvertersManager;
+using PelraVia.General;
+using PelraVia.Jpk.Tools.ConversionManager;
+using PelraVia.Jpk.Tools.TagConvertersManager;
+using DostawcaDrukowDruki;
+using DostawcaDrukowProject.Entities;
+using DostawcaDrukowProject.Enums;
+using DostawcaDrukowProject.FormsManager.Reload;
+using DostawcaDrukowProject.Interfaces;
+using BraneTor.Config;
+using BraneTor.ContextValidation.Config;
+using BraneTor.ContextValidation.Validators;
+using BraneTor.Enums;
+using BraneTor.Extensions;
+using BraneTor.FinancialStatements.Import;
+using BraneTor.FinancialStatements.Import.Views;
+using BraneTor.Okna.Konfiguracja;
+using BraneTor.Okna.Kontrahenci;
+using BraneTor.PackageForms.Events;
+using BraneTor.PackageForms.ManageAttachments.Windows;
+using BraneTor.PackageForms.Views;
+using BraneTor.WindowsManagement;
+using BraneTor.WykazPodatnikow.Windows;
+using DrukProject.Enums;
+using DrukProject.Import;
+using DrukProject.MainWindowStatistics;
+using DrukProject.MainWindowStatistics.DatabaseQuerier;
+using DrukProject.SerwisLogoff;
+using IxraVo.XSD;
+using EksportDrukow.Export.Eksportery;
+using ElectronicFinancialStatementsManageAdditionalInformation.Views;
+using FileLocker;
+using Nordazo.AktywacjaAplikacji;
+using Nordazo.AktywacjaAplikacji.AktywacjaWebService;
+using Nordazo.ExternalTasksRunner;
+using Nordazo.InternetConnection;
+using Nordazo.StatusOperacji;
+using Nordazo.WindowsRegistryHandler.RegistryDataReceiver.Services;
+using System;
+using System.ComponentModel;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using WPFMessages;
+using CheckingVatStatus.FlatFileVerification.Views;
+using DostawcaDrukowProject.FormsSubjects.VatStatus;
+using GUSApiManager;
+using PackageConverter.MainPackageConverter;
+using PackageConverter.MainPackageConverter.Views;
+
+namespace BraneTor.Okna
+{
+    /// <summary>
+    /// Interaction logic for OknoGlowneAplikacja.xaml
+    /// </summary>
+    public partial class OknoGlowneAplikacja : Window, IPackageFormReloader, IPackageStoreDeclarationId, IAktualizacjaCheckWindow, IActivationProcessWatcher, IPackageFormsProvider, INotifyPropertyChanged
+    {
+        /// <summary>
+        /// Runs a financial-statement import inside a modal message window and returns only after
+        /// that window closes. The window's text block doubles as the progress log, so the user
+        /// sees the import status as it runs.
+        /// </summary>
+        private void _UstawienieDokumentuZDRF(BraneTor.FinancialStatements.Import.Importer importer, ParametryPrzenoszeniaDanych parametry)
+        {
+            {
+                WPFMessages.Windows.MessageWindow messageWindow = null;
+                var textBlock = WPFMessages.Entities.MessageCore.GenerateTextBlock(true);
+                {
+                    var result = new WPFMessages.Entities.MessageParameters();
+                    {
+                        result.OwningWindow = this;
+                        result.WindowType = WPFMessages.Enums.WindowType.STANDARD;
+                        result.MessageTitle = string.Empty;
+                        result.MessageContent = textBlock;
+                        result.EnableAutomaticLanguageExamination = true;
+                    }
+                    var messageWindowParameters = result;
+                    var statusLogger = new WzoryDrukowMechanizmy.Loggers.TextBlockStatusLogger(textBlock);
+                    // The import starts only once the window has loaded, so the status logger
+                    // writes into a text block that is already on screen.
+                    messageWindowParameters.ActionOnWindowLoaded = () =>
+                    {
+                        importer.PackageForm = this;
+                        importer.ProgressIndicator = statusLogger;
+                        // The completion callback is the only normal path that lets the window
+                        // close. If the importer never calls it, the dialog stays open.
+                        importer.StartImport(parametry, () => { messageWindowParameters.AllowToClose = true; });
+                    };
+                    messageWindow = new WPFMessages.Windows.MessageWindow(messageWindowParameters);
+                    // Closing is blocked until the import finishes. This runs before ShowDialog,
+                    // so the user cannot close the window before the import starts.
+                    messageWindowParameters.AllowToClose = false;
+                    {
+                        try
+                        {
+                            messageWindow.ShowDialog();
+                        }
+                        catch
+                        {
+                            // If ShowDialog throws, closing is allowed again before the exception
+                            // is rethrown, so the flag is not left blocking.
+                            messageWindowParameters.AllowToClose = true;
+                            throw;
+                        }
+                    }
+                }
+            }
+        }
+
+        private void PackageFormsContainer_ManageAttachmentsEvent(object sender, ManageAttachmentsEventArgs e)
+        {
+            // The window is used only if both the status succeeds and a window is returned.
+            // Otherwise the status message is shown as an error.
+            var attachmentManageWindow = ManageAdditionalInformationWindowManager.GetWindow(this.PackageFormsContainer, e.PackageForm, this.S2NY0jDuoG.AplikacjaJestKomercyjnaAktywna, this.PackageFormsContainer.IsReadOnly, out Nordazo.StatusOperacji.Status status);
+            {
+                if (status.Success && attachmentManageWindow != null)
+                {
+                    attachmentManageWindow.Owner = this;
+                    attachmentManageWindow.ShowDialog();
+                    // In read-only mode the attachments cannot have changed anything, so no
+                    // recalculation is done.
+                    if (this.PackageFormsContainer.IsReadOnly)
+                    {
+                        return;
+                    }
+
+                    // After attachments change, every form in the package is recalculated. If
+                    // there is no provider, this step is skipped.
+                    var package = this.DostawcaDrukowDruki;
+                    package?.PrzeliczWszystkieDruki();
+                }
+                else
+                {
+                    WPFMessages.Error.Show(status.Message, this);
+                }
+            }
+        }
+
+        private void adf3gviaiy(object sender, RoutedEventArgs e)
+        {
+            UruchomCombo(RodzajFormularza.UWAGA_DO_PROGRAMU);
+        }
+
+        private void TV43vqZSED(object sender, RoutedEventArgs e)
+        {
+            // Marking the event handled stops it from bubbling to parent elements after the link
+            // is opened.
+            e.Handled = true;
+            {
+                {
+                    this.UruchomLink(ConnectionChecker.Instance, UstawieniaProgram.LinkPomocSprawozdanieFinansowe);
+                }
+            }
+        }
+
+        private void y1C3mW5GPd(object sender, RoutedEventArgs e)
+        {
+            e.Handled = true;
+            this.UruchomLink(ConnectionChecker.Instance, UstawieniaProgram.ZwrocLinkCzyszczenieHistoriiPolaczenLicencji());
+        }
+
+        private void T6b3VmJtOE(object sender, RoutedEventArgs e)
+        {
+            {
+                {
+                    this.UruchomLink(ConnectionChecker.Instance, UstawieniaProgram.LinkPomocPakowanie);
+                }
+            }
+        }
+
+        private void Lw33pQwYNW(object sender, CanExecuteRoutedEventArgs e)
+        {
+            // Enabled only when the form chosen by the selection-changed command exists in the
+            // container and already has a view. For example, a loaded package whose selected form
+            // has no view yet keeps the command disabled.
+            e.CanExecute = (this.PackageFormsContainer != null && 
+                            this.PackageFormContainer_SelectedPackageFormChangedCommand != null && 
+                            this.PackageFormsContainer.GetPackageForms().Any() && 
+                            this.PackageFormsContainer.GetPackageForm(this.PackageFormContainer_SelectedPackageFormChangedCommand.IdentyfikatorDruku) != null && 
+                            this.PackageFormsContainer.GetPackageForm(this.PackageFormContainer_SelectedPackageFormChangedCommand.IdentyfikatorDruku)?.IsPackageFormViewExist() == true);
+        }
+
+        private void ssn3SHNNEu(object sender, ExecutedRoutedEventArgs e)
+        {
+            {
+                this.ShowSettlementComparisonWindowCommand();
+            }
+        }
+
+        private void WIN3E1L31Z(object sender, RoutedEventArgs e)
+        {
+            {
+                // Non-commercial installations get an information message instead of the
+                // VAT-status window.
+                if (this.S2NY0jDuoG.AplikacjaJestKomercyjnaAktywna == false)
+                {
+                    WPFMessages.Information.Show(DrukProject.Teksty.General.FunkcjonalnoscDostepnaKomercyjnie, this);
+                }
+                else
+                {
+                    BraneTor.WykazPodatnikow.View.WindowCheckVatStatus checkVatStatusWindow = new BraneTor.WykazPodatnikow.View.WindowCheckVatStatus(this);
+                    checkVatStatusWindow.RunWindow(this);
+                    checkVatStatusWindow.ShowDialog();
+
+                    return;
+                }
+            }
+        }
+
+        private void Mj636pJIsb(object sender, CanExecuteRoutedEventArgs e)
+        {
+            // Enabled only when forms are loaded and the provider reports that their VAT status
+            // can be validated.
+            e.CanExecute = (this.PackageFormsContainer != null && this.DostawcaDrukowDruki != null && (this.DostawcaDrukowDruki.HasForms && this.DostawcaDrukowDruki.CheckIfFormsVatStatusCanBeValidated().Success));
+        }
+
+        private void I703rwcE55(object sender, ExecutedRoutedEventArgs e)
+        {
+            {
+                if (this.S2NY0jDuoG.AplikacjaJestKomercyjnaAktywna)
+                {
+                    // The licence is checked again here because CanExecute only checks the forms,
+                    // not the commercial status.
+                    this.UruchomWalidacje(ValidationConfigCreator.GetForCheckingVatStatus(true));
+                    return;
+                }
+
+                WPFMessages.Information.Show(DrukProject.Teksty.General.FunkcjonalnoscDostepnaKomercyjnie, this);
+            }
+        }
+        
+        /// <summary>
+        /// Public because it is also passed as the subject-open callback to the flat-file and
+        /// account-status windows. An id of zero or below, or one that CheckIfEntityExist does not
+        /// confirm, shows the "contact does not exist" error instead of a window.
+        /// </summary>
+        public void SubjectOpen(int subjectId)
+        {
+            {
+                try
+                {
+                    var canOpenSubjectWindow = true;
+                    if (subjectId <= 0)
+                    {
+                        canOpenSubjectWindow = false;
+                    }
+                    else
+                    {
+                        var checkSubjectOperationStatus = BazaKontrahentowProject.Entities.Kontrahent.CheckIfEntityExist(subjectId);
+                        if (checkSubjectOperationStatus.Success == false)
+                        {
+                            canOpenSubjectWindow = false;
+                        }
+                    }
+
+                    if (canOpenSubjectWindow)
+                    {
+                        var subjectWindow = new BraneTor.Okna.Kontrahenci.OknoKontrahent(subjectId, TrybOknoKontrahent.STANDARDOWY, BazaKontrahentowProject.Enums.RodzajDanychKontrahenta.NIEZNANE, false, this, null, null);
+                        {
+                            subjectWindow.RunWindow(this);
+                            subjectWindow.ShowDialog();
+                            return;
+                        }
+                    }
+
+                    WPFMessages.Error.Show(DrukProject.Teksty.Kontrahenci.KONTAKT_NIE_ISTNIEJE, this);
+                }
+                finally
+                {
+                    // This runs on every exit path, including the error message and any exception,
+                    // so CurrentlyActiveWindow is always null afterwards.
+                    StaticWindowInUseFlag.CurrentlyActiveWindow = null;
+                }
+            }
+        }
+
+        private void WJm3KM6pTv(object sender, RoutedEventArgs e)
+        {
+            if (this.S2NY0jDuoG.AplikacjaJestKomercyjnaAktywna)
+            {
+                // A null window means nothing is shown and no message is given.
+                var flatFileVerificationManagerWindow = FlatFileMainWindowFactory.GetWindow(SubjectOpen);
+                if (flatFileVerificationManagerWindow != null)
+                {
+                    flatFileVerificationManagerWindow.RunWindow(this);
+                    flatFileVerificationManagerWindow.ShowDialog();
+                    return;
+                }
+                return;
+            }
+            
+            WPFMessages.Information.Show(DrukProject.Teksty.General.FunkcjonalnoscDostepnaKomercyjnie, this);
+        }
+
+        private void mRF35R8MtR(object sender, RoutedEventArgs e)
+        {
+            {
+                if (this.S2NY0jDuoG.AplikacjaJestKomercyjnaAktywna)
+                {
+                    var accountsStatusWindow = CheckingVatStatus.AccountsStatus.AccountsStatusWindowFactory.GetWindow(SubjectOpen);
+                    // As with the flat-file window, a null window ends the handler silently.
+                    if (accountsStatusWindow != null)
+                    {
+                        accountsStatusWindow.RunWindow(this);
+                        accountsStatusWindow.ShowDialog();
+                        return;
+                    }
+                }
+                else
+                {
+                    WPFMessages.Information.Show(DrukProject.Teksty.General.FunkcjonalnoscDostepnaKomercyjnie, this);
+                    return;
+                }
+            }
+        }
+
+        private void ob03MNNNxC(object sender, CanExecuteRoutedEventArgs e)
+        {
+            // Always enabled. The commercial-licence check happens on execution, so non-commercial
+            // users get an explanatory message rather than a disabled command.
+            e.CanExecute = true;
+        }
+
+        private void zI43oyDGAy(object sender, ExecutedRoutedEventArgs e)
+        {
+            if (this.S2NY0jDuoG.AplikacjaJestKomercyjnaAktywna == false)
+            {
+                WPFMessages.Information.Show(DrukProject.Teksty.General.FunkcjonalnoscDostepnaKomercyjnie, this);
+                return;
+            }
+
+            // A false answer means the user did not agree to continue. We return before anything
+            // is closed or converted.
+            if (this.SaZmianyPytanieZapiszOrazKontynuacja(PelraVia.FinancialStatement.Texts.ConvertXmlIntoNordazoTexts.QuestionAboutSavingChangesBeforeStartingConversion, false) == false)
+            {
+                return;
+            }
+
+            // Prerequisites are checked before the package is closed, so a failed check leaves the
+            // user's package untouched.
+            if (this.g7XYZZm6QX.CheckPrerequisites(this) == false)
+            {
+                return;
+            }
+
+            // The current package is closed before the file is chosen. Cancelling the file
+            // selection therefore still leaves no package open.
+            this.ZamknijBiezacyPakiet(false, this.pWMYxDlfjc != null, false);
+            var result = this.g7XYZZm6QX.SelectFileToConvert();
+            {
+                if (result.Success)
+                {
+                    // A successful result with a blank path counts as nothing chosen. It returns
+                    // without conversion and without a message.
+                    if (string.IsNullOrWhiteSpace(result.FilePath) == false)
+                    {
+                        this.UruchomKonwersjePliku(result.FilePath, this.g7XYZZm6QX);
+                    }
+                    return;
+                }
+                
+                WPFMessages.Error.Show(result.Message, this);
+                return;
+            }
+        }
+        
+        private void ncN384wUV5(object sender, CanExecuteRoutedEventArgs e)
+        {
+            e.CanExecute = true;
+        }
+
+        private void h8S3P2YPH9(object sender, ExecutedRoutedEventArgs e)
+        {
+            if (this.S2NY0jDuoG.AplikacjaJestKomercyjnaAktywna == false)
+            {
+                WPFMessages.Information.Show(DrukProject.Teksty.General.FunkcjonalnoscDostepnaKomercyjnie, this);
+                return;
+            }
+
+            if (this.SaZmianyPytanieZapiszOrazKontynuacja(PelraVia.Jpk.Texts.ConvertXmlIntoNordazoTexts.QuestionAboutSavingChangesBeforeStartingConversion, false) == false)
+            {
+                return;
+            }
+
+            this.ZamknijBiezacyPakiet(false, this.pWMYxDlfjc != null, false);
+            var fileToConvertInfo = this.UHgYX76Ihc.SelectFileToConvert();
+            {
+                if (fileToConvertInfo.Success)
+                {
+                    if (string.IsNullOrWhiteSpace(fileToConvertInfo.FilePath) == false)
+                    {
+                        this.UruchomKonwersjePliku(fileToConvertInfo.FilePath, this.UHgYX76Ihc);
+                    }
+                    return;
+                }
+
+                WPFMessages.Error.Show(fileToConvertInfo.Message, this);
+            }
+        }
+
+        private void PA13ZiKcPE(object sender, RoutedEventArgs e)
+        {
+            e.Handled = true;
+            this.UruchomLink(ConnectionChecker.Instance, UstawieniaProgram.LinkPomocJpkV7);
+        }
+
+        private void zer3Xi57yU(object sender, RoutedEventArgs e)
+        {
+            {
+                e.Handled = true;
+                this.UruchomLink(ConnectionChecker.Instance, UstawieniaProgram.LinkBraneTorDzialJpkV7);
+            }
+        }
+
+        /// <summary>
+        /// Obsługa wyświetlenia pomocy ogólnej na podstawie przyciśniętego MenuItem'a
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private void KUE3upytN8(object sender, RoutedEventArgs e)
+        {
+            MenuItem menuItem = sender as MenuItem;
+
+            // Sprawdzenie czy da sie uruchomic komendy specjalnego traktowania MenuItem'ow
+            if (
+                menuItem != null
+                &&
+                ApplicationCommands.Help.CanExecute(null, menuItem)
+                )
+            {
+                ApplicationCommands.Help.Execute(null, menuItem);
+            }
+        }
+
+        private void X0O3kiPqAC(object sender, RoutedEventArgs e)
+        {
+            {
+                this.CzyszczenieDanychUstawienUzytkownika();
+            }
+        }
+
+        private void CzyszczenieDanychUstawienUzytkownika()
+        {
+            {
+                var oknoCzyszczeniaDanychUstawienUzytkownika = new OknoCzyszczenieDanych();
+                {
+                    oknoCzyszczeniaDanychUstawienUzytkownika.RunWindow(this);
+                    var dialogWindowResult = oknoCzyszczeniaDanychUstawienUzytkownika.ShowDialog();
+                    {
+                        // ShowDialog returns bool?, so only an explicit true counts as
+                        // confirmation. Null and false both leave the settings and the application
+                        // as they are.
+                        if (dialogWindowResult == true)
+                        {
+                            if (oknoCzyszczeniaDanychUstawienUzytkownika.WymaganyRestart)
+                            {
+                                // Restartuj is set before Close so that the closing logic can see
+                                // the restart request.
+                                this.Restartuj = true;
+                                this.Close();
+                            }
+                            return;
+                        }
+                        return;
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Returns false with datetime null when there is no result, its status failed, or the
+        /// document is not found. It returns true only when the document exists, with its creation
+        /// time. It relies on GetOpenedMainForm returning an opened form.
+        /// </summary>
+        private bool PobierzDateDokumentu(out DateTime? datetime)
+        {
+            datetime = null;
+            string packageFormValue = this.PackageFormsContainer.GetPackageFormValue(this.GetOpenedMainForm().Id);
+            DostawcaDrukowProject.Entities.DocumentExistInDeclarationsResult documentExistResult = DostawcaDrukowProject.Helpers.DocumentExistInDeclarationsInformationProvider.GetInformationAboutDocumentExistance(packageFormValue);
+            {
+                if (documentExistResult == null) return false;
+                if (documentExistResult.Status.Success == false) return false;
+                if (documentExistResult.DocumentExist == false) return false;
+                {
+                    datetime = documentExistResult.DocumentCreationDateTime;
+                    return true;
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,284 @@
+using System;
+using System.Collections.Specialized;
+using System.IO;
+using System.Windows;
+using System.Windows.Input;
+using DostawcaDrukowProject.Entities;
+using BraneTor.Entities;
+using BraneTor.Kontrolki.TabPages;
+using BraneTor.Messages.FormsUpToDateOrNonExistent;
+using BraneTor.PackageForms.Controls;
+using DrukProject.Entities.Package;
+using ExceptionExtensionProject;
+using WzoryDrukowPakowanie;
+using WzoryDrukowUstawienia;
+using WzoryDrukowUstawienia.Entities;
+using WzoryDrukowWebService;
+
+namespace BraneTor.Okna
+{
+    public partial class OknoGlowneAplikacja
+    {
+        #region actions
+
+        private void OpenPackage(PackageOpenParams e)
+        {
+            PrzewinDoPoczatku(scrollViewer);
+
+            if (!e.OpeningFromCloud)
+            {
+                if (!SaZmianyPytanieZapiszOrazKontynuacja(Teksty.Pytania.Inne.PytanieDrukCzyZapisacZmianyPrzedOtwarciemDruku, false))
+                    return;
+
+                // Only local opening drops the held package here; a cloud open keeps it until the
+                // new package has loaded.
+                pWMYxDlfjc = null;
+            }
+
+            var path = string.Empty;
+
+            try
+            {
+                Mouse.OverrideCursor = Cursors.Wait;
+
+                if (string.IsNullOrWhiteSpace(e.Sciezka))
+                    e.Sciezka = WybierzPlikDruku();
+
+                // The file dialog may be cancelled, leaving the path empty, which ends the open
+                // quietly.
+                if (string.IsNullOrEmpty(e.Sciezka))
+                    return;
+
+                if (PlikJestJuzOtwarty(e.Sciezka, false, e.OpeningFromCloud, pWMYxDlfjc))
+                    return;
+
+                if (!SprawdzDostepDoPliku(e.Sciezka))
+                    return;
+
+                // DiFYEnegmP is set only for a path that exists on disk.
+                if (File.Exists(e.Sciezka))
+                    DiFYEnegmP = Path.GetDirectoryName(e.Sciezka);
+
+                // The current document is closed only after the new path passed every check, so a
+                // cancel keeps it open.
+                ZamknijDruk(false, e.WymusZamkniecie, false);
+
+                // A new GUID folder per open keeps packages from unpacking into each other's
+                // files.
+                var tempFilePath = System.IO.Path.Combine(Ustawienia.SciezkaTymczasowa, Guid.NewGuid().ToString());
+                path = tempFilePath;
+
+                // Any failure from this point on goes through ClearTempDir, which deletes this
+                // folder.
+                var statusDeserializacji = new Pakowanie(Ustawienia.KluczPakowania).Rozpakuj(e.Sciezka, path);
+
+                if (!statusDeserializacji.Success)
+                {
+                    PokazNotyfikacje(statusDeserializacji.Message, statusDeserializacji.Details, this);
+                    return;
+                }
+
+                DodajDoOstatnioOtwieranych(e.Sciezka, e.OpeningFromCloud);
+
+                if (!PrzygotujPakiet(path, e.Sciezka, e.OpeningFromCloud, e.CloudInfo))
+                    return;
+
+                if (!SprawdzZawartoscPakietu(path))
+                    return;
+
+                // The monitor is stopped before CurrentPackage is replaced and restarted with the
+                // new package and provider.
+                kFqYYWLHOo.StopMonitor();
+
+                // Detach from the old package so its collection changes no longer reach this
+                // window.
+                if (CurrentPackage != null)
+                    CurrentPackage.PackageFormsCollectionHasChanged -= CurrentPackageOnPackageFormsCollectionHasChanged;
+
+                CurrentPackage = Package.ToObject(e.Sciezka, path);
+                CurrentPackage.PackageFormsCollectionHasChanged += CurrentPackageOnPackageFormsCollectionHasChanged;
+
+                vagY2cuMxn = new FormsUpToDateOrNonExistentViewModelsRegistry(messageFormIsOutOfDateOrNonExistent, CurrentPackage, DrukiWebServiceConnectionProxy.Instance);
+                DostawcaDrukow = new DostawcaDrukowDruki.Entities.DostawcaDrukowDruki(CurrentPackage, warstwaKontrolkiDruku, S2NY0jDuoG.AplikacjaJestKomercyjnaAktywna, CurrentPackage.GrupaDruku, zoQYuATDHE);
+                kFqYYWLHOo.StartMonitor(CurrentPackage, DostawcaDrukow);
+
+                var packageFormsUpToDateInfo = GetPackageFormsUpToDateInfo(CurrentPackage, DostawcaDrukow);
+                var pierwszyFormularz = CurrentPackage.GetFirstForm();
+
+                if (!e.ZachowajStroneStartowa)
+                    UkryjStroneStartowa();
+
+                // The first form must be opened before attachment auto-sorting is copied to the
+                // package from it.
+                var druk = (OtwartyDruk)DostawcaDrukow.OtworzDokument(pierwszyFormularz.Id);
+                CurrentPackage.AutosortowanieZalacznikow = druk.Druk.AutosortowanieZalacznikow;
+
+                PackageFormsExpander.ShowPackageForms(packageFormsContainer, CurrentPackage, eIPYjQ04uV);
+                borderMenuDocument.Visibility = Visibility.Visible;
+
+                try
+                {
+                    var aktywacjaAplikacjiInfoToAdd = S2NY0jDuoG;
+                    var package = CurrentPackage;
+                    if (package != null)
+                    {
+                        package.AddInformationAboutOpeningLicence(aktywacjaAplikacjiInfoToAdd?.Serialize());
+                    }
+
+                    // Saved data is loaded only when a licence key is present.
+                    if (CurrentPackage != null && S2NY0jDuoG != null && !string.IsNullOrEmpty(S2NY0jDuoG.Klucz) && DostawcaDrukow != null)
+                    {
+                        var statusWczytania = DostawcaDrukow.WczytajDane();
+                        // Cleared only after a successful call; the catch below sets it when
+                        // loading throws.
+                        DostawcaDrukow.PackageFailedToDeserialize = false;
+
+                        if (!statusWczytania.Success)
+                            PokazNotyfikacje(statusWczytania.Message, statusWczytania.Details, this);
+                    }
+                }
+                catch (Exception ex)
+                {
+                    if (DostawcaDrukow != null)
+                        DostawcaDrukow.PackageFailedToDeserialize = true;
+
+                    WPFMessages.Error.Show(Teksty.Bledy.Inne.BladOtwieranieDruku, ex.ErrorInfo(), this);
+                }
+
+                // Reached both when the load above threw and when the provider was never created,
+                // so the window is closed instead of showing a half-loaded package.
+                if (DostawcaDrukow == null || DostawcaDrukow.PackageFailedToDeserialize)
+                {
+                    ClearTempDir(path);
+                    return;
+                }
+
+                hbCYFbHUQn.UstawieniaPodgladuWydruku = new UstawieniaPodgladuWydruku(eIPYjQ04uV.UstawieniaDrukowanie, S2NY0jDuoG.AplikacjaJestKomercyjnaAktywna);
+                AktualizujListeDokumentow();
+                AktualizujPodgladWydruku();
+                AktualizujStanPolecen();
+                OtworzFormularz(pierwszyFormularz, true);
+                // The wait cursor is set again because opening the first form can reset it; the
+                // finally block clears it.
+                Mouse.OverrideCursor = Cursors.Wait;
+
+                if (!packageFormsUpToDateInfo.IsUpToDate || packageFormsUpToDateInfo.ShowMessage)
+                    UstawWidocznoscKomunikatuAktualnosci(false);
+
+                UstawTrybChmury(e.OpeningFromCloud);
+                PrzewinDoPoczatku(scrollViewer);
+
+                // The previous package is cleaned only after the new one has opened, so a failed
+                // open leaves it untouched.
+                if (!e.OpeningFromCloud && pWMYxDlfjc != null)
+                {
+                    pWMYxDlfjc.CleanPackage();
+                    pWMYxDlfjc = null;
+                }
+
+                OdswiezTytulOkna();
+            }
+            catch (ArgumentException ex)
+            {
+                WPFMessages.Error.Show(ex.Message, this);
+
+                ClearTempDir(path);
+            }
+            catch (Exception ex)
+            {
+                PokazNotyfikacje(Teksty.Bledy.Inne.BladOtwieranieDruku, ex.ErrorInfo(), this);
+
+                ClearTempDir(path);
+            }
+            finally
+            {
+                Mouse.OverrideCursor = null;
+                
+                // Runs on every exit, including early returns, so the recent-files list on the
+                // start page stays current.
+                StartPageReloadLastOpened();
+            }
+        }
+
+        /// <summary>
+        /// Returns IsUpToDate false for a null package, a package without package forms, or when
+        /// updates may not be checked now.
+        /// </summary>
+        private PackageFormsUpToDateInfo GetPackageFormsUpToDateInfo(Package package, DostawcaDrukowDruki.Entities.DostawcaDrukowDruki dostawcaDrukow)
+        {
+            var result = new PackageFormsUpToDateInfo();
+            result.IsUpToDate = false;
+
+            if (package == null)
+                return result;
+
+            if (!package.ContainsPackageForms)
+                return result;
+
+            if (r19YK9UyxK)
+                return result;
+
+            if (!VRNYCu42Na.CzyMoznaSprawdzicAktualizacje(package, false))
+                return result;
+
+            GaHYBwRY61.CheckUpdateInBackground(package, dostawcaDrukow, !eIPYjQ04uV.Ogolne.TurnOffAutoApplyPackageFormsUpdate);
+
+            // The flag is read again after the background check is started; IsUpToDate becomes
+            // true only if it is set by then.
+            if (!r19YK9UyxK)
+                return result;
+
+            result.IsUpToDate = true;
+
+            return result;
+        }
+
+        /// <summary>
+        /// Deletes the unpacked folder, cleans the held package if there is one, then closes the
+        /// whole window, not only the document.
+        /// </summary>
+        private void ClearTempDir(string path)
+        {
+            UsunKatalogTymczasowy(path);
+
+            if (pWMYxDlfjc != null)
+                pWMYxDlfjc.CleanPackage();
+
+            Close();
+        }
+
+        private void CurrentPackageOnPackageFormsCollectionHasChanged(object sender, NotifyCollectionChangedEventArgs e)
+        {
+            DokumentDoWydrukuWyczysc();
+
+            if (e.OldItems != null)
+            {
+                foreach (var removedItem in e.OldItems)
+                {
+                    var packageForm = (PackageForm)removedItem;
+
+                    // Move events still list the moved form in OldItems, but the form stays in the
+                    // package, so its tab is left open and only reordered below.
+                    if (e.Action != NotifyCollectionChangedAction.Move) //operacji przesuniecia bloku nie chcemy obslugiwac, bo ona nie posiada rzeczywistego odwolania do elementow listy
+                        ZamknijZakladke((BraneTorCloseableTabItem)zakladki.GetTabForPackageForm(packageForm.Id), true);
+                }
+            }
+
+            // A Reset with no item lists skips the rebuild and only refreshes the preview and
+            // commands.
+            if (e.OldItems != null || e.NewItems != null)
+            {
+                AktualizujListeDokumentow();
+
+                if (e.Action == NotifyCollectionChangedAction.Move)
+                    ZamienDokumentyJedenZDrugim(e.NewItems[0] as PackageForm, e.OldStartingIndex, e.NewStartingIndex);
+            }
+
+            AktualizujPodgladWydruku();
+            AktualizujStanPolecen();
+        }
+
+        #endregion
+
+    }
+}

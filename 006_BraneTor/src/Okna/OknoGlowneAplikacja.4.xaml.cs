@@ -1,0 +1,368 @@
+using ApplicationUpdateChecker.Interfaces;
+using DrukProject.Entities.Package;
+using DrukProject.Kontrolki;
+using DrukProject.Property;
+using BraneTor.Entities;
+using BraneTor.Enums;
+using BraneTorCloudStorage.Enums;
+using DostawcaDrukowProject.Entities;
+using DostawcaDrukowProject.FormsManager.Reload;
+using DostawcaDrukowProject.Interfaces;
+using FileLockerProject;
+using Nordazo.AktywacjaAplikacji;
+using Nordazo.PackageConverter;
+using System;
+using System.ComponentModel;
+using System.IO;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using Teksty = BraneTor.Teksty;
+using WPFMessages;
+
+namespace BraneTor.Okna
+{
+    /// <summary>
+    /// Logika interakcji dla klasy OknoGlowneAplikacja.xaml
+    /// </summary>
+    public partial class OknoGlowneAplikacja : Window, IPackageFormReloader, IPackageStoreDeclarationId,
+        IAktualizacjaCheckWindow, IActivationProcessWatcher,
+        IPackageFormsProvider, INotifyPropertyChanged
+    {
+        /// <summary>
+        /// Odświeża aktywną zakładkę druku i podpina do niej obsługę zdarzeń
+        /// </summary>
+        /// <param name="e">Otwierany formularz pakietu</param>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void UaktualnijPiknoView(PackageForm e)
+        {
+            if (e == null)
+            {
+                return;
+            }
+
+            try
+            {
+                Mouse.OverrideCursor = Cursors.Wait;
+
+                if (Vm7YhECNjC() != null)
+                {
+                    Vm7YhECNjC().CleanPageView(false);
+                }
+
+                OtwartyDruk otwartyDruk = ((DostawcaDrukow)FaVYH9t3SX()).DrukPobierz(e.IdentyfikatorDruku);
+
+                // A missing form leaves the id as Guid.Empty rather than the previous form's id,
+                // so later lookups never point at a stale form.
+                ODTYNyTNm3 = otwartyDruk?.IdentyfikatorDruku ?? Guid.Empty;
+
+                // The view is checked only after the old page view has been cleaned and the id
+                // updated, so a failed open still leaves no earlier form's page on screen.
+                if (Vm7YhECNjC() == null)
+                {
+                    Error.Show(Teksty.Bledy.Inne.BladOtwieranieDruku, (Window)this);
+                    return;
+                }
+
+                // Each handler is removed before it is added so that re-opening the same tab never
+                // subscribes it twice; a bare += would fire the handler once per earlier open.
+                Vm7YhECNjC().ChcePokazacKomunikatEvent -= jg1JcTH7J0;
+                Vm7YhECNjC().ChcePokazacKomunikatEvent += jg1JcTH7J0;
+                Vm7YhECNjC().ChceSchowacKomunikatEvent -= vlSJlp6Oii;
+                Vm7YhECNjC().ChceSchowacKomunikatEvent += vlSJlp6Oii;
+                Vm7YhECNjC().ChcePokazacKalendarzEvent -= uAfJG8AN43;
+                Vm7YhECNjC().ChcePokazacKalendarzEvent += uAfJG8AN43;
+                M1GMeIKpDcojVYy3Xag(Vm7YhECNjC(), new EventHandler(XE1Jt7WyYm));
+                i3q8rkKxWdQYuj5qthh(Vm7YhECNjC(), new EventHandler(XE1Jt7WyYm));
+                Vm7YhECNjC().ChcePokazacSlownikEvent -= Ma4JH1LVgK;
+                Vm7YhECNjC().ChcePokazacSlownikEvent += Ma4JH1LVgK;
+                Vm7YhECNjC().ChceSchowacSlownikEvent -= hvEJAvv0fR;
+                Vm7YhECNjC().ChceSchowacSlownikEvent += hvEJAvv0fR;
+                Vm7YhECNjC().ChcePokazacSumatorButtonEvent -= OmAJUicNDo;
+                Vm7YhECNjC().ChcePokazacSumatorButtonEvent += OmAJUicNDo;
+                Vm7YhECNjC().ChceSchowacSumatorButtonEvent -= voYJOC48pY;
+                Vm7YhECNjC().ChceSchowacSumatorButtonEvent += voYJOC48pY;
+                Vm7YhECNjC().ChcePokazacSumatorEvent -= qsJJqAc0xF;
+                Vm7YhECNjC().ChcePokazacSumatorEvent += qsJJqAc0xF;
+                Vm7YhECNjC().ChcePokazacListeWielokrotnegoWyboruEvent -= a6AJihuqai;
+                Vm7YhECNjC().ChcePokazacListeWielokrotnegoWyboruEvent += a6AJihuqai;
+                Vm7YhECNjC().ChceSchowacListeWielokrotnegoWyboruEvent -= Dp4JhYrT41;
+                Vm7YhECNjC().ChceSchowacListeWielokrotnegoWyboruEvent += Dp4JhYrT41;
+                Vm7YhECNjC().ZmianaStronyEvent -= ulPJ94Wf35;
+                Vm7YhECNjC().ZmianaStronyEvent += ulPJ94Wf35;
+                AEncEJKsILeoIahAcYW(Vm7YhECNjC(), new EventHandler(PMvJJKJWXY));
+                J7dwOSKJg44iecjrPOX(Vm7YhECNjC(), new EventHandler(PMvJJKJWXY));
+
+                InicjalizujListeStron();
+
+                if (Vm7YhECNjC().CalculationsAreLoaded)
+                {
+                    StatusOperacji.Status status = zUCNbHKA0ypVl9iagpV(Vm7YhECNjC());
+
+                    if (!status.Success)
+                    {
+                        Error.Show(status.Message, status.Details, (Window)this);
+                    }
+                }
+
+                EHnJb6ceEW(cXDnqmKS5rSykSK4jpB(Vm7YhECNjC()), false);
+                wTkJovP01A();
+            }
+            catch (Exception e1)
+            {
+                Error.Show(Teksty.Bledy.Inne.BladOtwieranieDruku, qyak2Gf7u7ncKUSDYg4(e1), this);
+            }
+            finally
+            {
+                // These steps run in finally so that banners, form processing and the cursor are
+                // reset even after an error or the early return above; the null-conditional call
+                // passes null when no view exists.
+                MessageFormIsReadOnly.SetVisibility(Vm7YhECNjC());
+                MessageCalculationsError.SetVisibility(Vm7YhECNjC());
+
+                vagY2cuMxn.ProcessForm(Vm7YhECNjC()?.IdentyfikatorDruku);
+
+                // Clearing the override restores the normal cursor; without it the wait cursor set
+                // at the start would stay on after any exit path.
+                Mouse.OverrideCursor = null;
+            }
+        }
+
+        /// <summary>
+        /// Czyści kontrolki widocznych formularzy pakietu o tych ustawieniach pakietu, które powinny być czyszczone przy otwarciu/starcie nowego dokumentu
+        /// </summary>
+        /// <param name="nowyDokument">Informacja czy przed wyczyszczeniem należy zapytać o zapisanie zmian</param>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal void WyczyscDokument(bool nowyDokument, bool odwolanieIZmianaWersji = false, bool aktualizacjaAplikacji = false)
+        {
+            kFqYYWLHOo.StopMonitor();
+            n61J1T9fUc(scrollViewer);
+
+            bool potwierdzenieZapisu = true;
+
+            if (nowyDokument)
+            {
+                // Only a new document asks about unsaved changes; a false answer cancels the whole
+                // reset and leaves the current document untouched.
+                potwierdzenieZapisu = SaZmianyPytanieZapiszOrazKontynuacja((string)kCqVZBKIcC0wFAcIWQm(), false);
+            }
+
+            if (potwierdzenieZapisu == false)
+            {
+                return;
+            }
+
+            // The extracted package path is read before the document is cleared, because
+            // afterwards the object holding it may no longer be available to remove the folder.
+            string nazwaPlikuTymczasowego = string.Empty;
+            if (kv3YqAfmml() != null)
+            {
+                nazwaPlikuTymczasowego = kv3YqAfmml().PathToExtractedPackage;
+            }
+
+            DokumentDoWydrukuWyczysc();
+
+            if (FaVYH9t3SX() != null)
+            {
+                CN7LOrKfbc8XRaNTrYN(FaVYH9t3SX());
+            }
+
+            Y53J3PTYV8(false);
+
+            tes9XmmTGC(zakladki.GetTabPagesByKind(RodzajZakladki.DRUK));
+
+            // The file name is dropped from the remembered temporary files here so that the later
+            // cleanup does not try to delete it.
+            if (odwolanieIZmianaWersji && pWMYxDlfjc != null)
+            {
+                mcXH4rKKFi36EYjWVSc(pWMYxDlfjc);
+                U4XY7KTcAb.Remove(pWMYxDlfjc.FileName);
+            }
+
+            ODTYNyTNm3 = Guid.Empty;
+            ldKYOq7nFf(null);
+
+            if (vagY2cuMxn != null)
+            {
+                vagY2cuMxn.Clean();
+            }
+            // The field is set to null even when it was already null, so later code sees a
+            // consistent empty state.
+            vagY2cuMxn = null;
+
+            QGnJHWfVJvs8EdSSive(hbCYFbHUQn, null);
+
+            ToggleExtension.WyczyscWszystko();
+            CheckBoxLikeRadioButtonExtensions.WyczyscWszystko();
+
+            ((FileLocker)FileLocker.Instancja).UnlockLockedFiles();
+
+            RSrtxIhsLC(nazwaPlikuTymczasowego);
+            // Remembered temporary files are deleted only during an application update; otherwise
+            // the list is kept for later.
+            UsunPlikiTymczasowe(aktualizacjaAplikacji);
+
+            packageFormsContainer.ClearForms(eIPYjQ04uV);
+            borderMenuDocument.Visibility = Visibility.Collapsed;
+
+            EHnJb6ceEW(0, false);
+            zmD9kxBcia();
+            emptTqlNjY(false);
+            xVItBebNsn();
+        }
+
+        /// <summary>
+        /// Usuwa zapamiętane pliki tymczasowe
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void UsunPlikiTymczasowe(bool aktualizacjaAplikacji)
+        {
+            // Any failure while deleting is swallowed so that closing a document never stops on a
+            // file that cannot be removed.
+            try
+            {
+                if (aktualizacjaAplikacji && U4XY7KTcAb != null && U4XY7KTcAb.Any())
+                {
+                    foreach (string sciezka in U4XY7KTcAb)
+                    {
+                        if (File.Exists(sciezka))
+                        {
+                            Qd6Op5KOgolHxxu97Db(sciezka, true);
+                        }
+                    }
+
+                    // The list is set to null after deletion, so any code that adds to it later
+                    // has to handle null.
+                    U4XY7KTcAb = null;
+                }
+            }
+            catch
+            {
+            }
+        }
+
+        /// <summary>
+        /// Inicjalizuje zawartość ComboBox-a z listą wyboru zakresu drukowanych stron
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void InicjalizujListeStron()
+        {
+            comboNumerStrony.Items.Clear();
+            // The default text selects all pages; it stays in place even when there is no open
+            // form and the list remains empty.
+            comboNumerStrony.Text = "WSZYSTKIE";
+
+            if (Vm7YhECNjC() == null)
+            {
+                return;
+            }
+
+            Int32 liczbaStron = Vm7YhECNjC().Druk.LiczbaStron;
+
+            // Entries are numbered from 1, for example "2 z 5" for the second of five pages; with
+            // zero pages the list stays empty.
+            for (Int32 i = 1; i <= liczbaStron; i++)
+            {
+                comboNumerStrony.Items.Add(new MyItemStringDecimal { Wartosc = i, Tekst = i.ToString() + " " + "z" + " " + Vm7YhECNjC().Druk.LiczbaStron.ToString() });
+            }
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void OtworzPrzekonwertowanyDokument(string sciezkaZrodlowa, string staraNazwaPliku, bool openFromCloud)
+        {
+            Mouse.OverrideCursor = Cursors.Wait;
+
+            string wynikowaSciezka = string.Empty;
+            // Conversion runs before the current document is cleared, but the clearing happens
+            // whether or not conversion succeeds, so a failed conversion still closes the open
+            // document.
+            StatusOperacji.Status status = Converter.Convert(sciezkaZrodlowa, out wynikowaSciezka);
+
+            // Passing false for a new document skips the save question, so unsaved changes in the
+            // open document are discarded here.
+            WyczyscDokument(false, false, false);
+
+            if (!status.Success)
+            {
+                Error.Show(Teksty.PackageForms.ErrorConvertingFileFormat(status.Message), status.Details, this);
+                return;
+            }
+
+            if (TCiY5Wbp3V)
+            {
+                // The cloud entry is passed only when opening from the cloud; otherwise null is
+                // passed.
+                status = CPCvaNKCdVtPKVsHSJG(wynikowaSciezka, staraNazwaPliku, openFromCloud ? pWMYxDlfjc : null, ApplicationsUsingCloud.BraneTor);
+
+                if (!status.Success)
+                {
+                    Error.Show(Teksty.PackageForms.ErrorConvertingFileFormat(status.Message), (Window)this);
+                    return;
+                }
+
+                try
+                {
+                    // The source file is registered with the locker before deletion so that its
+                    // lock is not reported as an error; deletion failures are ignored.
+                    if (File.Exists(sciezkaZrodlowa))
+                    {
+                        FileLocker.Instancja.LockingFileWillBeProcessed(sciezkaZrodlowa);
+                        Qd6Op5KOgolHxxu97Db(sciezkaZrodlowa, true);
+                    }
+                }
+                catch { }
+
+                // The package is reopened under the old name and marked as a recent conversion, so
+                // it is not converted again.
+                nZUthjZ2tN(new PackageOpenParams { Sciezka = staraNazwaPliku, TryingToOpenRecentlyConvertedFile = true, OpeningFromCloud = openFromCloud });
+                return;
+            }
+
+            A7JImXKWeiF8k89Lq7U(gIBWR9Kk70yPanNauW9(), this);
+
+            // Without the branch above, the user picks where to save the converted file;
+            // cancelling leaves the application with no document open.
+            using (System.Windows.Forms.SaveFileDialog dialogZapisu = Ws31OXyPPy(Path.GetFileNameWithoutExtension(staraNazwaPliku)))
+            {
+                if (dialogZapisu.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+                {
+                    if (!string.IsNullOrEmpty(dialogZapisu.FileName))
+                    {
+                        status = TEkhdrKFr0U2aSYjFAE(wynikowaSciezka, dialogZapisu.FileName, false, string.Empty);
+
+                        if (status.Success == true)
+                        {
+                            PackageOpenParams packageOpenParams = new PackageOpenParams();
+                            packageOpenParams.Sciezka = dialogZapisu.FileName;
+                            packageOpenParams.TryingToOpenRecentlyConvertedFile = true;
+                            nZUthjZ2tN(packageOpenParams);
+                        }
+                        else
+                        {
+                            Error.Show(Teksty.PackageForms.ErrorConvertingFileFormat(status.Message), (Window)this);
+                        }
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Ustawia informację o wersji otwartego formularza
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void UstawWersjeOtwartegoFormularza()
+        {
+            if (Vm7YhECNjC() != null && Vm7YhECNjC().Druk != null)
+            {
+                // The opening parenthesis is not closed in this string.
+                OpenedFormVersionInfo = "(wersja formularza: " + Vm7YhECNjC().Druk.WersjaPakietuNordazo;
+            }
+            else
+            {
+                OpenedFormVersionInfo = string.Empty;
+            }
+        }
+    }
+}

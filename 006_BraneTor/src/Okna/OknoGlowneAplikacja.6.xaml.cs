@@ -1,0 +1,454 @@
+#region Using
+using System;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.IO;
+using System.Reflection;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using ApplicationUpdateChecker.Interfaces;
+using DostawcaDrukowProject.FormsManager.Reload;
+using DostawcaDrukowProject.Interfaces;
+using DrukProject.Enums;
+using Nordazo.AktywacjaAplikacji;
+using Nordazo.AktywacjaAplikacji.Enums;
+using KonfiguracjaUzytkownikaProjekt;
+using WPFMessages;
+using WPFMessages.Enums;
+using WPFMessages.Windows;
+
+using ControlTools = BraneTor.ControlManagementTools.ControlTools;
+#endregion
+
+namespace BraneTor.Okna
+{
+    public partial class OknoGlowneAplikacja : Window, IPackageFormReloader, IPackageStoreDeclarationId, IAktualizacjaCheckWindow, IActivationProcessWatcher, IPackageFormsProvider, INotifyPropertyChanged
+    {
+        #region ComboBoxItem_SelectionChanged
+
+        private void ComboBoxItem_SelectionChanged(object sender, EventArgs e)
+        {
+            if (sender is ListBox lb)
+            {
+                // An empty selection is put back on the first item.
+                if (lb.SelectedIndex < 0)
+                    lb.SelectedIndex = 0;
+            }
+            else if (sender is ComboBox cb)
+            {
+                if (cb.SelectedIndex < 0)
+                    ControlTools.IndexSelectionChanged(cb, 0);
+            }
+        }
+
+        #endregion ComboBoxItem_SelectionChanged
+
+        #region GlownePosTextBox_OnKeyDown
+
+        private void GlownePosTextBox_OnKeyDown(object sender, KeyEventArgs e)
+        {
+            // Without an active form view, the key is left to its default handling.
+            if (AktywnyWidokDruku() == null)
+                return;
+
+            if (e.Key == Key.Tab || e.Key == Key.Return)
+            {
+                // Marked handled so that Tab and Return move between form fields instead of doing
+                // their default action.
+                e.Handled = true;
+
+                if (Keyboard.Modifiers.HasFlag(ModifierKeys.Shift))
+                {
+                    AktywnyWidokDruku().KontrolkaByTabOrder(null, KierunekPrzechodzenia.Poprzedni, string.Empty);
+                }
+                else
+                    AktywnyWidokDruku().KontrolkaByTabOrder(null, KierunekPrzechodzenia.Nastepny, string.Empty);
+            }
+        }
+
+        #endregion GlownePosTextBox_OnKeyDown
+
+        #region OknoGlowneAplikacja_OnClosing
+
+        private void OknoGlowneAplikacja_OnClosing(object sender, CancelEventArgs e)
+        {
+            bool czy_zamknac = true;
+
+            ResponseEnum odpowiedz = (sender as MessageWindow).Response.ResponseEnum;
+
+            // NO closes without saving, YES closes only when saving succeeds, and CANCEL keeps the
+            // window open.
+            if (odpowiedz == ResponseEnum.YES)
+            {
+                if (!ZapiszZmiany(false, false, pWMYxDlfjc != null))
+                    czy_zamknac = false;
+            }
+            else if (odpowiedz == ResponseEnum.CANCEL)
+            {
+                czy_zamknac = false;
+            }
+
+            e.Cancel = !czy_zamknac;
+        }
+
+        #endregion OknoGlowneAplikacja_OnClosing
+
+        #region Window_OnClosing
+
+        private void Window_OnClosing(object sender, CancelEventArgs e)
+        {
+            // The closing flag is raised before any question is asked. The finally block lowers it
+            // again only when the close is cancelled, so once the window really closes the flag
+            // stays set.
+            UstawTrwaZamykanie(true);
+
+            bool czy_kontynuowac = true;
+
+            try
+            {
+                #region Restartuj
+
+                if (Restartuj)
+                {
+                    // d34Yk8gT7Z is set together with Restartuj only after a licence extension,
+                    // and in that case the notice about needing a restart is not shown.
+                    if (!d34Yk8gT7Z)
+                    {
+                        MessageTools.ShowInformationMessage(Teksty.Informacje.Inne.InformacjaAplikacjaZmianyWymagajaPonownegoUruchomienia, this);
+                    }
+
+                    czy_kontynuowac = SaZmianyPytanieZapiszOrazKontynuacjaZamykanieProgramu(Teksty.Pytania.Inne.PytanieDrukCzyZapisacZmianyPrzedZamknieciemAplikacji, false);
+                }
+                else
+                {
+                    czy_kontynuowac = SaZmianyPytanieZapiszOrazKontynuacja(Teksty.Pytania.ZamknięcieOkna.ZamknąćProgram, false);
+                }
+
+                #endregion Restartuj
+
+                if (!czy_kontynuowac)
+                    e.Cancel = true;
+
+                if (e.Cancel)
+                    return;
+
+                if (g7XYZZm6QX != null)
+                {
+                    g7XYZZm6QX.ClearAllWindows();
+                }
+
+                if (UHgYX76Ihc != null)
+                {
+                    UHgYX76Ihc.CleanTempLocations();
+                }
+
+                if (SDLYVdVbRd != null)
+                {
+                    SDLYVdVbRd.Loaded -= OknoInformacyjne_Loaded;
+                    SDLYVdVbRd.Closed -= OknoInformacyjne_Closed;
+                }
+
+                if (eIPYjQ04uV != null)
+                {
+                    #region Katalog
+
+                    // The folder is stored only when it is non-empty and the configuration accepts
+                    // it.
+                    if (!string.IsNullOrEmpty(DiFYEnegmP) && KonfiguracjaUzytkownika.CzyZarejestrowacOstatnioZapisanyOtwartyKatalog(DiFYEnegmP))
+                    {
+                        eIPYjQ04uV.OstatnioZapisywanyOtwieranyKatalog = DiFYEnegmP;
+                    }
+
+                    #endregion Katalog
+
+                    eIPYjQ04uV.WersjaProgramu = Assembly.GetExecutingAssembly().GetName().Version.ToString();
+
+                    #region Okno
+
+                    // A minimised window keeps the last stored size and state instead of
+                    // overwriting them.
+                    if (WindowState != WindowState.Minimized)
+                    {
+                        eIPYjQ04uV.KonfiguracjaOkna.IsMaximized = WindowState == WindowState.Maximized;
+                        eIPYjQ04uV.KonfiguracjaOkna.Height = Height;
+                        eIPYjQ04uV.KonfiguracjaOkna.Width = Width;
+                    }
+
+                    #endregion Okno
+
+                    eIPYjQ04uV.Zapisz();
+                }
+
+                ZwolnijZasoby(ZasobyDostawcyDrukow);
+
+                WyczyscZasobyOkna(false, pWMYxDlfjc != null, true);
+
+                // The new process starts only after settings are saved and resources released, so
+                // it reads the stored configuration.
+                if (Restartuj)
+                {
+                    Process.Start(Application.ResourceAssembly.Location);
+                }
+            }
+            finally
+            {
+                // This also runs after the early return below, so a refused close always clears
+                // the flag.
+                if (e.Cancel)
+                {
+                    UstawTrwaZamykanie(false);
+                }
+            }
+        }
+
+        #endregion Window_OnClosing
+
+        #region WidokButton_OnClick
+
+        private void WidokButton_OnClick(object sender, RoutedEventArgs e)
+        {
+            PrzejdzDoStrony(1, false);
+        }
+
+        #endregion WidokButton_OnClick
+
+        #region WidokButtonLeft_OnClick
+
+        private void WidokButtonLeft_OnClick(object sender, RoutedEventArgs e)
+        {
+            PrzejdzDoStrony(AktywnyWidokDruku().AktualnaStronaNumer - 1, false);
+        }
+
+        #endregion WidokButtonLeft_OnClick
+
+        #region WidokButtonRight_OnClick
+
+        private void WidokButtonRight_OnClick(object sender, RoutedEventArgs e)
+        {
+            PrzejdzDoStrony((AktywnyWidokDruku().AktualnaStronaNumer + 1), false);
+        }
+
+        #endregion WidokButtonRight_OnClick
+
+        #region WidokButtonLastPage_OnClick
+
+        private void WidokButtonLastPage_OnClick(object sender, RoutedEventArgs e)
+        {
+            // Pages are numbered from 1 to LiczbaStron.
+            PrzejdzDoStrony(AktywnyWidokDruku().Druk.LiczbaStron, false);
+        }
+
+        #endregion WidokButtonLastPage_OnClick
+
+        #region CzyAktualizowacLicencje()
+
+        private bool CzyAktualizowacLicencje(int idKonta, LicenseWarning scenariuszAktywacjiLicencjiApiWeb)
+        {
+            var status = AktywacjaMechanizmy.GetLicenseForAutoExtension(idKonta, Properties.Settings.Default.IdAplikacja, out var licencja);
+
+            if (!status.Success || licencja == null)
+            {
+                return false;
+            }
+
+            // Extend only when the fetched licence ends strictly later than the current one. An
+            // equal or earlier end date leaves nothing to apply.
+            if (licencja.DataDo <= S2NY0jDuoG.DataDo)
+            {
+                return false;
+            }
+
+            BraneTor.Okna.Aktywacja.OknoAktywacjaAplikacji okno_aktywacji_aplikacji = new BraneTor.Okna.Aktywacja.OknoAktywacjaAplikacji(BraneTor.Enums.TrybOknoAktywacja.REJESTRACJA_I_AKTYWACJA, BraneTor.Enums.ActivationWindowOpeningMode.EXTEND_LICENSE, S2NY0jDuoG, this, scenariuszAktywacjiLicencjiApiWeb, licencja)
+            {
+                Owner = this
+            };
+
+            var result = okno_aktywacji_aplikacji.ShowDialog();
+
+            // ShowDialog returns a nullable result, and null is treated as not confirmed.
+            if (result ?? false)
+            {
+                // Close() raises Window_OnClosing, and because Restartuj is set there, that
+                // handler asks about saving and then starts the program again.
+                Restartuj = true;
+                d34Yk8gT7Z = true;
+                Close();
+
+                return true;
+            }
+
+            return false;
+        }
+
+        #endregion CzyAktualizowacLicencje()
+
+        #region CzyLicencjaMozeBycPrzedluzona()
+
+        private bool CzyLicencjaMozeBycPrzedluzona()
+        {
+            // Remaining days are rounded up before the strict comparison, e.g. 2.3 becomes 3 and
+            // an expired -4.5 becomes -4.
+            return (int)Math.Ceiling(S2NY0jDuoG.DaysToActivationExpirationDate()) < UstawieniaProgram.DaysToCheckIfLicenseCanBeExtendedAfterItExpiration;
+        }
+
+        #endregion CzyLicencjaMozeBycPrzedluzona()
+
+        #region CzyProcesujProcedureAutomatycznegoPrzedluzenia()
+
+        private bool CzyProcesujProcedureAutomatycznegoPrzedluzenia(bool sprawdzRokKolejny)
+        {
+            // Automatic extension is only tried during program start-up, because the caller passes
+            // its start-up flag here. Any other call returns false.
+            if (sprawdzRokKolejny)
+            {
+                if (eIPYjQ04uV != null && ((UstawieniaOgolne)eIPYjQ04uV.KonfiguracjaOkna).TurnOffLicenseAutoExtension)
+                {
+                    return false;
+                }
+
+                return CzyLicencjaMozeBycPrzedluzona();
+            }
+
+            return false;
+        }
+
+        #endregion CzyProcesujProcedureAutomatycznegoPrzedluzenia()
+
+        #region CzyWyswietlicKontrolkePrzypomnieniaOAktywacji
+
+        private bool CzyWyswietlicKontrolkePrzypomnieniaOAktywacji(bool inicjunieProgramu)
+        {
+            int idKonta = WnVY15whUF.AktywacjaIdNordazoAccount;
+
+            // A missing account is handled this way only at start-up. Otherwise the checks below
+            // continue with the non-positive id.
+            if (idKonta <= 0 && inicjunieProgramu)
+            {
+                return ObsluzBrakKontaUzytkownika();
+            }
+
+            var scenariuszAktywacjiLicencjiApiWeb = new LicenseWarning();
+
+            if (S2NY0jDuoG == null || S2NY0jDuoG.TypLicencji != 2)
+            {
+                return false;
+            }
+
+            double poziomyczas = S2NY0jDuoG.DniDoKonca;
+
+            // Rounded up, e.g. 5.2 days gives 6. A fraction such as 0.4 gives 1 and also marks the
+            // last day.
+            int liczbaDni = (int)Math.Ceiling(poziomyczas);
+
+            bool czyLastDay = poziomyczas > 0d && poziomyczas < 1d;
+
+            // At start-up, nothing is shown while more days remain than the first reminder
+            // threshold.
+            if (inicjunieProgramu && liczbaDni > UstawieniaProgram.PrzypomnieniePierwszeKoniecAbonamentu)
+            {
+                return false;
+            }
+
+            if (CzyProcesujProcedureAutomatycznegoPrzedluzenia(inicjunieProgramu) && CzyAktualizowacLicencje(idKonta, scenariuszAktywacjiLicencjiApiWeb))
+            {
+                return true;
+            }
+
+            int ostatnie_wyswietlenie = WnVY15whUF.AktywacjaLiczbaDniDoKonca;
+
+            // At start-up, the reminder is skipped unless the day count has dropped since it was
+            // last shown. Zero means it was never recorded.
+            if (ostatnie_wyswietlenie != 0 && liczbaDni >= ostatnie_wyswietlenie && inicjunieProgramu)
+            {
+                return false;
+            }
+
+            scenariuszAktywacjiLicencjiApiWeb.DaysCount = liczbaDni;
+            scenariuszAktywacjiLicencjiApiWeb.LastDay = czyLastDay;
+            scenariuszAktywacjiLicencjiApiWeb.ExpirationDate = S2NY0jDuoG.ActivationEndDate();
+            scenariuszAktywacjiLicencjiApiWeb.WarningOnStartup = inicjunieProgramu;
+            scenariuszAktywacjiLicencjiApiWeb.LicenseSoonExpire = liczbaDni <= UstawieniaProgram.PrzypomnieniePierwszeKoniecAbonamentu;
+
+            // "Remind me later" brings the warning back at most once per calendar day. Only the
+            // date parts are compared.
+            if (S2NY0jDuoG.StanAktywacji == StanAktywacji.AKTYWOWANY && WnVY15whUF.AktywacjaRemindMeLater && WnVY15whUF.AktywacjaDataOstatnieWyswietlenieZblizajacySieKoniec.Date != DateTime.Now.Date)
+            {
+                scenariuszAktywacjiLicencjiApiWeb.LicenseWarningKind = LicenseWarningKind.AUTO_TURN_OFF;
+                scenariuszAktywacjiLicencjiApiWeb.ShowWarning = true;
+            }
+            else if (!inicjunieProgramu)
+            {
+                scenariuszAktywacjiLicencjiApiWeb.LicenseWarningKind = S2NY0jDuoG.StanAktywacji == StanAktywacji.AKTYWOWANY ? LicenseWarningKind.AUTO_TURN_OFF : LicenseWarningKind.AUTO_SCENARIO;
+                scenariuszAktywacjiLicencjiApiWeb.ShowWarning = true;
+            }
+            else if (S2NY0jDuoG.StanAktywacji == StanAktywacji.DEMO && liczbaDni <= 0)
+            {
+                scenariuszAktywacjiLicencjiApiWeb.LicenseWarningKind = LicenseWarningKind.AUTO_SCENARIO;
+                scenariuszAktywacjiLicencjiApiWeb.ShowWarning = true;
+            }
+
+            // At start-up, an activated licence without "remind me later", or a demo with days
+            // still left, produces no warning.
+            if (!scenariuszAktywacjiLicencjiApiWeb.ShowWarning)
+            {
+                return false;
+            }
+
+            var okno_aktywacji_aplikacji =
+                new BraneTor.Okna.Aktywacja.OknoAktywacjaAplikacji(BraneTor.Enums.TrybOknoAktywacja.REJESTRACJA_I_AKTYWACJA, scenariuszAktywacjiLicencjiApiWeb.LicenseWarningKind == LicenseWarningKind.AUTO_SCENARIO ? BraneTor.Enums.ActivationWindowOpeningMode.EXTEND_LICENSE : BraneTor.Enums.ActivationWindowOpeningMode.UPDATE_APPLICATION, S2NY0jDuoG, this, scenariuszAktywacjiLicencjiApiWeb, null)
+                {
+                    Owner = this
+                };
+
+            var result = okno_aktywacji_aplikacji.ShowDialog();
+
+            if (result ?? false)
+            {
+                Restartuj = true;
+
+                Close();
+
+                return true;
+            }
+
+            // Only start-up showings are recorded, so opening the window at other times does not
+            // change the start-up throttling above.
+            if (inicjunieProgramu)
+            {
+                WnVY15whUF.AktywacjaRemindMeLater = okno_aktywacji_aplikacji.RemindMeLater;
+
+                WnVY15whUF.AktywacjaDataOstatnieWyswietlenieZblizajacySieKoniec = DateTime.Now;
+
+                WnVY15whUF.AktywacjaLiczbaDniDoKonca = liczbaDni;
+            }
+
+            // True means the window was shown, even if it was dismissed.
+            return true;
+        }
+
+        #endregion CzyWyswietlicKontrolkePrzypomnieniaOAktywacji
+
+        #region UsunKatalogTymczasowy()
+
+        private void UsunKatalogTymczasowy(string katalog)
+        {
+            try
+            {
+                if (string.IsNullOrEmpty(katalog)) return;
+
+                // Only folders inside the system temp path are removed, recursively. Any failure
+                // is ignored so the caller keeps going.
+                if (CzyKatalogWewnatrz(katalog, Path.GetTempPath()) && Directory.Exists(katalog))
+                {
+                    Directory.Delete(katalog, true);
+                }
+            }
+            catch (Exception)
+            {
+            }
+        }
+
+        #endregion UsunKatalogTymczasowy()
+    }
+}

@@ -1,0 +1,136 @@
+#region Namespace importations
+using System;
+using System.IO;
+using System.Linq;
+
+using StatusOperacji;
+
+using DrukProject.Entities.Package;
+using DrukProject.Import;
+using DrukProject.Interfejsy;
+
+using DostawcaDrukowProject.FormsManager.Texts;
+using DostawcaDrukowProject.FormsManager.Update;
+
+using WzoryDrukowMechanizmy.Loggers;
+
+using WPFMessages.Windows;
+#endregion
+
+namespace BraneTor.Okna
+{
+    public partial class OknoGlowneAplikacja
+    {
+        private bool packageFormsUpdatesWaiting = false;
+
+        /// <summary>
+        /// Runs as async void, so a caller cannot await it, and any exception thrown after the try
+        /// block ends up on the UI synchronization context. Only the attach and copy steps are
+        /// wrapped.
+        /// </summary>
+        private async void AttachRelatedFormsAndCheckForUpdates(bool copyDataFromPackageForms, Package package, IGeneralFormsContainerRelatedElement relatedElement, PackageForm packageForm, bool checkAllPackageForms, MessageWindow progressWindow, MessageWindow messageWindow, TextBlockStatusLogger statusLogger)
+        {
+            PackageForm attachedForm = null;
+            PackageUpdateInfo updateInfo = null;
+
+            try
+            {
+                if (copyDataFromPackageForms)
+                {
+                    foreach (PackageForm sourceForm in package.GetPackageForms())
+                    {
+                        // Once an error has been logged, the remaining source forms are skipped
+                        // instead of breaking out, so the loop still ends normally and the error
+                        // check below stops before the update step.
+                        if (statusLogger.ThereWasError)
+                            continue;
+
+                        attachedForm = await formsManager.AttachRelatedFormAsync(relatedElement, packageForm, GetPackage(), GetDostawcaDrukow(), statusLogger, aktywacjaInfo.AplikacjaJestKomercyjna);
+                        // The attached form is closed before its extracted configuration file is
+                        // written by the copy, and recalculation is requested through
+                        // CalculationsNeedToBeLoaded rather than by reopening it.
+                        formsManager.PackageFormClose(this, attachedForm);
+
+                        statusLogger.Log(true, FormsManagerTexts.CopyingDataBetweenFormsInProgress);
+                        Status copyStatus = formsManager.CopyDataBetweenForms(GetDostawcaDrukow(), Path.Combine(package.GetPathToExtractedFormFolder(sourceForm), WzoryDrukowUstawienia.Ustawienia.PlikKonfiguracyjny), Path.Combine(GetPackage().GetPathToExtractedFormFolder(attachedForm), WzoryDrukowUstawienia.Ustawienia.PlikKonfiguracyjny), aktywacjaInfo.AplikacjaJestKomercyjna, new ParametryPrzenoszeniaDanych { CelPrzenoszenia = CelPrzenoszeniaDanych.PrzeniesienieDanychNaPodgladJednegoDruku });
+                        if (copyStatus.Success)
+                        {
+                            statusLogger.Log(true, FormsManagerTexts.CopyingDataBetweenFormsHasFinished);
+                            attachedForm.CalculationsNeedToBeLoaded = true;
+                            attachedForm.PackAllFiles = true;
+                            attachedForm.UserFriendlyName = sourceForm.UserFriendlyName;
+                            attachedForm.DontShowFillInExamplesNotification = sourceForm.DontShowFillInExamplesNotification;
+                            // Every form is recalculated after each successful copy, so with N
+                            // source forms the recalculation runs N times.
+                            GetDostawcaDrukow().PrzeliczWszystkieDruki();
+                        }
+                        else
+                        {
+                            if (attachedForm != null)
+                            {
+                                // On a failed copy the new form is detached again, leaving the
+                                // package without a half-filled form.
+                                await formsManager.DetachPackageFormAsync(attachedForm, packageForm, statusLogger);
+                            }
+                            statusLogger.Log(false, copyStatus.Message, copyStatus.Details);
+                        }
+                    }
+                }
+                else
+                {
+                    attachedForm = await formsManager.AttachRelatedFormAsync(relatedElement, packageForm, GetPackage(), GetDostawcaDrukow(), statusLogger, aktywacjaInfo.AplikacjaJestKomercyjna);
+                }
+                // Set on both the normal and the exception path so the progress window can be
+                // closed whatever happened.
+                progressWindow.AllowToClose = true;
+            }
+            catch (Exception ex)
+            {
+                progressWindow.AllowToClose = true;
+                statusLogger.Log(false, ex.Message);
+            }
+
+            if (statusLogger.ThereWasError)
+            {
+                statusLogger.Log(false, BraneTor.Teksty.PackageForms.AttachingFormFinishedWithErrors);
+                return;
+            }
+
+            updateInfo = await packageUpdater.ActionToCheckForUpdateInForeground(GetPackage(), checkAllPackageForms, statusLogger);
+            if (updateInfo?.UpdateInfoCollection?.Any() == true)
+            {
+                if (!((KonfiguracjaUzytkownikaProjekt.UstawieniaOgolne)konfiguracjaUzytkownika.Ogolne).TurnOffAutoApplyPackageFormsUpdate)
+                {
+                    // Dropped from topmost so that windows raised while the update is applied are
+                    // not hidden behind it.
+                    progressWindow.Topmost = false;
+                    await packageUpdater.ApplyUpdateInfoWithoutWindow(GetPackage(), GetDostawcaDrukow(), updateInfo, statusLogger);
+                }
+                else
+                {
+                    // With auto-apply turned off, found updates are only flagged here for later
+                    // handling.
+                    packageFormsUpdatesWaiting = true;
+                }
+            }
+
+            if (!((KonfiguracjaUzytkownikaProjekt.UstawieniaOgolne)konfiguracjaUzytkownika.Ogolne).TurnOffLogView)
+            {
+                if (updateInfo.UpdateInfoCollection == null || !updateInfo.UpdateInfoCollection.Any())
+                {
+                    statusLogger.Log(true, BraneTor.Teksty.PackageForms.UpdateInfoNoUpdatesAvailable);
+                }
+            }
+
+            // The message window stays open when a warning was logged, so the user can still read
+            // the log.
+            if (!statusLogger.ThereWasWarning)
+            {
+                if (messageWindow != null)
+                {
+                    messageWindow.Close();
+                }
+            }
+        }
+    }
+}

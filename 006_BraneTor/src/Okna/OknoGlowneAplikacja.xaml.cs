@@ -1,0 +1,486 @@
+#region
+
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using ApplicationUpdateChecker.Interfaces;
+using BazaKontrahentowProject.DatabaseUpdater;
+using ClassExtensionProject;
+using PelraVia.FinancialStatement.Tools.ConversionManager;
+using PelraVia.Jpk.Tools.ConversionManager;
+using DesignerCanvasProject;
+using DostawcaDrukowProject.FormsManager;
+using DostawcaDrukowProject.FormsManager.Reload;
+using DostawcaDrukowProject.Interfaces;
+using DostawcaDrukowProject.Saving;
+using BraneTor.ApplicationLogin;
+using BraneTor.Kontrolki.TabPages;
+using BraneTor.Messages.FillInExamples.Controls;
+using BraneTor.Messages.FormsUpToDateOrNonExistent;
+using BraneTor.Messages.FormsUpToDateOrNonExistent.Views;
+using BraneTor.PackageForms.Controls;
+using BraneTor.PackageForms.Updating;
+using BraneTor.Rejestr;
+using BraneTorCloudStorage.Entities;
+using BraneTorSumator.Views;
+using Nordazo.AktywacjaAplikacji;
+using Nordazo.AktywacjaAplikacji.AktywacjaWebService;
+using Nordazo.AktywacjaAplikacji.Registry;
+using WpfDropDownButtonNordazo;
+#endregion
+
+namespace BraneTor.Okna
+{
+    /// <inheritdoc cref="IPackageFormReloader"/>
+    /// <inheritdoc cref="IPackageStoreDeclarationId"/>
+    /// <inheritdoc cref="IAktualizacjaCheckWindow"/>
+    /// <inheritdoc cref="IActivationProcessWatcher"/>
+    /// <inheritdoc cref="IPackageFormsProvider"/>
+    /// <inheritdoc cref="Window"/>
+    /// <inheritdoc cref="INotifyPropertyChanged"/>
+    public partial class OknoGlowneAplikacja : Window, IPackageFormReloader, IPackageStoreDeclarationId, IAktualizacjaCheckWindow, IActivationProcessWatcher, IPackageFormsProvider, INotifyPropertyChanged
+    {
+        #region Fields
+
+        #region Builder
+        /// <summary>
+        /// Builder fields are readonly and assigned once at construction; the window does not swap
+        /// these helpers during its lifetime.
+        /// </summary>
+        private readonly Nordazo.AktywacjaAplikacji.AktywacjaAplikacji _aktywacjaAplikacji;
+
+        private readonly ObslugaRejestruAktywacja _obslugaRejestruAktywacji;
+
+        private readonly ObslugaRejestru _obslugaRejestru;
+
+        private readonly FormsManager _formsManager;
+        
+        private readonly IPackageSaver _packageSaver;
+
+        private readonly PackageNeedsToBeSavedInfoProvider _packageNeedsToBeSavedInfoProvider;
+
+        private readonly String _app;
+
+        private readonly AktywacjaAplikacjiInfo _aktywacjaAplikacjiInfo;
+
+        private readonly KonfiguracjaUzytkownikaProjekt.KonfiguracjaUzytkownika _konfiguracjaUzytkownika;
+
+        private readonly IDatabaseUpdater _databaseUpdater;
+
+        private readonly rPOVNBFHrYPYRW7xLB.Vamn4GBXXd8KSEaykZ _aktualizacjaCheckParams;
+
+        private readonly IPackageFormsUpdateHelper _packageFormsUpdateHelper;
+
+        private readonly BraneTor.DrukowanieWspolne.DrukowanieWspolne _drukowanieWspolne;
+
+        private readonly FinancialStatementConversionManager _financialStatementConversionManager;
+
+        private readonly JpkConversionManager _jpkConversionManager;
+
+        private readonly DostawcaDrukowProject.Calculations.Helpers.ApplicationInfo _applicationInfo;
+
+        #endregion
+
+        #region Int, Bool, String, Double
+
+        /// <summary>
+        /// Fields below can change after construction and are not guarded for use from other
+        /// threads; touch them on the UI thread.
+        /// </summary>
+        private FormsUpToDateOrNonExistentViewModelsRegistry _formsUpToDateOrNonExistentViewModelsRegistry;
+
+        private PackageCloudInfo _packageCloudInfo;
+
+        private List<string> _listaPlikow;
+
+        /// <summary>
+        /// Identifies the open form inside DostawcaDrukow; AktualnyDruk looks it up on each access
+        /// instead of holding the form itself.
+        /// </summary>
+        private Guid _idOtwartegoDruku;
+
+        private bool _akceptacjaWarunkowRegulaminu;
+
+        private bool _fakturaMoznaImportowac;
+
+        private bool _pkpirMoznaImportowac;
+
+        /// <summary>
+        /// Zmienna określa, czy można dokonać importu EWP
+        /// </summary>
+        private bool _ewpMoznaImportowac;
+
+        private WpfOknoInformacyjne.Okna.OknoInformacyjne _oknoInformacyjne;
+
+        private double _skala;
+
+        private string _otwieranyPlik;
+
+        private AccountManager _accountManager;
+
+        private bool _aplikacjaStartupActivated;
+
+        /// <summary>
+        /// Backing field for StatusUzytkownika_CzyBlokowacNaStronieGlownej despite its name; change
+        /// it only through that property so the provider copy stays in step.
+        /// </summary>
+        private bool _listaKcTabelAktywna;
+
+        private bool _czyFakturaBmkDruk;
+
+        private DateTime _czasUruchomienia;
+
+        private int _licznik;
+
+        private string _databaseInfo;
+
+        private string _openedFormVersionInfo;
+
+        private bool _newFeaturesCanShow;
+
+        private bool _czyOtwieraPlikPoProcessRestart;
+
+        #endregion
+
+        #region Controls
+
+        internal OknoGlowneAplikacja OknoAplikacja;
+        internal MenuItem MenuOtworz;
+        internal MenuItem MenuOtworzZdalny;
+        internal MenuItem MenuOstatnioOtwarte;
+        internal MenuItem MenuUzupelnijDaneKontrahentow;
+        internal MenuItem MenuZapisz;
+        internal MenuItem MenuZapiszJako;
+        internal MenuItem MenuZapiszJakoZdalnie;
+        internal MenuItem MenuWyslijKopieNaSerwerZdalny;
+        internal MenuItem MenuDrukuj;
+        internal MenuItem MenuWyslijDruk;
+        internal MenuItem menuWyslijFormatNordazo;
+        internal MenuItem menuWyslijFormatPdf;
+        internal MenuItem MenuZamknij;
+        internal MenuItem MenuKontrahenci;
+        internal MenuItem MenuBazaKontrahentow;
+        internal MenuItem kontrahentZapiszKopieBazy;
+        internal MenuItem kontrahentWczytajKopieBazy;
+        internal MenuItem kontrahentDownloadFromServer;
+        internal MenuItem MenuEksportBazaKontrahentowExcel;
+        internal MenuItem MenuWidok;
+        internal MenuItem MenuStrona;
+        internal MenuItem MenuStronaPierwsza;
+        internal MenuItem MenuStronaPoprzednia;
+        internal MenuItem MenuStronaNastepna;
+        internal MenuItem MenuStronaOstatnia;
+        internal MenuItem MenuPowiekszenie;
+        internal MenuItem MenuPowiekszeniePlus;
+        internal MenuItem MenuPowiekszenieMinus;
+        internal MenuItem MenuWyczyscStrone;
+        internal MenuItem MenuWyczyscDruk;
+        internal MenuItem MenuWyczyscWszystkieDruki;
+        internal MenuItem MenuItemOtworzEDeklaracje;
+        internal MenuItem MenuItemWeryfikujEDeklaracje;
+        internal MenuItem MenuItemWysylka;
+        internal MenuItem MenuItemFinancialStatementValidation;
+        internal MenuItem MenuItemFinancialStatementForKAS;
+        internal MenuItem MenuItemFinancialStatementForKRS;
+        internal MenuItem MenuItemJpkWysylka;
+        internal MenuItem MenuAktywacja;
+        internal MenuItem MenuAktywacjaAplikacjiWybor;
+        internal MenuItem MenuAktywacjaAplikacjiDarmowa;
+        internal MenuItem MenuAktywacjaAplikacjiKomercyjna;
+        internal MenuItem MenuInformacjaAktywacja;
+        internal MenuItem MenuDeaktywacjaAplikacji;
+        internal MenuItem MenuLicenseExtend;
+        internal MenuItem MenuLicencja;
+        internal MenuItem MenuUstawienia;
+        internal MenuItem MenuOknoKonfiguracji;
+        internal MenuItem MenuCzyszczenieDanych;
+        internal MenuItem MenuOtworzPomocTechniczna;
+        internal MenuItem MenuOtworzPomocBilans;
+        internal MenuItem MenuOtworzPomocFilmy;
+        internal MenuItem MenuOProgramie;
+        internal MenuItem MenuNowosciWProgramie;
+        internal MenuItem MenuAktualizacja;
+        internal MenuItem MenuZglosDruk;
+        internal MenuItem MenuZglosUwageDoDruku;
+        internal MenuItem MenuZglosUwageDoProgramu;
+        internal ToolBar toolBar1;
+        internal Button buttonStronaStartowa;
+        internal Button buttonStronaDruki;
+        internal Button buttonDrukOtworz;
+        internal Button buttonDrukOtworzZdalny;
+        internal Button buttonDrukZapisz;
+        internal Button buttonBazaKontrahentow;
+        internal Button buttonCheckVatsStatus;
+        internal DropDownButtonNordazo buttonCheckAccounts;
+        internal Button buttonFakturyLista;
+        internal Button buttonZestawienieJPKFA;
+        internal Button buttonPKPIR;
+        internal Button buttonZestawienieJPKKPIR;
+        internal Button buttonEWP;
+        internal Button buttonZestawienieJPKEWP;
+        internal DropDownButtonNordazo mainMenuJpkXml;
+        internal DropDownButtonNordazo mainMenuSprawozdanieFinansowe;
+        internal Button buttonEDeklaracjePodglad;
+        internal Button buttonSprawdzAktualizacje;
+        internal DropDownButtonNordazo buttonPokazFilmy;
+        internal Button buttonNewsletterDruki;
+        internal ToolBar toolBarUsers;
+        internal Button buttonUserAccount;
+        internal Button buttonSettings;
+        internal Button buttonUserLogout;
+        internal DockPanel dockContent;
+        internal BraneTorScrollableTabControl zakladki;
+        internal Border borderMenuDocument;
+        internal ToolBar toolBarMenuDocument;
+        internal DropDownButtonNordazo buttonDrukWyslij;
+        internal Button buttonDrukDrukuj;
+        internal Button buttonDrukCzysc;
+        internal Popup Popup1;
+        internal Label LabelWyczyscStrone;
+        internal Label LabelWyczyscDruk;
+        internal Label LabelWyczyscWszystkieDruki;
+        internal Separator separator;
+        internal Button buttonUzupelnijDaneKontrahentow;
+        internal Button buttonPrzykladyWypelnien;
+        internal Button buttonEDeklaracjeWeryfikacja;
+        internal Button buttonEDeklaracjewysylka;
+        internal Button buttonFinancialStatementValidation;
+        internal Button buttonFinancialStatementForKAS;
+        internal Button buttonFinancialStatementForKRS;
+        internal Button buttonJpkWysylka;
+        internal Separator separatorSendingDocument;
+        internal Button buttonCheckVatsStatusInForm;
+        internal Button buttonFakturaImport;
+        internal Button buttonPKPiRImport;
+        internal Button buttonEWPImport;
+        internal Separator separatorEnd;
+        internal Button buttonStronaPierwsza;
+        internal Button buttonStronaPoprzednia;
+        internal ComboBox comboNumerStrony;
+        internal Button buttonStronaNastepna;
+        internal Button buttonStronaOstatnia;
+        internal Button ButtonSlider;
+        internal Slider zoomSlider;
+        internal TextBlock textBoxZoom;
+        internal PackageFormsExpander packageFormsContainer;
+        internal FormsUpToDateOrNonExistentMessageView messageFormIsOutOfDateOrNonExistent;
+        internal FillInExamplesNotificationMessageControl fillInExamplesMessage;
+        internal Border MessageCalculationsError;
+        internal TextBlock TekstInformacja;
+        internal Button MessageFormIsReadOnly;
+        internal Grid formContainer;
+        internal ScrollViewer scrollViewer;
+        internal DesignerCanvas warstwaKontrolkiDruku;
+        internal BraneTorSharedResources.Controls.Slownik.Controls.Slownik Slownik;
+        internal SumatorOpenerControl SumatorOpener;
+        internal BraneTorSharedResources.Controls.MultipleChoiceListBox.Controls.MultipleChoiceListBox MultipleChoiceListControl;
+        internal Microsoft.Windows.Controls.Calendar Kalendarz;
+        internal StatusBar statusBar1;
+        internal MenuItem MenuPolecaneNordazo;
+        internal MenuItem MenuPolecaneSgk;
+        internal MenuItem MenuPolecaneCzasopisma;
+        internal MenuItem MenuPolecaneGazeta;
+        internal MenuItem MenuCentralnaPomoc;
+
+        #endregion
+
+        #endregion
+
+        #region Properties
+
+        /// <summary>
+        /// Set only from inside this window; may be null until a form provider is created, which
+        /// AktualnyDruk and the status setter both allow for.
+        /// </summary>
+        internal DostawcaDrukowDruki.Entities.DostawcaDrukowDruki DostawcaDrukow { get; private set; }
+
+        /// <summary>
+        /// The package currently loaded in the window; only this class replaces it.
+        /// </summary>
+        internal DrukProject.Entities.Package.Package AktualnyPakiet { get; private set; }
+
+        public bool ShowMovies { get; set; }
+
+        public WzoryDrukowWebService.DrukiWebService.ListaFilmowInfo[] ListaFilmowInstruktazowych { get; set; }
+
+        /// <summary>
+        /// Resolves the open form from the provider on every read, so it is null when no provider
+        /// is set or when _idOtwartegoDruku no longer names a form the provider holds. Callers must
+        /// handle null rather than cache the result.
+        /// </summary>
+        private DostawcaDrukowProject.Entities.OtwartyDruk AktualnyDruk
+        {
+            get
+            {
+                if (DostawcaDrukow == null)
+                    return null;
+
+                // The JestDruk check comes first so DrukPobierz is only called for an id the
+                // provider reports as present; an empty Guid before any form is opened falls
+                // through to null here.
+                if (DostawcaDrukow.JestDruk(_idOtwartegoDruku))
+                    return DostawcaDrukow.DrukPobierz(_idOtwartegoDruku);
+
+                return null;
+            }
+        }
+
+        public bool FaktureMoznaImportowac
+        {
+            get
+            {
+                return _fakturaMoznaImportowac;
+            }
+            private set
+            {
+                _fakturaMoznaImportowac = value;
+                // The name is taken from a lambda rather than a literal, so renaming the property
+                // keeps the notification key in step with bindings. The setter raises the event
+                // even when the value is unchanged.
+                OnPropertyChanged(MembersOf<OknoGlowneAplikacja>.GetName(x => x.FaktureMoznaImportowac));
+            }
+        }
+
+        public bool PKPiRMoznaImportowac
+        {
+            get
+            {
+                return _pkpirMoznaImportowac;
+            }
+            private set
+            {
+                _pkpirMoznaImportowac = value;
+                // Raised on every assignment, including repeats of the same value, so bound
+                // toolbar and menu states re-evaluate each time.
+                OnPropertyChanged(MembersOf<OknoGlowneAplikacja>.GetName(x => x.PKPiRMoznaImportowac));
+            }
+        }
+
+        /// <summary>
+        /// Property odpowiedzialna za zmienna określa, czy można dokonać importu EWP
+        /// </summary>
+        public bool EWPMoznaImportowac
+        {
+            get
+            {
+                return _ewpMoznaImportowac;
+            }
+            private set
+            {
+                _ewpMoznaImportowac = value;
+                // Same pattern as the other import flags: always notifies, no equality check.
+                OnPropertyChanged(MembersOf<OknoGlowneAplikacja>.GetName(x => x.EWPMoznaImportowac));
+            }
+        }
+
+        public bool Restartuj { get; set; }
+
+        public AccountManager AccountManager
+        {
+            get
+            {
+                return _accountManager;
+            }
+            set
+            {
+                _accountManager = value;
+                // Notifies on every assignment, even when the same manager instance is assigned
+                // again.
+                OnPropertyChanged(nameof(AccountManager));
+            }
+        }
+
+        /// <summary>
+        /// Besides storing the flag, the setter pushes it into the provider's
+        /// _zabezpieczenieMozeNastapicPrzeladowaniaFormatki field. The copy is made only on a
+        /// change, so a provider assigned after the flag was set keeps its own value until the flag
+        /// changes again.
+        /// </summary>
+        internal bool StatusUzytkownika_CzyBlokowacNaStronieGlownej
+        {
+            get
+            {
+                return _aplikacjaStartupActivated;
+            }
+            private set
+            {
+                // Skipping equal values keeps the provider field from being rewritten when the
+                // same status is applied repeatedly.
+                if (_aplikacjaStartupActivated != value)
+                {
+                    _aplikacjaStartupActivated = value;
+
+                    // With no provider yet, only the local field changes; nothing re-syncs the
+                    // provider later from this setter.
+                    if (DostawcaDrukow != null)
+                        DostawcaDrukow._zabezpieczenieMozeNastapicPrzeladowaniaFormatki = value;
+                }
+            }
+        }
+
+        public string DatabaseInfo
+        {
+            get
+            {
+                return _databaseInfo;
+            }
+            set
+            {
+                // Raises PropertyChanged only when the text actually differs, so repeated
+                // refreshes with the same database description do not churn bindings.
+                if (_databaseInfo != value)
+                {
+                    _databaseInfo = value;
+                    OnPropertyChanged(MembersOf<OknoGlowneAplikacja>.GetName(x => x.DatabaseInfo));
+                }
+            }
+        }
+
+        public string OpenedFormVersionInfo
+        {
+            get
+            {
+                return _openedFormVersionInfo;
+            }
+            set
+            {
+                // Ordinal string comparison; setting null over null or the same text is silent.
+                if (_openedFormVersionInfo != value)
+                {
+                    _openedFormVersionInfo = value;
+                    OnPropertyChanged(nameof(this.OpenedFormVersionInfo));
+                }
+            }
+        }
+
+        public bool NewFeaturesCanShow
+        {
+            get { return _newFeaturesCanShow; }
+            set
+            {
+                // Early return keeps listeners from being notified for a no-op assignment.
+                if (_newFeaturesCanShow == value)
+                    return;
+
+                _newFeaturesCanShow = value;
+                OnPropertyChanged(MembersOf<OknoGlowneAplikacja>.GetName(x => x.NewFeaturesCanShow));
+            }
+
+        }
+
+        #endregion
+
+        #region Events
+
+        /// <summary>
+        /// Raised for the bindable flags and info strings above so menus and toolbars bound to this
+        /// window update their enabled state and text.
+        /// </summary>
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        #endregion
+    }
+}

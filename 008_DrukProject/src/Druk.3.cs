@@ -1,0 +1,281 @@
+using System;
+using System.ComponentModel;
+using System.Collections.ObjectModel;
+using System.Collections.Specialized;
+using DrukProject.Deklaracje;
+using System.Xml.Serialization;
+using ClassExtensionProject;
+using DrukProject.Interfejsy;
+using DrukProject.ElectronicFinancialStatements;
+using DrukProject.Import;
+using DrukProject.Import.Interfaces;
+
+
+namespace DrukProject
+{
+    public partial class Druk : MarshalByRefObject, INotifyPropertyChanged, IMinAppVersionsBackwardCompatible, IMinAppVersions, IImportDruk
+    {
+        
+        public string GetEWPDocumentDataFormula
+        {
+            get
+            {
+                return NcpVo7ylVj;
+            }
+            set
+            {
+                // String.Compare is ordinal-insensitive to nothing here and treats null as equal
+                // to null, so assigning null over null raises no notification.
+                if (String.Compare(NcpVo7ylVj, value) != 0)
+                {
+                    NcpVo7ylVj = value;
+                    OnPropertyChanged(MembersOf<Druk>.GetName(x => x.GetEWPDocumentDataFormula));
+                }
+            }
+        }
+
+        public string FillEdeklaracjeUpoFormula
+        {
+            get
+            {
+                return a1cVOksh08;
+            }
+            set
+            {
+                // Same early exit as the other formula: unchanged text, including null over null,
+                // raises nothing.
+                if(String.Compare(a1cVOksh08, value) == 0)
+                {
+                    return;
+                }
+
+                a1cVOksh08 = value;
+                OnPropertyChanged(MembersOf<Druk>.GetName(x => x.FillEdeklaracjeUpoFormula));
+            }
+        }
+
+        /// <summary>
+        /// Kept out of XML because the four MinApp* integers carry the value when serialized.
+        /// </summary>
+        [XmlIgnore]
+        public Version MinimalnaWersjaAplikacji
+        {
+            get { return new Version(MinAppMajor, MinAppMinor, MinAppBuild, MinAppRevision); }
+            set
+            {
+                if (value != null)
+                {
+                    MinAppMajor = value.Major;
+                    MinAppMinor = value.Minor;
+                    MinAppBuild = value.Build;
+                    MinAppRevision = value.Revision;
+                }
+                else
+                {
+                    MinAppMajor = 0;
+                    MinAppMinor = 0;
+                    MinAppBuild = 0;
+                    MinAppRevision = 0;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Each component setter raises only when the value actually changes.
+        /// </summary>
+        public int MinAppMajor
+        {
+            get { return t6sV7YJy7b; }
+            set
+            {
+                if (t6sV7YJy7b == value)
+                    return;
+
+                t6sV7YJy7b = value;
+                OnPropertyChanged(MembersOf<Druk>.GetName(x => x.MinAppMajor));
+            }
+        }
+
+        public int MinAppMinor
+        {
+            get { return LAZVBFYOyk; }
+            set
+            {
+                if (LAZVBFYOyk == value)
+                    return;
+
+                LAZVBFYOyk = value;
+                OnPropertyChanged(MembersOf<Druk>.GetName(x => x.MinAppMinor));
+            }
+        }
+        public int MinAppBuild
+        {
+            get { return V5VVkSBnO1; }
+            set
+            {
+                if (V5VVkSBnO1 == value)
+                    return;
+
+                V5VVkSBnO1 = value;
+                OnPropertyChanged(MembersOf<Druk>.GetName(x => x.MinAppBuild));
+            }
+        }
+
+        public int MinAppRevision
+        {
+            get { return CTdVjSBtOr; }
+            set
+            {
+                if (CTdVjSBtOr == value)
+                    return;
+
+                CTdVjSBtOr = value;
+                OnPropertyChanged(MembersOf<Druk>.GetName(x => x.MinAppRevision));
+            }
+        }
+
+        public int IdWzorSerwis
+        {
+            get { return cWRVZWsjHP; }
+            set
+            {
+                if (cWRVZWsjHP == value)
+                    return;
+
+                cWRVZWsjHP = value;
+                OnPropertyChanged(MembersOf<Druk>.GetName(x => x.IdWzorSerwis));
+            }
+        }
+
+        public int IdWzorWersjaSerwis
+        {
+            get { return WRrV2xs0Sb; }
+            set
+            {
+                if (WRrV2xs0Sb == value)
+                    return;
+                WRrV2xs0Sb = value;
+                OnPropertyChanged(MembersOf<Druk>.GetName(x => x.IdWzorWersjaSerwis));
+            }
+        }
+
+        public int Wersja
+        {
+            get { return zi5VAHdnGE; }
+            set
+            {
+                if (zi5VAHdnGE == value)
+                    return;
+
+                zi5VAHdnGE = value;
+                OnPropertyChanged(MembersOf<Druk>.GetName(x => x.Wersja));
+            }
+        }
+
+        public int WersjaPliku
+        {
+            get { return UMeV1C96kj; }
+            set
+            {
+                if (UMeV1C96kj == value)
+                    return;
+
+                UMeV1C96kj = value;
+                OnPropertyChanged(MembersOf<Druk>.GetName(x => x.WersjaPliku));
+            }
+        }
+        public EDeklaracje EDeklaracje
+        {
+            get
+            {
+               return dmRVpooc7H;
+            }
+            set
+            {
+                // Compared by reference, so a different instance with equal content still raises a
+                // notification.
+                if(ReferenceEquals(dmRVpooc7H, value))
+                    return;
+                dmRVpooc7H = value;
+                OnPropertyChanged(MembersOf<Druk>.GetName(x => x.EDeklaracje));
+            }
+        }
+
+        public ElectronicFinancialStatements.ElectronicFinancialStatements ElectronicFinancialStatements
+        {
+            get
+            {
+                return kRJVnvB87A;
+            }
+            // This setter has no equality check and raises on every assignment, even of the same
+            // instance.
+            set
+            {
+                kRJVnvB87A = value;
+                OnPropertyChanged("ElectronicFinancialStatements");
+            }
+        }
+
+        public ObservableCollection<ImportInfo> ImportInfo
+        {
+            get
+            {
+                return TkyVLWIgon;
+            }
+            // Moves the CollectionChanged handler from the old collection to the new one; null is
+            // allowed on either side.
+            set
+            {
+                if (TkyVLWIgon != null)
+                {
+                    TkyVLWIgon.CollectionChanged -= OnWorkshopChanged;
+                }
+                TkyVLWIgon = value;
+                if (TkyVLWIgon != null)
+                {
+                    TkyVLWIgon.CollectionChanged += OnWorkshopChanged;
+                }
+                OnPropertyChanged(MembersOf<Druk>.GetName(x => x.ImportInfo));
+            }
+        }
+
+        /// <summary>
+        /// Keeps each ImportInfo item's PropertyChanged subscription in step with the collection,
+        /// so item edits are reported as changes of this object.
+        /// </summary>
+        private void OnWorkshopChanged(object sender, NotifyCollectionChangedEventArgs e)
+        {
+            if (e.NewItems != null)
+            {
+                foreach (ImportInfo worker in e.NewItems)
+                {
+                    // Detaching before attaching leaves one handler even when an item already
+                    // subscribed is added again.
+                    worker.PropertyChanged -= WorkerPropertyChanged;
+                    worker.PropertyChanged += WorkerPropertyChanged;
+                }
+            }
+            if (e.OldItems != null)
+            {
+                foreach (ImportInfo worker in e.OldItems)
+                {
+                    worker.PropertyChanged -= WorkerPropertyChanged;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Re-raises the item's property name on this object and then ImportInfo, so views bound to
+        /// either refresh.
+        /// </summary>
+        private void WorkerPropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            {
+                OnPropertyChanged(e.PropertyName);
+                OnPropertyChanged(MembersOf<Druk>.GetName(x => x.ImportInfo));
+            }
+        }
+
+
+    }
+}

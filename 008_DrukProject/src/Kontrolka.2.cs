@@ -1,0 +1,511 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Xml.Serialization;
+using ClassExtensionProject;
+using BraneTorSharedEntities;
+using BraneTorSumator.Entities;
+using DrukProject.Atrybuty;
+using DrukProject.Converters;
+using DrukProject.DisplayModels;
+using DrukProject.DisplayModels.Filtrs;
+using DrukProject.Entities;
+using DrukProject.Entities.ConnectedObject;
+using DrukProject.Entities.Events;
+using DrukProject.Entities.FormatObiektow;
+using DrukProject.Entities.ScalingFactor;
+using DrukProject.Functions;
+using DrukProject.Kontrolki;
+using DrukProject.Managers;
+using DrukProject.Proxy;
+using DrukProject.Utilities;
+using WzoryDrukowUstawienia;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.WpfPropertyGrid;
+using DrukProject.Managers.Formatowanie;
+using DrukProject.Entities.Serializers;
+using System.Collections.ObjectModel;
+using DrukProject.Functions.OpenDataFile;
+using System.Collections.Specialized;
+using DrukProject.Tools;
+
+
+
+namespace DrukProject
+{
+    public partial class Kontrolka : KontrolkaBase, INotifyPropertyChanged, IKontrolkaProxy
+    {
+        #region GetSet
+
+        /// <summary>
+        /// Zaznaczenie zeby wyswietlana kontrolka pojawila sie na dole jako przycisk.
+        /// Przyda sie do wyswietlania notatek, informacji praktycznych w programie
+        /// </summary>
+        [Category("3. Treść")]
+        [DisplayName("Przycisk info")]
+        [BaseProperty(false)]
+        [ForAllProperty(false)]
+        [PropertyOrder(15)]
+        [NotifyParentProperty(true)]
+        public bool WyswietlajJakoPrzyciskInformacyjny
+        {
+            get
+            {
+                return PZwCpXqAlG;
+            }
+            set
+            {
+                if (PZwCpXqAlG != value)
+                {
+                    PZwCpXqAlG = value;
+                    SpecifiedUstaw("WyswietlajJakoPrzyciskInformacyjny");
+                }
+
+            }
+        }
+           
+       
+        [Browsable(false)]
+        [DisplayName("HScrollBar")]
+        [NotifyParentProperty(true)]
+        [XmlIgnore()]
+        [BaseProperty(true)]
+        public ScrollBarVisibility HorizontalScrollBarVisibility
+        {
+            get
+            {
+                try
+                {
+                    // Stored through the proxy, not a field; a missing value or any failure
+                    // reading it falls back to Auto, so the getter never throws.
+                    var tmp = KontrolkaProxy.GetValue(KontrolkaProxyProperty, "HorizontalScrollBarVisibility");
+                    return tmp == null ? ScrollBarVisibility.Auto : (ScrollBarVisibility)tmp;
+                }
+                catch { return ScrollBarVisibility.Auto; }
+            }
+            set
+            {
+                // Writes are dropped while miBVJ89PCd is null, so setting this before that is
+                // assigned has no effect and raises no change.
+                if (miBVJ89PCd != null)
+                    if (value != HorizontalScrollBarVisibility)
+                    {
+                        KontrolkaProxy.SetValue(KontrolkaProxyProperty, "HorizontalScrollBarVisibility", value);
+                        // SpecifiedUstaw is called here without a property name, unlike the
+                        // vertical scrollbar setter which passes its name.
+                        SpecifiedUstaw();
+                    }
+            }
+        }
+
+
+        /// <summary>
+        /// Tekst wartosci wyswietlanej przez kontrolke
+        /// </summary>
+        /// <value>The text.</value>
+        [XmlIgnore()]
+        [Category("3. Treść")]
+        [NotifyParentProperty(true)]
+        [BaseProperty(true)]
+        [PropertyOrder(6)]
+        public override string Text
+        {
+            get
+            {
+                try
+                {
+                    // A null stored value reads as an empty string, so an unset text and an empty
+                    // text compare equal in the setter.
+                    var tmp = GetValue(KontrolkaProxyProperty, "Text");
+                    return tmp == null ? string.Empty : tmp.ToString();
+                }
+                catch { return string.Empty; }
+            }
+            set
+            {
+                // No change is stored or reported until miBVJ89PCd is set; comparing with the
+                // getter means assigning the same text twice records nothing.
+                if (miBVJ89PCd != null)
+                    if (value != Text)
+                    {
+                        // A null value passes the comparison when the stored text is non-empty and
+                        // then fails on ToString.
+                        KontrolkaProxy.SetValue(KontrolkaProxyProperty, "Text", value.ToString());
+                        // Two notifications are raised, first without a name and then for "Text".
+                        SpecifiedUstaw();
+                        SpecifiedUstaw("Text");
+                    }
+            }
+        }
+
+        /// <summary>
+        /// Tekst wyswietlany przykontrolce wybierania wartosci
+        /// </summary>
+        /// <value>The text.</value>
+        [NotifyParentProperty(true)]
+        [BaseProperty(false)]
+        [Category("3. Treść")]
+        [DisplayName("Polecenie")]
+        [PropertyOrder(7)]
+        public string PromptText
+        {
+            get
+            {
+                return f1lC9rsrH6;
+            }
+            set
+            {
+                if (value != f1lC9rsrH6)
+                {
+                    f1lC9rsrH6 = value;
+                    SpecifiedUstaw();
+                }
+            }
+        }
+
+
+        [Browsable(false)]
+        [XmlIgnore()]
+        [NotifyParentProperty(true)]
+        [BaseProperty(true)]
+        public TextAlignment TextAlignment
+        {
+            get
+            {
+                // Left is the default both when nothing is stored and when reading throws, so the
+                // getter never fails.
+                var k = TextAlignment.Left;
+                try
+                {
+                    var tmp = GetValue(KontrolkaProxyProperty, "TextAlignment");
+                    k = tmp == null ? TextAlignment.Left : (TextAlignment)tmp;
+                }
+                catch { }
+                return k;
+            }
+            set
+            {
+                if (miBVJ89PCd != null)
+                    if (value != TextAlignment)
+                    {
+                        SetValue(KontrolkaProxyProperty, "TextAlignment", value);
+                        SpecifiedUstaw("TextAlignment");
+                    }
+            }
+        }
+
+        /// <summary>
+        /// Czy kontener ktory otacza kontrolke  moze przeniesc linijke tekstu do nowej linii
+        /// </summary>
+        /// <value>The text wrapping.</value>
+        [XmlIgnore()]
+        [Category("3. Treść")]
+        [NotifyParentProperty(true)]
+        [DisplayName("Zawijanie tekstu")]
+        [BaseProperty(true)]
+        [PropertyOrder(3)] // ustawiona kolejnosc wyswietlania pol w okienku wlasciwosci
+        public TextWrapping TextWrapping
+        {
+            get
+            {
+                // NoWrap is returned when nothing is stored or the read fails.
+                var k = TextWrapping.NoWrap;
+                try
+                {
+                    var tmp = GetValue(KontrolkaProxyProperty, "TextWrapping");
+                    k = tmp == null ? TextWrapping.NoWrap : (TextWrapping)tmp;
+                }
+                catch { }
+                return k;
+            }
+            set
+            {
+                if (miBVJ89PCd != null)
+                    if (value != TextWrapping)
+                    {
+                        SetValue(KontrolkaProxyProperty, "TextWrapping", value);
+                        SpecifiedUstaw("TextWrapping");
+                    }
+            }
+        }
+
+        [XmlIgnore()]
+        [DisplayName("VScrollBar")]
+        [BaseProperty(true)]
+        [NotifyParentProperty(true)]
+        [Browsable(false)]
+        public ScrollBarVisibility VerticalScrollBarVisibility
+        {
+            get
+            {
+                try
+                {
+                    // Read through GetValue, while the horizontal scrollbar uses
+                    // KontrolkaProxy.GetValue; both default to Auto.
+                    var tmp = GetValue(KontrolkaProxyProperty, "VerticalScrollBarVisibility");
+                    return tmp == null ? ScrollBarVisibility.Auto : (ScrollBarVisibility)tmp;
+                }
+                catch { return ScrollBarVisibility.Auto; }
+            }
+            set
+            {
+                if (miBVJ89PCd != null)
+                    if (value != VerticalScrollBarVisibility)
+                    {
+                        SetValue(KontrolkaProxyProperty, "VerticalScrollBarVisibility", value);
+                        SpecifiedUstaw("VerticalScrollBarVisibility");
+                    }
+            }
+        }
+
+        /// <summary>
+        /// Lista obiektow decymalnych
+        /// </summary>
+        /// <value>The items source.</value>
+        [Category("2. Format i obliczenia")]
+        [BaseProperty(true)]
+        [NotifyParentProperty(true)]
+        [XmlIgnore()]
+        [PropertyEditor(typeof(DrukProject.Edytory.ItemCollectionDialogEditor))]
+        public override List<Kontrolki.MyItemStringDecimal> ItemsSource
+        {
+            get
+            {
+                try
+                {
+                    // When nothing is stored, each read returns a new empty list, so items added
+                    // to that list are not kept unless it is assigned back.
+                    var tmp = KontrolkaProxy.GetValue(KontrolkaProxyProperty, "ItemsSource");
+                    return tmp != null ? (List<Kontrolki.MyItemStringDecimal>)tmp : new List<Kontrolki.MyItemStringDecimal>();
+                }
+                catch
+                {
+                    return new List<Kontrolki.MyItemStringDecimal>();
+                }
+            }
+            set
+            {
+                if (miBVJ89PCd != null)
+                    if (value != ItemsSource)
+                    {
+                        KontrolkaProxy.SetValue(KontrolkaProxyProperty, "ItemsSource", value);
+                        SpecifiedUstaw("ItemsSource");
+                    }
+            }
+        }
+
+        /// <summary>
+        /// Lista obiektow  Myitem Mulittiple Choice - wielokrotnego wyboru
+        /// </summary>
+        [Category("2. Format i obliczenia")]
+        [BaseProperty(false)]
+        [NotifyParentProperty(true)]
+        [PropertyEditor(typeof(DrukProject.Edytory.MultipleChoicesItemCollectionDialogEditor))]
+        [ForAllProperty(false)]
+        public override List<Kontrolki.MyItemMultipleChoice> MultipleChoiceItemsSource
+        {
+            get
+            {
+                return UO5CYhYt27;
+            }
+            set
+            {
+                // Assigned and reported on every set, even when the same list is given again.
+                UO5CYhYt27 = value;
+                SpecifiedUstaw("MultipleChoiceItemsSource");
+            }
+        }
+
+
+        /// <summary>
+        /// Zaznaczony obiekt typu MyItemMUltipleChoice na licie
+        /// </summary>
+        /// <value>The items source.</value>
+        [BaseProperty(false)]
+        [NotifyParentProperty(true)]
+        [Browsable(false)]
+        public override ObservableCollection<string> SelectedMultipleChoicesId
+        {
+            get
+            {
+                return aL7CfZbJZS;
+            }
+            set
+            {
+                // The handler is taken off the old collection first so a replaced collection no
+                // longer drives notifications.
+                if (aL7CfZbJZS != null)
+                    aL7CfZbJZS.CollectionChanged -= new NotifyCollectionChangedEventHandler(CollectionChanged);
+                if (aL7CfZbJZS != value)
+                {
+                    aL7CfZbJZS = value;
+                    SpecifiedUstaw("SelectedMultipleChoicesId");
+
+                    // The chosen objects are rebuilt only when the collection instance changes.
+                    UstawWybraneObiektyMultipleChoise();
+                }
+                if (aL7CfZbJZS != null)
+                {
+                    // Removing before adding keeps exactly one subscription when the same
+                    // collection is assigned again.
+                    aL7CfZbJZS.CollectionChanged -= new NotifyCollectionChangedEventHandler(CollectionChanged);
+                    aL7CfZbJZS.CollectionChanged += new NotifyCollectionChangedEventHandler(CollectionChanged);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Any add, remove or reset in the selected ids raises the same notification and rebuild as
+        /// replacing the whole collection.
+        /// </summary>
+        void CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
+        {
+            SpecifiedUstaw("SelectedMultipleChoicesId");
+            UstawWybraneObiektyMultipleChoise();
+        }
+
+
+        [BaseProperty(false)]
+        [Browsable(false)]
+        public override SumatorResult SumatorResult
+        {
+            get
+            {
+                return WxoCSoYw8m;
+            }
+            set
+            {
+    
+                // No change notification is raised for the summation result.
+                WxoCSoYw8m = value;
+            }
+        }
+
+
+
+        /// <summary>
+        /// Element Listy ktory został zaznaczony przez uzytkownika
+        /// </summary>
+        /// <value>The items source.</value>
+        [BaseProperty(true)]
+        [NotifyParentProperty(true)]
+        [Category("3. Treść")]
+        [PropertyOrder(10)]
+        [XmlIgnore()]
+        [Browsable(false)]
+        public override object SelectedValue
+        {
+            get
+            {
+                object tmp;
+                try
+                {
+                    // Any failure reading the selection returns null.
+                    tmp = GetValue(KontrolkaProxyProperty, "SelectedValue");
+                }
+                catch (Exception ex)
+                {
+                    tmp = null;
+                }
+                return tmp;
+            }
+            set
+            {
+                if (miBVJ89PCd != null)
+                {
+                    // This is a reference comparison on object, so a boxed value equal to the
+                    // current one still counts as a change.
+                    if (value != SelectedValue)
+                    {
+                        KontrolkaProxy.SetValue(KontrolkaProxyProperty, "SelectedValue", value);
+                        SpecifiedUstaw();
+                        SpecifiedUstaw("SelectedValue");
+                    }
+                }
+            }
+        }
+
+
+        /// <summary>
+        /// Pole, w ktorym jest przechowywana obliczona wartosc dla tego pola . Uzywane przy xaml.
+        /// Obliczana jest dla: DataGrid, ComboBox
+        /// Tej samej wartosci uzywa sie w funkcji IloczynFunkcja (Iloczyn.cs) </summary>
+        /// <value>The TMP.</value>
+        [Category("3. Treść")]
+        [BaseProperty(false)]
+        [NotifyParentProperty(false)]
+        [PropertyOrder(10)]
+        [Browsable(false)]
+        public override object WybranaWartosc
+        {
+            get
+            {
+                return OFOCiwYQH0;
+            }
+            set
+            {
+                // No notification; the value is kept only for calculations and display.
+                OFOCiwYQH0 = value;
+            }
+        }
+
+
+        /// <summary>
+        /// Numer indeksu wyklikanego w oknie ewaluacji - konieczny do wykonania funkcji RIndex
+        /// </summary>
+        /// <value>Index wiersza.</value>
+        [BaseProperty(false)]
+        [Browsable(true)]
+        [Category("5. Różne")]
+        [NotifyParentProperty(true)]
+        public int EvalIndex
+        {
+            get
+            {
+                return E4EVNIEEQJ;
+            }
+            set
+            {
+                // The change is reported only when the index actually differs.
+                if (value != E4EVNIEEQJ)
+                {
+                    E4EVNIEEQJ = value;
+                    SpecifiedUstaw("EvalIndex");
+                }
+            }
+        }
+
+        /// <summary>
+        /// Zaznaczenie zeby kontrolka moze byc edytowana w programie drukuj.
+        /// </summary>
+        /// <value>Zaznaczenie zeby kontrolka moze byc edytowana w programie drukuj.</value>
+        [Category("1. Ogólne")]
+        [DisplayName("Edytowalne")]
+        [XmlIgnore()]
+        [BaseProperty(true)]
+        [PropertyOrder(5)]
+        [NotifyParentProperty(true)]
+        public bool Focusable
+        {
+            get
+            {
+                // With no proxy property the field counts as editable.
+                if (KontrolkaProxyProperty == null) return true;
+                return KontrolkaProxyProperty.Focusable;
+            }           
+            set
+            {
+                // Without a proxy property the value is discarded, and the getter will go on
+                // returning true.
+                if (KontrolkaProxyProperty != null)
+                    if (value != Focusable)
+                    {
+                        KontrolkaProxyProperty.Focusable = value;
+                        SpecifiedUstaw("Focusable");
+                    }
+            }
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,94 @@
+using System;
+using System.ComponentModel;
+using System.Linq;
+using System.Threading.Tasks;
+using System.Windows;
+using System.Windows.Input;
+using DrukProject.ElectronicFinancialStatements.Interfaces;
+using DrukProject.Entities.Package.Saving;
+using IxraVo.eDeklaracjeWebService;
+using ElectronicFinancialStatements.ExportPdf;
+using ExceptionExtensionProject;
+using Nordazo.InternetConnection;
+using XDyV53Dn5YrWEitXxU;
+
+namespace IxraVo
+	{
+	/// <summary>
+	/// Logika interakcji dla klasy OknoModulEDeklaracje.xaml
+	/// </summary>
+	public partial class OknoModulEDeklaracje : Window, IPackageSaver, IManageFinancialStatementStatus, IGettingUpo, INotifyPropertyChanged, IDisposable, IFormsPdfExporter
+		{
+		#region Private Methods
+
+		private async void DownloadAndDisplayForm()
+			{
+			// The connection is checked before the wait cursor is set, so an early return leaves
+			// the cursor untouched.
+			StatusOperacji.Status statusPolaczenia = ConnectionChecker.Instance.CheckConnection(new GateService().Url);
+			if (!statusPolaczenia.Success)
+				{
+				Klasy.Narzedzia.ShowEDeclarationsConnectionError(this, statusPolaczenia.Details);
+				return;
+				}
+
+			Mouse.OverrideCursor = Cursors.Wait;
+
+			QTYD07ALY8 = await new RM17gZZLFUdhcpunJV(rKBD2uHVBu).RW4A085I5S(VOaDfN0rOU, dBODrlX9A1, bWKD3Bxokg, n6WD8lblRy, sulDDVHhyr, f7xDjrIy75);
+			if (QTYD07ALY8 != Guid.Empty)
+				{
+				// The id is copied and the field cleared before marking, so the field is empty
+				// again afterwards. First throws if the main form holds no package form with that
+				// id.
+				Guid packageFormId = QTYD07ALY8;
+				QTYD07ALY8 = Guid.Empty;
+
+				bWKD3Bxokg.GetMainForm().PackageForms.First(x => x.Id == packageFormId).Displayed = true;
+				}
+
+			Mouse.OverrideCursor = null;
+			}
+
+		#endregion
+
+		#region Public Methods
+
+		public async Task<StatusOperacji.Status> DownloadUpo(string xmlUpoPath)
+			{
+			StatusOperacji.Status zwrot = new StatusOperacji.Status(false);
+			try
+				{
+				Mouse.OverrideCursor = Cursors.Wait;
+
+				QTYD07ALY8 = await new RM17gZZLFUdhcpunJV(rKBD2uHVBu).A8fAyva55x(VOaDfN0rOU, dBODrlX9A1, bWKD3Bxokg, DokumentZaznaczony, sulDDVHhyr, f7xDjrIy75, xmlUpoPath);
+				// A non-empty Guid stored in the shared field counts as success; Guid.Empty
+				// reports failure with a message.
+				if (QTYD07ALY8 != Guid.Empty)
+				{
+					zwrot.Success = true;
+				}
+				else
+				{
+					zwrot.Success = false;
+					zwrot.Message = Strings.eDeklaracje;
+				}
+				}
+			catch (Exception ex)
+				{
+				Mouse.OverrideCursor = null;
+				zwrot.Success = false;
+				zwrot.Message = Strings.eDeklaracje;
+				zwrot.Details = ex.ErrorInfo();
+				}
+			finally
+				{
+				// The cursor is reset on every path, including after the catch.
+				Mouse.OverrideCursor = null;
+				}
+
+			return zwrot;
+			}
+
+		#endregion
+		}
+	}

@@ -1,0 +1,460 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using DesignerCanvasProject;
+using DrukProject.Entities.Package;
+using DrukProject.Entities.Package.Helpers;
+using DrukProject.Entities.Package.Saving;
+using DrukProject.ElectronicFinancialStatements.AdditionalDocuments;
+using DrukProject.ElectronicFinancialStatements.Interfaces;
+using DrukProject.Kontrolki;
+using BazaKontrahentowProject.Entities;
+using WzoryDrukowUstawienia;
+using ExceptionExtensionProject;
+using IxraVo.Klasy;
+using WPFMessages;
+
+namespace IxraVo
+{
+    /// <summary>
+    /// Interaction logic for OknoModulEDeklaracje.xaml
+    /// </summary>
+    public partial class OknoModulEDeklaracje : Window, IPackageSaver, IManageFinancialStatementStatus, IGettingUpo, ElectronicFinancialStatements.ExportPdf.IFormsPdfExporter
+    {
+        /// <summary>
+        /// Usuwa formularz główny z pakietu wraz z powiązanymi formularzami.
+        /// </summary>
+        /// <param name="formNode">The currently selected node of the package tree.</param>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private void UsunFormularz(PackageForm formNode)
+        {
+            if (formNode == null)
+            {
+                return;
+            }
+
+            // Related forms are passed to P30qWdF74apXdWfJWxj only when the list is non-null and
+            // non-empty.
+            Package.PackageForms.Remove(formNode);
+            if (formNode.RelatedForms != null && System.Linq.Enumerable.Any<RelatedForm>(formNode.RelatedForms))
+            {
+                P30qWdF74apXdWfJWxj(formNode.RelatedForms);
+            }
+
+            // The removed node keeps its other data, but its file subdirectory is cleared.
+            formNode.SubdirectoryWithFiles = string.Empty;
+        }
+
+        /// <summary>
+        /// Usuwa formularz podrzędny
+        /// </summary>
+        /// <param name="parentForm">The parent form of the removed node.</param>
+        /// <param name="childForm">The currently selected node of the package tree.</param>
+        /// <remarks>
+        /// If this node has any children, then it will also remove those children.
+        /// </remarks>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private void UsunFormularzPodrzedny(PackageForm parentForm, PackageForm childForm)
+        {
+            // If either argument is null, nothing is removed.
+            if (parentForm == null)
+            {
+                return;
+            }
+
+            if (childForm == null)
+            {
+                return;
+            }
+
+            // Any exception is swallowed, so removal can stop partway; pairs handled before the
+            // failure stay removed.
+            try
+            {
+                // The selected child is always the first pair, so it is detached before any pair
+                // from GetAllChildrenWithParent.
+                List<ParentChildPackageFormPair> formNodes = new List<ParentChildPackageFormPair> { new ParentChildPackageFormPair(parentForm, childForm) };
+                if (parentForm.PackageForms != null)
+                {
+                    if (System.Linq.Enumerable.Any<PackageForm>(parentForm.PackageForms))
+                    {
+                        formNodes.AddRange(parentForm.GetAllChildrenWithParent());
+                    }
+                }
+
+                foreach (var node in formNodes)
+                {
+                    // Pairs are taken from formNodes, a separate list filled by AddRange, so
+                    // removing children from PackageForms does not disturb this loop.
+                    node.ParentForm.PackageForms.Remove(node.ChildForm);
+
+                    if (node.ChildForm.RelatedForms != null)
+                    {
+                        if (System.Linq.Enumerable.Any<RelatedForm>(node.ChildForm.RelatedForms))
+                        {
+                            node.ChildForm.RelatedForms.Clear();
+                        }
+                    }
+
+                    // The subdirectory is cleared for each detached child as well, not only the
+                    // selected one.
+                    node.ChildForm.SubdirectoryWithFiles = string.Empty;
+                }
+            }
+            catch
+            {
+            }
+        }
+
+        /// <summary>
+        /// Przywraca zapamiętany kierunek sortowania i zaznacza dokument po aktualizacji danych siatki.
+        /// </summary>
+        /// <param name="sender">
+        /// The source of the event.
+        /// </param>
+        /// <param name="e">
+        /// The <see cref="System.Windows.Data.DataTransferEventArgs"/> instance containing the event data.
+        /// </param>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private void EDeklaracjeGrid_TargetUpdated(object sender, System.Windows.Data.DataTransferEventArgs e)
+        {
+            if (XKmDLRym2o != null)
+            {
+                // XKmDLRym2o is null until Loaded has run. Rebinding the grid's data can clear the
+                // column's sort arrow, so the direction remembered at load is put back.
+                XKmDLRym2o.SortDirection = U0QDUPWXyH;
+            }
+
+            ZaznaczDokument(EDeklaracjeGrid);
+        }
+
+        /// <summary>
+        /// Zaznacza dokument i zapamiętuje kolumnę sortowania po załadowaniu siatki.
+        /// </summary>
+        /// <param name="sender">
+        /// The source of the event.
+        /// </param>
+        /// <param name="e">
+        /// The <see cref="RoutedEventArgs"/> instance containing the event data.
+        /// </param>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private void EDeklaracjeGrid_Loaded(object sender, System.Windows.RoutedEventArgs e)
+        {
+            DataGrid gridView = (DataGrid)sender;
+            ZaznaczDokument(gridView);
+            // Single throws unless exactly one column has the header Tekst.Zapis. Only string
+            // headers can match.
+            XKmDLRym2o = gridView.Columns.Single(w => w.Header as string == Tekst.Zapis);
+            // SortDirection.Value throws if that column has no sort direction when the grid loads.
+            U0QDUPWXyH = XKmDLRym2o.SortDirection.Value;
+        }
+
+        /// <summary>
+        /// Zaznacza w siatce pobierany dokument albo, gdy nic nie jest zaznaczone, pierwszy wiersz.
+        /// </summary>
+        /// <param name="grid">Siatka dokumentów.</param>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private void ZaznaczDokument(System.Windows.Controls.DataGrid grid)
+        {
+            // A positive se9DX6RV58 always works on EDeklaracjeGrid, whatever grid is passed. If
+            // no document has that DownloadingId, nothing is selected and the first row is not
+            // picked either.
+            if (se9DX6RV58 > 0)
+            {
+                Dokument dokument = System.Linq.Enumerable.FirstOrDefault<Dokument>(GMKDaxuj9o.DokumentyKolekcja, w => w.DownloadingId == se9DX6RV58);
+                if (dokument == null)
+                {
+                    return;
+                }
+
+                // Forces a layout pass so the grid's rows are measured and generated before the
+                // two calls below.
+                EDeklaracjeGrid.UpdateLayout();
+                ofxxkpF45pT48tk7VZw(EDeklaracjeGrid, dokument);
+                mTcJcyFwnovdlQeb2qo(EDeklaracjeGrid, dokument);
+                return;
+            }
+
+            if (grid == null)
+            {
+                return;
+            }
+
+            if (0 == SNeTqMFRZaFuITP9pOl(grid.SelectedItems))
+            {
+                grid.SelectedIndex = 0;
+            }
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private void UstawStan(bool stan)
+        {
+            P7wZN6MRoc(stan);
+        }
+
+        /// <summary>
+        /// Ustawia focus na obiekcie
+        /// </summary>
+        /// <param name="control">Obiekt</param>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private void UstawFocus(System.Windows.Controls.Control control)
+        {
+            BWHuZGFI8udIVyE6B11(control);
+            System.Windows.Input.Keyboard.Focus(control);
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private void PierwszaStrona_Click(object sender, System.Windows.RoutedEventArgs e)
+        {
+            a3Px3U1SKp(1, false);
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private void OstatniaStrona_Click(object sender, System.Windows.RoutedEventArgs e)
+        {
+            a3Px3U1SKp(v4OZC664Yk().Druk.LiczbaStron, false);
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private void PoprzedniaStrona_Click(object sender, System.Windows.RoutedEventArgs e)
+        {
+            // On the first page this requests page 0.
+            a3Px3U1SKp(v4OZC664Yk().AktualnaStronaNumer - 1, false);
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private void NastepnaStrona_Click(object sender, System.Windows.RoutedEventArgs e)
+        {
+            a3Px3U1SKp(pMA8QrFuFd82WNnrMB8(v4OZC664Yk()) + 1, false);
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private void Pomniejsz()
+        {
+            if (v4OZC664Yk() == null)
+            {
+                return;
+            }
+
+            // Slider.Value is coerced into Minimum..Maximum, so repeated zooming stops at the
+            // ends.
+            zoomSlider.Value -= T2g8sIFg5IHRPMHLZs3(zoomSlider);
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private void Powieksz()
+        {
+            if (v4OZC664Yk() == null)
+            {
+                return;
+            }
+
+            System.Windows.Controls.Slider slider = zoomSlider;
+            ivUExtF5CnGXfp5KGST(slider, VmDomVFTr8vugVLHvoj(slider) + T2g8sIFg5IHRPMHLZs3(zoomSlider));
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private void zoomSlider_ValueChanged(object sender, System.Windows.RoutedPropertyChangedEventArgs<double> e)
+        {
+            if (v4OZC664Yk() != null)
+            {
+                // This changes the in-memory setting only. It persists when the settings are
+                // saved, and only while a print view exists.
+                IxraVo.Properties.Settings.Default.Zoom = e.NewValue;
+            }
+        }
+
+        /// <summary>
+        ///  Funkcja wywoływana przy zmianie zaznaczonej pozycji w liście rozwijanej.
+        /// </summary>
+        /// <param name="sender"> Wskazuje obiekt, z którego pochodzi zdarzenie. </param>
+        /// <param name="e"><see cref="SelectionChangedEventArgs"/> Zawiera informacje o zdarzeniu i dane. </param>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private void comboNumerStrony_SelectionChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
+        {
+            if (DuTxN6FUiikFx5SrrpJ(comboNumerStrony) == null)
+            {
+                return;
+            }
+
+            if (v4OZC664Yk() == null)
+            {
+                return;
+            }
+
+            MyItemStringDecimal item = (MyItemStringDecimal)DuTxN6FUiikFx5SrrpJ(comboNumerStrony);
+            // The cast truncates the decimal value, so 3.9 becomes page 3.
+            a3Px3U1SKp((int)item.Wartosc, false);
+        }
+
+        /// <summary>
+        /// Po naciśnięciu Enter przechodzi na stronę wpisaną w liście rozwijanej.
+        /// </summary>
+        /// <param name="sender"> Wskazuje obiekt, z którego pochodzi zdarzenie. </param>
+        /// <param name="e"><see cref="KeyEventArgs"/> Zawiera informacje o zdarzeniu i dane. </param>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private void comboNumerStrony_KeyDown(object sender, System.Windows.Input.KeyEventArgs e)
+        {
+            // Other keys are ignored here and keep their default handling.
+            if (e.Key != Key.Return)
+            {
+                return;
+            }
+
+            int numerStrony;
+            // Only 1 up to the print's page count is accepted. With 12 pages, "12" navigates,
+            // while "0", "13" or "abc" go to hX4x7viVrc.
+            if (int.TryParse(comboNumerStrony.Text, out numerStrony)
+                && numerStrony <= hyepCUFqom5YNBHCPke(v4OZC664Yk().Druk)
+                && numerStrony > 0)
+            {
+                a3Px3U1SKp(numerStrony, false);
+                return;
+            }
+
+            hX4x7viVrc();
+        }
+
+        /// <summary>
+        /// Otwiera pakiet deklaracji z podanego pliku.
+        /// </summary>
+        /// <param name="sciezkaPakietu">Ścieżka do pliku pakietu.</param>
+        /// <param name="flaga">Nie jest używany.</param>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal StatusOperacji.Status OtworzPakiet(string sciezkaPakietu, bool flaga)
+        {
+            // The result starts as success and becomes false only on the failure paths below.
+            StatusOperacji.Status wynik = new StatusOperacji.Status(true);
+            UstawFocus(scrollViewer);
+            // katalog stays empty if a failure happens before the path is built, and the catch
+            // blocks then receive the empty value.
+            string katalog = string.Empty;
+
+            try
+            {
+                Mouse.OverrideCursor = Cursors.Wait;
+                xKLxo1rM8k();
+
+                //Create a temporary structure to hold the uncompressed files.
+                katalog = System.IO.Path.Combine((string)J6aDfdFzIUVTwaCnZEi(), Guid.NewGuid().ToString());
+                // Each opening unpacks into a new GUID-named subdirectory, so repeated openings
+                // never share a directory.
+                wynik = new WzoryDrukowPakowanie.Pakowanie((string)J6aDfdFzIUVTwaCnZEi()).Wypakuj(sciezkaPakietu, katalog);
+                if (!wynik.Success)
+                {
+                    rcA0AArf9B8eQGg8vTn(null);
+                    wynik.Success = false;
+                    sYOVjdrb3oNWVMtTYKG(lxgjpP2vjT5BRkx4e0t(1958), wynik.Details, this);
+                    return wynik;
+                }
+
+                // Blokada zapakowanego pliku przed dalszym przetwarzaniem.
+                try
+                {
+                    // The package file is locked only when the locker does not already hold it.
+                    // The stream is handed to the locker and not disposed here, so it stays open
+                    // after this method returns.
+                    if (iShjgSrpC8gT1J3WIbP(FileLockerProject.FileLocker.Instancja, sciezkaPakietu) == null)
+                    {
+                        FileLockerProject.FileLocker.Instancja.LockFileStream(new FileStream(sciezkaPakietu, FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite));
+                        File.SetAttributes(sciezkaPakietu, File.GetAttributes(sciezkaPakietu) & ~System.IO.FileAttributes.ReadOnly);
+                    }
+                }
+                catch (UnauthorizedAccessException)
+                {
+                    // If opening for writing fails with UnauthorizedAccessException, the file is
+                    // still locked, through a read-only stream shared only with readers. This
+                    // fallback runs without the check above.
+                    FileLockerProject.FileLocker.Instancja.LockFileStream(new FileStream(sciezkaPakietu, FileMode.Open, FileAccess.Read, FileShare.Read));
+                }
+
+                // This reads the package config file from the unpacked directory, so it must
+                // follow unpacking.
+                if (!DrukProject.Helpers.MinAppVersionHelper.MinAppVersionCheck<Package>(System.IO.Path.Combine(katalog, Ustawienia.PackageConfigFile), rKBD2uHVBu.AppVersion, uc2N7Cr9Ds9ylyLRULy(rKBD2uHVBu)))
+                {
+                    WPFMessages.Error.Show(
+                        Lang.Localizations.MinAppVersionIsTooLowRequiredDownloadDataAgain + Environment.NewLine + Lang.Localizations.TheCurrentWorkingDirectoryWillBeDeleted,
+                        this
+                    );
+
+                    if (gPrOVfr2d5rrCiWvng6() != null)
+                    {
+                        xKLxo1rM8k();
+                    }
+
+                    wynik.Success = false;
+                    return wynik;
+                }
+
+                K5w8s2rFdqAx8dHqMln(vupD9XnSYQ);
+                this.Package = (Package)BeWh3mrruNlTBbdGTul(sciezkaPakietu, katalog);
+                Nd6D7VHO9S = new DostawcaDrukowDruki.Entities.DostawcaDrukowDruki(
+                    bWKD3Bxokg,
+                    warstwaKontrolkiDruku,
+                    sulDDVHhyr,
+                    true,
+                    rKBD2uHVBu
+                );
+
+                // StartMonitor receives both Package and Nd6D7VHO9S, so both must be assigned
+                // first.
+                vupD9XnSYQ.StartMonitor(this.Package, Nd6D7VHO9S);
+                this.Package.SentToEDeklaracje = true;
+
+                // The tree, the main form and the AdditionalDocumentsManager are set up only when
+                // bWKD3Bxokg is non-null. Otherwise OsDDHTPJKm keeps its earlier value.
+                if (bWKD3Bxokg != null)
+                {
+                    packageFormsTreeView.DataContext = this.Package;
+                    PackageForm formularzGlowny = this.bWKD3Bxokg.GetMainForm();
+                    aJkdGMp90k();
+                    Rk1x6V542d(formularzGlowny);
+                    this.OsDDHTPJKm = new AdditionalDocumentsManager();
+                }
+
+                p7xxVLkZ3I();
+                rcA0AArf9B8eQGg8vTn(Cursors.Wait);
+                UstawStan(false);
+                UstawFocus(scrollViewer);
+            }
+            catch (ArgumentException exc)
+            {
+                Mouse.OverrideCursor = null;
+                wynik.Success = false;
+                WPFMessages.Error.Show(ExceptionHelper.GetAllExceptionMessages(exc), this);
+                FileLockerProject.FileLocker.Instancja.UnlockLockedFiles(katalog);
+                md1xeI3C07(katalog);
+                cFlMv0rC6d2MI1lhTpH(this);
+                return wynik;
+            }
+            catch (Exception ex)
+            {
+                Mouse.OverrideCursor = null;
+                wynik.Success = false;
+                sYOVjdrb3oNWVMtTYKG("Wystąpił nieprzewidywany błąd. Zostanie wyświetlone okno " + Environment.NewLine
+                                    + "z danymi on błędzie, proszę zapisać te dane i podać przy zgłoszeniu błędu",
+                    aCS5XSrJfyw981LCflS(ex),
+                    this
+                );
+
+                FileLockerProject.FileLocker.Instancja.UnlockLockedFiles(katalog);
+                md1xeI3C07(katalog);
+                Close();
+                return wynik;
+            }
+            finally
+            {
+                // This runs on every path, including the early returns inside try, so the wait
+                // cursor is always cleared.
+                Mouse.OverrideCursor = null;
+            }
+
+            // This is reached only when every step in try has succeeded.
+            return wynik;
+        }
+    }
+}

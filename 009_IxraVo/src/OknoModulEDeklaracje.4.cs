@@ -1,0 +1,386 @@
+namespace IxraVo
+{
+    using System;
+    using System.ComponentModel;
+    using System.IO;
+    using System.Windows;
+    using System.Windows.Controls;
+
+    using BazaKontrahentowProject.Entities;
+    using BazaKontrahentowProject.Enums;
+    using DrukProject.Entities.Package.Saving;
+    using DrukProject.ElectronicFinancialStatements.Interfaces;
+    using DrukProject.ElectronicFinancialStatements.FilesInfo;
+    using DrukProject.ElectronicFinancialStatements.FilesInfo.Enums;
+    using ElectronicFinancialStatements.ExportPdf;
+
+    using IxraVo.Klasy;
+    using IxraVo.eDeklaracjeWebService;
+    using ExceptionExtensionProject;
+    using WzoryDrukowUstawienia;
+
+    public partial class OknoModulEDeklaracje : Window, IPackageSaver, IManageFinancialStatementStatus, IGettingUpo, INotifyPropertyChanged, IDisposable, IFormsPdfExporter
+    {
+        /// <summary>
+        /// 0) Pobiera nazwę kolumny na której nastąpiło kliknięcie.
+        /// 1) Pobiera aktualny kierunek sortowania kolumny i go odwraca.
+        /// 2) Sortuje wg wskazanej kolumny.
+        /// 3) Czyści opis sortowania w poprzedniej kolumnie i ustawia go we wskazanej.
+        /// 4) Zapamiętuje kolumnę i kierunek sortowania.
+        /// </summary>
+        void OnSorting(object sender, DataGridSortingEventArgs e)
+        {
+            ListSortDirection? sortDirection;
+            ListSortDirection kierunekSortowania;
+
+            //0
+            e.Handled = true;
+            String column = (String)e.Column.Header;
+
+            //1
+            sortDirection = e.Column.SortDirection;
+            if (sortDirection == ListSortDirection.Ascending)
+            {
+                kierunekSortowania = ListSortDirection.Descending;
+            }
+            else
+            {
+                kierunekSortowania = ListSortDirection.Ascending;
+            }
+            // The sort call takes a flag where true means ascending and false means descending.
+            bool sortuj = kierunekSortowania == ListSortDirection.Ascending;
+
+            //2
+            GMKDaxuj9o.Sortuj(column, sortuj);
+
+            //3
+            XKmDLRym2o.SortDirection = null;
+            e.Column.SortDirection = new ListSortDirection?(kierunekSortowania);
+
+            //4
+            XKmDLRym2o = e.Column;
+            U0QDUPWXyH = kierunekSortowania;
+        }
+
+        void OnSelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            odswiezZaznaczonyDokument();
+        }
+
+        /// <summary>
+        /// Ustawia dokument zaznaczony w tabeli, adres bramki oraz stan przycisków i zakładek
+        /// </summary>
+        void odswiezZaznaczonyDokument()
+        {
+            String uri = String.Empty;
+
+            // The status text, export button and tooltip are reset before each selection so
+            // nothing set for the previous document's type carries over.
+            textBoxPrzygodujDokumentDoWysylki.Text = iOxDtPkYin;
+            btnEksportujDokument.Visibility = Visibility.Visible;
+            btnPrzygodujDokukmentDoWysylki.ToolTip = null;
+
+            if (EDeklaracjeGrid.SelectedItems != null)
+            {
+                // The selected document and the id used to find its receipt change only when
+                // exactly one row is selected; with several rows the previous document stays
+                // current and only the receipt tab is hidden.
+                if (EDeklaracjeGrid.SelectedItems.Count == 1)
+                {
+                    //zmiana dokumentu na wybrany
+                    DokumentZaznaczony = EDeklaracjeGrid.SelectedItem as Dokument;
+
+                    //ustaw zmienna do szukania upo
+                    se9DX6RV58 = DokumentZaznaczony.Id;
+                }
+                else
+                {
+                    UpoXmlTabItem.Visibility = Visibility.Hidden;
+                }
+
+                // With no single row ever selected the document stays null, so the address stays
+                // empty and no buttons are changed.
+                if (DokumentZaznaczony != null)
+                {
+                    //ustawia adres bramki dla rodzaju dokumentu
+                    if (DokumentZaznaczony.RodzajDokumentuDeklaracjiEnum == DeclarationType.Declaration)
+                    {
+                        uri = new GateService().Url;
+                    }
+                    else if (DokumentZaznaczony.RodzajDokumentuDeklaracjiEnum == DeclarationType.Jpk
+                        || DokumentZaznaczony.RodzajDokumentuDeklaracjiEnum == DeclarationType.JpkVat
+                        || DokumentZaznaczony.RodzajDokumentuDeklaracjiEnum == DeclarationType.JpkInvoices)
+                    {
+                        string apiAdres = AdresProxyJPK.GetApiAdres().AbsoluteUri;
+
+                        uri = apiAdres;
+                    }
+                    else if (DokumentZaznaczony.RodzajDokumentuDeklaracjiEnum == DeclarationType.FinancialStatement)
+                    {
+                        uri = ((Uri)inmov0rw947tTRO1xvl()).AbsoluteUri;
+                    }
+
+                    //ustawia przyciski w zależności od rodzaju dokumentu
+                    if (DokumentZaznaczony.RodzajDokumentuDeklaracjiEnum == DeclarationType.Declaration
+                        || DokumentZaznaczony.RodzajDokumentuDeklaracjiEnum == DeclarationType.Jpk
+                        || DokumentZaznaczony.RodzajDokumentuDeklaracjiEnum == DeclarationType.JpkVat
+                        || DokumentZaznaczony.RodzajDokumentuDeklaracjiEnum == DeclarationType.JpkInvoices)
+                    {
+                        //Zmiana tekstu tekstu na przycisku dodaj do wysyłki
+                        zmianaTekstuNaPrzyciskuPrzygotujDokumentDoWysylki();
+                    }
+                    else if (DokumentZaznaczony.RodzajDokumentuDeklaracjiEnum == DeclarationType.FinancialStatement
+                        || DokumentZaznaczony.RodzajDokumentuDeklaracjiEnum == DeclarationType.FinancialStatementKrs
+                        || DokumentZaznaczony.RodzajDokumentuDeklaracjiEnum == DeclarationType.FinancialStatementCorrection
+                        || DokumentZaznaczony.RodzajDokumentuDeklaracjiEnum == DeclarationType.FinancialStatementAttachment)
+                    {
+                        ustawPrzyciskiDlaNumeruReferencyjnego();
+                    }
+
+                    JNZdOqyK19();
+                }
+            }
+            else
+            {
+                UpoXmlTabItem.Visibility = Visibility.Hidden;
+            }
+
+            // The gate address is set on every refresh, so an empty string is stored when nothing
+            // is selected or the type has no address.
+            Bramka = uri;
+        }
+
+        void ustawTooltipDoBtnPrzygotujDoWysylki()
+        {
+            ToolTip toolTip = new ToolTip();
+            toolTip.Content = this.LZ4D4sIKa2;
+            this.btnPrzygodujDokukmentDoWysylki.ToolTip = toolTip;
+        }
+
+        /// <summary>
+        /// Udostepnia przycisk usuń tylko dla dokumentów bez numeru referencyjnego
+        /// </summary>
+        void ustawPrzyciskiDlaNumeruReferencyjnego()
+        {
+            if (CBWh362IOl7nBC0bPcx(DokumentZaznaczony.NrReferencyjny))
+            {
+                textBoxPrzygodujDokumentDoWysylki.Text = OKtDKGNFx7;
+
+                ustawTooltipDoBtnPrzygotujDoWysylki();
+
+                btnUsun.IsEnabled = true;
+            }
+            else
+            {
+                textBoxPrzygodujDokumentDoWysylki.Text = xjwDYnDDrm;
+                btnUsun.IsEnabled = false;
+            }
+
+            btnEksportujDokument.Visibility = Visibility.Collapsed;
+            UpoXmlTabItem.Visibility = Visibility.Hidden;
+            DeklaracjaXmlTabItem.Visibility = Visibility.Hidden;
+
+            xbdxxlGMGl();
+        }
+
+        /// <summary>
+        /// Udostepnia lub blokuje przycisk przygotuj dokument do wysyłki w zależności od statusu dokumentu
+        /// </summary>
+        void zmianaTekstuNaPrzyciskuPrzygotujDokumentDoWysylki()
+        {
+            // The declaration XML tab is always shown for declarations and JPK files, whatever
+            // their status.
+            this.DeklaracjaXmlTabItem.Visibility = Visibility.Visible;
+
+            // Codes from 1 to 199 reset the default status text; later checks may overwrite it.
+            if (n6WD8lblRy.KodStatusu > 0 && Rg8sIprIipitSr8mPV4(n6WD8lblRy) < 200)
+            {
+                textBoxPrzygodujDokumentDoWysylki.Text = iOxDtPkYin;
+            }
+
+            //Udostępnia podgląd deklaracji dla wybranego dokumentu, dla którego można ją wyświetlić
+            if (hSjLOBruSY6il7ivE9R(DokumentZaznaczony) && !n6WD8lblRy.KodStatusuSukces)
+            {
+                textBoxPrzygodujDokumentDoWysylki.Text = AHLDuGUgf7;
+            }
+
+            // The receipt tab is shown only for the one code compared here; for every other code
+            // the buttons are first enabled and then blocked again as the checks below require.
+            if (n6WD8lblRy.KodStatusu == HPkRcHrTJi5DYObKYvc())
+            {
+                UpoXmlTabItem.Visibility = Visibility.Visible;
+            }
+            else
+            {
+                UpoXmlTabItem.Visibility = Visibility.Hidden;
+                this.btnPrzygodujDokukmentDoWysylki.IsEnabled = true;
+                btnUsun.IsEnabled = true;
+                btnEksportujDokument.IsEnabled = true;
+
+                if (n6WD8lblRy.KodStatusu == 102)
+                {
+                    textBoxPrzygodujDokumentDoWysylki.Text = Ls5DnZp245;
+                }
+
+                if ((n6WD8lblRy.KodStatusu > 299 && Rg8sIprIipitSr8mPV4(n6WD8lblRy) < 400) || n6WD8lblRy.OdebranoDokument)
+                {
+                    int stan = n6WD8lblRy.KodStatusu;
+
+                    // Only codes 301, 302 and 303 block deletion and export here, even when the
+                    // document was received with some other code.
+                    if (stan == 301 || stan == 302 || stan == 303)
+                    {
+                        textBoxPrzygodujDokumentDoWysylki.Text = usSDvr7cdp;
+                        btnUsun.IsEnabled = false;
+                        btnEksportujDokument.IsEnabled = false;
+                    }
+                }
+
+                if (VmEG8irg4H8hQkOrQ2q(n6WD8lblRy))
+                {
+                    textBoxPrzygodujDokumentDoWysylki.Text = usSDvr7cdp;
+                    btnUsun.IsEnabled = false;
+                    btnEksportujDokument.IsEnabled = false;
+                }
+                else if (iSuS9Qr5uo6pLKc46lS(n6WD8lblRy))
+                {
+                    textBoxPrzygodujDokumentDoWysylki.Text = usSDvr7cdp;
+                    this.btnPrzygodujDokukmentDoWysylki.IsEnabled = false;
+                    btnUsun.IsEnabled = false;
+                    btnEksportujDokument.IsEnabled = false;
+                }
+            }
+
+            xbdxxlGMGl();
+        }
+
+        void WybierzStronaPrzegladarki(object sender, SelectionChangedEventArgs e)
+        {
+            // Pobranie elementu zakładki
+            TabItem tabItem = eDeklaracjeTabControl.SelectedItem as TabItem;
+
+            if (tabItem == null)
+            {
+                // nie jest wybrany tabItem
+                WpfHelper.WpfHelper.SetHelpKeyword(this, null);
+                return;
+            }
+
+            // If the package check fails the tab control goes back to the document list, so the
+            // declaration tab cannot stay open without a valid package.
+            if (tabItem.Name == DeklaracjaTabItem.Name)
+            {
+                if (v6kxZE67P5().Success)
+                {
+                    wS4xPoPSUr(packageFormsTreeView);
+                }
+                else
+                {
+                    eDeklaracjeTabControl.SelectedItem = ListaDokumentowTabItem;
+                }
+            }
+            else if (tabItem.Name == DeklaracjaXmlTabItem.Name)
+            {
+                ustawDeklaracjeXml();
+            }
+            else if (tabItem.Name == UpoXmlTabItem.Name)
+            {
+                ustawUpo();
+            }
+
+            // The help keyword follows the chosen tab, including when it goes back to the document
+            // list.
+            WpfHelper.WpfHelper.SetHelpKeyword(this, WpfHelper.WpfHelper.GetHelpKeyword(tabItem));
+        }
+
+        void ustawUpo()
+        {
+            // With no current status nothing is loaded and the browser keeps the previous content.
+            if (this.n6WD8lblRy != null)
+            {
+                try
+                {
+                    String xmlUpoFile = Narzedzia.TworzSciezke(VOaDfN0rOU.GetDeclarationsPath(), (String)WcdVf7FBNDJybNBKLRC(n6WD8lblRy),
+                                                                (String)tKHqwe27jd4MiScj4k2(fYnvtcr3PLlr136cUlv(), WcdVf7FBNDJybNBKLRC(n6WD8lblRy), HCIh0Qq1KDH3is9iXO.vyPh0gH6FgDb4NWGEa.pdnSL4pt58(1432)));
+
+                    // A missing file shows a message with the path instead of loading a page;
+                    // other errors, such as a bad path, are caught below.
+                    if (File.Exists(xmlUpoFile))
+                    {
+                        Uri uri = new Uri(xmlUpoFile);
+                        przegladarkaUpoXml.Navigate(uri);
+                    }
+                    else
+                    {
+                        bwvwYqFWquXwmj9Lgc9(String.Concat(HCIh0Qq1KDH3is9iXO.vyPh0gH6FgDb4NWGEa.pdnSL4pt58(2852), xmlUpoFile), this);
+                    }
+                }
+                catch (Exception ex)
+                {
+                    WPFMessages.Error.Show(HCIh0Qq1KDH3is9iXO.vyPh0gH6FgDb4NWGEa.pdnSL4pt58(2880), ExceptionExtension.ErrorInfo(ex), this);
+                }
+            }
+        }
+
+        void ustawDeklaracjeXml()
+        {
+            if (this.n6WD8lblRy != null)
+            {
+                try
+                {
+                    String xmlDeklaracjaFile = null;
+
+                    // For financial statements no path is built, so the null path fails the check
+                    // below and the message is shown without a path.
+                    if (!DocumentIsFinancialStatement())
+                    {
+                        xmlDeklaracjaFile = Narzedzia.TworzSciezke(VOaDfN0rOU.GetDeclarationsPath(), (String)WcdVf7FBNDJybNBKLRC(n6WD8lblRy),
+                                                                    (String)tKHqwe27jd4MiScj4k2(tXylZEfp406fC2aHvkv(), WcdVf7FBNDJybNBKLRC(n6WD8lblRy), HCIh0Qq1KDH3is9iXO.vyPh0gH6FgDb4NWGEa.pdnSL4pt58(1432)));
+                    }
+
+                    if (File.Exists(xmlDeklaracjaFile))
+                    {
+                        Uri uri = new Uri(xmlDeklaracjaFile);
+                        przegladarkaDeklaracjaXml.Navigate(uri);
+                    }
+                    else
+                    {
+                        bwvwYqFWquXwmj9Lgc9(String.Concat(HCIh0Qq1KDH3is9iXO.vyPh0gH6FgDb4NWGEa.pdnSL4pt58(2852), xmlDeklaracjaFile), this);
+                    }
+                }
+                catch (Exception ex)
+                {
+                    WPFMessages.Error.Show(HCIh0Qq1KDH3is9iXO.vyPh0gH6FgDb4NWGEa.pdnSL4pt58(2880), ExceptionExtension.ErrorInfo(ex), this);
+                }
+            }
+        }
+
+        void zapiszPlikXmlSprawozdania(FilesManager filesManager)
+        {
+            // Without a files manager there is nothing to save, so a message is shown and the
+            // method returns.
+            if (filesManager == null)
+            {
+                bwvwYqFWquXwmj9Lgc9(HCIh0Qq1KDH3is9iXO.vyPh0gH6FgDb4NWGEa.pdnSL4pt58(3048), this);
+                return;
+            }
+
+            bool zapisano;
+            StatusOperacji.Status status = guoZhDxpRF((String)FrL0yKfkiXIJNK1IGFM(filesManager, FileKind.Xml),
+                                                      ElectronicFinancialStatementApiFileNames.ElectronicFinancialStatementApiXmlFileName, out zapisano);
+
+            if (!status.Success)
+            {
+                WPFMessages.Error.Show(status.Message, status.Details, this);
+                return;
+            }
+
+            // A successful status alone gives no message; the information is shown only when the
+            // file was actually written.
+            if (zapisano)
+            {
+                WPFMessages.Information.Show(HCIh0Qq1KDH3is9iXO.vyPh0gH6FgDb4NWGEa.pdnSL4pt58(2932), this);
+            }
+        }
+    }
+}

@@ -1,0 +1,392 @@
+using System;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using BazaKontrahentowProject.Entities;
+using BazaKontrahentowProject.Enums;
+using BazaKontrahentowProject.Helpers;
+using DostawcaDrukowProject.Calculations.Helpers;
+using DostawcaDrukowProject.Interfaces;
+using DrukProject.ElectronicFinancialStatements.FilesInfo;
+using DrukProject.ElectronicFinancialStatements.FilesInfo.Enums;
+using DrukProject.ElectronicFinancialStatements.Interfaces;
+using IxraVo.eDeklaracjeWebService;
+using IxraVo.Klasy;
+using DrukProject.Entities.Package;
+using DrukProject.Entities.Package.Saving;
+using Nordazo.XmlTools;
+using KonfiguracjaUzytkownikaProjekt;
+using WPFMessages;
+using WzoryDrukowUstawienia;
+using StatusOperacji;
+using System.Windows.Input;
+using IxraVo.Okna;
+using IxraVo.Okna.WindowUpo;
+using IxraVo.Okna.WindowUpo.Enums;
+using ElectronicFinancialStatements.ExportPdf;
+using ExceptionExtensionProject;
+using InternetConnection;
+using WpfHelper;
+using System.IO;
+using System.Windows.Forms;
+
+namespace IxraVo
+{
+    public partial class OknoModulEDeklaracje : IPackageSaver, IManageFinancialStatementStatus, IGettingUpo, IFormsPdfExporter
+    {
+        /// <summary>
+        /// Lets the user pick a destination and copies sourceFile over any existing file there.
+        /// fileCopied is true only after a completed copy. A cancelled dialog returns a successful
+        /// status with fileCopied false, and a failure returns an unsuccessful status with the
+        /// error details.
+        /// </summary>
+        private StatusOperacji.Status SaveSingleFile(string sourceFile, string fileTitle, out bool fileCopied)
+        {
+            var status = new StatusOperacji.Status(true);
+
+            fileCopied = false;
+            var destinationFile = string.Empty;
+
+            try
+            {
+                // The filter offers the XML extension and a second entry labelled with fileTitle
+                // for the UPO PDF extension. The suggested file name is fileTitle.
+                using (var saveFileDialog = new SaveFileDialog
+                {
+                    Filter =
+                        string.Concat(Ustawienia.PlikXmlRozszerzenieOpis, @"|*.", Ustawienia.PlikXmlRozszerzenie, @"|",
+                            fileTitle,
+                            @"|*.", Ustawienia.PlikUpoPdfRozszerzenie),
+                    CheckPathExists = true,
+                    FileName = fileTitle
+                })
+                {
+                    if (saveFileDialog.ShowDialog() == DialogResult.OK)
+                    {
+                        destinationFile = saveFileDialog.FileName;
+                    }
+
+                    if (!string.IsNullOrEmpty(destinationFile))
+                    {
+                        System.IO.File.Copy(sourceFile, destinationFile, true);
+                        fileCopied = true;
+                    }
+                }
+            }
+            catch (Exception exc)
+            {
+                status.Success = false;
+                status.Message = @"Podczas kopiowania pliku wystpił błd";
+                status.Details = exc.ErrorInfo();
+            }
+
+            return status;
+        }
+
+        private void EksportujDokument()
+        {
+            if (n6WD8lblRy == null)
+                return;
+
+            try
+            {
+                // Plain documents, and any document when no package is loaded, are exported by
+                // copying their single temp XML file. Only financial statements with a package
+                // take the files-manager path further down.
+                if (!DocumentIsFinancialStatement() || Package == null)
+                {
+                    string sourceFileString =
+                        Path.Combine(
+                            VOaDfN0rOU.GetTempFileLocalization(),
+                            n6WD8lblRy.Katalog,
+                            string.Concat(Ustawienia.PrefiksPlikuDokumentu, n6WD8lblRy.Uid, @".xml"));
+
+                    // The temp file must already exist. Without this check File.Copy would throw
+                    // and the user would see only the generic error from the outer catch, without
+                    // the path.
+                    if (!File.Exists(sourceFileString))
+                    {
+                        WPFMessages.Information.Show(@"Wystąpił nieoczekiwany błąd. Eksport nie powiódł się " + sourceFileString, this);
+                        return;
+                    }
+
+                    using (SaveFileDialog saveFileDialog = new SaveFileDialog())
+                    {
+                        saveFileDialog.Filter = @"Pliki XML|*.xml";
+
+                        string fileName = string.Empty;
+                        DeclarationType typDeklaracji = n6WD8lblRy.RodzajDokumentuDeklaracjiEnum;
+
+                        // Only the prefix of the suggested name depends on the declaration type.
+                        // Types not listed here, and JPK types not listed, get an empty prefix, so
+                        // the name is just the timestamp.
+                        switch (typDeklaracji)
+                        {
+                            case DeclarationType.VAT_UE:
+
+                                fileName = "VAT-UE-";
+                                break;
+                            case DeclarationType.JPK:
+
+                                JpkType typJpk = n6WD8lblRy.TypDokumentuJPKEnum;
+
+                                switch (typJpk)
+                                {
+                                    case JpkType.JPK_FA:
+                                        fileName = "JPK_FA-";
+                                        break;
+                                    case JpkType.JPK_MAG:
+                                        fileName = "JPK_MAG-";
+                                        break;
+                                    case JpkType.JPK_MAG_WZ:
+                                        fileName = "JPK_MAG_WZ-";
+                                        break;
+                                    case JpkType.JPK_WB:
+                                        fileName = "JPK_WB-";
+                                        break;
+                                    case JpkType.JPK_KR_PD:
+                                        fileName = "JPK_WB-";
+                                        break;
+                                }
+                                break;
+                            case DeclarationType.VAT_R:
+
+                                fileName = "VAT-R-";
+                                break;
+                            case DeclarationType.VAT_Z:
+
+                                fileName = "VAT-Z-";
+                                break;
+                        }
+
+                        // The timestamp keeps suggested names distinct between exports, e.g.
+                        // "VAT-R-2024-03-05_14-07-09" for an export at 14:07:09.
+                        saveFileDialog.FileName = (fileName +
+                                                   string.Format(@"{0:yyyy-MM-dd_HH-mm-ss}", DateTime.Now));
+
+                        // Cancelling the dialog leaves the document untouched. The status is
+                        // changed and stored only after the copy has succeeded.
+                        if (saveFileDialog.ShowDialog() == DialogResult.OK && !string.IsNullOrEmpty(saveFileDialog.FileName))
+                        {
+                            try
+                            {
+                                File.Copy(sourceFileString, saveFileDialog.FileName, true);
+                                WPFMessages.Information.Show(@"Eksport powiódł się", this);
+                                // The status is set before DokumentEdycja so that the stored
+                                // document carries the export status.
+                                n6WD8lblRy.StatusPrzetworzenia = @"Zaksportowano do XML";
+                                DokumentZarzadzanie.DokumentEdycja(n6WD8lblRy);
+                            }
+                            catch (Exception ex)
+                            {
+                                WPFMessages.Error.Show("Wystąpił nieoczekiwany błąd", ex.ErrorInfo(), this);
+                            }
+                        }
+                    }
+                    return;
+                }
+
+                // The files manager stays null for declaration types other than VAT_7 and its
+                // correction. In that case the check below passes and the export goes ahead with a
+                // null manager.
+                FilesManager filesManager = null;
+
+                if (DokumentZaznaczony.GetAssignedDeclaration() == DeclarationType.VAT_7)
+                    filesManager = (FilesManager)Package.FilesManager;
+                else if (DokumentZaznaczony.GetAssignedDeclaration() == DeclarationType.Correction_VAT_7)
+                    filesManager = (FilesManager)Package.CorrectionFilesManager;
+
+                // With a files manager, the export needs the document file it points to to exist
+                // on disk.
+                bool correctDocumentFormat = filesManager == null || File.Exists(filesManager.GetFilePath(FileKind.DOCUMENT));
+
+                if (!correctDocumentFormat)
+                {
+                    WPFMessages.Information.Show(@"Wystąpił nieoczekiwany błąd. Eksport nie powiódł się", this);
+                    return;
+                }
+
+                ExportFinancialStatementFiles(filesManager);
+            }
+            catch (Exception ex)
+            {
+                WPFMessages.Error.Show("Wystąpił nieoczekiwany błąd", ex.ErrorInfo(), this);
+            }
+
+        }
+
+        private void ViewDocumentUpo_PreviewMouseDown(object sender, MouseButtonEventArgs e)
+        {
+            if (e.ChangedButton != MouseButton.Left)
+                return;
+
+            SwitchDocumentView(WindowUpoMode.NORMAL);
+        }
+
+        private void EditComments_Click(object sender, RoutedEventArgs e)
+        {
+            SwitchDocumentView(WindowUpoMode.EDIT_COMMENTS);
+        }
+
+        /// <summary>
+        /// Both UPO view modes use the same window. Nothing opens if preparing the UPO status fails
+        /// or no package is loaded.
+        /// </summary>
+        private void SwitchDocumentView(WindowUpoMode mode)
+        {
+            if (!PrepareWindowUpoStatus().Success)
+                return;
+
+            if (Package == null)
+                return;
+
+            using (var okno = new OknoUpo(VOaDfN0rOU, DokumentZaznaczony, Package, DocumentIsFinancialStatement(),
+                dBODrlX9A1, mode)
+            {
+                Owner = this
+            })
+            {
+                okno.ShowDialog();
+            }
+        }
+
+        /// <summary>
+        /// For financial statements only sulDDVHhyr decides. For other documents export is allowed
+        /// when nothing is selected, or when the selection has no success status and sulDDVHhyr is
+        /// set.
+        /// </summary>
+        private void EksportBtn_CanExecute(object sender, CanExecuteRoutedEventArgs e)
+        {
+            if (DocumentIsFinancialStatement())
+            {
+                e.CanExecute = sulDDVHhyr;
+                return;
+            }
+
+            e.CanExecute = DokumentZaznaczony == null || (!DokumentZaznaczony.KodStatusuSukces && sulDDVHhyr);
+        }
+
+        /// <summary>
+        /// Saving to file is never offered for financial statements. They go through the export
+        /// path instead.
+        /// </summary>
+        private void SaveToFile_CanExecute(object sender, CanExecuteRoutedEventArgs e)
+        {
+            if (DocumentIsFinancialStatement())
+            {
+                e.CanExecute = false;
+                return;
+            }
+
+            e.CanExecute = DokumentZaznaczony == null || (!DokumentZaznaczony.KodStatusuSukces && sulDDVHhyr);
+        }
+
+        private void ZapisDoXml_CanExecute(object sender, CanExecuteRoutedEventArgs e)
+        {
+            e.CanExecute = DokumentZaznaczony == null || (!DokumentZaznaczony.KodStatusuSukces && sulDDVHhyr);
+        }
+
+        private void btnSingOrReceipt_Click(object sender, RoutedEventArgs e)
+        {
+            ShowReceiptOrSigningWindow();
+        }
+
+        private void RefreshDocumentSigningState()
+        {
+            if (!PrepareWindowUpoStatus().Success)
+                return;
+
+            ReportSigningForDocument(true);
+            ReloadPackageFormNode();
+        }
+
+        /// <summary>
+        /// Before any window opens, the connection to the filing service for the declaration type
+        /// is checked. The switch reads n6WD8lblRy, while the null check above covers only
+        /// DokumentZaznaczony.
+        /// </summary>
+        private void ShowReceiptOrSigningWindow()
+        {
+            if (DokumentZaznaczony == null)
+            {
+                WPFMessages.Error.Show(@"Nie wybrano dokumentu", this);
+                return;
+            }
+
+            // An empty address skips the connection check, which then counts as successful. This
+            // happens for types not listed, and for VAT_7 when no statements service address is
+            // set.
+            string serviceAddress = string.Empty;
+
+            switch (n6WD8lblRy.GetAssignedDeclaration())
+            {
+                case DeclarationType.VAT_UE:
+                    serviceAddress = new GateService().Url;
+                    break;
+                case DeclarationType.JPK:
+                case DeclarationType.VAT_R:
+                case DeclarationType.VAT_Z:
+                    serviceAddress = Ustawienia.AdresBramkiJpk.AbsoluteUri;
+                    break;
+                case DeclarationType.VAT_7:
+                    Uri financialStatementsAddress = Ustawienia.AdresSerwisuSprawozdan;
+                    if (financialStatementsAddress != null)
+                        serviceAddress = financialStatementsAddress.GetLeftPart(UriPartial.Authority);
+                    break;
+            }
+
+            var connectionStatus = new StatusOperacji.Status(true);
+
+            if (!string.IsNullOrEmpty(serviceAddress))
+                connectionStatus = ConnectionManager.Instance.CheckConnection(serviceAddress);
+
+            if (!connectionStatus.Success)
+            {
+                Narzedzia.ShowEDeclarationsConnectionError(this, connectionStatus.Details);
+                return;
+            }
+
+            // UPO status preparation runs only after the connection check has passed, and it can
+            // still stop the flow.
+            if (!PrepareWindowUpoStatus().Success)
+                return;
+
+            if (DocumentIsFinancialStatement())
+            {
+                // A UPO counts as missing only when the document has a reference number, meaning
+                // it was sent, but the UPO has not been filled in yet.
+                bool upoMissing = DokumentZaznaczony != null
+                                  && !string.IsNullOrEmpty(DokumentZaznaczony.NumerReferencyjny)
+                                  && !DokumentZaznaczony.UzupelnionoUpo;
+
+                ReportSigningForDocument(upoMissing);
+                ReloadPackageFormNode();
+                return;
+            }
+
+            using (var okno = new OknoPodpis(n6WD8lblRy, bWKD3Bxokg, dBODrlX9A1, sulDDVHhyr, f7xDjrIy75, zVeDw76qZm, VOaDfN0rOU, rKBD2uHVBu))
+            {
+                okno.Owner = this;
+                okno.ShowDialog();
+                // The UPO identifier is taken from the signing window after it closes, whatever
+                // the outcome was.
+                QTYD07ALY8 = okno.GuidUpo;
+
+                // The form node is reloaded even when signing did not finish, so the tree shows
+                // the document's current state.
+                ReloadPackageFormNode();
+
+                if (okno.Dokument.StatusPrzetworzenia != Ustawienia.StatusPoprawnegoPrzetworzeniaDokumentu)
+                    return;
+
+                if (!okno.Dokument.UzupelnionoUpo)
+                    return;
+
+                // The view switches to the declaration tab only after a successful processing with
+                // the UPO filled in.
+                eDeklaracjeTabControl.SelectedItem = DeklaracjaTabItem;
+                RefreshTreeView(packageFormsTreeView);
+            }
+        }
+    }
+}

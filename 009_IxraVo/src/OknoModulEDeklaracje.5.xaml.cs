@@ -1,0 +1,397 @@
+namespace IxraVo
+{
+	using BazaKontrahentowProject;
+	using BazaKontrahentowProject.Entities;
+	using BazaKontrahentowProject.Enums;
+	using BazaKontrahentowProject.Helpers;
+	using BazaKontrahentowProject.Texts;
+	using DostawcaDrukowDruki.Entities;
+	using DostawcaDrukowProject.Calculations.Interfaces;
+	using DrukProject.Abstracts;
+	using DrukProject.ElectronicFinancialStatements.Interfaces;
+	using DrukProject.Entities.Package;
+	using DrukProject.Entities.Package.Extension;
+	using DrukProject.Entities.Package.Saving;
+	using ElectronicFinancialStatements.Enums;
+	using ElectronicFinancialStatements.ExportPdf;
+	using ElectronicFinancialStatements.Views;
+	using EksportDrukow.Enums;
+	using EksportDrukow.Exports;
+	using IxraVo.eDeklaracjeWebService;
+	using IxraVo.eDeklaracjeUslugaWebService;
+	using IxraVo.Klasy;
+	using IxraVo.Klasy.Settings;
+	using IxraVo.Okna;
+	using IxraVo.Properties;
+	using IxraVo.Validation;
+	using Nordazo.InternetConnection;
+	using Nordazo.StatusOperacji;
+	using KonfiguracjaUzytkownikaProjekt;
+	using NHibernate.Linq;
+	using StatusOperacji;
+	using System.IO;
+	using System.Linq;
+	using System.Web.Services.Protocols;
+	using System.Windows;
+	using System.Windows.Controls;
+	using System.Windows.Input;
+	using WpfHelper;
+	using WpfHelper.ViewModels.Validation;
+	using WPFMessages;
+	using WPFMessages.Enums;
+	using WPFMessages.Texts;
+	using WzoryDrukowUstawienia;
+	using static ElectronicFinancialStatements.Items.Interfaces.IFinancialStatementManager;
+	using static WPFMessages.Messages;
+
+	/// <inheritdoc />
+	/// <summary>
+	/// Logika interakcji dla klasy OknoModulEDeklaracje.xaml
+	/// </summary>
+	public partial class OknoModulEDeklaracje :
+		IPackageSaver,
+		IManageFinancialStatementStatus,
+		IGettingUpo
+	{
+		/// <summary>
+		/// Zdarzenie zwiazane z powtorznym wygenerowaniem dokumentu w celu wyslania go ponownie
+		/// </summary>
+		/// <param name="forceFinancialStatementClosing"></param>
+		private void SendAgainButton_OnClick(bool forceFinancialStatementClosing)
+		{
+			FinancialStatementKind setFinancialStatementKind = FinancialStatementKind.None;
+
+			if (n6WD8lblRy.RodzajDokumentuDeklaracjiEnum == DeclarationType.SprawozdanieFinansoweJednostkiMikro)
+			{
+				setFinancialStatementKind =
+					FinancialStatementKind.MicroEntity;
+			}
+			else if (n6WD8lblRy.RodzajDokumentuDeklaracjiEnum == DeclarationType.SprawozdanieFinansoweJednostkiInnej)
+			{
+				setFinancialStatementKind =
+					FinancialStatementKind.OtherEntity;
+			}
+			else if (n6WD8lblRy.RodzajDokumentuDeklaracjiEnum == DeclarationType.SprawozdanieFinansoweJednostkiMalej)
+			{
+				setFinancialStatementKind =
+					FinancialStatementKind.SmallEntity;
+			}
+			else if (n6WD8lblRy.RodzajDokumentuDeklaracjiEnum == DeclarationType.SprawozdanieFinansoweOrganizacjiPozarzadowej)
+			{
+				setFinancialStatementKind =
+					FinancialStatementKind.NonProfitOrganization;
+			}
+
+			FinancialStatementManagerWindow managerWindow = new(
+				setFinancialStatementKind,
+				Package,
+				Nd6D7VHO9S,
+				new XmlXsdValidator(true),
+				this,
+				this,
+				this,
+				this,
+				VOaDfN0rOU.NumberOfTriesSendingToEDeclarations,
+				forceFinancialStatementClosing,
+				OsDDHTPJKm);
+			managerWindow.Owner = this;
+			managerWindow.ShowDialog();
+
+			// A cancelled or failed send leaves the current tab and tree untouched.
+			if (!managerWindow.WasSent)
+			{
+				return;
+			}
+
+			// The view jumps to the declaration tab only once the statement is processed correctly
+			// and its UPO is filled in; a sent but unconfirmed statement stays where it is.
+			if (DokumentZaznaczony.KodStatusu != Ustawienia.StatusPoprawnegoPrzetworzeniaDokumentu ||
+				!DokumentZaznaczony.UzupelnionoUpo)
+			{
+				return;
+			}
+
+			eDeklaracjeTabControl.SelectedItem = DeklaracjaTabItem;
+			TreeViewRefresh(packageFormsTreeView);
+		}
+
+		/// <summary>
+		/// Zdarzene zwiazane z usunieciem dokumentu
+		/// </summary>
+		/// <param name="sender"></param>
+		/// <param name="e"></param>
+		private void DeleteDocButton_OnClick(object sender, RoutedEventArgs e)
+		{
+			if (ShowQuestion(Dokument.QuestionRemoveDocument, this) != ResponseEnum.Yes)
+			{
+				return;
+			}
+
+			// The confirmation is asked before the selection is checked, so with nothing selected
+			// the user answers the question and then gets the warning.
+			if (DokumentZaznaczony == null)
+			{
+				ShowWarning("Nie wybrano dokumentu do usunięcia.", this);
+				return;
+			}
+
+			if (!DokumentZarzadzanie.DokumentUsun(DokumentZaznaczony))
+			{
+				return;
+			}
+
+			// The UPO folder path is taken before the grid is refilled and the selection cleared,
+			// because that clearing can change what n6WD8lblRy holds; afterwards the Uid may no
+			// longer name the deleted document.
+			var upoFolderPath = string.Empty;
+			if (!string.IsNullOrEmpty(n6WD8lblRy.Uid))
+			{
+				upoFolderPath = Path.Combine(VOaDfN0rOU.FolderUpo, n6WD8lblRy.Uid);
+			}
+
+			WyczyscPodglad();
+			DokumentZaznaczony = null;
+			// Paging is reset to zero so the refilled grid starts from its first page.
+			se9DX6RV58 = 0;
+			DataGridFill(GMKDaxuj9o);
+			DataGridRefresh(EDeklaracjeGrid);
+
+			// An empty path means the document had no Uid, so no folder is removed.
+			if (!string.IsNullOrWhiteSpace(upoFolderPath))
+			{
+				if (Directory.Exists(upoFolderPath))
+				{
+					UsunFolderUpo(upoFolderPath);
+				}
+			}
+
+			UstawSciezkeFolderuUpo();
+		}
+
+		/// <summary>
+		/// Numerowanie wierszy siatki dokumentow
+		/// </summary>
+		/// <param name="sender"></param>
+		/// <param name="e"></param>
+		private void EDeklaracjeGrid_LoadingRow(object sender, DataGridRowEventArgs e) =>
+			e.Row.Header = (GMKDaxuj9o.Start + e.Row.GetIndex()).ToString();
+
+		/// <summary>
+		/// Okno jest zamykane
+		/// </summary>
+		/// <param name="sender"></param>
+		/// <param name="e"></param>
+		void Window_Closing(object sender, System.ComponentModel.CancelEventArgs e)
+		{
+			// Dispose runs first, yet the filter controls and settings object are still read
+			// below, so whatever it releases must not include them.
+			Dispose(true);
+
+			if (VOaDfN0rOU != null)
+			{
+				VOaDfN0rOU.FolderWygenerowanychDokumentow =
+					Ustawienia.Default.SciezkaWygenerowanychDokumentow;
+
+				if (comboBoxYearFilter.SelectedItem != null)
+				{
+					// The cast assumes the year combo only ever holds CreationDateFilterItem
+					// entries; any other item type makes it null and throws.
+					VOaDfN0rOU.CreationDateDefaultFilterId = (comboBoxYearFilter.SelectedItem as
+						CreationDateFilterItem).Id;
+				}
+
+				if (comboBoxMonthFilter.SelectedItem != null)
+				{
+					VOaDfN0rOU.AdditionalFiltersMonthId = (int)comboBoxMonthFilter.SelectedItem;
+				}
+
+				// IsChecked is nullable; reading Value throws if the toggle is ever left in the
+				// indeterminate state.
+				bool? useAdditionalFilters = toggleButtonFilters.IsChecked;
+				VOaDfN0rOU.UseAdditionalFilters = useAdditionalFilters.Value;
+			}
+
+			WyczyscPodglad();
+
+			// The temporary directory is cleared last, after the preview that may use its files
+			// has been wiped.
+			if (OsDDHTPJKm != null)
+			{
+				OsDDHTPJKm.ClearTemporaryDecDirectory();
+			}
+		}
+
+		/// <summary>
+		/// Sprawdzenie czy nalezy/moze wykonac komendy
+		/// </summary>
+		/// <param name="sender"></param>
+		/// <param name="e"></param>
+		private void CommandBindingWyslijIXMLPonownie_OnCanExecute(object sender, CanExecuteRoutedEventArgs e) =>
+			e.CanExecute = DokumentZaznaczony != null && sulDDVHhyr && bWKD3Bxokg != null;
+
+		/// <summary>
+		/// Polecenie Wyslij ponownie wygenerowane XML
+		/// </summary>
+		/// <param name="sender"></param>
+		/// <param name="e"></param>
+		private void commandBindingWyslijIXMLPonownie_OnExecute(object sender, ExecutedRoutedEventArgs e) =>
+			ExportowanieWykonaj(
+				string.Empty,
+				Package,
+				Nd6D7VHO9S,
+				ExportType.Pdf,
+				true,
+				false);
+
+		/// <summary>
+		/// Sprawdza czy mozna wywolac okno z Upo
+		/// </summary>
+		/// <param name="sender"></param>
+		/// <param name="e"></param>
+		private void commandBindingWyswietlUpo_CanExecute(object sender, CanExecuteRoutedEventArgs e)
+		{
+			// For a financial statement the selected document is dereferenced without a null
+			// check, so this branch relies on DocumentIsFinancialStatement being false when
+			// nothing is selected.
+			switch (DocumentIsFinancialStatement())
+			{
+				case true:
+					// A financial statement's UPO can be shown only when a reference number
+					// exists, processing finished with the success status and the UPO is marked as
+					// filled in.
+					e.CanExecute = DokumentZaznaczony.NrReferencyjny != null && DokumentZaznaczony.NrReferencyjny != string.Empty && sulDDVHhyr && DokumentZaznaczony.KodStatusu == Ustawienia.StatusPoprawnegoPrzetworzeniaDokumentu && DokumentZaznaczony.UzupelnionoUpo;
+
+					break;
+
+				default:
+					e.CanExecute = DokumentZaznaczony != null && DokumentZaznaczony.NrReferencyjny != null && DokumentZaznaczony.NrReferencyjny != string.Empty && sulDDVHhyr &&
+						DokumentZaznaczony.KodStatusu == ValidationTools.TagsConstants.PomyslnieZarejstrowanoWKsiegachPodatkowych;
+					break;
+			}
+		}
+
+		/// <summary>
+		/// Zdarzenie pokazujace okno z danymi UPO
+		/// </summary>
+		/// <param name="sender"></param>
+		/// <param name="e"></param>
+		private void commandBindingWyswietlUpo_Executed(object sender, ExecutedRoutedEventArgs e)
+		{
+			// Financial statements show their UPO through an Acrobat export instead of the
+			// connection check and UPO window below.
+			if (DocumentIsFinancialStatement())
+			{
+				ExportowanieWykonaj(
+					string.Empty,
+					Package,
+					Nd6D7VHO9S,
+					ExportType.Acrobat,
+					false,
+					false);
+				return;
+			}
+
+			var status = new Status(false);
+
+			if (DokumentZaznaczony == null)
+			{
+				return;
+			}
+
+			// The connection is checked against the service that issues this document's UPO; other
+			// document types keep a non-successful status and stop with its details.
+			if (DokumentZaznaczony.RodzajDokumentuDeklaracjiEnum == DeclarationType.EDeklaracja)
+			{
+				status = ConnectionChecker.Instance.CheckConnection(new GateService().Url);
+			}
+			else if (n6WD8lblRy.RodzajDokumentuDeklaracjiEnum == DeclarationType.JPK ||
+				n6WD8lblRy.RodzajDokumentuDeklaracjiEnum == DeclarationType.JpkVat ||
+				n6WD8lblRy.RodzajDokumentuDeklaracjiEnum == DeclarationType.JpkV7)
+			{
+				status = ConnectionChecker.Instance.CheckConnection(Ustawienia.AdresMinisterstwoFinansowJPK);
+			}
+
+			if (!status.Success)
+			{
+				Notification(status.Details);
+				return;
+			}
+
+			// GetClipboardPath is evaluated here and also copies the reference number to the
+			// clipboard as a side effect.
+			using (OknoUpoAcrobat oknoUpoAcrobat = new(GetClipboardPath(), n6WD8lblRy.RodzajDokumentuDeklaracjiEnum))
+			{
+				oknoUpoAcrobat.Owner = this;
+				oknoUpoAcrobat.ShowDialog();
+			}
+		}
+
+		/// <summary>
+		/// Sprawdza czy mozna oznaczyc UPO jako otrzymane
+		/// </summary>
+		/// <param name="sender"></param>
+		/// <param name="e"></param>
+		private void commandBindingOznaczUpoJakoOtrzymane_CanExecute(object sender, CanExecuteRoutedEventArgs e) =>
+			e.CanExecute = sulDDVHhyr && DokumentZaznaczony != null && !string.IsNullOrEmpty(DokumentZaznaczony.NrReferencyjny) && !DokumentZaznaczony.UzupelnionoUpo;
+
+		/// <summary>
+		/// Oznacz dokument jako otrzymane UPO
+		/// </summary>
+		/// <param name="sender"></param>
+		/// <param name="e"></param>
+		private void commandBindingOznaczUpoJakoOtrzymane_Executed(object sender, ExecutedRoutedEventArgs e)
+		{
+			if (DocumentIsFinancialStatement())
+			{
+				SetUpoDownloaded();
+				return;
+			}
+
+			// A document already registered in the tax books is offered the send-again form
+			// instead of toggling its UPO state.
+			if (DokumentZaznaczony.KodStatusu == ValidationTools.TagsConstants.PomyslnieZarejstrowanoWKsiegachPodatkowych)
+			{
+				ShowSendAgainForm();
+			}
+			else
+			{
+				ZmienStanPobraniaUpo();
+			}
+		}
+
+		/// <summary>
+		/// Kopiuje numer referencyjny dokumentu do schowka i zwraca wersje schematu UPO
+		/// </summary>
+		/// <returns></returns>
+		private string GetClipboardPath()
+		{
+			// With no document selected an empty schema version is returned after the warning.
+			var wersjaSchemy = string.Empty;
+
+			if (n6WD8lblRy == null)
+			{
+				ShowWarning("Nie wybrano dokumentu.", this);
+				return wersjaSchemy;
+			}
+
+			var sciezkaUpo = Narzedzia.TworzSciezke(
+				VOaDfN0rOU.FolderUpo,
+				n6WD8lblRy.Uid,
+				string.Concat(Ustawienia.PrefiksUpo, n6WD8lblRy.Uid, ".xml"));
+
+			Clipboard.Clear();
+			Clipboard.SetDataObject(n6WD8lblRy.NrReferencyjny);
+
+			// When no UPO file has been saved locally the default schema version is used.
+			if (!File.Exists(sciezkaUpo))
+			{
+				return Ustawienia.DomyslnaWersjaSchemyUpo;
+			}
+
+			// The path is built as folder/Uid/prefix+Uid+".xml", so this only works if the UPO was
+			// saved under exactly that name.
+			wersjaSchemy = ((IEdeklaracjeUpo)dBODrlX9A1.GetUpo(sciezkaUpo, NHibernateSessionManager.Instance)).wersjaSchemy;
+			return wersjaSchemy;
+		}
+	}
+}

@@ -1,0 +1,192 @@
+using System;
+using System.ComponentModel;
+using System.Runtime.CompilerServices;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using BazaKontrahentowProject.Entities;
+using BazaKontrahentowProject.Helpers;
+using BazaKontrahentowProject.Enums;
+using DrukProject.ElectronicFinancialStatements;
+using ElectronicFinancialStatements.ExportPdf;
+using DrukProject.ElectronicFinancialStatements.Interfaces;
+using DrukProject.Entities.Package;
+using DrukProject.Entities.Package.Saving;
+using DostawcaDrukowProject.Calculations.Helpers;
+using IxraVo.Klasy;
+using IxraVo.Enumeratory;
+using IxraVo.Mechanizmy;
+using WPFMessages;
+using WPFMessages.Enums;
+using StatusOperacji;
+using Nordazo.XmlTools;
+using Microsoft.WindowsAzure.Storage;
+
+namespace IxraVo
+{
+    /// <summary>
+    /// Interaction logic for OknoModulEDeklaracje.xaml
+    /// </summary>
+    public partial class OknoModulEDeklaracje : Window, INotifyPropertyChanged, IPackageSaver, IManageFinancialStatementStatus, IGettingUpo, IFormsPdfExporter, IDisposable
+    {
+        /// <summary>
+        /// Obsługa przycisku podglądu dokumentu
+        /// </summary>
+        private void OnExecutedPreview(object sender, ExecutedRoutedEventArgs e)
+        {
+            Status statusPreview;
+            if (DokumentZaznaczony != null && !string.IsNullOrEmpty(DokumentZaznaczony.NrReferencyjny))
+            {
+                TrybManagerDok trybManager = new TrybManagerDok(rKBD2uHVBu);
+                statusPreview = trybManager.Odkryj(DokumentZaznaczony, Package, sulDDVHhyr);
+                if (!statusPreview.Success)
+                {
+					ErrorWindow(statusPreview.Message, statusPreview.Details, this);
+                }
+                else if (CheckDocumentStatus().Success)
+                {
+                    Warning("You must select document!", this);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Obsługa zmiany comboboxu filtrującego deklaracje według miesiąca.
+        /// </summary>
+        private void OnSelectionChangedFilterMonth(object sender, SelectionChangedEventArgs e)
+        {
+            int filterValue = 0;
+            if (this.IsLoaded && sender is ComboBox)
+            {
+                if (comboBoxMonthFilter.SelectedItem != null)
+                    filterValue = (int) comboBoxMonthFilter.SelectedItem;
+                GMKDaxuj9o.SetMonthFilter(filterValue);
+				GMKDaxuj9o.StartReset();
+                GMKDaxuj9o.RefreshDokuments();
+				ReloadSelectedDokument();
+            }
+        }
+
+        private void OnMouseFilterEnter(object sender, RoutedEventArgs e)
+        {
+            imageArrowFilter.Source = CdADPs087C;
+        }
+
+        private void OnMouseFilterLeave(object sender, RoutedEventArgs e)
+        {
+            imageArrowFilter.Source = lOeDTdZVvX;
+        }
+
+        private void OnMouseFilterClick(object sender, RoutedEventArgs e)
+        {
+            FilterAction();
+
+        }
+
+        /// <summary>
+        /// Filtr zależny od typu deklaracji
+        /// </summary>
+        private void FilterAction()
+        {
+            DeclarationType actualType = DeclarationType.None;
+            if (comboBoxDocumentTypeFilter.SelectedItem != null)
+                actualType = (DeclarationType)comboBoxDocumentTypeFilter.SelectedItem;
+            AdditionalDocumentFilter additionalDocumentFilter = new AdditionalDocumentFilter(textBoxDocumentNameFilter.Text,
+                                                                                                actualType,
+                                                        comboBoxDocumentStatusFilter.SelectedItem != null ? (DocumentStatus)comboBoxDocumentStatusFilter.SelectedItem : DocumentStatus.None,
+                                                                                                textBoxSubjectNameFilter.Text,
+                                                                                                textBoxSubjectIdentityFilter.Text);
+            GMKDaxuj9o.SetAdditionalDocumentFilter(additionalDocumentFilter);
+            GMKDaxuj9o.StartReset();
+            GMKDaxuj9o.RefreshDokuments();
+            ReloadSelectedDokument();
+        }
+
+
+        private void OnKeyDownCloseWindow(object sender, KeyEventArgs e)
+        {
+            if (e.Key == Key.Escape)
+            {
+                Close();
+            }
+        }
+
+        private void OnKeyDownFilterStart(object sender, KeyEventArgs e)
+        {
+            if (e.Key == Key.Return)
+            {
+                FilterAction();
+            }
+        }
+
+        private void OnExecuteDelete(object sender, ExecutedRoutedEventArgs e)
+        {
+            Delete();
+        }
+
+        private void OnExecuteKeyDelete(object sender, ExecutedRoutedEventArgs e)
+        {
+            Delete();
+        }
+
+        /// <summary>
+        /// Obsługa usuwania rekordu w bazie i w obiektach dokumentów.
+        /// </summary>
+        private void Delete()
+        {
+            if (!n6WD8lblRy.Archiwalny || Question.Show("Do you really want to delete this declaration/document?", this).ResponseEnum == ResponseEnum.Yes)
+            {
+                if (DokumentZaznaczony != null)
+                {
+                    DokumentZaznaczony.Usuniety = !DokumentZaznaczony.Usuniety;
+
+                    if (DokumentZarzadzanie.DokumentEdycja(DokumentZaznaczony))
+                    {
+                        ClearDocumentDetails();
+                        DokumentZaznaczony = null;
+                        se9DX6RV58 = 0;
+                        GMKDaxuj9o.RefreshDokuments();
+                        RefreshResetDataGrid(EDeklaracjeGrid);
+                        ReloadSelectedDokument();
+                        RefreshControls();
+                    }
+                }
+                else
+                {
+                    Error.Show("You must select document!", this);
+                }
+            }
+        }
+
+        private void OnCanExecuteRoutedEdit(object sender, CanExecuteRoutedEventArgs e)
+        {
+            e.CanExecute = true;
+        }
+
+        private void OnCanExecuteDelete(object sender, CanExecuteRoutedEventArgs e)
+        {
+            e.CanExecute = true;
+        }
+
+        /// <summary>
+        /// Obsługuje zmiany na filtrze archiwum.
+        /// </summary>
+        private void OnSelectionChangedFilterArchivalDocuments(object sender, SelectionChangedEventArgs e)
+        {
+            int filterValue = 0;
+            if (this.IsLoaded && sender is ComboBox)
+            {
+                if (comboBoxArchiveFilter.SelectedItem != null)
+                    filterValue = (int) comboBoxArchiveFilter.SelectedItem;
+                se9DX6RV58 = 0;
+                n6WD8lblRy = null;
+                GMKDaxuj9o.SetArchiveFilter(filterValue);
+                GMKDaxuj9o.StartReset();
+                GMKDaxuj9o.RefreshDokuments();
+                RefreshControls();
+                RefreshResetDataGrid(EDeklaracjeGrid);
+				ReloadSelectedDokument();
+            }
+        }
+    }
+}

@@ -1,0 +1,158 @@
+using System;
+using System.ComponentModel;
+using System.IO;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Windows;
+using System.Windows.Input;
+using BraneTor.SharedResources.UsApiKlient;
+using DrukProject.ElectronicFinancialStatements;
+using DrukProject.ElectronicFinancialStatements.FilesInfo;
+using DrukProject.ElectronicFinancialStatements.FilesProduction;
+using DrukProject.ElectronicFinancialStatements.UnauthorizedPersons;
+using DrukProject.Helpers;
+using ElectronicFinancialStatements.KasApi;
+using ElectronicFinancialStatements.KasApi.ApiFiles.FinishResponse;
+using ElectronicFinancialStatements.KasApi.ApiFiles.InitResponse;
+using ElectronicFinancialStatements.ViewModels.SendingStatus;
+using ElectronicFinancialStatements.Windows;
+using Nordazo.StatusOperacji;
+using Microsoft.Threading.Tasks;
+using PropertyChanged;
+using WPFMessages;
+using WPFMessages.Enums;
+
+namespace ElectronicFinancialStatements.ViewModels
+{
+    using Texts = ElectronicFinancialStatements.Texts.ElectronicFinancialStatements;
+
+    public partial class FinancialStatementViewModel : INotifyPropertyChanged
+    {
+        #region PRIVATE - METHODS
+
+        /// <summary>
+        /// Runs a validation check, asks the user to confirm (saving pending changes first if any),
+        /// then sends the package; returns early without sending if validation fails, the user
+        /// declines or the save fails.
+        /// </summary>
+        private async Task SendKasPackageAsync()
+        {
+            var status = this.EqKYPDHYq5();
+            if (!status.Success)
+            {
+                Error.Show(status.Message, status.Details, ParentWindow);
+                return;
+            }
+
+            if (this.ThereAreChangesToSave)
+            {
+                if (Question.Show(Texts.KasApiQuestionSaveChangesAndSend, ParentWindow).ResponseEnum != ResponseEnum.TAK)
+                    return;
+
+                if (!this.JujNhl5fA1())
+                {
+                    this.SendingKasPackageMessages.Add(new SendingKasPackageStatus(false, Texts.SendingPackageSavingErrorBeforeSend));
+                    return;
+                }
+            }
+            else if (Question.Show(Texts.KasApiQuestionSend, ParentWindow).ResponseEnum != ResponseEnum.TAK)
+                return;
+
+            try
+            {
+                // A new token source is created for every send, so a cancellation requested during
+                // an earlier send cannot affect this one.
+                this.CTahtHBAo8 = new System.Threading.CancellationTokenSource();
+                this.SendingKasPackageIsInProgress = true;
+                await SendKasPackageFilesAsync(this.CTahtHBAo8.Token);
+            }
+            finally
+            {
+                // The finally block always clears the in-progress flag and asks WPF to requery
+                // command states, so buttons are re-enabled even when sending throws.
+                SendingKasPackageIsInProgress = false;
+                CommandManager.InvalidateRequerySuggested();
+                // Cancelling the token after the send ends stops any upload still holding the
+                // token; only PutFileAsync receives it.
+                if (this.CTahtHBAo8 != null)
+                    this.CTahtHBAo8.Cancel();
+            }
+        }
+
+        /// <summary>
+        /// Steps run in a fixed order: init, PDF upload, reference-number step, finish, then
+        /// recording and saving. Each step's status is added to the message list, and the first
+        /// failed step ends the method without running later ones.
+        /// </summary>
+        private async Task SendKasPackageFilesAsync(CancellationToken token)
+        {
+            SendingKasPackageMessages.Clear();
+            SendingKasPackageMessages.Add(new SendingKasPackageStatus(true, Texts.KasApiSendingStarted));
+
+            var pathToTheSfinFile = QNYhfeS2Yh.GetPathToTheFinancialStatementFile(DrukProject.ElectronicFinancialStatements.FilesInfo.Enums.FileKind.FinancialStatementKasXml);
+            var initStatusInfo = await G8rhQtIl3P.SendInitAsync(System.IO.File.ReadAllText(pathToTheSfinFile));
+            SendingKasPackageMessages.Add(new SendingKasPackageStatus(initStatusInfo));
+            if (!initStatusInfo.Status)
+                return;
+
+            // The session token and document reference number come from the init response header
+            // and are passed to every later step.
+            var sessionToken = initStatusInfo.ApiResponse.GetHederEntryValue(Response.EntryKey.SessionToken);
+            var documentReferenceNumber = initStatusInfo.ApiResponse.GetHederEntryValue(Response.EntryKey.DocumentReferenceNumber);
+
+            var pathToThePdfFile = QNYhfeS2Yh.GetPathToTheFinancialStatementFile(DrukProject.ElectronicFinancialStatements.FilesInfo.Enums.FileKind.OfficialFormWithFnancialStatementPdfBeforeSend);
+            SendingKasPackageMessages.Add(new SendingKasPackageStatus(true, string.Format(Texts.KasApiPutFileStart, Path.GetFileName(pathToThePdfFile))));
+            var putFileStatus = await G8rhQtIl3P.PutFileAsync(pathToThePdfFile, sessionToken, documentReferenceNumber, token);
+            #region PROGRESS
+            SendingKasPackageMessages.Add(new SendingKasPackageStatus(putFileStatus));
+            if (!putFileStatus.Status)
+                return;
+            #endregion PROGRESS
+
+            // This step runs synchronously between the upload and the finish call, and it must
+            // succeed before the finish file is read.
+            var referenceNumberStatus = HV8N1sSSRN(sessionToken);
+            SendingKasPackageMessages.Add(new SendingKasPackageStatus(referenceNumberStatus));
+            if (!referenceNumberStatus.Success)
+                return;
+
+            var pathToTheFinishFile = QNYhfeS2Yh.GetPathToTheFinancialStatementFile(DrukProject.ElectronicFinancialStatements.FilesInfo.Enums.FileKind.SfinXmlRZiSAfterSend);
+            var sendFinishStatus = await G8rhQtIl3P.SendFinishAsync(System.IO.File.ReadAllText(pathToTheFinishFile));
+            #region PROGRESS
+            SendingKasPackageMessages.Add(new SendingKasPackageStatus(sendFinishStatus));
+            if (!sendFinishStatus.Status)
+                return;
+            #endregion PROGRESS
+
+            SendingKasPackageMessages.Add(new SendingKasPackageStatus(true, Texts.AddingReferenceNumberToPackageBeforeSend));
+
+            // The finish response's status code is checked together with the session data before
+            // the reference number is added; a mismatch stops before saving.
+            if (!iBdhKOBE27.Equals(sessionToken, documentReferenceNumber, sendFinishStatus.ApiResponse.StatusCode))
+            {
+                SendingKasPackageMessages.Add(new SendingKasPackageStatus(false, Texts.AddingReferenceNumberToPackageErrorAfterSend, string.Empty));
+                return;
+            }
+
+            var addingReferenceNumberStatus = mVuYQKTrxB(sessionToken);
+            // A failure here is reported but does not stop the method; saving and recording the
+            // sending details still follow.
+            if (!addingReferenceNumberStatus.Success)
+                SendingKasPackageMessages.Add(new SendingKasPackageStatus(false, Texts.AddingReferenceNumberToPackageErrorAfterSend, addingReferenceNumberStatus.Message));
+
+            // The save error text reuses the message from before sending.
+            if (!JujNhl5fA1())
+            {
+                SendingKasPackageMessages.Add(new SendingKasPackageStatus(false, Texts.SendingPackageSavingErrorBeforeSend));
+                return;
+            }
+
+            aOqYZT8S3f(null, sendFinishStatus.ApiResponse.Content, sessionToken);
+            this.SendingFinancialStatementInfo = iBdhKOBE27.GetSendingInfo();
+
+            SendingKasPackageMessages.Add(new SendingKasPackageStatus(true, Texts.KasApiSendingFnishedWithoutControlStatements));
+        }
+
+        #endregion PRIVATE - METHODS
+    }
+}

@@ -1,0 +1,56 @@
+using System.Windows;
+using DrukProject.ElectronicFinancialStatements.KasApi;
+using DrukProject.Entities;
+using ElectronicFinancialStatements.KasApi.Configuration;
+using DrukProject.Deklaracje;
+using DrukProject.ElectronicFinancialStatements.Interfaces;
+using DrukProject.Entities.Package;
+using DrukProject.Entities.Package.Saving;
+using DostawcaDrukowDruki.Entities;
+using Nordazo.WpfCommands.My;
+using Nordazo.XmlTools.Signatures;
+using Nordazo.XmlTools.Signatures.Helpers;
+using Nordazo.XmlTools.Signatures.InteropSignatureXadesBes;
+using ElectronicFinancialStatements.ExportPdf;
+using DrukProject.ElectronicFinancialStatements.FilesInfo;
+using ElectronicFinancialStatements.Enums;
+using ElectronicFinancialStatements.Helpers;
+using ElectronicFinancialStatements.ViewModels;
+using ElectronicFinancialStatements.Wpf.UserControls;
+
+namespace ElectronicFinancialStatements.Views
+{
+    public partial class FinancialStatementManagerWindow
+    {
+        #region Private Fields
+
+        private readonly FinancialStatementViewModel _viewModel;
+
+        #endregion
+
+        #region Public Properties
+
+        public bool ShowUpo => _viewModel?.ShowUpo ?? false;
+
+        #endregion
+
+        #region Constructors
+
+        /// <summary>
+        /// The view model gets this window as its parent before binding, so dialogs it opens can be
+        /// owned by this window.
+        /// </summary>
+        public FinancialStatementManagerWindow(FinancialStatementViewModel viewModel)
+        {
+            InitializeComponent();
+
+            viewModel.ParentWindow = this;
+
+            DataContext = viewModel;
+
+            _viewModel = viewModel;
+        }
+
+        #endregion
+    }
+}
