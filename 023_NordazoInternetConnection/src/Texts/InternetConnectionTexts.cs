@@ -1,4 +1,3 @@
-using Resources;
 using System.Text;
 
 namespace Nordazo.InternetConnection.Texts
