@@ -1,4 +1,3 @@
-using Microsoft.Runtime.CompilerServices;
 using StatusOperacji;
 using System;
 using System.Collections.Generic;
@@ -21,7 +20,7 @@ namespace Nordazo.InternetConnection
         /// </summary>
         private static volatile ConnectionChecker _instance;
         private static object _syncObject = new object();
-        private List<IInternetConnectionStatusObserver> _observers;
+        private List<IInternetConnectionStatusObserver> _observers = new List<IInternetConnectionStatusObserver>();
         public static ConnectionChecker Instance
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
