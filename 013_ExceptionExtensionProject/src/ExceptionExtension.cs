@@ -20,10 +20,10 @@ namespace ExceptionExtensionProject
                 // first and the throwing method last.
                 for (int j = i; j > 0; j--)
                 {
-                    var sf = st.GetFrame(j - 1);
+                    var sf = stf[j - 1];
 
                     info += Environment.NewLine + "[";
-                    info += sf.GetMethod().Name + " (";
+                    info += sf.GetMethod()?.Name + " (";
                     // Without debug symbols line and column come back as zero.
                     info += sf.GetFileLineNumber().ToString() + "," + sf.GetFileColumnNumber().ToString();
                     info += ")]" + Environment.NewLine;
