@@ -47,7 +47,7 @@ namespace Aspose.Pdf
         public PageCollection Pages { get; }
 
         /// <summary>Size and margins given to the pages added later.</summary>
-        public PageInfo PageInfo { get; set; } = new PageInfo();
+        public PageInfo PageInfo { get; } = new PageInfo();
 
         /// <summary>Lays out the paragraphs added to the pages so far, adding pages where they overflow.</summary>
         public void ProcessParagraphs()
@@ -93,7 +93,7 @@ namespace Aspose.Pdf
             this.document = document;
         }
 
-        public int Count => pages.Count;
+        internal int Count => pages.Count;
 
         internal Page this[int index] => pages[index];
 
@@ -220,7 +220,7 @@ namespace Aspose.Pdf
 
     public class PageSize
     {
-        public PageSize(double width, double height)
+        private PageSize(double width, double height)
         {
             Width = width;
             Height = height;
@@ -235,7 +235,7 @@ namespace Aspose.Pdf
 
     public class MarginInfo
     {
-        public MarginInfo()
+        internal MarginInfo()
         {
         }
 

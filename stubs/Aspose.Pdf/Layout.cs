@@ -68,7 +68,7 @@ namespace Aspose.Pdf
     {
         private readonly List<BaseParagraph> items = new List<BaseParagraph>();
 
-        public int Count => items.Count;
+        internal int Count => items.Count;
 
         internal BaseParagraph this[int index] => items[index];
 
@@ -132,7 +132,7 @@ namespace Aspose.Pdf
     {
         private readonly List<Row> items = new List<Row>();
 
-        public int Count => items.Count;
+        internal int Count => items.Count;
 
         public Row Add()
         {
@@ -186,7 +186,7 @@ namespace Aspose.Pdf
     {
         private readonly List<Cell> items = new List<Cell>();
 
-        public int Count => items.Count;
+        internal int Count => items.Count;
 
         internal Cell this[int index] => items[index];
 
