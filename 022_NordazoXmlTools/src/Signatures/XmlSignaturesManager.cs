@@ -6,7 +6,6 @@ using System.Xml;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using System.Diagnostics.CodeAnalysis;
 using Chilkat;
 using Nordazo.XmlTools.Signatures.TrustedProfile;
 using Signature = System.Security.Cryptography.Xml.Signature;
