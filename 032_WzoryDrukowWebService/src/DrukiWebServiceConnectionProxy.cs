@@ -61,6 +61,11 @@ namespace WzoryDrukowWebService
                         endpointAddress = new EndpointAddress(caSettingValue);
                     }
                 }
+                // Without an embedded config the address comes from the setting.
+                if (endpointAddress == null && !string.IsNullOrEmpty(Properties.Settings.Default.NordazoDrukiAddress))
+                {
+                    endpointAddress = new EndpointAddress(Properties.Settings.Default.NordazoDrukiAddress);
+                }
             }
             catch
             {
@@ -76,8 +81,9 @@ namespace WzoryDrukowWebService
                 // 65536000 bytes is 1000 × 64 KB, about 62.5 MB, for large form templates.
                 binding.MaxBufferSize = 65536000;
                 binding.MaxReceivedMessageSize = 65536000;
-                // Transport mode requires the address to use https.
-                binding.Security.Mode = BasicHttpSecurityMode.Transport;
+                // Transport mode requires the address to use https; a plain http address (a
+                // stand-in on this machine) is called without transport security.
+                binding.Security.Mode = endpointAddress != null && endpointAddress.Uri.Scheme == Uri.UriSchemeHttp ? BasicHttpSecurityMode.None : BasicHttpSecurityMode.Transport;
             }
             catch
             {
