@@ -1,0 +1,40 @@
+using System;
+using System.Linq.Expressions;
+
+namespace ClassExtensionProject
+{
+    /// <summary>
+    /// Member names read from lambdas, also as an extension on an instance.
+    /// </summary>
+    public static class ClassExtensions
+    {
+        public static string GetName<T, TProperty>(this T obiekt, Expression<Func<T, TProperty>> wyrazenie)
+        {
+            return NazwaSkladowej(wyrazenie.Body);
+        }
+
+        internal static string NazwaSkladowej(Expression wyrazenie)
+        {
+            // A value-type member read through an object lambda arrives wrapped in a conversion.
+            var konwersja = wyrazenie as UnaryExpression;
+            if (konwersja != null && konwersja.NodeType == ExpressionType.Convert)
+            {
+                wyrazenie = konwersja.Operand;
+            }
+
+            var skladowa = wyrazenie as MemberExpression;
+            if (skladowa != null)
+            {
+                return skladowa.Member.Name;
+            }
+
+            var metoda = wyrazenie as MethodCallExpression;
+            if (metoda != null)
+            {
+                return metoda.Method.Name;
+            }
+
+            throw new ArgumentException("Wyrażenie nie wskazuje składowej: " + wyrazenie);
+        }
+    }
+}
