@@ -1,11 +1,8 @@
 using System;
 using System.Security.Cryptography;
 using System.Text;
-using System.Windows;
 using System.Xml.Serialization;
-using ExceptionExtensionProject;
 using KonfiguracjaUzytkownikaProjekt.Teksty;
-using WPFMessages;
 
 namespace KonfiguracjaUzytkownikaProjekt
 {
@@ -50,11 +47,7 @@ namespace KonfiguracjaUzytkownikaProjekt
                         // On failure the user sees the message and gets an empty login instead of
                         // an exception, so reading the setting does not stop the caller.
                         login = string.Empty;
-                        Error.Show(
-                            Bledy.BladOdszyfrowywanieLoginuUzytkownika,
-                            bladDeszyfrowania.ErrorInfo(),
-                            Application.Current.MainWindow
-                            );
+                        Komunikaty.Blad(Bledy.BladOdszyfrowywanieLoginuUzytkownika, bladDeszyfrowania);
                     }
                 }
                 return login;
@@ -81,11 +74,7 @@ namespace KonfiguracjaUzytkownikaProjekt
                         // A failed encryption also discards the previously stored login, because
                         // null is assigned below.
                         wynikSzyfrowania = null;
-                        Error.Show(
-                            Bledy.BladSzyfrowanieLoginuUzytkownika,
-                            bladDeszyfrowania.ErrorInfo(),
-                            Application.Current.MainWindow
-                            );
+                        Komunikaty.Blad(Bledy.BladSzyfrowanieLoginuUzytkownika, bladDeszyfrowania);
                     }
                 }
                 // Only these encrypted bytes are serialized. The plain-text property is marked
@@ -125,11 +114,7 @@ namespace KonfiguracjaUzytkownikaProjekt
                     catch (Exception bladDeszyfrowania)
                     {
                         haslo = string.Empty;
-                        Error.Show(
-                            Bledy.BladOdszyfrowywanieHaslaUzytkownika,
-                            bladDeszyfrowania.ErrorInfo(),
-                            Application.Current.MainWindow
-                            );
+                        Komunikaty.Blad(Bledy.BladOdszyfrowywanieHaslaUzytkownika, bladDeszyfrowania);
                     }
                 }
                 return haslo;
@@ -153,11 +138,7 @@ namespace KonfiguracjaUzytkownikaProjekt
                     {
                         // On failure the old password is lost too, since null is stored.
                         wynikSzyfrowania = null;
-                        Error.Show(
-                            Bledy.BladSzyfrowanieHaslaUzytkownika,
-                            bladDeszyfrowania.ErrorInfo(),
-                            Application.Current.MainWindow
-                            );
+                        Komunikaty.Blad(Bledy.BladSzyfrowanieHaslaUzytkownika, bladDeszyfrowania);
                     }
                 }
                 Haslo = wynikSzyfrowania;

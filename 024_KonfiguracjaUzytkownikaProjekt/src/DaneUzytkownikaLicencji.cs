@@ -1,11 +1,8 @@
 using System;
 using System.Security.Cryptography;
 using System.Text;
-using System.Windows;
 using System.Xml.Serialization;
-using ExceptionExtensionProject;
 using KonfiguracjaUzytkownikaProjekt.Teksty;
-using WPFMessages;
 
 namespace KonfiguracjaUzytkownikaProjekt
 {
@@ -45,11 +42,7 @@ namespace KonfiguracjaUzytkownikaProjekt
                     catch (Exception bladDeszyfrowania)
                     {
                         imie = string.Empty;
-                        Error.Show(
-                            Bledy.BladOdszyfrowywanieImieUzytkownika,
-                            bladDeszyfrowania.ErrorInfo(),
-                            Application.Current.MainWindow
-                            );
+                        Komunikaty.Blad(Bledy.BladOdszyfrowywanieImieUzytkownika, bladDeszyfrowania);
                     }
                 }
                 return imie;
@@ -73,11 +66,7 @@ namespace KonfiguracjaUzytkownikaProjekt
                     {
                         // A failed encryption replaces any earlier first name with null.
                         wynikSzyfrowania = null;
-                        Error.Show(
-                            Bledy.BladSzyfrowanieImieUzytkownika,
-                            bladDeszyfrowania.ErrorInfo(),
-                            Application.Current.MainWindow
-                            );
+                        Komunikaty.Blad(Bledy.BladSzyfrowanieImieUzytkownika, bladDeszyfrowania);
                     }
                 }
                 Imie = wynikSzyfrowania;
@@ -115,11 +104,7 @@ namespace KonfiguracjaUzytkownikaProjekt
                     catch (Exception bladDeszyfrowania)
                     {
                         login = string.Empty;
-                        Error.Show(
-                            Bledy.BladOdszyfrowywanieNazwiskaUzytkownika,
-                            bladDeszyfrowania.ErrorInfo(),
-                            Application.Current.MainWindow
-                            );
+                        Komunikaty.Blad(Bledy.BladOdszyfrowywanieNazwiskaUzytkownika, bladDeszyfrowania);
                     }
                 }
                 return login;
@@ -143,11 +128,7 @@ namespace KonfiguracjaUzytkownikaProjekt
                         // On failure the stored surname becomes null, and the earlier value is not
                         // kept.
                         wynikSzyfrowania = null;
-                        Error.Show(
-                            Bledy.BladSzyfrowanieNazwiskoUzytkownika,
-                            bladDeszyfrowania.ErrorInfo(),
-                            Application.Current.MainWindow
-                            );
+                        Komunikaty.Blad(Bledy.BladSzyfrowanieNazwiskoUzytkownika, bladDeszyfrowania);
                     }
                 }
                 Nazwisko = wynikSzyfrowania;

@@ -3,12 +3,9 @@ using System.Linq;
 using System.Reflection;
 using System.Security.Cryptography;
 using System.Text;
-using System.Windows;
 using System.Xml.Serialization;
-using ExceptionExtensionProject;
 using KonfiguracjaUzytkownikaProjekt.Enums;
 using KonfiguracjaUzytkownikaProjekt.Teksty;
-using WPFMessages;
 
 namespace KonfiguracjaUzytkownikaProjekt
 {
@@ -142,11 +139,7 @@ namespace KonfiguracjaUzytkownikaProjekt
                     catch (Exception bladDeszyfrowania)
                     {
                         haslo = string.Empty;
-                        Error.Show(
-                            Bledy.BladOdszyfrowywanieHaslaDoBazy,
-                            bladDeszyfrowania.ErrorInfo(),
-                            Application.Current.MainWindow
-                            );
+                        Komunikaty.Blad(Bledy.BladOdszyfrowywanieHaslaDoBazy, bladDeszyfrowania);
                     }
                 }
                 return haslo;
@@ -169,11 +162,7 @@ namespace KonfiguracjaUzytkownikaProjekt
                     {
                         // A failed encryption replaces the previous password with null.
                         wynikSzyfrowania = null;
-                        Error.Show(
-                            Bledy.BladSzyfrowanieHaslaDoBazy,
-                            bladSzyfrowania.ErrorInfo(),
-                            Application.Current.MainWindow
-                            );
+                        Komunikaty.Blad(Bledy.BladSzyfrowanieHaslaDoBazy, bladSzyfrowania);
                     }
                 }
                 Password = wynikSzyfrowania;
@@ -201,11 +190,7 @@ namespace KonfiguracjaUzytkownikaProjekt
                     catch (Exception bladDeszyfrowania)
                     {
                         lokalizacja = string.Empty;
-                        Error.Show(
-                            Bledy.BladOdszyfrowywanieLokalizacjiCertyfikatu,
-                            bladDeszyfrowania.ErrorInfo(),
-                            Application.Current.MainWindow
-                            );
+                        Komunikaty.Blad(Bledy.BladOdszyfrowywanieLokalizacjiCertyfikatu, bladDeszyfrowania);
                     }
                 }
                 return lokalizacja;
@@ -227,11 +212,7 @@ namespace KonfiguracjaUzytkownikaProjekt
                     {
                         // On failure the earlier location is lost, since null is stored.
                         wynikSzyfrowania = null;
-                        Error.Show(
-                            Bledy.BladSzyfrowanieLokalizacjiCertyfikatu,
-                            bladSzyfrowania.ErrorInfo(),
-                            Application.Current.MainWindow
-                            );
+                        Komunikaty.Blad(Bledy.BladSzyfrowanieLokalizacjiCertyfikatu, bladSzyfrowania);
                     }
                 }
                 CertificateLocation = wynikSzyfrowania;
@@ -259,11 +240,7 @@ namespace KonfiguracjaUzytkownikaProjekt
                     catch (Exception bladDeszyfrowania)
                     {
                         haslo = string.Empty;
-                        Error.Show(
-                            Bledy.BladOdszyfrowywanieHasłaCertyfikatu,
-                            bladDeszyfrowania.ErrorInfo(),
-                            Application.Current.MainWindow
-                            );
+                        Komunikaty.Blad(Bledy.BladOdszyfrowywanieHasłaCertyfikatu, bladDeszyfrowania);
                     }
                 }
                 return haslo;
@@ -285,11 +262,7 @@ namespace KonfiguracjaUzytkownikaProjekt
                     {
                         // On failure the earlier certificate password is replaced by null.
                         wynikSzyfrowania = null;
-                        Error.Show(
-                            Bledy.BladSzyfrowanieHaslaCertyfikatu,
-                            bladSzyfrowania.ErrorInfo(),
-                            Application.Current.MainWindow
-                            );
+                        Komunikaty.Blad(Bledy.BladSzyfrowanieHaslaCertyfikatu, bladSzyfrowania);
                     }
                 }
                 CertificatePassword = wynikSzyfrowania;

@@ -1,11 +1,8 @@
 using System;
 using System.Security.Cryptography;
 using System.Text;
-using System.Windows;
 using System.Xml.Serialization;
-using ExceptionExtensionProject;
 using KonfiguracjaUzytkownikaProjekt.Teksty;
-using WPFMessages;
 
 namespace KonfiguracjaUzytkownikaProjekt
 {
@@ -48,11 +45,7 @@ namespace KonfiguracjaUzytkownikaProjekt
                     catch (Exception bladDeszyfrowania)
                     {
                         haslo = string.Empty;
-                        Error.Show(
-                            Bledy.BladOdszyfrowywanieHaslaDoBazy,
-                            bladDeszyfrowania.ErrorInfo(),
-                            Application.Current.MainWindow
-                            );
+                        Komunikaty.Blad(Bledy.BladOdszyfrowywanieHaslaDoBazy, bladDeszyfrowania);
                     }
                 }
                 return haslo;
@@ -75,11 +68,7 @@ namespace KonfiguracjaUzytkownikaProjekt
                     {
                         // A failed encryption replaces the previous password with null.
                         wynikSzyfrowania = null;
-                        Error.Show(
-                            Bledy.BladSzyfrowanieHaslaDoBazy,
-                            bladDeszyfrowania.ErrorInfo(),
-                            Application.Current.MainWindow
-                            );
+                        Komunikaty.Blad(Bledy.BladSzyfrowanieHaslaDoBazy, bladDeszyfrowania);
                     }
                 }
                 Password = wynikSzyfrowania;

@@ -1,13 +1,10 @@
 using Bezpieczenstwo;
-using ExceptionExtensionProject;
 using KonfiguracjaUzytkownikaProjekt.Enums;
 using System;
 using System.Collections.Generic;
 using System.Security.Cryptography;
 using System.Text;
-using System.Windows;
 using System.Xml.Serialization;
-using WPFMessages;
 
 namespace KonfiguracjaUzytkownikaProjekt
 {
@@ -95,7 +92,7 @@ namespace KonfiguracjaUzytkownikaProjekt
                     catch (Exception ex)
                     {
                         haslo = string.Empty;
-                        Error.Show(Teksty.Bledy.BladOdszyfrowywanieHaslaDoPoczty, ex.ErrorInfo(), Application.Current.MainWindow);
+                        Komunikaty.Blad(Teksty.Bledy.BladOdszyfrowywanieHaslaDoPoczty, ex);
                     }
                 }
                 return haslo;
@@ -116,7 +113,7 @@ namespace KonfiguracjaUzytkownikaProjekt
                     catch (Exception ex)
                     {
                         wynikEncrypted = null;
-                        Error.Show(Teksty.Bledy.BladSzyfrowanieHaslaDoPoczty, ex.ErrorInfo(), Application.Current.MainWindow);
+                        Komunikaty.Blad(Teksty.Bledy.BladSzyfrowanieHaslaDoPoczty, ex);
                     }
                 }
                 Haslo = wynikEncrypted;
