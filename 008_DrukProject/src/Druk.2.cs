@@ -5,10 +5,24 @@ namespace DrukProject {
     using System.Runtime.CompilerServices;
     using ClassExtensionProject;
     using DrukProject.Import;
-    using DrukProject.Import.Enums;
     using DrukProject.Import.Interfaces;
     using DrukProject.Interfejsy;
     public partial class Druk : MarshalByRefObject, INotifyPropertyChanged, IMinAppVersionsBackwardCompatible, IMinAppVersions, IImportDruk {
+        private string DIu8fQP38;
+        private string bNZJi0nif;
+        private string fVheE2cpo;
+        private string zs4vXETlx;
+        private bool DiFNlUEUm;
+        private string xV2z1HxL6;
+        private string KM6VQ20PIb;
+        private string EUAVVvPsGJ;
+        private string UmBVCGue9V;
+        private string dHyV6dQpfW;
+        private string JmpVXs9Vnl;
+        private string HZ4Vs4lfdb;
+        private bool gfSyrfqm8;
+        private bool Pklg8R2Qs;
+        private bool KtkGmWKVO;
         /// <summary>
         /// Controls whether the summing tool is shown for this form; the setter skips notification
         /// when the value is unchanged, so bound views refresh only on a real change.
@@ -25,7 +39,7 @@ namespace DrukProject {
                 this.DiFNlUEUm = value;
                 // The name is taken from a lambda rather than a literal, so renaming the property
                 // keeps the notified name in step with it.
-                this.RaisePropertyChanged(MembersOf<Druk>.GetName<bool>((Expression<Func<Druk, bool>>)(x => x.PokazSumatorWDruku)));
+                this.OnPropertyChanged(this, MembersOf<Druk>.GetName<bool>((Expression<Func<Druk, bool>>)(x => x.PokazSumatorWDruku)));
             }
         }
 
@@ -42,7 +56,7 @@ namespace DrukProject {
                 // This notification uses a string literal, unlike its neighbours, so the literal
                 // has to be edited by hand if the property is ever renamed, or bindings stop
                 // updating.
-                this.RaisePropertyChanged("SendingDisabledOnWrongVatStatus");
+                this.OnPropertyChanged(this, "SendingDisabledOnWrongVatStatus");
             }
         }
 
@@ -60,7 +74,7 @@ namespace DrukProject {
                 if (this.Pklg8R2Qs == value)
                     return;
                 this.Pklg8R2Qs = value;
-                this.RaisePropertyChanged(MembersOf<Druk>.GetName<bool>((Expression<Func<Druk, bool>>)(x => x.DrukTylkoWWersjiKomercyjnej)));
+                this.OnPropertyChanged(this, MembersOf<Druk>.GetName<bool>((Expression<Func<Druk, bool>>)(x => x.DrukTylkoWWersjiKomercyjnej)));
             }
         }
 
@@ -77,7 +91,7 @@ namespace DrukProject {
                 if (this.KtkGmWKVO == value)
                     return;
                 this.KtkGmWKVO = value;
-                this.RaisePropertyChanged(MembersOf<Druk>.GetName<bool>((Expression<Func<Druk, bool>>)(x => x.AddCurrentDateToFilename)));
+                this.OnPropertyChanged(this, MembersOf<Druk>.GetName<bool>((Expression<Func<Druk, bool>>)(x => x.AddCurrentDateToFilename)));
             }
         }
 
@@ -88,12 +102,12 @@ namespace DrukProject {
         public DrukWalidacja DrukWalidacja {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get {
-                return this.fTQFgfr4U;
+                return this._Walidacja;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set {
-                this.fTQFgfr4U = value;
-                this.RaisePropertyChanged(MembersOf<Druk>.GetName<DrukWalidacja>((Expression<Func<Druk, DrukWalidacja>>)(x => x.DrukWalidacja)));
+                this._Walidacja = value;
+                this.OnPropertyChanged(this, MembersOf<Druk>.GetName<DrukWalidacja>((Expression<Func<Druk, DrukWalidacja>>)(x => x.DrukWalidacja)));
             }
         }
 
@@ -104,12 +118,12 @@ namespace DrukProject {
         public DrukStatusVat DrukStatusVat {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get {
-                return this.TjvdNJoj5;
+                return this._StatusVat;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set {
-                this.TjvdNJoj5 = value;
-                this.RaisePropertyChanged(MembersOf<Druk>.GetName<DrukStatusVat>((Expression<Func<Druk, DrukStatusVat>>)(x => x.DrukStatusVat)));
+                this._StatusVat = value;
+                this.OnPropertyChanged(this, MembersOf<Druk>.GetName<DrukStatusVat>((Expression<Func<Druk, DrukStatusVat>>)(x => x.DrukStatusVat)));
             }
         }
 
@@ -130,7 +144,7 @@ namespace DrukProject {
                 if (string.Compare(this.DIu8fQP38, value) == 0)
                     return;
                 this.DIu8fQP38 = value;
-                this.RaisePropertyChanged(MembersOf<Druk>.GetName<string>((Expression<Func<Druk, string>>)(x => x.FillEdeklaracjeReferenceNumberFormula)));
+                this.OnPropertyChanged(this, MembersOf<Druk>.GetName<string>((Expression<Func<Druk, string>>)(x => x.FillEdeklaracjeReferenceNumberFormula)));
             }
         }
 
@@ -144,7 +158,7 @@ namespace DrukProject {
                 if (string.Compare(this.bNZJi0nif, value) == 0)
                     return;
                 this.bNZJi0nif = value;
-                this.RaisePropertyChanged(MembersOf<Druk>.GetName<string>((Expression<Func<Druk, string>>)(x => x.FillEdeklaracjeCreationDateFormula)));
+                this.OnPropertyChanged(this, MembersOf<Druk>.GetName<string>((Expression<Func<Druk, string>>)(x => x.FillEdeklaracjeCreationDateFormula)));
             }
         }
 
@@ -162,7 +176,7 @@ namespace DrukProject {
                 if (string.Compare(this.fVheE2cpo, value) == 0)
                     return;
                 this.fVheE2cpo = value;
-                this.RaisePropertyChanged(MembersOf<Druk>.GetName<string>((Expression<Func<Druk, string>>)(x => x.GetDocumentSummaryFormula)));
+                this.OnPropertyChanged(this, MembersOf<Druk>.GetName<string>((Expression<Func<Druk, string>>)(x => x.GetDocumentSummaryFormula)));
             }
         }
 
@@ -180,7 +194,7 @@ namespace DrukProject {
                 if (string.Compare(this.zs4vXETlx, value) == 0)
                     return;
                 this.zs4vXETlx = value;
-                this.RaisePropertyChanged(MembersOf<Druk>.GetName<string>((Expression<Func<Druk, string>>)(x => x.FillJPKFASummaryFormula)));
+                this.OnPropertyChanged(this, MembersOf<Druk>.GetName<string>((Expression<Func<Druk, string>>)(x => x.FillJPKFASummaryFormula)));
             }
         }
 
@@ -194,7 +208,7 @@ namespace DrukProject {
                 if (string.Compare(this.xV2z1HxL6, value) == 0)
                     return;
                 this.xV2z1HxL6 = value;
-                this.RaisePropertyChanged(MembersOf<Druk>.GetName<string>((Expression<Func<Druk, string>>)(x => x.FillJPK_PKPiRSummaryFormula)));
+                this.OnPropertyChanged(this, MembersOf<Druk>.GetName<string>((Expression<Func<Druk, string>>)(x => x.FillJPK_PKPiRSummaryFormula)));
             }
         }
 
@@ -208,7 +222,7 @@ namespace DrukProject {
                 if (string.Compare(this.KM6VQ20PIb, value) == 0)
                     return;
                 this.KM6VQ20PIb = value;
-                this.RaisePropertyChanged(MembersOf<Druk>.GetName<string>((Expression<Func<Druk, string>>)(x => x.FillJPK_EWPSummaryFormula)));
+                this.OnPropertyChanged(this, MembersOf<Druk>.GetName<string>((Expression<Func<Druk, string>>)(x => x.FillJPK_EWPSummaryFormula)));
             }
         }
 
@@ -226,7 +240,7 @@ namespace DrukProject {
                 if (string.Compare(this.EUAVVvPsGJ, value) == 0)
                     return;
                 this.EUAVVvPsGJ = value;
-                this.RaisePropertyChanged(MembersOf<Druk>.GetName<string>((Expression<Func<Druk, string>>)(x => x.FillJPK_PKPiRDocumentFormula)));
+                this.OnPropertyChanged(this, MembersOf<Druk>.GetName<string>((Expression<Func<Druk, string>>)(x => x.FillJPK_PKPiRDocumentFormula)));
             }
         }
 
@@ -240,7 +254,7 @@ namespace DrukProject {
                 if (string.Compare(this.UmBVCGue9V, value) == 0)
                     return;
                 this.UmBVCGue9V = value;
-                this.RaisePropertyChanged(MembersOf<Druk>.GetName<string>((Expression<Func<Druk, string>>)(x => x.FillJPK_EWPDocumentFormula)));
+                this.OnPropertyChanged(this, MembersOf<Druk>.GetName<string>((Expression<Func<Druk, string>>)(x => x.FillJPK_EWPDocumentFormula)));
             }
         }
 
@@ -254,7 +268,7 @@ namespace DrukProject {
                 if (string.Compare(this.dHyV6dQpfW, value) == 0)
                     return;
                 this.dHyV6dQpfW = value;
-                this.RaisePropertyChanged(MembersOf<Druk>.GetName<string>((Expression<Func<Druk, string>>)(x => x.FillJPKFADocumentFormula)));
+                this.OnPropertyChanged(this, MembersOf<Druk>.GetName<string>((Expression<Func<Druk, string>>)(x => x.FillJPKFADocumentFormula)));
             }
         }
 
@@ -272,7 +286,7 @@ namespace DrukProject {
                 if (string.Compare(this.JmpVXs9Vnl, value) == 0)
                     return;
                 this.JmpVXs9Vnl = value;
-                this.RaisePropertyChanged(MembersOf<Druk>.GetName<string>((Expression<Func<Druk, string>>)(x => x.GetIncomeDocumentDataFormula)));
+                this.OnPropertyChanged(this, MembersOf<Druk>.GetName<string>((Expression<Func<Druk, string>>)(x => x.GetIncomeDocumentDataFormula)));
             }
         }
 
@@ -286,7 +300,7 @@ namespace DrukProject {
                 if (string.Compare(this.HZ4Vs4lfdb, value) == 0)
                     return;
                 this.HZ4Vs4lfdb = value;
-                this.RaisePropertyChanged(MembersOf<Druk>.GetName<string>((Expression<Func<Druk, string>>)(x => x.GetPKPiRDocumentDataFormula)));
+                this.OnPropertyChanged(this, MembersOf<Druk>.GetName<string>((Expression<Func<Druk, string>>)(x => x.GetPKPiRDocumentDataFormula)));
             }
         }
     }

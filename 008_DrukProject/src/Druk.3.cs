@@ -15,6 +15,16 @@ namespace DrukProject
 {
     public partial class Druk : MarshalByRefObject, INotifyPropertyChanged, IMinAppVersionsBackwardCompatible, IMinAppVersions, IImportDruk
     {
+        private int LAZVBFYOyk;
+        private int V5VVkSBnO1;
+        private int CTdVjSBtOr;
+        private int cWRVZWsjHP;
+        private int WRrV2xs0Sb;
+        private int zi5VAHdnGE;
+        private int UMeV1C96kj;
+        private string NcpVo7ylVj;
+        private string a1cVOksh08;
+        private int t6sV7YJy7b;
         
         public string GetEWPDocumentDataFormula
         {
@@ -188,15 +198,15 @@ namespace DrukProject
         {
             get
             {
-               return dmRVpooc7H;
+               return _Deklaracje;
             }
             set
             {
                 // Compared by reference, so a different instance with equal content still raises a
                 // notification.
-                if(ReferenceEquals(dmRVpooc7H, value))
+                if(ReferenceEquals(_Deklaracje, value))
                     return;
-                dmRVpooc7H = value;
+                _Deklaracje = value;
                 OnPropertyChanged(MembersOf<Druk>.GetName(x => x.EDeklaracje));
             }
         }
@@ -205,13 +215,13 @@ namespace DrukProject
         {
             get
             {
-                return kRJVnvB87A;
+                return _ElectronicFinancialStatements;
             }
             // This setter has no equality check and raises on every assignment, even of the same
             // instance.
             set
             {
-                kRJVnvB87A = value;
+                _ElectronicFinancialStatements = value;
                 OnPropertyChanged("ElectronicFinancialStatements");
             }
         }
@@ -220,20 +230,20 @@ namespace DrukProject
         {
             get
             {
-                return TkyVLWIgon;
+                return _Imports;
             }
             // Moves the CollectionChanged handler from the old collection to the new one; null is
             // allowed on either side.
             set
             {
-                if (TkyVLWIgon != null)
+                if (_Imports != null)
                 {
-                    TkyVLWIgon.CollectionChanged -= OnWorkshopChanged;
+                    _Imports.CollectionChanged -= OnWorkshopChanged;
                 }
-                TkyVLWIgon = value;
-                if (TkyVLWIgon != null)
+                _Imports = value;
+                if (_Imports != null)
                 {
-                    TkyVLWIgon.CollectionChanged += OnWorkshopChanged;
+                    _Imports.CollectionChanged += OnWorkshopChanged;
                 }
                 OnPropertyChanged(MembersOf<Druk>.GetName(x => x.ImportInfo));
             }

@@ -16,10 +16,21 @@ namespace DrukProject
 	/// <summary>
 	/// Reprezentuje wydruk.
 	/// </summary>
-	[Serializable]
 	[XmlInclude(typeof(DrukNarzedziowy))]
 	public partial class Druk : MarshalByRefObject, IImportDruk, INotifyPropertyChanged, IMinAppVersionsBackwardCompatible
 	{
+		private int zYkV4jNxte;
+		private string aD2VEAmmGP;
+		private string M7NVxnQ15u;
+		private int p34V3Dl6Ge;
+		private bool TsHVq8mPe7;
+		private DateTime iLnVh6VK7Q;
+		private DateTime h9NV9w75aV;
+		private Guid iKOVYa0KPY;
+		private string D0BVfQITJj;
+		private string u1lVSTLW5j;
+		private string P2lVbmDlTi;
+		private string of5VUrQugA;
 		#region Data utworzenia
 		public DateTime DataUtworzenia
 		{
@@ -76,10 +87,10 @@ namespace DrukProject
 
 		public List<Strona> Strony
 		{
-			get { return nMeVivj1m4; }
+			get { return _Pages; }
 			// No equality check here, so assigning even the same list raises a change; bound page
 			// views refresh on every assignment.
-			set { nMeVivj1m4 = value; OnPropertyChanged(this, MembersOf<Druk>.GetName(x => x.Strony)); }
+			set { _Pages = value; OnPropertyChanged(this, MembersOf<Druk>.GetName(x => x.Strony)); }
 		}
 
 		
@@ -129,9 +140,9 @@ namespace DrukProject
 
 		public OpcjeWydruku OpcjeWydruku
 		{
-			get { return rgsVu1WHST; }
+			get { return _UstawieniaWydruku; }
 			// Raises a change on every assignment, including the same options object.
-			set { rgsVu1WHST = value; OnPropertyChanged(this, MembersOf<Druk>.GetName(x => x.OpcjeWydruku)); }
+			set { _UstawieniaWydruku = value; OnPropertyChanged(this, MembersOf<Druk>.GetName(x => x.OpcjeWydruku)); }
 		}
 
 		public bool CanAppendFinancialStatementAdditionalInfo
@@ -149,25 +160,25 @@ namespace DrukProject
 
 		public AdditionalInformation FinancialStatementAdditionalInformation
 		{
-			get => eZiVHvJkYh;
+			get => _AdditionalInformation;
 			set
 			{
 				// Unsubscribes from the outgoing object first, so an object replaced here no
 				// longer raises changes on this form.
-				if (eZiVHvJkYh != null)
+				if (_AdditionalInformation != null)
 				{
-					eZiVHvJkYh.PropertyChanged -= _financialStatementAdditionalInformation_PropertyChanged;
+					_AdditionalInformation.PropertyChanged -= _financialStatementAdditionalInformation_PropertyChanged;
 				}
 
-				eZiVHvJkYh = value;
+				_AdditionalInformation = value;
 
-				if (eZiVHvJkYh != null)
+				if (_AdditionalInformation != null)
 				{
 					// Removing before adding keeps exactly one subscription even when the same
 					// instance is assigned again; a second add would double every forwarded
 					// notification.
-					eZiVHvJkYh.PropertyChanged -= _financialStatementAdditionalInformation_PropertyChanged;
-					eZiVHvJkYh.PropertyChanged += _financialStatementAdditionalInformation_PropertyChanged;
+					_AdditionalInformation.PropertyChanged -= _financialStatementAdditionalInformation_PropertyChanged;
+					_AdditionalInformation.PropertyChanged += _financialStatementAdditionalInformation_PropertyChanged;
 				}
 
 				OnPropertyChanged(this, nameof(FinancialStatementAdditionalInformation));
@@ -188,22 +199,22 @@ namespace DrukProject
 
 		public ExternalAttachmentsInformation ExternalAttachmentsInformation
 		{
-			get => aCJVMAsgao;
+			get => _ExternalAttachmentsInformation;
 			set
 			{
-				if(aCJVMAsgao != null)
+				if(_ExternalAttachmentsInformation != null)
 				{
-					aCJVMAsgao.PropertyChanged -= _externalAttachmentsInformation_PropertyChanged;
+					_ExternalAttachmentsInformation.PropertyChanged -= _externalAttachmentsInformation_PropertyChanged;
 				}
 
-				aCJVMAsgao = value;
+				_ExternalAttachmentsInformation = value;
 
 				// Detach-then-attach guarantees a single handler when the same attachments object
 				// is reassigned.
-				if(aCJVMAsgao != null)
+				if(_ExternalAttachmentsInformation != null)
 				{
-					aCJVMAsgao.PropertyChanged -= _externalAttachmentsInformation_PropertyChanged;
-					aCJVMAsgao.PropertyChanged += _externalAttachmentsInformation_PropertyChanged;
+					_ExternalAttachmentsInformation.PropertyChanged -= _externalAttachmentsInformation_PropertyChanged;
+					_ExternalAttachmentsInformation.PropertyChanged += _externalAttachmentsInformation_PropertyChanged;
 				}
 
 				OnPropertyChanged(this, nameof(ExternalAttachmentsInformation));

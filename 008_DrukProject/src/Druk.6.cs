@@ -7,7 +7,6 @@ using ExceptionExtensionProject;
 using System;
 using System.Linq;
 using System.Windows;
-using WzoryDrukow.Entities;
 using WzoryDrukowUstawienia;
 using WPFMessages;
 using System.Xml.Serialization;

@@ -9,22 +9,14 @@ using System.ComponentModel;
 using System.Windows.Documents;
 using System.Windows.Controls;
 using WzoryDrukowUstawienia;
-using WzoryDrukowUstawienia.Wyswietlacz;
-using WzoryDrukowUstawienia.MojeAtrybuty;
-using WzoryDrukowUstawienia.Drukowanie;
-using WzoryDrukowUstawienia.Drukowanie.Marginesy;
-using WzoryDrukowUstawienia.Rozmiar;
-using WzoryDrukowUstawienia.Wyswietlacz.Enums;
 using ExceptionExtensionProject;
 using DrukProject.Helpers;
 using System.ComponentModel.Design;
 using DrukProject.Kontrolki;
 using DrukProject.Import.Interfaces;
-using BraneTorSharedEntities.Interfaces.Import;
 using DrukProject.Import;
 using DrukProject.Interfejsy;
 using StatusOperacji;
-using BraneTorSharedEntities.Extensions.Kontrolki;
 
 namespace DrukProject
 {
@@ -36,7 +28,7 @@ namespace DrukProject
         /// </summary>
         private void OnPropertyChanged(object sender, String propertyName)
         {
-            PropertyChangedEventHandler handler = Wlia9GN5R;
+            PropertyChangedEventHandler handler = PropertyChanged;
             if (handler != null)
             {
                 handler(sender, new PropertyChangedEventArgs(propertyName));

@@ -10,7 +10,6 @@ using DrukProject.Import.Subjects;
 using DrukProject.Kontrolki;
 using DrukProject.Interfejsy;
 using System.Globalization;
-using WzoryDrukowPakowanie;
 using DrukProject.Deklaracje;
 using ClassExtensionProject;
 using DrukProject.ElectronicFinancialStatements;
@@ -62,11 +61,6 @@ namespace DrukProject
             }
         }
 
-        public Version MinimalnaWersjaAplikacji
-        {
-            get;
-            set;
-        }
 
         private void MinimalneWersjeAplikacji_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {

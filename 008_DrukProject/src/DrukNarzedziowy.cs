@@ -7,7 +7,6 @@ using System.Reflection;
 using DrukProject.Entities.Parametry;
 using FileLockerProject;
 using System.IO;
-using Nordazo.StatusOperacji;
 using WzoryDrukowUstawienia;
 
 namespace DrukProject

@@ -1,13 +1,9 @@
 using DrukProject.Atrybuty;
 using DrukProject.Entities;
 using DrukProject.Entities.Parametry;
-using DrukProject.Entities.Parametry.Wartosci;
 using DrukProject.Enums;
 using DrukProject.Interfejsy;
 using DrukProject.Kontrolki;
-using DrukProject.Parametry;
-using DrukProject.Parametry.Lacznik.Partial;
-using DrukProject.Propagacja.LogikaPropagacja;
 using DrukProject.Proxy;
 using KonwerteryProject;
 using System;

@@ -1,4 +1,3 @@
-using ClassExtensions;
 using BraneTorSharedEntities;
 using BraneTorSumator.Entities;
 using DrukProject.Annotations;

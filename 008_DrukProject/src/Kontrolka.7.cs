@@ -1,8 +1,6 @@
 namespace DrukProject
 {
     using BraneTorSumator.Entities;
-    using BraneTorSumator.Helpers;
-    using DrukProject.Attributes;
     using DrukProject.Entities;
     using DrukProject.Entities.Parametry;
     using DrukProject.Enums;

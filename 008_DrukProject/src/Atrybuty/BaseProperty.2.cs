@@ -5,7 +5,7 @@ namespace DrukProject.Atrybuty
     /// <summary>
     /// Tags a property as a base property, exposed through IsBase.
     /// </summary>
-    public class BaseProperty : Attribute
+    public partial class BaseProperty : Attribute
     {
         private readonly bool _isBase;
 

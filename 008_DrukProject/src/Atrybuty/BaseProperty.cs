@@ -8,11 +8,11 @@ namespace DrukProject.Atrybuty
     /// derived classes.
     /// </summary>
     [AttributeUsage(AttributeTargets.Class | AttributeTargets.Struct | AttributeTargets.Property, AllowMultiple = true, Inherited = false)]
-    public class BaseProperty : Attribute
+    public partial class BaseProperty : Attribute
     {
         public bool Readonly { get; set; }
 
-        public BaseProperty(bool IsReadonly)
+        public BaseProperty(bool IsReadonly = false)
         {
             this.Readonly = IsReadonly;
         }

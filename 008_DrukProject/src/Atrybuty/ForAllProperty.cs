@@ -14,7 +14,7 @@ namespace DrukProject.Atrybuty
             get { return _isForAll; }
         }
 
-        public ForAllProperty(bool isForAll)
+        public ForAllProperty(bool isForAll = true)
         {
             _isForAll = isForAll;
         }

@@ -1,5 +1,5 @@
+using System.Windows;
 using System.Collections.Generic;
-using System.Windows.Controls.WpfPropertyGrid.Themes;
 using System.Windows.Controls.WpfPropertyGrid;
 
 namespace DrukProject.Edytory

@@ -1,4 +1,3 @@
-using Nordazo.StatusOperacji;
 
 namespace DrukProject.Import
 {

@@ -7,16 +7,7 @@ using DrukProject.Enums;
 using ClassExtensionProject;
 using BazaKontrahentowProject.Enums;
 using BraneTorSumator.Entities;
-using DrukProject.ViewModels;
-using BazaKontrahentowProject.Localization;
-using BazaKontrahentowProject.ViewModels;
-using VatStatusChecking.ViewModels;
-using BazaKontrahentowProject.DataSources;
 using BazaKontrahentowProject.Entities;
-using VatStatusChecking.Entities;
-using BazaKontrahentowProject.Builders;
-using VatStatusChecking.Builders;
-using DrukProject.Entities.Builders;
 
 namespace DrukProject.Property
 {

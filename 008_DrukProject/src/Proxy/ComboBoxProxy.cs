@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Windows.Controls;
 using System.Windows;
 using DrukProject.Kontrolki;
-using DrukProject.Fasady;
 using DrukProject.Edytory;
 using System.Windows.Controls.WpfPropertyGrid;
 using System.ComponentModel;

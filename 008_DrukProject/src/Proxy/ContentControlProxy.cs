@@ -4,10 +4,7 @@ using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
 using System.Xml.Serialization;
-using WzoryDrukow;
 using DrukProject.Proxy;
-using DrukProject.Contract;
-using WzoryDrukowSekcje.Serializacja;
 
 namespace DrukProject.Proxy
 {

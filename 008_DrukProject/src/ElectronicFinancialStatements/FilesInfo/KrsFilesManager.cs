@@ -4,7 +4,6 @@ using DrukProject.ElectronicFinancialStatements.Formulas;
 using DrukProject.ExternalAttachments.Entities;
 using StatusOperacji;
 using DrukProject.ExternalAttachments.Enums;
-using DrukProject.ExternalAttachments.Methods;
 using WzoryDrukowUstawienia;
 using System.Xml.Serialization;
 

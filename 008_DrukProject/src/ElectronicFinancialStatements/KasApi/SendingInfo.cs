@@ -5,8 +5,6 @@ using System.Security.Cryptography.X509Certificates;
 using System.Security;
 using ClassExtensionProject;
 using ExceptionExtensionProject;
-using BazaKontrahentowProject.Collections;
-using BazaKontrahentowProject.Database;
 using DrukWindow = System.Windows.Window;
 using DrukProject;
 using DrukProject.ElectronicFinancialStatements.Texts;

@@ -4,8 +4,6 @@ using System.Windows.Media.Animation;
 using System.ComponentModel;
 using ClassExtensionProject;
 using ExceptionExtensionProject;
-using BazaKontrahentowProject.Collections;
-using BazaKontrahentowProject.Database;
 namespace DrukProject.ElectronicFinancialStatements.SignaturesInformation
 {
     /// <summary>

@@ -6,8 +6,6 @@ using System.Windows.Interop;
 using Microsoft.Win32;
 using ClassExtensionProject;
 using ExceptionExtensionProject;
-using BazaKontrahentowProject.Collections;
-using BazaKontrahentowProject.Database;
 namespace DrukProject.ElectronicFinancialStatements.Texts
 {
     /// <summary>

@@ -5,7 +5,6 @@ using System.Xml.Serialization;
 using System.Windows.Markup;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
-using System.Windows.Controls.PropertyGrid.Attributes;
 using ClassExtensionProject;
 
 namespace DrukProject.Entities.Deklaracje

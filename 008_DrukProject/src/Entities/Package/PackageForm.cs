@@ -1,5 +1,4 @@
 using ClassExtensionProject;
-using Nordazo.StatusOperacji;
 using ObjectCopier;
 using System;
 using System.Collections.Generic;
@@ -7,11 +6,8 @@ using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using System.ComponentModel;
 using System.Linq;
-using DrukProject.Adnotacje;
-using DrukProject.ElectronicFinancialStatements.Entities;
 using DrukProject.Entities.Package.Helpers;
 using DrukProject.ExternalAttachments.Entities;
-using DrukProject.ExternalAttachments.Entities.Filtry;
 using DrukProject.Interfejsy;
 using System.Xml.Serialization;
 
