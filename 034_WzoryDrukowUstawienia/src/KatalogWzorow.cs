@@ -17,6 +17,8 @@ namespace WzoryDrukowUstawienia
     /// </summary>
     public class UstawieniaRegionalne
     {
+        public static UstawieniaRegionalne Instance { get; } = new UstawieniaRegionalne();
+
         public CultureInfo CultureInfo { get; } = new CultureInfo(Ustawienia.NazwaCultureInfo);
     }
 }
