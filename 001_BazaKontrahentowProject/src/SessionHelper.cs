@@ -45,7 +45,7 @@ namespace BazaKontrahentowProject
             {
                 // Only a server configuration is handled. For a null or non-server configuration,
                 // this returns success with a null factory.
-                if (konfiguracjaBazyDanych != null && konfiguracjaBazyDanych.DatabaseType == KonfiguracjaUzytkownikaProjekt.Enums.DatabaseTypes.Server)
+                if (konfiguracjaBazyDanych != null && konfiguracjaBazyDanych.DatabaseType == KonfiguracjaUzytkownikaProjekt.Enums.DatabaseTypes.REMOTE_SERVER_DB)
                 {
                     //informacja o tym, czy baza istnieje na serwerze
                     bool databaseExistOnTarget = false;
@@ -541,7 +541,7 @@ namespace BazaKontrahentowProject
                     // inserted whatever their copy order, even before the rows they reference
                     // exist. The setting applies to the connection, so it has to be issued through
                     // this same targetSession that does the copying.
-                    if (targetDatabaseType == KonfiguracjaUzytkownikaProjekt.Enums.DatabaseTypes.Server)
+                    if (targetDatabaseType == KonfiguracjaUzytkownikaProjekt.Enums.DatabaseTypes.REMOTE_SERVER_DB)
                     {
                         var identityTable = targetSession.CreateSQLQuery("SET FOREIGN_KEY_CHECKS=0;");
                         int results = identityTable.ExecuteUpdate();
@@ -728,7 +728,7 @@ namespace BazaKontrahentowProject
 
                     // Foreign key checks are switched back on only after the last type has been
                     // copied, and again only on this same session.
-                    if (targetDatabaseType == KonfiguracjaUzytkownikaProjekt.Enums.DatabaseTypes.Server)
+                    if (targetDatabaseType == KonfiguracjaUzytkownikaProjekt.Enums.DatabaseTypes.REMOTE_SERVER_DB)
                     {
                         var identityTable = targetSession.CreateSQLQuery("SET FOREIGN_KEY_CHECKS=1;");
                         int results = identityTable.ExecuteUpdate();
@@ -822,18 +822,18 @@ namespace BazaKontrahentowProject
         /// </summary>
         public static ISessionFactory InitializeSessionFactory(string filePath)
         {
-            return Fluently.Configure().Database(SQLiteConfiguration.Standard.UsingFile(filePath)).BuildSessionFactory();
+            return Fluently.Configure().Database(Drivers.MicrosoftDataSqliteDriver.Configure(SQLiteConfiguration.Standard, filePath)).BuildSessionFactory();
         }
 
         public static ISessionFactory CreateFileSessionFactory(string filePath)
         {
-            return Fluently.Configure().Database(SQLiteConfiguration.Standard.UsingFile(filePath))
+            return Fluently.Configure().Database(Drivers.MicrosoftDataSqliteDriver.Configure(SQLiteConfiguration.Standard, filePath))
                 .Mappings(BazaKontrahentowProject.Mappings.MappingHelper.GetMappings).ExposeConfiguration(BuildSchema).BuildSessionFactory();
         }
 
         public static ISessionFactory CreateFileSessionFactoryForImport(string filePath)
         {
-            return Fluently.Configure().Database(SQLiteConfiguration.Standard.UsingFile(filePath))
+            return Fluently.Configure().Database(Drivers.MicrosoftDataSqliteDriver.Configure(SQLiteConfiguration.Standard, filePath))
                 .Mappings(BazaKontrahentowProject.Mappings.MappingHelper.GetMappingsForImport).ExposeConfiguration(BuildSchemaImport).BuildSessionFactory();
         }
     }

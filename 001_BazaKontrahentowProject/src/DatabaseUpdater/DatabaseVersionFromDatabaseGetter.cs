@@ -33,7 +33,7 @@ namespace BazaKontrahentowProject.DatabaseUpdater
         /// Plikiem lokalnym jest plik bazy SQLite.
         /// </remarks>
         /// <returns><c>true</c> - jeżeli docelowa baza danych jest plikiem lokalnym, <c>false</c> - w przeciwnych przypadkach.</returns>
-        public bool DatabaseIsInLocalFile() => databaseConfiguration.DatabaseType != KonfiguracjaUzytkownikaProjekt.Enums.DatabaseTypes.MARIA_DB;
+        public bool DatabaseIsInLocalFile() => databaseConfiguration.DatabaseType != KonfiguracjaUzytkownikaProjekt.Enums.DatabaseTypes.REMOTE_SERVER_DB;
 
         /// <summary>
         /// Sprawdza, czy plik docelowej bazy danych istnieje.

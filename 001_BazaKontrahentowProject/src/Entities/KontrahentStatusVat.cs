@@ -5,7 +5,6 @@ using System.Linq.Expressions;
 using NHibernate;
 using BazaKontrahentowProject.Interfaces;
 using ExceptionExtensionProject;
-using Nordazo.StatusOperacji;
 using ClassExtensionProject;
 using BazaKontrahentowProject.Enums;
 

@@ -104,7 +104,7 @@ namespace BazaKontrahentowProject.Entities.Helpers
             {
                 switch (ewpFiltr.DataRodzajFiltra)
                 {
-                    case DataRodzajFiltra.WgOkresu:
+                    case DataRodzajFiltra.POMIEDZY:
                         List<EWP> ewpL = new List<EWP>();
                         var lista = Lista(session, null);
                         foreach (var ewp in lista)
@@ -123,7 +123,7 @@ namespace BazaKontrahentowProject.Entities.Helpers
                             }
                         }
                         return ewpL;
-                    case DataRodzajFiltra.WgMiesiaca:
+                    case DataRodzajFiltra.OBECNY_MIESIAC:
                         // A document matches when either its start or its end date falls in the
                         // current month and year. A document that spans the whole month without
                         // starting or ending in it is not returned.
@@ -133,7 +133,7 @@ namespace BazaKontrahentowProject.Entities.Helpers
                                ewp.DataDo.Value.Date.Year == DateTime.Now.Year &&
                                ewp.DataDo.Value.Date.Month == DateTime.Now.Month
                                select ewp;
-                    case DataRodzajFiltra.WgRoku:
+                    case DataRodzajFiltra.OBECNY_ROK:
                         return from ewp in session.Query<EWP>()
                                where ewp.DataOd.Value.Date.Year == DateTime.Now.Year ||
                                ewp.DataDo.Value.Date.Year == DateTime.Now.Year

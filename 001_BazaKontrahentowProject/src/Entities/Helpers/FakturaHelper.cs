@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using BazaKontrahentowProject.Interfaces;
-using BazaKontrahentowProject.Teksty;
 using ExceptionExtensionProject;
 using KonfiguracjaUzytkownikaProjekt.Entities;
 using KonfiguracjaUzytkownikaProjekt.Enums;
@@ -95,7 +94,7 @@ namespace BazaKontrahentowProject.Entities.Helpers
             catch (Exception ex)
             {
                 status.Success = false;
-                status.Message = Bledy.Faktura.ErrorCheckingIfExist;
+                status.Message = Teksty.Bledy.Faktura.ErrorCheckingIfExist;
                 status.Details = ex.ErrorInfo();
             }
 
@@ -189,7 +188,7 @@ namespace BazaKontrahentowProject.Entities.Helpers
             catch (Exception ex)
             {
                 status.Success = false;
-                status.Message = Bledy.Faktura.ErrorCheckingIfExist;
+                status.Message = Teksty.Bledy.Faktura.ErrorCheckingIfExist;
                 status.Details = ex.ErrorInfo();
             }
 
@@ -213,7 +212,7 @@ namespace BazaKontrahentowProject.Entities.Helpers
                 {
                     switch (fakturaFiltr.DataRodzajFiltra)
                     {
-                        case DataRodzajFiltra.Zakres:
+                        case DataRodzajFiltra.POMIEDZY:
                         {
                             // Only the range case uses Criteria; the other cases return LINQ
                             // queries that run when enumerated, so the session must still be open
@@ -247,12 +246,12 @@ namespace BazaKontrahentowProject.Entities.Helpers
                             return criteria.List<Faktura>();
                         }
 
-                        case DataRodzajFiltra.Dzien:
+                        case DataRodzajFiltra.ROWNA_SIE:
                             // Only the day of DateStart is compared; DateEnd is ignored here, and
                             // DateStart must have a value.
                             return session.Query<Faktura>().Where(faktura => faktura.DataWystawienia.Value.Date == fakturaFiltr.DateStart.Value.Date);
 
-                        case DataRodzajFiltra.Miesiac:
+                        case DataRodzajFiltra.OBECNY_MIESIAC:
                             // DateTime.Now is read each time the query is built, so the current
                             // month depends on when the query is created, not on the filter.
                             return session.Query<Faktura>().Where(faktura => faktura.DataWystawienia.Value.Date.Year == DateTime.Now.Year && faktura.DataWystawienia.Value.Date.Month == DateTime.Now.Month);
@@ -260,14 +259,14 @@ namespace BazaKontrahentowProject.Entities.Helpers
                         // Previous calendar month; for example on 2019-03-15 the range is
                         // 2019-02-01 00:00 through 2019-02-28 23:59:59.9999999. AddMonths on the
                         // first day keeps January working, giving December of the previous year.
-                        case DataRodzajFiltra.Poprzedni:
+                        case DataRodzajFiltra.POPRZEDNI_MIESIAC:
                             var now = DateTime.Today;
                             var firstDayOfCurrentMonth = now.AddDays(-(DateTime.Today.Day - 1));
                             var lastDayOfLastMonth = firstDayOfCurrentMonth.AddTicks(-1);
                             var firstDayOfLastMonth = firstDayOfCurrentMonth.AddMonths(-1);
                             return session.Query<Faktura>().Where(faktura => faktura.DataWystawienia.Value.Date >= firstDayOfLastMonth && faktura.DataWystawienia <= lastDayOfLastMonth);
 
-                        case DataRodzajFiltra.Rok:
+                        case DataRodzajFiltra.OBECNY_ROK:
                             return session.Query<Faktura>().Where(faktura => faktura.DataWystawienia.Value.Date.Year == DateTime.Now.Year);
                     }
                 }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using BazaKontrahentowProject.Teksty;
 using ExceptionExtensionProject;
 using KonfiguracjaUzytkownikaProjekt.Entities;
 using KonfiguracjaUzytkownikaProjekt.Enums;
@@ -67,7 +66,7 @@ namespace BazaKontrahentowProject.Entities.Helpers
                 status.Success = false;
                 // The message text comes from the JPK_FA error group, although this check is for
                 // JPK_EWP.
-                status.Message = Bledy.JPKFA.ErrorCheckingIfExist;
+                status.Message = Teksty.Bledy.JPKFA.ErrorCheckingIfExist;
                 status.Details = ex.ErrorInfo();
             }
 
@@ -88,25 +87,25 @@ namespace BazaKontrahentowProject.Entities.Helpers
             {
                 switch (zestawienieFiltr.DataRodzajFiltra)
                 {
-                    case DataRodzajFiltra.Zakres:
+                    case DataRodzajFiltra.POMIEDZY:
                         // The end date is widened to the last tick of the day so statements
                         // generated during it are included; DateEnd must have a value.
                         return session.CreateCriteria(typeof(JPK_EWP)).Add(NHibernate.Criterion.Restrictions.Between("DataWytworzeniaJPK", zestawienieFiltr.DateStart, zestawienieFiltr.DateEnd.Value.AddDays(1).AddTicks(-1))).List<JPK_EWP>();
-                    case DataRodzajFiltra.Dzien:
+                    case DataRodzajFiltra.ROWNA_SIE:
                         // Only DateStart is used; it must have a value.
                         return session.Query<JPK_EWP>().Where(zestawienie => zestawienie.DataWytworzeniaJPK.Value.Date == zestawienieFiltr.DateStart.Value.Date);
-                    case DataRodzajFiltra.Miesiac:
+                    case DataRodzajFiltra.OBECNY_MIESIAC:
                         return session.Query<JPK_EWP>().Where(zestawienie => zestawienie.DataWytworzeniaJPK.Value.Date.Year == DateTime.Now.Year && zestawienie.DataWytworzeniaJPK.Value.Date.Month == DateTime.Now.Month);
 
                     // Same previous-month window as for invoices: from the first day of last month
                     // until one tick before the first day of this month.
-                    case DataRodzajFiltra.Poprzedni:
+                    case DataRodzajFiltra.POPRZEDNI_MIESIAC:
                         var now = DateTime.Today;
                         var firstDayOfCurrentMonth = now.AddDays(-(DateTime.Today.Day - 1));
                         var lastDayOfLastMonth = firstDayOfCurrentMonth.AddTicks(-1);
                         var firstDayOfLastMonth = firstDayOfCurrentMonth.AddMonths(-1);
                         return session.Query<JPK_EWP>().Where(zestawienie => zestawienie.DataWytworzeniaJPK.Value.Date >= firstDayOfLastMonth && zestawienie.DataWytworzeniaJPK <= lastDayOfLastMonth);
-                    case DataRodzajFiltra.Rok:
+                    case DataRodzajFiltra.OBECNY_ROK:
                         return session.Query<JPK_EWP>().Where(zestawienie => zestawienie.DataWytworzeniaJPK.Value.Date.Year == DateTime.Now.Year);
                 }
             }
@@ -186,7 +185,7 @@ namespace BazaKontrahentowProject.Entities.Helpers
                 }
                 catch (NHibernate.StaleObjectStateException nhex)
                 {
-                    status.Message = Informacje.JPK.UsuwanieDanychNiekatualneDane;
+                    status.Message = Teksty.Informacje.JPK.UsuwanieDanychNiekatualneDane;
                     status.Details = nhex.ErrorInfo();
                 }
                 catch (Exception ex)

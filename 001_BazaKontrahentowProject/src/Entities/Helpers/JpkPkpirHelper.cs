@@ -97,21 +97,21 @@ namespace BazaKontrahentowProject.Entities.Helpers
             {
                 switch (zestawienieFiltr.DataRodzajFiltra)
                 {
-                    case DataRodzajFiltra.DzienMiesiacRok:
+                    case DataRodzajFiltra.POMIEDZY:
                         // The end bound is moved to the last tick of DateEnd, so a DateEnd of 10
                         // March includes documents created at 23:59:59 that day. DateEnd must have
                         // a value here or Value throws.
                         return session.CreateCriteria(typeof(JPK_PKPiR))
                                           .Add(Restrictions.Between("DataWytworzeniaJPK", zestawienieFiltr.DateStart, zestawienieFiltr.DateEnd.Value.AddDays(1).AddTicks(-1))).List<JPK_PKPiR>();
-                    case DataRodzajFiltra.Dzien:
+                    case DataRodzajFiltra.ROWNA_SIE:
                         // Only the calendar day of DateStart is compared; DateEnd is ignored for
                         // this filter kind.
                         return session.Query<JPK_PKPiR>().Where(zestawienie => zestawienie.DataWytworzeniaJPK.Value.Date == zestawienieFiltr.DateStart.Value.Date);
-                    case DataRodzajFiltra.Miesiac:
+                    case DataRodzajFiltra.OBECNY_MIESIAC:
                         // Only the month number is compared, so a statement from the same month of
                         // any earlier year also matches.
                         return session.Query<JPK_PKPiR>().Where(zestawienie => zestawienie.DataWytworzeniaJPK.Value.Date.Month == DateTime.Now.Month);
-                    case DataRodzajFiltra.OstatniMiesiac:
+                    case DataRodzajFiltra.POPRZEDNI_MIESIAC:
                         DateTime nowDate = DateTime.Today;
                         // For 17 May this subtracts 16 days, giving 1 May at midnight.
                         DateTime firstDayOfCurrentMonth = nowDate.AddDays(-(nowDate.Day - 1));
@@ -122,7 +122,7 @@ namespace BazaKontrahentowProject.Entities.Helpers
                         // The lower bound compares the date part and the upper bound the full
                         // timestamp, so the whole last day of the previous month is included.
                         return session.Query<JPK_PKPiR>().Where(zestawienie => zestawienie.DataWytworzeniaJPK.Value.Date >= firstDayOfLastMonth && zestawienie.DataWytworzeniaJPK <= lastDayOfLastMonth);
-                    case DataRodzajFiltra.Rok:
+                    case DataRodzajFiltra.OBECNY_ROK:
                         return session.Query<JPK_PKPiR>().Where(zestawienie => zestawienie.DataWytworzeniaJPK.Value.Date.Year == DateTime.Now.Year);
                     default:
                         break;

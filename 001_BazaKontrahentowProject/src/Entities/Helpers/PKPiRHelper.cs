@@ -145,7 +145,7 @@ namespace BazaKontrahentowProject.Entities.Helpers
             {
                 switch (pkpirFiltr.DataRodzajFiltra)
                 {
-                    case DataRodzajFiltra.DzienMiesiacRok:
+                    case DataRodzajFiltra.POMIEDZY:
                         var listaPKPiR = new List<PKPiR>();
                         // Calling itself with a null filter loads every document, which are then
                         // kept if any row falls within the range.
@@ -165,12 +165,12 @@ namespace BazaKontrahentowProject.Entities.Helpers
                         }
 
                         return listaPKPiR;
-                    case DataRodzajFiltra.Miesiac:
+                    case DataRodzajFiltra.OBECNY_MIESIAC:
                         // A document matches if its start or end date falls in the current month
                         // and year.
                         return session.Query<PKPiR>().Where(pkpir => (pkpir.DataOd.Value.Date.Year == DateTime.Now.Year && pkpir.DataOd.Value.Date.Month == DateTime.Now.Month)
                                                                   || (pkpir.DataDo.Value.Date.Year == DateTime.Now.Year && pkpir.DataDo.Value.Date.Month == DateTime.Now.Month));
-                    case DataRodzajFiltra.Rok:
+                    case DataRodzajFiltra.OBECNY_ROK:
                         // A document matches if its start or end date falls in the current year.
                         return session.Query<PKPiR>().Where(pkpir => pkpir.DataOd.Value.Date.Year == DateTime.Now.Year
                                                                   || pkpir.DataDo.Value.Date.Year == DateTime.Now.Year);

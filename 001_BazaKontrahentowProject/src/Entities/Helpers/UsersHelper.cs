@@ -1,4 +1,3 @@
-using BazaKontrahentowProject.Teksty;
 using KonfiguracjaUzytkownikaProjekt.Entities;
 using NHibernate.Linq;
 using StatusOperacji;
@@ -48,12 +47,12 @@ namespace BazaKontrahentowProject.Entities.Helpers
                 {
                     // Connection failures get their own message, and the details come from the
                     // socket exception rather than the outer wrapper.
-                    status.Message = Bledy.Users.ConnectionError;
+                    status.Message = Teksty.Bledy.Users.ConnectionError;
                     status.Details = baseException.Message;
                 }
                 else
                 {
-                    status.Message = Bledy.Users.GettingUserInfoFailed;
+                    status.Message = Teksty.Bledy.Users.GettingUserInfoFailed;
                     status.Details = ex.Message;
                 }
                 status.Success = false;
@@ -93,12 +92,12 @@ namespace BazaKontrahentowProject.Entities.Helpers
                 var baseException = ex.GetBaseException();
                 if (baseException is SocketException)
                 {
-                    status.Message = Bledy.Users.ConnectionError;
+                    status.Message = Teksty.Bledy.Users.ConnectionError;
                     status.Details = baseException.Message;
                 }
                 else
                 {
-                    status.Message = Bledy.Users.GettingUserInfoFailed;
+                    status.Message = Teksty.Bledy.Users.GettingUserInfoFailed;
                     status.Details = ex.Message;
                 }
                 status.Success = false;
@@ -135,12 +134,12 @@ namespace BazaKontrahentowProject.Entities.Helpers
                 var baseException = ex.GetBaseException();
                 if (baseException is SocketException)
                 {
-                    status.Message = Bledy.Users.ConnectionError;
+                    status.Message = Teksty.Bledy.Users.ConnectionError;
                     status.Details = baseException.Message;
                 }
                 else
                 {
-                    status.Message = Bledy.Users.GettingUserInfoFailed;
+                    status.Message = Teksty.Bledy.Users.GettingUserInfoFailed;
                     status.Details = ex.Message;
                 }
                 status.Success = false;
@@ -172,12 +171,12 @@ namespace BazaKontrahentowProject.Entities.Helpers
                 var baseException = ex.GetBaseException();
                 if (baseException is SocketException)
                 {
-                    status.Message = Bledy.Users.ConnectionError;
+                    status.Message = Teksty.Bledy.Users.ConnectionError;
                     status.Details = baseException.Message;
                 }
                 else
                 {
-                    status.Message = Bledy.Users.GettingUserInfoFailed;
+                    status.Message = Teksty.Bledy.Users.GettingUserInfoFailed;
                     status.Details = ex.Message;
                 }
                 status.Success = false;
@@ -208,12 +207,12 @@ namespace BazaKontrahentowProject.Entities.Helpers
                 var baseException = ex.GetBaseException();
                 if (baseException is SocketException)
                 {
-                    status.Message = Bledy.Users.ConnectionError;
+                    status.Message = Teksty.Bledy.Users.ConnectionError;
                     status.Details = baseException.Message;
                 }
                 else
                 {
-                    status.Message = Bledy.Users.GettingUserInfoFailed;
+                    status.Message = Teksty.Bledy.Users.GettingUserInfoFailed;
                     status.Details = ex.Message;
                 }
                 status.Success = false;
@@ -247,12 +246,12 @@ namespace BazaKontrahentowProject.Entities.Helpers
                 var baseException = ex.GetBaseException();
                 if (baseException is SocketException)
                 {
-                    status.Message = Bledy.Users.ConnectionError;
+                    status.Message = Teksty.Bledy.Users.ConnectionError;
                     status.Details = baseException.Message;
                 }
                 else
                 {
-                    status.Message = Bledy.Users.GettingUserInfoFailed;
+                    status.Message = Teksty.Bledy.Users.GettingUserInfoFailed;
                     status.Details = ex.Message;
                 }
                 status.Success = false;
@@ -283,12 +282,12 @@ namespace BazaKontrahentowProject.Entities.Helpers
                 var baseException = ex.GetBaseException();
                 if (baseException is SocketException)
                 {
-                    status.Message = Bledy.Users.ConnectionError;
+                    status.Message = Teksty.Bledy.Users.ConnectionError;
                     status.Details = baseException.Message;
                 }
                 else
                 {
-                    status.Message = Bledy.Users.GettingUserInfoFailed;
+                    status.Message = Teksty.Bledy.Users.GettingUserInfoFailed;
                     status.Details = ex.Message;
                 }
                 status.Success = false;
@@ -325,12 +324,12 @@ namespace BazaKontrahentowProject.Entities.Helpers
                 var baseException = ex.GetBaseException();
                 if (baseException is SocketException)
                 {
-                    status.Message = Bledy.Users.ConnectionError;
+                    status.Message = Teksty.Bledy.Users.ConnectionError;
                     status.Details = baseException.Message;
                 }
                 else
                 {
-                    status.Message = Bledy.Users.AddingUserFailed;
+                    status.Message = Teksty.Bledy.Users.AddingUserFailed;
                     status.Details = ex.Message;
                 }
                 status.Success = false;
@@ -369,12 +368,12 @@ namespace BazaKontrahentowProject.Entities.Helpers
                 var baseException = ex.GetBaseException();
                 if (baseException is SocketException)
                 {
-                    status.Message = Bledy.Users.ConnectionError;
+                    status.Message = Teksty.Bledy.Users.ConnectionError;
                     status.Details = baseException.Message;
                 }
                 else
                 {
-                    status.Message = Bledy.Users.PasswordCheckCredentialFailed;
+                    status.Message = Teksty.Bledy.Users.PasswordCheckCredentialFailed;
                     status.Details = ex.Message;
                 }
                 status.Success = false;

@@ -162,20 +162,20 @@ namespace BazaKontrahentowProject.Entities.Helpers
             {
                 switch (zestawienieFiltr.DataRodzajFiltra)
                 {
-                    case KonfiguracjaUzytkownikaProjekt.Enums.DataRodzajFiltra.NIEOGRANICZONA:
+                    case KonfiguracjaUzytkownikaProjekt.Enums.DataRodzajFiltra.POMIEDZY:
                         // The end date is moved to the last tick of its day so that statements
                         // created during that day fall inside the range, for example 2020-05-31
                         // becomes 2020-05-31 23:59:59.9999999; DateEnd must have a value.
                         return session.CreateCriteria(typeof(ZestawienieJPKFA))
                             .Add(Restrictions.Between("DataWytworzeniaJPK", zestawienieFiltr.DateStart, zestawienieFiltr.DateEnd.Value.AddDays(1).AddTicks(-1)))
                             .List<ZestawienieJPKFA>();
-                    case KonfiguracjaUzytkownikaProjekt.Enums.DataRodzajFiltra.DZIEN:
+                    case KonfiguracjaUzytkownikaProjekt.Enums.DataRodzajFiltra.ROWNA_SIE:
                         // DateStart must have a value; only the date part is compared, so the time
                         // of day is ignored.
                         return session.Query<ZestawienieJPKFA>().Where(zestawienie => zestawienie.DataWytworzeniaJPK.Value.Date == zestawienieFiltr.DateStart.Value.Date);
-                    case KonfiguracjaUzytkownikaProjekt.Enums.DataRodzajFiltra.MIESIAC_BIEZACY:
+                    case KonfiguracjaUzytkownikaProjekt.Enums.DataRodzajFiltra.OBECNY_MIESIAC:
                         return session.Query<ZestawienieJPKFA>().Where(zestawienie => zestawienie.DataWytworzeniaJPK.Value.Date.Month == DateTime.Now.Month && zestawienie.DataWytworzeniaJPK.Value.Date.Year == DateTime.Now.Year);
-                    case KonfiguracjaUzytkownikaProjekt.Enums.DataRodzajFiltra.MIESIAC_POPRZEDNI:
+                    case KonfiguracjaUzytkownikaProjekt.Enums.DataRodzajFiltra.POPRZEDNI_MIESIAC:
                         var today = DateTime.Today;
                         // Gives the first day of the current month, for example 17 March becomes 1
                         // March.
@@ -187,7 +187,7 @@ namespace BazaKontrahentowProject.Entities.Helpers
                         // month.
                         DateTime firstDayOfLastMonth = firstDayOfTheMonth.AddMonths(-1);
                         return session.Query<ZestawienieJPKFA>().Where(zestawienie => zestawienie.DataWytworzeniaJPK.Value.Date >= firstDayOfLastMonth && zestawienie.DataWytworzeniaJPK <= lastDayOfLastMonth);
-                    case KonfiguracjaUzytkownikaProjekt.Enums.DataRodzajFiltra.ROK_BIEZACY:
+                    case KonfiguracjaUzytkownikaProjekt.Enums.DataRodzajFiltra.OBECNY_ROK:
                         return session.Query<ZestawienieJPKFA>().Where(zestawienie => zestawienie.DataWytworzeniaJPK.Value.Date.Year == DateTime.Now.Year);
                 }
             }
