@@ -126,6 +126,9 @@ namespace BazaKontrahentowProject
         /// </summary>
         private static void BuildSchema(Configuration config, Enums.SchemaType schemaType)
         {
+            // Mono's MarshalByRefObject has an internal member that no proxy can override; the proxy validator refuses
+            // the MarshalByRefObject entities for it, although NHibernate never needs to intercept it.
+            config.SetProperty(NHibernate.Cfg.Environment.UseProxyValidator, "false");
             // With no user configuration available, the schema is always updated.
             bool databaseNeedsToBeUpdated = true;
             KonfiguracjaUzytkownikaProjekt.KonfiguracjaBazyDanych konfiguracjaBazyDanych = null;

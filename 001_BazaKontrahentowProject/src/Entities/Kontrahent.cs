@@ -21,7 +21,7 @@ namespace BazaKontrahentowProject.Entities
     {
         public Kontrahent()
         {
-            kontakty = new ObservableSet<Kontakt>();
+            Kontakty = new ObservableSet<Kontakt>();
             kontrahentRelacjaKontrahent1 = new ObservableSet<KontrahentRelacja>();
             kontrahentRelacjaKontrahent2 = new ObservableSet<KontrahentRelacja>();
         }

@@ -7,6 +7,13 @@ namespace BazaKontrahentowProject.Mappings
     public static class MappingHelper
     {
         /// <summary>
+        /// Class tables take the entity name unquoted, the way the many-to-many maps name the link tables, so that a
+        /// link table mapped both as a collection and as an entity is one table.
+        /// </summary>
+        private static readonly FluentNHibernate.Conventions.IConvention UnquotedTableConvention =
+            FluentNHibernate.Conventions.Helpers.Table.Is(x => x.EntityType.Name);
+
+        /// <summary>
         /// Full set used for normal work; each map is built with its parameterless constructor,
         /// which means forImport is false.
         /// </summary>
@@ -42,6 +49,7 @@ namespace BazaKontrahentowProject.Mappings
                 .Add<DocumentRelatedFileMap>()
                 .Add<ZamowienieMap>()
                 .Add<ZamowienieWierszMap>()
+                .Conventions.Add(UnquotedTableConvention)
                 ;
         }
 
@@ -83,6 +91,7 @@ namespace BazaKontrahentowProject.Mappings
                 .Add<Import.DocumentRelatedFileMapImport>()
                 .Add<Import.ZamowienieMapImport>()
                 .Add<Import.ZamowienieWierszMapImport>()
+                .Conventions.Add(UnquotedTableConvention)
                 ;
         }
     }
