@@ -129,6 +129,7 @@ namespace BazaKontrahentowProject
             // Mono's MarshalByRefObject has an internal member that no proxy can override; the proxy validator refuses
             // the MarshalByRefObject entities for it, although NHibernate never needs to intercept it.
             config.SetProperty(NHibernate.Cfg.Environment.UseProxyValidator, "false");
+            BazaKontrahentowProject.Mappings.MappingHelper.KeepEntityPrimaryKeys(config);
             // With no user configuration available, the schema is always updated.
             bool databaseNeedsToBeUpdated = true;
             KonfiguracjaUzytkownikaProjekt.KonfiguracjaBazyDanych konfiguracjaBazyDanych = null;

@@ -8,8 +8,6 @@ using StatusOperacji;
 using System;
 using System.Linq;
 using System.Text;
-using System.Windows;
-using WPFMessages;
 using System.ComponentModel;
 
 namespace BazaKontrahentowProject.Entities
@@ -105,7 +103,7 @@ namespace BazaKontrahentowProject.Entities
                     catch (Exception exe)
                     {
                         hashedPassword = null;
-                        Error.Show(Teksty.Bledy.Users.PasswordDecriptionFailed, exe.ErrorInfo(), Application.Current.MainWindow);
+                        ErrorWindow.Show(Teksty.Bledy.Users.PasswordDecriptionFailed, exe.ErrorInfo());
                     }
                 }
                 this.Password = hashedPassword;
@@ -138,7 +136,7 @@ namespace BazaKontrahentowProject.Entities
                         // A failure returns an empty string, the same as when no e-mail is stored,
                         // so callers cannot tell the two apart.
                         decryptedEmail = string.Empty;
-                        Error.Show(Teksty.Bledy.Users.EmailDecryptionError, exc.ErrorInfo(), Application.Current.MainWindow);
+                        ErrorWindow.Show(Teksty.Bledy.Users.EmailDecryptionError, exc.ErrorInfo());
                     }
                 }
                 return decryptedEmail;
@@ -170,7 +168,7 @@ namespace BazaKontrahentowProject.Entities
                     catch (Exception exc)
                     {
                         encryptedEmail = null;
-                        Error.Show(Teksty.Bledy.Users.EmailEncryptionError, exc.ErrorInfo(), Application.Current.MainWindow);
+                        ErrorWindow.Show(Teksty.Bledy.Users.EmailEncryptionError, exc.ErrorInfo());
                     }
                 }
 
@@ -211,7 +209,7 @@ namespace BazaKontrahentowProject.Entities
                     catch (Exception exc)
                     {
                         decryptedSettingType = string.Empty;
-                        Error.Show(Teksty.Bledy.Users.AccountTypeDecryptionError, exc.ErrorInfo(), Application.Current.MainWindow);
+                        ErrorWindow.Show(Teksty.Bledy.Users.AccountTypeDecryptionError, exc.ErrorInfo());
                     }
                 }
                 return decryptedSettingType;
@@ -241,7 +239,7 @@ namespace BazaKontrahentowProject.Entities
                     catch (Exception exc)
                     {
                         encryptedSettingType = null;
-                        Error.Show(Teksty.Bledy.Users.AccountTypeEncryptionError, exc.ErrorInfo(), Application.Current.MainWindow);
+                        ErrorWindow.Show(Teksty.Bledy.Users.AccountTypeEncryptionError, exc.ErrorInfo());
                     }
                 }
 

@@ -1,3 +1,4 @@
+using System.Linq;
 namespace BazaKontrahentowProject.Mappings
 {
     /// <summary>
@@ -12,6 +13,27 @@ namespace BazaKontrahentowProject.Mappings
         /// </summary>
         private static readonly FluentNHibernate.Conventions.IConvention UnquotedTableConvention =
             FluentNHibernate.Conventions.Helpers.Table.Is(x => x.EntityType.Name);
+
+        /// <summary>
+        /// A link table that is both an entity and a many-to-many collection gets the collection's key as its primary
+        /// key when the collection is bound; the entity's identifier is put back as the key, so the identifier stays
+        /// the generated column and the collection rows get it too.
+        /// </summary>
+        public static void KeepEntityPrimaryKeys(NHibernate.Cfg.Configuration config)
+        {
+            // Collections are bound in the second pass, which this runs now.
+            config.BuildMappings();
+            foreach (var persistentClass in config.ClassMappings)
+            {
+                var table = persistentClass.Table;
+                var idColumns = persistentClass.Key.ColumnIterator.OfType<NHibernate.Mapping.Column>().ToList();
+                if (table.PrimaryKey == null || table.PrimaryKey.Columns.SequenceEqual(idColumns))
+                    continue;
+                var primaryKey = new NHibernate.Mapping.PrimaryKey { Table = table, Name = table.PrimaryKey.Name };
+                primaryKey.AddColumns(idColumns);
+                table.PrimaryKey = primaryKey;
+            }
+        }
 
         /// <summary>
         /// Full set used for normal work; each map is built with its parameterless constructor,

@@ -6,7 +6,6 @@ using StatusOperacji;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Windows;
 using ExceptionExtensionProject;
 
 namespace BazaKontrahentowProject.Entities.Helpers
@@ -32,7 +31,7 @@ namespace BazaKontrahentowProject.Entities.Helpers
             }
             catch (Exception ex)
             {
-                WPFMessages.Error.Show("Błąd podczas zapisu informacji w bazie danych", ex.Message, Application.Current.MainWindow);
+                ErrorWindow.Show("Błąd podczas zapisu informacji w bazie danych", ex.Message);
                 result = false;
             }
             return result;

@@ -8,7 +8,6 @@ using KonfiguracjaUzytkownikaProjekt.Enums;
 using NHibernate;
 using NHibernate.Criterion;
 using NHibernate.Linq;
-using WPFMessages;
 
 namespace BazaKontrahentowProject.Entities.Helpers
 {
@@ -47,7 +46,7 @@ namespace BazaKontrahentowProject.Entities.Helpers
             {
                 // Errors are shown on the main window and swallowed; callers only see the false
                 // result, never the exception.
-                Error.Show("Błąd podczas zapisu informacji w bazie danych", ex.Message, System.Windows.Application.Current.MainWindow);
+                ErrorWindow.Show("Błąd podczas zapisu informacji w bazie danych", ex.Message);
                 maSukces = false;
             }
 
@@ -302,23 +301,23 @@ namespace BazaKontrahentowProject.Entities.Helpers
 
                         if (f != null)
                         {
-                            // The object passed in is deleted, not the copy loaded as f; the
-                            // lookup only decides whether the delete goes ahead.
-                            session.Delete(faktura);
+                            // The copy loaded in this session is deleted; the object passed in
+                            // (possibly a proxy) is not part of this session.
+                            session.Delete(f);
                             transaction.Commit();
                             maSukces = true;
                         }
                         else
                         {
                             maSukces = false;
-                            Error.Show("Błąd. Usuwanie faktury zosało zokończone niepowodzeniem ", Texts.Dokument.ErrorEmptyDocument, System.Windows.Application.Current.MainWindow);
+                            ErrorWindow.Show("Błąd. Usuwanie faktury zosało zokończone niepowodzeniem ", Texts.Dokument.ErrorEmptyDocument);
                         }
                     }
                 }
             }
             catch (Exception ex)
             {
-                Error.Show("Błąd podczas usuwania informacji z bazy danych", ex.Message, System.Windows.Application.Current.MainWindow);
+                ErrorWindow.Show("Błąd podczas usuwania informacji z bazy danych", ex.Message);
                 maSukces = false;
             }
 

@@ -38,7 +38,7 @@ namespace BazaKontrahentowProject.Entities.Helpers
             catch (Exception ex)
             {
                 // Showing the dialog needs the WPF application and its main window to exist.
-                WPFMessages.Error.Show("Błąd podczas zapisu informacji w bazie danych", ex.Message, System.Windows.Application.Current.MainWindow);
+                ErrorWindow.Show("Błąd podczas zapisu informacji w bazie danych", ex.Message);
                 powNowyPKPiR = false;
             }
 

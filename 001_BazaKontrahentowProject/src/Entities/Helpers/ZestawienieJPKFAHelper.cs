@@ -11,7 +11,6 @@ using System;
 using System.Collections.ObjectModel;
 using System.Collections.Generic;
 using System.Linq;
-using System.Windows;
 
 namespace BazaKontrahentowProject.Entities.Helpers
 {
@@ -50,7 +49,7 @@ namespace BazaKontrahentowProject.Entities.Helpers
             {
                 // Errors are shown to the user in a window on the main window, so this method
                 // needs a running WPF application.
-                WPFMessages.Error.Show("Błąd podczas zapisu informacji w bazie danych", ex.Message, Application.Current.MainWindow);
+                ErrorWindow.Show("Błąd podczas zapisu informacji w bazie danych", ex.Message);
                 result = false;
             }
             return result;
