@@ -21,11 +21,12 @@ namespace BazaKontrahentowProject.Drivers
         public override bool SupportsMultipleOpenReaders => false;
 
         /// <summary>
-        /// Konfiguracja bazy w pliku: ten sterownik i bez odczytu słów kluczowych bazy (dostawca nie ma kolekcji DataTypes).
+        /// Konfiguracja bazy w pliku: ten sterownik, dialekt czytający schemat pliku i bez odczytu słów kluczowych bazy (dostawca nie ma kolekcji DataTypes).
         /// </summary>
         public static FluentNHibernate.Cfg.Db.SQLiteConfiguration Configure(FluentNHibernate.Cfg.Db.SQLiteConfiguration configuration, string filePath)
         {
-            return configuration.ConnectionString("Data Source=" + filePath).Driver<MicrosoftDataSqliteDriver>().Raw("hbm2ddl.keywords", "none");
+            return configuration.ConnectionString("Data Source=" + filePath).Driver<MicrosoftDataSqliteDriver>().Dialect<MicrosoftDataSqliteDialect>()
+                .Raw("hbm2ddl.keywords", "none");
         }
     }
 }
