@@ -62,6 +62,12 @@ namespace BazaKontrahentowProject.Entities
         /// Ustawiane przez okno, gdy zapis odrzucono, bo rekord w bazie zmienił się w międzyczasie; nie jest zapisywane.
         /// </summary>
         public virtual bool IsInStaleState { get; set; }
+
+        private bool czyWyrozniony;
+        /// <summary>
+        /// Wyróżnienie wiersza na liście podmiotów (np. podmiot do poprawienia); nie jest zapisywane.
+        /// </summary>
+        public virtual bool CzyWyrozniony { get { return czyWyrozniony; } set { Set(ref czyWyrozniony, value); } }
         #endregion
 
         #region Dane identyfikacyjne
