@@ -1,0 +1,38 @@
+using System;
+using System.IO;
+using BazaKontrahentowProject;
+using KonfiguracjaUzytkownikaProjekt;
+using KonfiguracjaUzytkownikaProjekt.Enums;
+using WzoryDrukowUstawienia;
+using Xunit;
+
+namespace BraneTor.Tests.Database
+{
+    [CollectionDefinition("Database", DisableParallelization = true)]
+    public class DatabaseCollection { }
+
+    /// <summary>
+    /// Each test gets its own user folder, so the session manager builds a new file database there.
+    /// </summary>
+    [Collection("Database")]
+    public abstract class DatabaseTestBase : IDisposable
+    {
+        protected readonly string Folder;
+
+        protected DatabaseTestBase()
+        {
+            Folder = Path.Combine(Path.GetTempPath(), "BraneTorDbTests", Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Folder);
+            Ustawienia.KatalogUstawieniaUzytkownika = Folder;
+            Ustawienia.SciezkaTymczasowa = Folder;
+            KonfiguracjaUzytkownika.Instancja.KonfiguracjaBazyDanych.DatabaseType = DatabaseTypes.FILE_DB;
+            NHibernateSessionManager.Instance.CloseSessionFactory();
+        }
+
+        public virtual void Dispose()
+        {
+            NHibernateSessionManager.Instance.CloseSessionFactory();
+            try { Directory.Delete(Folder, true); } catch (IOException) { }
+        }
+    }
+}
