@@ -1,6 +1,5 @@
 using System.Diagnostics;
 using System.IO;
-using System.Windows;
 using System.Windows.Forms;
 using System.Windows.Input;
 using EksportDrukow;

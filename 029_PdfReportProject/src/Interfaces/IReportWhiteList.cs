@@ -1,7 +1,4 @@
 using Aspose.Pdf;
-using Nordazo.DateTimeProvider;
-using NordazoStatusOperacji;
-using PdfReportProject.MetaData;
 
 namespace PdfReportProject.Interfaces
 {

@@ -1,8 +1,3 @@
-using Aspose.Pdf;
-using Nordazo.DateTimeProvider;
-using NordazoStatusOperacji;
-using PdfReportProject.MetaData;
-
 namespace PdfReportProject.Interfaces
 {
     /// <summary>
