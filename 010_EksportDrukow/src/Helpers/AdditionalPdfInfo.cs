@@ -1,6 +1,5 @@
 namespace EksportDrukow.Helpers
 {
-  using global::System.IO;
 
   /// <summary>
   /// Describes one extra PDF produced for an export: its path and whether the file is temporary and
