@@ -7,6 +7,7 @@ using Xunit;
 
 namespace BraneTor.Tests.CyvoLin
 {
+    [Collection("CurrentDateTimeServerApi")]
     public class DateTimeProviderTests
     {
         [Fact]

@@ -15,6 +15,7 @@ using Xunit;
 
 namespace BraneTor.Tests.PdfReports
 {
+    [Collection("CurrentDateTimeServerApi")]
     public class PdfReportTests : IDisposable
     {
         private const string Footer = "Wygenerowano w programie DRUKI Nordazo Wydawnictwa Podatkowego Nordazo - www.BraneTor.pl";
