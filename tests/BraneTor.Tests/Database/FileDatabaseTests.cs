@@ -47,6 +47,18 @@ namespace BraneTor.Tests.Database
         }
 
         [Fact]
+        public void OpeningAnOlderFileDatabaseAddsTheMissingColumns()
+        {
+            using (NHibernateSessionManager.Instance.GetSession()) { }
+            NHibernateSessionManager.Instance.CloseSessionFactory();
+            Assert.True(DatabaseHelper.ExecuteCommandSQLITE("ALTER TABLE Kontrahent DROP COLUMN BankName").Success);
+
+            Assert.True(Kontrahent.SubjectSave(new Kontrahent { Nazwa = "Firma", BankName = "Bank" }).Success);
+            using (var session = NHibernateSessionManager.Instance.GetSession())
+                Assert.Equal("Bank", Kontrahent.Lista(session).Single().BankName);
+        }
+
+        [Fact]
         public void RelationsAndAccountStatusesAreSavedWithTheContractor()
         {
             var maz = new Kontrahent { Imie1 = "Adam", Nazwisko = "Kowalski" };
