@@ -12,7 +12,6 @@ using BazaKontrahentowProject.Validation;
 using KonfiguracjaUzytkownikaProjekt;
 using KonfiguracjaUzytkownikaProjekt.Entities;
 using KonfiguracjaUzytkownikaProjekt.Enums;
-using NHibernate.Validator.Engine;
 using Xunit;
 
 namespace BraneTor.Tests.Database
