@@ -1,4 +1,3 @@
-using Bezpieczenstwo;
 using KonfiguracjaUzytkownikaProjekt.Enums;
 using System;
 using System.Collections.Generic;

@@ -1,10 +1,8 @@
 using System;
 using System.IO;
-using System.Linq;
 using System.Xml;
 using System.Xml.Serialization;
 using ConfigurableProxy.Entities;
-using KonfiguracjaUzytkownikaProjekt.Enums;
 using WzoryDrukowUstawienia.Konfiguracja;
 
 namespace KonfiguracjaUzytkownikaProjekt

@@ -1,6 +1,5 @@
 using System.Xml.Serialization;
 using KonfiguracjaUzytkownikaProjekt.Enums;
-using KonfiguracjaUzytkownikaProjekt.Interfaces;
 
 namespace KonfiguracjaUzytkownikaProjekt.Entities
 {

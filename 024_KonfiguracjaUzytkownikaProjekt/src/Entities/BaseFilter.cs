@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using KonfiguracjaUzytkownikaProjekt.Enums;
 using KonfiguracjaUzytkownikaProjekt.Interfaces;
-using KonfiguracjaUzytkownikaProjekt.Entities;
 using System.Xml.Serialization;
 namespace KonfiguracjaUzytkownikaProjekt.Entities
 {

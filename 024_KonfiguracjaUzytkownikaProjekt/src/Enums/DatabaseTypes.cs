@@ -1,4 +1,3 @@
-using System.Xml.Serialization;
 using KonfiguracjaUzytkownikaProjekt;
 
 namespace KonfiguracjaUzytkownikaProjekt.Enums
