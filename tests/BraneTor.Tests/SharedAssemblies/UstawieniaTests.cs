@@ -5,6 +5,7 @@ using Xunit;
 
 namespace BraneTor.Tests.SharedAssemblies
 {
+    [Collection("Ustawienia")]
     public class UstawieniaTests
     {
         [Fact]
