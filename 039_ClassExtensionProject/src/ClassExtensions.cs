@@ -13,6 +13,35 @@ namespace ClassExtensionProject
             return NazwaSkladowej(wyrazenie.Body);
         }
 
+        /// <summary>
+        /// The name of the member read by a lambda without parameters, e.g. this.GetPropertyName(() => Tekst).
+        /// </summary>
+        public static string GetPropertyName<T, TProperty>(this T obiekt, Expression<Func<TProperty>> wyrazenie)
+        {
+            return NazwaSkladowej(wyrazenie.Body);
+        }
+
+        public static bool IsNullOrEmpty(this string tekst)
+        {
+            return string.IsNullOrEmpty(tekst);
+        }
+
+        /// <summary>
+        /// The text of an object; an empty string for null.
+        /// </summary>
+        public static string SafeToString(this object obiekt)
+        {
+            return obiekt == null ? string.Empty : obiekt.ToString();
+        }
+
+        /// <summary>
+        /// The name of an enum value with its underscores turned into spaces.
+        /// </summary>
+        public static string EnumToStringPodziwSpacje(this Enum wartosc)
+        {
+            return wartosc.ToString().Replace('_', ' ');
+        }
+
         internal static string NazwaSkladowej(Expression wyrazenie)
         {
             // A value-type member read through an object lambda arrives wrapped in a conversion.
