@@ -39,7 +39,7 @@ namespace DrukProject
                 if (String.Compare(NcpVo7ylVj, value) != 0)
                 {
                     NcpVo7ylVj = value;
-                    OnPropertyChanged(MembersOf<Druk>.GetName(x => x.GetEWPDocumentDataFormula));
+                    OnPropertyChanged(this, MembersOf<Druk>.GetName(x => x.GetEWPDocumentDataFormula));
                 }
             }
         }
@@ -60,7 +60,7 @@ namespace DrukProject
                 }
 
                 a1cVOksh08 = value;
-                OnPropertyChanged(MembersOf<Druk>.GetName(x => x.FillEdeklaracjeUpoFormula));
+                OnPropertyChanged(this, MembersOf<Druk>.GetName(x => x.FillEdeklaracjeUpoFormula));
             }
         }
 
@@ -102,7 +102,7 @@ namespace DrukProject
                     return;
 
                 t6sV7YJy7b = value;
-                OnPropertyChanged(MembersOf<Druk>.GetName(x => x.MinAppMajor));
+                OnPropertyChanged(this, MembersOf<Druk>.GetName(x => x.MinAppMajor));
             }
         }
 
@@ -115,7 +115,7 @@ namespace DrukProject
                     return;
 
                 LAZVBFYOyk = value;
-                OnPropertyChanged(MembersOf<Druk>.GetName(x => x.MinAppMinor));
+                OnPropertyChanged(this, MembersOf<Druk>.GetName(x => x.MinAppMinor));
             }
         }
         public int MinAppBuild
@@ -127,7 +127,7 @@ namespace DrukProject
                     return;
 
                 V5VVkSBnO1 = value;
-                OnPropertyChanged(MembersOf<Druk>.GetName(x => x.MinAppBuild));
+                OnPropertyChanged(this, MembersOf<Druk>.GetName(x => x.MinAppBuild));
             }
         }
 
@@ -140,7 +140,7 @@ namespace DrukProject
                     return;
 
                 CTdVjSBtOr = value;
-                OnPropertyChanged(MembersOf<Druk>.GetName(x => x.MinAppRevision));
+                OnPropertyChanged(this, MembersOf<Druk>.GetName(x => x.MinAppRevision));
             }
         }
 
@@ -153,7 +153,7 @@ namespace DrukProject
                     return;
 
                 cWRVZWsjHP = value;
-                OnPropertyChanged(MembersOf<Druk>.GetName(x => x.IdWzorSerwis));
+                OnPropertyChanged(this, MembersOf<Druk>.GetName(x => x.IdWzorSerwis));
             }
         }
 
@@ -165,7 +165,7 @@ namespace DrukProject
                 if (WRrV2xs0Sb == value)
                     return;
                 WRrV2xs0Sb = value;
-                OnPropertyChanged(MembersOf<Druk>.GetName(x => x.IdWzorWersjaSerwis));
+                OnPropertyChanged(this, MembersOf<Druk>.GetName(x => x.IdWzorWersjaSerwis));
             }
         }
 
@@ -178,7 +178,7 @@ namespace DrukProject
                     return;
 
                 zi5VAHdnGE = value;
-                OnPropertyChanged(MembersOf<Druk>.GetName(x => x.Wersja));
+                OnPropertyChanged(this, MembersOf<Druk>.GetName(x => x.Wersja));
             }
         }
 
@@ -191,7 +191,7 @@ namespace DrukProject
                     return;
 
                 UMeV1C96kj = value;
-                OnPropertyChanged(MembersOf<Druk>.GetName(x => x.WersjaPliku));
+                OnPropertyChanged(this, MembersOf<Druk>.GetName(x => x.WersjaPliku));
             }
         }
         public EDeklaracje EDeklaracje
@@ -207,7 +207,7 @@ namespace DrukProject
                 if(ReferenceEquals(_Deklaracje, value))
                     return;
                 _Deklaracje = value;
-                OnPropertyChanged(MembersOf<Druk>.GetName(x => x.EDeklaracje));
+                OnPropertyChanged(this, MembersOf<Druk>.GetName(x => x.EDeklaracje));
             }
         }
 
@@ -222,7 +222,7 @@ namespace DrukProject
             set
             {
                 _ElectronicFinancialStatements = value;
-                OnPropertyChanged("ElectronicFinancialStatements");
+                OnPropertyChanged(this, "ElectronicFinancialStatements");
             }
         }
 
@@ -245,7 +245,7 @@ namespace DrukProject
                 {
                     _Imports.CollectionChanged += OnWorkshopChanged;
                 }
-                OnPropertyChanged(MembersOf<Druk>.GetName(x => x.ImportInfo));
+                OnPropertyChanged(this, MembersOf<Druk>.GetName(x => x.ImportInfo));
             }
         }
 
@@ -281,8 +281,8 @@ namespace DrukProject
         private void WorkerPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
             {
-                OnPropertyChanged(e.PropertyName);
-                OnPropertyChanged(MembersOf<Druk>.GetName(x => x.ImportInfo));
+                OnPropertyChanged(this, e.PropertyName);
+                OnPropertyChanged(this, MembersOf<Druk>.GetName(x => x.ImportInfo));
             }
         }
 

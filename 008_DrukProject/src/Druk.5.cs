@@ -49,7 +49,7 @@ namespace DrukProject
                 return (from strona in Strony
                         from kontrolka in strona.Kontrolki
                         from blad in kontrolka.Bledy
-                        select blad.KodBledu).Any();
+                        select blad.Kod).Any();
             }
         }
 
@@ -196,19 +196,19 @@ namespace DrukProject
             RodzajSlownika rodzajSlownika = KontrolkaById(id).RodzajSlownika;
             switch (rodzajSlownika)
             {
-                case RodzajSlownika.Gminy:
+                case RodzajSlownika.TKodGminy:
                     kolekcja = SlownikHelper.GminyKolekcjaZeSlownika;
                     break;
-                case RodzajSlownika.Kraje:
+                case RodzajSlownika.TKodKraju:
                     kolekcja = SlownikHelper.KrajeKolekcjaZeSlownika;
                     break;
-                case RodzajSlownika.UrzedySkarbowe:
+                case RodzajSlownika.TKodUS:
                     kolekcja = SlownikHelper.UrzedySkarboweKolekcjaZeSlownika;
                     break;
-                case RodzajSlownika.NaczelnicyUrzedowSkarbowych:
+                case RodzajSlownika.TKodNaczUS:
                     kolekcja = SlownikHelper.NaczelnicyUrzedowSkarbowychKolekcjaZeSlownika;
                     break;
-                case RodzajSlownika.Wojewodztwa:
+                case RodzajSlownika.TKodWojewodztw:
                     kolekcja = SlownikHelper.WojewodztwaKolekcjaZeSlownika;
                     break;
             }
@@ -220,11 +220,11 @@ namespace DrukProject
                 // empty, and the first match wins.
                 if (!string.IsNullOrEmpty(kod))
                 {
-                    pozycja = kolekcja.FirstOrDefault(d => d.Kod == kod);
+                    pozycja = kolekcja.FirstOrDefault(d => d.Key == kod);
                 }
                 else if (!string.IsNullOrEmpty(wartosc))
                 {
-                    pozycja = kolekcja.FirstOrDefault(d => d.Wartosc == wartosc);
+                    pozycja = kolekcja.FirstOrDefault(d => d.Value == wartosc);
                 }
             }
             // When nothing matches, the control keeps its current value.

@@ -9,6 +9,7 @@ using System.Linq;
 using System.Windows;
 using WzoryDrukowUstawienia;
 using WPFMessages;
+using ClassExtensionProject;
 using System.Xml.Serialization;
 
 namespace DrukProject
@@ -26,7 +27,7 @@ namespace DrukProject
         {
             if (Strony.Any())
             {
-                var wszystkieIndeksyTablic = Strony.SelectMany(strony => strony.Kontrolki).Where(kontrolka => kontrolka.Skok).Select(kontrolka => kontrolka.Taborder);
+                var wszystkieIndeksyTablic = Strony.SelectMany(strony => strony.Kontrolki).Where(kontrolka => kontrolka.Focusable).Select(kontrolka => kontrolka.TabIndex);
                 return wszystkieIndeksyTablic.Any() ? Math.Max(wszystkieIndeksyTablic.Max(), 0) : 0;
             }
             else
@@ -39,7 +40,7 @@ namespace DrukProject
         {
             if (Strony.Any())
             {
-                var wszystkieIndeksyTablic = Strony.SelectMany(strony => strony.Kontrolki).Where(kontrolka => kontrolka.Skok).Select(kontrolka => kontrolka.Taborder);
+                var wszystkieIndeksyTablic = Strony.SelectMany(strony => strony.Kontrolki).Where(kontrolka => kontrolka.Focusable).Select(kontrolka => kontrolka.TabIndex);
                 return wszystkieIndeksyTablic.Any() ? Math.Max(wszystkieIndeksyTablic.Max(), 0) : 0;
             }
             else
@@ -56,7 +57,7 @@ namespace DrukProject
         {
             if (StronaJest(numerStrony))
             {
-                var wszystkieIndeksyTablic = Strony.Where(s => s.NumerStrony == numerStrony).SelectMany(strony => strony.Kontrolki).Where(kontrolka => kontrolka.Skok).Select(kontrolka => kontrolka.Taborder);
+                var wszystkieIndeksyTablic = Strony.Where(s => s.Numer == numerStrony).SelectMany(strony => strony.Kontrolki).Where(kontrolka => kontrolka.Focusable).Select(kontrolka => kontrolka.TabIndex);
                 return wszystkieIndeksyTablic.Any() ? Math.Max(wszystkieIndeksyTablic.Max(), 0) : 0;
             }
             else
@@ -71,7 +72,7 @@ namespace DrukProject
 
         public bool StronaJest(int numerStrony)
         {
-            return Strony.Any(s => s.NumerStrony == numerStrony);
+            return Strony.Any(s => s.Numer == numerStrony);
         }
 
         /// <summary>
@@ -79,7 +80,7 @@ namespace DrukProject
         /// </summary>
         public Strona StronaPobierz(int numerStrony)
         {
-            return Strony.Where(s => s.NumerStrony == numerStrony).FirstOrDefault();
+            return Strony.Where(s => s.Numer == numerStrony).FirstOrDefault();
         }
 
         #endregion
@@ -101,7 +102,7 @@ namespace DrukProject
             }
             else
             {
-                RodzajKontrolki ktrolka = kontrolka.RodzajKontrolki();
+                RodzajKontrolki ktrolka = kontrolka.Rodzaj;
 
                 switch (ktrolka)
                 {
@@ -149,7 +150,7 @@ namespace DrukProject
             // Null or unparsable input leaves the field empty rather than showing an error.
             if (g != null && DataParsujTest(g.ToString()))
             {
-                DateTime dataParsowana = Convert.ToDateTime(g, UstawieniaRegionalne.Instance.CultureInfo);
+                DateTime dataParsowana = Convert.ToDateTime(g, WzoryDrukowUstawienia.UstawieniaRegionalne.Instance.CultureInfo);
                 // The control's own format wins; otherwise the format text comes from the value
                 // type name.
                 if (!kontrolka.FormatWartosci.IsNullOrEmpty())
@@ -158,7 +159,7 @@ namespace DrukProject
                 }
                 else
                 {
-                    wynik = dataParsowana.ToString(kontrolka.TypWartosci.EnumToStringPodziwSpacje(), UstawieniaRegionalne.Instance.CultureInfo);
+                    wynik = dataParsowana.ToString(kontrolka.TypWartosci.EnumToStringPodziwSpacje(), WzoryDrukowUstawienia.UstawieniaRegionalne.Instance.CultureInfo);
                 }
             }
 
@@ -179,7 +180,7 @@ namespace DrukProject
             {
                 // Parsed with the regional culture, so the decimal separator follows the app
                 // settings, not the system ones.
-                value = Convert.ToDecimal(g, UstawieniaRegionalne.Instance.CultureInfo);
+                value = Convert.ToDecimal(g, WzoryDrukowUstawienia.UstawieniaRegionalne.Instance.CultureInfo);
             }
             catch
             {
@@ -190,7 +191,7 @@ namespace DrukProject
             // This checks the Rodzaj property, while the INT path calls RodzajKontrolki().
             if (kontrolka.Rodzaj == RodzajKontrolki.TextBox)
             {
-                kontrolka.Text = value.ToString(UstawieniaRegionalne.Instance.CultureInfo);
+                kontrolka.Text = value.ToString(WzoryDrukowUstawienia.UstawieniaRegionalne.Instance.CultureInfo);
             }
         }
 
@@ -203,9 +204,9 @@ namespace DrukProject
             {
                 // A parsed value is written only to a TextBox; for any other control kind the text
                 // is left unchanged.
-                if (kontrolka.RodzajKontrolki() == RodzajKontrolki.TextBox)
+                if (kontrolka.Rodzaj == RodzajKontrolki.TextBox)
                 {
-                    kontrolka.Text = value.ToString(UstawieniaRegionalne.Instance.CultureInfo);
+                    kontrolka.Text = value.ToString(WzoryDrukowUstawienia.UstawieniaRegionalne.Instance.CultureInfo);
                     return;
                 }
             }
@@ -256,12 +257,12 @@ namespace DrukProject
 
             // Only a TextBox takes a lookup value; any other control kind keeps its current text
             // and code.
-            if (kontrolka.RodzajKontrolki() != RodzajKontrolki.TextBox)
+            if (kontrolka.Rodzaj != RodzajKontrolki.TextBox)
                 return;
 
             // With no lookup kind set, the caption is copied in as plain text and KodSlownika is
             // left as it was.
-            if (kontrolka.RodzajSlownika == RodzajSlownika.Brak)
+            if (kontrolka.RodzajSlownika == RodzajSlownika.BRAK_DANYCH)
             {
                 kontrolka.Text = captionSlownika;
                 return;
@@ -269,7 +270,7 @@ namespace DrukProject
 
             kontrolka.KodSlownika = idSlownika;
 
-            if (kontrolka.SposobWyswietlaniaSlownika == SposobyWyswietlaniaSlownika.Caption)
+            if (kontrolka.SposobWyswietlaniaSlownika == SposobyWyswietlaniaSlownika.WARTOSC)
             {
                 kontrolka.Text = captionSlownika;
                 return;
@@ -277,7 +278,7 @@ namespace DrukProject
 
             // With CaptionIPytaj the text shows the lookup code, not the caption, though the code
             // is also stored in KodSlownika.
-            if (kontrolka.SposobWyswietlaniaSlownika == SposobyWyswietlaniaSlownika.CaptionIPytaj)
+            if (kontrolka.SposobWyswietlaniaSlownika == SposobyWyswietlaniaSlownika.KOD)
             {
                 kontrolka.Text = idSlownika;
                 return;

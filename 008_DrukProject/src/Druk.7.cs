@@ -36,7 +36,7 @@ namespace DrukProject
                 {
                     Strona = s,
                     Kontrolka = k
-                }).Where(x => (x.Strona.SuwakAktywny == 0 || (x.Kontrolka.WidoczneWPodgladachWydruku ?? true)) && x.Kontrolka.TabIndex > tabindex).Select(x => x.Kontrolka).OrderBy((Kontrolka x) => x.TabIndex);
+                }).Where(x => (x.Strona.SuwakAktywny == 0 || x.Kontrolka.Printable) && x.Kontrolka.TabIndex > tabindex).Select(x => x.Kontrolka).OrderBy((Kontrolka x) => x.TabIndex);
             }
             else
             {
@@ -46,7 +46,7 @@ namespace DrukProject
                         {
                             Strona = s,
                             Kontrolka = k
-                        }).Where(x => (x.Strona.SuwakAktywny == 0 || (x.Kontrolka.WidoczneWPodgladachWydruku ?? true)) && x.Kontrolka.TabIndex > tabindex && x.Kontrolka.AlternativTabIndexGroup != pominGrupe)
+                        }).Where(x => (x.Strona.SuwakAktywny == 0 || x.Kontrolka.Printable) && x.Kontrolka.TabIndex > tabindex && x.Kontrolka.GroupName != pominGrupe)
                        select x.Kontrolka into x
                        orderby x.TabIndex
                        select x;
@@ -63,7 +63,7 @@ namespace DrukProject
                             {
                                 Strona = s,
                                 Kontrolka = k
-                            }).Where(x => x.Strona.SuwakAktywny == 0 || (x.Kontrolka.WidoczneWPodgladachWydruku ?? true))
+                            }).Where(x => x.Strona.SuwakAktywny == 0 || x.Kontrolka.Printable)
                             select x.Kontrolka into x
                             orderby x.TabIndex
                             select x;
@@ -80,7 +80,7 @@ namespace DrukProject
                             {
                                 Strona = s,
                                 Kontrolka = k
-                            }).Where(x => x.Strona.Numer == numerStrony && (x.Strona.SuwakAktywny == 0 || (x.Kontrolka.WidoczneWPodgladachWydruku ?? true)))
+                            }).Where(x => x.Strona.Numer == numerStrony && (x.Strona.SuwakAktywny == 0 || x.Kontrolka.Printable))
                             select x.Kontrolka into x
                             orderby x.TabIndex
                             select x;
@@ -97,7 +97,7 @@ namespace DrukProject
                             {
                                 Strona = s,
                                 Kontrolka = k
-                            }).Where(x => x.Strona.SuwakAktywny == 0 || (x.Kontrolka.WidoczneWPodgladachWydruku ?? true))
+                            }).Where(x => x.Strona.SuwakAktywny == 0 || x.Kontrolka.Printable)
                             select x.Kontrolka into x
                             orderby x.TabIndex
                             select x;
@@ -117,7 +117,7 @@ namespace DrukProject
                         {
                             Strona = s,
                             Kontrolka = k
-                        }).Where(x => (x.Strona.SuwakAktywny == 0 || (x.Kontrolka.WidoczneWPodgladachWydruku ?? true)) && x.Kontrolka.TabIndex < tabIndex)
+                        }).Where(x => (x.Strona.SuwakAktywny == 0 || x.Kontrolka.Printable) && x.Kontrolka.TabIndex < tabIndex)
                         select x.Kontrolka into x
                         orderby x.TabIndex
                         select x;
@@ -128,7 +128,7 @@ namespace DrukProject
                         {
                             Strona = s,
                             Kontrolka = k
-                        }).Where(x => (x.Strona.SuwakAktywny == 0 || (x.Kontrolka.WidoczneWPodgladachWydruku ?? true)) && x.Kontrolka.TabIndex < tabIndex && x.Kontrolka.AlternativTabIndexGroup != pominGrupe)
+                        }).Where(x => (x.Strona.SuwakAktywny == 0 || x.Kontrolka.Printable) && x.Kontrolka.TabIndex < tabIndex && x.Kontrolka.GroupName != pominGrupe)
                         select x.Kontrolka into x
                         orderby x.TabIndex
                         select x;

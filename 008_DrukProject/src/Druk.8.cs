@@ -12,6 +12,8 @@ using FileLockerProject;
 using StatusOperacji;
 using WzoryDrukowUstawienia;
 using ZnakiDiaktryczneProject;
+using ExceptionExtensionProject;
+using ObjectCopier;
 
 namespace DrukProject
 {
@@ -103,7 +105,7 @@ namespace DrukProject
                 var xamlReader = System.Windows.Markup.XamlReader.Parse(xmlNode.InnerText) as System.Windows.UIElement;
                 var kontrolkaXaml = new Entities.Parametry.ParametryKontrolki(xamlReader);
                 var owner = doc.CreateNode(System.Xml.XmlNodeType.Element, typParametrow.ToString(), null);
-                owner.InnerXml = kontrolkaXaml.ToXml();
+                owner.InnerXml = kontrolkaXaml.GetPropertiesAsXmlString();
                 parent.AppendChild(owner);
             }
         }
@@ -117,7 +119,7 @@ namespace DrukProject
         {
             var doc = new System.Xml.XmlDocument();
             doc.XmlResolver = null;
-            doc.Load(Path.Combine(sciezka, PlikDefinicji));
+            doc.Load(Path.Combine(sciezka, Ustawienia.PlikKonfiguracyjny));
             var notesList = doc.GetElementsByTagName(MembersOf<Druk>.GetName(x => x.DrukTylkoWWersjiKomercyjnej));
             if (notesList != null && notesList.Count != 0)
             {
@@ -137,7 +139,7 @@ namespace DrukProject
             var result = new Status(true);
             var tempFile = Path.Combine(Ustawienia.SciezkaTymczasowa, Guid.NewGuid() + ".tmp");
 
-            var readerStream = FileLocker.Instancja.GetLockedStreamFileStream(sciezka);
+            var readerStream = FileLocker.Instancja.GetFileStream(sciezka);
 
             try
             {
@@ -151,15 +153,15 @@ namespace DrukProject
                 {
                     using (var writer = System.Xml.XmlWriter.Create(sw, writerSetting))
                     {
-                        var definicjaDruku = (Druk)druk.CopyPropertyValues();
+                        var definicjaDruku = druk.Clone();
                         new System.Xml.Serialization.XmlSerializer(typeof (Druk)).Serialize(writer, definicjaDruku);
 
-                        if (!FileLocker.Instancja.UnlockFile(readerStream))
+                        if (!FileLocker.Instancja.UnlockFileStream(readerStream))
                         {
                             throw new ArgumentException("Nie udało się odblokować pliku: " + sciezka);
                         }
                         File.Copy(tempFile, sciezka, true);
-                        FileLocker.Instancja.GetLockedFile(sciezka, FileMode.Open, FileAccess.Read);
+                        FileLocker.Instancja.LockFileStream(sciezka, FileMode.Open, FileAccess.Read);
                     }
                 }
             }
@@ -167,7 +169,7 @@ namespace DrukProject
             {
                 result.Success = false;
                 result.Message = e.Message;
-                result.Details = e.GetDetails(true);
+                result.Details = e.ErrorInfo();
             }
             finally
             {
@@ -236,7 +238,7 @@ namespace DrukProject
             var z = KontrolkaById(id);
             if (z != null)
             {
-                proxy = (Proxy.KontrolkaProxy)z.ToProxy();
+                proxy = z.KontrolkaProxyProperty;
             }
             return proxy;
         }
@@ -274,7 +276,7 @@ namespace DrukProject
             while (i < kontrolkiIds.Length)
             {
                 string s = kontrolkiIds[i];
-                if (KontrolkaById(s).TekstFilled)
+                if (KontrolkaById(s).IsSpecified)
                 {
                     if (rodzajUstalaniaSpecified == RodzajUstalaniaSpecified.OR)
                     {
@@ -331,7 +333,7 @@ namespace DrukProject
         /// <returns></returns>
         public IEnumerable<Kontrolka> GetControlsWithAllowedNumericFormatChange()
         {
-            return Strony.SelectMany(s => s.Kontrolki).Where(kontrolka => kontrolka.AllowChangeFormatNumeric);
+            return Strony.SelectMany(s => s.Kontrolki).Where(kontrolka => kontrolka.CanChangeNumericFormat);
         }
     }
 }

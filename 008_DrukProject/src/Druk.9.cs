@@ -42,8 +42,8 @@ namespace DrukProject
         public IEnumerable<string> GetControlsIdWithAllowedNumericFormatChange()
         {
             return Strony.SelectMany(x => x.Kontrolki)
-                .Where(x => x.EnableToFormatChange)
-                .Select(x => x.Identyfikator);
+                .Where(x => x.CanChangeNumericFormat)
+                .Select(x => x.Id);
         }
 
         /// <summary>
@@ -58,7 +58,7 @@ namespace DrukProject
                 kontr = Strony.SelectMany(x => x.Kontrolki, (s, kontrolka) => new { s, kontrolka })
                     .Where(x => x.kontrolka.Rodzaj == rodzaj && x.kontrolka.GrupyDoFiltrowania.Contains(grupa))
                     .Select(x => x.kontrolka)
-                    .OrderBy(x => x.NumerKolejnosciFocusu)
+                    .OrderBy(x => x.TabIndex)
                     .ToList();
             }           
             return kontr;
@@ -91,9 +91,9 @@ namespace DrukProject
             if (Strony.Any())
             {
                 kontr = Strony.SelectMany(x => x.Kontrolki, (s, kontrolka) => new { s, kontrolka })
-                    .Where(x => x.kontrolka.Validation != Enums.RodzajWalidacji.BRAK_KONTROLI_WYPELNIENIA)
+                    .Where(x => x.kontrolka.PoleNieMozeBycPuste)
                     .Select(x => x.kontrolka)
-                    .OrderBy(x => x.NumerKolejnosciFocusu)
+                    .OrderBy(x => x.TabIndex)
                     .ToList();
             }
             return kontr;
@@ -109,7 +109,7 @@ namespace DrukProject
 
             // Polish is tried first, with English as the fallback, only when no regional culture
             // is set. When one is set, only the "en-EN" name is used.
-            if (UstawieniaRegionalne.Instance.CultureInfo == null)
+            if (WzoryDrukowUstawienia.UstawieniaRegionalne.Instance.CultureInfo == null)
             {
                 // The order matters for ambiguous text. "03.04.2020" is read as 3 April under
                 // pl-PL and is never passed to the English parse.
@@ -411,7 +411,7 @@ namespace DrukProject
             {
                 // Matching is by the item's Identifier. Repeats in the input are collapsed, so the
                 // input a, a, b with both available gives toAdd = a, b.
-                if(filtered.Any(x => x.Identifier == identifier))
+                if(filtered.Any(x => x.Id == identifier))
                 {
                     if(!toAdd.Contains(identifier))
                     {

@@ -33,6 +33,12 @@ namespace DrukProject
             set { _Numer = value; }
         }
 
+        /// <summary>
+        /// The page's slider setting; on a page where it is nonzero, fields not printed are skipped
+        /// by tab navigation.
+        /// </summary>
+        public int SuwakAktywny { get; set; }
+
         public string Obrazek
         {
             get { return _Obrazek; }

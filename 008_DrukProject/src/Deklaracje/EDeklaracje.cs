@@ -190,7 +190,7 @@ namespace DrukProject.Deklaracje
             // are tracked.
             this.Formulas = new ObservableCollection<DeklaracjeInfo>();
 
-            this.DeclarationType = DeclarationType.Deklaracja;
+            this.DeclarationType = DeclarationType.E_DEKLARACJA;
         }
 
         private void Formulas_CollectionChanged(object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs e)

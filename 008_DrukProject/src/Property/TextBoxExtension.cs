@@ -112,7 +112,7 @@ namespace DrukProject.Property
         /// </summary>
         public static bool GetPokazSlownik(Control element)
         {
-            return (RodzajSlownika)element.GetValue(PokazSlownikProperty) != RodzajSlownika.brak;
+            return (RodzajSlownika)element.GetValue(PokazSlownikProperty) != RodzajSlownika.BRAK_DANYCH;
         }
 
         #endregion
@@ -330,7 +330,7 @@ namespace DrukProject.Property
             PokazSlownikProperty = DependencyProperty.RegisterAttached(ClassExtensionProject.MembersOf<Kontrolka>.GetName(a=>a.RodzajSlownika), 
                                                                     typeof(RodzajSlownika), 
                                                                     typeof(TextBoxExtension), 
-                                                                    new PropertyMetadata(RodzajSlownika.brak));
+                                                                    new PropertyMetadata(RodzajSlownika.BRAK_DANYCH));
 
             PokazSumatorProperty = DependencyProperty.RegisterAttached("PokazSumator",
                                                                     typeof(SposobWyswietlaniaSumatora),
@@ -357,7 +357,7 @@ namespace DrukProject.Property
             SposobWyswietlaniaSlownikaProperty = DependencyProperty.RegisterAttached(ClassExtensionProject.MembersOf<Kontrolka>.GetName(a => a.SposobWyswietlaniaSlownika),
                                                                     typeof(SposobyWyswietlaniaSlownika),
                                                                     typeof(TextBoxExtension),
-                                                                    new PropertyMetadata(SposobyWyswietlaniaSlownika.kolumnowo));
+                                                                    new PropertyMetadata(SposobyWyswietlaniaSlownika.WARTOSC));
 
             // The name comes from Kontrolka.KodSlownika; the default is an empty string, so an
             // unset field reads back as empty rather than null.

@@ -116,7 +116,7 @@ namespace DrukProject.Tools
 
                 // Closing the window without Yes or Ok leaves canContinue false, so the default is
                 // to not continue.
-                canContinue = messageWindow.Response.ResponseEnum == ResponseEnum.Yes || messageWindow.Response.ResponseEnum == ResponseEnum.Ok;
+                canContinue = messageWindow.Response.ResponseEnum == ResponseEnum.Yes || messageWindow.Response.ResponseEnum == ResponseEnum.OK;
 
 
             }

@@ -124,13 +124,11 @@ namespace DrukProject.ElectronicFinancialStatements.AdditionalInformation
         [MethodImpl(MethodImplOptions.NoInlining)]
         public AdditionalInformationEntry()
         {
-            nhSM77Vz9RaxUcWh3wl.BtCZngVvZXa7ZQket5Q.H9HNX7LzUahV3();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         static AdditionalInformationEntry()
         {
-            qld7HkCs3nZBJrMVLSe.CNop3QCXInUqpjNfM6h.kLjw4iIsCLsZtxc4lksN0j();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -25,6 +25,14 @@ namespace DrukProject.ElectronicFinancialStatements.Texts
             return string.Format("Rozmiar plik XML jest większy niż akceptowany przez KasApi: {0} MB", fileSizeInMB);
         }
 
+        public static string PathNotSupplied
+        {
+            get
+            {
+                return "Nie podano ścieżki pliku";
+            }
+        }
+
         public static string XmlFileHasBeenRemoved
         {
             get

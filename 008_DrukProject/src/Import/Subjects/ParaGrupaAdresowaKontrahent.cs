@@ -90,13 +90,13 @@ namespace DrukProject.Import.Subjects
                 {
                     if (null != Kontrahent)
                     {
-                        if (GrupaDaneKontrahenta.WidokPokazujPole(MembersOf<Kontrahent>.GetName(x => x.Nazwa), RodzajDanychKontrahenta.Kontrahent))
+                        if (GrupaDaneKontrahenta.WidokPokazujPole(MembersOf<Kontrahent>.GetName(x => x.Nazwa), RodzajDanychKontrahenta.DANE_KONTRAHENTA))
                         {
                             if (!string.IsNullOrEmpty(Kontrahent.Nazwa))
                                 result += Kontrahent.Nazwa;
                         }
 
-                        if (GrupaDaneKontrahenta.WidokPokazujPole(MembersOf<Kontrahent>.GetName(x => x.NazwaSkrocona), RodzajDanychKontrahenta.Kontrahent))
+                        if (GrupaDaneKontrahenta.WidokPokazujPole(MembersOf<Kontrahent>.GetName(x => x.NazwaSkrocona), RodzajDanychKontrahenta.DANE_KONTRAHENTA))
                         {
                             if (!string.IsNullOrEmpty(Kontrahent.NazwaSkrocona))
                             {
@@ -111,13 +111,13 @@ namespace DrukProject.Import.Subjects
                         // The two name orders exclude each other. The first-name-first form wins
                         // when it is shown and filled, and the surname-first form is used only as
                         // the fallback.
-                        if (GrupaDaneKontrahenta.WidokPokazujPole(MembersOf<Kontrahent>.GetName(x => x.Imie1NazwiskoKontrahenta), RodzajDanychKontrahenta.Kontrahent)
+                        if (GrupaDaneKontrahenta.WidokPokazujPole(MembersOf<Kontrahent>.GetName(x => x.Imie1NazwiskoKontrahenta), RodzajDanychKontrahenta.DANE_KONTRAHENTA)
                             && !string.IsNullOrEmpty(Kontrahent.Imie1NazwiskoKontrahenta))
                         {
                             result += NowyWiersz(result);
                             result += Kontrahent.Imie1NazwiskoKontrahenta;
                         }
-                        else if (GrupaDaneKontrahenta.WidokPokazujPole(MembersOf<Kontrahent>.GetName(x => x.NazwiskoImie1Kontrahenta), RodzajDanychKontrahenta.Kontrahent)
+                        else if (GrupaDaneKontrahenta.WidokPokazujPole(MembersOf<Kontrahent>.GetName(x => x.NazwiskoImie1Kontrahenta), RodzajDanychKontrahenta.DANE_KONTRAHENTA)
                             && !string.IsNullOrEmpty(Kontrahent.NazwiskoImie1Kontrahenta))
                         {
                             result += NowyWiersz(result);
@@ -125,14 +125,14 @@ namespace DrukProject.Import.Subjects
 
                             // The second first name is added only after the surname-first form, on
                             // the same line. It never follows the first-name-first form.
-                            if (GrupaDaneKontrahenta.WidokPokazujPole(MembersOf<Kontrahent>.GetName(x => x.Imie2), RodzajDanychKontrahenta.Kontrahent))
+                            if (GrupaDaneKontrahenta.WidokPokazujPole(MembersOf<Kontrahent>.GetName(x => x.Imie2), RodzajDanychKontrahenta.DANE_KONTRAHENTA))
                             {
                                 if (!string.IsNullOrEmpty(Kontrahent.Imie2))
                                     result += string.Concat("".ToSpacje(), Kontrahent.Imie2);
                             }
                         }
 
-                        if (GrupaDaneKontrahenta.WidokPokazujPole(MembersOf<Kontrahent>.GetName(x => x.AdresPelny), RodzajDanychKontrahenta.Kontrahent))
+                        if (GrupaDaneKontrahenta.WidokPokazujPole(MembersOf<Kontrahent>.GetName(x => x.AdresPelny), RodzajDanychKontrahenta.DANE_KONTRAHENTA))
                         {
                             if (!string.IsNullOrEmpty(Kontrahent.AdresPelny))
                             {
@@ -141,7 +141,7 @@ namespace DrukProject.Import.Subjects
                             }
                         }
 
-                        if (GrupaDaneKontrahenta.WidokPokazujPole(MembersOf<Kontrahent>.GetName(x => x.AdresPelnyKorespondencja), RodzajDanychKontrahenta.Kontrahent))
+                        if (GrupaDaneKontrahenta.WidokPokazujPole(MembersOf<Kontrahent>.GetName(x => x.AdresPelnyKorespondencja), RodzajDanychKontrahenta.DANE_KONTRAHENTA))
                         {
                             if (!string.IsNullOrEmpty(Kontrahent.AdresPelnyKorespondencja))
                             {
@@ -154,8 +154,8 @@ namespace DrukProject.Import.Subjects
                         // the contractor's identifier type is NIP, or when the box shows the NIP
                         // field itself. The PESEL block below uses the same rule.
                         if ((Kontrahent.IdentyfikatorPodatkowy == IdentyfikatorPodatkowy.Nip
-                            && GrupaDaneKontrahenta.WidokPokazujPole(MembersOf<Kontrahent>.GetName(x => x.IdentyfikatorPodatkowy), RodzajDanychKontrahenta.Kontrahent))
-                            || GrupaDaneKontrahenta.WidokPokazujPole(MembersOf<Kontrahent>.GetName(x => x.Nip), RodzajDanychKontrahenta.Kontrahent))
+                            && GrupaDaneKontrahenta.WidokPokazujPole(MembersOf<Kontrahent>.GetName(x => x.IdentyfikatorPodatkowy), RodzajDanychKontrahenta.DANE_KONTRAHENTA))
+                            || GrupaDaneKontrahenta.WidokPokazujPole(MembersOf<Kontrahent>.GetName(x => x.Nip), RodzajDanychKontrahenta.DANE_KONTRAHENTA))
                         {
                             if (!string.IsNullOrEmpty(Kontrahent.Nip))
                             {
@@ -163,7 +163,7 @@ namespace DrukProject.Import.Subjects
                                 // and the NIP end up on one line with no separator between them.
                                 result += NowyWiersz(result);
 
-                                if (GrupaDaneKontrahenta.WidokPokazujPole(MembersOf<Kontrahent>.GetName(x => x.PrefiksPodatnika), RodzajDanychKontrahenta.Kontrahent))
+                                if (GrupaDaneKontrahenta.WidokPokazujPole(MembersOf<Kontrahent>.GetName(x => x.PrefiksPodatnika), RodzajDanychKontrahenta.DANE_KONTRAHENTA))
                                 {
                                     if (Kontrahent.PrefiksPodatnika != null)
                                         result += Kontrahent.PrefiksPodatnika.Key;
@@ -174,8 +174,8 @@ namespace DrukProject.Import.Subjects
                         }
 
                         if ((Kontrahent.IdentyfikatorPodatkowy == IdentyfikatorPodatkowy.Pesel
-                            && GrupaDaneKontrahenta.WidokPokazujPole(MembersOf<Kontrahent>.GetName(x => x.IdentyfikatorPodatkowy), RodzajDanychKontrahenta.Kontrahent))
-                            || GrupaDaneKontrahenta.WidokPokazujPole(MembersOf<Kontrahent>.GetName(x => x.Pesel), RodzajDanychKontrahenta.Kontrahent))
+                            && GrupaDaneKontrahenta.WidokPokazujPole(MembersOf<Kontrahent>.GetName(x => x.IdentyfikatorPodatkowy), RodzajDanychKontrahenta.DANE_KONTRAHENTA))
+                            || GrupaDaneKontrahenta.WidokPokazujPole(MembersOf<Kontrahent>.GetName(x => x.Pesel), RodzajDanychKontrahenta.DANE_KONTRAHENTA))
                         {
                             if (!string.IsNullOrEmpty(Kontrahent.Pesel))
                                 result += NowyWiersz(result) + Kontrahent.Pesel;
@@ -185,13 +185,13 @@ namespace DrukProject.Import.Subjects
                         // whatever "".ToSpacje() returns.
                         string tmpRejestry = string.Empty;
 
-                        if (GrupaDaneKontrahenta.WidokPokazujPole(MembersOf<Kontrahent>.GetName(x => x.Regon), RodzajDanychKontrahenta.Kontrahent))
+                        if (GrupaDaneKontrahenta.WidokPokazujPole(MembersOf<Kontrahent>.GetName(x => x.Regon), RodzajDanychKontrahenta.DANE_KONTRAHENTA))
                         {
                             if (string.IsNullOrEmpty(Kontrahent.Regon) == false)
                                 tmpRejestry = string.Concat("".ToSpacje(), Kontrahent.Regon);
                         }
 
-                        if (GrupaDaneKontrahenta.WidokPokazujPole(MembersOf<Kontrahent>.GetName(x => x.Krs), RodzajDanychKontrahenta.Kontrahent))
+                        if (GrupaDaneKontrahenta.WidokPokazujPole(MembersOf<Kontrahent>.GetName(x => x.Krs), RodzajDanychKontrahenta.DANE_KONTRAHENTA))
                         {
                             if (!string.IsNullOrEmpty(Kontrahent.Krs))
                             {
@@ -209,11 +209,11 @@ namespace DrukProject.Import.Subjects
                         // The date is printed only when the box shows all three parts and all
                         // three are positive. A partly known date is left out entirely. Day and
                         // month are padded to two digits, so 5, 3 and 1980 become "05-03-1980".
-                        if (GrupaDaneKontrahenta.WidokPokazujPole(MembersOf<Kontrahent>.GetName(x => x.DzienUrodzenia), RodzajDanychKontrahenta.Kontrahent)
+                        if (GrupaDaneKontrahenta.WidokPokazujPole(MembersOf<Kontrahent>.GetName(x => x.DzienUrodzenia), RodzajDanychKontrahenta.DANE_KONTRAHENTA)
                             && Kontrahent.DzienUrodzenia > 0
-                            && GrupaDaneKontrahenta.WidokPokazujPole(MembersOf<Kontrahent>.GetName(x => x.MiesiacUrodzenia), RodzajDanychKontrahenta.Kontrahent)
+                            && GrupaDaneKontrahenta.WidokPokazujPole(MembersOf<Kontrahent>.GetName(x => x.MiesiacUrodzenia), RodzajDanychKontrahenta.DANE_KONTRAHENTA)
                             && Kontrahent.MiesiacUrodzenia > 0
-                            && GrupaDaneKontrahenta.WidokPokazujPole(MembersOf<Kontrahent>.GetName(x => x.RokUrodzenia), RodzajDanychKontrahenta.Kontrahent)
+                            && GrupaDaneKontrahenta.WidokPokazujPole(MembersOf<Kontrahent>.GetName(x => x.RokUrodzenia), RodzajDanychKontrahenta.DANE_KONTRAHENTA)
                             && Kontrahent.RokUrodzenia > 0)
                         {
                             result += NowyWiersz(result) + string.Concat(Kontrahent.DzienUrodzenia.ToString().PadLeft(2, '0')
@@ -221,13 +221,13 @@ namespace DrukProject.Import.Subjects
                                 , Kontrahent.MiesiacUrodzenia.ToString().PadLeft(2, '0'), "-", Kontrahent.RokUrodzenia.ToString());
                         }
 
-                        if (GrupaDaneKontrahenta.WidokPokazujPole(MembersOf<Kontrahent>.GetName(x => x.NazwiskoPanienskie), RodzajDanychKontrahenta.Kontrahent))
+                        if (GrupaDaneKontrahenta.WidokPokazujPole(MembersOf<Kontrahent>.GetName(x => x.NazwiskoPanienskie), RodzajDanychKontrahenta.DANE_KONTRAHENTA))
                         {
                             if (!string.IsNullOrEmpty(Kontrahent.NazwiskoPanienskie))
                                 result += NowyWiersz(result) + Kontrahent.NazwiskoPanienskie;
                         }
 
-                        if (GrupaDaneKontrahenta.WidokPokazujPole(MembersOf<Kontrahent>.GetName(x => x.Obywatelstwo), RodzajDanychKontrahenta.Kontrahent))
+                        if (GrupaDaneKontrahenta.WidokPokazujPole(MembersOf<Kontrahent>.GetName(x => x.Obywatelstwo), RodzajDanychKontrahenta.DANE_KONTRAHENTA))
                         {
                             if (!string.IsNullOrEmpty(Kontrahent.Obywatelstwo))
                                 result += NowyWiersz(result) + Kontrahent.Obywatelstwo;
@@ -238,7 +238,7 @@ namespace DrukProject.Import.Subjects
                         // parts are skipped without leaving an extra separator.
                         string tmpResult = string.Empty;
 
-                        if (GrupaDaneKontrahenta.WidokPokazujPole(MembersOf<Kontrahent>.GetName(x => x.KrajSlownik), RodzajDanychKontrahenta.Kontrahent))
+                        if (GrupaDaneKontrahenta.WidokPokazujPole(MembersOf<Kontrahent>.GetName(x => x.KrajSlownik), RodzajDanychKontrahenta.DANE_KONTRAHENTA))
                         {
                             // Dictionary-backed fields can be null, so they are checked before
                             // their Value is read.
@@ -250,7 +250,7 @@ namespace DrukProject.Import.Subjects
                             }
                         }
 
-                        if (GrupaDaneKontrahenta.WidokPokazujPole(MembersOf<Kontrahent>.GetName(x => x.WojewodztwoSlownik), RodzajDanychKontrahenta.Kontrahent))
+                        if (GrupaDaneKontrahenta.WidokPokazujPole(MembersOf<Kontrahent>.GetName(x => x.WojewodztwoSlownik), RodzajDanychKontrahenta.DANE_KONTRAHENTA))
                         {
                             if (Kontrahent.WojewodztwoSlownik != null)
                             {
@@ -264,7 +264,7 @@ namespace DrukProject.Import.Subjects
                             }
                         }
 
-                        if (GrupaDaneKontrahenta.WidokPokazujPole(MembersOf<Kontrahent>.GetName(x => x.Miejscowosc), RodzajDanychKontrahenta.Kontrahent))
+                        if (GrupaDaneKontrahenta.WidokPokazujPole(MembersOf<Kontrahent>.GetName(x => x.Miejscowosc), RodzajDanychKontrahenta.DANE_KONTRAHENTA))
                         {
                             if (!string.IsNullOrEmpty(Kontrahent.Miejscowosc))
                             {
@@ -274,7 +274,7 @@ namespace DrukProject.Import.Subjects
                             }
                         }
 
-                        if (GrupaDaneKontrahenta.WidokPokazujPole(MembersOf<Kontrahent>.GetName(x => x.Powiat), RodzajDanychKontrahenta.Kontrahent))
+                        if (GrupaDaneKontrahenta.WidokPokazujPole(MembersOf<Kontrahent>.GetName(x => x.Powiat), RodzajDanychKontrahenta.DANE_KONTRAHENTA))
                         {
                             if (!string.IsNullOrEmpty(Kontrahent.Powiat))
                             {
@@ -284,7 +284,7 @@ namespace DrukProject.Import.Subjects
                             }
                         }
 
-                        if (GrupaDaneKontrahenta.WidokPokazujPole(MembersOf<Kontrahent>.GetName(x => x.GminaSlownik), RodzajDanychKontrahenta.Kontrahent))
+                        if (GrupaDaneKontrahenta.WidokPokazujPole(MembersOf<Kontrahent>.GetName(x => x.GminaSlownik), RodzajDanychKontrahenta.DANE_KONTRAHENTA))
                         {
                             if (null != Kontrahent.GminaSlownik)
                             {
@@ -298,7 +298,7 @@ namespace DrukProject.Import.Subjects
                             }
                         }
 
-                        if (GrupaDaneKontrahenta.WidokPokazujPole(MembersOf<Kontrahent>.GetName(x => x.Poczta), RodzajDanychKontrahenta.Kontrahent))
+                        if (GrupaDaneKontrahenta.WidokPokazujPole(MembersOf<Kontrahent>.GetName(x => x.Poczta), RodzajDanychKontrahenta.DANE_KONTRAHENTA))
                         {
                             if (!string.IsNullOrEmpty(Kontrahent.Poczta))
                             {
@@ -311,7 +311,7 @@ namespace DrukProject.Import.Subjects
                         if (!string.IsNullOrEmpty(tmpResult))
                             result += NowyWiersz(result) + tmpResult;
 
-                        if (GrupaDaneKontrahenta.WidokPokazujPole(MembersOf<Kontrahent>.GetName(x => x.UrzadSkarbowySlownik), RodzajDanychKontrahenta.Kontrahent))
+                        if (GrupaDaneKontrahenta.WidokPokazujPole(MembersOf<Kontrahent>.GetName(x => x.UrzadSkarbowySlownik), RodzajDanychKontrahenta.DANE_KONTRAHENTA))
                         {
                             if (Kontrahent.UrzadSkarbowySlownik != null)
                             {
@@ -321,7 +321,7 @@ namespace DrukProject.Import.Subjects
                             }
                         }
 
-                        if (GrupaDaneKontrahenta.WidokPokazujPole(MembersOf<Kontrahent>.GetName(x => x.NaczelnikUrzeduSkarbowegoSlownik), RodzajDanychKontrahenta.Kontrahent))
+                        if (GrupaDaneKontrahenta.WidokPokazujPole(MembersOf<Kontrahent>.GetName(x => x.NaczelnikUrzeduSkarbowegoSlownik), RodzajDanychKontrahenta.DANE_KONTRAHENTA))
                         {
                             if (Kontrahent.NaczelnikUrzeduSkarbowegoSlownik != null)
                             {
@@ -333,13 +333,13 @@ namespace DrukProject.Import.Subjects
                             }
                         }
 
-                        if (GrupaDaneKontrahenta.WidokPokazujPole(MembersOf<Kontrahent>.GetName(x => x.SadRejonowy), RodzajDanychKontrahenta.Kontrahent))
+                        if (GrupaDaneKontrahenta.WidokPokazujPole(MembersOf<Kontrahent>.GetName(x => x.SadRejonowy), RodzajDanychKontrahenta.DANE_KONTRAHENTA))
                         {
                             if (!string.IsNullOrEmpty(Kontrahent.SadRejonowy))
                                 result += NowyWiersz(result) + Kontrahent.SadRejonowy;
                         }
 
-                        if (GrupaDaneKontrahenta.WidokPokazujPole(MembersOf<Kontrahent>.GetName(x => x.Plec), RodzajDanychKontrahenta.Kontrahent))
+                        if (GrupaDaneKontrahenta.WidokPokazujPole(MembersOf<Kontrahent>.GetName(x => x.Plec), RodzajDanychKontrahenta.DANE_KONTRAHENTA))
                         {
                             // Nieokreslona is never printed. Other values are shown through their
                             // Description text from the enum field, looked up by the value's name,
@@ -352,7 +352,7 @@ namespace DrukProject.Import.Subjects
                             }
                         }
 
-                        if (GrupaDaneKontrahenta.WidokPokazujPole(MembersOf<Kontrahent>.GetName(x => x.BankName), RodzajDanychKontrahenta.Kontrahent))
+                        if (GrupaDaneKontrahenta.WidokPokazujPole(MembersOf<Kontrahent>.GetName(x => x.BankName), RodzajDanychKontrahenta.DANE_KONTRAHENTA))
                         {
                             // The bank fields use IsNullOrWhiteSpace, so a value made only of
                             // spaces is skipped as well. Other fields only skip null or empty
@@ -361,7 +361,7 @@ namespace DrukProject.Import.Subjects
                                 result += NowyWiersz(result) + Kontrahent.BankName;
                         }
 
-                        if (GrupaDaneKontrahenta.WidokPokazujPole(MembersOf<Kontrahent>.GetName(x => x.BankAccountNumber), RodzajDanychKontrahenta.Kontrahent))
+                        if (GrupaDaneKontrahenta.WidokPokazujPole(MembersOf<Kontrahent>.GetName(x => x.BankAccountNumber), RodzajDanychKontrahenta.DANE_KONTRAHENTA))
                         {
                             if (false == string.IsNullOrWhiteSpace(Kontrahent.BankAccountNumber))
                             {
@@ -376,13 +376,13 @@ namespace DrukProject.Import.Subjects
                     // contact lines are appended even when no contractor is set.
                     if (null != Kontakt)
                     {
-                        if (GrupaDaneKontrahenta.WidokPokazujPole(MembersOf<Kontakt>.GetName(x => x.Nazwa), RodzajDanychKontrahenta.Kontakt))
+                        if (GrupaDaneKontrahenta.WidokPokazujPole(MembersOf<Kontakt>.GetName(x => x.Nazwa), RodzajDanychKontrahenta.DANE_KONTAKTOWE))
                         {
                             if (!string.IsNullOrEmpty(Kontakt.Nazwa))
                                 result += NowyWiersz(result) + Kontakt.Nazwa;
                         }
 
-                        if (GrupaDaneKontrahenta.WidokPokazujPole(MembersOf<Kontakt>.GetName(x => x.ImieNazwisko), RodzajDanychKontrahenta.Kontakt))
+                        if (GrupaDaneKontrahenta.WidokPokazujPole(MembersOf<Kontakt>.GetName(x => x.ImieNazwisko), RodzajDanychKontrahenta.DANE_KONTAKTOWE))
                         {
                             if (!string.IsNullOrEmpty(Kontakt.ImieNazwisko))
                                 result += NowyWiersz(result) + Kontakt.ImieNazwisko;
@@ -393,13 +393,13 @@ namespace DrukProject.Import.Subjects
                         // stray comma.
                         string tmpKontakt = string.Empty;
 
-                        if (GrupaDaneKontrahenta.WidokPokazujPole(MembersOf<Kontakt>.GetName(x => x.Telefon), RodzajDanychKontrahenta.Kontakt))
+                        if (GrupaDaneKontrahenta.WidokPokazujPole(MembersOf<Kontakt>.GetName(x => x.Telefon), RodzajDanychKontrahenta.DANE_KONTAKTOWE))
                         {
                             if (!string.IsNullOrEmpty(Kontakt.Telefon))
                                 tmpKontakt = string.Concat("Tel: ", Kontakt.Telefon);
                         }
 
-                        if (GrupaDaneKontrahenta.WidokPokazujPole(MembersOf<Kontakt>.GetName(x => x.Fax), RodzajDanychKontrahenta.Kontakt))
+                        if (GrupaDaneKontrahenta.WidokPokazujPole(MembersOf<Kontakt>.GetName(x => x.Fax), RodzajDanychKontrahenta.DANE_KONTAKTOWE))
                         {
                             if (!string.IsNullOrEmpty(Kontakt.Fax))
                             {
@@ -409,7 +409,7 @@ namespace DrukProject.Import.Subjects
                             }
                         }
 
-                        if (GrupaDaneKontrahenta.WidokPokazujPole(MembersOf<Kontakt>.GetName(x => x.Email), RodzajDanychKontrahenta.Kontakt))
+                        if (GrupaDaneKontrahenta.WidokPokazujPole(MembersOf<Kontakt>.GetName(x => x.Email), RodzajDanychKontrahenta.DANE_KONTAKTOWE))
                         {
                             if (!string.IsNullOrEmpty(Kontakt.Email))
                             {

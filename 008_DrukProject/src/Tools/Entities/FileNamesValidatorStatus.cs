@@ -29,5 +29,17 @@ namespace DrukProject.Tools.Entities
         {
             this.UserCanceledNormalization = userCanceledNormalization;
         }
+
+        public FileNamesValidatorStatus(StatusOperacji.Status status, bool fileNameAlreadyExist)
+        {
+            this.Status = status;
+            this.FileNameAlreadyExist = fileNameAlreadyExist;
+        }
+
+        public FileNamesValidatorStatus(StatusOperacji.Status status, string suggestedFileNameAfterValidation, bool fileNameAlreadyExist)
+            : this(status, fileNameAlreadyExist)
+        {
+            this.SuggestedFileNameAfterValidation = suggestedFileNameAfterValidation;
+        }
     }
 }
