@@ -24,6 +24,10 @@ namespace DrukProject
 {
     public partial class Kontrolka : KontrolkaBase, INotifyPropertyChanged, IKontrolkaProxy
     {
+        private int E4EVNIEEQJ;
+        private object OFOCiwYQH0;
+        private bool PZwCpXqAlG;
+        private string f1lC9rsrH6;
         #region GetSet
 
         /// <summary>
@@ -74,9 +78,9 @@ namespace DrukProject
             }
             set
             {
-                // Writes are dropped while miBVJ89PCd is null, so setting this before that is
+                // Writes are dropped while kontrolkaProxy is null, so setting this before that is
                 // assigned has no effect and raises no change.
-                if (miBVJ89PCd != null)
+                if (kontrolkaProxy != null)
                     if (value != HorizontalScrollBarVisibility)
                     {
                         KontrolkaProxy.SetValue(KontrolkaProxyProperty, "HorizontalScrollBarVisibility", value);
@@ -105,16 +109,16 @@ namespace DrukProject
                 {
                     // A null stored value reads as an empty string, so an unset text and an empty
                     // text compare equal in the setter.
-                    var tmp = GetValue(KontrolkaProxyProperty, "Text");
+                    var tmp = KontrolkaProxy.GetValue(KontrolkaProxyProperty, "Text");
                     return tmp == null ? string.Empty : tmp.ToString();
                 }
                 catch { return string.Empty; }
             }
             set
             {
-                // No change is stored or reported until miBVJ89PCd is set; comparing with the
+                // No change is stored or reported until kontrolkaProxy is set; comparing with the
                 // getter means assigning the same text twice records nothing.
-                if (miBVJ89PCd != null)
+                if (kontrolkaProxy != null)
                     if (value != Text)
                     {
                         // A null value passes the comparison when the stored text is non-empty and
@@ -166,7 +170,7 @@ namespace DrukProject
                 var k = TextAlignment.Left;
                 try
                 {
-                    var tmp = GetValue(KontrolkaProxyProperty, "TextAlignment");
+                    var tmp = KontrolkaProxy.GetValue(KontrolkaProxyProperty, "TextAlignment");
                     k = tmp == null ? TextAlignment.Left : (TextAlignment)tmp;
                 }
                 catch { }
@@ -174,10 +178,10 @@ namespace DrukProject
             }
             set
             {
-                if (miBVJ89PCd != null)
+                if (kontrolkaProxy != null)
                     if (value != TextAlignment)
                     {
-                        SetValue(KontrolkaProxyProperty, "TextAlignment", value);
+                        KontrolkaProxy.SetValue(KontrolkaProxyProperty, "TextAlignment", value);
                         SpecifiedUstaw("TextAlignment");
                     }
             }
@@ -201,7 +205,7 @@ namespace DrukProject
                 var k = TextWrapping.NoWrap;
                 try
                 {
-                    var tmp = GetValue(KontrolkaProxyProperty, "TextWrapping");
+                    var tmp = KontrolkaProxy.GetValue(KontrolkaProxyProperty, "TextWrapping");
                     k = tmp == null ? TextWrapping.NoWrap : (TextWrapping)tmp;
                 }
                 catch { }
@@ -209,10 +213,10 @@ namespace DrukProject
             }
             set
             {
-                if (miBVJ89PCd != null)
+                if (kontrolkaProxy != null)
                     if (value != TextWrapping)
                     {
-                        SetValue(KontrolkaProxyProperty, "TextWrapping", value);
+                        KontrolkaProxy.SetValue(KontrolkaProxyProperty, "TextWrapping", value);
                         SpecifiedUstaw("TextWrapping");
                     }
             }
@@ -231,17 +235,17 @@ namespace DrukProject
                 {
                     // Read through GetValue, while the horizontal scrollbar uses
                     // KontrolkaProxy.GetValue; both default to Auto.
-                    var tmp = GetValue(KontrolkaProxyProperty, "VerticalScrollBarVisibility");
+                    var tmp = KontrolkaProxy.GetValue(KontrolkaProxyProperty, "VerticalScrollBarVisibility");
                     return tmp == null ? ScrollBarVisibility.Auto : (ScrollBarVisibility)tmp;
                 }
                 catch { return ScrollBarVisibility.Auto; }
             }
             set
             {
-                if (miBVJ89PCd != null)
+                if (kontrolkaProxy != null)
                     if (value != VerticalScrollBarVisibility)
                     {
-                        SetValue(KontrolkaProxyProperty, "VerticalScrollBarVisibility", value);
+                        KontrolkaProxy.SetValue(KontrolkaProxyProperty, "VerticalScrollBarVisibility", value);
                         SpecifiedUstaw("VerticalScrollBarVisibility");
                     }
             }
@@ -274,7 +278,7 @@ namespace DrukProject
             }
             set
             {
-                if (miBVJ89PCd != null)
+                if (kontrolkaProxy != null)
                     if (value != ItemsSource)
                     {
                         KontrolkaProxy.SetValue(KontrolkaProxyProperty, "ItemsSource", value);
@@ -295,12 +299,12 @@ namespace DrukProject
         {
             get
             {
-                return UO5CYhYt27;
+                return elementyWielokrotnegoWyboru;
             }
             set
             {
                 // Assigned and reported on every set, even when the same list is given again.
-                UO5CYhYt27 = value;
+                elementyWielokrotnegoWyboru = value;
                 SpecifiedUstaw("MultipleChoiceItemsSource");
             }
         }
@@ -317,28 +321,28 @@ namespace DrukProject
         {
             get
             {
-                return aL7CfZbJZS;
+                return zaznaczoneElementy;
             }
             set
             {
                 // The handler is taken off the old collection first so a replaced collection no
                 // longer drives notifications.
-                if (aL7CfZbJZS != null)
-                    aL7CfZbJZS.CollectionChanged -= new NotifyCollectionChangedEventHandler(CollectionChanged);
-                if (aL7CfZbJZS != value)
+                if (zaznaczoneElementy != null)
+                    zaznaczoneElementy.CollectionChanged -= new NotifyCollectionChangedEventHandler(CollectionChanged);
+                if (zaznaczoneElementy != value)
                 {
-                    aL7CfZbJZS = value;
+                    zaznaczoneElementy = value;
                     SpecifiedUstaw("SelectedMultipleChoicesId");
 
                     // The chosen objects are rebuilt only when the collection instance changes.
-                    UstawWybraneObiektyMultipleChoise();
+                    MultipleChoice_ComputeText();
                 }
-                if (aL7CfZbJZS != null)
+                if (zaznaczoneElementy != null)
                 {
                     // Removing before adding keeps exactly one subscription when the same
                     // collection is assigned again.
-                    aL7CfZbJZS.CollectionChanged -= new NotifyCollectionChangedEventHandler(CollectionChanged);
-                    aL7CfZbJZS.CollectionChanged += new NotifyCollectionChangedEventHandler(CollectionChanged);
+                    zaznaczoneElementy.CollectionChanged -= new NotifyCollectionChangedEventHandler(CollectionChanged);
+                    zaznaczoneElementy.CollectionChanged += new NotifyCollectionChangedEventHandler(CollectionChanged);
                 }
             }
         }
@@ -350,7 +354,7 @@ namespace DrukProject
         void CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
             SpecifiedUstaw("SelectedMultipleChoicesId");
-            UstawWybraneObiektyMultipleChoise();
+            MultipleChoice_ComputeText();
         }
 
 
@@ -360,13 +364,13 @@ namespace DrukProject
         {
             get
             {
-                return WxoCSoYw8m;
+                return wynikSumatora;
             }
             set
             {
     
                 // No change notification is raised for the summation result.
-                WxoCSoYw8m = value;
+                wynikSumatora = value;
             }
         }
 
@@ -390,7 +394,7 @@ namespace DrukProject
                 try
                 {
                     // Any failure reading the selection returns null.
-                    tmp = GetValue(KontrolkaProxyProperty, "SelectedValue");
+                    tmp = KontrolkaProxy.GetValue(KontrolkaProxyProperty, "SelectedValue");
                 }
                 catch (Exception ex)
                 {
@@ -400,7 +404,7 @@ namespace DrukProject
             }
             set
             {
-                if (miBVJ89PCd != null)
+                if (kontrolkaProxy != null)
                 {
                     // This is a reference comparison on object, so a boxed value equal to the
                     // current one still counts as a change.

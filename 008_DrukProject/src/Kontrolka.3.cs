@@ -15,6 +15,15 @@ namespace DrukProject
 {
     public partial class Kontrolka : KontrolkaBase, INotifyPropertyChanged, IKontrolkaProxy
     {
+        private bool BTNCEIwIds;
+        private string TjrVGT6D62;
+        private bool VD3CbpyZ1D;
+        private int cNgCslmFPa;
+        private bool dwhCUrji0X;
+        private int iqKCov6NpM;
+        private string ppBVdLjoAF;
+        private bool xRWCxrcccx;
+        private bool yR0C4ZSNC8;
         [BaseProperty()]
         [DisplayName("Formuła")]
         [PropertyOrder(3)]
@@ -50,7 +59,7 @@ namespace DrukProject
                 // yields the property name for the notification.
                 var expression = Expression.Property(parameter, GetType().GetMethod("get_PoleNieMozeBycPuste", new Type[] { }));
 
-                NotifyPropertyChanged(MembersOf<Kontrolka>.GetName(Expression.Lambda<Func<Kontrolka, bool>>(expression, parameter)));
+                OnPropertyChanged(MembersOf<Kontrolka>.GetName(Expression.Lambda<Func<Kontrolka, bool>>(expression, parameter)));
             }
         }
 
@@ -77,7 +86,7 @@ namespace DrukProject
                     var parameter = Expression.Parameter(typeof(Kontrolka), "m");
                     var expression = Expression.Property(parameter, GetType().GetMethod("get_VatStatusCheck", new Type[] { }));
 
-                    NotifyPropertyChanged(MembersOf<Kontrolka>.GetName(Expression.Lambda<Func<Kontrolka, bool>>(expression, parameter)));
+                    OnPropertyChanged(MembersOf<Kontrolka>.GetName(Expression.Lambda<Func<Kontrolka, bool>>(expression, parameter)));
                 }
             }
         }
@@ -93,8 +102,8 @@ namespace DrukProject
             get
             {
                 // A group name is never reported as null; an unset field reads as an empty string.
-                return SDVVg7OjJp == null ? String.Empty
-                                          : SDVVg7OjJp;
+                return grupa == null ? String.Empty
+                                          : grupa;
             }
             set
             {
@@ -104,9 +113,9 @@ namespace DrukProject
                     return;
 
                 // Null may still be stored here, but readers always see it as an empty string.
-                SDVVg7OjJp = value;
+                grupa = value;
 
-                NotifyPropertyChanged(MembersOf<Kontrolka>.GetName(() => GroupName));
+                OnPropertyChanged(MembersOf<Kontrolka>.GetName(() => GroupName));
             }
         }
 
@@ -129,7 +138,7 @@ namespace DrukProject
 
                 yR0C4ZSNC8 = value;
 
-                NotifyPropertyChanged(MembersOf<Kontrolka>.GetName(() => ObslugujJakRadioButton));
+                OnPropertyChanged(MembersOf<Kontrolka>.GetName(() => ObslugujJakRadioButton));
             }
         }
 
@@ -153,7 +162,7 @@ namespace DrukProject
 
                 BTNCEIwIds = value;
 
-                NotifyPropertyChanged(MembersOf<Kontrolka>.GetName(() => PokazKalendarz));
+                OnPropertyChanged(MembersOf<Kontrolka>.GetName(() => PokazKalendarz));
             }
         }
 
@@ -177,7 +186,7 @@ namespace DrukProject
 
                 xRWCxrcccx = value;
 
-                NotifyPropertyChanged(MembersOf<Kontrolka>.GetName(() => PokazListeWielokrotnegoWyboru));
+                OnPropertyChanged(MembersOf<Kontrolka>.GetName(() => PokazListeWielokrotnegoWyboru));
             }
         }
 
@@ -191,17 +200,17 @@ namespace DrukProject
         {
             get
             {
-                return FkiC33FafO;
+                return multipleChoicesListSelectionKind;
             }
 
             set
             {
-                if (FkiC33FafO == value)
+                if (multipleChoicesListSelectionKind == value)
                     return;
 
-                FkiC33FafO = value;
+                multipleChoicesListSelectionKind = value;
 
-                NotifyPropertyChanged(MembersOf<Kontrolka>.GetName(() => RodzajListyWielokrotnegoWyboru));
+                OnPropertyChanged(MembersOf<Kontrolka>.GetName(() => RodzajListyWielokrotnegoWyboru));
             }
         }
 
@@ -213,15 +222,15 @@ namespace DrukProject
         [Category("2. Format i obliczenia")]
         public SposobWyswietlaniaListyWielokrotnegoWyboru SposobWyswietlaniaListyWielokrotnegoWyboru
         {
-            get { return zy2CXC4qdx; }
+            get { return sposobWyswietlaniaListyMultie; }
             set
             {
-                if (zy2CXC4qdx == value)
+                if (sposobWyswietlaniaListyMultie == value)
                     return;
 
-                zy2CXC4qdx = value;
+                sposobWyswietlaniaListyMultie = value;
 
-                NotifyPropertyChanged(MembersOf<Kontrolka>.GetName(() => SposobWyswietlaniaListyWielokrotnegoWyboru));
+                OnPropertyChanged(MembersOf<Kontrolka>.GetName(() => SposobWyswietlaniaListyWielokrotnegoWyboru));
             }
         }
 
@@ -244,7 +253,7 @@ namespace DrukProject
 
                 cNgCslmFPa = value;
 
-                NotifyPropertyChanged(MembersOf<Kontrolka>.GetName(() => WysokoscOknaListyWielokrotnegoWyboru));
+                OnPropertyChanged(MembersOf<Kontrolka>.GetName(() => WysokoscOknaListyWielokrotnegoWyboru));
             }
         }
 
@@ -267,7 +276,7 @@ namespace DrukProject
 
                 iqKCov6NpM = value;
 
-                NotifyPropertyChanged(MembersOf<Kontrolka>.GetName(() => SzerokoscOknaListyWielokrotnegoWyboru));
+                OnPropertyChanged(MembersOf<Kontrolka>.GetName(() => SzerokoscOknaListyWielokrotnegoWyboru));
             }
         }
 
@@ -279,15 +288,15 @@ namespace DrukProject
         [Category("2. Format i obliczenia")]
         public SposobWyswietlaniaSumatora PokazSumator
         {
-            get { return IdYCu7RNG3; }
+            get { return sposobWyswietlaniaSumatora; }
             set
             {
-                if (IdYCu7RNG3 == value)
+                if (sposobWyswietlaniaSumatora == value)
                     return;
 
-                IdYCu7RNG3 = value;
+                sposobWyswietlaniaSumatora = value;
 
-                NotifyPropertyChanged(MembersOf<Kontrolka>.GetName(() => PokazSumator));
+                OnPropertyChanged(MembersOf<Kontrolka>.GetName(() => PokazSumator));
             }
         }
 
@@ -301,17 +310,17 @@ namespace DrukProject
         {
             get
             {
-                return wCFCqFRuMN;
+                return sumatorMiejscaPoPrzecinku;
             }
 
             set
             {
-                if (wCFCqFRuMN == value)
+                if (sumatorMiejscaPoPrzecinku == value)
                     return;
 
-                wCFCqFRuMN = value;
+                sumatorMiejscaPoPrzecinku = value;
 
-                NotifyPropertyChanged(MembersOf<Kontrolka>.GetName(() => SumatorMiejscaPoPrzecinku));
+                OnPropertyChanged(MembersOf<Kontrolka>.GetName(() => SumatorMiejscaPoPrzecinku));
 
             }
         }
@@ -340,7 +349,7 @@ namespace DrukProject
             {
                 TjrVGT6D62 = value;
 
-                NotifyPropertyChanged(MembersOf<Kontrolka>.GetName(() => Guid));
+                OnPropertyChanged(MembersOf<Kontrolka>.GetName(() => Guid));
             }
         }
 
@@ -354,8 +363,8 @@ namespace DrukProject
         [XmlIgnore]
         public ObservableCollection<string> GrupyDoFiltrowania
         {
-            get { return OK5CMu6Sd1; }
-            set { OK5CMu6Sd1 = value; }
+            get { return grupyDoFiltrowania; }
+            set { grupyDoFiltrowania = value; }
         }
 
         [Category("4. Rozmiar i położenie")]
@@ -380,7 +389,7 @@ namespace DrukProject
                 {
                     this.KontrolkaProxyProperty.Height = value;
 
-                    NotifyPropertyChanged(MembersOf<Kontrolka>.GetName(() => Height));
+                    OnPropertyChanged(MembersOf<Kontrolka>.GetName(() => Height));
                 }
 
             }
@@ -401,7 +410,7 @@ namespace DrukProject
             {
                 ppBVdLjoAF = value;
 
-                NotifyPropertyChanged(MembersOf<Kontrolka>.GetName(() => Id));
+                OnPropertyChanged(MembersOf<Kontrolka>.GetName(() => Id));
             }
         }
 

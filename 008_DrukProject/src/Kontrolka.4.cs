@@ -21,6 +21,10 @@ namespace DrukProject
 {
     public partial class Kontrolka : KontrolkaBase, INotifyPropertyChanged, IKontrolkaProxy
     {
+        private int R5nVvv2lKL;
+        private int aclVeaXFwT;
+        private bool AJTC5Jc1TR;
+        private bool CbWCmQAiiM;
         [DisplayName("Inne")]
         [Category("1. Ogólne")]
         [BaseProperty(false)]
@@ -29,10 +33,10 @@ namespace DrukProject
         [TypeConverter(typeof(MyExpandableObjectConverter))]
         public KontrolkaProxy KontrolkaProxyProperty
         {
-            get { return this.miBVJ89PCd; }
+            get { return this.kontrolkaProxy; }
             // The handler is detached before it is reattached so that setting the same proxy again
             // never subscribes twice. A null proxy keeps the old subscription.
-            private set { this.miBVJ89PCd = value; if (miBVJ89PCd != null) { miBVJ89PCd.PropertyChanged -= this.sq9VWnJIjF; KontrolkaProxyProperty.PropertyChanged += this.sq9VWnJIjF; } }
+            private set { this.kontrolkaProxy = value; if (kontrolkaProxy != null) { kontrolkaProxy.PropertyChanged -= this.Callback; KontrolkaProxyProperty.PropertyChanged += this.Callback; } }
         }
 
         #region | Left |
@@ -48,7 +52,7 @@ namespace DrukProject
             get { if (KontrolkaProxyProperty != null) return KontrolkaProxyProperty.Left; else return 0.0; }
             // Changes are raised only when the value differs, so assigning the current position
             // fires no notification.
-            set { if (KontrolkaProxyProperty != null && value != this.Left) { KontrolkaProxyProperty.Left = value; RaisePropertyChanged(PropertyNames.Left); } }
+            set { if (KontrolkaProxyProperty != null && value != this.Left) { KontrolkaProxyProperty.Left = value; OnPropertyChanged(nameof(Left)); } }
         }
         #endregion
 
@@ -62,7 +66,7 @@ namespace DrukProject
             get { return this.aclVeaXFwT; }
             // The notification is raised under the Left property name, not under
             // LiczbaMiejscPoPrzecinku.
-            set { if (this.aclVeaXFwT != value) { this.aclVeaXFwT = value; RaisePropertyChanged(PropertyNames.Left); } }
+            set { if (this.aclVeaXFwT != value) { this.aclVeaXFwT = value; OnPropertyChanged(nameof(Left)); } }
         }
         #endregion
 
@@ -98,8 +102,8 @@ namespace DrukProject
         [Browsable(false)]
         public DrukProject.Entities.Parametry.ParametryKontrolki ParametryKontrolkiWzorcowe
         {
-            get { return this.kbGCIRFwfa; }
-            set { this.kbGCIRFwfa = value; }
+            get { return this.parametryDomyslne; }
+            set { this.parametryDomyslne = value; }
         }
         #endregion | Parametry wzorcowe | 
 
@@ -109,23 +113,23 @@ namespace DrukProject
         [ReadOnly(true)]
         public DrukProject.Entities.Parametry.ParametryKontrolki ParametryKontrolki
         {
-            get { return this.lcnClSFw6U; }
+            get { return this.parametry; }
             set
             {
                 // Unsubscribe from the previous parameters first, so that replaced parameter
                 // objects no longer trigger this field.
-                if (this.lcnClSFw6U != null)
-                    this.lcnClSFw6U.ZmianaParametrow -= this.PropertyChangedEventHandler;
-                this.lcnClSFw6U = value;
-                if (this.lcnClSFw6U != null)
-                    this.lcnClSFw6U.ZmianaParametrow += this.PropertyChangedEventHandler;
+                if (this.parametry != null)
+                    this.parametry.CalculationsValueChanged -= this.PropertyChangedEventHandler;
+                this.parametry = value;
+                if (this.parametry != null)
+                    this.parametry.CalculationsValueChanged += this.PropertyChangedEventHandler;
             }
         }
 
         /// <summary>
-        /// Any ZmianaParametrow event from the current parameters is forwarded to s8FVrmCxeX.
+        /// Any ZmianaParametrow event from the current parameters is forwarded to OnZmiana.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)] private void PropertyChangedEventHandler(object sender, EventArgs e) { this.s8FVrmCxeX(); }
+        [MethodImpl(MethodImplOptions.NoInlining)] private void PropertyChangedEventHandler(object sender, EventArgs e) { this.OnZmiana(); }
         #endregion | Parametry | 
 
         #region | Dodatkowe odpowiedzi kontrolki (IsSpecified, UtowrzUI record) |
@@ -134,13 +138,22 @@ namespace DrukProject
         public Boolean IsSpecified { get { return CbWCmQAiiM; } set { CbWCmQAiiM = value; } }
 
         /// <summary>
+        /// Recomputes IsSpecified after the named property has changed and reports that change.
+        /// </summary>
+        public void SpecifiedUstaw(string nazwaWlasciwosci)
+        {
+            SpecifiedUstaw();
+            OnPropertyChanged(nazwaWlasciwosci);
+        }
+
+        /// <summary>
         /// Specyfikuje kontolki.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void SpecifiedUstaw()
         {
             // Kinds not listed here leave IsSpecified unchanged.
-            switch (this.iyuZ80iRjqP())
+            switch (this.Rodzaj)
             {
                 case RodzajKontrolki.CheckBox:
                 case RodzajKontrolki.RadioButton:
@@ -175,7 +188,7 @@ namespace DrukProject
         {
             UIElement ControlElement = null;
 
-            RodzajKontrolki KontrolkiRodzaj = iyuZ80iRjqP();
+            RodzajKontrolki KontrolkiRodzaj = Rodzaj;
 
             switch (KontrolkiRodzaj)
             {

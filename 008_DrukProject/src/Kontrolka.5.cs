@@ -21,17 +21,22 @@ namespace DrukProject
 {
     public partial class Kontrolka : KontrolkaBase, INotifyPropertyChanged, IKontrolkaProxy
     {
+        private string JblCOiAsgy;
+        private bool LiuC7H5wEI;
+        private string alYCB6tpBB;
+        private bool cCeCQc8MW8;
+        private int PinCjnd9Qj;
         [PropertyOrder(4)]
         [ReadOnly(true)]
         [Category("1. Ogólne")]
         [BaseProperty(false)]
         public override Enums.RodzajKontrolki Rodzaj
         {
-            get { return this.Y0HCkvTSpa; }
+            get { return this._rodzajKontrolki; }
             set
             {
-                this.Y0HCkvTSpa = value;
-                Changed("Rodzaj");
+                this._rodzajKontrolki = value;
+                OnPropertyChanged("Rodzaj");
             }
         }
 
@@ -51,7 +56,7 @@ namespace DrukProject
                     return;
 
                 PinCjnd9Qj = value;
-                Changed("Rozstrzal");
+                OnPropertyChanged("Rozstrzal");
             }
         }
 
@@ -79,7 +84,7 @@ namespace DrukProject
                     return;
 
                 KontrolkaProxyProperty.Top = value;
-                Changed("Top");
+                OnPropertyChanged("Top");
             }
         }
 
@@ -106,7 +111,7 @@ namespace DrukProject
                     if (value != TabIndex)
                     {
                         KontrolkaProxyProperty.TabIndex = value;
-                        Changed("TabIndex");
+                        OnPropertyChanged("TabIndex");
                     }
                 }
             }
@@ -118,11 +123,11 @@ namespace DrukProject
         [PropertyOrder(1)]
         public override Enums.TypWartosci TypWartosci
         {
-            get { return this.RT5CZu32HJ; }
+            get { return this.typWartosci; }
             set
             {
-                this.RT5CZu32HJ = value;
-                Changed("TypWartosci");
+                this.typWartosci = value;
+                OnPropertyChanged("TypWartosci");
             }
         }
         
@@ -143,7 +148,7 @@ namespace DrukProject
                     return;
                 }
                 this.alYCB6tpBB = value;
-                this.Changed("KodSlownika");
+                this.OnPropertyChanged("KodSlownika");
             }
         }
 
@@ -157,15 +162,15 @@ namespace DrukProject
         [DisplayName("Wymagane")]
         public bool PoleWymagane
         {
-            get { return this.MW0Vzl3xm9; }
+            get { return this.wymagana; }
             set
             {
-                if (this.MW0Vzl3xm9 == value)
+                if (this.wymagana == value)
                     return;
-                this.MW0Vzl3xm9 = value;
+                this.wymagana = value;
                 // The name comes from the expression, so renaming the property keeps the
                 // notification in step with it.
-                this.Changed(this.GetPropertyName(() => PoleWymagane));
+                this.OnPropertyChanged(this.GetPropertyName(() => PoleWymagane));
             }
         }
 
@@ -180,7 +185,7 @@ namespace DrukProject
             set
             {
                 this.cCeCQc8MW8 = value;
-                this.Changed("Printable");
+                this.OnPropertyChanged("Printable");
             }
         }
         
@@ -192,13 +197,13 @@ namespace DrukProject
         [DisplayName("Wypełn. domyślne")]
         public Enums.RodzajWypelnienia RodzajWypelnienia
         {
-            get { return this.hFiCVgxJED; }
+            get { return this.rodzajWypelnienia; }
             set
             {
-                if (this.hFiCVgxJED == value)
+                if (this.rodzajWypelnienia == value)
                     return;
-                this.hFiCVgxJED = value;
-                this.Changed("RodzajWypelnienia");
+                this.rodzajWypelnienia = value;
+                this.OnPropertyChanged("RodzajWypelnienia");
             }
         }
 
@@ -209,13 +214,13 @@ namespace DrukProject
         [NotifyParentProperty(true)]
         public RodzajSlownika RodzajSlownika
         {
-            get { return this.yVgCCZwBga; }
+            get { return this.rodzajSlownika; }
             set
             {
-                if (this.yVgCCZwBga == value)
+                if (this.rodzajSlownika == value)
                     return;
-                this.yVgCCZwBga = value;
-                this.Changed("RodzajSlownika");
+                this.rodzajSlownika = value;
+                this.OnPropertyChanged("RodzajSlownika");
             }
         }
 
@@ -226,13 +231,13 @@ namespace DrukProject
         [NotifyParentProperty(true)]
         public SposobyWyswietlaniaSlownika SposobWyswietlaniaSlownika
         {
-            get { return this.KZPC69fVoT; }
+            get { return this.sposobWyswietlaniaSlownika; }
             set
             {
-                if (this.KZPC69fVoT == value)
+                if (this.sposobWyswietlaniaSlownika == value)
                     return;
-                this.KZPC69fVoT = value;
-                this.Changed("SposobWyswietlaniaSlownika");
+                this.sposobWyswietlaniaSlownika = value;
+                this.OnPropertyChanged("SposobWyswietlaniaSlownika");
             }
         } 
 
@@ -250,7 +255,7 @@ namespace DrukProject
                 if (this.JblCOiAsgy == value)
                     return;
                 this.JblCOiAsgy = value;
-                this.Changed("DomyslnyKodSlownika");
+                this.OnPropertyChanged("DomyslnyKodSlownika");
             }
         }
 
@@ -267,7 +272,7 @@ namespace DrukProject
                 if (this.LiuC7H5wEI == value)
                     return;
                 this.LiuC7H5wEI = value;
-                this.Changed("IdentyfikatorPliku");
+                this.OnPropertyChanged("IdentyfikatorPliku");
             }
         }
 

@@ -71,7 +71,7 @@ namespace DrukProject
 
             // Sorted by code so the text is stable regardless of the order errors were added, e.g.
             // "3: ..." before "7: ...".
-            var blad = string.Join(Environment.NewLine, Bledy.OrderBy(o => o.Kod).Select(s => $"{s.Kod}: {s.Opis}"));
+            var blad = string.Join(Environment.NewLine, Bledy.OrderBy(o => o.Kod).Select(s => $"{s.Kod}: {s.Tresc}"));
             return blad;
 
         }
@@ -236,12 +236,12 @@ namespace DrukProject
         public ZakresZnakow ZakresZnakow
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return ysWC2G9746; }
+            get { return zakresZnakow; }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
-                if (ysWC2G9746 == value) return;
-                ysWC2G9746 = value;
+                if (zakresZnakow == value) return;
+                zakresZnakow = value;
 
                 OnPropertyChanged("ZakresZnakow");
             }
@@ -263,7 +263,7 @@ namespace DrukProject
 
             // Copied to a local so a handler removed on another thread between the check and the
             // call cannot cause a null call.
-            var handler = aPuVwfcdDq;
+            var handler = PropertyChanged;
             if (handler != null)
             {
                 handler(this, new PropertyChangedEventArgs(nazwaWlasciwosci));
@@ -289,9 +289,9 @@ namespace DrukProject
                 value = Convert.ChangeType(value, typ);
             }
             
-            // The target is lcnClSFw6U, not the ParametryKontrolki instance the PropertyInfo came
+            // The target is parametry, not the ParametryKontrolki instance the PropertyInfo came
             // from, so both must share the same declared type or SetValue throws.
-            pi.SetValue(lcnClSFw6U, value, null);
+            pi.SetValue(parametry, value, null);
 
             OnPropertyChanged(e.PropertyName);
 
@@ -381,9 +381,8 @@ namespace DrukProject
             {
                 case TypWartosci.DATACZAS:
                 case TypWartosci.CZAS:
-                case TypWartosci.DATA:
                     {
-                        var kontrolkaWartosc = PobierzWartosc<DateTime?>();
+                        var kontrolkaWartosc = PobierzWartosc<DateTime>(false);
                         wynik = kontrolkaWartosc.Error;
                         komunikat = kontrolkaWartosc.Message;
                         break;
@@ -391,28 +390,28 @@ namespace DrukProject
 
                 case TypWartosci.INT:
                     {
-                        var kontrolkaWartosc = PobierzWartosc<int?>();
+                        var kontrolkaWartosc = PobierzWartosc<int>(false);
                         wynik = kontrolkaWartosc.Error;
                         komunikat = kontrolkaWartosc.Message;
                         break;
                     }
                 case TypWartosci.STRING:
                     {
-                        var kontrolkaWartosc = PobierzWartosc<string>();
+                        var kontrolkaWartosc = PobierzWartosc<string>(false);
                         wynik = kontrolkaWartosc.Error;
                         komunikat = kontrolkaWartosc.Message;
                         break;
                     }
                 case TypWartosci.BOOL:
                     {
-                        var kontrolkaWartosc = PobierzWartosc<bool?>();
+                        var kontrolkaWartosc = PobierzWartosc<bool>(false);
                         wynik = kontrolkaWartosc.Error;
                         komunikat = kontrolkaWartosc.Message;
                         break;
                     }
                 case TypWartosci.DECIMAL:
                     {
-                        var kontrolkaWartosc = PobierzWartosc<decimal?>();
+                        var kontrolkaWartosc = PobierzWartosc<decimal>(false);
                         wynik = kontrolkaWartosc.Error;
                         komunikat = kontrolkaWartosc.Message;
                         break;
@@ -514,7 +513,7 @@ namespace DrukProject
         {
             // Same local copy pattern as OnPropertyChanged; the event carries no data, listeners
             // read the control itself.
-            var handler = q2pVKDtoCa;
+            var handler = CalculationsValueChanged;
             if (handler == null) return;
 
             handler(this, EventArgs.Empty);

@@ -15,6 +15,7 @@ namespace DrukProject
     using System.Windows;
     using System.Windows.Controls;
     using DrukProject.Kontrolki;
+    using ExceptionExtensionProject;
 
     public partial class Kontrolka : KontrolkaBase, INotifyPropertyChanged, IKontrolkaProxy
     {
@@ -24,7 +25,7 @@ namespace DrukProject
             StatusOperacji.Status status = KontrolkaHelper.ConfigureSelectedValueUsingGroups(this.SelectedValue, ItemsSource, GrupyDoFiltrowania, out clearSelection);
             if (!status.Success)
             {
-                Helper.ShowErrorMessage(status.Message, status.Details, Application.Current.MainWindow);
+                WPFMessages.Error.Show(status.Message, status.Details, Application.Current.MainWindow);
                 // On failure the selection is left unchanged.
                 return;
             }
@@ -61,7 +62,7 @@ namespace DrukProject
             catch (Exception exception)
             {
                 // Any failure is shown in the main window and the selection stays as it was.
-                Helper.ShowErrorMessage(Messages.InternalError, ExceptionHelper.StackTrace(exception), Application.Current.MainWindow);
+                WPFMessages.Error.Show(Messages.InternalError, exception.ErrorInfo(), Application.Current.MainWindow);
             }
         }
 

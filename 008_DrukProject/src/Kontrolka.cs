@@ -114,7 +114,7 @@ namespace DrukProject
             // choices and the single-selection path is skipped.
             if (PokazListeWielokrotnegoWyboru)
             {
-                ConfigureMultipleChoicesUsingGroups();
+                MultipleChoiceSmartTagChanged();
                 return;
             }
 

@@ -14,6 +14,8 @@ namespace DrukProject.Enums {
     /// Value - Wyświetla wybrane ItemSource.Value, oddzielnie przecinkami.
     /// </summary>
     [Description("Wartość")]
-    WARTOSC
+    WARTOSC,
+    [Description("Indeks i wartość")]
+    INDEKS_WARTOSC
   }
 }

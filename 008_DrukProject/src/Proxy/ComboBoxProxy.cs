@@ -27,6 +27,11 @@ namespace DrukProject.Proxy
             private set { this.component = value; }
         }
 
+        public ComboBoxProxy(System.Windows.Controls.ComboBox control)
+        {
+            this.Component = control;
+        }
+
         public override List<string> ListaDodatkowychProperties
         {
             get { return this.listaDodatkowychProperties; }

@@ -28,6 +28,11 @@ namespace DrukProject.Proxy
 			set { content = value; }
 		}
 		
+		public ContentControlProxy(ContentControl control)
+		{
+			Component = control;
+		}
+
 		public override List<string> ListaDodatkowychProperties
 		{
 			get { return listaDodatkowychProperties;}
