@@ -10,7 +10,7 @@ namespace CheckingVatStatus
     using CheckingVatStatus.Interfaces;
     using ExceptionExtensionProject;
     using RestSharp;
-    using RestSharp.Deserializers;
+    using RestSharp.Serialization.Json;
     using StatusOperacji;
     using Nordazo.InternetConnection;
 

@@ -1,4 +1,3 @@
-using MiroTra.Entities;
 
 namespace CheckingVatStatus.FlatFileVerification.Interfaces
 {
