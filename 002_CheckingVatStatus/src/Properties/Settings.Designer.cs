@@ -5,7 +5,7 @@ using System.Diagnostics;
 namespace CheckingVatStatus.Properties
 {
     /// <summary>
-    /// Addresses of the VAT white-list API and of the date/time service; the program's configuration
+    /// Addresses of the VAT white-list API, of its flat files and of the date/time service; the program's configuration
     /// file overrides them (applicationSettings/CheckingVatStatus.Properties.Settings).
     /// </summary>
     [GeneratedCode("Microsoft.VisualStudio.Editors.SettingsDesigner.SettingsSingleFileGenerator", "16.4.0.0")]
@@ -30,6 +30,18 @@ namespace CheckingVatStatus.Properties
             get
             {
                 return ((string)(this["WykazPodatnikowVatSerwerApi"]));
+            }
+        }
+
+        [DebuggerNonUserCode]
+        [SpecialSetting(SpecialSetting.WebServiceUrl)]
+        [ApplicationScopedSetting]
+        [DefaultSettingValue("https://plikplaski.mf.gov.pl/pliki")]
+        public string PlikPlaskiSerwer
+        {
+            get
+            {
+                return ((string)(this["PlikPlaskiSerwer"]));
             }
         }
 

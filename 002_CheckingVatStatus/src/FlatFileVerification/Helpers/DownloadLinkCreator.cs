@@ -9,13 +9,11 @@ namespace CheckingVatStatus.FlatFileVerification.Helpers
     /// </summary>
     public static class DownloadLinkCreator
     {
-        private static string FilesAddress => "https://plikplaski.mf.gov.pl/pliki/";
+        private static string FilesAddress => Properties.Settings.Default.PlikPlaskiSerwer;
         private static string FileFormat => ".7z";
 
         public static string CreateLinkUsingDate(DateTime date)
         {
-            // FilesAddress already ends with a slash, so the result has a double slash, e.g.
-            // ".../pliki//20240105.7z".
             return $"{FilesAddress}/{date.Year}{date.Month:00}{date.Day:00}{FileFormat}";
         }
     }
