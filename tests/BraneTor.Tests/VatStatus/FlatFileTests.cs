@@ -15,6 +15,7 @@ namespace BraneTor.Tests.VatStatus
     /// The flat-file steps in the order DownloadFlatFileViewModel chains them: link, download,
     /// extraction into the configured folder, checksum.
     /// </summary>
+    [Collection("Ustawienia")]
     public class FlatFileTests : IDisposable
     {
         private readonly string folder = Path.Combine(Path.GetTempPath(), "flatfile-" + Guid.NewGuid().ToString("N"));
