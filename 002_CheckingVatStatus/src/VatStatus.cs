@@ -97,8 +97,8 @@ namespace CheckingVatStatus
 
                     searchValue = searchValue.Trim();
 
-                    var vatStatusKind = VatStatusKind.None;
-                    var accountStatusKind = AccountStatusKind.None;
+                    var vatStatusKind = VatStatusKind.BRAK_DANYCH;
+                    var accountStatusKind = AccountStatusKind.BRAK_DANYCH;
 
                     // The server time is preferred over the local clock; QueryDate falls back to
                     // DateTime.Now when neither value is available.
@@ -219,12 +219,12 @@ namespace CheckingVatStatus
                             // case-sensitively; any other text gives VatStatusKind.None, which
                             // later blocks saving to the database.
                             vatStatusKind = subject.StatusVat == "Czynny"
-                                ? VatStatusKind.VatActive
+                                ? VatStatusKind.PODMIOT_VAT_CZYNNY
                                 : subject.StatusVat == "Zwolniony"
-                                    ? VatStatusKind.VatFree
+                                    ? VatStatusKind.PODMIOT_VAT_ZWOLNIONY
                                     : subject.StatusVat == "Niezarejestrowany"
-                                        ? VatStatusKind.NotRegistered
-                                        : VatStatusKind.None;
+                                        ? VatStatusKind.PODMIOT_NIE_JEST_PODATNIKIEM_VAT
+                                        : VatStatusKind.BRAK_DANYCH;
 
                             vatStatusResult.ResultStatusKind = vatStatusKind;
                             vatStatusResult.RequestId = requestId;
@@ -304,11 +304,11 @@ namespace CheckingVatStatus
                         {
                             if (checkAccountResult.ToLowerInvariant() == "tak")
                             {
-                                accountStatusKind = AccountStatusKind.ActiveAccount;
+                                accountStatusKind = AccountStatusKind.RACHUNEK_PRZYPISANY_DO_PODATNIKA;
                             }
                             else if (checkAccountResult.ToLowerInvariant() == "nie")
                             {
-                                accountStatusKind = AccountStatusKind.NotActiveOrNotAssignedToSubject;
+                                accountStatusKind = AccountStatusKind.RACHUNEK_NIE_JEST_PRZYPISANY_DO_PODATNIKA;
                             }
 
                             vatStatusResult.AccountStatusKind = accountStatusKind;
@@ -440,7 +440,7 @@ namespace CheckingVatStatus
                 // overwrites stored data.
                 if (string.IsNullOrWhiteSpace(searchValue) ||
                     vatStatusResult == null ||
-                    vatStatusKind == VatStatusKind.None)
+                    vatStatusKind == VatStatusKind.BRAK_DANYCH)
                 {
                     return;
                 }
@@ -518,7 +518,7 @@ namespace CheckingVatStatus
             try
             {
                 if (string.IsNullOrWhiteSpace(searchValue) ||
-                    accountStatusKind == AccountStatusKind.None)
+                    accountStatusKind == AccountStatusKind.BRAK_DANYCH)
                 {
                     return;
                 }

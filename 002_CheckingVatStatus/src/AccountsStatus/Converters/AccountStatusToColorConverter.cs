@@ -20,10 +20,10 @@ namespace CheckingVatStatus.AccountsStatus.Converters
                 {
                     switch (kind)
                     {
-                        case AccountStatusKind.REGISTERED:
+                        case AccountStatusKind.RACHUNEK_PRZYPISANY_DO_PODATNIKA:
                             colorToReturn = new SolidColorBrush(Colors.Green);
                             break;
-                        case AccountStatusKind.NOT_REGISTERED:
+                        case AccountStatusKind.RACHUNEK_NIE_JEST_PRZYPISANY_DO_PODATNIKA:
                             colorToReturn = new SolidColorBrush(Colors.Red);
                             break;
                     }

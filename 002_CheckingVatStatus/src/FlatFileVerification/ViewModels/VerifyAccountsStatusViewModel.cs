@@ -599,7 +599,7 @@ namespace CheckingVatStatus.FlatFileVerification.ViewModels
                     subject.KontrahentStatusKonta.DataRaportuStatusuKontaPodatnikaVat = subjectsStatusResult.VerificationDate;
                     // Only AccountWasFound == true gives the registered status. Any other value is
                     // stored as not registered.
-                    subject.KontrahentStatusKonta.StatusKontaPodatnikaVat = subjectAccountStatus.AccountWasFound == true ? AccountStatusKind.ZAREJESTROWANY_NA_WLASNA_ODPOWIEDZIALNOSC : AccountStatusKind.NIEZAREJESTROWANY_NA_WLASNA_ODPOWIEDZIALNOSC;                    
+                    subject.KontrahentStatusKonta.StatusKontaPodatnikaVat = subjectAccountStatus.AccountWasFound == true ? AccountStatusKind.RACHUNEK_PRZYPISANY_DO_PODATNIKA : AccountStatusKind.RACHUNEK_NIE_JEST_PRZYPISANY_DO_PODATNIKA;                    
                     Kontrahent.SubjectSave(subjectAccountStatus.Subject);
                 }
             }
