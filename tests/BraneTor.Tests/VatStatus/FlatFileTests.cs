@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using BazaKontrahentowProject.Entities;
 using System.IO;
 using System.Threading;
 using System.Threading.Tasks;
@@ -82,17 +84,23 @@ namespace BraneTor.Tests.VatStatus
         }
 
         [Fact]
-        public void DigestOfARegisteredNipAndAccountIsInTheFlatFileAndOfAnotherAccountIsNot()
+        public void AccountStatusCheckerFindsRegisteredAndVirtualAccountsOfANipOnly()
         {
             string flatFile = DownloadAndExtract();
-            var header = FlatFileHeaderParser.ExtractHeader(flatFile).Header.FlatFileHeader;
-            Func<string, string, string> digest = (nip, account) => FlatFileSha512HashGenerator.GenerateHash(
-                FlatFileSha512HashGenerator.CreateTextForHash(header.GeneratedDataDate, nip, account), header.TransformationCount);
-            string text = File.ReadAllText(flatFile);
+            var registered = new SubjectAccountStatus { Subject = new Kontrahent { Nip = "5260181596", BankAccountNumber = "91105010126018955597971147" } };
+            var other = new SubjectAccountStatus { Subject = new Kontrahent { Nip = "5260181596", BankAccountNumber = "27114020043423667127684268" } };
+            var virtualAccount = new SubjectAccountStatus { Subject = new Kontrahent { Nip = "1909378658", BankAccountNumber = "14105010126661760313721590" } };
 
-            Assert.Equal(day, header.GeneratedDataDate);
-            Assert.Contains(digest("5260181596", "91105010126018955597971147"), text);
-            Assert.DoesNotContain(digest("5260181596", "27114020043423667127684268"), text);
+            var result = Wait<SubjectsAccountStatusResult>(
+                report => new FlatFileAccountStatusChecker().CheckAccounts(report, new List<SubjectAccountStatus> { registered, other, virtualAccount }, flatFile, CancellationToken.None),
+                info => info.VerificationSuccessfull || !info.Status.Success);
+
+            Assert.True(result.VerificationSuccessfull, result.Status.Details);
+            Assert.Equal(DateTime.Today, result.VerificationDate);
+            Assert.True(registered.AccountWasFound);
+            Assert.False(other.AccountWasFound);
+            Assert.True(other.AccountWasChecked);
+            Assert.True(virtualAccount.AccountWasFound);
         }
     }
 }
