@@ -1,0 +1,37 @@
+using DrukProject.ExternalAttachments.Entities;
+using DrukProject.ExternalAttachments.Enums;
+using DrukProject.Tools;
+using WzoryDrukowUstawienia.Entities;
+using Xunit;
+
+namespace BraneTor.Tests.Druk
+{
+    public class FileNamesValidatorTests
+    {
+        private static readonly AvailableFormat[] Formaty =
+        {
+            new AvailableFormat(AvailableFormats.PDF, "[A-Za-z0-9_]+\\.pdf"),
+            new AvailableFormat(AvailableFormats.JPG, null)
+        };
+
+        private static readonly AttachmentFileNamePattern[] Wzorce =
+        {
+            new AttachmentFileNamePattern("[A-Za-z0-9_]+\\.pdf", "tylko litery, cyfry i podkreślenia")
+        };
+
+        [Fact]
+        public void AttachmentNameIsCheckedAgainstFormatAndPattern()
+        {
+            Assert.True(FileNamesValidator.CheckFileName("sprawozdanie_2024.pdf", ".pdf", Formaty, Wzorce).Success);
+            Assert.True(FileNamesValidator.CheckFileName("zdjęcie 1.jpeg", ".jpeg", Formaty, Wzorce).Success);
+
+            var zlyWzorzec = FileNamesValidator.CheckFileName("sprawozdanie 2024.pdf", ".pdf", Formaty, Wzorce);
+            Assert.False(zlyWzorzec.Success);
+            Assert.Contains("tylko litery, cyfry i podkreślenia", zlyWzorzec.Message);
+
+            var zleRozszerzenie = FileNamesValidator.CheckFileName("dane.xlsx", ".xlsx", Formaty, Wzorce);
+            Assert.False(zleRozszerzenie.Success);
+            Assert.Contains(".pdf, .jpg, .jpeg", zleRozszerzenie.Message);
+        }
+    }
+}
