@@ -35,6 +35,18 @@ namespace DrukProject.ElectronicFinancialStatements.FilesInfo
     /// </summary>
     public abstract class FilesManager : INotifyPropertyChanged
     {
+        /// <summary>
+        /// The collections start empty. They are set through their properties, so their change
+        /// handlers are attached from the start.
+        /// </summary>
+        protected FilesManager()
+        {
+            AdditionalDocuments = new ObservableCollection<Document>();
+            FinancialStatementFiles = new ObservableCollection<FinancialStatementFile>();
+            AvailableAdditionalFilesFormats = new List<AvailableFormat>();
+            FinancialStatementSignaturesAdditionalInfo = new ObservableCollection<SigningPerson>();
+        }
+
         #region Public Properties
 
         /// <summary>
