@@ -1,3 +1,4 @@
+using System.IO;
 using DrukProject.ExternalAttachments.Entities;
 using DrukProject.ExternalAttachments.Enums;
 using DrukProject.Tools;
@@ -32,6 +33,19 @@ namespace BraneTor.Tests.Druk
             var zleRozszerzenie = FileNamesValidator.CheckFileName("dane.xlsx", ".xlsx", Formaty, Wzorce);
             Assert.False(zleRozszerzenie.Success);
             Assert.Contains(".pdf, .jpg, .jpeg", zleRozszerzenie.Message);
+        }
+
+        [Fact]
+        public void InvalidAttachmentNameGetsANormalizedProposal()
+        {
+            var formaty = new[] { new AvailableFormat(AvailableFormats.PDF, "[A-Za-z0-9_ .]{1,60}") };
+            var wzorce = new[] { new AttachmentFileNamePattern("[A-Za-z0-9_ .]{1,60}", "bez polskich znaków") };
+            var plik = new FileInfo(Path.Combine(Path.GetTempPath(), "Zażółć gęślą#jaźń.pdf"));
+
+            var wynik = ElectronicFinancialStatementFileNameValidator.ValidateAttachmentFileName(plik, formaty, wzorce);
+
+            Assert.True(wynik.Status.Success, wynik.Status.Message);
+            Assert.Equal(Path.Combine(plik.Directory.FullName, "Zazolc gesla jazn.pdf"), wynik.SuggestedFileNameAfterValidation);
         }
     }
 }
