@@ -56,6 +56,11 @@ namespace BazaKontrahentowProject.Entities
             get { return string.Join(" ", new[] { Nazwa, Nazwisko, Imie }.Where(x => !string.IsNullOrWhiteSpace(x)).Select(x => x.Trim())); }
         }
 
+        public virtual string ImieNazwisko
+        {
+            get { return string.Join(" ", new[] { Imie, Nazwisko }.Where(x => !string.IsNullOrWhiteSpace(x)).Select(x => x.Trim())); }
+        }
+
         public override string ToString()
         {
             return NazwaNazwiskoImie;
