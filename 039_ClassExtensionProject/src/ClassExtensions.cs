@@ -42,6 +42,14 @@ namespace ClassExtensionProject
             return wartosc.ToString().Replace('_', ' ');
         }
 
+        /// <summary>
+        /// The text followed by a space, e.g. the separator before a following part of a line.
+        /// </summary>
+        public static string ToSpacje(this string tekst)
+        {
+            return tekst + " ";
+        }
+
         internal static string NazwaSkladowej(Expression wyrazenie)
         {
             // A value-type member read through an object lambda arrives wrapped in a conversion.
