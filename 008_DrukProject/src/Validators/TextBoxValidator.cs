@@ -275,10 +275,10 @@ namespace DrukProject.Validators
             ValidationInfo validationInfo = new ValidationInfo(true, String.Empty);
             // Only a successful query whose status is not Active marks the value invalid. If the
             // query itself fails, the result stays valid with an empty message.
-            var result = VatStatus.CheckSubjectVatStatus(text, null, CheckingVatStatus.Enums.VatStatusApiMethod.Default, true, ProductServerAddressManager.Instance);
+            var result = VatStatus.CheckSubjectVatStatus(text, null, CheckingVatStatus.Enums.VatStatusApiMethod.SEARCH_BY_NIP, true, ProductServerAddressManager.Instance);
             if (result.Status.Success)
             {
-                if (result.ResultStatusKind != BazaKontrahentowProject.Enums.VatStatusKind.Active)
+                if (result.ResultStatusKind != BazaKontrahentowProject.Enums.VatStatusKind.PODMIOT_VAT_CZYNNY)
                 {
                     validationInfo.Status = false;
                 }

@@ -153,7 +153,7 @@ namespace DrukProject.Import.Subjects
                         // NIP is printed either when the box shows the tax-identifier field and
                         // the contractor's identifier type is NIP, or when the box shows the NIP
                         // field itself. The PESEL block below uses the same rule.
-                        if ((Kontrahent.IdentyfikatorPodatkowy == IdentyfikatorPodatkowy.Nip
+                        if ((Kontrahent.IdentyfikatorPodatkowy == IdentyfikatorPodatkowy.NIP
                             && GrupaDaneKontrahenta.WidokPokazujPole(MembersOf<Kontrahent>.GetName(x => x.IdentyfikatorPodatkowy), RodzajDanychKontrahenta.DANE_KONTRAHENTA))
                             || GrupaDaneKontrahenta.WidokPokazujPole(MembersOf<Kontrahent>.GetName(x => x.Nip), RodzajDanychKontrahenta.DANE_KONTRAHENTA))
                         {
@@ -166,14 +166,14 @@ namespace DrukProject.Import.Subjects
                                 if (GrupaDaneKontrahenta.WidokPokazujPole(MembersOf<Kontrahent>.GetName(x => x.PrefiksPodatnika), RodzajDanychKontrahenta.DANE_KONTRAHENTA))
                                 {
                                     if (Kontrahent.PrefiksPodatnika != null)
-                                        result += Kontrahent.PrefiksPodatnika.Key;
+                                        result += Kontrahent.PrefiksPodatnika;
                                 }
 
                                 result += Kontrahent.Nip;
                             }
                         }
 
-                        if ((Kontrahent.IdentyfikatorPodatkowy == IdentyfikatorPodatkowy.Pesel
+                        if ((Kontrahent.IdentyfikatorPodatkowy == IdentyfikatorPodatkowy.PESEL
                             && GrupaDaneKontrahenta.WidokPokazujPole(MembersOf<Kontrahent>.GetName(x => x.IdentyfikatorPodatkowy), RodzajDanychKontrahenta.DANE_KONTRAHENTA))
                             || GrupaDaneKontrahenta.WidokPokazujPole(MembersOf<Kontrahent>.GetName(x => x.Pesel), RodzajDanychKontrahenta.DANE_KONTRAHENTA))
                         {
@@ -344,7 +344,7 @@ namespace DrukProject.Import.Subjects
                             // Nieokreslona is never printed. Other values are shown through their
                             // Description text from the enum field, looked up by the value's name,
                             // and nothing is printed when that text is empty.
-                            if (Kontrahent.Plec != Plec.Nieokreslona)
+                            if (Kontrahent.Plec != Plec.BRAK_DANYCH)
                             {
                                 string tmpPlec = EnumToDescriptionConverter.PobierzDescription(Kontrahent.Plec.GetType().GetField(Kontrahent.Plec.ToString()));
                                 if (!string.IsNullOrEmpty(tmpPlec))
