@@ -491,7 +491,7 @@ namespace WzoryDrukowMechanizmy
 
             if (kontrolka != null)
             {
-                PropertyInfo GetUid = kontrolka.GetType().GetProperty(Enums.UIElementParametry.Uid.ToString());
+                PropertyInfo GetUid = kontrolka.GetType().GetProperty(DrukProject.Enums.UIElementParametry.Uid.ToString());
                 if (GetUid != null)
                     if (GetUid.CanRead && GetUid.CanRead)
                         Uid = GetUid.GetValue(kontrolka, null).ToString();
@@ -511,7 +511,7 @@ namespace WzoryDrukowMechanizmy
 
             if (kontrolka != null)
             {
-                PropertyInfo getGuid = kontrolka.GetType().GetProperty(Enums.UIElementParametry.Guid.ToString());
+                PropertyInfo getGuid = kontrolka.GetType().GetProperty(DrukProject.Enums.UIElementParametry.Guid.ToString());
                 if (getGuid != null)
                     if (getGuid.CanRead && getGuid.CanRead)
                         guid = getGuid.GetValue(kontrolka, null).ToString();

@@ -173,7 +173,7 @@ namespace WzoryDrukowMechanizmy.Teksty {
 	
 	using System.Runtime.CompilerServices;
 
-	public static class Bledy
+	public static partial class Bledy
 	{
 		public static string BladWykonaniaOperacjiGenerowaniaDeklaracji
 		{
@@ -206,7 +206,7 @@ namespace WzoryDrukowMechanizmy.Teksty {
 		}
 	}
 
-	public static class Inne
+	public static partial class Inne
 	{
 		public static string LicencjaZostalaZapisana
         {

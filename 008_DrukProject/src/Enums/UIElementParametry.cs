@@ -29,6 +29,8 @@ namespace DrukProject.Enums {
     Uid,
     Visibility,
     Width,
-    TextAlignment
+    TextAlignment,
+    SelectedValuePath,
+    Guid
   }
 }
