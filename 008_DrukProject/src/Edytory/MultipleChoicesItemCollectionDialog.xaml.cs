@@ -18,7 +18,7 @@ namespace DrukProject.Edytory
         /// Fields are joined with this constant on the way into the text box, so the saver has to
         /// split on the same value; change both together.
         /// </summary>
-        private const string Separator = "";
+        private const string Separator = ";";
 
         private List<DrukProject.Kontrolki.MyItemMultipleChoice> kolekcja;
 
