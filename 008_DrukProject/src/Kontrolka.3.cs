@@ -286,7 +286,7 @@ namespace DrukProject
         [ForAllProperty]
         [PropertyOrder(15)]
         [Category("2. Format i obliczenia")]
-        public SposobWyswietlaniaSumatora PokazSumator
+        public override SposobWyswietlaniaSumatora PokazSumator
         {
             get { return sposobWyswietlaniaSumatora; }
             set
