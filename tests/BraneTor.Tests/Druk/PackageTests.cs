@@ -65,5 +65,24 @@ namespace BraneTor.Tests.Druk
             Assert.False(manager.SaveUpoXmlFile(" ").Success);
             Assert.False(manager.SaveZipFileWithStatementAndMetric(Path.Combine(folder, "brak.zip")).Success);
         }
+
+        [Fact]
+        public void AdditionalInformationFileIsStoredWithTheFormAndSavedWithThePackage()
+        {
+            var package = new Package { PathToExtractedPackage = folder };
+            var form = new PackageForm { Id = Guid.NewGuid(), SubdirectoryWithFiles = "bilans" };
+            package.PackageForms.Add(form);
+
+            var status = form.CreateAndAddFinancialStatementAdditionalInformationEntry(package, "Informacja dodatkowa", "informacja.pdf", new byte[] { 1, 2, 3 });
+            var bezPliku = form.CreateAndAddFinancialStatementAdditionalInformationEntry(package, "Sam opis", null, null);
+
+            Assert.True(status.Success, status.Message);
+            Assert.True(bezPliku.Success);
+            Assert.Equal(2, form.FinancialStatementAdditionalInformation.Entries.Count);
+            var entry = form.FinancialStatementAdditionalInformation.Entries[0];
+            string path = entry.File.GeneratePathToTheFile(Path.Combine(package.GetPathToExtractedFormFolder(form), ElectronicFinancialStatementSettings.AdditionalInformationFilesSubdirectoryName));
+            Assert.Equal(new byte[] { 1, 2, 3 }, File.ReadAllBytes(path));
+            Assert.Contains(path, package.FilesToSave());
+        }
     }
 }
