@@ -24,6 +24,11 @@ namespace IxraVo.eDeklaracjeWebService {
     public class sendDocumentWithAttachmentCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
         
         private object[] results;
+        
+        internal sendDocumentWithAttachmentCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
+                base(exception, cancelled, userState) {
+            this.results = results;
+        }
         public sendDocumentWithAttachmentResponse Result {
             get {
                 this.RaiseExceptionIfNecessary();
