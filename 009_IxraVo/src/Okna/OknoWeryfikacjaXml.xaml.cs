@@ -6,7 +6,6 @@ using System.Windows.Media;
 using WPFMessages;
 using IxraVo.Klasy;
 using System.Windows.Controls;
-using IxraVo.XMLTools;
 using IxraVo.Helpers;
 using ExceptionExtensionProject;
 using System.ComponentModel;
