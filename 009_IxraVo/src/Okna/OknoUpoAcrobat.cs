@@ -7,7 +7,6 @@ using StatusOperacji;
 using WzoryDrukowUstawienia;
 using System.Windows.Navigation;
 using ClassExtensionProject;
-using Microsoft.Threading.Tasks;
 
 namespace IxraVo.Okna
 {
@@ -79,14 +78,14 @@ namespace IxraVo.Okna
 
             // Only Declaration and Companion set the addresses; for any other kind both stay null,
             // so the link shows nothing and opening it passes a null address to Process.Start.
-            if (_rodzajDeklaracji == DeclarationType.Declaration)
+            if (_rodzajDeklaracji == DeclarationType.E_DEKLARACJA)
             {
               // The receipt version is placed into the {0} slot of the configured PDF address; the
               // Companion address takes no version.
               AdresUpo = string.Format(Ustawienia.AdresUpoPdf, wersjaUpo);
               StronaMinisterstwa = Ustawienia.AdresMinisterstwoFinansow;
             }
-            else if (_rodzajDeklaracji == DeclarationType.Companion)
+            else if (_rodzajDeklaracji == DeclarationType.JPK)
             {
               AdresUpo = Ustawienia.AdresUpoPdfJPK;
               StronaMinisterstwa = Ustawienia.AdresMinisterstwoFinansowJPK;
@@ -101,6 +100,15 @@ namespace IxraVo.Okna
         #endregion
 
         #region obslugaBrowser
+        private void Window_Loaded(object sender, RoutedEventArgs e)
+        {
+            // The receipt PDF is shown from the local cache, downloaded there first when missing.
+            if (_rodzajDeklaracji == DeclarationType.JPK)
+                PodgladUpo.WyswietlUpoJpk(WebBrowserUpoPdf);
+            else
+                PodgladUpo.WyswietlUpo(WersjaUpo, WebBrowserUpoPdf);
+        }
+
         private void Hiperlink_RequestNavigate(object sender, RequestNavigateEventArgs e)
         {
             // Setting Handled stops the hyperlink from also navigating inside this window, so the
