@@ -1,4 +1,3 @@
-using IxraVo.Enums;
 using System;
 using System.Windows.Data;
 using System.Windows.Media.Imaging;
