@@ -5,6 +5,7 @@ using Xunit;
 
 namespace BraneTor.Tests.SmallParts
 {
+    [Collection("FileLocker")]
     public class FileLockerTests : IDisposable
     {
         private readonly string _katalog = Path.Combine(Path.GetTempPath(), "FileLockerTests_" + Guid.NewGuid().ToString("N"));
