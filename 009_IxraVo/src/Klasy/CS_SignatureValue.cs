@@ -1,4 +1,3 @@
-using DokumentyLib;
 using System.Xml;
 
 namespace IxraVo.Klasy

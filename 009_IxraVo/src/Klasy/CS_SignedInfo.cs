@@ -1,5 +1,4 @@
 using System;
-using DokumentyLib;
 using System.Xml;
 
 namespace IxraVo.Klasy
