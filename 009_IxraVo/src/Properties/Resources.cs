@@ -1,0 +1,18 @@
+namespace IxraVo.Properties
+{
+    /// <summary>
+    /// The module's texts for the UPO export.
+    /// </summary>
+    internal class Resources
+    {
+        internal static string BladOgolny => "Wystąpił nieoczekiwany błąd.";
+        internal static string EksportTrwaPoczekajNaZakonczenie => "Eksport trwa, poczekaj na jego zakończenie.";
+        internal static string EksportZostalZakonczony => "Eksport został zakończony.";
+        internal static string NieUdaloSiePrzygotowacDoEksportu => "Nie udało się przygotować dokumentu do eksportu.";
+        internal static string NieUdaloSiePrzygotowacTymczasowychPlikowPdf => "Nie udało się przygotować tymczasowych plików PDF.";
+        internal static string NieUdaloSieUtworzycTymczasowegoPlikuXps => "Nie udało się utworzyć tymczasowego pliku XPS.";
+        internal static string NiezdefiniowanyRodzajEksportu => "Niezdefiniowany rodzaj eksportu: {0}.";
+        internal static string SciezkaDocelowaNieMozeBycPusta => "Ścieżka docelowa nie może być pusta.";
+        internal static string TrwaEksport => "Trwa eksport...";
+    }
+}
