@@ -8,6 +8,7 @@ using System.Collections.ObjectModel;
 using BazaKontrahentowProject.Entities;
 using ClassExtensionProject;
 using WpfHelper;
+using IxraVo.LanguageExtensions;
 
 namespace IxraVo.Klasy
 {

@@ -10,7 +10,6 @@ using ClassExtensionProject;
 using System.Collections.Concurrent;
 using BazaKontrahentowProject;
 using BazaKontrahentowProject.Entities;
-using BazaKontrahentowProject.Utils;
 
 namespace IxraVo.Klasy
 {
