@@ -1,13 +1,30 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Security.Cryptography;
 using IxraVo.JPK.Classes;
+using IxraVo.JPK.Enums;
+using IxraVo.Klasy;
+using WzoryDrukowUstawienia;
 using Xunit;
 
 namespace BraneTor.Tests.EDeklaracje
 {
+    [Collection("IxraVo.Properties.Settings")]
     public class JpkEncryptionTests
     {
+        [Fact]
+        public void GatewayAddressChoosesTheTestOrProductionKeyOnlyOnAnExactMatch()
+        {
+            var typy = new[] { Ustawienia.SerwerTestowyJPK, Ustawienia.SerwerProdukcyjnyJPK, Ustawienia.SerwerProdukcyjnyJPK + "/" }.Select(adres =>
+            {
+                IxraVo.Properties.Settings.Default["IxraVo_JPK_GateService"] = adres;
+                return AdresProxyJPK.GetServerType();
+            });
+
+            Assert.Equal(new[] { ServerType.TEST, ServerType.PRODUCTION, ServerType.UNKNOWN }, typy.ToArray());
+        }
+
         [Fact]
         public void JpkFileIsPackedAndEncrypted()
         {
