@@ -8,7 +8,6 @@ namespace Nordazo.AktywacjaAplikacji
     using System.ServiceModel;
     using System.Text;
     using System.Threading;
-    using System.Windows;
     using System.Windows.Input;
     using System.Windows.Threading;
     using System.Xml;
@@ -20,8 +19,6 @@ namespace Nordazo.AktywacjaAplikacji
     using ExceptionExtensionProject;
     using WzoryDrukowMechanizmy;
     using Bezpieczenstwo;
-    using WPFMessages;
-    using WPFMessages.Enums;
     using CyvoLin;
     using Nordazo.InternetConnection;
     using KonfiguracjaUzytkownikaProjekt;
@@ -114,7 +111,7 @@ namespace Nordazo.AktywacjaAplikacji
             catch (Exception ex)
             {
                 aktywacjaInfo = new AktywacjaAplikacjiInfo();
-                WPFMessages.Error.Show(Texts.Errors.BladWeryfikacjaDanychAktywacji, ex.ErrorInfo(), Application.Current.MainWindow);
+                Komunikaty.Blad(Texts.Errors.BladWeryfikacjaDanychAktywacji, ex.ErrorInfo());
             }
 
             return aktywacjaInfo;
@@ -191,7 +188,7 @@ namespace Nordazo.AktywacjaAplikacji
                 this.registry.SetPlainText(daneSprawdzane.Firma);
                 this.registry.AktywacjaEmail = daneSprawdzane.Email;
                 this.registry.SetStoredDateTime(daneSprawdzane.DataOd);
-                this.registry.fOuffH5sC(daneSprawdzane.DataDo);
+                this.registry.SetSerializedDateTime(daneSprawdzane.DataDo);
                 this.registry.SetActivationKey(daneSprawdzane.Klucz);
                 this.registry.SetBinaryToken(hash);
                 this.registry.SetEncryptedIntValue(daneSprawdzane.IdUser);
@@ -227,7 +224,7 @@ namespace Nordazo.AktywacjaAplikacji
             catch (Exception e)
             {
                 powodzenie = false;
-                WPFMessages.Error.Show(Texts.Errors.BladZapisDanychAktywacyjnych, e.ErrorInfo(), Application.Current.MainWindow);
+                Komunikaty.Blad(Texts.Errors.BladZapisDanychAktywacyjnych, e.ErrorInfo());
             }
 
             return powodzenie;
@@ -243,7 +240,7 @@ namespace Nordazo.AktywacjaAplikacji
             {
                 if (!cichy)
                 {
-                    WPFMessages.Error.Show(Texts.Errors.BladUsuwanieDanychAktywacyjnych, e.ErrorInfo(), Application.Current.MainWindow);
+                    Komunikaty.Blad(Texts.Errors.BladUsuwanieDanychAktywacyjnych, e.ErrorInfo());
                 }
             }
         }
@@ -284,12 +281,12 @@ namespace Nordazo.AktywacjaAplikacji
                 SciezkaLokalizacja dostepy = Licensing.RegistryPaths.BasePath();
                 if (this.registry.SciezkaIstnieje(dostepy))
                 {
-                    MaUprawnienia = this.registry.MamUprawnieniaDoKlucza(dostepy.KluczGlowny, dostepy.Sciezka, RegistryRights.FullControl);
+                    MaUprawnienia = this.registry.MamUprawnieniaDoKlucza(dostepy.KluczGlowny, dostepy.SubPath, RegistryRights.FullControl);
                 }
                 else
                 {
                     SciezkaLokalizacja dostepyLicencji = Licensing.RegistryPaths.LicensePath();
-                    MaUprawnienia = this.registry.MamUprawnieniaDoKlucza(dostepyLicencji.KluczGlowny, dostepyLicencji.Sciezka, RegistryRights.CreateSubKey);
+                    MaUprawnienia = this.registry.MamUprawnieniaDoKlucza(dostepyLicencji.KluczGlowny, dostepyLicencji.SubPath, RegistryRights.CreateSubKey);
                 }
             }
             catch (UnauthorizedAccessException)
@@ -366,7 +363,7 @@ namespace Nordazo.AktywacjaAplikacji
 
             if (uccheckActivation != null)
             {
-                uccheckActivation.Dispatcher.Invoke(new DelegateCheckActivationFinished((uccheckActivation.OnCheckActivationFinished)), new object[] { status });
+                uccheckActivation.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new DelegateCheckActivationFinished((uccheckActivation.OnCheckActivationFinished)), status);
             }
         }
 
@@ -458,7 +455,7 @@ namespace Nordazo.AktywacjaAplikacji
                                 this.registry.SetProtectedText(status.AktywacjaAplikacjiInfo.UidEmailWeryfikacja);
                             }
 
-                            WPFMessages.Information.Show(status.TrescKomunikatu, Application.Current.MainWindow);
+                            Komunikaty.Informacja(status.TrescKomunikatu);
                         }
                         else
                         {
@@ -467,14 +464,14 @@ namespace Nordazo.AktywacjaAplikacji
                     }
                     else
                     {
-                        WPFMessages.Error.Show(status.TrescKomunikatu, Application.Current.MainWindow);
+                        Komunikaty.Blad(status.TrescKomunikatu);
                     }
                 }
             }
             catch (Exception e)
             {
                 idEmailWeryfikacja = 0;
-                WPFMessages.Error.Show(Texts.Errors.BladZadanieWeryfikacjiAdresuEmail, e.ErrorInfo(), Application.Current.MainWindow);
+                Komunikaty.Blad(Texts.Errors.BladZadanieWeryfikacjiAdresuEmail, e.ErrorInfo());
             }
 
             return idEmailWeryfikacja;
@@ -544,7 +541,7 @@ namespace Nordazo.AktywacjaAplikacji
                     {
                         status.Success = false;
                         Mouse.OverrideCursor = null;
-                        WPFMessages.Error.Show(Texts.Errors.BladPobieranieLicencji, licensesFromServerResponse.Message, Application.Current.MainWindow);
+                        Komunikaty.Blad(Texts.Errors.BladPobieranieLicencji, licensesFromServerResponse.Message);
                     }
                 }
             }
@@ -552,7 +549,7 @@ namespace Nordazo.AktywacjaAplikacji
             {
                 status.Success = false;
                 Mouse.OverrideCursor = null;
-                WPFMessages.Error.Show(Texts.Errors.BladPobieranieLicencji, ex.ErrorInfo(), Application.Current.MainWindow);
+                Komunikaty.Blad(Texts.Errors.BladPobieranieLicencji, ex.ErrorInfo());
             }
 
             Mouse.OverrideCursor = null;
@@ -624,7 +621,9 @@ namespace Nordazo.AktywacjaAplikacji
 
                     if (!rozkodowanyStatus.Status)
                     {
-                        WPFMessages.Error.Show(rozkodowanyStatus.TrescKomunikatu, Application.Current.MainWindow);
+                        Komunikaty.Blad(rozkodowanyStatus.TrescKomunikatu);
+                        status.Success = false;
+                        status.Message = rozkodowanyStatus.TrescKomunikatu;
                         return status;
                     }
 
@@ -708,7 +707,7 @@ namespace Nordazo.AktywacjaAplikacji
 
                 if (!string.IsNullOrEmpty(komunikat))
                 {
-                    WPFMessages.Error.Show(komunikat, e.ErrorInfo(), Application.Current.MainWindow);
+                    Komunikaty.Blad(komunikat, e.ErrorInfo());
                 }
             }
 
@@ -721,7 +720,7 @@ namespace Nordazo.AktywacjaAplikacji
 
             if (!trybCichy && showWarning)
             {
-                if (WPFMessages.Question.Show(Texts.Questions.PytanieZwalnianieLicencji, Application.Current.MainWindow).ResponseEnum != ResponseEnum.Yes)
+                if (!Komunikaty.PytanieTak(Texts.Questions.PytanieZwalnianieLicencji))
                 {
                     return false;
                 }
@@ -772,7 +771,7 @@ namespace Nordazo.AktywacjaAplikacji
                     }
                     else if (!trybCichy)
                     {
-                        WPFMessages.Error.Show(rozkodowanyStatus.TrescKomunikatu, Application.Current.MainWindow);
+                        Komunikaty.Blad(rozkodowanyStatus.TrescKomunikatu);
                     }
                 }
             }
@@ -782,7 +781,7 @@ namespace Nordazo.AktywacjaAplikacji
 
                 if (!trybCichy)
                 {
-                    WPFMessages.Error.Show(Texts.Errors.BladDeaktywacjaAplikacji, e.ErrorInfo(), Application.Current.MainWindow);
+                    Komunikaty.Blad(Texts.Errors.BladDeaktywacjaAplikacji, e.ErrorInfo());
                 }
             }
 
@@ -798,7 +797,7 @@ namespace Nordazo.AktywacjaAplikacji
             }
             else
             {
-                if (WPFMessages.Question.Show(Texts.Questions.PytanieUsunDaneAktywacyjneMimoBledu, Application.Current.MainWindow).ResponseEnum == ResponseEnum.Yes)
+                if (Komunikaty.PytanieTak(Texts.Questions.PytanieUsunDaneAktywacyjneMimoBledu))
                 {
                     this.UsunDaneRejestruAktywacji(trybCichy);
                     return true;

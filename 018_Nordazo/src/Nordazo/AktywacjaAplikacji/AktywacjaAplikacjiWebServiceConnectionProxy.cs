@@ -78,6 +78,10 @@ namespace Nordazo.AktywacjaAplikacji {
                         this.endpointAddress = new EndpointAddress(endPoint);
                     }
                 }
+                else if (string.IsNullOrEmpty(Properties.Settings.Default.AppRegAddress) == false)
+                {
+                    this.endpointAddress = new EndpointAddress(Properties.Settings.Default.AppRegAddress);
+                }
             }
             catch {
             }
@@ -93,9 +97,9 @@ namespace Nordazo.AktywacjaAplikacji {
                 // MiB.
                 this.binding.MaxBufferSize = 65536000;
                 this.binding.MaxReceivedMessageSize = 65536000;
-                // Transport mode requires an https address; an http address fails when the client
-                // is created or opened.
-                this.binding.Security.Mode = BasicHttpSecurityMode.Transport;
+                // Transport mode requires an https address; a plain http address (a local
+                // stand-in) gets no transport security.
+                this.binding.Security.Mode = this.endpointAddress != null && this.endpointAddress.Uri.Scheme == Uri.UriSchemeHttp ? BasicHttpSecurityMode.None : BasicHttpSecurityMode.Transport;
             }
             catch {
             }

@@ -23,7 +23,7 @@ namespace Nordazo.AktywacjaAplikacji.Registry
             string resultValue = String.Empty;
             try
             {
-                var value = this.Odczytaj(RegistryKeys.ActivationKeyPath());
+                var value = this.ReadValue(RegistryKeys.ActivationKeyPath());
 
                 resultValue = value == null ? String.Empty : value.ToString();
             }
@@ -37,7 +37,7 @@ namespace Nordazo.AktywacjaAplikacji.Registry
         {
             try
             {
-                this.Zapisz(RegistryKeys.ActivationKeyPath(), value);
+                this.WriteValue(RegistryKeys.ActivationKeyPath(), value);
             }
             catch { }
         }
@@ -46,7 +46,7 @@ namespace Nordazo.AktywacjaAplikacji.Registry
             string resultValue = String.Empty;
             try
             {
-                var value = this.Odczytaj(RegistryKeys.ProductKeyName());
+                var value = this.ReadValue(RegistryKeys.ProductKeyName());
 
                 resultValue = value == null ? String.Empty : value.ToString();
             }
@@ -60,7 +60,7 @@ namespace Nordazo.AktywacjaAplikacji.Registry
         {
             try
             {
-                this.Zapisz(RegistryKeys.ProductKeyName(), value);
+                this.WriteValue(RegistryKeys.ProductKeyName(), value);
             }
             catch { }
         }
@@ -71,7 +71,7 @@ namespace Nordazo.AktywacjaAplikacji.Registry
                 string resultValue = String.Empty;
                 try
                 {
-                    var value = this.Odczytaj(RegistryKeys.LicencjaAktywacjaImie);
+                    var value = this.ReadValue(RegistryKeys.LicencjaAktywacjaImie);
 
                     resultValue = value == null ? String.Empty : value.ToString();
                 }
@@ -85,7 +85,7 @@ namespace Nordazo.AktywacjaAplikacji.Registry
             {
                 try
                 {
-                    this.Zapisz(RegistryKeys.LicencjaAktywacjaImie, value);
+                    this.WriteValue(RegistryKeys.LicencjaAktywacjaImie, value);
                 }
                 catch
                 {
@@ -98,7 +98,7 @@ namespace Nordazo.AktywacjaAplikacji.Registry
             string resultValue = String.Empty;
             try
             {
-                var value = this.Odczytaj(RegistryKeys.LicenseFirstNamePath());
+                var value = this.ReadValue(RegistryKeys.LicenseFirstNamePath());
 
                 resultValue = value == null ? String.Empty : value.ToString();
             }
@@ -112,7 +112,7 @@ namespace Nordazo.AktywacjaAplikacji.Registry
         {
             try
             {
-                this.Zapisz(RegistryKeys.LicenseFirstNamePath(), value);
+                this.WriteValue(RegistryKeys.LicenseFirstNamePath(), value);
             }
             catch { }
         }
@@ -124,7 +124,7 @@ namespace Nordazo.AktywacjaAplikacji.Registry
 
                 try
                 {
-                    var value = this.Odczytaj(RegistryKeys.LicencjaAktywacjaNazwisko);
+                    var value = this.ReadValue(RegistryKeys.LicencjaAktywacjaNazwisko);
 
                     resultValue = value == null ? string.Empty : value.ToString();
                 }
@@ -138,7 +138,7 @@ namespace Nordazo.AktywacjaAplikacji.Registry
             {
                 try
                 {
-                    this.Zapisz(RegistryKeys.LicencjaAktywacjaNazwisko, value);
+                    this.WriteValue(RegistryKeys.LicencjaAktywacjaNazwisko, value);
                 }
                 catch
                 {
@@ -151,7 +151,7 @@ namespace Nordazo.AktywacjaAplikacji.Registry
             string resultValue = string.Empty;
             try
             {
-                var value = this.Odczytaj(RegistryKeys.LicenseLastNamePath());
+                var value = this.ReadValue(RegistryKeys.LicenseLastNamePath());
 
                 resultValue = value == null ? string.Empty : value.ToString();
             }
@@ -165,7 +165,7 @@ namespace Nordazo.AktywacjaAplikacji.Registry
         {
             try
             {
-                this.Zapisz(RegistryKeys.LicenseLastNamePath(), value);
+                this.WriteValue(RegistryKeys.LicenseLastNamePath(), value);
             }
             catch { }
         }
@@ -180,7 +180,7 @@ namespace Nordazo.AktywacjaAplikacji.Registry
 
                 try
                 {
-                    var value = Odczytaj(RegistryKeys.AktywacjaWyswietlonoKomunikatLicencjaWygasla);
+                    var value = ReadValue(RegistryKeys.AktywacjaWyswietlonoKomunikatLicencjaWygasla);
                     if (value == null)
                         returnValue = false;
                     else if (string.IsNullOrEmpty(value.ToString()))
@@ -206,7 +206,7 @@ namespace Nordazo.AktywacjaAplikacji.Registry
                 {
                     // Written as a registry integer 1 or 0; ToString of that integer is "1" or
                     // "0", which the getter parses.
-                    this.Zapisz(RegistryKeys.AktywacjaWyswietlonoKomunikatLicencjaWygasla, value == true ? (int)1 : (int)0);
+                    this.WriteValue(RegistryKeys.AktywacjaWyswietlonoKomunikatLicencjaWygasla, value == true ? (int)1 : (int)0);
                 }
                 catch
                 {
@@ -220,7 +220,7 @@ namespace Nordazo.AktywacjaAplikacji.Registry
                 string resultValue = string.Empty;
                 try
                 {
-                    var value = Odczytaj(RegistryKeys.LicenseActivationPath());
+                    var value = ReadValue(RegistryKeys.LicenseActivationPath());
                     if (value != null)
                         resultValue = value.ToString();
                 }
@@ -234,7 +234,7 @@ namespace Nordazo.AktywacjaAplikacji.Registry
             {
                 try
                 {
-                    this.Zapisz(RegistryKeys.LicenseActivationPath(), value);
+                    this.WriteValue(RegistryKeys.LicenseActivationPath(), value);
                 }
                 catch { }
             }
@@ -248,7 +248,7 @@ namespace Nordazo.AktywacjaAplikacji.Registry
             DateTime returnValue = DateTime.MinValue;
             try
             {
-                var value = Odczytaj(RegistryKeys.InstallName());
+                var value = ReadValue(RegistryKeys.InstallName());
 
                 // A value written in another format throws here and falls back to MinValue through
                 // the catch.
@@ -265,7 +265,7 @@ namespace Nordazo.AktywacjaAplikacji.Registry
         {
             try
             {
-                this.Zapisz(RegistryKeys.InstallName(), System.Xml.XmlConvert.ToString(value, System.Xml.XmlDateTimeSerializationMode.RoundtripKind));
+                this.WriteValue(RegistryKeys.InstallName(), System.Xml.XmlConvert.ToString(value, System.Xml.XmlDateTimeSerializationMode.RoundtripKind));
             }
             catch { }
         }
@@ -285,7 +285,7 @@ namespace Nordazo.AktywacjaAplikacji.Registry
                 DateTime returnValue = DateTime.MinValue;
                 try
                 {
-                    var value = Odczytaj(RegistryKeys.ExpiryDatePath());
+                    var value = ReadValue(RegistryKeys.ExpiryDatePath());
 
                     if (value != null)
                         returnValue = System.Xml.XmlConvert.ToDateTime(value.ToString(), System.Xml.XmlDateTimeSerializationMode.RoundtripKind);
@@ -300,7 +300,7 @@ namespace Nordazo.AktywacjaAplikacji.Registry
             {
                 try
                 {
-                    this.Zapisz(RegistryKeys.ExpiryDatePath(), System.Xml.XmlConvert.ToString(value, System.Xml.XmlDateTimeSerializationMode.RoundtripKind));
+                    this.WriteValue(RegistryKeys.ExpiryDatePath(), System.Xml.XmlConvert.ToString(value, System.Xml.XmlDateTimeSerializationMode.RoundtripKind));
                 }
                 catch { }
             }
@@ -310,7 +310,7 @@ namespace Nordazo.AktywacjaAplikacji.Registry
             DateTime returnValue = DateTime.MinValue;
             try
             {
-                var value = Odczytaj(RegistryKeys.ExpiryDateName());
+                var value = ReadValue(RegistryKeys.ExpiryDateName());
 
                 if (value != null)
                     returnValue = System.Xml.XmlConvert.ToDateTime(value.ToString(), System.Xml.XmlDateTimeSerializationMode.RoundtripKind);
@@ -325,7 +325,7 @@ namespace Nordazo.AktywacjaAplikacji.Registry
         {
             try
             {
-                this.Zapisz(RegistryKeys.ExpiryDateName(), System.Xml.XmlConvert.ToString(value, System.Xml.XmlDateTimeSerializationMode.RoundtripKind));
+                this.WriteValue(RegistryKeys.ExpiryDateName(), System.Xml.XmlConvert.ToString(value, System.Xml.XmlDateTimeSerializationMode.RoundtripKind));
             }
             catch { }
         }
@@ -338,7 +338,7 @@ namespace Nordazo.AktywacjaAplikacji.Registry
             byte[] returnValue = null;
             try
             {
-                var value = Odczytaj(RegistryKeys.ServerPath());
+                var value = ReadValue(RegistryKeys.ServerPath());
 
                 if (value != null)
                     returnValue = (byte[])value;
@@ -353,7 +353,7 @@ namespace Nordazo.AktywacjaAplikacji.Registry
         {
             try
             {
-                this.Zapisz(RegistryKeys.ServerPath(), value);
+                this.WriteValue(RegistryKeys.ServerPath(), value);
             }
             catch { }
         }
@@ -363,7 +363,7 @@ namespace Nordazo.AktywacjaAplikacji.Registry
 
             try
             {
-                var value = Odczytaj(RegistryKeys.ServerName());
+                var value = ReadValue(RegistryKeys.ServerName());
 
                 if (value != null)
                     returnValue = (byte[])value;
@@ -378,7 +378,7 @@ namespace Nordazo.AktywacjaAplikacji.Registry
         {
             try
             {
-                this.Zapisz(RegistryKeys.ServerName(), value);
+                this.WriteValue(RegistryKeys.ServerName(), value);
             }
             catch { }
         }
@@ -389,7 +389,7 @@ namespace Nordazo.AktywacjaAplikacji.Registry
                 byte[] returnValue = null;
                 try
                 {
-                    var value = Odczytaj(RegistryKeys.RodzajKonta);
+                    var value = ReadValue(RegistryKeys.RodzajKonta);
 
                     if (value != null)
                         returnValue = (byte[])value;
@@ -404,7 +404,7 @@ namespace Nordazo.AktywacjaAplikacji.Registry
             {
                 try
                 {
-                    this.Zapisz(RegistryKeys.RodzajKonta, value);
+                    this.WriteValue(RegistryKeys.RodzajKonta, value);
                 }
                 catch { }
             }
@@ -420,7 +420,7 @@ namespace Nordazo.AktywacjaAplikacji.Registry
             int returnValue = 0;
             try
             {
-                var value = Odczytaj(RegistryKeys.AccountTypeName());
+                var value = ReadValue(RegistryKeys.AccountTypeName());
 
                 if (value != null)
                 {
@@ -455,7 +455,7 @@ namespace Nordazo.AktywacjaAplikacji.Registry
                 // different cultures is not guarded.
                 byte[] valueToSave = bezpieczenstwo.Szyfruj(System.Text.Encoding.UTF8.GetBytes(value.ToString()), System.Security.Cryptography.DataProtectionScope.LocalMachine);
 
-                this.Zapisz(RegistryKeys.AccountTypeName(), valueToSave);
+                this.WriteValue(RegistryKeys.AccountTypeName(), valueToSave);
             }
             catch { }
         }
@@ -466,7 +466,7 @@ namespace Nordazo.AktywacjaAplikacji.Registry
                 int returnValue = 0;
                 try
                 {
-                    var value = Odczytaj(RegistryKeys.AccountTypePath());
+                    var value = ReadValue(RegistryKeys.AccountTypePath());
 
                     if (value != null)
                     {
@@ -495,7 +495,7 @@ namespace Nordazo.AktywacjaAplikacji.Registry
                     Bezpieczenstwo.Bezpieczenstwo bezpieczenstwo = new Bezpieczenstwo.Bezpieczenstwo();
                     byte[] valueToSave = (byte[])bezpieczenstwo.Szyfruj(System.Text.Encoding.UTF8.GetBytes(value.ToString()), System.Security.Cryptography.DataProtectionScope.LocalMachine);
 
-                    this.Zapisz(RegistryKeys.AccountTypePath(), valueToSave);
+                    this.WriteValue(RegistryKeys.AccountTypePath(), valueToSave);
                 }
                 catch { }
             }
@@ -507,7 +507,7 @@ namespace Nordazo.AktywacjaAplikacji.Registry
                 int returnValue = 0;
                 try
                 {
-                    var value = Odczytaj(RegistryKeys.AktywacjaLiczbaDniDoKonca);
+                    var value = ReadValue(RegistryKeys.AktywacjaLiczbaDniDoKonca);
                     if (value != null)
                     {
                         if (string.IsNullOrEmpty(value.ToString()))
@@ -529,7 +529,7 @@ namespace Nordazo.AktywacjaAplikacji.Registry
             {
                 try
                 {
-                    this.Zapisz(RegistryKeys.AktywacjaLiczbaDniDoKonca, value);
+                    this.WriteValue(RegistryKeys.AktywacjaLiczbaDniDoKonca, value);
                 }
                 catch { }
             }
@@ -545,7 +545,7 @@ namespace Nordazo.AktywacjaAplikacji.Registry
                 bool returnValue = false;
                 try
                 {
-                    var valueAktywacja = Odczytaj(RegistryKeys.InstallPath());
+                    var valueAktywacja = ReadValue(RegistryKeys.InstallPath());
 
                     if (valueAktywacja != null)
                     {
@@ -574,7 +574,7 @@ namespace Nordazo.AktywacjaAplikacji.Registry
                     Bezpieczenstwo.Bezpieczenstwo bezpieczenstwo = new Bezpieczenstwo.Bezpieczenstwo();
                     byte[] valueToSave = bezpieczenstwo.Szyfruj(System.Text.Encoding.UTF8.GetBytes(value.ToString()), System.Security.Cryptography.DataProtectionScope.LocalMachine);
 
-                    this.Zapisz(RegistryKeys.InstallPath(), valueToSave);
+                    this.WriteValue(RegistryKeys.InstallPath(), valueToSave);
                 }
                 catch { }
             }
@@ -588,7 +588,7 @@ namespace Nordazo.AktywacjaAplikacji.Registry
 
                 try
                 {
-                    var value = Odczytaj(RegistryKeys.ActivationKeyName());
+                    var value = ReadValue(RegistryKeys.ActivationKeyName());
                     if (value != null)
                         if (!string.IsNullOrEmpty(value.ToString()))
                         {
@@ -615,7 +615,7 @@ namespace Nordazo.AktywacjaAplikacji.Registry
                 {
                     // Stored as the decimal text of the underlying int, which is the form the
                     // getter parses back.
-                    this.Zapisz(RegistryKeys.ActivationKeyName(), ((int)value).ToString());
+                    this.WriteValue(RegistryKeys.ActivationKeyName(), ((int)value).ToString());
                 }
                 catch { }
             }
@@ -625,7 +625,7 @@ namespace Nordazo.AktywacjaAplikacji.Registry
             int returnValue = 0;
             try
             {
-                var value = Odczytaj(RegistryKeys.LicenseActivationName());
+                var value = ReadValue(RegistryKeys.LicenseActivationName());
                 if (value != null)
                 {
                     if (!string.IsNullOrEmpty(value.ToString()))
@@ -653,7 +653,7 @@ namespace Nordazo.AktywacjaAplikacji.Registry
                 Bezpieczenstwo.Bezpieczenstwo bezpieczenstwo = new Bezpieczenstwo.Bezpieczenstwo();
                 byte[] valueToSave = (byte[])bezpieczenstwo.Szyfruj(System.Text.Encoding.UTF8.GetBytes(value.ToString()), System.Security.Cryptography.DataProtectionScope.LocalMachine);
 
-                this.Zapisz(RegistryKeys.LicenseActivationName(), valueToSave);
+                this.WriteValue(RegistryKeys.LicenseActivationName(), valueToSave);
             }
             catch { }
         }
@@ -666,7 +666,7 @@ namespace Nordazo.AktywacjaAplikacji.Registry
             string returnValue = string.Empty;
             try
             {
-                var value = Odczytaj(RegistryKeys.LicenseSerialPath());
+                var value = ReadValue(RegistryKeys.LicenseSerialPath());
                 if (value != null)
                 {
                     if (!string.IsNullOrEmpty(value.ToString()))
@@ -695,7 +695,7 @@ namespace Nordazo.AktywacjaAplikacji.Registry
                 // stays.
                 byte[] valueToSave = (byte[])bezpieczenstwo.Szyfruj(System.Text.Encoding.UTF8.GetBytes(value), System.Security.Cryptography.DataProtectionScope.LocalMachine);
 
-                this.Zapisz(RegistryKeys.LicenseSerialPath(), valueToSave); 
+                this.WriteValue(RegistryKeys.LicenseSerialPath(), valueToSave); 
             }
             catch {}
         }
@@ -708,7 +708,7 @@ namespace Nordazo.AktywacjaAplikacji.Registry
                 bool returnValue = true;
                 try
                 {
-                    var value = Odczytaj(RegistryKeys.UserKeyPath());
+                    var value = ReadValue(RegistryKeys.UserKeyPath());
 
                     if (value != null)
                     {
@@ -738,7 +738,7 @@ namespace Nordazo.AktywacjaAplikacji.Registry
                 {
                     // Same 1/0 encoding as the expired-licence flag, read back through
                     // int.TryParse.
-                    this.Zapisz(RegistryKeys.UserKeyPath(), value == true ? (int)1 : (int)0);
+                    this.WriteValue(RegistryKeys.UserKeyPath(), value == true ? (int)1 : (int)0);
                 }
                 catch { }
             }
@@ -752,7 +752,7 @@ namespace Nordazo.AktywacjaAplikacji.Registry
             bool returnValue = false;
             try
             {
-                var valueAktywacja = Odczytaj(RegistryKeys.ProtectedFlagPath());
+                var valueAktywacja = ReadValue(RegistryKeys.ProductKeyPath());
 
                 if (valueAktywacja != null)
                 {
@@ -781,7 +781,7 @@ namespace Nordazo.AktywacjaAplikacji.Registry
                 Bezpieczenstwo.Bezpieczenstwo bezpieczenstwo = new Bezpieczenstwo.Bezpieczenstwo();
                 byte[] valueToSave = (byte[])bezpieczenstwo.Szyfruj(System.Text.Encoding.UTF8.GetBytes(value.ToString()), System.Security.Cryptography.DataProtectionScope.LocalMachine);
 
-                this.Zapisz(RegistryKeys.ProtectedFlagPath(), valueToSave);
+                this.WriteValue(RegistryKeys.ProductKeyPath(), valueToSave);
             }
             catch { }
         }
@@ -791,7 +791,7 @@ namespace Nordazo.AktywacjaAplikacji.Registry
 
             try
             {
-                var valueAktywacja = Odczytaj(RegistryKeys.TrialPath());
+                var valueAktywacja = ReadValue(RegistryKeys.TrialPath());
 
                 if (valueAktywacja != null)
                 {
@@ -820,7 +820,7 @@ namespace Nordazo.AktywacjaAplikacji.Registry
                 Bezpieczenstwo.Bezpieczenstwo bezpieczenstwo = new Bezpieczenstwo.Bezpieczenstwo();
                 byte[] valueToSave = (byte[])bezpieczenstwo.Szyfruj(System.Text.Encoding.UTF8.GetBytes(value.ToString()), System.Security.Cryptography.DataProtectionScope.LocalMachine);
 
-                this.Zapisz(RegistryKeys.TrialPath(), valueToSave);
+                this.WriteValue(RegistryKeys.TrialPath(), valueToSave);
             }
             catch { }
         }
@@ -830,7 +830,7 @@ namespace Nordazo.AktywacjaAplikacji.Registry
 
             try
             {
-                var valueAktywacja = Odczytaj(RegistryKeys.TrialName());
+                var valueAktywacja = ReadValue(RegistryKeys.TrialName());
 
                 if (valueAktywacja != null)
                 {
@@ -859,7 +859,7 @@ namespace Nordazo.AktywacjaAplikacji.Registry
                 Bezpieczenstwo.Bezpieczenstwo bezpieczenstwo = new Bezpieczenstwo.Bezpieczenstwo();
                 byte[] valueToSave = bezpieczenstwo.Szyfruj(System.Text.Encoding.UTF8.GetBytes(value.ToString()), System.Security.Cryptography.DataProtectionScope.LocalMachine);
 
-                this.Zapisz(RegistryKeys.TrialName(), valueToSave);
+                this.WriteValue(RegistryKeys.TrialName(), valueToSave);
             }
             catch { }
         }
@@ -871,7 +871,7 @@ namespace Nordazo.AktywacjaAplikacji.Registry
 
                 try
                 {
-                    var valueAktywacja = Odczytaj(RegistryKeys.AccountTypeKeyPath());
+                    var valueAktywacja = ReadValue(RegistryKeys.AccountTypeKeyPath());
 
                     if (valueAktywacja != null)
                     {
@@ -900,7 +900,7 @@ namespace Nordazo.AktywacjaAplikacji.Registry
                     Bezpieczenstwo.Bezpieczenstwo bezpieczenstwo = new Bezpieczenstwo.Bezpieczenstwo();
                     byte[] valueToSave = bezpieczenstwo.Szyfruj(System.Text.Encoding.UTF8.GetBytes(value.ToString()), System.Security.Cryptography.DataProtectionScope.LocalMachine);
 
-                    this.Zapisz(RegistryKeys.AccountTypeKeyPath(), valueToSave);
+                    this.WriteValue(RegistryKeys.AccountTypeKeyPath(), valueToSave);
                 }
                 catch { }
             }
@@ -919,7 +919,7 @@ namespace Nordazo.AktywacjaAplikacji.Registry
             if (this.SciezkaIstnieje(lokalizacja))
             {
                 // Opened writable, as DeleteValue and DeleteSubKeyTree need write access.
-                rootKey = lokalizacja.KluczGlowny.OpenSubKey(lokalizacja.Sciezka, true);
+                rootKey = lokalizacja.KluczGlowny.OpenSubKey(lokalizacja.SubPath, true);
                 if (rootKey != null)
                 {
                     if (rootKey.ValueCount > 0)
