@@ -17,7 +17,6 @@ namespace Nordazo.AktywacjaAplikacji
     using StatusOperacji;
     using Nordazo.WindowsRegistryHandler;
     using ExceptionExtensionProject;
-    using WzoryDrukowMechanizmy;
     using Bezpieczenstwo;
     using CyvoLin;
     using Nordazo.InternetConnection;

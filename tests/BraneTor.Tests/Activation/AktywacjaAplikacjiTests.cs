@@ -1,0 +1,187 @@
+using System;
+using System.Collections.Generic;
+using System.Security.Cryptography;
+using System.Text;
+using System.Threading;
+using System.Windows.Threading;
+using System.Xml;
+using Microsoft.Win32;
+using Nordazo.AktywacjaAplikacji;
+using Nordazo.AktywacjaAplikacji.AktywacjaWebService;
+using Nordazo.AktywacjaAplikacji.Enums;
+using Nordazo.AktywacjaAplikacji.Registry;
+using Xunit;
+
+namespace BraneTor.Tests.Activation
+{
+    /// <summary>
+    /// The activation as 006 drives it, against the refusing stand-in of the activation service.
+    /// The activation data live in HKLM\SOFTWARE\Nordazo\Update (Mono's file-backed registry): each
+    /// test starts from that key empty, as the installer leaves it, and puts back what was there.
+    /// </summary>
+    public class AktywacjaAplikacjiTests : IDisposable
+    {
+        private const string Sciezka = @"SOFTWARE\Nordazo\Update";
+        private const int IdAplikacji = 1;
+        private static readonly ActivationServiceStub.ActivationServiceStub Usluga = UruchomUsluge();
+        private readonly Dictionary<string, Tuple<object, RegistryValueKind>> kopia = new Dictionary<string, Tuple<object, RegistryValueKind>>();
+        private readonly bool byloNordazo = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Nordazo") != null;
+
+        public AktywacjaAplikacjiTests()
+        {
+            using (var klucz = Registry.LocalMachine.OpenSubKey(Sciezka))
+                if (klucz != null)
+                    foreach (var nazwa in klucz.GetValueNames())
+                        kopia[nazwa] = Tuple.Create(klucz.GetValue(nazwa), klucz.GetValueKind(nazwa));
+            Registry.LocalMachine.DeleteSubKeyTree(Sciezka, false);
+            Registry.LocalMachine.CreateSubKey(Sciezka).Close();
+        }
+
+        public void Dispose()
+        {
+            Registry.LocalMachine.DeleteSubKeyTree(byloNordazo ? Sciezka : @"SOFTWARE\Nordazo", false);
+            if (kopia.Count == 0)
+                return;
+            using (var klucz = Registry.LocalMachine.CreateSubKey(Sciezka))
+                foreach (var wartosc in kopia)
+                    klucz.SetValue(wartosc.Key, wartosc.Value.Item1, wartosc.Value.Item2);
+        }
+
+        private static ActivationServiceStub.ActivationServiceStub UruchomUsluge()
+        {
+            var usluga = new ActivationServiceStub.ActivationServiceStub();
+            Nordazo.AktywacjaAplikacji.Properties.Settings.Default["AppRegAddress"] = usluga.Address;
+            return usluga;
+        }
+
+        private static int LiczbaWartosci()
+        {
+            using (var klucz = Registry.LocalMachine.OpenSubKey(Sciezka))
+                return klucz == null ? 0 : klucz.ValueCount;
+        }
+
+        [Fact]
+        public void FreshMachineReadsAsNotActivated()
+        {
+            var aktywacja = new AktywacjaAplikacji(IdAplikacji);
+
+            var info = aktywacja.OdczytajAktywacjaInfo(true);
+
+            Assert.Equal(StanAktywacji.NIEAKTYWNA, info.StanAktywacji);
+            Assert.False(info.AplikacjaJestKomercyjnaAktywna);
+            Assert.False(info.AplikacjaJestNiekomercyjnaAktywna);
+            Assert.False(aktywacja.RejestrKatalogAktwacjiIstniejeNiepusty());
+        }
+
+        [Fact]
+        public void CommercialActivationIsRefusedAndLeavesNothingActive()
+        {
+            var aktywacja = new AktywacjaAplikacji(IdAplikacji);
+            var dane = new AktywacjaAplikacjiInfo { Imie = "Jan", Nazwisko = "Kowalski", Email = "jan@firma.example", Uzytkownik = "jan", Haslo = "haslo" };
+
+            var status = aktywacja.Aktywuj(RodzajAktywacji.KOMERCYJNA, dane, out bool powodzenie, 7);
+
+            Assert.False(powodzenie);
+            Assert.False(status.Success);
+            Assert.Contains("Odmowa aktywacji: klucz " + dane.Klucz, status.Message);
+            Assert.Contains("AplikacjaAktywacja", Usluga.Requests);
+            Assert.Equal(0, LiczbaWartosci());
+            Assert.False(aktywacja.OdczytajAktywacjaInfo(true).AplikacjaJestKomercyjnaAktywna);
+        }
+
+        [Fact]
+        public void NonCommercialRegistrationIsRefusedAndLeavesNothingActive()
+        {
+            var aktywacja = new AktywacjaAplikacji(IdAplikacji);
+            var dane = new AktywacjaAplikacjiInfo { Email = string.Empty, Imie = string.Empty, Nazwisko = string.Empty };
+
+            var status = aktywacja.Aktywuj(RodzajAktywacji.DARMOWA, dane, out bool powodzenie);
+
+            Assert.False(powodzenie);
+            Assert.False(status.Success);
+            Assert.Contains("Odmowa rejestracji", status.Message);
+            Assert.Contains("AplikacjaRejestracja", Usluga.Requests);
+            Assert.Equal(0, LiczbaWartosci());
+            Assert.False(aktywacja.OdczytajAktywacjaInfo(true).AplikacjaJestNiekomercyjnaAktywna);
+        }
+
+        [Fact]
+        public void OnlineCheckReportsRefusalToItsWatcher()
+        {
+            var obserwator = new Obserwator();
+
+            new AktywacjaAplikacji(IdAplikacji).SprawdzPrawidlowoscAktywacjiOnLine(obserwator);
+
+            Assert.True(obserwator.Zakonczono.Wait(TimeSpan.FromSeconds(60)));
+            Assert.True(obserwator.NaWatkuObserwatora);
+            Assert.False(obserwator.Wynik.Status);
+            Assert.Contains("nie jest aktywna", obserwator.Wynik.TrescKomunikatu);
+        }
+
+        [Fact]
+        public void ReleasingLicenceNeverActivatedIsHandled()
+        {
+            var aktywacja = new AktywacjaAplikacji(IdAplikacji);
+
+            Assert.True(aktywacja.DeaktywacjaAplikacji(true));
+
+            Assert.Contains("AplikacjaDeaktywacja", Usluga.Requests);
+            Assert.Equal(0, LiczbaWartosci());
+            Assert.Equal(StanAktywacji.NIEAKTYWNA, aktywacja.OdczytajAktywacjaInfo(true).StanAktywacji);
+        }
+
+        [Fact]
+        public void ClockSetBackBeforeLastCheckIsCaught()
+        {
+            var dane = new AktywacjaAplikacjiInfo
+            {
+                RodzajAktywacjiInt = 2, Imie = "Jan", Nazwisko = "Kowalski", Firma = "Firma", Email = "jan@firma.example",
+                DataOd = DateTime.Today.AddDays(-10), DataDo = DateTime.Today.AddDays(30), Klucz = "klucz", IdUser = 5,
+            };
+            var rejestr = new ObslugaRejestruAktywacja();
+            rejestr.SetFirstNameValue(dane.Imie);
+            rejestr.SetAlternateKeyValue(dane.Nazwisko);
+            rejestr.SetPlainText(dane.Firma);
+            rejestr.AktywacjaEmail = dane.Email;
+            rejestr.SetStoredDateTime(dane.DataOd);
+            rejestr.SetSerializedDateTime(dane.DataDo);
+            rejestr.SetActivationKey(dane.Klucz);
+            rejestr.SetEncryptedIntValue(dane.IdUser);
+            rejestr.RodzajAktywacji = RodzajAktywacji.KOMERCYJNA;
+            rejestr.SetBinaryToken(Bezpieczenstwo.Bezpieczenstwo.PoliczHash(dane.BuildLicenseString()));
+            var ostatnieSprawdzenie = XmlConvert.ToString(DateTime.Now.AddDays(2), XmlDateTimeSerializationMode.RoundtripKind);
+            rejestr.SetBinaryPayload(new Bezpieczenstwo.Bezpieczenstwo().Szyfruj(Encoding.UTF8.GetBytes(ostatnieSprawdzenie), DataProtectionScope.LocalMachine));
+
+            var info = new AktywacjaAplikacji(IdAplikacji).OdczytajAktywacjaInfo(true);
+
+            Assert.True(info.DataSprawdzeniaJestWczesniejszaNizZapisanaWRejestrze);
+            Assert.Equal(StanAktywacji.NIEAKTYWNA, info.StanAktywacji);
+            Assert.False(info.AplikacjaJestKomercyjnaAktywna);
+        }
+
+        private sealed class Obserwator : IActivationProcessWatcher
+        {
+            public Obserwator()
+            {
+                var gotowy = new ManualResetEventSlim();
+                new Thread(() => { Dispatcher = Dispatcher.CurrentDispatcher; gotowy.Set(); Dispatcher.Run(); }) { IsBackground = true }.Start();
+                gotowy.Wait();
+            }
+
+            public Dispatcher Dispatcher { get; private set; }
+
+            public ManualResetEventSlim Zakonczono { get; } = new ManualResetEventSlim();
+
+            public KomunikatAktywacja Wynik { get; private set; }
+
+            public bool NaWatkuObserwatora { get; private set; }
+
+            public void OnCheckActivationFinished(KomunikatAktywacja status)
+            {
+                Wynik = status;
+                NaWatkuObserwatora = Dispatcher.CheckAccess();
+                Zakonczono.Set();
+            }
+        }
+    }
+}
