@@ -84,5 +84,9 @@ Blokada obowiązuje do ";
         public static string BladAktywacjaWeryfikacjaNieprawidlowaLicencja => string.Concat("Numer licencji nie znajdował się w systemie: ",
                                                                                   Environment.NewLine, "Podane wartości: ", Environment.NewLine,"Numer licencji - " +
                                                                                   "oraz zadany do weryfikacji Numer seryjny licencji/Numer awaryjny zależnie od wprowadzonego");
+        public static string BladAktywacji => "Weryfikacja licencji na serwerze aktywacji zakończyła się odmową. ";
+        public static string BladAktywacjiKontaktProducent => "Aplikacja zostanie zamknięta. W razie pytań prosimy o kontakt z pomocą techniczną - NORDAZO. ";
+        public static string KomercyjnaAplikacjaZarejestrowana => "Aplikacja jest już zarejestrowana. Okno aktywacji nie może zostać otwarte.";
+        public static string WymaganaLicencjaDoUruchomieniaFunkcjonalnosci => "Ta funkcja jest dostępna wyłącznie w aktywnej wersji komercyjnej aplikacji.";
     }
 }
