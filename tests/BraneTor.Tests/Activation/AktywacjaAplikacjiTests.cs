@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Security.Cryptography;
 using System.Text;
 using System.Threading;
@@ -16,8 +17,9 @@ namespace BraneTor.Tests.Activation
 {
     /// <summary>
     /// The activation as 006 drives it, against the refusing stand-in of the activation service.
-    /// The activation data live in HKLM\SOFTWARE\Nordazo\Update (Mono's file-backed registry): each
-    /// test starts from that key empty, as the installer leaves it, and puts back what was there.
+    /// The activation data live in HKLM\SOFTWARE\Nordazo\Update: under Mono the test process gets a
+    /// file-backed machine registry of its own (MONO_REGISTRY_PATH, set before HKLM is first read);
+    /// each test starts from that key empty, as the installer leaves it, and puts back what was there.
     /// </summary>
     public class AktywacjaAplikacjiTests : IDisposable
     {
@@ -26,6 +28,11 @@ namespace BraneTor.Tests.Activation
         private static readonly ActivationServiceStub.ActivationServiceStub Usluga = UruchomUsluge();
         private readonly Dictionary<string, Tuple<object, RegistryValueKind>> kopia = new Dictionary<string, Tuple<object, RegistryValueKind>>();
         private readonly bool byloNordazo = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Nordazo") != null;
+
+        static AktywacjaAplikacjiTests()
+        {
+            // Explicit, so that the stand-in and the registry path are set up before the first test.
+        }
 
         public AktywacjaAplikacjiTests()
         {
@@ -49,6 +56,16 @@ namespace BraneTor.Tests.Activation
 
         private static ActivationServiceStub.ActivationServiceStub UruchomUsluge()
         {
+            if (Environment.GetEnvironmentVariable("MONO_REGISTRY_PATH") == null)
+            {
+                // Mono writes the registry out again at exit, so earlier runs' folders go here.
+                foreach (var stary in Directory.GetDirectories(Path.GetTempPath(), "BraneTorTests_registry_*"))
+                    if (Directory.GetLastWriteTimeUtc(stary) < DateTime.UtcNow.AddHours(-1))
+                        Directory.Delete(stary, true);
+                Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(Path.GetTempPath(), "BraneTorTests_registry_" + Guid.NewGuid().ToString("N")));
+            }
+
+
             var usluga = new ActivationServiceStub.ActivationServiceStub();
             Nordazo.AktywacjaAplikacji.Properties.Settings.Default["AppRegAddress"] = usluga.Address;
             return usluga;
