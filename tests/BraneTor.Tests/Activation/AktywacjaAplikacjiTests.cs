@@ -60,8 +60,15 @@ namespace BraneTor.Tests.Activation
             {
                 // Mono writes the registry out again at exit, so earlier runs' folders go here.
                 foreach (var stary in Directory.GetDirectories(Path.GetTempPath(), "BraneTorTests_registry_*"))
-                    if (Directory.GetLastWriteTimeUtc(stary) < DateTime.UtcNow.AddHours(-1))
-                        Directory.Delete(stary, true);
+                    try
+                    {
+                        if (Directory.GetLastWriteTimeUtc(stary) < DateTime.UtcNow.AddHours(-1))
+                            Directory.Delete(stary, true);
+                    }
+                    catch (IOException)
+                    {
+                        // Swept at the same time by another run.
+                    }
                 Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(Path.GetTempPath(), "BraneTorTests_registry_" + Guid.NewGuid().ToString("N")));
             }
 
