@@ -1,6 +1,6 @@
 using System;
 using System.Linq;
-using RestSharp.Serializers;
+using RestSharp.Serialization.Json;
 using ElectronicFinancialStatements.KasApi.ApiFiles.ExceptionResponse;
 
 namespace ElectronicFinancialStatements.KasApi.ApiFiles

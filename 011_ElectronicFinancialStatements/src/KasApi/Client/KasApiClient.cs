@@ -5,7 +5,7 @@ using ElectronicFinancialStatements.KasApi.ApiFiles.InitResponse;
 using ElectronicFinancialStatements.KasApi.ApiFiles.StatusResponse;
 using ElectronicFinancialStatements.KasApi.Configuration;
 using RestSharp;
-using RestSharp.Deserializers;
+using RestSharp.Serialization.Json;
 using System;
 using System.IO;
 using System.Net;
