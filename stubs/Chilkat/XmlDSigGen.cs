@@ -42,7 +42,7 @@ namespace Chilkat
         public string SigValueId { get; set; } = string.Empty;
         public string SignedInfoCanonAlg { get; set; } = "C14N";
         public string SignedInfoDigestMethod { get; set; } = "sha256";
-        /// <summary>Comma-separated; "IndentedSignature" indents the signature, other values are accepted and ignored.</summary>
+        /// <summary>Comma-separated; "IndentedSignature" indents the signature, "CompactSignedXml" signs the XML without whitespace between elements, other values are accepted and ignored.</summary>
         public string Behaviors { get; set; } = string.Empty;
         /// <summary>Kept for the caller; KeyInfo always carries the X509 certificate.</summary>
         public string KeyInfoType { get; set; } = "X509Data";
@@ -104,7 +104,9 @@ namespace Chilkat
         {
             try
             {
-                XmlDocument document = new XmlDocument { PreserveWhitespace = true, XmlResolver = null };
+                // "CompactSignedXml" signs (and leaves) the XML without the whitespace between elements.
+                bool compact = (Behaviors ?? string.Empty).Split(',').Any(b => b.Trim() == "CompactSignedXml");
+                XmlDocument document = new XmlDocument { PreserveWhitespace = !compact, XmlResolver = null };
                 document.LoadXml(sb.Text.ToString());
                 Sign(document);
                 sb.Text.Clear().Append(document.OuterXml);
