@@ -41,6 +41,38 @@ namespace ElectronicFinancialStatements.Signing
         public Status UnlockStatus { get; private set; }
 
         #endregion
+        #region Constructors
+
+        /// <summary>
+        /// A signer for reading, checking, attaching and removing signatures: XML-DSig in the "ds"
+        /// prefix, inclusive C14N and SHA-256. The Chilkat unlock code is not set here.
+        /// </summary>
+        public SignerXadesEnveloped()
+        {
+            _canonicalizationMethod = "C14N";
+            _nsDsigId = "ds";
+            _signatureNamespaceUri = "http://www.w3.org/2000/09/xmldsig#";
+            _signatureStartMarker = "<" + _nsDsigId + ":Signature ";
+            _signatureEndMarker = "</" + _nsDsigId + ":Signature>";
+            _signatureXPath = "//" + _nsDsigId + ":Signature";
+            _digestMethod = "sha256";
+            _certificateDigestMethod = "sha256";
+            _signaturesManager = new XmlSignaturesManager();
+        }
+
+        /// <summary>
+        /// A signer of the document at targetDocumentPath with the certificate's key; the signed
+        /// document is written to tempPath.
+        /// </summary>
+        public SignerXadesEnveloped(X509Certificate2 certificate, string targetDocumentPath, string tempPath, bool saveWithoutFormatting) : this()
+        {
+            _certificate = certificate;
+            _targetDocumentPath = targetDocumentPath;
+            _tempPath = tempPath;
+            _saveWithoutFormatting = saveWithoutFormatting;
+        }
+
+        #endregion
 
         /// <summary>
         /// Chilkat must be unlocked before any signing call, so initialization runs first, and a
@@ -188,7 +220,7 @@ namespace ElectronicFinancialStatements.Signing
             {
                 xmlDoc = new XmlDocument { PreserveWhitespace = true, XmlResolver = null };
                 xmlDoc.Load(xmlPath);
-                sufix = "_RMPMXLJJPVRVP" + xmlDoc.DocumentElement.Name;
+                sufix = "</" + xmlDoc.DocumentElement.Name;
             }
             catch (Exception ex)
             {
@@ -630,7 +662,7 @@ namespace ElectronicFinancialStatements.Signing
                 xml.AddAttribute("Id", "Xades5Xml");
                 xml.AddAttribute("ID_ATTRIBUTE_NAME", qualifyingPropertiesId);
                 xml.AddAttribute("TARGET_ATTRIBUTE_NAME", "#" + signatureId);
-                xml.UpdateAttrAt("SecondXmlWithPath", true, "ID_ATTRIBUTE_NAME", signedPropertiesId);
+                xml.UpdateAttrAt("SecondXmlWithPath", true, "Id", signedPropertiesId);
                 xml.UpdateChildContent("SigningTime", "2013-03-14T10:37:32Z");
                 xml.UpdateAttrAt("SigningCertificate", true, "signingCertificate", _certificateDigestMethod);
                 xml.UpdateChildContent("SigningTimeSecond", "2013-03-14T10:37:32Z");
@@ -657,7 +689,7 @@ namespace ElectronicFinancialStatements.Signing
                 // indented, and the X509Data child order is kept as given.
                 if (_saveWithoutFormatting)
                 {
-                    signatureGenerator.Behaviors = "COMPACT_SIGNATURE_BEHAVIORS";
+                    signatureGenerator.Behaviors = "CompactSignedXml";
                 }
                 else
                 {
