@@ -2,14 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using BazaKontrahentowProject.Interfaces;
-using BazaKontrahentowProject.Teksty;
 using ExceptionExtensionProject;
 using KonfiguracjaUzytkownikaProjekt.Entities;
 using KonfiguracjaUzytkownikaProjekt.Enums;
 using NHibernate;
 using NHibernate.Criterion;
 using NHibernate.Linq;
-using WPFMessages;
 
 namespace BazaKontrahentowProject.Entities.Helpers
 {
@@ -48,7 +46,7 @@ namespace BazaKontrahentowProject.Entities.Helpers
             {
                 // Errors are shown on the main window and swallowed; callers only see the false
                 // result, never the exception.
-                Error.Show("Błąd podczas zapisu informacji w bazie danych", ex.Message, System.Windows.Application.Current.MainWindow);
+                ErrorWindow.Show("Błąd podczas zapisu informacji w bazie danych", ex.Message);
                 maSukces = false;
             }
 
@@ -95,7 +93,7 @@ namespace BazaKontrahentowProject.Entities.Helpers
             catch (Exception ex)
             {
                 status.Success = false;
-                status.Message = Bledy.Faktura.ErrorCheckingIfExist;
+                status.Message = Teksty.Bledy.Faktura.ErrorCheckingIfExist;
                 status.Details = ex.ErrorInfo();
             }
 
@@ -189,7 +187,7 @@ namespace BazaKontrahentowProject.Entities.Helpers
             catch (Exception ex)
             {
                 status.Success = false;
-                status.Message = Bledy.Faktura.ErrorCheckingIfExist;
+                status.Message = Teksty.Bledy.Faktura.ErrorCheckingIfExist;
                 status.Details = ex.ErrorInfo();
             }
 
@@ -213,7 +211,7 @@ namespace BazaKontrahentowProject.Entities.Helpers
                 {
                     switch (fakturaFiltr.DataRodzajFiltra)
                     {
-                        case DataRodzajFiltra.Zakres:
+                        case DataRodzajFiltra.POMIEDZY:
                         {
                             // Only the range case uses Criteria; the other cases return LINQ
                             // queries that run when enumerated, so the session must still be open
@@ -247,12 +245,12 @@ namespace BazaKontrahentowProject.Entities.Helpers
                             return criteria.List<Faktura>();
                         }
 
-                        case DataRodzajFiltra.Dzien:
+                        case DataRodzajFiltra.ROWNA_SIE:
                             // Only the day of DateStart is compared; DateEnd is ignored here, and
                             // DateStart must have a value.
                             return session.Query<Faktura>().Where(faktura => faktura.DataWystawienia.Value.Date == fakturaFiltr.DateStart.Value.Date);
 
-                        case DataRodzajFiltra.Miesiac:
+                        case DataRodzajFiltra.OBECNY_MIESIAC:
                             // DateTime.Now is read each time the query is built, so the current
                             // month depends on when the query is created, not on the filter.
                             return session.Query<Faktura>().Where(faktura => faktura.DataWystawienia.Value.Date.Year == DateTime.Now.Year && faktura.DataWystawienia.Value.Date.Month == DateTime.Now.Month);
@@ -260,14 +258,14 @@ namespace BazaKontrahentowProject.Entities.Helpers
                         // Previous calendar month; for example on 2019-03-15 the range is
                         // 2019-02-01 00:00 through 2019-02-28 23:59:59.9999999. AddMonths on the
                         // first day keeps January working, giving December of the previous year.
-                        case DataRodzajFiltra.Poprzedni:
+                        case DataRodzajFiltra.POPRZEDNI_MIESIAC:
                             var now = DateTime.Today;
                             var firstDayOfCurrentMonth = now.AddDays(-(DateTime.Today.Day - 1));
                             var lastDayOfLastMonth = firstDayOfCurrentMonth.AddTicks(-1);
                             var firstDayOfLastMonth = firstDayOfCurrentMonth.AddMonths(-1);
                             return session.Query<Faktura>().Where(faktura => faktura.DataWystawienia.Value.Date >= firstDayOfLastMonth && faktura.DataWystawienia <= lastDayOfLastMonth);
 
-                        case DataRodzajFiltra.Rok:
+                        case DataRodzajFiltra.OBECNY_ROK:
                             return session.Query<Faktura>().Where(faktura => faktura.DataWystawienia.Value.Date.Year == DateTime.Now.Year);
                     }
                 }
@@ -303,23 +301,23 @@ namespace BazaKontrahentowProject.Entities.Helpers
 
                         if (f != null)
                         {
-                            // The object passed in is deleted, not the copy loaded as f; the
-                            // lookup only decides whether the delete goes ahead.
-                            session.Delete(faktura);
+                            // The copy loaded in this session is deleted; the object passed in
+                            // (possibly a proxy) is not part of this session.
+                            session.Delete(f);
                             transaction.Commit();
                             maSukces = true;
                         }
                         else
                         {
                             maSukces = false;
-                            Error.Show("Błąd. Usuwanie faktury zosało zokończone niepowodzeniem ", Texts.Dokument.ErrorEmptyDocument, System.Windows.Application.Current.MainWindow);
+                            ErrorWindow.Show("Błąd. Usuwanie faktury zosało zokończone niepowodzeniem ", Texts.Dokument.ErrorEmptyDocument);
                         }
                     }
                 }
             }
             catch (Exception ex)
             {
-                Error.Show("Błąd podczas usuwania informacji z bazy danych", ex.Message, System.Windows.Application.Current.MainWindow);
+                ErrorWindow.Show("Błąd podczas usuwania informacji z bazy danych", ex.Message);
                 maSukces = false;
             }
 
