@@ -1,5 +1,3 @@
-using BazaKontrahentowProject.WebServiceSchemaConnector;
-using DostawcaDrukowProject.Entities;
 using System;
 
 namespace DostawcaDrukowProject.Interfaces
