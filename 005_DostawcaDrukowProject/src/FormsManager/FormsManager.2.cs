@@ -66,11 +66,11 @@ namespace DostawcaDrukowProject.FormsManager
 
                     // The calculations assembly has to be generated into this folder before
                     // CreateCalculationsObject, which is given the same folder.
-                    new CalculationsAssemblyCreator(destinationForm, destinationDirectoryPath, RodzajDeklaracji.Zwykla).Generuj();
+                    new CalculationsAssemblyCreator(destinationForm, destinationDirectoryPath, RodzajDeklaracji.Zwykla, null, 0).Generuj();
 
                     StatusOperacji.Status destinationFormDataOperationStatus;
 
-                    var destinationFormCalculations = CalculationsObjectCreator.CreateCalculationsObject(destinationForm, formsProvider, destinationDirectoryPath, licenseIsCommercial, euUCzR5uO5, out destinationFormDataOperationStatus);
+                    var destinationFormCalculations = CalculationsObjectCreator.CreateCalculationsObject(destinationForm, formsProvider, destinationDirectoryPath, licenseIsCommercial, applicationInfo, out destinationFormDataOperationStatus);
 
                     if (!destinationFormDataOperationStatus.Success)
                     {
@@ -243,7 +243,7 @@ namespace DostawcaDrukowProject.FormsManager
                             status.Success = false;
                             status.Message = FormsManagerTexts.Error_AttachingPackageFile;
                         }
-                        else if (!MinAppVersionHelper.MinAppVersionCheck<Package>(Path.Combine(randomDestinationDirectory, WzoryDrukowUstawienia.Ustawienia.PackageConfigFile), euUCzR5uO5.ObecnaWersjaAplikacji, euUCzR5uO5.AppId))
+                        else if (!MinAppVersionHelper.MinAppVersionCheck<Package>(Path.Combine(randomDestinationDirectory, WzoryDrukowUstawienia.Ustawienia.PackageConfigFile), applicationInfo.AppVersion, applicationInfo.AppId))
                         {
                             status.Success = false;
                             status.Message = DrukProject.Teksty.Bledy.Druk.BladDrukWymaganaNowszaWersjaAplikacji;

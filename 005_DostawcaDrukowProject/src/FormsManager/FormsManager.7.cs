@@ -47,7 +47,7 @@ namespace DostawcaDrukowProject.FormsManager
 			var downloadedFilePath = String.Empty;
 			var unpackedFormPath = String.Empty;
 			var extractedPackagePath = String.Empty;
-			var downloadStatus = await documentDownloader.DownloadDocumentAsync(drukPaczkaInfo.DrukPaczka.LinkDoPliku, drukPaczkaInfo.DrukPaczka.LinkTestowyDoPliku);
+			var downloadStatus = await fileDownloader.DownloadDocumentAsync(drukPaczkaInfo.DrukPaczka.LinkDoPliku, drukPaczkaInfo.DrukPaczka.LinkTestowyDoPliku);
 			logger.Log(true, FormsManagerTexts.DownloadingFormFileFromServerHasFinished);
 			// Single-pass do/while(false): each failure sets wynik to false and breaks to the
 			// cleanup below, so temporary files are removed on every path.
@@ -66,7 +66,7 @@ namespace DostawcaDrukowProject.FormsManager
 				 */
 				var pakowanie = new Pakowanie(Ustawienia.SciezkaTymczasowa);
 				unpackedFormPath = Path.Combine(Ustawienia.SciezkaTymczasowa, Guid.NewGuid().ToString());
-				var unpackStatus = await TaskEx.Run(() => pakowanie.Rozpakuj(downloadedFilePath, unpackedFormPath));
+				var unpackStatus = await TaskEx.Run(() => pakowanie.Wypakuj(downloadedFilePath, unpackedFormPath));
 				if (!unpackStatus.Success)
 				{
 					logger.Log(false, unpackStatus.Message, unpackStatus.Details);
@@ -123,7 +123,7 @@ namespace DostawcaDrukowProject.FormsManager
 				if (fileHasOldFormat)
 				{
 					extractedPackagePath = Path.Combine(Ustawienia.SciezkaTymczasowa, Guid.NewGuid().ToString());
-					extractStatus = await TaskEx.Run(() => pakowanie.Rozpakuj(downloadedFilePath, extractedPackagePath));
+					extractStatus = await TaskEx.Run(() => pakowanie.Wypakuj(downloadedFilePath, extractedPackagePath));
 				}
 				else
 				{
