@@ -2,7 +2,7 @@ using DostawcaDrukowProject.Calculations.FormsChanges;
 using DostawcaDrukowProject.Calculations.Interfaces;
 using DostawcaDrukowProject.FormsDependency.Interfaces;
 using DostawcaDrukowProject.Texts;
-using Nordazo.StatusOperacji;
+using StatusOperacji;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Threading.Tasks;
 using StatusOperacji;
-using Microsoft.Threading.Tasks;
 using Nordazo.XmlTools;
 using DrukProject.ElectronicFinancialStatements.Enums;
 using DostawcaDrukowProject.Calculations.ManagingPackageForms;

@@ -22,7 +22,7 @@ using DrukProject.Sumator;
 using ExceptionExtensionProject;
 using FileSystemTools;
 using Nordazo.Annotations;
-using Nordazo.StatusOperacji;
+using StatusOperacji;
 using DostawcaDrukowProject.Interfaces;
 
 namespace DostawcaDrukowProject.Entities

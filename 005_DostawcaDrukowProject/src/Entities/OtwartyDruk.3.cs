@@ -20,7 +20,6 @@ using System.Windows.Controls.Primitives;
 using BraneTorSumator;
 using BraneTorSumator.Entities;
 using ExceptionExtensionProject;
-using KwotaZapisSlownyProject.Klasy;
 using WzoryDrukowMechanizmy.Properties;
 using Nordazo.XmlTools;
 using WzoryDrukowMechanizmy.ElementyDodatkowe;

@@ -13,7 +13,6 @@ using CheckingVatStatus.Entitites;
 using CheckingVatStatus.Enums;
 using CheckingVatStatus.Interfaces;
 using DeklaracjeProject.Tools;
-using DostawcaDrukowProject.Utilities;
 using DrukProject;
 using DrukNordazoSharedResources;
 using DrukProject.Deklaracje;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using Microsoft.Runtime.CompilerServices;
 using DostawcaDrukowProject.Interfaces;
 using DostawcaDrukowProject.Calculations.Interfaces;
 using DostawcaDrukowProject.FormsManager.Texts;

@@ -18,8 +18,6 @@ using WzoryDrukowWebService;
 using WzoryDrukowWebService.DrukiWebService;
 using DrukProject.ExternalAttachments.Entities;
 using DostawcaDrukowProject.FormsManager.Update;
-using DostawcaDrukowProject.ExceptionsManager;
-using DostawcaDrukowProject.FormsManager.Comparison;
 using DrukProject.Interfejsy;
 using DostawcaDrukowProject.FormsManager.Reload;
 using DostawcaDrukowProject.Calculations.Helpers;

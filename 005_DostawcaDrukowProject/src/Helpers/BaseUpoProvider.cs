@@ -7,7 +7,7 @@ namespace DostawcaDrukowProject.Helpers
     using DostawcaDrukowProject.Interfaces;
     using DrukProject;
     using DrukProject.Helpers;
-    using Nordazo.StatusOperacji;
+    using StatusOperacji;
     using System;
     using System.IO;
     using System.Reflection;

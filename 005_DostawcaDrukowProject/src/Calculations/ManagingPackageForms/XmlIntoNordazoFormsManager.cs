@@ -13,7 +13,6 @@ using WzoryDrukowMechanizmy;
 using DostawcaDrukowProject.FormsManager;
 using System.Threading.Tasks;
 using DostawcaDrukowProject.FormsManager.Texts;
-using DostawcaDrukowProject.Packaging;
 using WzoryDrukowWebService.DrukiWebService;
 using DostawcaDrukowProject.FormsManager.Extensions;
 using DostawcaDrukowProject.FormsManager.Loggers;

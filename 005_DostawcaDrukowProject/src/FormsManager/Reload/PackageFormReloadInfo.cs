@@ -1,5 +1,3 @@
-using DostawcaDrukowProject.FileSystem;
-using DostawcaDrukowProject.Publisher;
 using DostawcaDrukowProject.FormsManager.Extensions;
 
 namespace DostawcaDrukowProject.FormsManager.Reload
