@@ -25,7 +25,6 @@ namespace DostawcaDrukowProject.Entities {
         public event EventHandler<ChcePokazacSumatorEventArgs> ChcePokazacSumatorEvent;
         public event EventHandler ChceSchowacSlownikEvent;
         public event EventHandler ChceSchowacSumatorButtonEvent;
-        public event EventHandler<ChcePokazacKomunikatEventArgs> ChcePokazacKomunikatEvent;
         public event EventHandler ChceOdswiezycDrukEvent;
 
         private bool _zainicjalizowany;
