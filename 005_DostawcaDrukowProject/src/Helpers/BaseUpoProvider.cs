@@ -22,6 +22,11 @@ namespace DostawcaDrukowProject.Helpers
 
         public IUpoProvider UpoProvider { get; set; }
 
+        public BaseUpoProvider(IDocumentServerInfoProvider upoServerInfoProvider, Nordazo.InternetConnection.Interfaces.IFileDownloader formsDownloader, DocumentType documentType)
+            : base(upoServerInfoProvider, formsDownloader, documentType, new Texts.UpoProvider.Errors(), null)
+        {
+        }
+
         #region destruktory
         /// <summary>
         /// The finalizer runs on the finalizer thread at an unpredictable time, so DestroyUpo must

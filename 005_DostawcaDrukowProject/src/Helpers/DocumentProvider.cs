@@ -1,11 +1,6 @@
-using BazaKontrahentowProject;
-using BazaKontrahentowProject.Entities;
-using DostawcaDrukowProject.Entities;
+using DostawcaDrukowProject.Enums;
 using DostawcaDrukowProject.Interfaces;
-using BraneTorCloudStorage.Entities;
-using System.ServiceModel.Channels;
-using WzoryDrukowKonwertery;
-using WzoryDrukowUstawienia;
+using Nordazo.InternetConnection.Interfaces;
 
 namespace DostawcaDrukowProject.Helpers
 {
@@ -14,5 +9,10 @@ namespace DostawcaDrukowProject.Helpers
 	/// </summary>
 	public class DocumentProvider : BaseDocumentProvider
 	{
+		public DocumentProvider(IDocumentServerInfoProvider documentServerInfoProvider, IFileDownloader formsDownloader, DocumentType documentType, int? idDocument, string documentVersion)
+			: base(documentServerInfoProvider, formsDownloader, documentType, new Texts.DocumentProvider.Errors(), documentVersion)
+		{
+			IdDocument = idDocument;
+		}
 	}
 }
