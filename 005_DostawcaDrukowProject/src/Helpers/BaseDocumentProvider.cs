@@ -192,7 +192,7 @@ namespace DostawcaDrukowProject.Helpers
 							{
 								// Overwrites the receipt at SourceDocumentPath with the downloaded
 								// file.
-								FileSystemTool.MoveAndReplaceFile(tempDocument, SourceDocumentPath, false, Nordazo.StatusOperacji.Teksty.Directories.DirDoesNotExists);
+								FileSystemTool.MoveAndReplaceFile(tempDocument, SourceDocumentPath, false, StatusOperacji.Teksty.Directories.DirDoesNotExists);
 								status.Success = true;
 								status.Message = string.Empty;
 							}
