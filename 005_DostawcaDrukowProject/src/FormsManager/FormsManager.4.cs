@@ -142,7 +142,7 @@ namespace DostawcaDrukowProject.FormsManager
 
                             // Success is judged from the logger's error flag, not a return value,
                             // so this call must record its failures on the same logger.
-                            await UpdateFormFromServer(package, WypelnianieInformacjiOAktualnosci, formsProvider, logger, licenseIsCommercial);
+                            await UpdatePackageFormInfoFromOnlineFormDataAsync(package, formsProvider, logger, WypelnianieInformacjiOAktualnosci, licenseIsCommercial);
 
                             // ThereWasError may also reflect errors logged earlier with this
                             // logger. Any error at all prevents the attach.
@@ -155,7 +155,7 @@ namespace DostawcaDrukowProject.FormsManager
                                 parentForm.PackageForms.Add(requestFormParams);
                                 // Runs after the Add so the newly attached form is assigned to the
                                 // package together with the parent's existing forms.
-                                AssignFormsToPackage(parentForm.PackageForms, package);
+                                Reorder(parentForm.PackageForms, package);
                                 FinalAttachedFormToReturn = requestFormParams;
                                 logger.Log(true, FormsManagerTexts.FormHasBeenAttached);
                             }

@@ -62,11 +62,11 @@ namespace DostawcaDrukowProject.FormsManager
 
                             // A false result means the form was not updated. It is logged as an
                             // error, not thrown.
-                            bool formReloaded = await this.UpdatePackageFormAsync(
+                            bool formReloaded = await this.UpdatePackageFormInfoFromOnlineFormDataAsync(
                                 package,
-                                formUpdateInfo,
                                 formsProvider,
                                 logger,
+                                formUpdateInfo,
                                 licenseIsCommercial);
 
                             if (formReloaded)

@@ -57,8 +57,8 @@ namespace DostawcaDrukowProject.FormsManager
 
             if (packageFormUpdateInfo.FormFileHasChanged || packageFormUpdateInfo.NewFormOrTimeVersion)
             {
-                updateResult = await DownloadOrUpdateFormsIfFilesHasBeenChangedAsync(package, packageForm, drukPaczkaInfo,
-                    formsProvider, logger, licenseIsCommercial);
+                updateResult = await UpdatePackageForm(drukPaczkaInfo, logger, package, packageForm,
+                    formsProvider, licenseIsCommercial);
                 // On a failed download nothing below runs, so names, identifiers and related forms
                 // stay consistent with the old file.
                 if (updateResult == false)

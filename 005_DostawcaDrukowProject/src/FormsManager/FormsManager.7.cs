@@ -210,7 +210,7 @@ namespace DostawcaDrukowProject.FormsManager
 							FileSystemTool.DirectoryCopy(files, AdditionalInformationEntry.GetPathToTheFilesFolder(sciezkaDestination), true);
 						}
 						packageForm.AdditionalInformation.Config = ObjectCopier.ObjectCopier.CloneJson<AdditionalInformationConfig>(pobranyFormularz.AdditionalInformation.Config);
-						UpdatePackageFormFromDownloadedForm(package, packageForm, pobranyFormularz, sciezkaDestination);
+						UpdateAdditionalData(package, packageForm, pobranyFormularz, sciezkaDestination);
 						// Set after the data and attachments are in place, so the form points at
 						// the new folder only once it holds them.
 						packageForm.SubdirectoryWithFiles = folderZPobranymiPlikami;
