@@ -249,7 +249,7 @@ namespace DostawcaDrukowProject.Entities
 
             // Subscribe only after the saved data is loaded, so values pushed during loading do
             // not mark the package as modified.
-            openedForm.ThereAreChangesToSaveEvent += this.OtwartyDruk_ThereAreChangesToSaveEvent;
+            openedForm.DrukPojawilySieZmianyDoZapisaniaEvent += this.OtwartyDruk_ThereAreChangesToSaveEvent;
 
             // Read-only when the provider was built for import, or when the form needs the
             // commercial licence and the licence is not commercial.
@@ -326,7 +326,7 @@ namespace DostawcaDrukowProject.Entities
                 {
                     od.OtwartyDrukPosprzataj(RemoveExtractedFormsFiles);
 
-                    od.ThereAreChangesToSaveEvent -= this.OtwartyDruk_ThereAreChangesToSaveEvent;
+                    od.DrukPojawilySieZmianyDoZapisaniaEvent -= this.OtwartyDruk_ThereAreChangesToSaveEvent;
                 }
                 
                 this.GeneralFormsContainer.PackageFormsCollectionHasChanged -= this.FormsCollection_CollectionChanged;
@@ -345,7 +345,7 @@ namespace DostawcaDrukowProject.Entities
 
             OtwartyDruk openedForm = this.DrukPobierz(identyfikatorDruku);
 
-            openedForm.ThereAreChangesToSaveEvent -= this.OtwartyDruk_ThereAreChangesToSaveEvent;
+            openedForm.DrukPojawilySieZmianyDoZapisaniaEvent -= this.OtwartyDruk_ThereAreChangesToSaveEvent;
 
             openedForm.OtwartyDrukPosprzataj(RemoveExtractedFormsFiles);
 
