@@ -27,9 +27,9 @@ namespace DostawcaDrukowDruki.Entities
             // No designer surface is passed and editing is off, so every form opened through this
             // provider is read-only; the licence flag is passed through unchanged.
             dostawcaDrukowDruki = new DostawcaDrukowDruki(generalFormsContainer: generalFormsContainer,
-                                                          designerCanvasInterface: null,
+                                                          warstwaKontrolkiDruku: null,
                                                           licenseIsCommercial: licenseIsCommercial,
-                                                          isEditing: false,
+                                                          forceDisplayingAsReadOnly: true,
                                                           applicationInfo: applicationInfo);
         }
 
