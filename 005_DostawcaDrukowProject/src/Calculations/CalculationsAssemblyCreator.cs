@@ -225,7 +225,7 @@ namespace DostawcaDrukowProject.Calculations
             // Only a main form references the main-form assembly. When that file is missing,
             // control falls through to the attachment check below, so a main form can still
             // reference an attachment assembly.
-            if (rodzajDeklaracji == RodzajDeklaracji.Główna &&
+            if (rodzajDeklaracji == RodzajDeklaracji.GLOWNY &&
                 !String.IsNullOrWhiteSpace(pathToMainFormAssembly) && File.Exists(pathToMainFormAssembly))
             {
                 // The header goes before the namespace, so extra using directives must be added to
@@ -254,7 +254,7 @@ namespace DostawcaDrukowProject.Calculations
             // Financial-statement formula assemblies are referenced only for a main form. Entries
             // whose path is blank or whose file does not exist are skipped rather than failing the
             // compile.
-            if (rodzajDeklaracji == RodzajDeklaracji.Główna && druk.ElectronicFinancialStatements != null &&
+            if (rodzajDeklaracji == RodzajDeklaracji.GLOWNY && druk.ElectronicFinancialStatements != null &&
                 druk.ElectronicFinancialStatements.Formulas != null)
             {
                 foreach (var formula in druk.ElectronicFinancialStatements.Formulas)
@@ -270,7 +270,7 @@ namespace DostawcaDrukowProject.Calculations
                 }
             }
 
-            if (rodzajDeklaracji == RodzajDeklaracji.Główna && druk.ElectronicFinancialStatements != null &&
+            if (rodzajDeklaracji == RodzajDeklaracji.GLOWNY && druk.ElectronicFinancialStatements != null &&
                 druk.ElectronicFinancialStatements.FileMetricInfo != null)
             {
                 String pathToFileMetricInfo = druk.ElectronicFinancialStatements.FileMetricInfo.GetPathToAssembly(this.path);
@@ -446,7 +446,7 @@ namespace DostawcaDrukowProject.Calculations
             {
                 IEnumerable<DrukProject.Kontrolka> kontrolki = this.druk.Strony
                     .SelectMany(strona => strona.Kontrolki, (strona, kontrolka) => new { strona, kontrolka })
-                            .Where(e => !String.IsNullOrEmpty(e.kontrolka.Formula) && e.kontrolka.Rodzaj != RodzajKontrolki.Kontener)
+                            .Where(e => !String.IsNullOrEmpty(e.kontrolka.Formula) && e.kontrolka.Rodzaj != RodzajKontrolki.ContentControl)
                             .OrderBy(e => e.kontrolka.EvalIndex).Select(e => e.kontrolka);
 
                 foreach (var kontrolka in kontrolki)
@@ -504,7 +504,7 @@ namespace DostawcaDrukowProject.Calculations
 
             DeklaracjeInfo mainForm = druk?.EDeklaracje?.GetMainFormFormula();
 
-            if (mainForm != null && !String.IsNullOrEmpty(mainForm.Formula) && rodzajDeklaracji == RodzajDeklaracji.Główna)
+            if (mainForm != null && !String.IsNullOrEmpty(mainForm.Formula) && rodzajDeklaracji == RodzajDeklaracji.GLOWNY)
                 formulaCode = formulaCode + Environment.NewLine + mainForm.Formula;
             else
                 formulaCode = formulaCode + Environment.NewLine + string.Empty;
@@ -517,7 +517,7 @@ namespace DostawcaDrukowProject.Calculations
             DeklaracjeInfo attachmentForm = druk?.EDeklaracje?
                 .GetAttachmentFormFormula(iDDoWstawieniaBezpośrednioPodFormularz, kodWersji);
 
-            if (attachmentForm != null && !String.IsNullOrWhiteSpace(attachmentForm.Formula) && rodzajDeklaracji == RodzajDeklaracji.Załącznikowa)
+            if (attachmentForm != null && !String.IsNullOrWhiteSpace(attachmentForm.Formula) && rodzajDeklaracji == RodzajDeklaracji.ZALACZNIK)
                 formulaCode = formulaCode + Environment.NewLine + attachmentForm.Formula;
             else
                 formulaCode = formulaCode + Environment.NewLine + string.Empty;
@@ -536,14 +536,14 @@ namespace DostawcaDrukowProject.Calculations
             StringBuilder formulaCode = new StringBuilder();
 
             formulaCode.AppendLine("public String GetCalculationUnitFormula(){");
-            formulaCode.AppendLine((rodzajDeklaracji == RodzajDeklaracji.Główna && druk.ElectronicFinancialStatements != null &&
+            formulaCode.AppendLine((rodzajDeklaracji == RodzajDeklaracji.GLOWNY && druk.ElectronicFinancialStatements != null &&
                 !String.IsNullOrWhiteSpace(druk.ElectronicFinancialStatements.GetCalculationUnitFormula)) ?
                     druk.ElectronicFinancialStatements.GetCalculationUnitFormula : "return null;");
             formulaCode.AppendLine("}");
 
             StringBuilder schemas = new StringBuilder(string.Empty);
 
-            if (rodzajDeklaracji == RodzajDeklaracji.Główna && druk != null && druk.ElectronicFinancialStatements != null &&
+            if (rodzajDeklaracji == RodzajDeklaracji.GLOWNY && druk != null && druk.ElectronicFinancialStatements != null &&
                 druk.ElectronicFinancialStatements.Formulas != null)
             {
                 foreach (var formula in druk.ElectronicFinancialStatements.Formulas)
@@ -558,13 +558,13 @@ namespace DostawcaDrukowProject.Calculations
             formulaCode.AppendLine(schemas.ToString());
             formulaCode.AppendLine("}");
 
-            String financialStatementFormula = rodzajDeklaracji == RodzajDeklaracji.Główna ?
+            String financialStatementFormula = rodzajDeklaracji == RodzajDeklaracji.GLOWNY ?
                 druk.ElectronicFinancialStatements?.GetFormula(TypeOfCalculationsUnit.FinancialStatement)?.Formula : string.Empty;
 
-            String additionalInformationFormula = rodzajDeklaracji == RodzajDeklaracji.Główna ?
+            String additionalInformationFormula = rodzajDeklaracji == RodzajDeklaracji.GLOWNY ?
                 druk.ElectronicFinancialStatements?.GetFormula(TypeOfCalculationsUnit.AdditionalInformation)?.Formula : string.Empty;
 
-            String fileMetricInfoFormula = rodzajDeklaracji == RodzajDeklaracji.Główna ?
+            String fileMetricInfoFormula = rodzajDeklaracji == RodzajDeklaracji.GLOWNY ?
                 druk.ElectronicFinancialStatements?.FileMetricInfo?.Formula : string.Empty;
 
             if (String.IsNullOrWhiteSpace(financialStatementFormula))
@@ -603,7 +603,7 @@ namespace DostawcaDrukowProject.Calculations
         /// </summary>
         private void AppendDeklaracjaToNordazoFormulas(StringBuilder formulaCode)
         {
-            String financialStatementFormula = rodzajDeklaracji == RodzajDeklaracji.Główna ?
+            String financialStatementFormula = rodzajDeklaracji == RodzajDeklaracji.GLOWNY ?
                 druk.ElectronicFinancialStatements?.GetFormula(TypeOfCalculationsUnit.FinancialStatement)?.FormulaDeklaracjaToNordazo : string.Empty;
 
             formulaCode.AppendLine("public String FormulaFinancialStatementDeklaracjaToNordazo()");
@@ -611,7 +611,7 @@ namespace DostawcaDrukowProject.Calculations
             formulaCode.AppendLine(financialStatementFormula);
             formulaCode.AppendLine("}");
 
-            String additionalInformationFormula = rodzajDeklaracji == RodzajDeklaracji.Główna ?
+            String additionalInformationFormula = rodzajDeklaracji == RodzajDeklaracji.GLOWNY ?
                 druk.ElectronicFinancialStatements?.GetFormula(TypeOfCalculationsUnit.AdditionalInformation)?.FormulaDeklaracjaToNordazo : string.Empty;
 
             formulaCode.AppendLine("public String FormulaAdditionalInformationDeklaracjaToNordazo()");
@@ -630,7 +630,7 @@ namespace DostawcaDrukowProject.Calculations
 
             formulaCode.AppendLine("public String FormulaDeklaracjaToNordazo()");
 
-            String formula = rodzajDeklaracji == RodzajDeklaracji.Główna ?
+            String formula = rodzajDeklaracji == RodzajDeklaracji.GLOWNY ?
                 druk.EDeklaracje?.GetMainFormFormula()?.FormulaDeklaracjaToNordazo : string.Empty;
 
             formulaCode.AppendLine(String.IsNullOrWhiteSpace(formula) ? "{ return null;" : "{");

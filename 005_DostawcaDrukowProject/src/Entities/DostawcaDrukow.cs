@@ -187,12 +187,12 @@ namespace DostawcaDrukowProject.Entities
 
         /// <summary>
         /// Opens one package form and caches it in OpenedForms. Returns success without doing
-        /// anything if it is already open. Main forms get GlownyMoznaWyswietlicKoncowy and all
-        /// others Koncowy; CanImportSubjectDataToForm depends on that kind.
+        /// anything if it is already open. Main forms get GLOWNY and all
+        /// others ZALACZNIK; CanImportSubjectDataToForm depends on that kind.
         /// </summary>
         private StatusOperacji.Status DodajDrukDoZbioru(Guid identyfikatorDruku)
         {
-            DrukProject.Enums.RodzajDeklaracji rodzaj = DrukProject.Enums.RodzajDeklaracji.Glowny;
+            DrukProject.Enums.RodzajDeklaracji rodzaj = DrukProject.Enums.RodzajDeklaracji.GLOWNY;
             StatusOperacji.Status result = new StatusOperacji.Status(true);
 
             if (this.JestDruk(identyfikatorDruku))
@@ -209,11 +209,11 @@ namespace DostawcaDrukowProject.Entities
 
             if (this.GeneralFormsContainer.IsMainForm(formsContainerElement))
             {
-                rodzaj = DrukProject.Enums.RodzajDeklaracji.GlownyMoznaWyswietlicKoncowy;
+                rodzaj = DrukProject.Enums.RodzajDeklaracji.GLOWNY;
             }
             else
             {
-                rodzaj = DrukProject.Enums.RodzajDeklaracji.Koncowy;
+                rodzaj = DrukProject.Enums.RodzajDeklaracji.ZALACZNIK;
             }
 
             OtwartyDruk openedForm = new OtwartyDruk(this, formsContainerElement, this.GetFormObject(formsContainerElement),this.FormsChangesRegistry,this.workingDesignerCanvas, rodzaj, this.IsProductionMode, this.applicationInfo);
@@ -878,11 +878,11 @@ namespace DostawcaDrukowProject.Entities
             if (openedForm.Druk == null || openedForm.Druk.GrupyDaneKontrahenta == null || !openedForm.Druk.GrupyDaneKontrahenta.Any())
                 return false;
 
-            if (openedForm.DeclarationKind == DrukProject.Enums.RodzajDeklaracji.GlownyMoznaWyswietlicKoncowy
+            if (openedForm.DeclarationKind == DrukProject.Enums.RodzajDeklaracji.GLOWNY
                 && openedForm.Druk.GrupyDaneKontrahenta.Any(x => !x.DontRunForMainForm))
                 return true;
 
-            if (openedForm.DeclarationKind != DrukProject.Enums.RodzajDeklaracji.Koncowy)
+            if (openedForm.DeclarationKind != DrukProject.Enums.RodzajDeklaracji.ZALACZNIK)
                 return false;
 
             return openedForm.Druk.GrupyDaneKontrahenta.Any(x => !x.DontRunForAttachment);

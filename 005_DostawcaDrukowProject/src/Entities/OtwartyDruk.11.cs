@@ -40,10 +40,10 @@ namespace DostawcaDrukowProject.Entities
 				// undefined cast, falls through to the throw below.
 				switch (calculationsUnit)
 				{
-					case TypeOfCalculationsUnit.Złotówki:
+					case TypeOfCalculationsUnit.ZLOTOWKI:
 						return await calculation.ConvertFinancialStatementXmlFileIntoNordazoPackageZlotowki(financialStatementXmlFilePath, financialStatementObjectCreator, packageFormsManipulator);
 
-					case TypeOfCalculationsUnit.Tysiące:
+					case TypeOfCalculationsUnit.TYSIACE:
 						return await calculation.ConvertFinancialStatementXmlFileIntoNordazoPackageTysiace(financialStatementXmlFilePath, financialStatementObjectCreator, packageFormsManipulator);
 				}
 

@@ -189,7 +189,7 @@ namespace DostawcaDrukowProject.Entities
          {
             switch (kontrolka.RodzajKontrolki)
             {
-               case RodzajKontrolki.Checkbox:
+               case RodzajKontrolki.CheckBox:
                   {
                      var chkbox = uiElement as CheckBox;
                      var nazwaGrupy = kontrolka.GroupName?.Trim();
@@ -205,18 +205,18 @@ namespace DostawcaDrukowProject.Entities
                      chkbox.SetIdPytaniaWPodkategorii(kontrolka.IdPytaniaWPodkategorii);
                   }
                   break;
-               case RodzajKontrolki.ListaWyboruRozwijana:
+               case RodzajKontrolki.ComboBox:
                   (uiElement as ComboBox).SetWartosc(kontrolka.PromptText);
                   break;
                case RodzajKontrolki.RadioButton:
                   (uiElement as RadioButton).SetIdPytaniaWPodkategorii(kontrolka.IdPytaniaWPodkategorii);
                   break;
-               case RodzajKontrolki.TextStandard:
+               case RodzajKontrolki.TextBox:
                   {
                      var box = uiElement as TextBox;
                      if (kontrolka.TextWrapping != TextWrapping.NoWrap)
                         box.AcceptsReturn = true;
-                     if (kontrolka.RodzajSlownika != RodzajSlownika.Brak)
+                     if (kontrolka.RodzajSlownika != RodzajSlownika.BRAK_DANYCH)
                         box.IsReadOnly = true;
                      // A field filled by the summing mechanism is read-only so the computed value
                      // is not typed over.
@@ -235,7 +235,7 @@ namespace DostawcaDrukowProject.Entities
                      box.SetDomyslnyKodSlownika(kontrolka.DomyslnyKodSlownika);
                      // With more than one selected choice in a multiple-selection list, the text
                      // is cleared rather than showing a single value.
-                     if ((kontrolka.RodzajListyWielokrotnegoWyboru == MultipleChoicesListSelectionKind.Multiple) &&
+                     if ((kontrolka.RodzajListyWielokrotnegoWyboru == MultipleChoicesListSelectionKind.SELECT_MULTIPLE) &&
                          (kontrolka.SelectedMultipleChoicesId != null) &&
                          (kontrolka.SelectedMultipleChoicesId.Count > 1))
                         box.Text = null;
@@ -248,7 +248,7 @@ namespace DostawcaDrukowProject.Entities
                         box.SetPowiazanie(powiazanie, String.Concat("", IdentyfikatorDruku.ToString()));
                   }
                   break;
-               case RodzajKontrolki.ListaWyboruWielokrotnego:
+               case RodzajKontrolki.ListBox:
                   (uiElement as ListBox).SetWartosc(kontrolka.Wartosc);
                   break;
             }

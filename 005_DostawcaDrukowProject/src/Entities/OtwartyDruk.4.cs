@@ -315,7 +315,7 @@ namespace DostawcaDrukowProject.Entities
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private bool CzyKwota(Kontrolka kontrolka)
 		{
-			return kontrolka.TypWartosci == TypWartosci.Valuta;
+			return kontrolka.TypWartosci == TypWartosci.DECIMAL;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

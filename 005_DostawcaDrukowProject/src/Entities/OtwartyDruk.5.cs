@@ -90,9 +90,9 @@ namespace DostawcaDrukowProject.Entities
 
                     switch (@as)
                     {
-                        case TypWartosci.DecimalDigits:
+                        case TypWartosci.DECIMAL:
 
-                        case TypWartosci.Digits:
+                        case TypWartosci.INT:
                             e.Text = (string)Strings.vdi2B3GSfO(14288);
 
                             break;

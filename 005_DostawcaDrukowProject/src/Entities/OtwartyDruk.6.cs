@@ -181,7 +181,7 @@ namespace DostawcaDrukowProject.Entities
                         {
                             // The last argument is true only for a correction declaration, so the
                             // calculations know the data goes into a corrected form.
-                            wb8KbXi7jX.ImportujGrupaDaneKontrahenta(para.GrupaDaneKontrahenta.Id, para.Kontrahent, para.Kontakt, DeclarationKind == RodzajDeklaracji.Korekta);
+                            wb8KbXi7jX.ImportujGrupaDaneKontrahenta(para.GrupaDaneKontrahenta.Id, para.Kontrahent, para.Kontakt, DeclarationKind == RodzajDeklaracji.ZALACZNIK);
                         }
                         catch (Exception ex)
                         {

@@ -192,7 +192,7 @@ namespace DostawcaDrukowProject.Entities
                 var control = kontrolkaProgram as Control;
                 if (control != null)
                 {
-                    if (kierunek == KierunekPrzechodzenia.DoPrzodu)
+                    if (kierunek == KierunekPrzechodzenia.DO_PRZODU)
                     {
                         kontrolkaNastepna = Druk.KontrolkaNextByTabIndex(control.GuidLink(), pominGrupe);
                         if (kontrolkaNastepna == null)
@@ -300,11 +300,11 @@ namespace DostawcaDrukowProject.Entities
 
                 if ((System.Windows.Input.Keyboard.Modifiers & ModifierKeys.Shift) == ModifierKeys.Shift)
                 {
-                    KontrolkaByTabOrder(sender as UIElement, KierunekPrzechodzenia.DoTylu, string.Empty);
+                    KontrolkaByTabOrder(sender as UIElement, KierunekPrzechodzenia.DO_TYTLU, string.Empty);
                 }
                 else
                 {
-                    KontrolkaByTabOrder(sender as UIElement, KierunekPrzechodzenia.DoPrzodu, string.Empty);
+                    KontrolkaByTabOrder(sender as UIElement, KierunekPrzechodzenia.DO_PRZODU, string.Empty);
                 }
             }
             else if (e.Key == Key.Escape)
@@ -373,11 +373,11 @@ namespace DostawcaDrukowProject.Entities
 
                 if ((System.Windows.Input.Keyboard.Modifiers & ModifierKeys.Shift) == ModifierKeys.Shift)
                 {
-                    KontrolkaByTabOrder(sender as UIElement, KierunekPrzechodzenia.DoTylu, string.Empty);
+                    KontrolkaByTabOrder(sender as UIElement, KierunekPrzechodzenia.DO_TYTLU, string.Empty);
                 }
                 else
                 {
-                    KontrolkaByTabOrder(sender as UIElement, KierunekPrzechodzenia.DoPrzodu, string.Empty);
+                    KontrolkaByTabOrder(sender as UIElement, KierunekPrzechodzenia.DO_PRZODU, string.Empty);
                 }
             }
             else

@@ -113,7 +113,7 @@ namespace DostawcaDrukowProject.Entities
                 {
                     foreach (var kontrolka in Druk.KontrolkaByValidation())
                         if (string.IsNullOrEmpty(kontrolka.Text))
-                            AddValidation(kontrolka, Messages.ObligatoryFieldMissing, ErrorType.Bledy);
+                            AddValidation(kontrolka, Messages.ObligatoryFieldMissing, ErrorType.ERROR);
                 }
                 else if (!CalculationsAreLoaded)
                 {
@@ -125,7 +125,7 @@ namespace DostawcaDrukowProject.Entities
 
                     // No VAT status check for a register-type declaration, or when the caller did
                     // not ask for one before sending.
-                    if (declarationType != DeclarationType.Ewidencja && checkVatStatusBeforeSendingDocument)
+                    if (declarationType != DeclarationType.JPK && checkVatStatusBeforeSendingDocument)
                     {
                         wb8KbXi7jX.SprawdzStatusVat(this);
                     }
@@ -192,7 +192,7 @@ namespace DostawcaDrukowProject.Entities
             // Nothing happens without a form. An id that matches no control is dropped inside
             // AddValidation.
             if (Druk != null)
-                AddValidation(Druk.KontrolkaById(controld), warningDescription, ErrorType.Ostrzezenia);
+                AddValidation(Druk.KontrolkaById(controld), warningDescription, ErrorType.WARNING);
         }
 
         /// <summary>
@@ -203,7 +203,7 @@ namespace DostawcaDrukowProject.Entities
         public void Blad(string controld, string errorDescription)
         {
             if (Druk != null)
-                AddValidation(Druk.KontrolkaById(controld), errorDescription, ErrorType.Bledy);
+                AddValidation(Druk.KontrolkaById(controld), errorDescription, ErrorType.ERROR);
         }
 
         #region VatState
@@ -241,7 +241,7 @@ namespace DostawcaDrukowProject.Entities
             }
 
             // This is an online call and blocks the caller until the service answers.
-            var resultOfStatusCheck = VatStatus.CheckSubjectVatStatus(nipNumber, null, VatStatusApiMethod.Basic, true, ProductServerAddressManager.Instance);
+            var resultOfStatusCheck = VatStatus.CheckSubjectVatStatus(nipNumber, null, VatStatusApiMethod.SEARCH_BY_NIP, true, ProductServerAddressManager.Instance);
 
             // A failed check adds a warning with the service message, or an empty message if the
             // service gave none. It does not mark the status as wrong.
@@ -249,17 +249,17 @@ namespace DostawcaDrukowProject.Entities
             {
                 var message = resultOfStatusCheck.Status.Message ?? "";
 
-                AddValidation(kontrolkaNIP, message, ErrorType.Ostrzezenia, true, subjectWithNipName);
+                AddValidation(kontrolkaNIP, message, ErrorType.WARNING, true, subjectWithNipName);
                 return;
             }
 
             // Only an Active status passes. Every other kind adds a warning naming the NIP.
-            if (resultOfStatusCheck.ResultStatusKind == VatStatusKind.Active)
+            if (resultOfStatusCheck.ResultStatusKind == VatStatusKind.PODMIOT_VAT_CZYNNY)
                 return;
 
             var comment = "Status VAT podmiotu o numerze NIP " + nipNumber + " jest nieprawidłowy.";
 
-            AddValidation(kontrolkaNIP, comment, ErrorType.Ostrzezenia, true, subjectWithNipName);
+            AddValidation(kontrolkaNIP, comment, ErrorType.WARNING, true, subjectWithNipName);
         }
 
         #endregion
@@ -307,7 +307,7 @@ namespace DostawcaDrukowProject.Entities
                     walidacja.TypPolaTekstowegoKontrolki = ((TextBox)kontrolka).TypPola;
                 }
 
-                if (errorType == ErrorType.Ostrzezenia)
+                if (errorType == ErrorType.WARNING)
                 {
                     walidacja.IsWarning = true;
                 }

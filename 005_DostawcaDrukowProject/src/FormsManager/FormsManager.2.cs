@@ -66,7 +66,7 @@ namespace DostawcaDrukowProject.FormsManager
 
                     // The calculations assembly has to be generated into this folder before
                     // CreateCalculationsObject, which is given the same folder.
-                    new CalculationsAssemblyCreator(destinationForm, destinationDirectoryPath, RodzajDeklaracji.Zwykla, null, 0).Generuj();
+                    new CalculationsAssemblyCreator(destinationForm, destinationDirectoryPath, RodzajDeklaracji.BRAK, null, 0).Generuj();
 
                     StatusOperacji.Status destinationFormDataOperationStatus;
 

@@ -183,7 +183,7 @@ namespace DostawcaDrukowProject.FormsManager
 						dataCopied = true;
 						logger.Log(true, FormsManagerTexts.CopyingDataBetweenFormsHasStarted);
 						var parameters = new ParametryPrzenoszeniaDanych();
-						parameters.SetParameter(CelPrzenoszeniaDanych.FileUpdate);
+						parameters.SetParameter(CelPrzenoszeniaDanych.PRZENOSZENIE_DANYCH);
 						copyStatus = CopyDataBetweenForms(formsProvider, Path.Combine(package.GetPathToExtractedFormFolder(packageForm), Ustawienia.PlikKonfiguracyjny),
 							Path.Combine(sciezkaDestination, Ustawienia.PlikKonfiguracyjny), licenseIsCommercial, parameters);
 						if (!copyStatus.Success)

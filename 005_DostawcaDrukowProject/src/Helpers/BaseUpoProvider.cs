@@ -114,7 +114,7 @@ namespace DostawcaDrukowProject.Helpers
 
                 // For any other UpoType propertyName stays null and that null is what gets passed
                 // to the reader, so only the two listed types can be expected to match.
-                if (upoType == UpoType.UPO_DECLARATION)
+                if (upoType == UpoType.UPO)
                 {
                     // wersja schematu UPO deklaracji
                     propertyName = string.Format("{0}.{1}",

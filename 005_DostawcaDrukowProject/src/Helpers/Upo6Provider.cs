@@ -12,6 +12,6 @@ namespace DostawcaDrukowProject.Helpers
 		/// <summary>
 		/// The explicit interface property fixes the receipt type this provider answers for.
 		/// </summary>
-		UpoType IUpoProvider.UpoType => UpoType.UpoType1;
+		UpoType IUpoProvider.UpoType => UpoType.UPO_V6;
 	}
 }

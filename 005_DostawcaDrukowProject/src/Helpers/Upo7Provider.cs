@@ -21,7 +21,7 @@ namespace DostawcaDrukowProject.Helpers
         /// The interface property is implemented explicitly, so it is visible only through an
         /// IUpoProvider reference.
         /// </summary>
-        BazaKontrahentowProject.Enums.UpoType IUpoProvider.UpoType => BazaKontrahentowProject.Enums.UpoType.UPO_VAT_7;
+        BazaKontrahentowProject.Enums.UpoType IUpoProvider.UpoType => BazaKontrahentowProject.Enums.UpoType.UPO_V7;
 
         public Upo7Provider(string basePath, IDocumentServerInfoProvider upoServerInfoProvider, IFileDownloader formsDownloader)
             : base(upoServerInfoProvider, formsDownloader, DocumentType.UPO_7)

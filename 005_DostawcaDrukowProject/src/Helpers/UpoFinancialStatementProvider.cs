@@ -16,7 +16,7 @@ namespace DostawcaDrukowProject.Helpers
 {
     public class UpoFinancialStatementProvider : BaseUpoProvider, IUpoProvider
     {
-        BazaKontrahentowProject.Enums.UpoType IUpoProvider.UpoType => BazaKontrahentowProject.Enums.UpoType.FU;
+        BazaKontrahentowProject.Enums.UpoType IUpoProvider.UpoType => BazaKontrahentowProject.Enums.UpoType.UPO_FINANCIAL_STATEMENT;
 
         public UpoFinancialStatementProvider(string basePath, IDocumentServerInfoProvider upoServerInfoProvider, IFileDownloader formsDownloader)
             : base(upoServerInfoProvider, formsDownloader, DocumentType.UPO)

@@ -60,7 +60,7 @@ namespace DostawcaDrukowProject.Tools
                 {
                     // After a date is picked, focus moves to the next field in tab order, and the
                     // group name is passed along.
-                    otwartyDruk.KontrolkaByTabOrder(textBox, KierunekPrzechodzenia.Next, groupName);
+                    otwartyDruk.KontrolkaByTabOrder(textBox, KierunekPrzechodzenia.DO_PRZODU, groupName);
                 }
             }
         }
@@ -204,11 +204,11 @@ namespace DostawcaDrukowProject.Tools
 
             if ((Keyboard.Modifiers & ModifierKeys.Shift) == ModifierKeys.Shift)
             {
-                otwartyDruk.KontrolkaByTabOrder(kontrolkaTargetGridDruku, KierunekPrzechodzenia.Prev, string.Empty);
+                otwartyDruk.KontrolkaByTabOrder(kontrolkaTargetGridDruku, KierunekPrzechodzenia.DO_TYTLU, string.Empty);
             }
             else
             {
-                otwartyDruk.KontrolkaByTabOrder(kontrolkaTargetGridDruku, KierunekPrzechodzenia.Next, string.Empty);
+                otwartyDruk.KontrolkaByTabOrder(kontrolkaTargetGridDruku, KierunekPrzechodzenia.DO_PRZODU, string.Empty);
             }
         }
 
