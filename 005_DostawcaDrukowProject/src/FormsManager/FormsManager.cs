@@ -96,7 +96,7 @@ namespace DostawcaDrukowProject.FormsManager
             {
                 // Only additional forms (not Podstawowy) decide whether the server is asked at
                 // all; with none, no client is created and null is returned.
-                additionalFormsCollection = package.GetPackageForms().Where(x => x.Type != (int)TypFormularza.Podstawowy);
+                additionalFormsCollection = package.GetPackageForms().Where(x => !package.IsMainForm(x));
             }
 
             if (additionalFormsCollection != null && additionalFormsCollection.Any())
@@ -141,7 +141,7 @@ namespace DostawcaDrukowProject.FormsManager
 
             if (package != null && package.PackageForms != null && package.PackageForms.Any())
             {
-                additionalFormsCollection = package.GetPackageForms().Where(x => x.Type != (int)TypFormularza.Podstawowy);
+                additionalFormsCollection = package.GetPackageForms().Where(x => !package.IsMainForm(x));
             }
 
             if (additionalFormsCollection != null && additionalFormsCollection.Any())
