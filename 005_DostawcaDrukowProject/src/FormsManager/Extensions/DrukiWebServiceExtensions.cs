@@ -15,7 +15,7 @@ namespace DostawcaDrukowProject.FormsManager.Extensions
 
           RelatedForm relatedForm = new RelatedForm();
 
-          relatedForm.Assign(drukPowiazany);
+          drukPowiazany.Assign(relatedForm);
 
           return relatedForm;
       }
