@@ -7,7 +7,7 @@ namespace DostawcaDrukowProject.Helpers
     using DostawcaDrukowProject.Interfaces;
     using DrukProject;
     using DrukProject.Helpers;
-    using Nordazo.StatusOperacji;
+    using StatusOperacji;
     using System;
     using System.IO;
     using System.Reflection;
@@ -21,6 +21,11 @@ namespace DostawcaDrukowProject.Helpers
         public string SourceDocumentName { get; set; }
 
         public IUpoProvider UpoProvider { get; set; }
+
+        public BaseUpoProvider(IDocumentServerInfoProvider upoServerInfoProvider, Nordazo.InternetConnection.Interfaces.IFileDownloader formsDownloader, DocumentType documentType)
+            : base(upoServerInfoProvider, formsDownloader, documentType, new Texts.UpoProvider.Errors(), null)
+        {
+        }
 
         #region destruktory
         /// <summary>
@@ -109,7 +114,7 @@ namespace DostawcaDrukowProject.Helpers
 
                 // For any other UpoType propertyName stays null and that null is what gets passed
                 // to the reader, so only the two listed types can be expected to match.
-                if (upoType == UpoType.UPO_DECLARATION)
+                if (upoType == UpoType.UPO)
                 {
                     // wersja schematu UPO deklaracji
                     propertyName = string.Format("{0}.{1}",
