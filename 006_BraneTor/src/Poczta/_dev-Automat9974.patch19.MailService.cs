@@ -25,6 +25,13 @@ namespace BraneTor.Poczta
 
     private readonly KonfiguracjaSmtp smtpConfiguration;
 
+    internal MailService(KonfiguracjaSmtp smtpConfiguration)
+    {
+      recipients = new List<ilbpHKtUG3NlJtYlyV.qZ6EjXbuSQFihodR7a>();
+      attachments = new List<string>();
+      this.smtpConfiguration = smtpConfiguration;
+    }
+
     [MethodImpl(MethodImplOptions.NoInlining)]
     internal void AddRecipient(string address)
     {
@@ -82,7 +89,7 @@ namespace BraneTor.Poczta
           field.Value = (object) smtpConfiguration.Timeout;
           // Credentials are set only in NTLM mode. Otherwise the connection is made without
           // logging in.
-          if (smtpConfiguration.TrybUwierzytelniania == PocztaTrybyUwierzytelniania.Ntlm)
+          if (smtpConfiguration.TrybUwierzytelniania == PocztaTrybyUwierzytelniania.NORMALNE_HASŁO)
           {
             field = fields[GetString(3838)];
             field.Value = (object) 1;
@@ -99,7 +106,7 @@ namespace BraneTor.Poczta
           message.BodyPart.Charset = (string) GetString(4368);
           message.HTMLBodyPart.Charset = (string) GetString(4368);
           message.From = (string) GetSenderAddress(smtpConfiguration);
-          if (copyKind == PocztaRodzajeKopiiWiadomosci.KopiaUzytkownika)
+          if (copyKind == PocztaRodzajeKopiiWiadomosci.SMTP)
             message.BCC = (string) GetSenderAddress(smtpConfiguration);
           message.To = (string) GetRecipientAddress(recipient);
           foreach (string attachmentPath in attachments)
@@ -154,7 +161,7 @@ namespace BraneTor.Poczta
       if (!Directory.Exists((string) GetTemporaryPath()))
         CreateDirectory(GetTemporaryPath());
       // For implicit SSL the whole send goes through CDO and none of the code below runs.
-      if (smtpConfiguration.TrybSzyfrowania == PocztaTrybySzyfrowania.Ssl)
+      if (smtpConfiguration.TrybSzyfrowania == PocztaTrybySzyfrowania.SSL)
       {
         SendWithCdo(subject, body, copyKind);
         return;
@@ -167,7 +174,7 @@ namespace BraneTor.Poczta
         // Here a single message goes to all recipients at once. They share the To list, and a
         // failure means nobody receives it.
         mailMessage.From = new MailAddress(smtpConfiguration.AdresEmail);
-        if (copyKind == PocztaRodzajeKopiiWiadomosci.KopiaUzytkownika)
+        if (copyKind == PocztaRodzajeKopiiWiadomosci.SMTP)
           mailMessage.Bcc.Add(new MailAddress((string) GetSenderAddress(smtpConfiguration)));
         mailMessage.Subject = subject;
         SetBody(mailMessage, body);
@@ -208,7 +215,7 @@ namespace BraneTor.Poczta
         // place of the configured account.
         smtpClient.UseDefaultCredentials = false;
         PocztaTrybyUwierzytelniania authenticationMode = GetAuthenticationMode(smtpConfiguration);
-        if (authenticationMode == PocztaTrybyUwierzytelniania.Ntlm)
+        if (authenticationMode == PocztaTrybyUwierzytelniania.NORMALNE_HASŁO)
         {
           // This repeats the check in ValidateConfiguration, with the same message.
           if (IsNullOrEmpty(GetPassword(smtpConfiguration)) || string.IsNullOrEmpty((string) GetUserName(smtpConfiguration)))
@@ -217,7 +224,7 @@ namespace BraneTor.Poczta
         }
         // True only for TLS, which means STARTTLS on a plain connection. With Brak the connection
         // stays unencrypted.
-        SetEnableSsl(smtpClient, GetEncryptionMode(smtpConfiguration) == PocztaTrybySzyfrowania.Tls);
+        SetEnableSsl(smtpClient, GetEncryptionMode(smtpConfiguration) == PocztaTrybySzyfrowania.STARTTLS);
         SendMessage(smtpClient, mailMessage);
       }
       finally
@@ -259,13 +266,13 @@ namespace BraneTor.Poczta
     private void ValidateConfiguration()
     {
       PocztaTrybySzyfrowania encryptionMode = GetEncryptionMode(smtpConfiguration);
-      if (encryptionMode != PocztaTrybySzyfrowania.Brak && encryptionMode != PocztaTrybySzyfrowania.Tls && encryptionMode != PocztaTrybySzyfrowania.Ssl)
+      if (encryptionMode != PocztaTrybySzyfrowania.BEZ_SZYFROWANIA && encryptionMode != PocztaTrybySzyfrowania.STARTTLS && encryptionMode != PocztaTrybySzyfrowania.SSL)
         throw new ArgumentException((string) GetString(4852));
       PocztaTrybyUwierzytelniania authenticationMode = GetAuthenticationMode(smtpConfiguration);
       // With no login, the credential fields are not checked at all.
-      if (authenticationMode == PocztaTrybyUwierzytelniania.Brak)
+      if (authenticationMode == PocztaTrybyUwierzytelniania.BEZ_UWIERZYTELNIANIA)
         return;
-      if (authenticationMode != PocztaTrybyUwierzytelniania.Ntlm)
+      if (authenticationMode != PocztaTrybyUwierzytelniania.NORMALNE_HASŁO)
         throw new ArgumentException((string) GetString(4984));
       if (string.IsNullOrEmpty((string) GetPassword(smtpConfiguration)) || string.IsNullOrEmpty((string) GetUserName(smtpConfiguration)))
         throw new ArgumentException(string.Concat((string) GetString(4458), Environment.NewLine, (string) GetString(4658)));
