@@ -15,5 +15,11 @@ namespace PelraVia.FinancialStatement.Views
         {
             InitializeComponent();
         }
+
+        public FinancialStatementNordazoFileSelectorWindow(FinancialStatementNordazoFileSelectorWindowViewModel viewModel) : this()
+        {
+            viewModel.OwnerWindow = this;
+            DataContext = viewModel;
+        }
     }
 }

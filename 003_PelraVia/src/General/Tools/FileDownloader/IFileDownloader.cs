@@ -1,5 +1,5 @@
 using System.Threading.Tasks;
-using Nordazo.StatusOperacji;
+using StatusOperacji;
 
 namespace PelraVia.General.Tools.FileDownloader
 {
