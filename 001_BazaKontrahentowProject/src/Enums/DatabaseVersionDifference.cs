@@ -20,6 +20,8 @@ namespace BazaKontrahentowProject.Enums
         /// <summary>
         /// Wersja bazy danych jest nowsza - program nie może zostać uruchomiony, należy zaktualizować aplikację do nowszej wersji.
         /// </summary>
-        DB_VERSION_IS_HIGHER = 3
+        DB_VERSION_IS_HIGHER = 3,
+        GeneratedDatabaseChecksumDoesNotMatchAssemblyDatabaseChecksum = 4,
+        VersionIsNotEqualAndIsNotLowerThanProgramVersion = 5
     }
 }

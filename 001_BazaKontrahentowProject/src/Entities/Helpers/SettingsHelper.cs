@@ -1,0 +1,34 @@
+using BazaKontrahentowProject.DatabaseUpdater;
+using BazaKontrahentowProject.Enums;
+using StatusOperacji;
+using System;
+
+namespace BazaKontrahentowProject.Entities.Helpers
+{
+    public static partial class SettingsHelper
+    {
+        /// <summary>
+        /// Reads the version the program expects (from the assembly) and the database's version and
+        /// compares them. A failed read is returned as it is; a database without a version gives
+        /// NO_INFO_ABOUT_DB_VERSION. An update is needed when the database is older.
+        /// </summary>
+        public static Status DatabaseVersionsCompare(IDatabaseVersionFromAssemblyGetter databaseVersionFromAssemblyGetter, IDatabaseVersionFromDatabaseGetter databaseVersionFromDatabaseGetter, out DatabaseVersionDifference databaseVersionDifference, out Version databaseVersionFromAssembly, out Version databaseVersionFromDatabase, out bool databaseNeedsToBeUpdated)
+        {
+            databaseVersionDifference = DatabaseVersionDifference.NO_INFO_ABOUT_DB_VERSION;
+            databaseVersionFromDatabase = null;
+            databaseNeedsToBeUpdated = false;
+
+            Status status = databaseVersionFromAssemblyGetter.GetVersion(out databaseVersionFromAssembly);
+            if (status.Success)
+                status = databaseVersionFromDatabaseGetter.GetVersion(out databaseVersionFromDatabase);
+            if (!status.Success || databaseVersionFromAssembly == null || databaseVersionFromDatabase == null)
+                return status;
+
+            int comparison = databaseVersionFromDatabase.CompareTo(databaseVersionFromAssembly);
+            databaseVersionDifference = comparison == 0 ? DatabaseVersionDifference.SAME
+                : comparison < 0 ? DatabaseVersionDifference.APP_VERSION_IS_HIGHER : DatabaseVersionDifference.DB_VERSION_IS_HIGHER;
+            databaseNeedsToBeUpdated = comparison < 0;
+            return status;
+        }
+    }
+}
