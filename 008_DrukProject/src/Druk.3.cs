@@ -15,6 +15,16 @@ namespace DrukProject
 {
     public partial class Druk : MarshalByRefObject, INotifyPropertyChanged, IMinAppVersionsBackwardCompatible, IMinAppVersions, IImportDruk
     {
+        private int LAZVBFYOyk;
+        private int V5VVkSBnO1;
+        private int CTdVjSBtOr;
+        private int cWRVZWsjHP;
+        private int WRrV2xs0Sb;
+        private int zi5VAHdnGE;
+        private int UMeV1C96kj;
+        private string NcpVo7ylVj;
+        private string a1cVOksh08;
+        private int t6sV7YJy7b;
         
         public string GetEWPDocumentDataFormula
         {
@@ -29,7 +39,7 @@ namespace DrukProject
                 if (String.Compare(NcpVo7ylVj, value) != 0)
                 {
                     NcpVo7ylVj = value;
-                    OnPropertyChanged(MembersOf<Druk>.GetName(x => x.GetEWPDocumentDataFormula));
+                    OnPropertyChanged(this, MembersOf<Druk>.GetName(x => x.GetEWPDocumentDataFormula));
                 }
             }
         }
@@ -50,7 +60,7 @@ namespace DrukProject
                 }
 
                 a1cVOksh08 = value;
-                OnPropertyChanged(MembersOf<Druk>.GetName(x => x.FillEdeklaracjeUpoFormula));
+                OnPropertyChanged(this, MembersOf<Druk>.GetName(x => x.FillEdeklaracjeUpoFormula));
             }
         }
 
@@ -92,7 +102,7 @@ namespace DrukProject
                     return;
 
                 t6sV7YJy7b = value;
-                OnPropertyChanged(MembersOf<Druk>.GetName(x => x.MinAppMajor));
+                OnPropertyChanged(this, MembersOf<Druk>.GetName(x => x.MinAppMajor));
             }
         }
 
@@ -105,7 +115,7 @@ namespace DrukProject
                     return;
 
                 LAZVBFYOyk = value;
-                OnPropertyChanged(MembersOf<Druk>.GetName(x => x.MinAppMinor));
+                OnPropertyChanged(this, MembersOf<Druk>.GetName(x => x.MinAppMinor));
             }
         }
         public int MinAppBuild
@@ -117,7 +127,7 @@ namespace DrukProject
                     return;
 
                 V5VVkSBnO1 = value;
-                OnPropertyChanged(MembersOf<Druk>.GetName(x => x.MinAppBuild));
+                OnPropertyChanged(this, MembersOf<Druk>.GetName(x => x.MinAppBuild));
             }
         }
 
@@ -130,7 +140,7 @@ namespace DrukProject
                     return;
 
                 CTdVjSBtOr = value;
-                OnPropertyChanged(MembersOf<Druk>.GetName(x => x.MinAppRevision));
+                OnPropertyChanged(this, MembersOf<Druk>.GetName(x => x.MinAppRevision));
             }
         }
 
@@ -143,7 +153,7 @@ namespace DrukProject
                     return;
 
                 cWRVZWsjHP = value;
-                OnPropertyChanged(MembersOf<Druk>.GetName(x => x.IdWzorSerwis));
+                OnPropertyChanged(this, MembersOf<Druk>.GetName(x => x.IdWzorSerwis));
             }
         }
 
@@ -155,7 +165,7 @@ namespace DrukProject
                 if (WRrV2xs0Sb == value)
                     return;
                 WRrV2xs0Sb = value;
-                OnPropertyChanged(MembersOf<Druk>.GetName(x => x.IdWzorWersjaSerwis));
+                OnPropertyChanged(this, MembersOf<Druk>.GetName(x => x.IdWzorWersjaSerwis));
             }
         }
 
@@ -168,7 +178,7 @@ namespace DrukProject
                     return;
 
                 zi5VAHdnGE = value;
-                OnPropertyChanged(MembersOf<Druk>.GetName(x => x.Wersja));
+                OnPropertyChanged(this, MembersOf<Druk>.GetName(x => x.Wersja));
             }
         }
 
@@ -181,23 +191,23 @@ namespace DrukProject
                     return;
 
                 UMeV1C96kj = value;
-                OnPropertyChanged(MembersOf<Druk>.GetName(x => x.WersjaPliku));
+                OnPropertyChanged(this, MembersOf<Druk>.GetName(x => x.WersjaPliku));
             }
         }
         public EDeklaracje EDeklaracje
         {
             get
             {
-               return dmRVpooc7H;
+               return _Deklaracje;
             }
             set
             {
                 // Compared by reference, so a different instance with equal content still raises a
                 // notification.
-                if(ReferenceEquals(dmRVpooc7H, value))
+                if(ReferenceEquals(_Deklaracje, value))
                     return;
-                dmRVpooc7H = value;
-                OnPropertyChanged(MembersOf<Druk>.GetName(x => x.EDeklaracje));
+                _Deklaracje = value;
+                OnPropertyChanged(this, MembersOf<Druk>.GetName(x => x.EDeklaracje));
             }
         }
 
@@ -205,14 +215,14 @@ namespace DrukProject
         {
             get
             {
-                return kRJVnvB87A;
+                return _ElectronicFinancialStatements;
             }
             // This setter has no equality check and raises on every assignment, even of the same
             // instance.
             set
             {
-                kRJVnvB87A = value;
-                OnPropertyChanged("ElectronicFinancialStatements");
+                _ElectronicFinancialStatements = value;
+                OnPropertyChanged(this, "ElectronicFinancialStatements");
             }
         }
 
@@ -220,22 +230,22 @@ namespace DrukProject
         {
             get
             {
-                return TkyVLWIgon;
+                return _Imports;
             }
             // Moves the CollectionChanged handler from the old collection to the new one; null is
             // allowed on either side.
             set
             {
-                if (TkyVLWIgon != null)
+                if (_Imports != null)
                 {
-                    TkyVLWIgon.CollectionChanged -= OnWorkshopChanged;
+                    _Imports.CollectionChanged -= OnWorkshopChanged;
                 }
-                TkyVLWIgon = value;
-                if (TkyVLWIgon != null)
+                _Imports = value;
+                if (_Imports != null)
                 {
-                    TkyVLWIgon.CollectionChanged += OnWorkshopChanged;
+                    _Imports.CollectionChanged += OnWorkshopChanged;
                 }
-                OnPropertyChanged(MembersOf<Druk>.GetName(x => x.ImportInfo));
+                OnPropertyChanged(this, MembersOf<Druk>.GetName(x => x.ImportInfo));
             }
         }
 
@@ -271,8 +281,8 @@ namespace DrukProject
         private void WorkerPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
             {
-                OnPropertyChanged(e.PropertyName);
-                OnPropertyChanged(MembersOf<Druk>.GetName(x => x.ImportInfo));
+                OnPropertyChanged(this, e.PropertyName);
+                OnPropertyChanged(this, MembersOf<Druk>.GetName(x => x.ImportInfo));
             }
         }
 

@@ -6,21 +6,14 @@ using System.IO;
 using System.Xaml;
 using System.Windows.Markup;
 using System.Windows.Controls;
-using KonwerteryProject.Xaml;
 using ExceptionExtensionProject;
 using System.ComponentModel;
-using System.Printing;
 using System.Windows;
 using System.Xml.Schema;
 using WzoryDrukowUstawienia;
 using KonwerteryProject;
 using System.Xml.Serialization.Configuration;
-using CommonExtensionsProject;
-using WzoryDrukow;
 using FileLockerProject;
-using GenerowanieKodowVatStatus;
-using WzoryDrukowPakowanie;
-using DrukProject.ContextModels;
 using DrukProject.Enums;
 using DrukProject.Entities;
 using DrukProject.Interfejsy;
@@ -43,7 +36,7 @@ namespace DrukProject
                 {
                     Strona = s,
                     Kontrolka = k
-                }).Where(x => (x.Strona.SuwakAktywny == 0 || (x.Kontrolka.WidoczneWPodgladachWydruku ?? true)) && x.Kontrolka.TabIndex > tabindex).Select(x => x.Kontrolka).OrderBy((Kontrolka x) => x.TabIndex);
+                }).Where(x => (x.Strona.SuwakAktywny == 0 || x.Kontrolka.Printable) && x.Kontrolka.TabIndex > tabindex).Select(x => x.Kontrolka).OrderBy((Kontrolka x) => x.TabIndex);
             }
             else
             {
@@ -53,7 +46,7 @@ namespace DrukProject
                         {
                             Strona = s,
                             Kontrolka = k
-                        }).Where(x => (x.Strona.SuwakAktywny == 0 || (x.Kontrolka.WidoczneWPodgladachWydruku ?? true)) && x.Kontrolka.TabIndex > tabindex && x.Kontrolka.AlternativTabIndexGroup != pominGrupe)
+                        }).Where(x => (x.Strona.SuwakAktywny == 0 || x.Kontrolka.Printable) && x.Kontrolka.TabIndex > tabindex && x.Kontrolka.GroupName != pominGrupe)
                        select x.Kontrolka into x
                        orderby x.TabIndex
                        select x;
@@ -70,7 +63,7 @@ namespace DrukProject
                             {
                                 Strona = s,
                                 Kontrolka = k
-                            }).Where(x => x.Strona.SuwakAktywny == 0 || (x.Kontrolka.WidoczneWPodgladachWydruku ?? true))
+                            }).Where(x => x.Strona.SuwakAktywny == 0 || x.Kontrolka.Printable)
                             select x.Kontrolka into x
                             orderby x.TabIndex
                             select x;
@@ -87,7 +80,7 @@ namespace DrukProject
                             {
                                 Strona = s,
                                 Kontrolka = k
-                            }).Where(x => x.Strona.Numer == numerStrony && (x.Strona.SuwakAktywny == 0 || (x.Kontrolka.WidoczneWPodgladachWydruku ?? true)))
+                            }).Where(x => x.Strona.Numer == numerStrony && (x.Strona.SuwakAktywny == 0 || x.Kontrolka.Printable))
                             select x.Kontrolka into x
                             orderby x.TabIndex
                             select x;
@@ -104,7 +97,7 @@ namespace DrukProject
                             {
                                 Strona = s,
                                 Kontrolka = k
-                            }).Where(x => x.Strona.SuwakAktywny == 0 || (x.Kontrolka.WidoczneWPodgladachWydruku ?? true))
+                            }).Where(x => x.Strona.SuwakAktywny == 0 || x.Kontrolka.Printable)
                             select x.Kontrolka into x
                             orderby x.TabIndex
                             select x;
@@ -124,7 +117,7 @@ namespace DrukProject
                         {
                             Strona = s,
                             Kontrolka = k
-                        }).Where(x => (x.Strona.SuwakAktywny == 0 || (x.Kontrolka.WidoczneWPodgladachWydruku ?? true)) && x.Kontrolka.TabIndex < tabIndex)
+                        }).Where(x => (x.Strona.SuwakAktywny == 0 || x.Kontrolka.Printable) && x.Kontrolka.TabIndex < tabIndex)
                         select x.Kontrolka into x
                         orderby x.TabIndex
                         select x;
@@ -135,7 +128,7 @@ namespace DrukProject
                         {
                             Strona = s,
                             Kontrolka = k
-                        }).Where(x => (x.Strona.SuwakAktywny == 0 || (x.Kontrolka.WidoczneWPodgladachWydruku ?? true)) && x.Kontrolka.TabIndex < tabIndex && x.Kontrolka.AlternativTabIndexGroup != pominGrupe)
+                        }).Where(x => (x.Strona.SuwakAktywny == 0 || x.Kontrolka.Printable) && x.Kontrolka.TabIndex < tabIndex && x.Kontrolka.GroupName != pominGrupe)
                         select x.Kontrolka into x
                         orderby x.TabIndex
                         select x;

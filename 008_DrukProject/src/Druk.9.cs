@@ -9,22 +9,14 @@ using System.ComponentModel;
 using System.Windows.Documents;
 using System.Windows.Controls;
 using WzoryDrukowUstawienia;
-using WzoryDrukowUstawienia.Wyswietlacz;
-using WzoryDrukowUstawienia.MojeAtrybuty;
-using WzoryDrukowUstawienia.Drukowanie;
-using WzoryDrukowUstawienia.Drukowanie.Marginesy;
-using WzoryDrukowUstawienia.Rozmiar;
-using WzoryDrukowUstawienia.Wyswietlacz.Enums;
 using ExceptionExtensionProject;
 using DrukProject.Helpers;
 using System.ComponentModel.Design;
 using DrukProject.Kontrolki;
 using DrukProject.Import.Interfaces;
-using BraneTorSharedEntities.Interfaces.Import;
 using DrukProject.Import;
 using DrukProject.Interfejsy;
 using StatusOperacji;
-using BraneTorSharedEntities.Extensions.Kontrolki;
 
 namespace DrukProject
 {
@@ -36,7 +28,7 @@ namespace DrukProject
         /// </summary>
         private void OnPropertyChanged(object sender, String propertyName)
         {
-            PropertyChangedEventHandler handler = Wlia9GN5R;
+            PropertyChangedEventHandler handler = PropertyChanged;
             if (handler != null)
             {
                 handler(sender, new PropertyChangedEventArgs(propertyName));
@@ -50,8 +42,8 @@ namespace DrukProject
         public IEnumerable<string> GetControlsIdWithAllowedNumericFormatChange()
         {
             return Strony.SelectMany(x => x.Kontrolki)
-                .Where(x => x.EnableToFormatChange)
-                .Select(x => x.Identyfikator);
+                .Where(x => x.CanChangeNumericFormat)
+                .Select(x => x.Id);
         }
 
         /// <summary>
@@ -66,7 +58,7 @@ namespace DrukProject
                 kontr = Strony.SelectMany(x => x.Kontrolki, (s, kontrolka) => new { s, kontrolka })
                     .Where(x => x.kontrolka.Rodzaj == rodzaj && x.kontrolka.GrupyDoFiltrowania.Contains(grupa))
                     .Select(x => x.kontrolka)
-                    .OrderBy(x => x.NumerKolejnosciFocusu)
+                    .OrderBy(x => x.TabIndex)
                     .ToList();
             }           
             return kontr;
@@ -99,9 +91,9 @@ namespace DrukProject
             if (Strony.Any())
             {
                 kontr = Strony.SelectMany(x => x.Kontrolki, (s, kontrolka) => new { s, kontrolka })
-                    .Where(x => x.kontrolka.Validation != Enums.RodzajWalidacji.BRAK_KONTROLI_WYPELNIENIA)
+                    .Where(x => x.kontrolka.PoleNieMozeBycPuste)
                     .Select(x => x.kontrolka)
-                    .OrderBy(x => x.NumerKolejnosciFocusu)
+                    .OrderBy(x => x.TabIndex)
                     .ToList();
             }
             return kontr;
@@ -117,7 +109,7 @@ namespace DrukProject
 
             // Polish is tried first, with English as the fallback, only when no regional culture
             // is set. When one is set, only the "en-EN" name is used.
-            if (UstawieniaRegionalne.Instance.CultureInfo == null)
+            if (WzoryDrukowUstawienia.UstawieniaRegionalne.Instance.CultureInfo == null)
             {
                 // The order matters for ambiguous text. "03.04.2020" is read as 3 April under
                 // pl-PL and is never passed to the English parse.
@@ -419,7 +411,7 @@ namespace DrukProject
             {
                 // Matching is by the item's Identifier. Repeats in the input are collapsed, so the
                 // input a, a, b with both available gives toAdd = a, b.
-                if(filtered.Any(x => x.Identifier == identifier))
+                if(filtered.Any(x => x.Id == identifier))
                 {
                     if(!toAdd.Contains(identifier))
                     {

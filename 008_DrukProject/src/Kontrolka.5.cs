@@ -3,14 +3,8 @@ using ClassExtensionProject;
 using DrukProject.Atrybuty;
 using DrukProject.Converters;
 using DrukProject.Entities;
-using DrukProject.EventArgsy;
 using DrukProject.Kontrolki;
 using DrukProject.Proxy;
-using DrukProject.TypeEditor;
-using DrukProject.TypeEditor.TypeEditorIlosciDekPorow;
-using DrukProject.TypeEditor.TypeEditorOpcjiListy;
-using DrukProject.TypeEditor.TypeEitorSlownika;
-using DrukProject.Wzory;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -27,17 +21,22 @@ namespace DrukProject
 {
     public partial class Kontrolka : KontrolkaBase, INotifyPropertyChanged, IKontrolkaProxy
     {
+        private string JblCOiAsgy;
+        private bool LiuC7H5wEI;
+        private string alYCB6tpBB;
+        private bool cCeCQc8MW8;
+        private int PinCjnd9Qj;
         [PropertyOrder(4)]
         [ReadOnly(true)]
         [Category("1. Ogólne")]
         [BaseProperty(false)]
         public override Enums.RodzajKontrolki Rodzaj
         {
-            get { return this.Y0HCkvTSpa; }
+            get { return this._rodzajKontrolki; }
             set
             {
-                this.Y0HCkvTSpa = value;
-                Changed("Rodzaj");
+                this._rodzajKontrolki = value;
+                OnPropertyChanged("Rodzaj");
             }
         }
 
@@ -57,7 +56,7 @@ namespace DrukProject
                     return;
 
                 PinCjnd9Qj = value;
-                Changed("Rozstrzal");
+                OnPropertyChanged("Rozstrzal");
             }
         }
 
@@ -85,7 +84,7 @@ namespace DrukProject
                     return;
 
                 KontrolkaProxyProperty.Top = value;
-                Changed("Top");
+                OnPropertyChanged("Top");
             }
         }
 
@@ -112,7 +111,7 @@ namespace DrukProject
                     if (value != TabIndex)
                     {
                         KontrolkaProxyProperty.TabIndex = value;
-                        Changed("TabIndex");
+                        OnPropertyChanged("TabIndex");
                     }
                 }
             }
@@ -124,11 +123,11 @@ namespace DrukProject
         [PropertyOrder(1)]
         public override Enums.TypWartosci TypWartosci
         {
-            get { return this.RT5CZu32HJ; }
+            get { return this.typWartosci; }
             set
             {
-                this.RT5CZu32HJ = value;
-                Changed("TypWartosci");
+                this.typWartosci = value;
+                OnPropertyChanged("TypWartosci");
             }
         }
         
@@ -149,7 +148,7 @@ namespace DrukProject
                     return;
                 }
                 this.alYCB6tpBB = value;
-                this.Changed("KodSlownika");
+                this.OnPropertyChanged("KodSlownika");
             }
         }
 
@@ -163,15 +162,15 @@ namespace DrukProject
         [DisplayName("Wymagane")]
         public bool PoleWymagane
         {
-            get { return this.MW0Vzl3xm9; }
+            get { return this.wymagana; }
             set
             {
-                if (this.MW0Vzl3xm9 == value)
+                if (this.wymagana == value)
                     return;
-                this.MW0Vzl3xm9 = value;
+                this.wymagana = value;
                 // The name comes from the expression, so renaming the property keeps the
                 // notification in step with it.
-                this.Changed(this.GetPropertyName(() => PoleWymagane));
+                this.OnPropertyChanged(this.GetPropertyName(() => PoleWymagane));
             }
         }
 
@@ -186,7 +185,7 @@ namespace DrukProject
             set
             {
                 this.cCeCQc8MW8 = value;
-                this.Changed("Printable");
+                this.OnPropertyChanged("Printable");
             }
         }
         
@@ -198,13 +197,13 @@ namespace DrukProject
         [DisplayName("Wypełn. domyślne")]
         public Enums.RodzajWypelnienia RodzajWypelnienia
         {
-            get { return this.hFiCVgxJED; }
+            get { return this.rodzajWypelnienia; }
             set
             {
-                if (this.hFiCVgxJED == value)
+                if (this.rodzajWypelnienia == value)
                     return;
-                this.hFiCVgxJED = value;
-                this.Changed("RodzajWypelnienia");
+                this.rodzajWypelnienia = value;
+                this.OnPropertyChanged("RodzajWypelnienia");
             }
         }
 
@@ -215,13 +214,13 @@ namespace DrukProject
         [NotifyParentProperty(true)]
         public RodzajSlownika RodzajSlownika
         {
-            get { return this.yVgCCZwBga; }
+            get { return this.rodzajSlownika; }
             set
             {
-                if (this.yVgCCZwBga == value)
+                if (this.rodzajSlownika == value)
                     return;
-                this.yVgCCZwBga = value;
-                this.Changed("RodzajSlownika");
+                this.rodzajSlownika = value;
+                this.OnPropertyChanged("RodzajSlownika");
             }
         }
 
@@ -232,13 +231,13 @@ namespace DrukProject
         [NotifyParentProperty(true)]
         public SposobyWyswietlaniaSlownika SposobWyswietlaniaSlownika
         {
-            get { return this.KZPC69fVoT; }
+            get { return this.sposobWyswietlaniaSlownika; }
             set
             {
-                if (this.KZPC69fVoT == value)
+                if (this.sposobWyswietlaniaSlownika == value)
                     return;
-                this.KZPC69fVoT = value;
-                this.Changed("SposobWyswietlaniaSlownika");
+                this.sposobWyswietlaniaSlownika = value;
+                this.OnPropertyChanged("SposobWyswietlaniaSlownika");
             }
         } 
 
@@ -256,7 +255,7 @@ namespace DrukProject
                 if (this.JblCOiAsgy == value)
                     return;
                 this.JblCOiAsgy = value;
-                this.Changed("DomyslnyKodSlownika");
+                this.OnPropertyChanged("DomyslnyKodSlownika");
             }
         }
 
@@ -273,7 +272,7 @@ namespace DrukProject
                 if (this.LiuC7H5wEI == value)
                     return;
                 this.LiuC7H5wEI = value;
-                this.Changed("IdentyfikatorPliku");
+                this.OnPropertyChanged("IdentyfikatorPliku");
             }
         }
 

@@ -5,12 +5,12 @@ using DrukProject.Kontrolki;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Windows.Controls.WpfPropertyGrid;
+using WpfPropertyGrid = System.Windows.Controls.WpfPropertyGrid;
 using System.Xml.Serialization;
 using DrukProject.Enums;
 using DrukProject.Entities;
 using System.Windows.Controls;
 using System.Collections.Specialized;
-using DrukProject.Extensions;
 using BazaKontrahentowProject.Enums;
 using DrukProject.Atrybuty;
 using DrukProject.Entities.Parametry;
@@ -114,7 +114,7 @@ namespace DrukProject
             // choices and the single-selection path is skipped.
             if (PokazListeWielokrotnegoWyboru)
             {
-                ConfigureMultipleChoicesUsingGroups();
+                MultipleChoiceSmartTagChanged();
                 return;
             }
 

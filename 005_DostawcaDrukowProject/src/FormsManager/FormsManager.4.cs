@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using Microsoft.Runtime.CompilerServices;
 using DostawcaDrukowProject.Interfaces;
 using DostawcaDrukowProject.Calculations.Interfaces;
 using DostawcaDrukowProject.FormsManager.Texts;
@@ -143,7 +142,7 @@ namespace DostawcaDrukowProject.FormsManager
 
                             // Success is judged from the logger's error flag, not a return value,
                             // so this call must record its failures on the same logger.
-                            await UpdateFormFromServer(package, WypelnianieInformacjiOAktualnosci, formsProvider, logger, licenseIsCommercial);
+                            await UpdatePackageFormInfoFromOnlineFormDataAsync(package, formsProvider, logger, WypelnianieInformacjiOAktualnosci, licenseIsCommercial);
 
                             // ThereWasError may also reflect errors logged earlier with this
                             // logger. Any error at all prevents the attach.
@@ -156,7 +155,7 @@ namespace DostawcaDrukowProject.FormsManager
                                 parentForm.PackageForms.Add(requestFormParams);
                                 // Runs after the Add so the newly attached form is assigned to the
                                 // package together with the parent's existing forms.
-                                AssignFormsToPackage(parentForm.PackageForms, package);
+                                Reorder(parentForm.PackageForms, package);
                                 FinalAttachedFormToReturn = requestFormParams;
                                 logger.Log(true, FormsManagerTexts.FormHasBeenAttached);
                             }

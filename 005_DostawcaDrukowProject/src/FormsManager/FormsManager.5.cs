@@ -3,10 +3,8 @@ using DostawcaDrukowProject.Calculations.Interfaces;
 using DostawcaDrukowProject.FormsManager.Reload;
 using DostawcaDrukowProject.FormsManager.Update;
 using DostawcaDrukowProject.Interfaces;
-using DostawcaDrukowProject.Packers;
 using DrukProject.Entities.Package;
 using StatusOperacji.Interfaces;
-using Microsoft.Runtime.CompilerServices;
 using WzoryDrukowWebService;
 using System;
 using System.Linq;
@@ -64,11 +62,11 @@ namespace DostawcaDrukowProject.FormsManager
 
                             // A false result means the form was not updated. It is logged as an
                             // error, not thrown.
-                            bool formReloaded = await this.UpdatePackageFormAsync(
+                            bool formReloaded = await this.UpdatePackageFormInfoFromOnlineFormDataAsync(
                                 package,
-                                formUpdateInfo,
                                 formsProvider,
                                 logger,
+                                formUpdateInfo,
                                 licenseIsCommercial);
 
                             if (formReloaded)

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Windows.Controls;
 using System.Windows;
 using DrukProject.Kontrolki;
-using DrukProject.Fasady;
 using DrukProject.Edytory;
 using System.Windows.Controls.WpfPropertyGrid;
 using System.ComponentModel;
@@ -26,6 +25,11 @@ namespace DrukProject.Proxy
         {
             get { return this.component; }
             private set { this.component = value; }
+        }
+
+        public ComboBoxProxy(System.Windows.Controls.ComboBox control)
+        {
+            this.Component = control;
         }
 
         public override List<string> ListaDodatkowychProperties

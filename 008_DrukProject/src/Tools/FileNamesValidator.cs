@@ -3,11 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using StatusOperacji;
-using WzoryDrukowUstawienia.BLogic.Converters;
 using System.Windows.Controls;
 using System.IO;
 using System.Text.RegularExpressions;
-using WzoryDrukowUstawienia.Model.BindableBase;
 using System.Windows;
 using System.Windows.Documents;
 using WPFMessages.Entities;
@@ -118,7 +116,7 @@ namespace DrukProject.Tools
 
                 // Closing the window without Yes or Ok leaves canContinue false, so the default is
                 // to not continue.
-                canContinue = messageWindow.Response.ResponseEnum == ResponseEnum.Yes || messageWindow.Response.ResponseEnum == ResponseEnum.Ok;
+                canContinue = messageWindow.Response.ResponseEnum == ResponseEnum.Yes || messageWindow.Response.ResponseEnum == ResponseEnum.OK;
 
 
             }

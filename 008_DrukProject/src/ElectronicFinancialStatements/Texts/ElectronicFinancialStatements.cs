@@ -6,8 +6,6 @@ using System.Windows.Interop;
 using Microsoft.Win32;
 using ClassExtensionProject;
 using ExceptionExtensionProject;
-using BazaKontrahentowProject.Collections;
-using BazaKontrahentowProject.Database;
 namespace DrukProject.ElectronicFinancialStatements.Texts
 {
     /// <summary>
@@ -25,6 +23,14 @@ namespace DrukProject.ElectronicFinancialStatements.Texts
 		public static string KasApiFileSizeIsToBig(int fileSizeInMB)
         {
             return string.Format("Rozmiar plik XML jest większy niż akceptowany przez KasApi: {0} MB", fileSizeInMB);
+        }
+
+        public static string PathNotSupplied
+        {
+            get
+            {
+                return "Nie podano ścieżki pliku";
+            }
         }
 
         public static string XmlFileHasBeenRemoved
