@@ -1,6 +1,6 @@
 using StatusOperacji;
 
-namespace IxraVo.CommonRequest.Entities
+namespace IxraVo.JPK.Entities
 {
     public class ProcessedResponse
     {

@@ -4,7 +4,7 @@ namespace IxraVo.JPK.Classes
     using IxraVo.JPK.Entities.DocumentStatus;
     using IxraVo.JPK.Entities.InitUpload;
     using ExceptionExtensionProject;
-    using Nordazo.StatusOperacji;
+    using StatusOperacji;
     using Microsoft.WindowsAzure.Storage;
     using Microsoft.WindowsAzure.Storage.Auth;
     using Microsoft.WindowsAzure.Storage.Blob;
