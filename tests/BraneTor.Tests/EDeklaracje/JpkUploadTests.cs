@@ -1,6 +1,3 @@
-// Waits for 030 (WzoryDrukowMechanizmy: DrukProgramMechanizmy.ParseJson, Teksty.InternetConnection), without which
-// JpkDocumentToolsForSending and Narzedzia do not compile; define IXRAVO_JPK_SENDING once they do.
-#if IXRAVO_JPK_SENDING
 using System;
 using System.IO;
 using System.Xml.Serialization;
@@ -78,4 +75,3 @@ namespace BraneTor.Tests.EDeklaracje
         }
     }
 }
-#endif

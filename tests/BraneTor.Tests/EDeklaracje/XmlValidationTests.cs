@@ -4,6 +4,7 @@ using Xunit;
 
 namespace BraneTor.Tests.EDeklaracje
 {
+    [Collection("IxraVo.Properties.Settings")]
     public class XmlValidationTests
     {
         private const string Schema =
