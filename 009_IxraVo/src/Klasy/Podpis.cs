@@ -189,11 +189,11 @@ namespace IxraVo.Klasy
 
             // The branch follows the document's stored signature type, not the signType argument;
             // any other stored value leaves the flag false and the method fails.
-            if (dokument.TypPodpisu == (int)SignType.DaneAutoryzujace)
+            if (dokument.TypPodpisu == (int)SignType.PODPIS_DANE_AUTORYZUJACE)
             {
                 utworzonoPlikDaneAutoryzujace = TworzPodpisDaneAutoryzujace(plikXml, plikXmlDaneAutoryzujace, plikXmlPodpisany);
             }
-            else if (dokument.TypPodpisu == (int)SignType.Xades)
+            else if (dokument.TypPodpisu == (int)SignType.PODPIS_DANE_AUTORYZUJACE_JPK)
             {
                 utworzonoPlikDaneAutoryzujace = TworzPodpisDaneAutoryzujaceJpk(plikXml, plikXmlDaneAutoryzujace, plikXmlPodpisany, jpkEncryption);
             }

@@ -1,0 +1,32 @@
+using System;
+using BazaKontrahentowProject.Entities;
+
+namespace BazaKontrahentowProject.Helpers
+{
+    /// <summary>
+    /// Writes the e-declaration documents that the module changes back to the database.
+    /// </summary>
+    public static class DokumentZarzadzanie
+    {
+        /// <summary>
+        /// Saves the changed document in its own session; false when the database refuses it.
+        /// </summary>
+        public static bool DokumentEdycja(Dokument dokument)
+        {
+            try
+            {
+                using (var session = NHibernateSessionManager.Instance.GetSession())
+                using (var transaction = session.BeginTransaction())
+                {
+                    session.Merge(dokument);
+                    transaction.Commit();
+                    return true;
+                }
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
+    }
+}
