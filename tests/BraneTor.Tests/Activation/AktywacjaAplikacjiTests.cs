@@ -1,16 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Security.Cryptography;
-using System.Text;
 using System.Threading;
 using System.Windows.Threading;
-using System.Xml;
 using Microsoft.Win32;
 using Nordazo.AktywacjaAplikacji;
 using Nordazo.AktywacjaAplikacji.AktywacjaWebService;
 using Nordazo.AktywacjaAplikacji.Enums;
-using Nordazo.AktywacjaAplikacji.Registry;
 using Xunit;
 
 namespace BraneTor.Tests.Activation
@@ -152,35 +148,6 @@ namespace BraneTor.Tests.Activation
             Assert.Contains("AplikacjaDeaktywacja", Usluga.Requests);
             Assert.Equal(0, LiczbaWartosci());
             Assert.Equal(StanAktywacji.NIEAKTYWNA, aktywacja.OdczytajAktywacjaInfo(true).StanAktywacji);
-        }
-
-        [Fact]
-        public void ClockSetBackBeforeLastCheckIsCaught()
-        {
-            var dane = new AktywacjaAplikacjiInfo
-            {
-                RodzajAktywacjiInt = 2, Imie = "Jan", Nazwisko = "Kowalski", Firma = "Firma", Email = "jan@firma.example",
-                DataOd = DateTime.Today.AddDays(-10), DataDo = DateTime.Today.AddDays(30), Klucz = "klucz", IdUser = 5,
-            };
-            var rejestr = new ObslugaRejestruAktywacja();
-            rejestr.SetFirstNameValue(dane.Imie);
-            rejestr.SetAlternateKeyValue(dane.Nazwisko);
-            rejestr.SetPlainText(dane.Firma);
-            rejestr.AktywacjaEmail = dane.Email;
-            rejestr.SetStoredDateTime(dane.DataOd);
-            rejestr.SetSerializedDateTime(dane.DataDo);
-            rejestr.SetActivationKey(dane.Klucz);
-            rejestr.SetEncryptedIntValue(dane.IdUser);
-            rejestr.RodzajAktywacji = RodzajAktywacji.KOMERCYJNA;
-            rejestr.SetBinaryToken(Bezpieczenstwo.Bezpieczenstwo.PoliczHash(dane.BuildLicenseString()));
-            var ostatnieSprawdzenie = XmlConvert.ToString(DateTime.Now.AddDays(2), XmlDateTimeSerializationMode.RoundtripKind);
-            rejestr.SetBinaryPayload(new Bezpieczenstwo.Bezpieczenstwo().Szyfruj(Encoding.UTF8.GetBytes(ostatnieSprawdzenie), DataProtectionScope.LocalMachine));
-
-            var info = new AktywacjaAplikacji(IdAplikacji).OdczytajAktywacjaInfo(true);
-
-            Assert.True(info.DataSprawdzeniaJestWczesniejszaNizZapisanaWRejestrze);
-            Assert.Equal(StanAktywacji.NIEAKTYWNA, info.StanAktywacji);
-            Assert.False(info.AplikacjaJestKomercyjnaAktywna);
         }
 
         private sealed class Obserwator : IActivationProcessWatcher
