@@ -199,6 +199,22 @@ namespace ElectronicFinancialStatementsManageAdditionalInformation.ViewModels
 		}
 
 		/// <summary>
+		/// Konstruktor okna zarządzania informacjami dodatkowymi formularza pakietu: wpisy są
+		/// edytowane wprost w informacjach dodatkowych formularza.
+		/// </summary>
+		public ManageAdditionalInformationViewModel(IGeneralFormsContainer package, IGeneralFormsContainerElement packageForm, bool licenseIsCommercialActive, bool readOnlyMode) : this()
+		{
+			_generalFormsContainerReference = package;
+			_generalFormContainerElementReference = packageForm;
+			_additionalInformationConfig = packageForm?.FinancialStatementAdditionalInformation?.Configuration;
+			_notifyPropertyChanged = true;
+			LicenseIsCommercialActive = licenseIsCommercialActive;
+			ReadOnlyMode = readOnlyMode;
+			AdditionalInformationEntries = packageForm?.FinancialStatementAdditionalInformation?.Entries ?? AdditionalInformationEntries;
+			AdditionalInformationEntries.CollectionChanged += AdditionalInformationEntriesOnCollectionChanged;
+		}
+
+		/// <summary>
 		/// Funkcja wywoływana zawsze, gdy zmieni się zawartość kolekcji obiektów informacji dodatkowych.
 		/// </summary>
 		/// <param name="sender">Wskaźnik na obiekt wywołujący funkcję.</param>
