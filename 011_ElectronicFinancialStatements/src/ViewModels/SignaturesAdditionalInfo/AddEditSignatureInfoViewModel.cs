@@ -242,10 +242,10 @@ namespace ElectronicFinancialStatements.ViewModels.SignaturesAdditionalInfo
                     this.OwnerWindow).ResponseEnum;
                 switch (result)
                 {
-				case WPFMessages.Enums.ResponseEnum.TakeFirst:
+				case WPFMessages.Enums.ResponseEnum.Yes:
                     return this.AcceptChanges(false);
 				// The "Pomiń" choice drops the changes and lets the window close.
-				case WPFMessages.Enums.ResponseEnum.TakeSecond:
+				case WPFMessages.Enums.ResponseEnum.No:
                     return true;
                 // Any other answer cancels the close.
                 default:
