@@ -4,6 +4,7 @@ using System.Security.Cryptography.X509Certificates;
 using System.Security.Cryptography.Xml;
 using System.Text;
 using System.Xml;
+using BazaKontrahentowProject.Entities;
 using EDeklaracjeGateStub;
 using IxraVo.eDeklaracjeWebService;
 using IxraVo.Klasy;
@@ -55,6 +56,27 @@ namespace BraneTor.Tests.EDeklaracje
                 Assert.Equal(413, bezPodpisu.status);
                 Assert.Null(bezPodpisu.upo);
             }
+        }
+
+        [Fact]
+        public void DeclarationWithAuthorisingDataIsSentUnsignedAndItsUpoFetchedForTheDocument()
+        {
+            string plik = Path.Combine(Path.GetTempPath(), "ixravo-niepodpisana-" + System.Guid.NewGuid().ToString("N") + ".xml");
+            File.WriteAllText(plik, Deklaracja.Replace("</Deklaracja>", "<DaneAutoryzujace xmlns=\"http://e-deklaracje.mf.gov.pl/Repozytorium/Definicje/Podpis/\"><NIP>5260250274</NIP><ImiePierwsze>Jan</ImiePierwsze><Nazwisko>Kowalski</Nazwisko><DataUrodzenia>1980-02-01</DataUrodzenia><Kwota>1500</Kwota></DaneAutoryzujace></Deklaracja>"));
+            using (var bramka = new EDeklaracjeGate())
+            {
+                IxraVo.Properties.Settings.Default["IxraVo_eDedklaracjeWebService_GateService"] = bramka.Address;
+                var dokument = new Dokument { IdentyfikatorPodatnika = "5260250274" };
+
+                sendUnsignDocumentResponse wyslano = EDeklaracjeWebService.ServiceUnsignDocumentSend(dokument, plik);
+                dokument.NrReferencyjny = wyslano.refId;
+                requestUPOResponse upo = EDeklaracjeWebService.ServiceGetUPO(dokument);
+
+                Assert.Equal(102, wyslano.status);
+                Assert.Equal(200, upo.status);
+                Assert.Contains(wyslano.refId, upo.upo);
+            }
+            File.Delete(plik);
         }
 
         internal static byte[] Podpisz(string xml)
