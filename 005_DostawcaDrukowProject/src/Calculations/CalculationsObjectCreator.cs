@@ -1,6 +1,7 @@
 using DostawcaDrukowProject.Calculations.Helpers;
 using DostawcaDrukowProject.Calculations.Interfaces;
 using DrukProject;
+using Teksty = DrukProject.Teksty;
 using FileLockerProject;
 using StatusOperacji;
 using System;
