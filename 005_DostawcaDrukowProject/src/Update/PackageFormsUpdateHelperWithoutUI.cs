@@ -144,13 +144,13 @@ namespace DostawcaDrukowProject.Update
                 {
                     // The commercial license flag decides whether update info is also applied to
                     // the root package.
-                    await FormsManager.ApplyUpdateInfoToPackageAsync(
+                    await FormsManager.UpdatePackageFormsAsync(
                         package: package,
                         packageUpdateInfo: packageUpdateInfo,
-                        calculationsFormsProvider: calculationsFormsProvider,
-                        statusLogger: statusLogger,
+                        formsProvider: calculationsFormsProvider,
+                        logger: statusLogger,
                         packageFormReloader: PackageFormReloader,
-                        applyUpdateInfoForRootPackage: ApplicationHasActiveCommercialLicense);
+                        licenseIsCommercial: ApplicationHasActiveCommercialLicense);
                 }
                 catch (Exception exception)
                 {
