@@ -18,10 +18,8 @@ using DostawcaDrukowProject.Texts;
 using DrukProject;
 using DrukProject.Enums;
 using DrukProject.Interfejsy;
-using DrukProject.Sumator;
 using ExceptionExtensionProject;
 using FileSystemTools;
-using Nordazo.Annotations;
 using StatusOperacji;
 using DostawcaDrukowProject.Interfaces;
 

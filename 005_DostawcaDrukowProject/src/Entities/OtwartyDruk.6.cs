@@ -8,7 +8,6 @@ using DrukProject.Enums;
 using DrukProject.Import;
 using System.Collections.Generic;
 using ExceptionExtensionProject;
-using DrukProject.Import.Interfejsy;
 using DrukProject.Import.Interfaces;
 using BazaKontrahentowProject.Enums;
 using BazaKontrahentowProject.Teksty;

@@ -18,7 +18,6 @@ using DrukNordazoSharedResources;
 using DrukProject.Deklaracje;
 using DrukProject.Entities;
 using DrukProject.Enums;
-using DrukProject.Interfaces;
 using DrukProject.Property;
 using DrukProject.Tools;
 using StatusOperacji;

@@ -9,7 +9,6 @@ using DostawcaDrukowProject.Calculations;
 using DrukProject.Entities.Package;
 using System.Collections.ObjectModel;
 using DostawcaDrukowProject.Calculations.Interfaces;
-using RelatedDrukiWrapper;
 using Nordazo.FileSystemTools;
 using DostawcaDrukowProject.Interfaces;
 using StatusOperacji;

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using StatusOperacji;
 using DrukProject.Entities.Package;
-using DrukProject.Entities.Entities;
 using DrukProject.ElectronicFinancialStatements.FilesInfo;
 using DrukProject.ElectronicFinancialStatements.AdditionalInformation;
 using DrukProject.Helpers;

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using DrukProject.Enumy;
 using System.CodeDom.Compiler;
 using DrukProject.Entities.Package;
 using WzoryDrukowWebService;
@@ -8,7 +7,6 @@ using WzoryDrukowWebService;
 #region
 using DostawcaDrukowProject.Calculations.Interfaces;
 using DrukProject.Interfejsy;
-using DrukProject.Data;
 using WzoryDrukowMechanizmy;
 using DostawcaDrukowProject.FormsManager;
 using System.Threading.Tasks;
@@ -16,13 +14,7 @@ using DostawcaDrukowProject.FormsManager.Texts;
 using WzoryDrukowWebService.DrukiWebService;
 using DostawcaDrukowProject.FormsManager.Extensions;
 using DostawcaDrukowProject.FormsManager.Loggers;
-using DrukProject.Packages;
 using BazaKontrahentowProject;
-using BraneTorSumator.Interfaces;
-using DrukProject.Data.Forms;
-using DrukProject.Data.ManagingPackageForms;
-using DrukProject.Entities.FlowStructures.Interfaces;
-using DrukProject.Extensions;
 using FileSystemTools;
 
 #endregion
