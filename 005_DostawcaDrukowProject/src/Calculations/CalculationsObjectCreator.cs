@@ -1,7 +1,6 @@
 using DostawcaDrukowProject.Calculations.Helpers;
 using DostawcaDrukowProject.Calculations.Interfaces;
 using DrukProject;
-using Teksty = DrukProject.Teksty;
 using FileLockerProject;
 using StatusOperacji;
 using System;
@@ -43,7 +42,7 @@ namespace DostawcaDrukowProject.Calculations
 			if (!File.Exists(pathToCalculationsAssembly))
 			{
 				status.Success = false;
-				status.Message = Teksty.Bledy.Druk.ErrorMissingCalculationsAssembly;
+				status.Message = DrukProject.Teksty.Bledy.Druk.ErrorMissingCalculationsAssembly;
 				return calculations;
 			}
 			
@@ -113,7 +112,7 @@ namespace DostawcaDrukowProject.Calculations
 			if (comp == null)
 			{
 				status.Success = false;
-				status.Message = Teksty.Bledy.Druk.BladTworzenieObiektuObliczen;
+				status.Message = DrukProject.Teksty.Bledy.Druk.BladTworzenieObiektuObliczen;
 				return calculations;
 			}
 
@@ -122,7 +121,7 @@ namespace DostawcaDrukowProject.Calculations
 			if (!(comp is IFormCalculations))
 			{
 				status.Success = false;
-				status.Message = Teksty.Bledy.Druk.ErrorObliczeniaObjectDoesntImplementInterface;
+				status.Message = DrukProject.Teksty.Bledy.Druk.ErrorObliczeniaObjectDoesntImplementInterface;
 				return calculations;
 			}
 

@@ -48,7 +48,7 @@ namespace DostawcaDrukowProject.FormsManager
             {
                 // The destination form must list the source form's Id in its ImportInfo. The first
                 // match is used, and its Id tells the calculations which import mapping to apply.
-                var sourceImportInfo = destinationForm.ImportInfo.FirstOrDefault(importInfo => importInfo.FormId == sourceForm.Id);
+                var sourceImportInfo = destinationForm.ImportInfo.FirstOrDefault(importInfo => importInfo.DrukZrodlo.Id == sourceForm.Id);
 
                 if (sourceImportInfo is null)
                 {

@@ -55,7 +55,7 @@ namespace DostawcaDrukowProject.FormsManager
 			{
 				if (!downloadStatus.Success)
 				{
-					logger.Log(false, FormsManagerTexts.ErrorDownloadingDocument, downloadStatus.Details);
+					logger.Log(false, FormsManagerTexts.ErrorDownloadingDocument, downloadStatus.Message);
 					wynik = false;
 					break;
 				}
@@ -181,9 +181,9 @@ namespace DostawcaDrukowProject.FormsManager
 					if (!string.IsNullOrWhiteSpace(packageForm.SubdirectoryWithFiles))
 					{
 						dataCopied = true;
-						logger.Log(true, FormsManagerTexts.CopyingDataBetweenFormsHasStarted);
+						logger.Log(true, FormsManagerTexts.CopyingDataBetweenFormsInProgress);
 						var parameters = new ParametryPrzenoszeniaDanych();
-						parameters.SetParameter(CelPrzenoszeniaDanych.PRZENOSZENIE_DANYCH);
+						parameters.CelPrzenoszenia = CelPrzenoszeniaDanych.PRZENOSZENIE_DANYCH;
 						copyStatus = CopyDataBetweenForms(formsProvider, Path.Combine(package.GetPathToExtractedFormFolder(packageForm), Ustawienia.PlikKonfiguracyjny),
 							Path.Combine(sciezkaDestination, Ustawienia.PlikKonfiguracyjny), licenseIsCommercial, parameters);
 						if (!copyStatus.Success)
@@ -209,7 +209,7 @@ namespace DostawcaDrukowProject.FormsManager
 						{
 							FileSystemTool.DirectoryCopy(files, AdditionalInformationEntry.GetPathToTheFilesFolder(sciezkaDestination), true);
 						}
-						packageForm.AdditionalInformation.Config = ObjectCopier.ObjectCopier.CloneJson<AdditionalInformationConfig>(pobranyFormularz.AdditionalInformation.Config);
+						packageForm.FinancialStatementAdditionalInformation.Config = ObjectCopier.ObjectCopier.CloneJson<AdditionalInformationConfig>(pobranyFormularz.FinancialStatementAdditionalInformation.Config);
 						UpdateAdditionalData(package, packageForm, pobranyFormularz, sciezkaDestination);
 						// Set after the data and attachments are in place, so the form points at
 						// the new folder only once it holds them.

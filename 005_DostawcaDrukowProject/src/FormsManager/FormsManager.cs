@@ -56,7 +56,7 @@ namespace DostawcaDrukowProject.FormsManager
                 {
                     // OrderBy is stable, so forms with equal Nazwa keep their current relative
                     // order.
-                    var orderedForms = formsCollection.OrderBy(x => x.Nazwa).ToList();
+                    var orderedForms = formsCollection.OrderBy(x => x.NazwaSkrocona).ToList();
 
                     // Moving in place instead of replacing the collection keeps the same
                     // ObservableCollection instance, so its observers get Move notifications.

@@ -72,5 +72,10 @@ namespace DostawcaDrukowProject.Properties
         internal static string UpdatingInfoAboutPackageFormInProgress { get { return "#" + nameof(UpdatingInfoAboutPackageFormInProgress); } }
         internal static string UpdatingPackageFormsHasFinished { get { return "#" + nameof(UpdatingPackageFormsHasFinished); } }
         internal static string UpdatingPackageFormsInProgress { get { return "#" + nameof(UpdatingPackageFormsInProgress); } }
+        internal static string Error_AttachingPackageFile { get { return "#" + nameof(Error_AttachingPackageFile); } }
+        internal static string Error_AttachingPackageFile_MainPackageFormWrongIdSerwis { get { return "#" + nameof(Error_AttachingPackageFile_MainPackageFormWrongIdSerwis); } }
+        internal static string ErrorCopyingDataBetweenForms_ProblemDuringCreatingDestinationFormObject { get { return "#" + nameof(ErrorCopyingDataBetweenForms_ProblemDuringCreatingDestinationFormObject); } }
+        internal static string ErrorCopyingFormFileFromSelectedFormFile { get { return "#" + nameof(ErrorCopyingFormFileFromSelectedFormFile); } }
+        internal static string ErrorDownloadingDocument { get { return "#" + nameof(ErrorDownloadingDocument); } }
     }
 }

@@ -360,5 +360,25 @@ namespace DostawcaDrukowProject.FormsManager.Texts
         {
             get { return Resources.BladSerwerBrakPolaczenia; }
         }
+        public static string Error_AttachingPackageFile
+        {
+            get { return Resources.Error_AttachingPackageFile; }
+        }
+        public static string Error_AttachingPackageFile_MainPackageFormWrongIdSerwis
+        {
+            get { return Resources.Error_AttachingPackageFile_MainPackageFormWrongIdSerwis; }
+        }
+        public static string ErrorCopyingDataBetweenForms_ProblemDuringCreatingDestinationFormObject
+        {
+            get { return Resources.ErrorCopyingDataBetweenForms_ProblemDuringCreatingDestinationFormObject; }
+        }
+        public static string ErrorCopyingFormFileFromSelectedFormFile
+        {
+            get { return Resources.ErrorCopyingFormFileFromSelectedFormFile; }
+        }
+        public static string ErrorDownloadingDocument
+        {
+            get { return Resources.ErrorDownloadingDocument; }
+        }
     }
 }
