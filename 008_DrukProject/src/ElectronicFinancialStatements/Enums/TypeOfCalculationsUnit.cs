@@ -5,6 +5,8 @@ namespace DrukProject.ElectronicFinancialStatements.Enums {
   public enum TypeOfCalculationsUnit {
     NONE = 0,
     ZLOTOWKI = 1,
-    TYSIACE = 2
+    TYSIACE = 2,
+    FinancialStatement,
+    AdditionalInformation
   }
 }
