@@ -154,10 +154,18 @@ namespace DrukProject.Entities.Package
         }
 
         /// <summary>
-        /// XmlSerializer skips get-only properties, so this value is not written to or read from
-        /// XML.
+        /// Not written to or read from XML (XmlIgnore); the forms manager sets it from the server's form data.
         /// </summary>
-        public string NazwaPelna => m_NazwaPelna;
+        [XmlIgnore]
+        public string NazwaPelna
+        {
+            get { return m_NazwaPelna; }
+            set
+            {
+                m_NazwaPelna = value;
+                NotifyPropertyChanged(this, ClassExtensionProject.MembersOf<PackageForm>.GetName(p => p.NazwaSkroconaNazwaPelna));
+            }
+        }
 
         [XmlIgnore]
         public string NazwaSkroconaNazwaPelna
@@ -522,6 +530,11 @@ namespace DrukProject.Entities.Package
                 }
             }
         }
+
+        /// <summary>
+        /// Set on the forms of a package file attached to this package.
+        /// </summary>
+        public bool IsAttached { get; set; }
 
         [XmlIgnore]
         public bool IsFirstInBranch
