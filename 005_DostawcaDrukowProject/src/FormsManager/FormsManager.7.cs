@@ -209,7 +209,7 @@ namespace DostawcaDrukowProject.FormsManager
 						{
 							FileSystemTool.DirectoryCopy(files, AdditionalInformationEntry.GetPathToTheFilesFolder(sciezkaDestination), true);
 						}
-						packageForm.FinancialStatementAdditionalInformation.Config = ObjectCopier.ObjectCopier.CloneJson<AdditionalInformationConfig>(pobranyFormularz.FinancialStatementAdditionalInformation.Config);
+						packageForm.FinancialStatementAdditionalInformation.Configuration = ObjectCopier.ObjectCopier.CloneJson<AdditionalInformationConfig>(pobranyFormularz.FinancialStatementAdditionalInformation.Configuration);
 						UpdateAdditionalData(package, packageForm, pobranyFormularz, sciezkaDestination);
 						// Set after the data and attachments are in place, so the form points at
 						// the new folder only once it holds them.
