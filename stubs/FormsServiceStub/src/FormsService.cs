@@ -70,7 +70,9 @@ namespace FormsServiceStub
                 string path = context.Request.Url.AbsolutePath;
                 if (context.Request.HttpMethod != "POST")
                 {
-                    byte[] file = path.StartsWith("/files/") ? Catalogue.FileContent(Uri.UnescapeDataString(path.Substring("/files/".Length))) : null;
+                    // A GET on the service's own address (the program's connection check) is answered with its name.
+                    byte[] file = path == "/soap/NordazoDruki" ? Encoding.UTF8.GetBytes("NordazoDruki")
+                        : path.StartsWith("/files/") ? Catalogue.FileContent(Uri.UnescapeDataString(path.Substring("/files/".Length))) : null;
                     if (file == null)
                         context.Response.StatusCode = 404;
                     else
