@@ -77,5 +77,7 @@ namespace DostawcaDrukowProject.Properties
         internal static string ErrorCopyingDataBetweenForms_ProblemDuringCreatingDestinationFormObject { get { return "#" + nameof(ErrorCopyingDataBetweenForms_ProblemDuringCreatingDestinationFormObject); } }
         internal static string ErrorCopyingFormFileFromSelectedFormFile { get { return "#" + nameof(ErrorCopyingFormFileFromSelectedFormFile); } }
         internal static string ErrorDownloadingDocument { get { return "#" + nameof(ErrorDownloadingDocument); } }
+        internal static string ThereWasAProblemWhileAttachingSelectedPackageForm { get { return "#" + nameof(ThereWasAProblemWhileAttachingSelectedPackageForm); } }
+        internal static string RelatedFormInformationWasNotReceived { get { return "#" + nameof(RelatedFormInformationWasNotReceived); } }
     }
 }

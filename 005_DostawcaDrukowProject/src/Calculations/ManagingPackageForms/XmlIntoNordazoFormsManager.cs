@@ -177,7 +177,7 @@ namespace DostawcaDrukowProject.Calculations.ManagingPackageForms
             // status.
             statusLoggerWithCollectionOfEntries = new StatusLoggerWithCollectionOfEntries();
 
-            attachedFormLocal = await _formsManager.AttachRelatedFormAsync(formToAttach, parentPackageForm, _package,  _formsProvider, statusLoggerWithCollectionOfEntries, _licenceIsCommercial);
+            attachedFormLocal = await _formsManager.AttachForm(_package, parentPackageForm, formToAttach, _formsProvider, statusLoggerWithCollectionOfEntries, _licenceIsCommercial);
 
             // Logged errors take priority over the returned form, so a form returned alongside an
             // error is still reported as a failure.

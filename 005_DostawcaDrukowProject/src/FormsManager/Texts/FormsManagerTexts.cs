@@ -380,5 +380,13 @@ namespace DostawcaDrukowProject.FormsManager.Texts
         {
             get { return Resources.ErrorDownloadingDocument; }
         }
+        public static string ThereWasAProblemWhileAttachingSelectedPackageForm
+        {
+            get { return Resources.ThereWasAProblemWhileAttachingSelectedPackageForm; }
+        }
+        public static string RelatedFormInformationWasNotReceived
+        {
+            get { return Resources.RelatedFormInformationWasNotReceived; }
+        }
     }
 }
