@@ -54,7 +54,7 @@ namespace Nordazo.ExternalTasksRunner.DatabaseUpdater
                     {
                         // Lower, checksum-mismatched or otherwise unequal versions stop the run
                         // instead of updating.
-                        case BazaKontrahentowProject.Enums.DatabaseVersionDifference.VersionDatabaseIsLowerThanProgramsDatabaseVersion:
+                        case BazaKontrahentowProject.Enums.DatabaseVersionDifference.APP_VERSION_IS_HIGHER:
                         case BazaKontrahentowProject.Enums.DatabaseVersionDifference.GeneratedDatabaseChecksumDoesNotMatchAssemblyDatabaseChecksum:
                         case BazaKontrahentowProject.Enums.DatabaseVersionDifference.VersionIsNotEqualAndIsNotLowerThanProgramVersion:
                             status.Success = false;
@@ -63,8 +63,8 @@ namespace Nordazo.ExternalTasksRunner.DatabaseUpdater
 
                         // Only these two outcomes let the run continue; the configuration is
                         // filled in for later use.
-                        case BazaKontrahentowProject.Enums.DatabaseVersionDifference.VersionDatabaseIsHigherThanProgramsDatabaseVersion:
-                        case BazaKontrahentowProject.Enums.DatabaseVersionDifference.VersionIsTheSame:
+                        case BazaKontrahentowProject.Enums.DatabaseVersionDifference.DB_VERSION_IS_HIGHER:
+                        case BazaKontrahentowProject.Enums.DatabaseVersionDifference.SAME:
                             databaseConfiguration.DatabaseVersion = currentVersion;
                             databaseConfiguration.DatabaseNeedsToBeUpdated = updateIsNeeded;
                             break;
