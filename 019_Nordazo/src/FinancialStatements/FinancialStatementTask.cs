@@ -1,4 +1,4 @@
-using mXfeDWAUsZDjNMpFZL;
+using XmlConversionRunner;
 
 namespace FinancialStatements
 {

@@ -137,12 +137,12 @@ namespace XmlConversionRunner
                 if (logger.ThereWasError || !File.Exists(xmlFilePath))
                 {
                     //Exit code for error
-                    App.ShutdownApplication(ExitCodesFactory.GetExitCode(ExitCodeValues.ErrorConvertingXml));
+                    App.ShutdownApplication(ExitCodesFactory.GetExitCode(ExitCodeValues.ERROR_WHILE_RUNNING_TASK));
                 }
                 else
                 {
                     //Exit code for success
-                    App.ShutdownApplication(ExitCodesFactory.GetExitCode(ExitCodeValues.Success));
+                    App.ShutdownApplication(ExitCodesFactory.GetExitCode(ExitCodeValues.SUCCESS));
                 }
             }
             catch (Exception ex)
@@ -150,7 +150,7 @@ namespace XmlConversionRunner
                 //Handling exceptions from above
                 messageParameters.AllowToClose = true;
                 logger.Log(false, ex.Message);
-                App.ShutdownApplication(ExitCodesFactory.GetExitCode(ExitCodeValues.ErrorConvertingXml));
+                App.ShutdownApplication(ExitCodesFactory.GetExitCode(ExitCodeValues.ERROR_WHILE_RUNNING_TASK));
             }
         }
 

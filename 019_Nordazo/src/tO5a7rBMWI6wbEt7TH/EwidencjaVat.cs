@@ -1,8 +1,3 @@
-using System;
-using DrukProject.Enums;
-using Nordazo.StatusOperacji.Enums;
-using System.Windows.Forms;
-using WPFMessages;
 
 namespace tO5a7rBMWI6wbEt7TH
 {
@@ -12,7 +7,7 @@ namespace tO5a7rBMWI6wbEt7TH
         /// Returns the import task for the requested operation, a financial statement or an audit
         /// file, building its converter with the application's id, name and version.
         /// </summary>
-        public static eVP0qPRXm0JK9gPFgy.CleanupTaskBase Execute(CommandLineOptions.RunOptions appData)
+        public static FolderCleaning.CleanupTaskBase Execute(CommandLineOptions.RunOptions appData)
         {
             // The version string must parse as a System.Version, otherwise construction throws
             // before any operation is chosen.
@@ -22,12 +17,12 @@ namespace tO5a7rBMWI6wbEt7TH
             // match exactly, including case; an operation matching neither resource yields null.
             if ((string)GetRequestKind(appData) == (string)GetStringResource(0))
             {
-                return new JEg2wH9YWV5HEgTSm0.FinancialStatementTask((PelraVia.FinancialStatement.Tools.XmlConverter.FinancialStatementXmlIntoNordazoConverter)CreateFinancialStatementConverterObject(applicationInfo));
+                return new FinancialStatements.FinancialStatementTask((PelraVia.FinancialStatement.Tools.XmlConverter.FinancialStatementXmlIntoNordazoConverter)CreateFinancialStatementConverterObject(applicationInfo));
             }
 
             if ((string)GetRequestKind(appData) == (string)GetStringResource(72))
             {
-                return new Cf5O0iEmajBs9Dqjfm.JpkTask(CreateJpkConverter(applicationInfo));
+                return new JpkConverters.JpkTask(CreateJpkConverter(applicationInfo));
             }
 
             // Callers get null for any unrecognized operation and must check for it before running
@@ -53,7 +48,7 @@ namespace tO5a7rBMWI6wbEt7TH
         {
             // Asking for an automatic version check means reading activation may involve more than
             // a local lookup.
-            Nordazo.AktywacjaAplikacji.AktywacjaWebService.AktywacjaAplikacjiInfo activationInfo = new Nordazo.AktywacjaAplikacji.AktywacjaAplikacji(appId).OdczytajAktywacjaInfo(enAutoSprawdzanieWersjiAplikacji: true);
+            Nordazo.AktywacjaAplikacji.AktywacjaWebService.AktywacjaAplikacjiInfo activationInfo = new Nordazo.AktywacjaAplikacji.AktywacjaAplikacji(appId).OdczytajAktywacjaInfo(sprawdzPoprawnosc: true);
             // With no activation info, the application counts as inactive, so the converter is
             // built with activation off rather than failing.
             if (activationInfo == null)

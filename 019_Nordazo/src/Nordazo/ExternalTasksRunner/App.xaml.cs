@@ -39,15 +39,15 @@ namespace Nordazo.ExternalTasksRunner
                 if (runOptions == null)
                 {
                     // Null from the parser means the arguments could not be turned into options.
-                    ShutdownApplication(ExitCodesFactory.GetExitCode(ExitCodeValues.InvalidApplicationParameters));
+                    ShutdownApplication(ExitCodesFactory.GetExitCode(ExitCodeValues.ERROR_PARSING_PARAMETERS));
                     return;
                 }
 
                 // Null means no task matches the options, reported as a wrong menu activation.
-                CleanupTaskBase task = TaskSelection.TaskSelector.SelectTask(runOptions);
+                CleanupTaskBase task = tO5a7rBMWI6wbEt7TH.EwidencjaVat.Execute(runOptions);
                 if (task == null)
                 {
-                    ShutdownApplication(ExitCodesFactory.GetExitCode(ExitCodeValues.WrongActivationOfSelectedMenu));
+                    ShutdownApplication(ExitCodesFactory.GetExitCode(ExitCodeValues.UNDEFINED_OPERATION));
 
                     return;
                 }
@@ -56,24 +56,24 @@ namespace Nordazo.ExternalTasksRunner
                 // database access.
                 if (!DatabaseVerification())
                 {
-                    ShutdownApplication(ExitCodesFactory.GetExitCode(ExitCodeValues.DatabaseVersionMismatch));
+                    ShutdownApplication(ExitCodesFactory.GetExitCode(ExitCodeValues.ERROR_DATABASE_VERSION));
                     return;
                 }
 
                 task.Execute(runOptions);
-                ShutdownApplication(ExitCodesFactory.GetExitCode(ExitCodeValues.Success));
+                ShutdownApplication(ExitCodesFactory.GetExitCode(ExitCodeValues.SUCCESS));
             }
             catch
             {
                 // Any exception from parsing, selection, verification or the task maps to the
                 // single Exception code.
-                ShutdownApplication(ExitCodesFactory.GetExitCode(ExitCodeValues.Exception));
+                ShutdownApplication(ExitCodesFactory.GetExitCode(ExitCodeValues.EXCEPTION));
             }
         }
 
         private void Dispatcher_UnhandledException(object sender, System.Windows.Threading.DispatcherUnhandledExceptionEventArgs e)
         {
-            ShutdownApplication(ExitCodesFactory.GetExitCode(ExitCodeValues.Exception));
+            ShutdownApplication(ExitCodesFactory.GetExitCode(ExitCodeValues.EXCEPTION));
 
             // Marks the exception handled so WPF does not terminate before the chosen exit code is
             // applied.

@@ -5,7 +5,6 @@ using PelraVia.General.Tools;
 using PelraVia.General.Tools.FileDownloader;
 using PelraVia.General.Tools.XmlConverter;
 using PelraVia.FinancialStatement.Texts;
-using Microsoft.Threading.Tasks;
 using DostawcaDrukowDruki.Entities;
 using DostawcaDrukowProject.Calculations.Helpers;
 using DostawcaDrukowProject.Calculations.Interfaces;

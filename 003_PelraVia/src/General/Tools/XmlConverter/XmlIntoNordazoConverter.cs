@@ -7,7 +7,6 @@ using System;
 using System.IO;
 using System.Threading;
 using System.Threading.Tasks;
-using Microsoft.Runtime.CompilerServices;
 using WzoryDrukowUstawienia;
 using WzoryDrukowPakowanie;
 using DostawcaDrukowProject.FormsManager.Reload;
@@ -140,7 +139,7 @@ namespace PelraVia.General.Tools.XmlConverter
                 // A cancellation reaching here is logged as an error, so the download folder is
                 // removed like any other failure.
                 outputNordazoFilePath = string.Empty;
-                logger.Log(false, Texts.ErrorCanceledCheckingPackageUpdateInfo);
+                logger.Log(false, DostawcaDrukowProject.Update.Texts.ErrorCanceledCheckingPackageUpdateInfo);
             }
             catch (Exception exception)
             {
@@ -254,7 +253,7 @@ namespace PelraVia.General.Tools.XmlConverter
             // partial or abandoned result.
             if (cancellationToken.IsCancellationRequested)
             {
-                statusLogger.Log(false, Texts.ErrorCanceledCheckingPackageUpdateInfo);
+                statusLogger.Log(false, DostawcaDrukowProject.Update.Texts.ErrorCanceledCheckingPackageUpdateInfo);
                 return;
             }
 
