@@ -147,6 +147,12 @@ namespace PelraVia.Jpk.Tools.ConversionManager
             return result;
         }
 
+        /// <summary>
+        /// The runner's JPK operation name, a hidden string like the financial statement's: a
+        /// placeholder.
+        /// </summary>
+        private static string MainVersionExecutablePath => "#" + nameof(MainVersionExecutablePath);
+
         private OnlineFileInfo GetCorrectProgramVersionFile(OnlineFilesInfo onlineFilesInfo, IStatusLoggerWithSummary statusLogger)
         {
             // Null result, null list and empty list all count as zero versions.
