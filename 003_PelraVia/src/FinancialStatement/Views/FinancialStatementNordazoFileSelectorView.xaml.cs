@@ -1,4 +1,3 @@
-using PelraVia.FinancialStatement.ViewModels;
 using System.Windows.Controls;
 
 namespace PelraVia.FinancialStatement.Views

@@ -1,4 +1,3 @@
-using System.Xml.Serialization;
 
 namespace PelraVia.General.XmlStructure
 {

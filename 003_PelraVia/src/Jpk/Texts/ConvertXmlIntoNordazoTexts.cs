@@ -1,4 +1,3 @@
-using System.Windows;
 
 namespace PelraVia.Jpk.Texts
 {

@@ -1,4 +1,3 @@
-using PelraVia.General.Tools.FilesInformationGetter;
 using PelraVia.FinancialStatement.Tools.FileDownloader;
 
 namespace PelraVia.FinancialStatement.Tools.FilesInformationGetter

@@ -1,6 +1,5 @@
 using PelraVia.General.Tools.XmlConverter;
 using PelraVia.FinancialStatement.Texts;
-using DrukProject.Deklaracje;
 
 namespace PelraVia.FinancialStatement.Tools.XmlConverter
 {

@@ -1,6 +1,5 @@
 using System.IO;
 using System.Threading.Tasks;
-using Nordazo.InternetConnection.Interfaces;
 using StatusOperacji;
 
 namespace PelraVia.General.Tools.FileDownloader

@@ -1,7 +1,5 @@
 using System;
-using System.Linq;
 using System.Xml;
-using System.Windows;
 
 using PelraVia.General.XmlStructure;
 using ResourceAccess;
