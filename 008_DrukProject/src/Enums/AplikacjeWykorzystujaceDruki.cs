@@ -18,6 +18,8 @@ namespace DrukProject.Enums {
     [Description("Bilans NORDAZO 2016"), XmlEnum("7")]
     BILANS_NORDAZO_2016 = 7,
     [Description("Bilans NORDAZO 2017"), XmlEnum("8")]
-    BILANS_NORDAZO_2017 = 8
+    BILANS_NORDAZO_2017 = 8,
+    [Description("EDekPlus"), XmlEnum("9")]
+    EDekPlus = 9
   }
 }
