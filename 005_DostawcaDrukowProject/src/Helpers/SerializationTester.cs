@@ -4,7 +4,6 @@ using StatusOperacji;
 using System;
 using System.IO;
 using System.Linq;
-using WzoryDrukowUstawienia.Xbrl;
 using System.Xml.Serialization;
 using System.Xml;
 using WPFMessages;
