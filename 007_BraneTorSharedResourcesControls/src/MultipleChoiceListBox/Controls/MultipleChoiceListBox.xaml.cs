@@ -116,7 +116,7 @@ namespace BraneTorSharedResources.Controls.MultipleChoiceListBox.Controls
         /// </summary>
         private void DeselectOtherItems(RoutedEventArgs e)
         {
-            if (this.MultipleChoicesListSelectionKind != MultipleChoicesListSelectionKind.ChooseOneItemOnly)
+            if (this.MultipleChoicesListSelectionKind != MultipleChoicesListSelectionKind.SELECT_ONE)
             {
                 return;
             }

@@ -1,0 +1,11 @@
+namespace BraneTorSharedResources.Controls.Slownik.Enums
+{
+    /// <summary>
+    /// Direction in which the dictionary list's selection moves (arrow keys).
+    /// </summary>
+    public enum KierunekPrzechodzenia
+    {
+        UP,
+        DOWN,
+    }
+}
