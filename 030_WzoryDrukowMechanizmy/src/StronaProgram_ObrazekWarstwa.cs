@@ -204,30 +204,6 @@ namespace WzoryDrukowMechanizmy.Teksty {
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get { return (string)EvratraMechanizmyUstawieniaProgramu.RMLanguage.GetMessage(1880); }
 		}
-
-		public static string BladPorownaniaDokumentow
-		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
-			get { return TekstyWlasne.TekstyWlasne.Instancja.BladPorownaniaDokumentow; }
-		}
-
-		public static string BladBrakPosrednioUzytychDokumentow
-		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
-			get { return TekstyWlasne.TekstyWlasne.Instancja.BladBrakPosrednioUzytychDokumentow; }
-		}
-
-		public static string BladKryptograficznejReprezentacjiDokumentu
-		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
-			get { return TekstyWlasne.TekstyWlasne.Instancja.BladKryptograficznejReprezentacjiDokumentu; }
-		}
-
-		public static string OpenFileDialogError
-		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
-			get { return TekstyWlasne.TekstyWlasne.Instancja.OpenFileDialogError; }
-		}
 	}
 
 	public static class Inne
@@ -236,36 +212,6 @@ namespace WzoryDrukowMechanizmy.Teksty {
         {
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get { return (string)EvratraMechanizmyUstawieniaProgramu.RMLanguage.GetMessage(1960); }
-		}
-
-		public static string Dni
-		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
-			get { return TekstyWlasne.TekstyWlasne.Instancja.Dni; }
-		}
-
-		public static string Dzien
-		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
-			get { return TekstyWlasne.TekstyWlasne.Instancja.Dzien; }
-		}
-
-		public static string Separator2
-		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
-			get { return TekstyWlasne.TekstyWlasne.Instancja.Separator2; }
-		}
-
-		public static string LicencjaKonczyPrzedZaloguj
-		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
-			get { return TekstyWlasne.TekstyWlasne.Instancja.LicencjaKonczyPrzedZaloguj; }
-		}
-
-		public static string LicencjaKonczyPrzedZalogujCzasWarunek
-		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
-			get { return TekstyWlasne.TekstyWlasne.Instancja.LicencjaKonczyPrzedZalogujCzasWarunek; }
 		}
 	}
 	
