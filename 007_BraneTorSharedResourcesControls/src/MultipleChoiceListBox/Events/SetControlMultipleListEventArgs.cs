@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using BazaKontrahentowProject.Entities;
 using DrukProject.Kontrolki;
 
 namespace BraneTorSharedResources.Controls.MultipleChoiceListBox.Events
