@@ -1,11 +1,11 @@
 namespace BraneTorSharedResources.Controls.Slownik.Enums
 {
     /// <summary>
-    /// Direction in which the dictionary list's selection moves (arrow keys).
+    /// The direction the dictionary list's selection moves in.
     /// </summary>
     public enum KierunekPrzechodzenia
     {
         UP,
-        DOWN,
+        DOWN
     }
 }
