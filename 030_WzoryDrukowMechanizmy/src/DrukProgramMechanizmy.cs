@@ -79,7 +79,7 @@ namespace WzoryDrukowMechanizmy
         /// <param name="str">Łańcuch znaków do przetworzenia</param>
         /// <param name="zamienNa">znak zastępczy</param>
         /// <returns>Przetworzony łańcuch znaków</returns>
-        public static string RemoveSpecialCharacters(string str, string zamienNa)
+        public static string RemoveSpecialCharacters(string str, string zamienNa = null)
         {
             if (str == null)
                 str = string.Empty;
