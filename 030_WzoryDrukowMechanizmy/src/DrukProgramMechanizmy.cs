@@ -911,7 +911,7 @@ namespace WzoryDrukowMechanizmy
                 if (certificate != null)
                     if (certificate.SignatureAlgorithm != null)
                         if (!string.IsNullOrWhiteSpace(certificate.SignatureAlgorithm.FriendlyName))
-                            result = string.Compare(sha1ToTest, certificate.SignatureAlgorithm.FriendlyName, true) == 0;
+                            result = certificate.SignatureAlgorithm.FriendlyName.StartsWith(sha1ToTest, StringComparison.OrdinalIgnoreCase);
             }
             catch
             { }

@@ -2,6 +2,8 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Text;
+using System.Runtime.CompilerServices;
+using System.Security.Cryptography.X509Certificates;
 using System.Threading;
 using BraneTorSumator.Entities;
 using WzoryDrukowMechanizmy;
@@ -133,6 +135,18 @@ namespace BraneTor.Tests.Mechanizmy
             wynik.PartialSumatorResults.Add(new PartialSumatorResult { Description = "czynsz", Value = 10m });
             Assert.True(WzoryDrukowMechanizmy.Mechanizmy.JestNordazoSumator(wynik));
         }
+
+        [Fact]
+        public void CertificateSignedWithSha1Detected()
+        {
+            string folderTestow = Path.GetDirectoryName(SourcePath());
+
+            Assert.True(DrukProgramMechanizmy.CertificateIsSha1(new X509Certificate2(Path.Combine(folderTestow, "sha1.cer"))));
+            Assert.False(DrukProgramMechanizmy.CertificateIsSha1(new X509Certificate2(Path.Combine(folderTestow, "..", "XmlTools", "signer.pfx"), (string)null)));
+            Assert.False(DrukProgramMechanizmy.CertificateIsSha1(null));
+        }
+
+        private static string SourcePath([CallerFilePath] string sourcePath = "") => sourcePath;
 
         [Fact]
         public void ZoomFitsPageToNinetyPercentOfWidthButNeverBelowOne()
