@@ -79,7 +79,7 @@ namespace WzoryDrukowMechanizmy
         /// <param name="str">Łańcuch znaków do przetworzenia</param>
         /// <param name="zamienNa">znak zastępczy</param>
         /// <returns>Przetworzony łańcuch znaków</returns>
-        public static string RemoveSpecialCharacters(string str, string zamienNa)
+        public static string RemoveSpecialCharacters(string str, string zamienNa = null)
         {
             if (str == null)
                 str = string.Empty;
@@ -911,7 +911,7 @@ namespace WzoryDrukowMechanizmy
                 if (certificate != null)
                     if (certificate.SignatureAlgorithm != null)
                         if (!string.IsNullOrWhiteSpace(certificate.SignatureAlgorithm.FriendlyName))
-                            result = string.Compare(sha1ToTest, certificate.SignatureAlgorithm.FriendlyName, true) == 0;
+                            result = certificate.SignatureAlgorithm.FriendlyName.StartsWith(sha1ToTest, StringComparison.OrdinalIgnoreCase);
             }
             catch
             { }
