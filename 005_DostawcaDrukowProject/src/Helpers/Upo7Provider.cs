@@ -2,7 +2,6 @@ using NHibernate;
 using System;
 using System.IO;
 using System.Net.NetworkInformation;
-using System.Windows;
 using System.Xml;
 using BazaKontrahentowProject;
 using DostawcaDrukowProject.Interfaces;
@@ -96,7 +95,7 @@ namespace DostawcaDrukowProject.Helpers
             {
                 // Errors are shown in a dialog over the main window and not rethrown, so this must
                 // run where a WPF application is active.
-                WPFMessages.Error.Show("Wystąpił błąd", ex.ErrorInfo(), (Window)System.Windows.Application.Current.MainWindow);
+                ErrorWindow.Show("Wystąpił błąd", ex.ErrorInfo());
             }
 
             return edeklaracjeUpo;
