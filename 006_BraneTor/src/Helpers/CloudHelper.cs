@@ -14,8 +14,8 @@ namespace BraneTor.Helpers
             string zwroc;
             CloudServices cloudServices = packageCloudInfo.CloudService;
 
-            if (cloudServices == CloudServices.Brak) zwroc = string.Empty;
-            else if (cloudServices == CloudServices.ChmuraWydruku) zwroc = "FileFromCloud_" + packageCloudInfo.FileId + "_" + packageCloudInfo.FileName;
+            if (cloudServices == CloudServices.NONE) zwroc = string.Empty;
+            else if (cloudServices == CloudServices.GOOGLE_DRIVE) zwroc = "FileFromCloud_" + packageCloudInfo.FileId + "_" + packageCloudInfo.FileName;
             else zwroc = string.Empty;
             
             return zwroc;

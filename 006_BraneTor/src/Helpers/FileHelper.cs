@@ -1,4 +1,4 @@
-using Nordazo.StatusOperacji;
+using StatusOperacji;
 using System;
 using WzoryDrukowMechanizmy;
 using WzoryDrukowUstawienia;

@@ -4,7 +4,6 @@ namespace BraneTor.ApplicationLogin.ViewModel
 	using BazaKontrahentowProject.Enums;
 	using BazaKontrahentowProject.Teksty;
 	using ExceptionExtensionProject;
-	using Nordazo.StatusOperacji;
 	using BraneTor.ApplicationLogin.Interfaces;
 	using BraneTor.ApplicationLogin.Texts;
 	using BraneTor.ApplicationLogin.Windows;
@@ -456,7 +455,7 @@ namespace BraneTor.ApplicationLogin.ViewModel
 				}
 				else
 				{
-					WPFMessages.Error.Show(Nordazo.StatusOperacji.Teksty.Bledy.Generalne.ErrorDB, ExceptionExtension.ErrorInfo(e), MainViewModel.GetWindow());
+					WPFMessages.Error.Show(StatusOperacji.Teksty.Bledy.Generalne.ErrorDB, ExceptionExtension.ErrorInfo(e), MainViewModel.GetWindow());
 				}
 			}
 

@@ -7,10 +7,8 @@ using BraneTor.ApplicationLogin.Enums;
 using BraneTor.ApplicationLogin.Interfaces;
 using BraneTor.ApplicationLogin.Texts;
 using BraneTor.ApplicationLogin.Windows;
-using BraneTor.PolskiTextsProject;
 using BraneTor.Tools;
 using ExceptionExtensionProject;
-using Nordazo.StatusOperacji;
 using KonfiguracjaUzytkownikaProjekt;
 using WPFMessages;
 
@@ -127,10 +125,10 @@ namespace BraneTor.ApplicationLogin.ViewModel
 				User User = null;
 				Status = UsersHelper.UserGetByName(this.UserNameEntered, out User);
 				if (!Status.Success) { WPFMessages.Error.Show(Status.Message, Status.Details, (Window)MainViewModel.GetWindow()); return; }
-				if (User == null) { WPFMessages.Information.Show(PolskaLokalizacja.UserNotFound, MainViewModel.GetWindow()); return; }
+				if (User == null) { WPFMessages.Information.Show(LoginTextsErrors.UserNotFound, MainViewModel.GetWindow()); return; }
 				// A user without an encrypted e-mail gets the same not-found message as a missing
 				// user.
-				if (String.IsNullOrEmpty(User.EmailEncrypted)) { WPFMessages.Information.Show(PolskaLokalizacja.UserNotFound, (Window)MainViewModel.GetWindow()); return; }
+				if (String.IsNullOrEmpty(User.EmailEncrypted)) { WPFMessages.Information.Show(LoginTextsErrors.UserNotFound, (Window)MainViewModel.GetWindow()); return; }
 				WindowPasswordReset PasswordResetWindow = new WindowPasswordReset(User);
 				PasswordResetWindow.Owner = (Window)MainViewModel.GetWindow();
 				PasswordResetWindow.ShowDialog();

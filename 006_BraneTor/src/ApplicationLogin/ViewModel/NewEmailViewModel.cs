@@ -4,7 +4,6 @@ using System.Windows.Input;
 using BraneTor.ApplicationLogin.Texts;
 using BraneTor.Narzedziowe;
 using ExceptionExtensionProject;
-using Nordazo.StatusOperacji;
 using BraneTor.Tools;
 using BazaKontrahentowProject.Entities;
 

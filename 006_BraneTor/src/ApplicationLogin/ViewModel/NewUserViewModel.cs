@@ -7,7 +7,6 @@ using System.Linq;
 using System.Windows.Input;
 using BazaKontrahentowProject.Enums;
 using WPFMessages;
-using Nordazo.StatusOperacji;
 using BraneTor.Tools;
 using BraneTor.ApplicationLogin.Texts;
 using BazaKontrahentowProject.Entities;

@@ -8,7 +8,6 @@ using BraneTor.Tools;
 using BraneTor.ApplicationLogin.Helpers;
 using Nordazo.AktywacjaAplikacji;
 using BraneTor.ApplicationLogin.Windows;
-using Nordazo.StatusOperacji;
 
 namespace BraneTor.ApplicationLogin.ViewModel
 {

@@ -11,7 +11,6 @@ using BraneTor.JPK.Shared.Windows;
 using BraneTor.Okna;
 using BraneTor.Teksty;
 using ExceptionExtensionProject;
-using Nordazo.StatusOperacji;
 using KonfiguracjaUzytkownikaProjekt;
 using KonfiguracjaUzytkownikaProjekt.Entities;
 using KonfiguracjaUzytkownikaProjekt.Enums;

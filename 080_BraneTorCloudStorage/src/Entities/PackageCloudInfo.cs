@@ -1,0 +1,40 @@
+using KonfiguracjaUzytkownikaProjekt.Enums;
+
+namespace BraneTorCloudStorage.Entities
+{
+    /// <summary>
+    /// Where a package opened from the cloud lives: the service, the file's id, name and folder there,
+    /// and its local working copy. Kept with a recent-files entry (XML), so it has a parameterless constructor.
+    /// </summary>
+    public class PackageCloudInfo
+    {
+        public PackageCloudInfo()
+        {
+        }
+
+        public PackageCloudInfo(CloudServices cloudService, string fileId, string fileName, string currentPath, string tempPath, string folderId, string extension)
+        {
+            CloudService = cloudService;
+            FileId = fileId;
+            FileName = fileName;
+            CurrentPath = currentPath;
+            TempPath = tempPath;
+            FolderId = folderId;
+            Extension = extension;
+        }
+
+        public CloudServices CloudService { get; set; }
+
+        public string FileId { get; set; }
+
+        public string FileName { get; set; }
+
+        public string CurrentPath { get; set; }
+
+        public string TempPath { get; set; }
+
+        public string FolderId { get; set; }
+
+        public string Extension { get; set; }
+    }
+}
