@@ -94,6 +94,11 @@ namespace BazaKontrahentowProject.Teksty.Bledy
             get { return "Podczas zapisu danych użytkownika pojawił się błąd."; }
         }
 
+        public static string NewPasswordValidationError
+        {
+            get { return "Podczas sprawdzania nowego hasła pojawił się błąd."; }
+        }
+
         #endregion Metody
     }
 }
