@@ -111,7 +111,7 @@ namespace BraneTor.ApplicationLogin
         {
             if (CurrentUser != null)
             {
-                return CurrentUser.AccountTypeEnum == AccountType.Admin;
+                return CurrentUser.AccountTypeEnum == AccountType.ADMINISTRATOR;
             }
             else
             {
@@ -136,7 +136,7 @@ namespace BraneTor.ApplicationLogin
         {
             // On a failed lookup the flag is false and the status is returned unchanged, so
             // callers check the status before trusting the flag.
-            Status action = UsersHelper.UsersGetByAccountType(AccountType.Admin, out List<User> admins);
+            Status action = UsersHelper.UsersGetByAccountType(AccountType.ADMINISTRATOR, out List<User> admins);
 
             if (action.Success)
             {

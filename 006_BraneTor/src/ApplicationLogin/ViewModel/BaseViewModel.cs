@@ -212,7 +212,7 @@ namespace BraneTor.ApplicationLogin.ViewModel
         {
             Password = String.Empty;
             UserName = String.Empty;
-            AccountType = AccountType.Private;
+            AccountType = AccountType.USER;
             ErrorMessage = String.Empty;
         }
 
@@ -281,7 +281,7 @@ namespace BraneTor.ApplicationLogin.ViewModel
                     // An empty e-mail that is not required is not an error: the user is asked, and
                     // only an Ok or Yes answer lets validation continue.
                     Response response = Question.Show(string.Concat("E-mail address was not provided.", Environment.NewLine, "Do you want to continue without it?"), MainViewModel.GetWindow());
-                    return response.ResponseEnum == ResponseEnum.Ok || response.ResponseEnum == ResponseEnum.Yes;
+                    return response.ResponseEnum == ResponseEnum.OK || response.ResponseEnum == ResponseEnum.Yes;
                 }
                 else
                 {

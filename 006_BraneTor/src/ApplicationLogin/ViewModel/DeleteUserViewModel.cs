@@ -108,7 +108,7 @@ namespace BraneTor.ApplicationLogin.ViewModel
 
             try
             {
-                if (this.edit.AccountTypeEnum == AccountType.Administrator)
+                if (this.edit.AccountTypeEnum == AccountType.ADMINISTRATOR)
                 {
                     bool otherAdmins;
                     status = AccountManager.Instance.ThereAreOtherAdminsWithEmail(this.edit, out otherAdmins);
@@ -124,7 +124,7 @@ namespace BraneTor.ApplicationLogin.ViewModel
                     }
 
                     List<User> workers;
-                    status = UsersHelper.UsersGetByAccountType(AccountType.Worker, out workers);
+                    status = UsersHelper.UsersGetByAccountType(AccountType.USER, out workers);
                     if (status.Success == false)
                     {
                         return status;

@@ -241,7 +241,7 @@ namespace BraneTor.ApplicationLogin.ViewModel
 
 			WPFMessages.Information.Show(LoginTextsInformations.UserDataSaved, MainViewModel.GetWindow());
 
-			MainViewModel.CloseWindow(result: true, user: UserForEditing, adminEmailWasChanged: wantToSaveAfterConfirmation);
+			MainViewModel.CloseWindow(actionSuccesfull: true, loggedUser: UserForEditing, restartApplication: wantToSaveAfterConfirmation);
 		}
 
 		/// <summary>
@@ -307,7 +307,7 @@ namespace BraneTor.ApplicationLogin.ViewModel
 			Response response = Question.Show(BazaKontrahentowProject.Teksty.Pytania.Users.SavingDataWasChanged, MainViewModel.GetWindow());
 
 			// Only YES confirms an overwrite, while the admin-promotion question also accepts OK.
-			if (response.ResponseEnum != ResponseEnum.YES)
+			if (response.ResponseEnum != ResponseEnum.Yes)
 			{
 				return status;
 			}
@@ -329,7 +329,7 @@ namespace BraneTor.ApplicationLogin.ViewModel
 			{
 				// These checks apply only when the type changes to ADMIN. Promotion is refused
 				// unless another admin has an e-mail address.
-				if (AccountType != UserForEditing.AccountTypeEnum && AccountType == AccountType.ADMIN)
+				if (AccountType != UserForEditing.AccountTypeEnum && AccountType == AccountType.ADMINISTRATOR)
 				{
 					bool thereAreOtherAdminsWithEmail = false;
 
@@ -357,7 +357,7 @@ namespace BraneTor.ApplicationLogin.ViewModel
 					{
 						Response response = WPFMessages.Question.Show(LoginTextsInformations.SetAdminTypeForUser, MainViewModel.GetWindow());
 
-						if (response.ResponseEnum == ResponseEnum.OK || response.ResponseEnum == ResponseEnum.YES)
+						if (response.ResponseEnum == ResponseEnum.OK || response.ResponseEnum == ResponseEnum.Yes)
 						{
 							wantToSaveAfterConfirmation = true;
 						}

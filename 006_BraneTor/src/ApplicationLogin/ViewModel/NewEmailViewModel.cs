@@ -16,6 +16,12 @@ namespace BraneTor.ApplicationLogin.ViewModel
 
         private bool _thereWasError;
 
+        public NewEmailViewModel(User user, Window owner)
+        {
+            _users = user;
+            _owner = owner;
+        }
+
         public bool ThereWasError
         {
             get { return _thereWasError; }

@@ -36,6 +36,11 @@ namespace BraneTor.ApplicationLogin.ViewModel
 			_saveToDatabase = saveToDatabase;
 		}
 
+		private static void CloseWindow(Window window)
+		{
+			window.Close();
+		}
+
 		/// <summary>
 		/// Anulowanie zmiany hasła
 		/// </summary>

@@ -66,13 +66,13 @@ namespace BraneTor.ApplicationLogin.ViewModel
                     EmailIsRequired = false;
                 } else
                 {
-                    AccountType = AccountType.Administrator;
+                    AccountType = AccountType.ADMINISTRATOR;
                     UserTypeCanEdit = false;
                     EmailIsRequired = true;
                 }
             } else
             {
-                AccountType = AccountType.Administrator;
+                AccountType = AccountType.ADMINISTRATOR;
                 UserTypeCanEdit = false;
                 EmailIsRequired = true;
             }
@@ -194,7 +194,7 @@ namespace BraneTor.ApplicationLogin.ViewModel
             try
             {
                 List<User> administrator_users;
-                if (UsersHelper.UsersGetByAccountType(AccountType.Administrator, out administrator_users).Success == true)
+                if (UsersHelper.UsersGetByAccountType(AccountType.ADMINISTRATOR, out administrator_users).Success == true)
                 {
                     // Yields true when no administrator account exists, including a null list. A
                     // failed lookup or any exception yields false.
