@@ -187,12 +187,12 @@ namespace DostawcaDrukowProject.Entities
 
         /// <summary>
         /// Opens one package form and caches it in OpenedForms. Returns success without doing
-        /// anything if it is already open. Main forms get GlownyMoznaWyswietlicKoncowy and all
-        /// others Koncowy; CanImportSubjectDataToForm depends on that kind.
+        /// anything if it is already open. Main forms get GLOWNY and all
+        /// others ZALACZNIK; CanImportSubjectDataToForm depends on that kind.
         /// </summary>
         private StatusOperacji.Status DodajDrukDoZbioru(Guid identyfikatorDruku)
         {
-            DrukProject.Enums.RodzajDeklaracji rodzaj = DrukProject.Enums.RodzajDeklaracji.Glowny;
+            DrukProject.Enums.RodzajDeklaracji rodzaj = DrukProject.Enums.RodzajDeklaracji.GLOWNY;
             StatusOperacji.Status result = new StatusOperacji.Status(true);
 
             if (this.JestDruk(identyfikatorDruku))
@@ -209,11 +209,11 @@ namespace DostawcaDrukowProject.Entities
 
             if (this.GeneralFormsContainer.IsMainForm(formsContainerElement))
             {
-                rodzaj = DrukProject.Enums.RodzajDeklaracji.GlownyMoznaWyswietlicKoncowy;
+                rodzaj = DrukProject.Enums.RodzajDeklaracji.GLOWNY;
             }
             else
             {
-                rodzaj = DrukProject.Enums.RodzajDeklaracji.Koncowy;
+                rodzaj = DrukProject.Enums.RodzajDeklaracji.ZALACZNIK;
             }
 
             OtwartyDruk openedForm = new OtwartyDruk(this, formsContainerElement, this.GetFormObject(formsContainerElement),this.FormsChangesRegistry,this.workingDesignerCanvas, rodzaj, this.IsProductionMode, this.applicationInfo);
@@ -249,7 +249,7 @@ namespace DostawcaDrukowProject.Entities
 
             // Subscribe only after the saved data is loaded, so values pushed during loading do
             // not mark the package as modified.
-            openedForm.ThereAreChangesToSaveEvent += this.OtwartyDruk_ThereAreChangesToSaveEvent;
+            openedForm.DrukPojawilySieZmianyDoZapisaniaEvent += this.OtwartyDruk_ThereAreChangesToSaveEvent;
 
             // Read-only when the provider was built for import, or when the form needs the
             // commercial licence and the licence is not commercial.
@@ -326,7 +326,7 @@ namespace DostawcaDrukowProject.Entities
                 {
                     od.OtwartyDrukPosprzataj(RemoveExtractedFormsFiles);
 
-                    od.ThereAreChangesToSaveEvent -= this.OtwartyDruk_ThereAreChangesToSaveEvent;
+                    od.DrukPojawilySieZmianyDoZapisaniaEvent -= this.OtwartyDruk_ThereAreChangesToSaveEvent;
                 }
                 
                 this.GeneralFormsContainer.PackageFormsCollectionHasChanged -= this.FormsCollection_CollectionChanged;
@@ -345,7 +345,7 @@ namespace DostawcaDrukowProject.Entities
 
             OtwartyDruk openedForm = this.DrukPobierz(identyfikatorDruku);
 
-            openedForm.ThereAreChangesToSaveEvent -= this.OtwartyDruk_ThereAreChangesToSaveEvent;
+            openedForm.DrukPojawilySieZmianyDoZapisaniaEvent -= this.OtwartyDruk_ThereAreChangesToSaveEvent;
 
             openedForm.OtwartyDrukPosprzataj(RemoveExtractedFormsFiles);
 
@@ -878,11 +878,11 @@ namespace DostawcaDrukowProject.Entities
             if (openedForm.Druk == null || openedForm.Druk.GrupyDaneKontrahenta == null || !openedForm.Druk.GrupyDaneKontrahenta.Any())
                 return false;
 
-            if (openedForm.DeclarationKind == DrukProject.Enums.RodzajDeklaracji.GlownyMoznaWyswietlicKoncowy
+            if (openedForm.DeclarationKind == DrukProject.Enums.RodzajDeklaracji.GLOWNY
                 && openedForm.Druk.GrupyDaneKontrahenta.Any(x => !x.DontRunForMainForm))
                 return true;
 
-            if (openedForm.DeclarationKind != DrukProject.Enums.RodzajDeklaracji.Koncowy)
+            if (openedForm.DeclarationKind != DrukProject.Enums.RodzajDeklaracji.ZALACZNIK)
                 return false;
 
             return openedForm.Druk.GrupyDaneKontrahenta.Any(x => !x.DontRunForAttachment);
