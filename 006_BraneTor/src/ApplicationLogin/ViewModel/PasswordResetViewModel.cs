@@ -17,6 +17,13 @@ namespace BraneTor.ApplicationLogin.ViewModel
         private User _user;
         private string _userMaskedEmail;
 
+        public PasswordResetViewModel(User user, Window passwordResetWindow)
+        {
+            _passwordResetWindow = passwordResetWindow;
+            User = user;
+            PrepareMaskedEmailAddress();
+        }
+
         private void PrepareMaskedEmailAddress() 
         {
             string emailAddr = string.Empty;
