@@ -1,8 +1,4 @@
 using BazaKontrahentowProject.Entities.Helpers;
-using BraneTor._Klasy.WindowsRegistry;
-using BraneTor._Klasy.WindowsRegistry.Classes;
-using BraneTor._Klasy.WindowsRegistry.Wrappers;
-using BraneTor._Klasy.WindowsRegistry.Wrappers.PojedynczyUstawienia;
 using BraneTorDataAccess.Modele;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -1,7 +1,3 @@
-using BraneTor._Klasy.WindowsRegistry;
-using BraneTor._Klasy.WindowsRegistry.Classes;
-using BraneTor._Klasy.WindowsRegistry.Wrappers;
-using BraneTor._Klasy.WindowsRegistry.Wrappers.PojedynczyUstawienia;
 using System.Windows.Media.Imaging;
 
 namespace BraneTor.Kontrolki

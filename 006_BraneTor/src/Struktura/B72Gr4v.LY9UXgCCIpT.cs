@@ -697,7 +697,7 @@ namespace BraneTor.Struktura
         /// <param name="wartosc">slownik do odwiazania</param>
         /// <param name="session">session</param>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal void OdwiazSlownik(Kontrahent kontrahent, DictionaryValue wartosc, ISession session)
+        internal void OdwiazSlownik(BazaKontrahentowProject.Entities.Kontrahent kontrahent, DictionaryValue wartosc, ISession session)
         {
             // Without its dictionary a value has no type to dispatch on, so nothing is unlinked.
             if (kontrahent == null || wartosc == null || wartosc.Slownik == null)
@@ -773,7 +773,7 @@ namespace BraneTor.Struktura
         /// <param name="session">sesja</param>
         /// <returns>status operacji</returns>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal StatusOperacji.Status UstawSlowniki(Kontrahent kontrahent, ISession session)
+        internal StatusOperacji.Status UstawSlowniki(BazaKontrahentowProject.Entities.Kontrahent kontrahent, ISession session)
         {
             StatusOperacji.Status status = new StatusOperacji.Status(true);
 
@@ -948,7 +948,7 @@ namespace BraneTor.Struktura
         /// <param name="rodzajAdresu">rodzaj adresu (korespondencja/standardowy)</param>
         /// <param name="session">sesja</param>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal void UstawSlownik(Kontrahent kontrahent, object wartosc, RodzajAdresu rodzajAdresu, ISession session)
+        internal void UstawSlownik(BazaKontrahentowProject.Entities.Kontrahent kontrahent, object wartosc, RodzajAdresu rodzajAdresu, ISession session)
         {
             if (kontrahent == null || wartosc == null)
             {

@@ -1,4 +1,3 @@
-using KonfiguracjaUzytkownikaProjekt.UserConfigurationSections;
 
 namespace BraneTor.Dictionaries.Texts
 {

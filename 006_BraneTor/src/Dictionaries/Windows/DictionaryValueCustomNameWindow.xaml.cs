@@ -1,5 +1,4 @@
 using BazaKontrahentowProject.Entities;
-using KonfiguracjaUzytkownikaProjekt.CommonControls;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
