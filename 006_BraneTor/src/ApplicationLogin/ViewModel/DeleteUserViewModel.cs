@@ -41,7 +41,7 @@ namespace BraneTor.ApplicationLogin.ViewModel
             set
             {
                 currentAccount = value;
-                RaisePropertyChanged(Global.Instance.OdpowiedzAplikacji.CloseOnOperationSuccess);
+                RaisePropertyChanged(nameof(CurrentAccountWillBeDeleted));
             }
         }
 
@@ -178,7 +178,7 @@ namespace BraneTor.ApplicationLogin.ViewModel
                 }
                 else
                 {
-                    WPFMessages.Error.Show(BazaKontrahentowProject.Teksty.Bledy.Users.UserDelete + Global.Instance.Odpowiedzi.EndParagraph,
+                    WPFMessages.Error.Show(BazaKontrahentowProject.Teksty.Bledy.Users.UserDelete + Environment.NewLine,
                         Application.Current.MainWindow);
                 }
             }

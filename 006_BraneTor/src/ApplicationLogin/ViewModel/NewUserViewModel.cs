@@ -177,7 +177,7 @@ namespace BraneTor.ApplicationLogin.ViewModel
                     WPFMessages.Error.Show(BazaKontrahentowProject.Teksty.Bledy.Users.ConnectionError, base_e.Message, System.Windows.Application.Current.MainWindow);
                 }else
                 {
-                    WPFMessages.Error.Show(Bledy.Wydruki.TresćBłędu.BłądTestowaniaHasłaLogowaniaDoBazyDanych, e.ErrorInfo(), System.Windows.Application.Current.MainWindow);
+                    WPFMessages.Error.Show(BazaKontrahentowProject.Teksty.Bledy.Users.AddingUserFailed, e.ErrorInfo(), System.Windows.Application.Current.MainWindow);
                 }
                 
             }
