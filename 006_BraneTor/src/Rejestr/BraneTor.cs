@@ -19,7 +19,7 @@ namespace BraneTor.Rejestr
             {
                 try
                 {
-                    var obj = Odczytaj(Klucze.User.AvkU2qaZTY());
+                    var obj = ReadValue(Klucze.User.AvkU2qaZTY());
                     if (obj == null)
                         return false;
                     if (String.IsNullOrEmpty(obj.ToString()))
@@ -41,7 +41,7 @@ namespace BraneTor.Rejestr
                 {
                     // Stored as the integer 1 or 0, which the getter reads back through its text
                     // form.
-                    Zapisz(Klucze.User.AvkU2qaZTY(), value ? (object)1 : 0);
+                    WriteValue(Klucze.User.AvkU2qaZTY(), value ? (object)1 : 0);
                 }
                 catch
                 {
@@ -55,7 +55,7 @@ namespace BraneTor.Rejestr
             {
                 try
                 {
-                    var obj = Odczytaj(Klucze.User.FuSUeOPE82());
+                    var obj = ReadValue(Klucze.User.FuSUeOPE82());
                     if (obj == null)
                         return false;
                     if (String.IsNullOrEmpty(obj.ToString()))
@@ -71,7 +71,7 @@ namespace BraneTor.Rejestr
             {
                 try
                 {
-                    Zapisz(Klucze.User.FuSUeOPE82(), value ? (object)1 : 0);
+                    WriteValue(Klucze.User.FuSUeOPE82(), value ? (object)1 : 0);
                 }
                 catch
                 {
@@ -85,7 +85,7 @@ namespace BraneTor.Rejestr
             {
                 try
                 {
-                    var obj = Odczytaj(Klucze.User.OC8U7qrDE5());
+                    var obj = ReadValue(Klucze.User.OC8U7qrDE5());
                     if (obj == null)
                         return false;
                     if (String.IsNullOrEmpty(obj.ToString()))
@@ -101,7 +101,7 @@ namespace BraneTor.Rejestr
             {
                 try
                 {
-                    Zapisz(Klucze.User.OC8U7qrDE5(), value ? (object)1 : 0);
+                    WriteValue(Klucze.User.OC8U7qrDE5(), value ? (object)1 : 0);
                 }
                 catch
                 {
@@ -115,7 +115,7 @@ namespace BraneTor.Rejestr
             {
                 try
                 {
-                    var obj = Odczytaj(Klucze.User.R6tUwvWBMG());
+                    var obj = ReadValue(Klucze.User.R6tUwvWBMG());
                     if (obj == null)
                         return new Version();
                     if (String.IsNullOrEmpty(obj.ToString()))
@@ -138,7 +138,7 @@ namespace BraneTor.Rejestr
                 {
                     // A null value throws inside the try and is swallowed, so nothing is written
                     // and the stored version stays as it was.
-                    Zapisz(Klucze.User.R6tUwvWBMG(), value.ToString());
+                    WriteValue(Klucze.User.R6tUwvWBMG(), value.ToString());
                 }
                 catch
                 {
@@ -156,7 +156,7 @@ namespace BraneTor.Rejestr
             {
                 try
                 {
-                    var obj = Odczytaj(Klucze.User.bLyUvIAf3i());
+                    var obj = ReadValue(Klucze.User.bLyUvIAf3i());
                     if (obj == null)
                         return true;
                     if (String.IsNullOrEmpty(obj.ToString()))
@@ -174,7 +174,7 @@ namespace BraneTor.Rejestr
             {
                 try
                 {
-                    Zapisz(Klucze.User.bLyUvIAf3i(), value ? (object)1 : 0);
+                    WriteValue(Klucze.User.bLyUvIAf3i(), value ? (object)1 : 0);
                 }
                 catch
                 {
@@ -190,7 +190,7 @@ namespace BraneTor.Rejestr
                 {
                     // With LocalMachine scope the bytes decrypt only on the same machine, so a
                     // copied registry entry reads back as 0.
-                    var obj = Odczytaj(Klucze.User.W7vUVMFg8l());
+                    var obj = ReadValue(Klucze.User.W7vUVMFg8l());
                     if (obj == null)
                         return 0;
                     if (String.IsNullOrEmpty(obj.ToString()))
@@ -214,7 +214,7 @@ namespace BraneTor.Rejestr
                     // The number is written as its decimal text in UTF-8, then encrypted; the
                     // getter reverses exactly these steps.
                     var protm = new Bezpieczenstwo.Bezpieczenstwo();
-                    Zapisz(Klucze.User.W7vUVMFg8l(), protm.Szyfruj(System.Text.Encoding.UTF8.GetBytes(value.ToString()), DataProtectionScope.LocalMachine));
+                    WriteValue(Klucze.User.W7vUVMFg8l(), protm.Szyfruj(System.Text.Encoding.UTF8.GetBytes(value.ToString()), DataProtectionScope.LocalMachine));
                 }
                 catch
                 {
@@ -228,7 +228,7 @@ namespace BraneTor.Rejestr
             {
                 try
                 {
-                    var obj = Odczytaj(Klucze.User.BPxU6qlyI0());
+                    var obj = ReadValue(Klucze.User.BPxU6qlyI0());
                     if (obj == null)
                         return 0;
                     if (String.IsNullOrEmpty(obj.ToString()))
@@ -249,7 +249,7 @@ namespace BraneTor.Rejestr
                 try
                 {
                     var protm = new Bezpieczenstwo.Bezpieczenstwo();
-                    Zapisz(Klucze.User.BPxU6qlyI0(), protm.Szyfruj(System.Text.Encoding.UTF8.GetBytes(value.ToString()), DataProtectionScope.LocalMachine));
+                    WriteValue(Klucze.User.BPxU6qlyI0(), protm.Szyfruj(System.Text.Encoding.UTF8.GetBytes(value.ToString()), DataProtectionScope.LocalMachine));
                 }
                 catch
                 {
@@ -263,7 +263,7 @@ namespace BraneTor.Rejestr
             {
                 try
                 {
-                    var obj = Odczytaj(Klucze.User.GBgUS1ATue());
+                    var obj = ReadValue(Klucze.User.GBgUS1ATue());
                     // Unlike the counters there is no empty-string check; an empty entry fails the
                     // byte-array cast and lands in the catch as MinValue.
                     if (obj == null)
@@ -286,7 +286,7 @@ namespace BraneTor.Rejestr
                     var protm = new Bezpieczenstwo.Bezpieczenstwo();
                     // Written as encrypted XML date text, the exact form the getter expects, so
                     // both sides must change together.
-                    Zapisz(Klucze.User.GBgUS1ATue(), protm.Szyfruj(System.Text.Encoding.UTF8.GetBytes(XmlConvert.ToString(value, XmlDateTimeSerializationMode.RoundtripKind)), DataProtectionScope.LocalMachine));
+                    WriteValue(Klucze.User.GBgUS1ATue(), protm.Szyfruj(System.Text.Encoding.UTF8.GetBytes(XmlConvert.ToString(value, XmlDateTimeSerializationMode.RoundtripKind)), DataProtectionScope.LocalMachine));
                 }
                 catch
                 {

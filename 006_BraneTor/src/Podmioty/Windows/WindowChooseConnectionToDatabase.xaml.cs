@@ -26,7 +26,7 @@ namespace BraneTor.Podmioty.Windows
         {
             if (this.tabControlChooseDatabase.SelectedItem == tabItemLocalDatabase)
             {
-                KonfiguracjaBazyDanych.DatabaseType = DatabaseTypes.MsSqlServerLocalDb;
+                KonfiguracjaBazyDanych.DatabaseType = DatabaseTypes.FILE_DB;
                 DialogResult = true;
                 this.Close();
             }

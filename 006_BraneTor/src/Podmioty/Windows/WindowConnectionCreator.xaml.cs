@@ -331,7 +331,7 @@ namespace BraneTor.Podmioty.Windows
                 // settings file path with ".accdb" appended.
                 temp += this.resolveSqlString(konfigNew.DatabaseType);
 
-                if (konfigNew.DatabaseType == DatabaseTypes.SqlServer)
+                if (konfigNew.DatabaseType == DatabaseTypes.REMOTE_SERVER_DB)
                 {
                     temp += konfigNew.ServerAdress + @"\" + konfigNew.DatabaseName;
                 }
@@ -400,9 +400,9 @@ namespace BraneTor.Podmioty.Windows
             // empty prefix.
             switch (e)
             {
-                case DatabaseTypes.AccessDb:
+                case DatabaseTypes.FILE_DB:
                     break;
-                case DatabaseTypes.SqlServer:
+                case DatabaseTypes.REMOTE_SERVER_DB:
                     temp = @"\";
                     break;
                 default:
@@ -421,7 +421,7 @@ namespace BraneTor.Podmioty.Windows
             // is forced to SqlServer, so GenerateTargetString always produces the server form.
             this.KonfiguracjaBazyDanychTemp = konfiguracjaBazyDanychTemp;
 
-            KonfiguracjaBazyDanychTemp.DatabaseType = DatabaseTypes.SqlServer;
+            KonfiguracjaBazyDanychTemp.DatabaseType = DatabaseTypes.REMOTE_SERVER_DB;
 
             this.InitializeComponent();
 
@@ -877,7 +877,7 @@ namespace BraneTor.Podmioty.Windows
                             // updateProgress is called on this worker thread and forwards through
                             // ReportProgress, so the progress bar is only touched on the UI
                             // thread.
-                            status = SessionHelper.CopyDataBetweenSessions(DatabaseTypes.SqlServer, oldDbSessionFactory, newDbSessionFactory, this.updateProgress);
+                            status = SessionHelper.CopyDataBetweenSessions(DatabaseTypes.REMOTE_SERVER_DB, oldDbSessionFactory, newDbSessionFactory, this.updateProgress);
 
                             System.Threading.Thread.Sleep(500);
 
@@ -1059,7 +1059,7 @@ namespace BraneTor.Podmioty.Windows
         /// </summary>
         private void buttonPickCertLocation_Click(object sender, RoutedEventArgs e)
         {
-            string certPath = CertificateSelector.Browse(this);
+            Helpers.FileHelper.OpenFileDialogForCertificate(out string certPath);
 
             if (!string.IsNullOrEmpty(certPath))
             {
