@@ -9,13 +9,11 @@ using BraneTor.Narzedziowe;
 using BraneTor.Okna.Kontrahenci;
 using BraneTor.Teksty.Bledy;
 using BraneTor.Teksty.Informacje;
-using BraneTor.Wysylanie.Entities;
 using BraneTor.WysylaniePoczty;
 using DrukProject.Enums;
 using ExceptionExtensionProject;
 using KonfiguracjaUzytkownikaProjekt;
 using KonfiguracjaUzytkownikaProjekt.Enums;
-using Microsoft.Runtime.CompilerServices;
 using WPFMessages;
 using WPFMessages.Entities;
 using WPFMessages.Enums;
@@ -57,7 +55,7 @@ namespace BraneTor.Okna.Poczta
             Boolean wynik;
             // The sender is only checked for direct SMTP. In other modes the field is disabled and
             // holds an informational text instead of an address.
-            if (Konfiguracja.SposobWysylaniaDrukow == PocztaSposobWysylaniaDrukow.WysylanieSmtpBezposrednio)
+            if (Konfiguracja.SposobWysylaniaDrukow == PocztaSposobWysylaniaDrukow.APLIKACJA_BRANETOR)
             {
                 if (String.IsNullOrEmpty(PoleOdTextBox.Text.Trim()))
                 {
@@ -102,10 +100,10 @@ namespace BraneTor.Okna.Poczta
                 {
                     switch (Konfiguracja.SposobWysylaniaDrukow)
                     {
-                        case PocztaSposobWysylaniaDrukow.KlientEmailZDrukiemWAzaczniku:
+                        case PocztaSposobWysylaniaDrukow.KLIENT_POCZTOWY:
                             WyslijPrzezMapi();
                             break;
-                        case PocztaSposobWysylaniaDrukow.WysylanieSmtpBezposrednio:
+                        case PocztaSposobWysylaniaDrukow.APLIKACJA_BRANETOR:
                             WyslijPrzezSmtp();
                             break;
                         default:
@@ -133,15 +131,15 @@ namespace BraneTor.Okna.Poczta
 
             switch (Konfiguracja.SposobWysylaniaDrukow)
             {
-                case PocztaSposobWysylaniaDrukow.KlientEmailZDrukiemWAzaczniku:
-                    if (FormatDruku == FormatDruku.Xml) extraInformation = Teksty.Informacje.Wysylanie.InformacjaJakOtworzycPlikNordazoWersjaTxt;
+                case PocztaSposobWysylaniaDrukow.KLIENT_POCZTOWY:
+                    if (FormatDruku == FormatDruku.NORDAZO) extraInformation = Teksty.Informacje.Wysylanie.InformacjaJakOtworzycPlikNordazoWersjaTxt;
                     else
                     {
                         extraInformation = String.Empty;
                     }
                     break;
-                case PocztaSposobWysylaniaDrukow.WysylanieSmtpBezposrednio:
-                    if (FormatDruku == FormatDruku.Xml) extraInformation = Teksty.Informacje.Wysylanie.InformacjaJakOtworzycPlikNordazoWersjaHtml;
+                case PocztaSposobWysylaniaDrukow.APLIKACJA_BRANETOR:
+                    if (FormatDruku == FormatDruku.NORDAZO) extraInformation = Teksty.Informacje.Wysylanie.InformacjaJakOtworzycPlikNordazoWersjaHtml;
                     else
                     {
                         extraInformation = String.Empty;
@@ -196,21 +194,21 @@ namespace BraneTor.Okna.Poczta
                     // The short await gives control back to the dispatcher so the first status
                     // line can be shown before the message is built and sent.
                     await TaskEx.Delay(1);
-                    MessageArgs message = new MessageArgs(Konfiguracja);
-                    foreach (String email in ListaOdbiorcow) message.DodajOdbiorce(email);
-                    message.DodajZalacznik(SciezkaPlik);
+                    var message = new BraneTor.Poczta.MailService(Konfiguracja);
+                    foreach (String email in ListaOdbiorcow) message.AddRecipient(email);
+                    message.AddAttachment(SciezkaPlik);
                     // WzorzecTresci is used as a regular expression pattern, so any metacharacters
                     // in that constant are not matched literally.
                     String messageContent = Regex.Replace(PoleTrescTextBox.Text.Trim(), WzorzecTresci, ZamianaTresci);
-                    PocztaRodzajeKopiiWiadomosci kopiaWiadomosci = PocztaRodzajeKopiiWiadomosci.BrakKopii;
+                    PocztaRodzajeKopiiWiadomosci kopiaWiadomosci = PocztaRodzajeKopiiWiadomosci.BRAK_KOPII;
                     // The checkbox is hidden unless sending is over SMTP, so a copy to the sender
                     // is only requested in SMTP mode. IsChecked is never set to null here, so
                     // reading Value is valid.
                     if (checkBoxKopiaSmtp.IsVisible && checkBoxKopiaSmtp.IsChecked.Value)
                     {
-                        kopiaWiadomosci = PocztaRodzajeKopiiWiadomosci.KopiaDoNadawcy;
+                        kopiaWiadomosci = PocztaRodzajeKopiiWiadomosci.SMTP;
                     }
-                    message.PrzygotujWiadomosc(PoleTematTextBox.Text.Trim(), messageContent + OptionalStringToAppend(), kopiaWiadomosci);
+                    message.Send(PoleTematTextBox.Text.Trim(), messageContent + OptionalStringToAppend(), kopiaWiadomosci);
                     logger.Log(true, Teksty.Informacje.Wysylanie.SendingMessageCompleted);
                 }
                 catch (Exception e)
@@ -246,10 +244,10 @@ namespace BraneTor.Okna.Poczta
         {
             switch (Konfiguracja.SposobWysylaniaDrukow)
             {
-                case PocztaSposobWysylaniaDrukow.WysylanieSmtpBezposrednio:
+                case PocztaSposobWysylaniaDrukow.APLIKACJA_BRANETOR:
                     PoleOdTextBox.IsEnabled = true;
                     PoleOdTextBox.Text = Konfiguracja.AdresEmail;
-                    if (Konfiguracja.RodzajKopiiWiadomosci == PocztaRodzajeKopiiWiadomosci.KopiaDoNadawcy)
+                    if (Konfiguracja.RodzajKopiiWiadomosci == PocztaRodzajeKopiiWiadomosci.SMTP)
                         checkBoxKopiaSmtp.IsChecked = true;
                     break;
                 default:
