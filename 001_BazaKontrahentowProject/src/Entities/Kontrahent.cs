@@ -312,6 +312,8 @@ namespace BazaKontrahentowProject.Entities
 
         public virtual string NazwaNazwiskoImie { get { return Polacz(" ", Nazwa, Nazwisko, Imie1); } }
 
+        public virtual string NazwaNazwiskoImie1Imie2Kontrahenta { get { return Polacz(" ", Nazwa, Nazwisko, Imie1, Imie2); } }
+
         private static string Adres(string ulica, string numerDomu, string numerMieszkania, string kodPocztowy, string miejscowosc)
         {
             string numer = Polacz("/", numerDomu, numerMieszkania);

@@ -23,6 +23,14 @@ namespace BazaKontrahentowProject.Teksty.Bledy
             }
         }
 
+        /// <summary>
+        /// The vertical line between the addresses of the e-mail recipients field.
+        /// </summary>
+        public static string LiniaPionowaWSrodku
+        {
+            get { return " | "; }
+        }
+
         public static string NieprawidłowyFormat
         {
             get
