@@ -1,0 +1,14 @@
+namespace BraneTor.Teksty.Bledy
+{
+    /// <summary>
+    /// General error texts of the program (start, opening and saving forms, field checks).
+    /// </summary>
+    public static class Inne
+    {
+        public static string BladAplikacji { get { return "Wystąpił nieoczekiwany błąd aplikacji."; } }
+        public static string BladDrukNieZostalZapisany { get { return "Druk nie został zapisany."; } }
+        public static string BladOtwieranieDruku { get { return "Wystąpił błąd podczas otwierania druku."; } }
+        public static string BladPoleNieMozeBycPuste { get { return "Pole \"{0}\" nie może być puste."; } }
+        public static string BladPoleNiepoprawnyFormat { get { return "Pole \"{0}\" ma niepoprawny format."; } }
+    }
+}
