@@ -144,7 +144,7 @@ namespace BraneTor.Okna.Konfiguracja
 			// True only when the remote database reset is ticked and the stored type is not
 			// SQLite; a SQLite configuration never triggers the restart path.
 			_applicationNeedsToClose = RemoteDatabaseCleanData
-				&& KonfiguracjaUzytkownika.KonfiguracjaBazyDanych.DatabaseType != DatabaseTypes.SQLite;
+				&& KonfiguracjaUzytkownika.KonfiguracjaBazyDanych.DatabaseType != DatabaseTypes.FILE_DB;
 			return _applicationNeedsToClose;
 		}
 

@@ -95,7 +95,7 @@ namespace BraneTor.Okna.Kontrahenci
                 // If validation fails, nothing is written to Kontakt.
                 if (bledywalidacji.Any())
                 {
-                    WPFMessages.Error.Show(Bledy.Wspolne.ValidationErrorMessage(Bledy.Kontakt.NaprawBledy, bledywalidacji), this);
+                    WPFMessages.Error.Show(BazaKontrahentowProject.Teksty.Bledy.Wspolne.ValidationErrorMessage(BazaKontrahentowProject.Teksty.Bledy.Kontakt.NaprawBledy, bledywalidacji), this);
                     return false;
                 }
 
@@ -114,7 +114,7 @@ namespace BraneTor.Okna.Kontrahenci
             }
             catch (Exception bladzapisudanych)
             {
-                WPFMessages.Error.Show(Bledy.Kontakt.ZapisDanych, bladzapisudanych.ErrorInfo(), this);
+                WPFMessages.Error.Show(BazaKontrahentowProject.Teksty.Bledy.Kontakt.ZapisDanych, bladzapisudanych.ErrorInfo(), this);
                 return false;
             }
         }
@@ -280,7 +280,7 @@ namespace BraneTor.Okna.Kontrahenci
             );
 
             if (bledywalidacji != null && bledywalidacji.Any())
-                Error.Show(BazaKontrahentowProject.Teksty.Bledy.Wspolne.ValidationErrorMessage(Bledy.Kontakt.NaprawBledy, bledywalidacji), this);
+                Error.Show(BazaKontrahentowProject.Teksty.Bledy.Wspolne.ValidationErrorMessage(BazaKontrahentowProject.Teksty.Bledy.Kontakt.NaprawBledy, bledywalidacji), this);
         }
 
         private void Control_KeyDown(object sender, KeyEventArgs e)
