@@ -42,7 +42,7 @@ namespace DostawcaDrukowProject.Calculations
 			if (!File.Exists(pathToCalculationsAssembly))
 			{
 				status.Success = false;
-				status.Message = Teksty.Bledy.Druk.ErrorMissingCalculationsAssembly;
+				status.Message = DrukProject.Teksty.Bledy.Druk.ErrorMissingCalculationsAssembly;
 				return calculations;
 			}
 			
@@ -112,7 +112,7 @@ namespace DostawcaDrukowProject.Calculations
 			if (comp == null)
 			{
 				status.Success = false;
-				status.Message = Teksty.Bledy.Druk.BladTworzenieObiektuObliczen;
+				status.Message = DrukProject.Teksty.Bledy.Druk.BladTworzenieObiektuObliczen;
 				return calculations;
 			}
 
@@ -121,7 +121,7 @@ namespace DostawcaDrukowProject.Calculations
 			if (!(comp is IFormCalculations))
 			{
 				status.Success = false;
-				status.Message = Teksty.Bledy.Druk.ErrorObliczeniaObjectDoesntImplementInterface;
+				status.Message = DrukProject.Teksty.Bledy.Druk.ErrorObliczeniaObjectDoesntImplementInterface;
 				return calculations;
 			}
 

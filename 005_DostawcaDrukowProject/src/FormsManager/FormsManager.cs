@@ -9,7 +9,6 @@ using DostawcaDrukowProject.Calculations;
 using DrukProject.Entities.Package;
 using System.Collections.ObjectModel;
 using DostawcaDrukowProject.Calculations.Interfaces;
-using RelatedDrukiWrapper;
 using Nordazo.FileSystemTools;
 using DostawcaDrukowProject.Interfaces;
 using StatusOperacji;
@@ -57,7 +56,7 @@ namespace DostawcaDrukowProject.FormsManager
                 {
                     // OrderBy is stable, so forms with equal Nazwa keep their current relative
                     // order.
-                    var orderedForms = formsCollection.OrderBy(x => x.Nazwa).ToList();
+                    var orderedForms = formsCollection.OrderBy(x => x.NazwaSkrocona).ToList();
 
                     // Moving in place instead of replacing the collection keeps the same
                     // ObservableCollection instance, so its observers get Move notifications.
