@@ -25,5 +25,10 @@ namespace ElectronicFinancialStatements.KasApi.Configuration
     public static class FSAddresses
     {
         public static bool TestServer => Settings.Default.KasApiTestServer;
+
+        /// <summary>
+        /// The address of the chosen server (006 registers it with the proxy).
+        /// </summary>
+        public static Uri GetApiAddress() => new Uri(TestServer ? Settings.Default.KasApiTestAddress : Settings.Default.KasApiAddress);
     }
 }
