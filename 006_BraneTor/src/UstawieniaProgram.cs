@@ -208,6 +208,11 @@ namespace BraneTor
 		public static string SslCertificateExtensionDescription => "Certyfikaty dla plików *.p12";
 
 		public static string DatabaseNameDefaultValue => ("testowa");
+
+		/// <summary>
+		/// Hidden-string getter of the main service address (Program.cs); it decodes nothing and gives a placeholder.
+		/// </summary>
+		internal static string vk9OvTp8u() => "#vk9OvTp8u";
 		#endregion
 	}
 }
