@@ -41,7 +41,7 @@ namespace BraneTor.ApplicationLogin.ViewModel
             set
             {
                 currentAccount = value;
-                RaisePropertyChanged(Global.Instance.OdpowiedzAplikacji.CloseOnOperationSuccess);
+                RaisePropertyChanged(nameof(CurrentAccountWillBeDeleted));
             }
         }
 
@@ -108,7 +108,7 @@ namespace BraneTor.ApplicationLogin.ViewModel
 
             try
             {
-                if (this.edit.AccountTypeEnum == AccountType.Administrator)
+                if (this.edit.AccountTypeEnum == AccountType.ADMINISTRATOR)
                 {
                     bool otherAdmins;
                     status = AccountManager.Instance.ThereAreOtherAdminsWithEmail(this.edit, out otherAdmins);
@@ -124,7 +124,7 @@ namespace BraneTor.ApplicationLogin.ViewModel
                     }
 
                     List<User> workers;
-                    status = UsersHelper.UsersGetByAccountType(AccountType.Worker, out workers);
+                    status = UsersHelper.UsersGetByAccountType(AccountType.USER, out workers);
                     if (status.Success == false)
                     {
                         return status;
@@ -178,7 +178,7 @@ namespace BraneTor.ApplicationLogin.ViewModel
                 }
                 else
                 {
-                    WPFMessages.Error.Show(BazaKontrahentowProject.Teksty.Bledy.Users.UserDelete + Global.Instance.Odpowiedzi.EndParagraph,
+                    WPFMessages.Error.Show(BazaKontrahentowProject.Teksty.Bledy.Users.UserDelete + Environment.NewLine,
                         Application.Current.MainWindow);
                 }
             }

@@ -4,7 +4,6 @@ namespace BraneTor.ApplicationLogin.ViewModel
 	using BazaKontrahentowProject.Enums;
 	using BazaKontrahentowProject.Teksty;
 	using ExceptionExtensionProject;
-	using Nordazo.StatusOperacji;
 	using BraneTor.ApplicationLogin.Interfaces;
 	using BraneTor.ApplicationLogin.Texts;
 	using BraneTor.ApplicationLogin.Windows;
@@ -242,7 +241,7 @@ namespace BraneTor.ApplicationLogin.ViewModel
 
 			WPFMessages.Information.Show(LoginTextsInformations.UserDataSaved, MainViewModel.GetWindow());
 
-			MainViewModel.CloseWindow(result: true, user: UserForEditing, adminEmailWasChanged: wantToSaveAfterConfirmation);
+			MainViewModel.CloseWindow(actionSuccesfull: true, loggedUser: UserForEditing, restartApplication: wantToSaveAfterConfirmation);
 		}
 
 		/// <summary>
@@ -308,7 +307,7 @@ namespace BraneTor.ApplicationLogin.ViewModel
 			Response response = Question.Show(BazaKontrahentowProject.Teksty.Pytania.Users.SavingDataWasChanged, MainViewModel.GetWindow());
 
 			// Only YES confirms an overwrite, while the admin-promotion question also accepts OK.
-			if (response.ResponseEnum != ResponseEnum.YES)
+			if (response.ResponseEnum != ResponseEnum.Yes)
 			{
 				return status;
 			}
@@ -330,7 +329,7 @@ namespace BraneTor.ApplicationLogin.ViewModel
 			{
 				// These checks apply only when the type changes to ADMIN. Promotion is refused
 				// unless another admin has an e-mail address.
-				if (AccountType != UserForEditing.AccountTypeEnum && AccountType == AccountType.ADMIN)
+				if (AccountType != UserForEditing.AccountTypeEnum && AccountType == AccountType.ADMINISTRATOR)
 				{
 					bool thereAreOtherAdminsWithEmail = false;
 
@@ -358,7 +357,7 @@ namespace BraneTor.ApplicationLogin.ViewModel
 					{
 						Response response = WPFMessages.Question.Show(LoginTextsInformations.SetAdminTypeForUser, MainViewModel.GetWindow());
 
-						if (response.ResponseEnum == ResponseEnum.OK || response.ResponseEnum == ResponseEnum.YES)
+						if (response.ResponseEnum == ResponseEnum.OK || response.ResponseEnum == ResponseEnum.Yes)
 						{
 							wantToSaveAfterConfirmation = true;
 						}
@@ -456,7 +455,7 @@ namespace BraneTor.ApplicationLogin.ViewModel
 				}
 				else
 				{
-					WPFMessages.Error.Show(Nordazo.StatusOperacji.Teksty.Bledy.Generalne.ErrorDB, ExceptionExtension.ErrorInfo(e), MainViewModel.GetWindow());
+					WPFMessages.Error.Show(StatusOperacji.Teksty.Bledy.Generalne.ErrorDB, ExceptionExtension.ErrorInfo(e), MainViewModel.GetWindow());
 				}
 			}
 

@@ -4,7 +4,6 @@ using System.Windows.Input;
 using BraneTor.ApplicationLogin.Texts;
 using BraneTor.Narzedziowe;
 using ExceptionExtensionProject;
-using Nordazo.StatusOperacji;
 using BraneTor.Tools;
 using BazaKontrahentowProject.Entities;
 
@@ -16,6 +15,12 @@ namespace BraneTor.ApplicationLogin.ViewModel
         private readonly Window _owner;
 
         private bool _thereWasError;
+
+        public NewEmailViewModel(User user, Window owner)
+        {
+            _users = user;
+            _owner = owner;
+        }
 
         public bool ThereWasError
         {

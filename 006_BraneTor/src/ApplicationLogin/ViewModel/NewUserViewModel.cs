@@ -7,7 +7,6 @@ using System.Linq;
 using System.Windows.Input;
 using BazaKontrahentowProject.Enums;
 using WPFMessages;
-using Nordazo.StatusOperacji;
 using BraneTor.Tools;
 using BraneTor.ApplicationLogin.Texts;
 using BazaKontrahentowProject.Entities;
@@ -67,13 +66,13 @@ namespace BraneTor.ApplicationLogin.ViewModel
                     EmailIsRequired = false;
                 } else
                 {
-                    AccountType = AccountType.Administrator;
+                    AccountType = AccountType.ADMINISTRATOR;
                     UserTypeCanEdit = false;
                     EmailIsRequired = true;
                 }
             } else
             {
-                AccountType = AccountType.Administrator;
+                AccountType = AccountType.ADMINISTRATOR;
                 UserTypeCanEdit = false;
                 EmailIsRequired = true;
             }
@@ -178,7 +177,7 @@ namespace BraneTor.ApplicationLogin.ViewModel
                     WPFMessages.Error.Show(BazaKontrahentowProject.Teksty.Bledy.Users.ConnectionError, base_e.Message, System.Windows.Application.Current.MainWindow);
                 }else
                 {
-                    WPFMessages.Error.Show(Bledy.Wydruki.TresćBłędu.BłądTestowaniaHasłaLogowaniaDoBazyDanych, e.ErrorInfo(), System.Windows.Application.Current.MainWindow);
+                    WPFMessages.Error.Show(BazaKontrahentowProject.Teksty.Bledy.Users.AddingUserFailed, e.ErrorInfo(), System.Windows.Application.Current.MainWindow);
                 }
                 
             }
@@ -195,7 +194,7 @@ namespace BraneTor.ApplicationLogin.ViewModel
             try
             {
                 List<User> administrator_users;
-                if (UsersHelper.UsersGetByAccountType(AccountType.Administrator, out administrator_users).Success == true)
+                if (UsersHelper.UsersGetByAccountType(AccountType.ADMINISTRATOR, out administrator_users).Success == true)
                 {
                     // Yields true when no administrator account exists, including a null list. A
                     // failed lookup or any exception yields false.

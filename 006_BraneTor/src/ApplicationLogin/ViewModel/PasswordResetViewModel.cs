@@ -8,7 +8,6 @@ using BraneTor.Tools;
 using BraneTor.ApplicationLogin.Helpers;
 using Nordazo.AktywacjaAplikacji;
 using BraneTor.ApplicationLogin.Windows;
-using Nordazo.StatusOperacji;
 
 namespace BraneTor.ApplicationLogin.ViewModel
 {
@@ -17,6 +16,13 @@ namespace BraneTor.ApplicationLogin.ViewModel
         private readonly Window _passwordResetWindow;
         private User _user;
         private string _userMaskedEmail;
+
+        public PasswordResetViewModel(User user, Window passwordResetWindow)
+        {
+            _passwordResetWindow = passwordResetWindow;
+            User = user;
+            PrepareMaskedEmailAddress();
+        }
 
         private void PrepareMaskedEmailAddress() 
         {
