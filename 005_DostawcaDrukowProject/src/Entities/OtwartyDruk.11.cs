@@ -11,6 +11,17 @@ namespace DostawcaDrukowProject.Entities
 {
 	public partial class OtwartyDruk : MarshalByRefObject, INotifyPropertyChanged, IContextValidationLogger, ICalculationOpenedForm
 	{
+		public string GetPathToTheFinancialStatementAdditionalInformationFile(DrukProject.Entities.Package.PackageFile packageFile)
+		{
+			return packageFile
+				.GeneratePathToTheFile(DrukProject.ElectronicFinancialStatements.AdditionalInformation.AdditionalInformationEntry.GetPathToTheFilesFolder(FormFilesDirectory));
+		}
+
+		public DrukProject.Interfejsy.IGeneralFormsContainerElement GetGeneralFormsContainerElement()
+		{
+			return _formularzeNadrzedneContainerElement;
+		}
+
 		/// <summary>
 		/// Wraps the calculation's conversion so that callers always get a Status rather than an
 		/// exception; every failure comes back with false.

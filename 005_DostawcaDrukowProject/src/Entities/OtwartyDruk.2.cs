@@ -79,10 +79,10 @@ namespace DostawcaDrukowProject.Entities
 
         public Strona AktualnaStrona
         {
-            get { return JefKmnDwvo; }
+            get { return _aktualnaStrona; }
             set
             {
-                JefKmnDwvo = value;
+                _aktualnaStrona = value;
                 OnPropertyChanged(MembersOf<OtwartyDruk>.GetName(x => x.AktualnaStrona));
             }
         }
@@ -94,15 +94,15 @@ namespace DostawcaDrukowProject.Entities
 
         public Druk Druk
         {
-            get { return yuvKahsmv7; }
+            get { return _druk; }
             private set
             {
-                yuvKahsmv7 = value;
+                _druk = value;
                 OnPropertyChanged(MembersOf<OtwartyDruk>.GetName(x => x.Druk));
             }
         }
 
-        public Guid IdentyfikatorDruku => OicKArT629.Id;
+        public Guid IdentyfikatorDruku => _formularzeNadrzedneContainerElement.Id;
 
         public bool DisplayAsReadOnly
         {
@@ -119,8 +119,8 @@ namespace DostawcaDrukowProject.Entities
 
         public RodzajDeklaracji DeclarationKind
         {
-            get { return igMKYkYNf8; }
-            private set { igMKYkYNf8 = value; }
+            get { return _rodzajDeklaracji; }
+            private set { _rodzajDeklaracji = value; }
         }
 
         public OtwartyDruk(IFormsProvider formsProvider,
@@ -131,22 +131,22 @@ namespace DostawcaDrukowProject.Entities
             bool licenseIsCommercial,
             ApplicationInfo applicationInfo)
         {
-            OZAK3kJdrV = new FormsDataManipulator();
+            _formsDataManipulator = new FormsDataManipulator();
 
-            pF8KM7Kppv = formsProvider;
+            _dostawcaFormularzy = formsProvider;
 
             DeclarationKind = declarationKind;
             oOFKdv8vlx = licenseIsCommercial;
 
-            pShK931KGV = formsChangesRegistry;
+            _rejestrZmianWFormularzach = formsChangesRegistry;
 
-            OicKArT629 = generalFormContainerElement;
+            _formularzeNadrzedneContainerElement = generalFormContainerElement;
 
-            Uj7KN3aK6J = warstwaKontrolkiDruku;
+            _designerCanvas = warstwaKontrolkiDruku;
 
-            VltKI9tBLK = new Dictionary<string, UIElement>();
+            _lokalizowanyUIWPFElementy = new Dictionary<string, UIElement>();
 
-            TMZKZh5k2V = applicationInfo;
+            _applicationInfo = applicationInfo;
 
             Druk = form;
             // Attaching the handlers comes after Druk is set, because the attach step reads Druk's
@@ -181,7 +181,7 @@ namespace DostawcaDrukowProject.Entities
         /// </summary>
         private void OnUnloadKontrolki(object sender, EventArgs e)
         {
-            var status = pShK931KGV.RemoveStepsForControl(this);
+            var status = _rejestrZmianWFormularzach.RemoveStepsForControl(this);
             if(!status.Success)
             {
                 WPFMessages.ErrorMessages.ShowAndLogException(Errors.Error_FormsChanges_RegisteringFormChange, 
@@ -197,15 +197,15 @@ namespace DostawcaDrukowProject.Entities
 
             // Removes the current page's image from the canvas layer and clears the page's
             // reference to it, so the layer does not keep this form's page once the form is gone.
-            if (Uj7KN3aK6J != null)
+            if (_designerCanvas != null)
             {
                 if (AktualnaStrona != null)
                 {
-                    if (AktualnaStrona.CanvasObrazek != null && Uj7KN3aK6J.Children.Count > 0)
+                    if (AktualnaStrona.CanvasObrazek != null && _designerCanvas.Children.Count > 0)
                     {
                         // Only tried when the layer has children; with an empty layer there is
                         // nothing to remove.
-                        Uj7KN3aK6J.Children.Remove(AktualnaStrona.CanvasObrazek);
+                        _designerCanvas.Children.Remove(AktualnaStrona.CanvasObrazek);
                         AktualnaStrona.CanvasObrazek = null;
                     }
                 }
@@ -241,7 +241,7 @@ namespace DostawcaDrukowProject.Entities
 
             AktualnaStrona = null;
 
-            wb8KbXi7jX = null;
+            _kalkulacjeFormularza = null;
 
             Druk = null;
         }

@@ -6,10 +6,7 @@ using DrukProject;
 using DrukProject.Entities;
 using DrukProject.Property;
 using DrukProject.Enums;
-using PackageConverter;
 using WzoryDrukowMechanizmy;
-using PackageConverter.ModelUkladuStrony;
-using PackageConverter.Enumy;
 using System.IO;
 using BazaKontrahentowProject.Enums;
 using DesignerCanvasProject;
@@ -20,12 +17,9 @@ using System.Windows.Controls.Primitives;
 using BraneTorSumator;
 using BraneTorSumator.Entities;
 using ExceptionExtensionProject;
-using WzoryDrukowMechanizmy.Properties;
 using Nordazo.XmlTools;
-using WzoryDrukowMechanizmy.ElementyDodatkowe;
 using DostawcaDrukowProject.Calculations.Interfaces;
 using BraneTorSharedEntities;
-using WzoryDrukowMechanizmy.ProgramMechanizmy;
 
 namespace DostawcaDrukowProject.Entities
 {
@@ -38,13 +32,13 @@ namespace DostawcaDrukowProject.Entities
       {
          // A null dictionary means there is nothing to clear; an empty one skips the loops and is
          // cleared as is.
-         if (VltKI9tBLK == null)
+         if (_lokalizowanyUIWPFElementy == null)
             return;
-         if (VltKI9tBLK.Any())
+         if (_lokalizowanyUIWPFElementy.Any())
          {
             // Checkbox group membership is cleared first, so removed checkboxes no longer take
             // part in radio-like grouping with checkboxes created for the next page.
-            var checkBoxy = VltKI9tBLK.Values.Where(element => element is CheckBox);
+            var checkBoxy = _lokalizowanyUIWPFElementy.Values.Where(element => element is CheckBox);
             if (checkBoxy.Any())
             {
                foreach (var element in checkBoxy)
@@ -56,7 +50,7 @@ namespace DostawcaDrukowProject.Entities
          }
          // Handlers are detached and each element is taken off its canvas before bindings are
          // cleared, so no handler or binding fires on an element that is leaving the view.
-         foreach (var para in VltKI9tBLK)
+         foreach (var para in _lokalizowanyUIWPFElementy)
          {
             var kontrolka = Druk.KontrolkaById(para.Key);
             if (kontrolka != null)
@@ -67,15 +61,15 @@ namespace DostawcaDrukowProject.Entities
          }
          // The list copy is taken before the dictionary is cleared; clearing the bindings stops
          // removed elements from holding the data they were bound to.
-         VltKI9tBLK.Values.ToList().ForEach(element => BindingOperations.ClearAllBindings(element));
-         VltKI9tBLK.Clear();
+         _lokalizowanyUIWPFElementy.Values.ToList().ForEach(element => BindingOperations.ClearAllBindings(element));
+         _lokalizowanyUIWPFElementy.Clear();
       }
 
       private void OnPropertyChanged(string propertyName)
       {
          // The handler is copied to a local so a subscriber removed between the null check and the
          // call cannot cause a null invocation.
-         var handler = xwJK5bdTqF;
+         var handler = PropertyChanged;
          if (handler != null)
             handler(this, new PropertyChangedEventArgs(propertyName));
       }
@@ -88,13 +82,13 @@ namespace DostawcaDrukowProject.Entities
          if (AktualnaStrona != null)
          {
             if (AktualnaStrona.CanvasObrazek != null)
-               Uj7KN3aK6J.Children.Remove(AktualnaStrona.CanvasObrazek);
+               _designerCanvas.Children.Remove(AktualnaStrona.CanvasObrazek);
          }
          // With false the page object is kept so its image can be shown again; only the image
          // canvas and the control layer are removed.
          if (forgetActualPage)
             AktualnaStrona = null;
-         Uj7KN3aK6J.KontrolkiWarstwaWyczysc();
+         _designerCanvas.KontrolkiWarstwaWyczysc();
       }
 
       #region StronaWczytaj
@@ -108,7 +102,7 @@ namespace DostawcaDrukowProject.Entities
          // The view is cleared without forgetting the page, and page properties are applied before
          // the page check, so even a missing page leaves an empty, correctly set up view.
          CleanPageView(false);
-         StronaWlasnosciWczytaj(Uj7KN3aK6J, !DisplayAsReadOnly);
+         StronaWlasnosciWczytaj(_designerCanvas, !DisplayAsReadOnly);
          // A missing form or page number only updates control visibility and leaves the view
          // empty.
          if (Druk == null || Druk.StronaJest(numerStrony) == false)
@@ -136,7 +130,7 @@ namespace DostawcaDrukowProject.Entities
          // Inserted at index 0 so the background image stays below the field controls and extra
          // elements.
          if(AktualnaStrona.CanvasObrazek != null)
-            Uj7KN3aK6J.Children.Insert(0, AktualnaStrona.CanvasObrazek);
+            _designerCanvas.Children.Insert(0, AktualnaStrona.CanvasObrazek);
          WczytajDodatkoweElementy(AktualnaStrona, kontrolkiZaladujNaNowo);
          ViewControlsVisibility();
       }
@@ -156,14 +150,14 @@ namespace DostawcaDrukowProject.Entities
          {
             // Handlers of the old element are detached before its entry is dropped, so the
             // discarded element no longer reacts to events or updates the field.
-            if (VltKI9tBLK.ContainsKey(kontrolka.Id))
-               KontrolkaZdarzeniaPodepnij(VltKI9tBLK[kontrolka.Id], kontrolka, false);
-            VltKI9tBLK[kontrolka.Id] = null;
-            VltKI9tBLK.Remove(kontrolka.Id);
+            if (_lokalizowanyUIWPFElementy.ContainsKey(kontrolka.Id))
+               KontrolkaZdarzeniaPodepnij(_lokalizowanyUIWPFElementy[kontrolka.Id], kontrolka, false);
+            _lokalizowanyUIWPFElementy[kontrolka.Id] = null;
+            _lokalizowanyUIWPFElementy.Remove(kontrolka.Id);
          }
          else
          {
-            uiElement = VltKI9tBLK
+            uiElement = _lokalizowanyUIWPFElementy
                .Where(para => para.Key == kontrolka.Id)
                .Select(para => para.Value)
                .FirstOrDefault();
@@ -258,7 +252,7 @@ namespace DostawcaDrukowProject.Entities
             UstawienieDodatkowePoUtworzeniu(uiElement, kontrolka, DisplayAsReadOnly);
             // Add throws on a duplicate id, so an entry for this id must have been removed or
             // never existed before this point.
-            VltKI9tBLK.Add(kontrolka.Id, uiElement);
+            _lokalizowanyUIWPFElementy.Add(kontrolka.Id, uiElement);
          }
          else
          {

@@ -55,7 +55,7 @@ namespace DostawcaDrukowProject.Entities
 				{
 					continue;
 				}
-				Uj7KN3aK6J.Children.Add(element);
+				_designerCanvas.Children.Add(element);
 			}
 		}
 

@@ -231,7 +231,7 @@ namespace DostawcaDrukowProject.Entities
                 return;
             }
                        
-            string name = (string)VAGqjpcFbxui5DSUoSB(OZAK3kJdrV, text);
+            string name = (string)VAGqjpcFbxui5DSUoSB(_formsDataManipulator, text);
 
             // If the conversion changed nothing, the event stays unhandled and WPF's own drop
             // inserts the text.
@@ -264,7 +264,7 @@ namespace DostawcaDrukowProject.Entities
             if (e.GetDataPresent(typeof(string)))
             {
                 string data = e.GetData(DataFormats.Text) as string;
-                data = (string)VAGqjpcFbxui5DSUoSB(OZAK3kJdrV, data);
+                data = (string)VAGqjpcFbxui5DSUoSB(_formsDataManipulator, data);
 
                 // An empty conversion result keeps the original data object, so the later checks
                 // see the unconverted text.

@@ -23,7 +23,7 @@ namespace DostawcaDrukowProject.Entities
             // The handler is copied to a local first. If the last subscriber detaches between the
             // null check and the call, the copy is still invoked and no null reference is raised.
             // Every raise method below uses the same pattern.
-            EventHandler<Events.DrukPojawilySieZmianyDoZapisaniaEventArgs> handler = RrvKlUixuC;
+            EventHandler<Events.DrukPojawilySieZmianyDoZapisaniaEventArgs> handler = DrukPojawilySieZmianyDoZapisaniaEvent;
             if (handler != null)
             {
                 // Listeners get the form's identifier, so a host holding several open forms can
@@ -144,14 +144,14 @@ namespace DostawcaDrukowProject.Entities
             {
                 status.Success = false;
                 status.Message = Errors.ObliczeniaImportDanych;
-                status.Message += Environment.NewLine + Errors.ErrorNullObjectObliczenia(OicKArT629.NameToDisplay);
+                status.Message += Environment.NewLine + Errors.ErrorNullObjectObliczenia(_formularzeNadrzedneContainerElement.NameToDisplay);
                 return status;
             }
             try
             {
                 // If this call throws, status keeps the object created above. The catch then turns
                 // that object into a failure instead of letting the exception reach the caller.
-                status = wb8KbXi7jX.ObliczeniaImportDanychWykonaj(idImport, drukZrodlowy, parametryPrzenoszenia);
+                status = _kalkulacjeFormularza.ObliczeniaImportDanychWykonaj(idImport, drukZrodlowy, parametryPrzenoszenia);
             }
             catch (Exception ex)
             {
@@ -180,7 +180,7 @@ namespace DostawcaDrukowProject.Entities
                         {
                             // The last argument is true only for a correction declaration, so the
                             // calculations know the data goes into a corrected form.
-                            wb8KbXi7jX.ImportujGrupaDaneKontrahenta(para.GrupaDaneKontrahenta.Id, para.Kontrahent, para.Kontakt, DeclarationKind == RodzajDeklaracji.ZALACZNIK);
+                            _kalkulacjeFormularza.ImportujGrupaDaneKontrahenta(para.GrupaDaneKontrahenta.Id, para.Kontrahent, para.Kontakt, DeclarationKind == RodzajDeklaracji.ZALACZNIK);
                         }
                         catch (Exception ex)
                         {
@@ -199,7 +199,7 @@ namespace DostawcaDrukowProject.Entities
             else
             {
                 status.Success = false;
-                status.Message = status.Message + Errors.ErrorNullObjectObliczenia(OicKArT629.NameToDisplay) + Environment.NewLine;
+                status.Message = status.Message + Errors.ErrorNullObjectObliczenia(_formularzeNadrzedneContainerElement.NameToDisplay) + Environment.NewLine;
             }
             // On failure, the heading goes before the collected lines. Trim drops the newline
             // after the last line. On success, any message is replaced by the fixed success text.

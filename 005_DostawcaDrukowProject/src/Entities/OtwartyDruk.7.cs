@@ -39,7 +39,7 @@ namespace DostawcaDrukowProject.Entities
 
             // Calculations are built lazily on first need. A build failure is returned at once, so
             // no recalculation runs against a half-built object.
-            if (this.OicKArT629.CalculationsNeedToBeLoaded)
+            if (this._formularzeNadrzedneContainerElement.CalculationsNeedToBeLoaded)
             {
                 statusOperacji = InicjujObliczeniaWFormie();
                 if (!statusOperacji.Success)
@@ -56,11 +56,11 @@ namespace DostawcaDrukowProject.Entities
                 {
                     if (variableNameIsEmpty)
                     {
-                        wb8KbXi7jX.Przelicz();
+                        _kalkulacjeFormularza.Przelicz();
                     }
                     else
                     {
-                        wb8KbXi7jX.PoliczKontrolke(variableNameChanged);
+                        _kalkulacjeFormularza.PoliczKontrolke(variableNameChanged);
                     }
                 }
                 catch (Exception ex)
@@ -73,7 +73,7 @@ namespace DostawcaDrukowProject.Entities
             else
             {
                 statusOperacji.Success = false;
-                statusOperacji.Message = Texts.Errors.Error_InitializingOpenedForm(OicKArT629.NameToDisplay);
+                statusOperacji.Message = Texts.Errors.Error_InitializingOpenedForm(_formularzeNadrzedneContainerElement.NameToDisplay);
             }
 
             return statusOperacji;
@@ -85,8 +85,8 @@ namespace DostawcaDrukowProject.Entities
         /// </summary>
         internal StatusOperacji.Status InicjujObliczeniaWFormie()
         {
-            this.wb8KbXi7jX = null;
-            this.OicKArT629.CalculationsNeedToBeLoaded = false;
+            this._kalkulacjeFormularza = null;
+            this._formularzeNadrzedneContainerElement.CalculationsNeedToBeLoaded = false;
 
             var statusGenerowania = new Status(true);
             try
@@ -98,19 +98,19 @@ namespace DostawcaDrukowProject.Entities
                 CalculationsAssemblyCreator calculationsAssemblyCreator = new CalculationsAssemblyCreator(this.Druk, this.FormFilesDirectory, this.DeclarationKind, druk == null ? (Guid?)null : druk.GuidWewnetrznyDlaKsiegIDokumentow, druk == null ? 0 : druk.NumerWersjiWzoru);
                 calculationsAssemblyCreator.Generuj();
 
-                this.wb8KbXi7jX = CalculationsObjectCreator.CreateCalculationsObject(this.Druk, this.pF8KM7Kppv, this.FormFilesDirectory, this.oOFKdv8vlx, this.TMZKZh5k2V, out statusGenerowania);
+                this._kalkulacjeFormularza = CalculationsObjectCreator.CreateCalculationsObject(this.Druk, this._dostawcaFormularzy, this.FormFilesDirectory, this.oOFKdv8vlx, this._applicationInfo, out statusGenerowania);
             }
             catch (Exception ex)
             {
                 statusGenerowania.Success = false;
-                statusGenerowania.Message = Texts.Errors.Error_InitializingOpenedForm(OicKArT629.NameToDisplay);
+                statusGenerowania.Message = Texts.Errors.Error_InitializingOpenedForm(_formularzeNadrzedneContainerElement.NameToDisplay);
                 statusGenerowania.Details = ex.ErrorInfo();
             }
             finally
             {
                 if (!statusGenerowania.Success)
                 {
-                    this.wb8KbXi7jX = null;
+                    this._kalkulacjeFormularza = null;
                 }
             }
 
@@ -244,7 +244,7 @@ namespace DostawcaDrukowProject.Entities
                 this.StronaWczytaj(kontrolkaNastepna.NumerStrony, false);
             }
 
-            UIElement uielementSource = Uj7KN3aK6J.GetItemFromItemCollection(kontrolkaNastepna.ElementLink) as UIElement;
+            UIElement uielementSource = _designerCanvas.GetItemFromItemCollection(kontrolkaNastepna.ElementLink) as UIElement;
             if (uielementSource != null)
             {
                 Keyboard.Focus(uielementSource);

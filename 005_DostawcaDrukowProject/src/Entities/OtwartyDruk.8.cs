@@ -12,9 +12,7 @@ using CheckingVatStatus;
 using CheckingVatStatus.Entitites;
 using CheckingVatStatus.Enums;
 using CheckingVatStatus.Interfaces;
-using DeklaracjeProject.Tools;
 using DrukProject;
-using DrukNordazoSharedResources;
 using DrukProject.Deklaracje;
 using DrukProject.Entities;
 using DrukProject.Enums;
@@ -116,17 +114,17 @@ namespace DostawcaDrukowProject.Entities
                 }
                 else if (!CalculationsAreLoaded)
                 {
-                    Log.AddMessage(Errors.ErrorNullObjectObliczenia(OicKArT629.NameToDisplay), Application.Current.MainWindow);
+                    Log.AddMessage(Errors.ErrorNullObjectObliczenia(_formularzeNadrzedneContainerElement.NameToDisplay), Application.Current.MainWindow);
                 }
                 else
                 {
-                    wb8KbXi7jX.CheckCalculatedFieldsForErrors(this, declarationType);
+                    _kalkulacjeFormularza.CheckCalculatedFieldsForErrors(this, declarationType);
 
                     // No VAT status check for a register-type declaration, or when the caller did
                     // not ask for one before sending.
                     if (declarationType != DeclarationType.JPK && checkVatStatusBeforeSendingDocument)
                     {
-                        wb8KbXi7jX.SprawdzStatusVat(this);
+                        _kalkulacjeFormularza.SprawdzStatusVat(this);
                     }
                 }
             }
@@ -161,11 +159,11 @@ namespace DostawcaDrukowProject.Entities
 
                     if (CalculationsAreLoaded)
                     {
-                        wb8KbXi7jX.SprawdzStatusVat(this);
+                        _kalkulacjeFormularza.SprawdzStatusVat(this);
                     }
                     else
                     {
-                        Log.AddMessage(Errors.ErrorNullObjectObliczenia(OicKArT629.NameToDisplay), Application.Current.MainWindow);
+                        Log.AddMessage(Errors.ErrorNullObjectObliczenia(_formularzeNadrzedneContainerElement.NameToDisplay), Application.Current.MainWindow);
                     }
                 }
             }
@@ -380,10 +378,10 @@ namespace DostawcaDrukowProject.Entities
                             formsProviderCreatorType.Assembly.FullName,
                             formsProviderCreatorType.FullName);
 
-                        calculationsFormsProvider = formsProviderCreator.Get(pathToPackageFile, pathToExtractedPackage, TMZKZh5k2V);
-                        calculationsFormsProvider.ZestawienieJPKFAProxy = (ZestawienieJPKFAProxy)pF8KM7Kppv.ZestawienieJPKFA;
-                        calculationsFormsProvider.JPK_PKPiRProxy = pF8KM7Kppv.JPK_PKPiRProxy;
-                        calculationsFormsProvider.JPK_EWPProxy = pF8KM7Kppv.JPK_EWPProxy;
+                        calculationsFormsProvider = formsProviderCreator.Get(pathToPackageFile, pathToExtractedPackage, _applicationInfo);
+                        calculationsFormsProvider.ZestawienieJPKFAProxy = (ZestawienieJPKFAProxy)_dostawcaFormularzy.ZestawienieJPKFA;
+                        calculationsFormsProvider.JPK_PKPiRProxy = _dostawcaFormularzy.JPK_PKPiRProxy;
+                        calculationsFormsProvider.JPK_EWPProxy = _dostawcaFormularzy.JPK_EWPProxy;
                     }
 
                     result = isolatedDomain.Value.GenerujDeklaracje(
@@ -392,7 +390,7 @@ namespace DostawcaDrukowProject.Entities
                         isAttachment,
                         oOFKdv8vlx,
                         FormFilesDirectory,
-                        TMZKZh5k2V,
+                        _applicationInfo,
                         out status);
                 }
             }

@@ -8,12 +8,10 @@ using BazaKontrahentowProject.Entities;
 using BazaKontrahentowProject.Enums;
 using BazaKontrahentowProject.Interfaces;
 using BazaKontrahentowProject.Proxy;
-using DeklaracjeProject.Tools;
 using DostawcaDrukowProject.Calculations;
 using DostawcaDrukowProject.Calculations.Helpers;
 using DostawcaDrukowProject.Calculations.Interfaces;
 using DostawcaDrukowProject.Interfaces;
-using DostawcaDrukowProject.Tools;
 using DrukProject;
 using DrukProject.ElectronicFinancialStatements.AdditionalDocuments;
 using DrukProject.ElectronicFinancialStatements.AdditionalInformation;
@@ -28,7 +26,6 @@ using DrukProject.Interfejsy;
 using ExceptionExtensionProject;
 using KwotaZapisSlownyProject;
 using NHibernate;
-using PackageConverter.Exceptions;
 
 namespace DostawcaDrukowProject.Entities
 {
@@ -44,13 +41,13 @@ namespace DostawcaDrukowProject.Entities
             if (!CalculationsAreLoaded)
             {
                 status.Success = false;
-                status.Message = OicKArT629.NameToDisplay + Environment.NewLine + Texts.Errors.ErrorCantContinueCalculations;
+                status.Message = _formularzeNadrzedneContainerElement.NameToDisplay + Environment.NewLine + Texts.Errors.ErrorCantContinueCalculations;
                 return status;
             }
 
             // The calculations' own status replaces the local one, so its success flag and message
             // reach the caller as they are.
-            status = wb8KbXi7jX.FillEdeklaracjeReferenceNumber(referenceNumber);
+            status = _kalkulacjeFormularza.FillEdeklaracjeReferenceNumber(referenceNumber);
             return status;
         }
 
@@ -70,13 +67,13 @@ namespace DostawcaDrukowProject.Entities
                 {
                     status.Success = false;
                     status.Message =
-                        Texts.Errors.ErrorNullObjectObliczenia(OicKArT629.NameToDisplay) +
+                        Texts.Errors.ErrorNullObjectObliczenia(_formularzeNadrzedneContainerElement.NameToDisplay) +
                         Environment.NewLine +
                         Texts.Errors.ErrorCantContinueCalculations;
                     return status;
                 }
 
-                var form = wb8KbXi7jX.FillJPKFASummary(dostawcaDrukow, kontrahent);
+                var form = _kalkulacjeFormularza.FillJPKFASummary(dostawcaDrukow, kontrahent);
 
                 // A null form from the calculations still gives a successful status with a null
                 // summary, so success alone does not mean data was produced.
@@ -101,12 +98,12 @@ namespace DostawcaDrukowProject.Entities
                 if (!CalculationsAreLoaded)
                 {
                     status.Success = false;
-                    status.Message = OicKArT629.NameToDisplay + QuickText.Dots +
+                    status.Message = _formularzeNadrzedneContainerElement.NameToDisplay + QuickText.Dots +
                                       Texts.Errors.ErrorCantContinueCalculations;
                     return status;
                 }
 
-                var form = wb8KbXi7jX.FillJPK_PKPiRSummary(dostawcaDrukow, kontrahent);
+                var form = _kalkulacjeFormularza.FillJPK_PKPiRSummary(dostawcaDrukow, kontrahent);
 
                 jpk_PKPiR = form?.JPK_PKPiR;
             }
@@ -132,7 +129,7 @@ namespace DostawcaDrukowProject.Entities
             {
                 if (CalculationsAreLoaded)
                 {
-                    var form = wb8KbXi7jX.FillJPK_EWPSummary(dostawcaDrukow, kontrahent);
+                    var form = _kalkulacjeFormularza.FillJPK_EWPSummary(dostawcaDrukow, kontrahent);
                     // On success this returns early, so the null assignment at the end runs only
                     // on failure.
                     jpk_EWP = form?.JPK_EWP;
@@ -140,7 +137,7 @@ namespace DostawcaDrukowProject.Entities
                 }
 
                 status.Success = false;
-                status.Message = OicKArT629.NameToDisplay + QuickText.Dots +
+                status.Message = _formularzeNadrzedneContainerElement.NameToDisplay + QuickText.Dots +
                                   Texts.Errors.ErrorCantContinueCalculations;
             }
             catch (Exception e)
@@ -163,11 +160,11 @@ namespace DostawcaDrukowProject.Entities
                 if (!CalculationsAreLoaded)
                 {
                     status.Success = false;
-                    status.Message = OicKArT629.NameToDisplay + Environment.NewLine + Texts.Errors.ErrorCantContinueCalculations;
+                    status.Message = _formularzeNadrzedneContainerElement.NameToDisplay + Environment.NewLine + Texts.Errors.ErrorCantContinueCalculations;
                     return status;
                 }
 
-                var form = wb8KbXi7jX.FillJPKFADocument(dostawcaDrukow);
+                var form = _kalkulacjeFormularza.FillJPKFADocument(dostawcaDrukow);
 
                 zestawienieJPKFA = form?.ZestawienieJPKFA;
             }
@@ -190,12 +187,12 @@ namespace DostawcaDrukowProject.Entities
                 if (!CalculationsAreLoaded)
                 {
                     status.Success = false;
-                    status.Message = OicKArT629.NameToDisplay +
+                    status.Message = _formularzeNadrzedneContainerElement.NameToDisplay +
                                     Environment.NewLine + Texts.Errors.ErrorCantContinueCalculations;
                     return status;
                 }
 
-                var form = wb8KbXi7jX.FillJPK_PKPiRDocument(dostawcaDrukow);
+                var form = _kalkulacjeFormularza.FillJPK_PKPiRDocument(dostawcaDrukow);
 
                 jpk_PKPiR = form?.JPK_PKPiR;
             }
@@ -218,12 +215,12 @@ namespace DostawcaDrukowProject.Entities
                 if (!CalculationsAreLoaded)
                 {
                     status.Success = false;
-                    status.Message = Texts.Errors.ErrorNullObjectObliczenia(OicKArT629.NameToDisplay)
+                    status.Message = Texts.Errors.ErrorNullObjectObliczenia(_formularzeNadrzedneContainerElement.NameToDisplay)
                                      + Environment.NewLine + Texts.Errors.ErrorCantContinueCalculations;
                     return status;
                 }
 
-                var form = wb8KbXi7jX.FillJPK_EWPDocument(dostawcaDrukow);
+                var form = _kalkulacjeFormularza.FillJPK_EWPDocument(dostawcaDrukow);
 
                 jpk_EWP = form?.JPK_EWP;
             }
@@ -246,11 +243,11 @@ namespace DostawcaDrukowProject.Entities
             if (!CalculationsAreLoaded)
             {
                 status.Success = false;
-                status.Message = OicKArT629.NameToDisplay + Environment.NewLine + Texts.Errors.ErrorCantContinueCalculations;
+                status.Message = _formularzeNadrzedneContainerElement.NameToDisplay + Environment.NewLine + Texts.Errors.ErrorCantContinueCalculations;
                 return status;
             }
 
-            status = wb8KbXi7jX.FillEdeklaracjeCreationDate(creationDate);
+            status = _kalkulacjeFormularza.FillEdeklaracjeCreationDate(creationDate);
             return status;
         }
 
@@ -261,13 +258,13 @@ namespace DostawcaDrukowProject.Entities
         public PodsumowanieDokumentu GetDocumentSummary(DeclarationType rodzajDeklaracji)
         {   
             return CalculationsAreLoaded 
-                ? wb8KbXi7jX.GetDocumentSummary(rodzajDeklaracji) 
+                ? _kalkulacjeFormularza.GetDocumentSummary(rodzajDeklaracji) 
                 : null;
         }
 
         public FakturaProxy GetIncomeDocumentData()
         {
-            return !CalculationsAreLoaded ? null : wb8KbXi7jX.GetIncomeDocumentData();
+            return !CalculationsAreLoaded ? null : _kalkulacjeFormularza.GetIncomeDocumentData();
         }
 
         public PKPiRProxy GetPKPiRDocumentData()
@@ -275,14 +272,14 @@ namespace DostawcaDrukowProject.Entities
             // The as-cast also gives null when the calculations return a result that is not a
             // PKPiRProxy, so null does not mean only that calculations are missing.
             return CalculationsAreLoaded ? 
-                       wb8KbXi7jX.GetPKPiRDocumentData() as PKPiRProxy
+                       _kalkulacjeFormularza.GetPKPiRDocumentData() as PKPiRProxy
                        : null;
         }
 
         public EWPProxy GetEWPDocumentData()
         {
             return CalculationsAreLoaded 
-                ? wb8KbXi7jX.GetEWPDocumentData() 
+                ? _kalkulacjeFormularza.GetEWPDocumentData() 
                 : null;
         }
 
@@ -292,7 +289,7 @@ namespace DostawcaDrukowProject.Entities
             // tell apart from a real unit of that value.
             if (!CalculationsAreLoaded) 
                 return default(TypeOfCalculationsUnit);
-            return wb8KbXi7jX.GetFinancialStatementCalculationUnit();
+            return _kalkulacjeFormularza.GetFinancialStatementCalculationUnit();
         }
 
         public FinancialStatementXmlContentInfo GetXmlForFinancialStatement(Type formsProviderCreatorType, TypeOfCalculationsUnit calculationsUnit, string pathToFinancialStatementAssemly, string pathToPackageFile, string pathToExtractedPackage, IEnumerable<AdditionalFileToAttach> additionalFilesToAttach, out StatusOperacji.Status status)
@@ -318,7 +315,7 @@ namespace DostawcaDrukowProject.Entities
                     // that declares formsProviderCreatorType, so the provider it returns is built
                     // in that domain, not in the caller's.
                     var creator = (IFormsProviderCreator)domain.Domain.CreateInstanceFromAndUnwrap(formsProviderCreatorType.Assembly.Location, formsProviderCreatorType.FullName);
-                    ICalculationsFormsProvider provider = creator.Get(pathToPackageFile, pathToExtractedPackage, TMZKZh5k2V);
+                    ICalculationsFormsProvider provider = creator.Get(pathToPackageFile, pathToExtractedPackage, _applicationInfo);
 
                     // The status returned by the isolated call replaces the initial success
                     // status; if the call throws, the catch blocks below set the failure on the
@@ -330,7 +327,7 @@ namespace DostawcaDrukowProject.Entities
                                                                          ,  FormFilesDirectory
                                                                          , mainFormulaTypeStr
                                                                          , additionalFilesToAttach
-                                                                         , TMZKZh5k2V
+                                                                         , _applicationInfo
                                                                          ,  out status);
                 }
             }
@@ -366,7 +363,7 @@ namespace DostawcaDrukowProject.Entities
                 using (var domain = new ElectronicFinancialStatementsFileMetricIsolatedDomain<OtwartyDrukFacade>(FormFilesDirectory, pathToFileMetricsAssemly))
                 {
                     var creator = (IFormsProviderCreator)domain.Domain.CreateInstanceFromAndUnwrap(formsProviderCreatorType.Assembly.Location, formsProviderCreatorType.FullName);
-                    ICalculationsFormsProvider provider = creator.Get(pathToPackageFile, pathToExtractedPackage, TMZKZh5k2V);
+                    ICalculationsFormsProvider provider = creator.Get(pathToPackageFile, pathToExtractedPackage, _applicationInfo);
 
                     contentInfo = domain.Value.GetFinancialStatementFileMetricXml(provider
                                                                                 , Druk
@@ -377,7 +374,7 @@ namespace DostawcaDrukowProject.Entities
                                                                                 , subjectEmailAddress
                                                                                 , oOFKdv8vlx
                                                                                 , FormFilesDirectory
-                                                                                , TMZKZh5k2V
+                                                                                , _applicationInfo
                                                                                 , out status);
                 }
             }
@@ -394,7 +391,7 @@ namespace DostawcaDrukowProject.Entities
         {
             // Null when the form or its additional-information block is missing, so callers
             // receive null rather than an empty sequence.
-            var formFinAdditionalInfo = OicKArT629?.FinancialStatementAdditionalInformation;
+            var formFinAdditionalInfo = _formularzeNadrzedneContainerElement?.FinancialStatementAdditionalInformation;
             return formFinAdditionalInfo?.Entries;
         }
         
