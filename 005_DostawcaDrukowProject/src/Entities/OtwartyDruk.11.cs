@@ -11,6 +11,16 @@ namespace DostawcaDrukowProject.Entities
 {
 	public partial class OtwartyDruk : MarshalByRefObject, INotifyPropertyChanged, IContextValidationLogger, ICalculationOpenedForm
 	{
+		// The opened form of this form's parent in the package (OtwartyDruk.10's GetGlobalOpenedForm); null without a
+		// forms container or a parent element.
+		private OtwartyDruk GetParent()
+		{
+			var formContainer = _dostawcaFormularzy.GetFormsContainer();
+			var parentElement = formContainer?.GetParentForm(_formularzeNadrzedneContainerElement);
+			if (parentElement == null) return null;
+			return _dostawcaFormularzy.DrukPobierz(parentElement.Id);
+		}
+
 		public string GetPathToTheFinancialStatementAdditionalInformationFile(DrukProject.Entities.Package.PackageFile packageFile)
 		{
 			return packageFile
@@ -30,7 +40,7 @@ namespace DostawcaDrukowProject.Entities
 		{
 			try
 			{
-				return await calculation.ConvertDeklaracjeXmlFileIntoNordazoPackage(xmlFilePath, deklaracjeObjectCreator, packageFormsManipulator);
+				return await _kalkulacjeFormularza.ConvertDeklaracjeXmlFileIntoNordazoPackage(xmlFilePath, deklaracjeObjectCreator, packageFormsManipulator);
 			}
 			catch (OutOfMemoryException)
 			{
@@ -52,10 +62,10 @@ namespace DostawcaDrukowProject.Entities
 				switch (calculationsUnit)
 				{
 					case TypeOfCalculationsUnit.ZLOTOWKI:
-						return await calculation.ConvertFinancialStatementXmlFileIntoNordazoPackageZlotowki(financialStatementXmlFilePath, financialStatementObjectCreator, packageFormsManipulator);
+						return await _kalkulacjeFormularza.ConvertFinancialStatementXmlFileIntoNordazoPackageZlotowki(financialStatementXmlFilePath, financialStatementObjectCreator, packageFormsManipulator);
 
 					case TypeOfCalculationsUnit.TYSIACE:
-						return await calculation.ConvertFinancialStatementXmlFileIntoNordazoPackageTysiace(financialStatementXmlFilePath, financialStatementObjectCreator, packageFormsManipulator);
+						return await _kalkulacjeFormularza.ConvertFinancialStatementXmlFileIntoNordazoPackageTysiace(financialStatementXmlFilePath, financialStatementObjectCreator, packageFormsManipulator);
 				}
 
 				// This throw is caught by the general handler in this method, so callers see it as

@@ -52,7 +52,7 @@ namespace DostawcaDrukowProject.Entities
 
         public void KalendarzPokaz(Control kontrolka)
         {
-            EventHandler<Events.ChcePokazacKalendarzEventArgs> handler = daBKgOrSrt;
+            EventHandler<Events.ChcePokazacKalendarzEventArgs> handler = ChcePokazacKalendarzEvent;
             if (handler != null)
             {
                 handler(this, new Events.ChcePokazacKalendarzEventArgs(IdentyfikatorDruku, kontrolka));
@@ -61,7 +61,7 @@ namespace DostawcaDrukowProject.Entities
 
         public void KalendarzSchowaj()
         {
-            EventHandler handler = jtaKiD7X5l;
+            EventHandler handler = ChceSchowacKalendarzeEvent;
             if (handler != null)
             {
                 handler(this, EventArgs.Empty);
@@ -70,7 +70,7 @@ namespace DostawcaDrukowProject.Entities
 
         public void SlownikPokaz(Control kontrolka)
         {
-            EventHandler<Events.ChcePokazacSlownikEventArgs> handler = b7NKSRTlEd;
+            EventHandler<Events.ChcePokazacSlownikEventArgs> handler = ChcePokazacSlownikEvent;
             if (handler != null)
             {
                 handler(this, new Events.ChcePokazacSlownikEventArgs(IdentyfikatorDruku, kontrolka));
@@ -79,7 +79,7 @@ namespace DostawcaDrukowProject.Entities
 
         public void SumatorButtonPokaz(Control kontrolka)
         {
-            EventHandler<Events.ChcePokazacSumatorEventArgs> handler = O9VKBb6PBT;
+            EventHandler<Events.ChcePokazacSumatorEventArgs> handler = ChcePokazacSumatorButtonEvent;
             if (handler != null)
             {
                 // This raises a different event from SumatorPokaz, with the same argument type, so
@@ -90,7 +90,7 @@ namespace DostawcaDrukowProject.Entities
 
         public void SumatorPokaz(Control kontrolka)
         {
-            EventHandler<Events.ChcePokazacSumatorEventArgs> handler = PhdKL0Db5K;
+            EventHandler<Events.ChcePokazacSumatorEventArgs> handler = ChcePokazacSumatorEvent;
             if (handler != null)
             {
                 handler(this, new Events.ChcePokazacSumatorEventArgs(IdentyfikatorDruku, kontrolka));
@@ -99,7 +99,7 @@ namespace DostawcaDrukowProject.Entities
 
         public void SlownikSchowaj()
         {
-            EventHandler handler = JKiKsUlf1S;
+            EventHandler handler = ChceSchowacSlownikEvent;
             if (handler != null)
             {
                 handler(this, EventArgs.Empty);
@@ -108,7 +108,7 @@ namespace DostawcaDrukowProject.Entities
 
         public void SumatorSchowaj()
         {
-            EventHandler handler = qNqKcmXuhy;
+            EventHandler handler = ChceSchowacSumatorButtonEvent;
             if (handler != null)
             {
                 handler(this, EventArgs.Empty);
@@ -216,7 +216,7 @@ namespace DostawcaDrukowProject.Entities
 
         public Status ObliczeniaPrzelicz()
         {
-            return t9qozPoI07(string.Empty);
+            return ValidateCalculations(string.Empty);
         }
     }
 }

@@ -128,7 +128,7 @@ namespace DostawcaDrukowProject.Entities
 
         public void GlowneOknoScrollViewerUstawFocus()
         {
-            EventHandler handler = AyhKw3asAn;
+            EventHandler handler = ChceFocusNaScrollViewerEvent;
             if (handler != null)
             {
                 handler.Invoke(this, EventArgs.Empty);

@@ -67,7 +67,7 @@ namespace DostawcaDrukowProject.Entities
                     return;
                 }
 
-                if (YFWoNps2Fj(textBox) && wBhouCtjHW(textBox))
+                if (CzyPokazacSumator(textBox) && CzySumatorMaWynik(textBox))
                     SumatorPokaz(textBox);
             }
 
@@ -355,7 +355,7 @@ namespace DostawcaDrukowProject.Entities
                 // possibly null. A main declaration uses this form's own formula.
                 if (isAttachment)
                 {
-                    var proxyZKzalacznikiem = GJJKFrIKK9();
+                    var proxyZKzalacznikiem = GetParent();
                     savedDruk = proxyZKzalacznikiem?.Druk;
                     pathToDll = Druk.EDeklaracje.GetAttachmentFormFormula(savedDruk?.Id, FormFilesDirectory);
                 }

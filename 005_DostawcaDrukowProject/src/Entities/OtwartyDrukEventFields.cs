@@ -10,5 +10,13 @@ namespace DostawcaDrukowProject.Entities
         private EventHandler Tu5KHp9qvp;
         private EventHandler<ChcePokazacKomunikatEventArgs> Y0fKJ8sD8K;
         private EventHandler zOaKPL2yUZ;
+
+        // The fields behind the properties and flags that the pieces use under these names and OtwartyDruk.cs does not declare.
+        private bool oOFKdv8vlx;
+        private System.Windows.Controls.Control MlLK7lApji;
+        private bool QkuKu1j0H1;
+        private bool iDxKOvlZxC;
+        private bool uMKKQOiOu0;
+        private bool rejKxRq04t;
     }
 }
