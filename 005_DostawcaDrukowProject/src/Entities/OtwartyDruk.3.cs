@@ -54,7 +54,7 @@ namespace DostawcaDrukowProject.Entities
          {
             var kontrolka = Druk.KontrolkaById(para.Key);
             if (kontrolka != null)
-               KontrolkaZdarzeniaPodepnij(para.Value, kontrolka, false);
+               PodlaczZdarzeniaKontrolki(para.Value, kontrolka, false);
             var rodzic = LogicalTreeHelper.GetParent(para.Value) as DesignerCanvas;
             if (rodzic != null)
                rodzic.Children.Remove(para.Value);
@@ -151,7 +151,7 @@ namespace DostawcaDrukowProject.Entities
             // Handlers of the old element are detached before its entry is dropped, so the
             // discarded element no longer reacts to events or updates the field.
             if (_lokalizowanyUIWPFElementy.ContainsKey(kontrolka.Id))
-               KontrolkaZdarzeniaPodepnij(_lokalizowanyUIWPFElementy[kontrolka.Id], kontrolka, false);
+               PodlaczZdarzeniaKontrolki(_lokalizowanyUIWPFElementy[kontrolka.Id], kontrolka, false);
             _lokalizowanyUIWPFElementy[kontrolka.Id] = null;
             _lokalizowanyUIWPFElementy.Remove(kontrolka.Id);
          }
@@ -163,7 +163,7 @@ namespace DostawcaDrukowProject.Entities
                .FirstOrDefault();
             if (uiElement != null)
             {
-               KontrolkaZdarzeniaPodepnij(uiElement, kontrolka, false);
+               PodlaczZdarzeniaKontrolki(uiElement, kontrolka, false);
                kontrolkaIstniejaca = true;
             }
          }
@@ -261,7 +261,7 @@ namespace DostawcaDrukowProject.Entities
 
          // Handlers are attached last, after every property is set, so setting up the element does
          // not trigger field change handlers.
-         KontrolkaZdarzeniaPodepnij(uiElement, kontrolka, true);
+         PodlaczZdarzeniaKontrolki(uiElement, kontrolka, true);
          return uiElement;
       }
       #endregion StronaWczytaj

@@ -105,7 +105,7 @@ namespace DostawcaDrukowProject.Entities
 				case RodzajKontrolki.ComboBox:
 				{
 					ComboBox comboBox = element as ComboBox;
-					comboBox.SelectionChanged -= new SelectionChangedEventHandler(KontrolkaListy_SelectionChanged);
+					comboBox.SelectionChanged -= new SelectionChangedEventHandler(OnSelectionChanged);
 					comboBox.Loaded -= new RoutedEventHandler(KontrolkaListy_Loaded);
 					comboBox.GotFocus -= new RoutedEventHandler(ComboBox_GotFocus);
 					comboBox.LostFocus -= new RoutedEventHandler(ComboBox_LostFocus);
@@ -137,25 +137,25 @@ namespace DostawcaDrukowProject.Entities
 				case RodzajKontrolki.TextBox:
 				{
 					TextBox textBox = element as TextBox;
-					textBox.LostFocus -= new RoutedEventHandler(KontrolkaTekstowa_LostFocus);
-					textBox.PreviewTextInput -= new TextCompositionEventHandler(KontrolkaProgram_PreviewTextInput);
-					textBox.TextChanged -= new TextChangedEventHandler(KontrolkaProgram_TextChanged);
+					textBox.LostFocus -= new RoutedEventHandler(OnUpdateControl);
+					textBox.PreviewTextInput -= new TextCompositionEventHandler(OnPreviewTextInput);
+					textBox.TextChanged -= new TextChangedEventHandler(OnTextChanged);
 					// Pasting is a DataObject attached event, so it has to be removed and added
 					// through DataObject, not through a TextBox event.
-					DataObject.RemovePastingHandler(textBox, new DataObjectPastingEventHandler(KontrolkaProgram_Pasting));
+					DataObject.RemovePastingHandler(textBox, new DataObjectPastingEventHandler(OnPasting));
 					textBox.PreviewKeyDown -= new KeyEventHandler(KontrolkaProgram_PreviewKeyDown);
-					textBox.PreviewDrop -= new DragEventHandler(KontrolkaProgram_PreviewDrop);
+					textBox.PreviewDrop -= new DragEventHandler(OnPreviewDrop);
 					textBox.MouseEnter -= new MouseEventHandler(KontrolkaProgram_MouseEnter);
 					textBox.MouseLeave -= new MouseEventHandler(KontrolkaProgram_MouseLeave);
 					textBox.PreviewMouseRightButtonUp -= new MouseButtonEventHandler(KontrolkaProgram_PreviewMouseRightButtonUp);
 					if (podlacz)
 					{
-						textBox.LostFocus += new RoutedEventHandler(KontrolkaTekstowa_LostFocus);
-						textBox.PreviewTextInput += new TextCompositionEventHandler(KontrolkaProgram_PreviewTextInput);
-						textBox.TextChanged += new TextChangedEventHandler(KontrolkaProgram_TextChanged);
-						DataObject.AddPastingHandler(textBox, new DataObjectPastingEventHandler(KontrolkaProgram_Pasting));
+						textBox.LostFocus += new RoutedEventHandler(OnUpdateControl);
+						textBox.PreviewTextInput += new TextCompositionEventHandler(OnPreviewTextInput);
+						textBox.TextChanged += new TextChangedEventHandler(OnTextChanged);
+						DataObject.AddPastingHandler(textBox, new DataObjectPastingEventHandler(OnPasting));
 						textBox.PreviewKeyDown += new KeyEventHandler(KontrolkaProgram_PreviewKeyDown);
-						textBox.PreviewDrop += new DragEventHandler(KontrolkaProgram_PreviewDrop);
+						textBox.PreviewDrop += new DragEventHandler(OnPreviewDrop);
 						textBox.MouseEnter += new MouseEventHandler(KontrolkaProgram_MouseEnter);
 						textBox.MouseLeave += new MouseEventHandler(KontrolkaProgram_MouseLeave);
 						textBox.PreviewMouseRightButtonUp += new MouseButtonEventHandler(KontrolkaProgram_PreviewMouseRightButtonUp);
@@ -165,7 +165,7 @@ namespace DostawcaDrukowProject.Entities
 				case RodzajKontrolki.ListBox:
 				{
 					ListBox listBox = element as ListBox;
-					listBox.SelectionChanged -= new SelectionChangedEventHandler(KontrolkaListy_SelectionChanged);
+					listBox.SelectionChanged -= new SelectionChangedEventHandler(OnSelectionChanged);
 					listBox.Loaded -= new RoutedEventHandler(KontrolkaListy_Loaded);
 					if (podlacz)
 					{
@@ -178,10 +178,10 @@ namespace DostawcaDrukowProject.Entities
 			// page.
 			if (!string.IsNullOrEmpty(kontrolka.AdresDoStrony))
 			{
-				element.PreviewMouseUp -= new MouseButtonEventHandler(KontrolkaProgram_PreviewMouseUp);
+				element.PreviewMouseUp -= new MouseButtonEventHandler(OpenWebAddress);
 				if (podlacz)
 				{
-					element.PreviewMouseUp += new MouseButtonEventHandler(KontrolkaProgram_PreviewMouseUp);
+					element.PreviewMouseUp += new MouseButtonEventHandler(OpenWebAddress);
 				}
 			}
 			element.KeyDown -= new KeyEventHandler(KontrolkaProgram_KeyDown);
@@ -379,13 +379,13 @@ namespace DostawcaDrukowProject.Entities
 		{
 			if (sender is ComboBox)
 			{
-				(sender as ComboBox).SelectionChanged -= new SelectionChangedEventHandler(KontrolkaListy_SelectionChanged);
-				(sender as ComboBox).SelectionChanged += new SelectionChangedEventHandler(KontrolkaListy_SelectionChanged);
+				(sender as ComboBox).SelectionChanged -= new SelectionChangedEventHandler(OnSelectionChanged);
+				(sender as ComboBox).SelectionChanged += new SelectionChangedEventHandler(OnSelectionChanged);
 			}
 			else if (sender is ListBox)
 			{
-				(sender as ListBox).SelectionChanged -= new SelectionChangedEventHandler(KontrolkaListy_SelectionChanged);
-				(sender as ListBox).SelectionChanged += new SelectionChangedEventHandler(KontrolkaListy_SelectionChanged);
+				(sender as ListBox).SelectionChanged -= new SelectionChangedEventHandler(OnSelectionChanged);
+				(sender as ListBox).SelectionChanged += new SelectionChangedEventHandler(OnSelectionChanged);
 			}
 		}
 	}
