@@ -53,7 +53,7 @@ namespace DostawcaDrukowProject.Entities
 
             e = sender as TextBox;
 
-            if (n3aOCHcStv22eHsOmwF(e))
+            if (e.IsKeyboardFocused)
             {
                 InformacjaSchowaj();
             }
@@ -78,13 +78,13 @@ namespace DostawcaDrukowProject.Entities
                         NumberDecimalSeparator.ToCharArray());
                 }
 
-                x = (DrukProject.Validators.ValidationInfo)w1mO12c3w1uEGRH9dpX(new TextBoxValidator(), e.Text, s);
+                x = (DrukProject.Validators.ValidationInfo)new TextBoxValidator().IsTextValid(e.Text, s);
 
                 if (!x.Status)
                 {
                     // On failure the message is shown first. Then the field is reset: digit-type
                     // fields get a fixed replacement text, and every other type is emptied.
-                    hXb8o5c5R3xXraDs8on(Q8jqQ7cVk0JNQdNFK4u(x), Application.Current.MainWindow);
+                    hXb8o5c5R3xXraDs8on(x.Komunikat, Application.Current.MainWindow);
 
                     @as = s.TypWartosci;
 
@@ -118,7 +118,7 @@ namespace DostawcaDrukowProject.Entities
                     {
                         // This second check runs only after the field rules passed. It also needs
                         // the condition on the box to hold.
-                        x = (DrukProject.Validators.ValidationInfo)qMSR62cWNJSiNPtgBw6(new TextBoxValidator(), e.Text);
+                        x = (DrukProject.Validators.ValidationInfo)new TextBoxValidator().IsActiveVatPayer(e.Text);
 
                         if (!x.Status)
                         {
@@ -154,7 +154,7 @@ namespace DostawcaDrukowProject.Entities
             var textBox = e as TextBox;
             var focus = o.OriginalSource as TextBox;
 
-            if (textBoxValidator.IsInputTextValid(textBox.Text, o.Text, j1tD8JcR7qBCrDtqnjK(focus), Druk.KontrolkaByGuid(textBox.Name)))
+            if (textBoxValidator.IsInputTextValid(textBox.Text, o.Text, focus.CaretIndex, Druk.KontrolkaByGuid(textBox.Name)))
             {
                 return;
             }
@@ -171,7 +171,7 @@ namespace DostawcaDrukowProject.Entities
 
             if (!(text is null))
             {
-                if (n3aOCHcStv22eHsOmwF(text))
+                if (text.IsKeyboardFocused)
                 {
                     // Edits made while the box has keyboard focus count as user changes to save.
                     // Changes made without focus take the other path.
@@ -231,7 +231,7 @@ namespace DostawcaDrukowProject.Entities
                 return;
             }
                        
-            string name = (string)VAGqjpcFbxui5DSUoSB(_formsDataManipulator, text);
+            string name = (string)_formsDataManipulator.NormalizeLineBreaks(text);
 
             // If the conversion changed nothing, the event stays unhandled and WPF's own drop
             // inserts the text.
@@ -264,7 +264,7 @@ namespace DostawcaDrukowProject.Entities
             if (e.GetDataPresent(typeof(string)))
             {
                 string data = e.GetData(DataFormats.Text) as string;
-                data = (string)VAGqjpcFbxui5DSUoSB(_formsDataManipulator, data);
+                data = (string)_formsDataManipulator.NormalizeLineBreaks(data);
 
                 // An empty conversion result keeps the original data object, so the later checks
                 // see the unconverted text.
@@ -319,7 +319,7 @@ namespace DostawcaDrukowProject.Entities
             }
 
             // Both conditions on the box must allow the drop. A null box never accepts.
-            return OkAsnM9eXZTEDIDsB9w(e) && !s26v0bcsbsHcsDN4xEt(e);
+            return e.IsEnabled && !e.IsReadOnly;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -344,7 +344,7 @@ namespace DostawcaDrukowProject.Entities
                 return false;
             }
 
-            if (!jWWZKWceHWXe9vQPNpv(new SerializationTester(), text).Success)
+            if (!new SerializationTester().TestSerialization(text).Success)
             {
                 return false;
             }
@@ -373,8 +373,7 @@ namespace DostawcaDrukowProject.Entities
             }
 
             // The same field rules as in UpdateControl are applied to the incoming text.
-            if (!((DrukProject.Validators.ValidationInfo)w1mO12c3w1uEGRH9dpX(
-                new DrukProject.Validators.TextBoxValidator(), text, Druk.KontrolkaByGuid(o))).Status)
+            if (!((DrukProject.Validators.ValidationInfo)new DrukProject.Validators.TextBoxValidator().IsTextValid(text, Druk.KontrolkaByGuid(o))).Status)
             {
                 return false;
             }
