@@ -181,7 +181,7 @@ namespace DostawcaDrukowProject.Entities
          // read-only state refreshed.
          if (kontrolkaIstniejaca == false)
          {
-            switch (kontrolka.RodzajKontrolki)
+            switch (kontrolka.Rodzaj)
             {
                case RodzajKontrolki.CheckBox:
                   {
@@ -192,10 +192,10 @@ namespace DostawcaDrukowProject.Entities
                      // groups with the same name in different open forms stay apart.
                      if (!String.IsNullOrEmpty(nazwaGrupy))
                         identyfikatorGrupy = IdentyfikatorDruku.ToString();
-                     if (kontrolka.CheckBoxLikeRadioButton)
+                     if (kontrolka.ObslugujJakRadioButton)
                         CheckBoxLikeRadioButtonExtensions.SetGroupName(chkbox, nazwaGrupy, identyfikatorGrupy);
                      else if (!String.IsNullOrEmpty(nazwaGrupy))
-                        chkbox.SetGroup(nazwaGrupy, identyfikatorGrupy);
+                        ToggleExtension.SetGroupName(chkbox, nazwaGrupy, identyfikatorGrupy);
                      chkbox.SetIdPytaniaWPodkategorii(kontrolka.IdPytaniaWPodkategorii);
                   }
                   break;
@@ -217,25 +217,25 @@ namespace DostawcaDrukowProject.Entities
                      if ((kontrolka.SumatorResult != null) &&
                          WzoryDrukowMechanizmy.Mechanizmy.JestNordazoSumator(kontrolka.SumatorResult))
                         box.IsReadOnly = true;
-                     box.SetRozstrzal(kontrolka.Rozstrzelona);
-                     box.SetWypelnienie(kontrolka.RodzajWypelnienia);
-                     box.SetTypWartosci(kontrolka.TypWartosci);
-                     box.SetPokazKalendarz(kontrolka.WyborDaty);
-                     box.SetPokazListeWielokrotnegoWyboru(kontrolka.PokazListeWielokrotnegoWyboru);
+                     TextBoxExtension.SetRozstrzal(box, kontrolka.Rozstrzal);
+                     TextBoxExtension.SetWypelnienie(box, kontrolka.RodzajWypelnienia);
+                     TypWartosciExtension.SetTypWartosci(box, kontrolka.TypWartosci);
+                     TextBoxExtension.SetPokazKalendarz(box, kontrolka.PokazKalendarz);
+                     TextBoxExtension.SetPokazListeWielokrotnegoWyboru(box, kontrolka.PokazListeWielokrotnegoWyboru);
                      box.MaxLength = kontrolka.MaxLength;
-                     box.SetPokazSlownik(kontrolka.RodzajSlownika);
-                     box.SetSposobWyswietlaniaSlownika(kontrolka.SposobWyswietlaniaSlownika);
-                     box.SetKodSlownika(kontrolka.KodSlownika);
-                     box.SetDomyslnyKodSlownika(kontrolka.DomyslnyKodSlownika);
+                     TextBoxExtension.SetPokazSlownik(box, kontrolka.RodzajSlownika);
+                     TextBoxExtension.SetSposobWyswietlaniaSlownika(box, kontrolka.SposobWyswietlaniaSlownika);
+                     TextBoxExtension.SetKodSlownika(box, kontrolka.KodSlownika);
+                     TextBoxExtension.SetDomyslnyKodSlownika(box, kontrolka.DomyslnyKodSlownika);
                      // With more than one selected choice in a multiple-selection list, the text
                      // is cleared rather than showing a single value.
                      if ((kontrolka.RodzajListyWielokrotnegoWyboru == MultipleChoicesListSelectionKind.SELECT_MULTIPLE) &&
                          (kontrolka.SelectedMultipleChoicesId != null) &&
                          (kontrolka.SelectedMultipleChoicesId.Count > 1))
                         box.Text = null;
-                     box.SetSumatorResult(kontrolka.SumatorResult);
-                     box.SetFormatWartosci(kontrolka.FormatWartosci);
-                     box.SetVatStatusCheck(kontrolka.VatStatusCheck);
+                     TextBoxExtension.SetSumatorResult(box, kontrolka.SumatorResult);
+                     FormatWartosciExtension.SetFormatWartosci(box, kontrolka.FormatWartosci);
+                     TextBoxExtension.SetVatStatusCheck(box, kontrolka.VatStatusCheck);
                      box.TextAlignment = kontrolka.TextAlignment;
                      var powiazanie = kontrolka.Powiazanie;
                      if (!String.IsNullOrEmpty(powiazanie))
@@ -256,7 +256,7 @@ namespace DostawcaDrukowProject.Entities
          }
          else
          {
-            (uiElement as Control).SetTylkoDoOdczytu(DisplayAsReadOnly);
+            DisplayAsReadOnlyExtension.SetDisplayAsReadOnly(uiElement as Control, DisplayAsReadOnly);
          }
 
          // Handlers are attached last, after every property is set, so setting up the element does
