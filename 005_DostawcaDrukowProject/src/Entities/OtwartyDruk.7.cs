@@ -269,8 +269,8 @@ namespace DostawcaDrukowProject.Entities
 
                 if (!(dontShowControlIsOnTheNextPageQuestion.HasValue && dontShowControlIsOnTheNextPageQuestion.Value))
                 {
-                    return MessageBoxes.MessageQuestionYes(DrukProject.Teksty.Pytania.Inne.PytanieElementNaNastepnejStronie(numerStrony), Application.Current.MainWindow)
-                         == ResponseEnum.YesNoOption_Yes;
+                    return Question.Show(DrukProject.Teksty.Pytania.Inne.PytanieElementNaNastepnejStronie(numerStrony), Application.Current.MainWindow).ResponseEnum
+                         == ResponseEnum.Yes;
                 }
             }
 

@@ -192,14 +192,14 @@ namespace DostawcaDrukowProject.Entities
                     return status;
                 }
 
-                var form = _kalkulacjeFormularza.FillJPK_PKPiRDocument(dostawcaDrukow);
+                var form = _kalkulacjeFormularza.FillJPK_KPiRDocument(dostawcaDrukow);
 
                 jpk_PKPiR = form?.JPK_PKPiR;
             }
             catch (Exception e)
             {
                 status.Success = false;
-                status.Message = Texts.Errors.FillingJKP_PKPiRDocumentFailed;
+                status.Message = Texts.Errors.FillingJPK_PKPiRDocumentFailed;
                 status.Details = e.ErrorInfo();
             }
 
