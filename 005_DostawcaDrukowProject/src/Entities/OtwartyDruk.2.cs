@@ -90,7 +90,7 @@ namespace DostawcaDrukowProject.Entities
         /// <summary>
         /// With no current page this falls back to page 1, so callers always get a page number.
         /// </summary>
-        public int AktualnaStronaNumer => (AktualnaStrona == null) ? 1 : AktualnaStrona.PageNumber;
+        public int AktualnaStronaNumer => (AktualnaStrona == null) ? 1 : AktualnaStrona.Numer;
 
         public Druk Druk
         {
@@ -184,7 +184,7 @@ namespace DostawcaDrukowProject.Entities
             var status = _rejestrZmianWFormularzach.RemoveStepsForControl(this);
             if(!status.Success)
             {
-                WPFMessages.ErrorMessages.ShowAndLogException(Errors.Error_FormsChanges_RegisteringFormChange, 
+                WPFMessages.Error.Show(Errors.Error_FormsChanges_RegisteringFormChange, 
                     status.Message, Application.Current.MainWindow);
             }
 

@@ -88,7 +88,7 @@ namespace DostawcaDrukowProject.Entities
          // canvas and the control layer are removed.
          if (forgetActualPage)
             AktualnaStrona = null;
-         _designerCanvas.KontrolkiWarstwaWyczysc();
+         StronaProgramMechanizmy.KontrolkiWarstwaWyczysc(_designerCanvas);
       }
 
       #region StronaWczytaj
@@ -121,7 +121,7 @@ namespace DostawcaDrukowProject.Entities
                   Path.Combine(
                      FormFilesDirectory,
                      WzoryDrukowUstawienia.Ustawienia.KatalogStrony),
-                     AktualnaStrona.Plik
+                     AktualnaStrona.Obrazek
                );
                filePath.WczytajObrazekDoStrony(AktualnaStrona);
             }

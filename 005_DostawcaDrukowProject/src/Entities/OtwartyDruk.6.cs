@@ -11,6 +11,8 @@ using ExceptionExtensionProject;
 using DrukProject.Import.Interfaces;
 using BazaKontrahentowProject.Enums;
 using BazaKontrahentowProject.Teksty;
+using Bledy = BazaKontrahentowProject.Teksty.Bledy;
+using Informacje = BazaKontrahentowProject.Teksty.Informacje;
 using DostawcaDrukowProject.Calculations.Interfaces;
 using DostawcaDrukowProject.Texts;
 
