@@ -30,7 +30,7 @@ namespace DostawcaDrukowProject.Entities
             {
                 // Listeners get the form's identifier, so a host holding several open forms can
                 // tell which one has unsaved changes.
-                handler(this, new Events.DrukPojawilySieZmianyDoZapisaniaEventArgs(IdentyfikatorDruku));
+                handler(this, new Events.DrukPojawilySieZmianyDoZapisaniaEventArgs { IdentyfikatorDruku = IdentyfikatorDruku });
             }
         }
 
@@ -153,7 +153,7 @@ namespace DostawcaDrukowProject.Entities
             {
                 // If this call throws, status keeps the object created above. The catch then turns
                 // that object into a failure instead of letting the exception reach the caller.
-                status = _kalkulacjeFormularza.ObliczeniaImportDanychWykonaj(idImport, drukZrodlowy, parametryPrzenoszenia);
+                status = _kalkulacjeFormularza.PrzeniesDaneDruk(idImport, drukZrodlowy, parametryPrzenoszenia);
             }
             catch (Exception ex)
             {
