@@ -131,7 +131,7 @@ namespace DostawcaDrukowProject.Entities
          // elements.
          if(AktualnaStrona.CanvasObrazek != null)
             _designerCanvas.Children.Insert(0, AktualnaStrona.CanvasObrazek);
-         WczytajDodatkoweElementy(AktualnaStrona, kontrolkiZaladujNaNowo);
+         DodajKontrolkiStrony(AktualnaStrona, kontrolkiZaladujNaNowo);
          ViewControlsVisibility();
       }
 

@@ -44,7 +44,7 @@ namespace DostawcaDrukowProject.Entities
 						continue;
 					}
 				}
-				UIElement element = UtworzElementKontrolki(current, podlaczZdarzenia);
+				UIElement element = KontrolkaUtworz(current, podlaczZdarzenia);
 				if (element == null)
 				{
 					continue;
