@@ -123,7 +123,7 @@ namespace DostawcaDrukowProject.Entities
                      WzoryDrukowUstawienia.Ustawienia.KatalogStrony),
                      AktualnaStrona.Obrazek
                );
-               filePath.WczytajObrazekDoStrony(AktualnaStrona);
+               AktualnaStrona.CanvasObrazek = StronaProgramMechanizmy.ObrazekPobierz(filePath);
             }
          }
 
@@ -249,7 +249,7 @@ namespace DostawcaDrukowProject.Entities
 
             var control = uiElement as Control;
             control.TabIndex = kontrolka.TabIndex;
-            UstawienieDodatkowePoUtworzeniu(uiElement, kontrolka, DisplayAsReadOnly);
+            KontrolkaProgramMechanizmy.ControlConfigAppearance(uiElement, kontrolka, DisplayAsReadOnly);
             // Add throws on a duplicate id, so an entry for this id must have been removed or
             // never existed before this point.
             _lokalizowanyUIWPFElementy.Add(kontrolka.Id, uiElement);
