@@ -95,7 +95,7 @@ namespace DostawcaDrukowProject.Entities
                 var druk = parent == null ? null : parent.Druk;
                 // Without a parent form, a null guid and version 0 are passed in place of the
                 // parent's values.
-                CalculationsAssemblyCreator calculationsAssemblyCreator = new CalculationsAssemblyCreator(this.Druk, this.FormFilesDirectory, this.DeclarationKind, druk == null ? (Guid?)null : druk.GuidWewnetrznyDlaKsiegIDokumentow, druk == null ? 0 : druk.NumerWersjiWzoru);
+                CalculationsAssemblyCreator calculationsAssemblyCreator = new CalculationsAssemblyCreator(this.Druk, this.FormFilesDirectory, this.DeclarationKind, druk == null ? (Guid?)null : druk.Id, druk == null ? 0 : druk.IdWzorWersjaSerwis);
                 calculationsAssemblyCreator.Generuj();
 
                 this._kalkulacjeFormularza = CalculationsObjectCreator.CreateCalculationsObject(this.Druk, this._dostawcaFormularzy, this.FormFilesDirectory, this.oOFKdv8vlx, this._applicationInfo, out statusGenerowania);

@@ -299,7 +299,7 @@ namespace DostawcaDrukowProject.Entities
                 };
 
                 // The cast relies on TypKontrolki matching the control's runtime type.
-                if (kontrolka.TypKontrolki == RodzajKontrolki.TextBox)
+                if (kontrolka.Rodzaj == RodzajKontrolki.TextBox)
                 {
                     walidacja.TypPolaTekstowegoKontrolki = ((TextBox)kontrolka).TypPola;
                 }
@@ -309,7 +309,7 @@ namespace DostawcaDrukowProject.Entities
                     walidacja.IsWarning = true;
                 }
 
-                walidacja.VatState = vatState;
+                walidacja.IsCheckingVatStatus = vatState;
 
                 Druk.DrukWalidacja.ValidationErrors.Add(walidacja);
             }
