@@ -21,6 +21,35 @@ namespace DostawcaDrukowProject.Entities
 			return _dostawcaFormularzy.DrukPobierz(parentElement.Id);
 		}
 
+		// Taken from OtwartyDruk.10, which stays out of the build.
+		public bool CanSendToEDeclarations()
+		{
+			if (Druk?.EDeklaracje == null) return false;
+
+			// A main declaration qualifies only when a main-form formula exists and is not blank.
+			if (DeclarationKind == DrukProject.Enums.RodzajDeklaracji.GLOWNY &&
+				Druk.EDeklaracje.ExistsFormulaForTheMainForm() &&
+				!string.IsNullOrWhiteSpace(Druk.EDeklaracje.GetMainFormFormula().Formula))
+				return true;
+
+			// Any kind other than Deklaracja or Zalacznik is never sendable.
+			if (DeclarationKind != DrukProject.Enums.RodzajDeklaracji.ZALACZNIK) return false;
+
+			// An attachment is checked against the parent form it belongs to. If no parent can be
+			// found, the attachment cannot be sent.
+			var attachmentForm = GetParent()?.Druk;
+			if (attachmentForm == null) return false;
+
+			if (!Druk.EDeklaracje.ExistsFormulaForTheAttachmentForm(attachmentForm.Id,
+					attachmentForm.IdWzorWersjaSerwis))
+				return false;
+
+			// An attachment also needs a non-blank formula for its own form id and service
+			// template.
+			return !string.IsNullOrWhiteSpace(Druk.EDeklaracje
+				.GetAttachmentFormFormula(attachmentForm.Id, attachmentForm.IdWzorWersjaSerwis).Formula);
+		}
+
 		public string GetPathToTheFinancialStatementAdditionalInformationFile(DrukProject.Entities.Package.PackageFile packageFile)
 		{
 			return packageFile
