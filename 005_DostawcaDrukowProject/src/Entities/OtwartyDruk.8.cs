@@ -106,7 +106,7 @@ namespace DostawcaDrukowProject.Entities
 
                 // Mandatory-fields mode checks only for empty text. It skips calculation checks
                 // and the VAT status check.
-                if (Druk.DrukWalidacja.TylkoPolaWymagane)
+                if (Druk.DrukWalidacja.ProstaWalidacja)
                 {
                     foreach (var kontrolka in Druk.KontrolkaByValidation())
                         if (string.IsNullOrEmpty(kontrolka.Text))
@@ -118,7 +118,7 @@ namespace DostawcaDrukowProject.Entities
                 }
                 else
                 {
-                    _kalkulacjeFormularza.CheckCalculatedFieldsForErrors(this, declarationType);
+                    _kalkulacjeFormularza.WalidujKontekstowo(this, declarationType);
 
                     // No VAT status check for a register-type declaration, or when the caller did
                     // not ask for one before sending.
