@@ -28,6 +28,14 @@ namespace BraneTor.Properties
             get { return (string)this["GUS_GateService"]; }
         }
 
+        [System.Configuration.ApplicationScopedSetting]
+        [System.Configuration.SpecialSetting(System.Configuration.SpecialSetting.WebServiceUrl)]
+        [System.Configuration.DefaultSettingValue("https://ws.vendor.example/soap/NordazoDrukiSlowniki")]
+        public string NordazoDrukiSlownikiAddress
+        {
+            get { return (string)this["NordazoDrukiSlownikiAddress"]; }
+        }
+
         [System.Configuration.UserScopedSetting]
         [System.Configuration.DefaultSettingValue("0")]
         public int IdOstatnioWybranyKontrahent

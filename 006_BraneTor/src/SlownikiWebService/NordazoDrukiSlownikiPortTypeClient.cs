@@ -7,8 +7,15 @@ namespace BraneTor.SlownikiWebService {
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
     public class NordazoDrukiSlownikiPortTypeClient : System.ServiceModel.ClientBase<NordazoDrukiSlownikiPortType>, NordazoDrukiSlownikiPortType {
         
-        public NordazoDrukiSlownikiPortTypeClient() {
+        public NordazoDrukiSlownikiPortTypeClient() : 
+                this(SettingsBinding(), new System.ServiceModel.EndpointAddress(BraneTor.Properties.Settings.Default.NordazoDrukiSlownikiAddress)) {
             ;
+        }
+        
+        // The address comes from the setting NordazoDrukiSlownikiAddress; an http address (a stand-in on
+        // this machine) is called without transport security.
+        private static System.ServiceModel.BasicHttpBinding SettingsBinding() {
+            return new System.ServiceModel.BasicHttpBinding(BraneTor.Properties.Settings.Default.NordazoDrukiSlownikiAddress.StartsWith("http:") ? System.ServiceModel.BasicHttpSecurityMode.None : System.ServiceModel.BasicHttpSecurityMode.Transport) { MaxReceivedMessageSize = 65536000 };
         }
         
         public NordazoDrukiSlownikiPortTypeClient(string endpointConfigurationName) : 

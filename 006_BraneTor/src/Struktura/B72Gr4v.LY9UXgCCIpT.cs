@@ -25,6 +25,8 @@ namespace BraneTor.Struktura
     using NHibernate;
 
     using DictionaryValue = BazaKontrahentowProject.Entities.DictionaryValue;
+    using Kontrahent = BazaKontrahentowProject.Entities.Kontrahent;
+    using Messages = BraneTor.Teksty.Messages;
 
     /// <summary>
     /// Slowniki.
@@ -711,7 +713,7 @@ namespace BraneTor.Struktura
 
             // Both the main and the correspondence field are checked, because one value can be
             // linked from both.
-            if (rodzaj == RodzajSlownika.Gmina.ToString())
+            if (rodzaj == RodzajSlownika.TKodGminy.ToString())
             {
                 if (ReferenceEquals(kontrahent.GminaSlownik, wartosc))
                 {
@@ -723,7 +725,7 @@ namespace BraneTor.Struktura
                     kontrahent.GminaKorespondencjaSlownik = null;
                 }
             }
-            else if (rodzaj == RodzajSlownika.Kraj.ToString())
+            else if (rodzaj == RodzajSlownika.TKodKraju.ToString())
             {
                 if (ReferenceEquals(kontrahent.KrajSlownik, wartosc))
                 {
@@ -735,21 +737,21 @@ namespace BraneTor.Struktura
                     kontrahent.KrajKorespondencjaSlownik = null;
                 }
             }
-            else if (rodzaj == RodzajSlownika.NaczelnikUrzeduSkarbowego.ToString())
+            else if (rodzaj == RodzajSlownika.TKodNaczUS.ToString())
             {
                 if (ReferenceEquals(kontrahent.NaczelnikUrzeduSkarbowegoSlownik, wartosc))
                 {
                     kontrahent.NaczelnikUrzeduSkarbowegoSlownik = null;
                 }
             }
-            else if (rodzaj == RodzajSlownika.UrzadSkarbowy.ToString())
+            else if (rodzaj == RodzajSlownika.TKodUS.ToString())
             {
                 if (ReferenceEquals(kontrahent.UrzadSkarbowySlownik, wartosc))
                 {
                     kontrahent.UrzadSkarbowySlownik = null;
                 }
             }
-            else if (rodzaj == RodzajSlownika.Wojewodztwo.ToString())
+            else if (rodzaj == RodzajSlownika.TKodWojewodztw.ToString())
             {
                 if (ReferenceEquals(kontrahent.WojewodztwoSlownik, wartosc))
                 {
@@ -784,12 +786,12 @@ namespace BraneTor.Struktura
                 // caller's session flushes.
                 if (kontrahent.Kraj != 0)
                 {
-                    UstawSlownik(kontrahent, kontrahent.Kraj, RodzajAdresu.Kraj, session);
+                    UstawSlownik(kontrahent, kontrahent.Kraj, RodzajAdresu.ADRES_PODSTAWOWY, session);
                 }
 
                 if (kontrahent.KrajKorespondencja != 0)
                 {
-                    UstawSlownik(kontrahent, kontrahent.KrajKorespondencja, RodzajAdresu.Korespondencja, session);
+                    UstawSlownik(kontrahent, kontrahent.KrajKorespondencja, RodzajAdresu.ADRES_DO_KORESPONDENCJI, session);
                 }
 
                 if (kontrahent.Wojewodztwo != 0)
@@ -797,12 +799,12 @@ namespace BraneTor.Struktura
                     // RodzajAdresu.Kraj here means the main address, not the country field. The
                     // Wojewodztwa type of the passed value is what selects the province property
                     // in UstawSlownik.
-                    UstawSlownik(kontrahent, kontrahent.Wojewodztwo, RodzajAdresu.Kraj, session);
+                    UstawSlownik(kontrahent, kontrahent.Wojewodztwo, RodzajAdresu.ADRES_PODSTAWOWY, session);
                 }
 
                 if (kontrahent.WojewodztwoKorespondencja != 0)
                 {
-                    UstawSlownik(kontrahent, kontrahent.WojewodztwoKorespondencja, RodzajAdresu.Korespondencja, session);
+                    UstawSlownik(kontrahent, kontrahent.WojewodztwoKorespondencja, RodzajAdresu.ADRES_DO_KORESPONDENCJI, session);
                 }
             }
             catch (Exception ex)
@@ -861,7 +863,7 @@ namespace BraneTor.Struktura
                                     // fields and contractors are still processed.
                                     try
                                     {
-                                        UstawSlownik(kontrahent, kontrahent.Kraj, RodzajAdresu.Kraj, session);
+                                        UstawSlownik(kontrahent, kontrahent.Kraj, RodzajAdresu.ADRES_PODSTAWOWY, session);
                                     }
                                     catch
                                     {
@@ -873,7 +875,7 @@ namespace BraneTor.Struktura
                                 {
                                     try
                                     {
-                                        UstawSlownik(kontrahent, kontrahent.KrajKorespondencja, RodzajAdresu.Korespondencja, session);
+                                        UstawSlownik(kontrahent, kontrahent.KrajKorespondencja, RodzajAdresu.ADRES_DO_KORESPONDENCJI, session);
                                     }
                                     catch
                                     {
@@ -885,7 +887,7 @@ namespace BraneTor.Struktura
                                 {
                                     try
                                     {
-                                        UstawSlownik(kontrahent, kontrahent.Wojewodztwo, RodzajAdresu.Kraj, session);
+                                        UstawSlownik(kontrahent, kontrahent.Wojewodztwo, RodzajAdresu.ADRES_PODSTAWOWY, session);
                                     }
                                     catch
                                     {
@@ -897,7 +899,7 @@ namespace BraneTor.Struktura
                                 {
                                     try
                                     {
-                                        UstawSlownik(kontrahent, kontrahent.WojewodztwoKorespondencja, RodzajAdresu.Korespondencja, session);
+                                        UstawSlownik(kontrahent, kontrahent.WojewodztwoKorespondencja, RodzajAdresu.ADRES_DO_KORESPONDENCJI, session);
                                     }
                                     catch
                                     {
@@ -1006,7 +1008,7 @@ namespace BraneTor.Struktura
                 return;
             }
 
-            if (rodzajAdresu == RodzajAdresu.Kraj)
+            if (rodzajAdresu == RodzajAdresu.ADRES_PODSTAWOWY)
             {
                 if (wartosc is Kraje)
                 {
@@ -1023,7 +1025,7 @@ namespace BraneTor.Struktura
                     }
                 }
             }
-            else if (rodzajAdresu == RodzajAdresu.Korespondencja)
+            else if (rodzajAdresu == RodzajAdresu.ADRES_DO_KORESPONDENCJI)
             {
                 if (wartosc is Kraje)
                 {

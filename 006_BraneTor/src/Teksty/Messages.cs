@@ -5,6 +5,10 @@ namespace BraneTor.Teksty
     /// </summary>
     internal static class Messages
     {
+        internal static string ConnectionErrorDictionaries { get { return "Brak połączenia z serwerem słowników."; } }
+        internal static string DictionariesUpdateError { get { return "Wystąpił błąd podczas pobierania słowników."; } }
+        internal static string DictionaryError { get { return "Wystąpił błąd podczas zapisu słownika."; } }
+        internal static string DictionaryOpenError { get { return "Wystąpił błąd podczas otwierania bazy słowników."; } }
         internal static string NIP { get { return "NIP"; } }
         internal static string PESEL { get { return "PESEL"; } }
         internal static string REGON { get { return "REGON"; } }

@@ -6,6 +6,8 @@ namespace BraneTor.Teksty.Bledy
     public static class Inne
     {
         public static string BladAplikacji { get { return "Wystąpił nieoczekiwany błąd aplikacji."; } }
+        public static string BladKonwertowanieSlownika { get { return "Wystąpił błąd podczas konwertowania danych słownikowych kontrahenta."; } }
+        public static string DictionariesUpdateError { get { return "Wystąpił błąd podczas aktualizacji słowników."; } }
         public static string BladDrukNieZostalZapisany { get { return "Druk nie został zapisany."; } }
         public static string BladOtwieranieDruku { get { return "Wystąpił błąd podczas otwierania druku."; } }
         public static string BladPoleNieMozeBycPuste { get { return "Pole \"{0}\" nie może być puste."; } }
