@@ -11,7 +11,6 @@ using BazaKontrahentowProject.Entities;
 using BazaKontrahentowProject.Entities.Helpers;
 using BazaKontrahentowProject.Enums;
 using BazaKontrahentowProject.Mappings;
-using BazaKontrahentowProject.Teksty;
 using BraneTor.Dictionaries.Texts;
 using ExceptionExtensionProject;
 using NHibernate;
@@ -50,7 +49,7 @@ namespace BraneTor.Dictionaries.Windows
                     // A SocketException at the root gets the connection error text. Any other
                     // failure shows the outer exception's message.
                     if (baseException is SocketException)
-                        Error.Show(Bledy.Users.ConnectionError, baseException.Message, Application.Current.MainWindow);
+                        Error.Show(BazaKontrahentowProject.Teksty.Bledy.Users.ConnectionError, baseException.Message, Application.Current.MainWindow);
                     else
                         Error.Show("", exception.Message, Application.Current.MainWindow);
 
@@ -87,9 +86,9 @@ namespace BraneTor.Dictionaries.Windows
 
             // The Gmina dictionary takes its entries from SlownikHelper rather than from the
             // Slownik's own Values.
-            if ((comboBoxSlowniki.SelectedItem as Slownik).Type == RodzajSlownika.Gmina.ToString())
+            if ((comboBoxSlowniki.SelectedItem as Slownik).Type == RodzajSlownika.TKodGminy.ToString())
             {
-                gridSlownik.ItemsSource = SlownikHelper.SlownikGminyPobierz();
+                gridSlownik.ItemsSource = SlownikHelper.GminyKolekcjaZeSlownika;
             }
             else
             {
