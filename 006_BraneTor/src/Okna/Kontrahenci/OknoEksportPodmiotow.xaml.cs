@@ -10,6 +10,9 @@ using System.Windows.Input;
 using System.Windows.Forms;
 using BazaKontrahentowProject.Export;
 using BazaKontrahentowProject.Teksty;
+using Bledy = BazaKontrahentowProject.Teksty.Bledy;
+using Informacje = BazaKontrahentowProject.Teksty.Informacje;
+using Pytania = BazaKontrahentowProject.Teksty.Pytania;
 
 namespace BraneTor.Okna.Kontrahenci
 {
@@ -29,7 +32,7 @@ namespace BraneTor.Okna.Kontrahenci
 
         private void buttonStartClick(object sender, RoutedEventArgs e)
         {
-            if(_formatEksportu != BazaPodmiotowFormatEksportu.ksiegi_rachunkowe)
+            if(_formatEksportu != BazaPodmiotowFormatEksportu.XLS)
             {
                 WPFMessages.Error.Show(Bledy.Eksport.NieobslugiwanyFormatEksportu, this);
                 return;
@@ -39,7 +42,7 @@ namespace BraneTor.Okna.Kontrahenci
             {
                 // A cancelled dialog or an empty file name ends the click without starting
                 // anything.
-                if (saveFileDialog.ShowDialog() != DialogResult.OK || string.IsNullOrEmpty(saveFileDialog.FileName))
+                if (saveFileDialog.ShowDialog() != System.Windows.Forms.DialogResult.OK || string.IsNullOrEmpty(saveFileDialog.FileName))
                     return;
 
                 try
@@ -108,7 +111,7 @@ namespace BraneTor.Okna.Kontrahenci
             // lets the close go ahead. Declining keeps the window open.
             if (this._backgroundWorker != null && this._backgroundWorker.IsBusy)
             {
-                if (Question.Show(Pytania.Eksport.CzyChceszPrzerwac, this).ResponseEnum != ResponseEnum.Tak)
+                if (Question.Show(Pytania.Eksport.CzyChceszPrzerwac, this).ResponseEnum != ResponseEnum.Yes)
                 {
                     e.Cancel = true;
                 }
@@ -121,7 +124,7 @@ namespace BraneTor.Okna.Kontrahenci
 
         private void przerwijButtonClick(object sender, RoutedEventArgs e)
         {
-            if (Question.Show(Pytania.Eksport.CzyChceszPrzerwac, this).ResponseEnum == ResponseEnum.Tak)
+            if (Question.Show(Pytania.Eksport.CzyChceszPrzerwac, this).ResponseEnum == ResponseEnum.Yes)
             {
                 // The worker is null until Start has launched an export, so there is nothing to
                 // cancel yet.
