@@ -18,7 +18,7 @@ namespace BraneTor.SubjectAddressManager
         {
             // An unset correspondence country (BrakDanych) counts as nothing to overwrite, so it
             // never triggers the warning.
-            if (correspondence == Kraje.BrakDanych)
+            if (correspondence == Kraje.Nieokreslony)
             {
                 return false;
             }
@@ -27,7 +27,7 @@ namespace BraneTor.SubjectAddressManager
 
         private static bool IsVoivodeshipChanged(Wojewodztwa correspondence, Wojewodztwa main)
         {
-            if (correspondence == Wojewodztwa.BrakDanych)
+            if (correspondence == Wojewodztwa.BRAK_DANYCH)
             {
                 return false;
             }

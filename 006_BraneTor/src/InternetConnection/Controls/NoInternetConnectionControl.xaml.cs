@@ -72,7 +72,7 @@ namespace BraneTor.InternetConnection.Controls
                 OwnerWindow = System.Windows.Application.Current.MainWindow,
                 ShowCloseButton = false,
                 Title = InternetConnectionTexts.Info_NoInternetConnection_WindowTitle,
-                WindowType = WindowType.OK
+                WindowType = WindowType.Ok
             };
 
             var details = new InternetConnectionErrorDetailsViewModel(_addressesWhereConnectionDoesNotWork);
