@@ -1,17 +1,7 @@
-using System.Windows;
 using System.Runtime.InteropServices;
 
 namespace BraneTor.Kontrolki
 {
-    /// <summary>
-    /// Must be COM-visible so the HTML document's script can call it.
-    /// </summary>
-    [ComVisible(true)]
-    public abstract class DHTMLEvent
-    {
-        public abstract void Invoke(mshtml.IHTMLEventObj evtObj);
-    }
-
     [ComVisible(true)]
     public class DHTMLEventHandler
     {
