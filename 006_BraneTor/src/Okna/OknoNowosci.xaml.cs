@@ -122,6 +122,14 @@ namespace BraneTor.Okna
             
         }
 
+        /// <summary>
+        /// The page's own context menu is not shown: the handler answers false to every request.
+        /// </summary>
+        private void DisableContextMenu(HTMLDocumentEvents2_Event document)
+        {
+            document.oncontextmenu += eventObj => false;
+        }
+
         private void AttachClickHandler(HTMLDocument document)
         {
             var eventHandler = new DHTMLEventHandler(document);
@@ -136,15 +144,15 @@ namespace BraneTor.Okna
             {
                 if (obj.srcElement.tagName == "a")
                 {
-                    var linkTarget = obj.srcElement.getAttribute("target", 0).ToLowerInvariant();
+                    var linkTarget = obj.srcElement.getAttribute("target", 0).ToString().ToLowerInvariant();
 
                     if (linkTarget == "_blank")
                     {
-                        var url = obj.srcElement.getAttribute("href", 0).ToLowerInvariant();
+                        var url = obj.srcElement.getAttribute("href", 0).ToString().ToLowerInvariant();
 
                         if (!String.IsNullOrEmpty(url))
                         {
-                            ConnectionChecker.Instance.IsInternetConnectionEstablished(url);
+                            ConnectionChecker.Instance.OpenLinkAddress(url);
                         }
 
                         // Cancels the link's default navigation so it never opens inside this

@@ -71,6 +71,14 @@ namespace BraneTor.FormInformations.Windows
             }
         }
 
+        /// <summary>
+        /// The page's own context menu is not shown: the handler answers false to every request.
+        /// </summary>
+        private void HbJwa7Fmtp(HTMLDocumentEvents2_Event evnt)
+        {
+            evnt.oncontextmenu += eventObj => false;
+        }
+
         private void AttachLinkClickHandler(HTMLDocument htmlDocument)
         {
             DHTMLEventHandler clickHandler;
