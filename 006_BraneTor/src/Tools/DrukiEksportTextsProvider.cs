@@ -1,10 +1,7 @@
 namespace BraneTor.Tools;
 
 using System;
-using System.Windows;
-using BraneTor.Teksty;
 using EksportDrukow.Interfaces;
-using Microsoft.Win32;
 
 public class DrukiEksportTextsProvider : ITextsProvider
 {
