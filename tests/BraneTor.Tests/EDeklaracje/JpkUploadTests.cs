@@ -39,17 +39,25 @@ namespace BraneTor.Tests.EDeklaracje
                 var sesja = (InitUploadResponseOK)init.Response;
                 var azure = narzedzia.SendToAzureServer(sesja, dane);
                 ProcessedResponse koniec = narzedzia.FinishUploadProcessResponse(narzedzia.SendDocumentFinishUpload(sesja));
-                var status = (StatusResponseOK)narzedzia.StatusProcessResponse(narzedzia.SendDocumentGetStatus(sesja.ReferenceNumber)).Response;
+                ProcessedResponse odpowiedz = narzedzia.StatusProcessResponse(narzedzia.SendDocumentGetStatus(sesja.ReferenceNumber));
+                var status = (StatusResponseOK)odpowiedz.Response;
                 var nieznany = (StatusResponseOK)narzedzia.StatusProcessResponse(narzedzia.SendDocumentGetStatus("0123456789abcdef")).Response;
 
                 Assert.True(init.Status.Success);
                 Assert.True(azure.Success, azure.Details);
                 Assert.True(koniec.Status.Success);
+                Assert.True(odpowiedz.Status.Success);
                 Assert.Equal(200, status.GetCode());
                 Assert.Contains(sesja.ReferenceNumber, status.Upo);
                 Assert.Equal(404, nieznany.GetCode());
             }
             Directory.Delete(folder, true);
+        }
+
+        [Fact]
+        public void StatusOfAnEmptyReplyIsNoSuccess()
+        {
+            Assert.False(new JpkDocumentToolsForSending().StatusProcessResponse(string.Empty).Status.Success);
         }
 
         private static void ZapiszInitUpload(string sciezka, Encryption szyfrowanie, string jpk, byte[] dane)

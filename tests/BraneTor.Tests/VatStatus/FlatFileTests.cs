@@ -84,7 +84,7 @@ namespace BraneTor.Tests.VatStatus
         }
 
         [Fact]
-        public void AccountStatusCheckerFindsRegisteredAndVirtualAccountsOfANipOnly()
+        public void AccountStatusCheckerChecksEverySubjectAndFindsRegisteredAndVirtualAccountsOfANipOnly()
         {
             string flatFile = DownloadAndExtract();
             var registered = new SubjectAccountStatus { Subject = new Kontrahent { Nip = "5260181596", BankAccountNumber = "91105010126018955597971147" } };
@@ -92,15 +92,15 @@ namespace BraneTor.Tests.VatStatus
             var virtualAccount = new SubjectAccountStatus { Subject = new Kontrahent { Nip = "1909378658", BankAccountNumber = "14105010126661760313721590" } };
 
             var result = Wait<SubjectsAccountStatusResult>(
-                report => new FlatFileAccountStatusChecker().CheckAccounts(report, new List<SubjectAccountStatus> { registered, other, virtualAccount }, flatFile, CancellationToken.None),
+                report => new FlatFileAccountStatusChecker().CheckAccounts(report, new List<SubjectAccountStatus> { registered, virtualAccount, other }, flatFile, CancellationToken.None),
                 info => info.VerificationSuccessfull || !info.Status.Success);
 
             Assert.True(result.VerificationSuccessfull, result.Status.Details);
             Assert.Equal(DateTime.Today, result.VerificationDate);
+            Assert.Equal(3, result.SubjectsAccountStatus.FindAll(s => s.AccountWasChecked).Count);
             Assert.True(registered.AccountWasFound);
-            Assert.False(other.AccountWasFound);
-            Assert.True(other.AccountWasChecked);
             Assert.True(virtualAccount.AccountWasFound);
+            Assert.False(other.AccountWasFound);
         }
     }
 }

@@ -84,9 +84,6 @@ namespace CheckingVatStatus.FlatFileVerification.Helpers
                         if (!subjectsAccountStatus[subjectIndex].AccountWasFound && CheckAccountMask(subjectsAccountStatus[subjectIndex], header, flatFilesMaskResult, sr, cancellationToken))
                         {
                             subjectsAccountStatus[subjectIndex].AccountWasFound = true;
-                            // A match through a mask ends the whole loop, so later subjects are
-                            // left unchecked.
-                            break;
                         }
                         subjectsAccountStatus[subjectIndex].AccountWasChecked = true;
                         result.SubjectsAccountStatus = subjectsAccountStatus;

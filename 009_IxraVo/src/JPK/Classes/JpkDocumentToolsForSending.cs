@@ -251,7 +251,7 @@ namespace IxraVo.JPK.Classes
 
             StatusResponseOK p = DrukProgramMechanizmy.ParseJson<StatusResponseOK>(result);
 
-            if (p == null || (!string.IsNullOrEmpty(p.Code)))
+            if (p != null && (!string.IsNullOrEmpty(p.Code)))
             {
                 status.Success = true;
                 rp.Response = p;
