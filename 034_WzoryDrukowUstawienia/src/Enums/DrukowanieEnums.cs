@@ -30,3 +30,27 @@ namespace WzoryDrukowUstawienia.Enums
         Dolny,
     }
 }
+
+namespace WzoryDrukowUstawienia.Enums
+{
+    /// <summary>
+    /// Which pages of the print preview are printed; the values follow the order of the preview's options.
+    /// </summary>
+    public enum CoDrukowac
+    {
+        Wszystkie,
+        JednaStrona,
+        DowolnyZakres,
+        Parzyste,
+        Nieparzyste,
+    }
+
+    /// <summary>
+    /// The margin of a printed page that the preview moves the print by.
+    /// </summary>
+    public enum RodzajMarginesu
+    {
+        Lewy,
+        Gorny,
+    }
+}
