@@ -1,4 +1,4 @@
-using DostawcaDrukowDruki.Entities.Options;
+using Drukowanie = BraneTor.Teksty.Bledy.Drukowanie;
 using DostawcaDrukowProject.Entities;
 using BraneTor.Okna;
 using BraneTor.Teksty.Bledy;

@@ -839,7 +839,7 @@ namespace BraneTor.Okna
             // pageViewer.PageNumber is zero-based while Index is one-based. An Index of 0 or below
             // is ignored.
             pageViewer.PageNumber = strona.Index - 1;
-            ObrocPodglad(strona.Index);
+            ObrocPodglad(strona.PageNumber);
             OdswiezMarginesy();
             OdswiezPodglad();
         }
@@ -1724,7 +1724,7 @@ namespace BraneTor.Okna
 
                 // In per-page mode the margin is stored under the page's form id and the current
                 // page number. The other branch stores one value for all pages.
-                UstawieniaPodgladWydruku.SetupMargin(page.IdDruku, aktualnaStrona.PageNumber, rodzajMarginesu, wartoscMarginesu);
+                UstawieniaPodgladWydruku.SetupMargin(page.IdDruku, page.PageNumber, rodzajMarginesu, wartoscMarginesu);
             }
             else
             {
