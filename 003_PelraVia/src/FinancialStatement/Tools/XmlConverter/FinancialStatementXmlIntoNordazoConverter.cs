@@ -94,10 +94,10 @@ namespace PelraVia.FinancialStatement.Tools.XmlConverter
 					return null;
 				};
 
-				var result = await openPrint.ConvertFinancialStatementXmlFileIntoNordazoPackage(
+				var result = await openPrint.ConvertFinancialStatementXmlFileIntoNordazoPackage(xmlFilePath, new DeklaracjeObjectCreator(),
 						new XmlIntoNordazoFormsManager(package, FormsManager, formsProvider,
 							DrukiWebServiceConnectionProxy.Instance, ApplicationHasActiveCommercialLicence),
-						typeOfCalculationsUnit, xmlFilePath, new DeklaracjeObjectCreator());
+						typeOfCalculationsUnit);
 
 				// A failed result is only logged; no exception is raised.
 				if (result.Success == false)

@@ -66,7 +66,7 @@ namespace PelraVia.Jpk.Tools.XmlConverter
           return result;
         });
 
-        var statusOperacji = await znalezionaDeklaracjaKonwersjiDoGofina.ConvertDeklaracjeXmlFileIntoNordazoPackage(new XmlIntoNordazoFormsManager(package, FormsManager, formsProvider, DrukiWebServiceConnectionProxy.Instance, ApplicationHasActiveCommercialLicence), xmlFilePath, new DeklaracjeObjectCreator());
+        var statusOperacji = await znalezionaDeklaracjaKonwersjiDoGofina.ConvertDeklaracjeXmlFileIntoNordazoPackage(xmlFilePath, new DeklaracjeObjectCreator(), new XmlIntoNordazoFormsManager(package, FormsManager, formsProvider, DrukiWebServiceConnectionProxy.Instance, ApplicationHasActiveCommercialLicence));
 
         // Only failures are logged here. A successful status adds nothing to the log.
         if(statusOperacji.Success == false)
