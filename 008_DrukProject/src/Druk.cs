@@ -22,6 +22,12 @@ namespace DrukProject
     [XmlInclude(typeof(DrukNarzedziowy))]
     public partial class Druk : System.MarshalByRefObject, INotifyPropertyChanged, IMinAppVersionsBackwardCompatible, IMinAppVersions, IImportDruk
     {
+        /// <summary>
+        /// The Uid of the control last left by the user in the opened form.
+        /// </summary>
+        [XmlIgnore]
+        public string OstatniaEdytowanaKontrolkaIndex { get; set; }
+
         private string _FormFilesDirectory;
         [XmlIgnore]
         public string FormFilesDirectory

@@ -224,11 +224,11 @@ namespace DostawcaDrukowProject.Entities
             {
                 result.Success = false;
                 result.Message = Texts.Errors.Error_InitializingOpenedForm(formsContainerElement.NameToDisplay);
-                openedForm.OtwartyDrukPosprzataj(RemoveExtractedFormsFiles);
+                openedForm.RozpocznijZamykanieDruku(RemoveExtractedFormsFiles);
                 return result;
             }
 
-            result = openedForm.LoadFormUsingSavedData();
+            result = openedForm.InicjujObliczeniaWFormie();
 
             if (!this.JestDruk(openedForm.IdentyfikatorDruku))
                 this.OpenedForms.Add(openedForm);
@@ -324,7 +324,7 @@ namespace DostawcaDrukowProject.Entities
             {
                 foreach (OtwartyDruk od in this.OpenedForms)
                 {
-                    od.OtwartyDrukPosprzataj(RemoveExtractedFormsFiles);
+                    od.RozpocznijZamykanieDruku(RemoveExtractedFormsFiles);
 
                     od.DrukPojawilySieZmianyDoZapisaniaEvent -= this.OtwartyDruk_ThereAreChangesToSaveEvent;
                 }
@@ -347,7 +347,7 @@ namespace DostawcaDrukowProject.Entities
 
             openedForm.DrukPojawilySieZmianyDoZapisaniaEvent -= this.OtwartyDruk_ThereAreChangesToSaveEvent;
 
-            openedForm.OtwartyDrukPosprzataj(RemoveExtractedFormsFiles);
+            openedForm.RozpocznijZamykanieDruku(RemoveExtractedFormsFiles);
 
             this.OpenedForms.Remove(openedForm);
         }
@@ -431,7 +431,7 @@ namespace DostawcaDrukowProject.Entities
                     return value;
             }
 
-            this.DrukPobierz(formId).CalyDrukWyczysc(pageNumber);
+            this.DrukPobierz(formId).Druk.StronaPobierz(pageNumber)?.CleanControlsData();
 
             return value;
         }
@@ -461,7 +461,7 @@ namespace DostawcaDrukowProject.Entities
                     return value;
             }
 
-            this.DrukPobierz(identyfikatorDruku).DaneWyczysc();
+            this.DrukPobierz(identyfikatorDruku).Druk.CleanControlsData();
 
             return value;
         }

@@ -166,11 +166,11 @@ namespace DostawcaDrukowProject.Entities
 
             if (attach)
             {
-                controls.ToList().ForEach(o => o.UnloadKontrolki += OnUnloadKontrolki);
+                controls.ToList().ForEach(o => o.CalculationsValueChanged += OnUnloadKontrolki);
             }
             else
             {
-                controls.ToList().ForEach(o => o.UnloadKontrolki -= this.OnUnloadKontrolki);
+                controls.ToList().ForEach(o => o.CalculationsValueChanged -= this.OnUnloadKontrolki);
             }
         }
 
@@ -181,7 +181,7 @@ namespace DostawcaDrukowProject.Entities
         /// </summary>
         private void OnUnloadKontrolki(object sender, EventArgs e)
         {
-            var status = _rejestrZmianWFormularzach.RemoveStepsForControl(this);
+            var status = _rejestrZmianWFormularzach.Add(this);
             if(!status.Success)
             {
                 WPFMessages.Error.Show(Errors.Error_FormsChanges_RegisteringFormChange, 
@@ -193,7 +193,7 @@ namespace DostawcaDrukowProject.Entities
 
         internal void RozpocznijZamykanieDruku(bool save)
         {
-            PrzygotujZamkniecie();
+            KontrolkiWyczysc();
 
             // Removes the current page's image from the canvas layer and clears the page's
             // reference to it, so the layer does not keep this form's page once the form is gone.
@@ -224,7 +224,6 @@ namespace DostawcaDrukowProject.Entities
                     // gone.
                     if (Directory.Exists(FormFilesDirectory))
                     {
-                        DirectoryTools.DeleteDirectory(FormFilesDirectory);
                         Directory.Delete(FormFilesDirectory, true);
                     }
                 }

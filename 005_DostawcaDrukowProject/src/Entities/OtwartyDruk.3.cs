@@ -43,7 +43,7 @@ namespace DostawcaDrukowProject.Entities
             {
                foreach (var element in checkBoxy)
                {
-                  CheckBoxLikeRadioButtonExtensions.ClearGroupName(element as ToggleButton);
+                  (element as ToggleButton).ClearValue(CheckBoxLikeRadioButtonExtensions.GroupNameProperty);
                   CheckBoxLikeRadioButtonExtensions.RemoveCheckboxFromGrouping(element as ToggleButton);
                }
             }
@@ -107,7 +107,7 @@ namespace DostawcaDrukowProject.Entities
          // empty.
          if (Druk == null || Druk.StronaJest(numerStrony) == false)
          {
-            ViewControlsVisibility();
+            WywolajZdarzenie();
             return;
          }
          AktualnaStrona = Druk.StronaPobierz(numerStrony);
@@ -132,7 +132,7 @@ namespace DostawcaDrukowProject.Entities
          if(AktualnaStrona.CanvasObrazek != null)
             _designerCanvas.Children.Insert(0, AktualnaStrona.CanvasObrazek);
          DodajKontrolkiStrony(AktualnaStrona, kontrolkiZaladujNaNowo);
-         ViewControlsVisibility();
+         WywolajZdarzenie();
       }
 
       /// <summary>
@@ -172,7 +172,7 @@ namespace DostawcaDrukowProject.Entities
          // is created, so a reused element keeps its id, handlers-free state and dictionary entry.
          uiElement = KontrolkaProgramMechanizmy.UtworzCzystyUiElementAplikacjaKliencka(kontrolka, uiElement);
          if (kontrolkaIstniejaca == false)
-            uiElement.UstawParametr(UIElementParametry.IdKontrolki, kontrolka.Id);
+            KontrolkaProgramMechanizmy.ParametrUstaw(uiElement, UIElementParametry.Uid, kontrolka.Id);
          // Creation can yield null; nothing is added to the dictionary or wired up then.
          if (uiElement == null)
             return uiElement;
@@ -196,14 +196,14 @@ namespace DostawcaDrukowProject.Entities
                         CheckBoxLikeRadioButtonExtensions.SetGroupName(chkbox, nazwaGrupy, identyfikatorGrupy);
                      else if (!String.IsNullOrEmpty(nazwaGrupy))
                         ToggleExtension.SetGroupName(chkbox, nazwaGrupy, identyfikatorGrupy);
-                     chkbox.SetIdPytaniaWPodkategorii(kontrolka.IdPytaniaWPodkategorii);
+                     SymbolZaznaczeniaExtension.SetSymbolZaznaczenia(chkbox, kontrolka.SymbolZaznaczenia);
                   }
                   break;
                case RodzajKontrolki.ComboBox:
-                  (uiElement as ComboBox).SetWartosc(kontrolka.PromptText);
+                  PromptTextExtension.SetPromptText(uiElement as ComboBox, kontrolka.PromptText);
                   break;
                case RodzajKontrolki.RadioButton:
-                  (uiElement as RadioButton).SetIdPytaniaWPodkategorii(kontrolka.IdPytaniaWPodkategorii);
+                  SymbolZaznaczeniaExtension.SetSymbolZaznaczenia(uiElement as RadioButton, kontrolka.SymbolZaznaczenia);
                   break;
                case RodzajKontrolki.TextBox:
                   {
@@ -237,13 +237,13 @@ namespace DostawcaDrukowProject.Entities
                      FormatWartosciExtension.SetFormatWartosci(box, kontrolka.FormatWartosci);
                      TextBoxExtension.SetVatStatusCheck(box, kontrolka.VatStatusCheck);
                      box.TextAlignment = kontrolka.TextAlignment;
-                     var powiazanie = kontrolka.Powiazanie;
+                     var powiazanie = kontrolka.GroupName;
                      if (!String.IsNullOrEmpty(powiazanie))
-                        box.SetPowiazanie(powiazanie, String.Concat("", IdentyfikatorDruku.ToString()));
+                        TextBoxExtension.SetGroupName(box, powiazanie, String.Concat("_", IdentyfikatorDruku.ToString()));
                   }
                   break;
                case RodzajKontrolki.ListBox:
-                  (uiElement as ListBox).SetWartosc(kontrolka.Wartosc);
+                  (uiElement as ListBox).SelectedValue = kontrolka.SelectedValue;
                   break;
             }
 

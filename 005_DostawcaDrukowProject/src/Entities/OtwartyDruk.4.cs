@@ -33,7 +33,7 @@ namespace DostawcaDrukowProject.Entities
 			{
 				if (this.DisplayAsReadOnly)
 				{
-					if (!PokazWTrybieTylkoDoOdczytu(current))
+					if (!current.Printable)
 					{
 						continue;
 					}
@@ -51,7 +51,7 @@ namespace DostawcaDrukowProject.Entities
 				}
 				// This second read-only check runs on the built element, so it can reject a
 				// control that passed the model-level checks.
-				if (this.DisplayAsReadOnly && PominWTrybieTylkoDoOdczytu(element))
+				if (this.DisplayAsReadOnly && element.Visibility != Visibility.Visible)
 				{
 					continue;
 				}
@@ -307,7 +307,7 @@ namespace DostawcaDrukowProject.Entities
 			Kontrolka kontrolka = Druk.KontrolkaByGuid((control as TextBox).Name);
 			if (kontrolka != null)
 			{
-				result = (kontrolka.SumatorResult != null && CzyWynikSumatoraDostepny(kontrolka.SumatorResult));
+				result = (kontrolka.SumatorResult != null && WzoryDrukowMechanizmy.Mechanizmy.JestNordazoSumator(kontrolka.SumatorResult));
 			}
 			return result;
 		}
@@ -327,7 +327,7 @@ namespace DostawcaDrukowProject.Entities
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void KontrolkaProgram_PreviewMouseRightButtonUp(object sender, MouseEventArgs e)
 		{
-			if (CzyZablokowacPrawyPrzycisk(sender as TextBox))
+			if (CzyPokazacSumator(sender as TextBox))
 			{
 				e.Handled = true;
 			}
@@ -340,7 +340,7 @@ namespace DostawcaDrukowProject.Entities
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void Przycisk_Click(object sender, RoutedEventArgs e)
 		{
-			Status status = Sprawdz((sender as UIElement).Uid);
+			Status status = ValidateCalculations((sender as UIElement).Uid);
 			if (!status.Success)
 			{
 				Error.Show(status.Message, status.Details, Application.Current.MainWindow);
@@ -351,13 +351,13 @@ namespace DostawcaDrukowProject.Entities
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void KontrolkaProgram_Checked(object sender, RoutedEventArgs e)
 		{
-			ObsluzZmianeZaznaczenia(sender as UIElement);
+			KontrolkaWartoscZapisz(sender as UIElement);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void KontrolkaProgram_Unchecked(object sender, RoutedEventArgs e)
 		{
-			ObsluzZmianeZaznaczenia(sender as UIElement);
+			KontrolkaWartoscZapisz(sender as UIElement);
 		}
 
 		/// <summary>

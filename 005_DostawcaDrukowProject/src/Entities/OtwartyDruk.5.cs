@@ -21,7 +21,7 @@ namespace DostawcaDrukowProject.Entities
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void OnSelectionChanged(object e, SelectionChangedEventArgs o)
         {
-            lwtoTvsxVj(e as UIElement);
+            KontrolkaWartoscZapisz(e as UIElement);
 
             o.Handled = true;
         }
@@ -74,7 +74,7 @@ namespace DostawcaDrukowProject.Entities
                     // Numeric cleanup runs before validation, so the validator and the box both
                     // see the cleaned text. It applies only to ZakresZnakow values 1 through 6,
                     // and uses the current thread culture's decimal separator.
-                    e.Text = (string)jN6Cmnc0B9GXhZKb5l9(e.Text, System.Threading.Thread.CurrentThread.CurrentCulture.NumberFormat.
+                    e.Text = TekstLiczbowyOczysc(e.Text, System.Threading.Thread.CurrentThread.CurrentCulture.NumberFormat.
                         NumberDecimalSeparator.ToCharArray());
                 }
 
@@ -84,7 +84,7 @@ namespace DostawcaDrukowProject.Entities
                 {
                     // On failure the message is shown first. Then the field is reset: digit-type
                     // fields get a fixed replacement text, and every other type is emptied.
-                    hXb8o5c5R3xXraDs8on(x.Komunikat, Application.Current.MainWindow);
+                    WPFMessages.Error.Show(x.Komunikat, Application.Current.MainWindow);
 
                     @as = s.TypWartosci;
 
@@ -114,7 +114,7 @@ namespace DostawcaDrukowProject.Entities
 
                     bool oas = true;
 
-                    if (kY == oas && C4vpN2cnrLUBaCCMAIa(e))
+                    if (kY == oas && TextBoxExtension.GetVatStatusCheck(e))
                     {
                         // This second check runs only after the field rules passed. It also needs
                         // the condition on the box to hold.
@@ -126,7 +126,7 @@ namespace DostawcaDrukowProject.Entities
                             // rejected value is still cleared below.
                             try
                             {
-                                njKQc7cExv7Ukby8O0S(string.Concat((string)Strings.vdi2B3GSfO(14294), e.Text,
+                                WPFMessages.Warning.Show(string.Concat((string)Strings.vdi2B3GSfO(14294), e.Text,
                                     (string)Strings.vdi2B3GSfO(14342)), Application.Current.MainWindow);
                             }
                             catch
@@ -141,7 +141,7 @@ namespace DostawcaDrukowProject.Entities
 
             // This runs for every TextBox that gets this far, whether its text was kept, replaced
             // or cleared.
-            lwtoTvsxVj(e);
+            KontrolkaWartoscZapisz(e);
 
             AktywnaKontrolka = null;
         }
@@ -181,7 +181,7 @@ namespace DostawcaDrukowProject.Entities
                     }
                     else
                     {
-                        lwtoTvsxVj(e as UIElement);
+                        KontrolkaWartoscZapisz(e as UIElement);
                     }
                 }
             }
@@ -300,7 +300,7 @@ namespace DostawcaDrukowProject.Entities
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void ValidatePasting(object e, DataObjectPastingEventArgs o)
         {
-            if (!(e is TextBox) || l11qLvcbrdxZMol0FPs(e as TextBox) || EluuHUco3v4xLCxJgbU(e as TextBox) ||
+            if (!(e is TextBox) || !CanDropOnTextBox(e as TextBox) ||
                 !IsDataValidForControl(o.DataObject, (e as TextBox).Name) ||
                 !CanDeserializeData(o.DataObject))
             {

@@ -145,7 +145,7 @@ namespace DostawcaDrukowProject.Entities
             if (!CalculationsAreLoaded)
             {
                 status.Success = false;
-                status.Message = Errors.ObliczeniaImportDanych;
+                status.Message = string.Format(Errors.ErrorExecutingImportFormula, idImport);
                 status.Message += Environment.NewLine + Errors.ErrorNullObjectObliczenia(_formularzeNadrzedneContainerElement.NameToDisplay);
                 return status;
             }
@@ -158,8 +158,8 @@ namespace DostawcaDrukowProject.Entities
             catch (Exception ex)
             {
                 status.Success = false;
-                status.Message = Errors.ObliczeniaImportDanych;
-                status.Message += Errors.Wyjatek + Environment.NewLine + ExceptionExtension.ErrorInfo(ex);
+                status.Message = string.Format(Errors.ErrorExecutingImportFormula, idImport);
+                status.Details = ExceptionExtension.ErrorInfo(ex);
             }
             return status;
         }

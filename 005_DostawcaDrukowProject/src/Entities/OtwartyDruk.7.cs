@@ -119,7 +119,7 @@ namespace DostawcaDrukowProject.Entities
 
         private void WywolajZdarzenie()
         {
-            EventHandler handler = this.Dq9KnkZ8y4;
+            EventHandler handler = this.ZmianaStronyEvent;
             if (handler != null)
             {
                 handler.Invoke(this, EventArgs.Empty);
@@ -138,12 +138,8 @@ namespace DostawcaDrukowProject.Entities
         internal void DisplayContextElementsOfCurrentPage()
         {
             InformAboutChangesToSave();
-            GlowneOkno_TitleUstaw();
+            WywolajZdarzenie();
 
-            if (this.Druk != null)
-            {
-                this.Druk.FillContextMenuData();
-            }
         }
 
         /// <summary>
@@ -166,7 +162,7 @@ namespace DostawcaDrukowProject.Entities
             }
             else
             {
-                GlowneOkno_TitleUstaw();
+                WywolajZdarzenie();
                 strona = AktualnaStrona;
             }
 
@@ -194,7 +190,7 @@ namespace DostawcaDrukowProject.Entities
                 {
                     if (kierunek == KierunekPrzechodzenia.DO_PRZODU)
                     {
-                        kontrolkaNastepna = Druk.KontrolkaNextByTabIndex(control.GuidLink(), pominGrupe);
+                        kontrolkaNastepna = Druk.KontrolkaNextByTabIndex(control.TabIndex, pominGrupe);
                         if (kontrolkaNastepna == null)
                         {
                             kontrolkaNastepna = Druk.KontrolkaFirstByTabIndex();
@@ -202,7 +198,7 @@ namespace DostawcaDrukowProject.Entities
                     }
                     else
                     {
-                        kontrolkaNastepna = Druk.KontrolkaPrevByTabIndex(control.GuidLink(), pominGrupe);
+                        kontrolkaNastepna = Druk.KontrolkaPrevByTabIndex(control.TabIndex, pominGrupe);
                         if (kontrolkaNastepna == null)
                         {
                             kontrolkaNastepna = Druk.KontrolkaLastByTabIndex();
@@ -244,7 +240,7 @@ namespace DostawcaDrukowProject.Entities
                 this.StronaWczytaj(kontrolkaNastepna.NumerStrony, false);
             }
 
-            UIElement uielementSource = _designerCanvas.GetItemFromItemCollection(kontrolkaNastepna.ElementLink) as UIElement;
+            UIElement uielementSource = KontrolkaProgramMechanizmy.ZnajdzUiElementByGuid(_designerCanvas, kontrolkaNastepna.Guid);
             if (uielementSource != null)
             {
                 Keyboard.Focus(uielementSource);
@@ -260,8 +256,7 @@ namespace DostawcaDrukowProject.Entities
         {
             if (numerStrony != AktualnaStronaNumer)
             {
-                var ustawieniaKonfiguracji = AppDomain.CurrentDomain.GetData(UiAppConstants.KonfiguracjaUzytkownikaPath)
-                    as KonfiguracjaUzytkownika;
+                var ustawieniaKonfiguracji = KonfiguracjaUzytkownika.Instancja;
                 var ustawienia = ustawieniaKonfiguracji == null ? null : ustawieniaKonfiguracji.Ogolne;
                 var dontShowControlIsOnTheNextPageQuestion = ustawienia == null ?
                     (bool?)null :
@@ -335,13 +330,8 @@ namespace DostawcaDrukowProject.Entities
             // read-only. It is never passed on to tab navigation.
             if (e.Key == Key.Space)
             {
-                if ((kontrolka.ZakresZnakow == BraneTorSharedEntities.ZakresZnakow.BezPoleca) ||
-                    (kontrolka.ZakresZnakow == BraneTorSharedEntities.ZakresZnakow.Liczbowe) ||
-                    (kontrolka.ZakresZnakow == BraneTorSharedEntities.ZakresZnakow.BezCudzy) ||
-                    (kontrolka.ZakresZnakow == BraneTorSharedEntities.ZakresZnakow.BezNip) ||
-                    (kontrolka.ZakresZnakow == BraneTorSharedEntities.ZakresZnakow.NumeryczneRozszerzone) ||
-                    (kontrolka.ZakresZnakow == BraneTorSharedEntities.ZakresZnakow.KwotyPka) ||
-                    kontrolka.TylkoDoOdczytu)
+                if ((kontrolka.ZakresZnakow != BraneTorSharedEntities.ZakresZnakow.Dowolne) ||
+                    DisplayAsReadOnly)
                 {
                     e.Handled = true;
                 }
@@ -384,7 +374,7 @@ namespace DostawcaDrukowProject.Entities
             {
                 // Any other key is blocked only when the field is read-only, so typing cannot
                 // change it.
-                e.Handled = kontrolka.TylkoDoOdczytu;
+                e.Handled = DisplayAsReadOnly;
             }
         }
     }

@@ -110,11 +110,11 @@ namespace DostawcaDrukowProject.Entities
                 {
                     foreach (var kontrolka in Druk.KontrolkaByValidation())
                         if (string.IsNullOrEmpty(kontrolka.Text))
-                            AddValidation(kontrolka, Messages.ObligatoryFieldMissing, ErrorType.ERROR);
+                            AddValidation(kontrolka, DrukProject.Teksty.Walidacja.Bledy.Puste, ErrorType.ERROR);
                 }
                 else if (!CalculationsAreLoaded)
                 {
-                    Log.AddMessage(Errors.ErrorNullObjectObliczenia(_formularzeNadrzedneContainerElement.NameToDisplay), Application.Current.MainWindow);
+                    Helpers.ErrorWindow.Show(Errors.ErrorNullObjectObliczenia(_formularzeNadrzedneContainerElement.NameToDisplay), string.Empty);
                 }
                 else
                 {
@@ -130,7 +130,7 @@ namespace DostawcaDrukowProject.Entities
             }
             catch (Exception exception)
             {
-                Log.AddMessage(Errors.ErrorWystapilNieobsluzonyWyjatek, exception, Application.Current.MainWindow);
+                Helpers.ErrorWindow.Show(exception.Message, ExceptionExtensionProject.ExceptionExtension.ErrorInfo(exception));
             }
             finally
             {
@@ -163,13 +163,13 @@ namespace DostawcaDrukowProject.Entities
                     }
                     else
                     {
-                        Log.AddMessage(Errors.ErrorNullObjectObliczenia(_formularzeNadrzedneContainerElement.NameToDisplay), Application.Current.MainWindow);
+                        Helpers.ErrorWindow.Show(Errors.ErrorNullObjectObliczenia(_formularzeNadrzedneContainerElement.NameToDisplay), string.Empty);
                     }
                 }
             }
             catch (Exception exception)
             {
-                Log.AddMessage(Errors.ErrorWystapilNieobsluzonyWyjatek, exception, Application.Current.MainWindow);
+                Helpers.ErrorWindow.Show(exception.Message, ExceptionExtensionProject.ExceptionExtension.ErrorInfo(exception));
             }
             finally
             {
@@ -291,7 +291,7 @@ namespace DostawcaDrukowProject.Entities
                 walidacja = new KontrolkaWalidacja
                 {
                     IdKontrolka = kontrolka.Id,
-                    TypPolaKontrolki = kontrolka.TypPolaKontrolki,
+                    NazwaKontrolki = kontrolka.NazwaOpisowa,
                     NumerStrony = kontrolka.NumerStrony,
                     KolejnoscPrzechodzenia = kontrolka.TabIndex,
                     IdDrukOtwarty = IdentyfikatorDruku,
@@ -301,7 +301,7 @@ namespace DostawcaDrukowProject.Entities
                 // The cast relies on TypKontrolki matching the control's runtime type.
                 if (kontrolka.Rodzaj == RodzajKontrolki.TextBox)
                 {
-                    walidacja.TypPolaTekstowegoKontrolki = ((TextBox)kontrolka).TypPola;
+                    walidacja.TextKontrolki = kontrolka.Text;
                 }
 
                 if (errorType == ErrorType.WARNING)
@@ -357,11 +357,11 @@ namespace DostawcaDrukowProject.Entities
                 {
                     var proxyZKzalacznikiem = GetParent();
                     savedDruk = proxyZKzalacznikiem?.Druk;
-                    pathToDll = Druk.EDeklaracje.GetAttachmentFormFormula(savedDruk?.Id, FormFilesDirectory);
+                    pathToDll = Druk.EDeklaracje.GetAttachmentFormFormula(savedDruk?.Id, savedDruk?.IdWzorWersjaSerwis ?? 0)?.GetPathToAssembly(FormFilesDirectory);
                 }
                 else
                 {
-                    pathToDll = Druk.EDeklaracje.GetFormFormula(FormFilesDirectory);
+                    pathToDll = Druk.EDeklaracje.GetMainFormFormula()?.GetPathToAssembly(FormFilesDirectory);
                 }
 
                 // Generation runs in a separate domain that is disposed when the block ends. Only
@@ -397,7 +397,7 @@ namespace DostawcaDrukowProject.Entities
             catch (Exception ex)
             {
                 status.Success = false;
-                status.Message = Errors.ErrorAktualizacjaDaneFinansowe;
+                status.Message = Errors.ErrorFilingDeclaration;
                 status.Message += Environment.NewLine + ex.Message;
             }
 

@@ -98,7 +98,7 @@ namespace DostawcaDrukowProject.Entities
                 if (!CalculationsAreLoaded)
                 {
                     status.Success = false;
-                    status.Message = _formularzeNadrzedneContainerElement.NameToDisplay + QuickText.Dots +
+                    status.Message = _formularzeNadrzedneContainerElement.NameToDisplay + ": " +
                                       Texts.Errors.ErrorCantContinueCalculations;
                     return status;
                 }
@@ -137,7 +137,7 @@ namespace DostawcaDrukowProject.Entities
                 }
 
                 status.Success = false;
-                status.Message = _formularzeNadrzedneContainerElement.NameToDisplay + QuickText.Dots +
+                status.Message = _formularzeNadrzedneContainerElement.NameToDisplay + ": " +
                                   Texts.Errors.ErrorCantContinueCalculations;
             }
             catch (Exception e)
@@ -302,8 +302,8 @@ namespace DostawcaDrukowProject.Entities
                 // statement data or its formula list is missing, or no formula is primary, this
                 // stays null and is still passed on.
                 var mainFormulaTypeStr = (string)Druk?.ElectronicFinancialStatements?.Formulas?
-                                                     .Where(i => i.FormType == FormulaType.PrimaryFormulaForm)
-                                                     .Select(i => i.FormFilePath)
+                                                     .Where(i => i.TypeOfCalculationsUnit == TypeOfCalculationsUnit.FinancialStatement)
+                                                     .Select(i => i.GetPathToAssembly(FormFilesDirectory))
                                                      .FirstOrDefault();
 
                 // The statement XML is produced inside a separate domain that the using block

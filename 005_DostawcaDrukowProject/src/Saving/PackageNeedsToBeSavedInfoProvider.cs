@@ -71,7 +71,7 @@ namespace DostawcaDrukowProject.Saving
         {
             // A form flipping its own unsaved flag is not a change to save, and forwarding it
             // could loop back into the flag being set again.
-            if (sender is PackageForm && e.PropertyName == DrukProject.Components.Consts.Consts.NotSaved)
+            if (sender is PackageForm && e.PropertyName == nameof(PackageForm.DrukBylModyfikowany))
             {
                 return;
             }

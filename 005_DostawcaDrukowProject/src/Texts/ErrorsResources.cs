@@ -15,6 +15,12 @@ namespace DostawcaDrukowProject.Texts
         {
             get { return resourceMan ?? (resourceMan = new ResourceManager("DostawcaDrukowProject.Texts.Errors", typeof(Errors).Assembly)); }
         }
+
+        public static string FillingJKP_PKPiRSummaryFailed => ResourceManager.GetString("FillingJKP_PKPiRSummaryFailed", resourceCulture);
+
+        public static string FillingJKP_EWPSummaryFailed => ResourceManager.GetString("FillingJKP_EWPSummaryFailed", resourceCulture);
+
+        public static string FailureOverwriteFiles => ResourceManager.GetString("FailureOverwriteFiles", resourceCulture);
     }
 }
 

@@ -14,7 +14,7 @@ namespace DostawcaDrukowProject.Tools
     public abstract class CalendarToolMethods
     {
         public static void SelectedDateChanged(
-            Microsoft.Windows.Controls.Calendar calendar,
+            System.Windows.Controls.Calendar calendar,
             OtwartyDruk otwartyDruk,
             DesignerCanvasProject.DesignerCanvas warstwaKontrolkiDruku,
             EventHandler<SelectionChangedEventArgs> selectedDateChangedHandler)
@@ -23,13 +23,13 @@ namespace DostawcaDrukowProject.Tools
             UIElement textBox = KontrolkaProgramMechanizmy.ZnajdzUiElementByGuid((Canvas)warstwaKontrolkiDruku, kontrolkaTag);
             if (textBox is TextBox)
             {
-                string groupName = ((TextBox)textBox).GetGroupName();
+                string groupName = TextBoxExtension.GetGroupName((TextBox)textBox);
                 if (!string.IsNullOrEmpty(groupName))
                 {
                     groupName = groupName.Replace("_" + otwartyDruk.IdentyfikatorDruku.ToString(), string.Empty);
                 }
 
-                string formatWartosci = ((Control)textBox).GetFormatWartosci();
+                string formatWartosci = FormatWartosciExtension.GetFormatWartosci((Control)textBox);
                 if (string.IsNullOrEmpty(formatWartosci))
                 {
                     ((TextBox)textBox).Text = calendar.SelectedDate.Value.ToShortDateString();
@@ -65,7 +65,7 @@ namespace DostawcaDrukowProject.Tools
             }
         }
 
-        public static void Hide(Microsoft.Windows.Controls.Calendar calendar, EventHandler<SelectionChangedEventArgs> selectedDateChangedHandler)
+        public static void Hide(System.Windows.Controls.Calendar calendar, EventHandler<SelectionChangedEventArgs> selectedDateChangedHandler)
         {
             if (calendar.Visibility == Visibility.Visible)
             {
@@ -77,13 +77,13 @@ namespace DostawcaDrukowProject.Tools
         }
 
         public static void Show(
-            Microsoft.Windows.Controls.Calendar calendar, System.Windows.Controls.Control obiektParent, Guid targetFormId,
+            System.Windows.Controls.Calendar calendar, System.Windows.Controls.Control obiektParent, Guid targetFormId,
             OtwartyDruk otwartyDruk,
             DesignerCanvasProject.DesignerCanvas warstwaKontrolkiDruku,
             double skalaPodstawowaKalendarz, double actualZoom,
             EventHandler<SelectionChangedEventArgs> selectedDateChangedHandler)
         {
-            if ((obiektParent as TextBox).GetPokazKalendarz() &&
+            if (TextBoxExtension.GetPokazKalendarz(obiektParent as TextBox) &&
                 otwartyDruk.IdentyfikatorDruku == targetFormId)
             {
                 // The handler is removed before SelectedDate is set below and attached again only
@@ -106,9 +106,9 @@ namespace DostawcaDrukowProject.Tools
 
                 if ((obiektParent is TextBox) && !string.IsNullOrEmpty(((TextBox)obiektParent).Text))
                 {
-                    if (!string.IsNullOrEmpty(((TextBox)obiektParent).GetGroupName()))
+                    if (!string.IsNullOrEmpty(TextBoxExtension.GetGroupName((TextBox)obiektParent)))
                     {
-                        string groupName = ((TextBox)obiektParent).GetGroupName();
+                        string groupName = TextBoxExtension.GetGroupName((TextBox)obiektParent);
                         if (!string.IsNullOrEmpty(groupName))
                         {
                             // The group name carries a suffix of an underscore and the form
@@ -183,7 +183,7 @@ namespace DostawcaDrukowProject.Tools
             }
         }
 
-        public static void PreviewKeyDown(Microsoft.Windows.Controls.Calendar calendar, KeyEventArgs e, OtwartyDruk otwartyDruk, DesignerCanvasProject.DesignerCanvas warstwaKontrolkiDruku)
+        public static void PreviewKeyDown(System.Windows.Controls.Calendar calendar, KeyEventArgs e, OtwartyDruk otwartyDruk, DesignerCanvasProject.DesignerCanvas warstwaKontrolkiDruku)
         {
             if (e.Key != Key.Tab)
             {
@@ -218,7 +218,7 @@ namespace DostawcaDrukowProject.Tools
         /// </summary>
         public static void PreviewMouseUp()
         {
-            if (Mouse.Captured is Microsoft.Windows.Controls.Primitives.CalendarItem)
+            if (Mouse.Captured is System.Windows.Controls.Primitives.CalendarItem)
             {
                 Mouse.Capture(null);
             }

@@ -8,7 +8,7 @@ using Nordazo.FileSystemTools;
 using System;
 using System.IO;
 using StatusOperacji;
-using static BraneTorCloudStorage.CloudStorageActions;
+using static DostawcaDrukowProject.Tools.CloudStorageActions;
 using static ExceptionExtensionProject.ExceptionExtension;
 using static Nordazo.FileSystemTools.FileSystemTool;
 

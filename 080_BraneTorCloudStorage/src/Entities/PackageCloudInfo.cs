@@ -1,3 +1,5 @@
+using System.IO;
+using System.Xml.Serialization;
 using KonfiguracjaUzytkownikaProjekt.Enums;
 
 namespace BraneTorCloudStorage.Entities
@@ -36,5 +38,16 @@ namespace BraneTorCloudStorage.Entities
         public string FolderId { get; set; }
 
         public string Extension { get; set; }
+
+        /// <summary>
+        /// The name of the file, beside a package opened from the cloud, that holds its PackageCloudInfo.
+        /// </summary>
+        public static string GetFileName => Settings.CloudInfoFileName;
+
+        public static PackageCloudInfo ToObject(string path)
+        {
+            using (var stream = File.OpenRead(path))
+                return (PackageCloudInfo)new XmlSerializer(typeof(PackageCloudInfo)).Deserialize(stream);
+        }
     }
 }

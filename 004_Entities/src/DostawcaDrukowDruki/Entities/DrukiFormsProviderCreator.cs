@@ -77,9 +77,8 @@ namespace DostawcaDrukowDruki.Entities
                         statusOperacji.Details = statusOperacji.Details + Environment.NewLine + Errors.ErrorGettingObjectOfOpenedForm(element.NameToDisplay);
                         continue;
                     }
-                    // Runs before ToXML so the written configuration file carries the updated
-                    // minimal application versions.
-                    DrukProject.Helpers.MinAppVersionHelper.UpdateMinimalAppVersions(druk.Druk);
+                    // The package's minimal application versions are brought up to those its forms ask for.
+                    if (GeneralFormsContainer is Package package) DrukProject.Helpers.MinAppVersionHelper.UpdateMinimalAppVersions(package);
                     var filePath = Path.Combine(druk.FormFilesDirectory, WzoryDrukowUstawienia.Ustawienia.PlikKonfiguracyjny);
                     var status = DrukProject.Druk.ToXML(druk.Druk, filePath);
                     if (!status.Success)

@@ -1,10 +1,14 @@
+using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using System.ComponentModel;
+using System.Diagnostics;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using DrukProject.Entities.Package;
 using DrukProject.Interfejsy;
+using StatusOperacji;
 
 namespace DrukProject.ExternalAttachments.Entities
 {
@@ -88,6 +92,76 @@ namespace DrukProject.ExternalAttachments.Entities
         {
             return GetExternalAttachmentsEntries(packageForm).Where(x => x.File != null && x.File.FileHasChanged)
                 .Select(x => GetFilePath(package, packageForm, x)).ToList();
+        }
+
+        /// <summary>
+        /// Lets the user choose a file in one of the configuration's formats and adds it as a new entry, its copy
+        /// stored in the form's attachments folder.
+        /// </summary>
+        public AddingFileStatus AddEntry(IGeneralFormsContainer package, IGeneralFormsContainerElement packageForm, Guid configurationId)
+        {
+            var result = new AddingFileStatus();
+            var configuration = Configurations?.FirstOrDefault(x => x.Id == configurationId);
+            if (configuration == null)
+            {
+                result.Message = Texts.ExternalAttachments.MissingConfiguration;
+                return result;
+            }
+
+            string filePath = ChooseFile(AvailableFormat.GenerateFileNameFilter(configuration.AvailableFormats, true));
+            if (string.IsNullOrWhiteSpace(filePath))
+                return result;
+
+            if (configuration.FileNamesShouldBeUniqueGlobally && Entries.Any(x => x.File != null &&
+                string.Compare(x.File.SourceFileName, System.IO.Path.GetFileName(filePath), true) == 0))
+            {
+                result.Message = string.Format(Texts.ExternalAttachments.ErrorFileMustHaveUniqueFileName, System.IO.Path.GetFileName(filePath));
+                return result;
+            }
+
+            string folder = GetExternalAttachmentsFolderPath(package.GetPathToExtractedFormFolder(packageForm.Id));
+            var file = new PackageFile(filePath, folder, true, true);
+            Status copyStatus = file.CopyNewFile(filePath, folder);
+            result.Success = copyStatus.Success;
+            result.Message = copyStatus.Message;
+            if (copyStatus.Success)
+                Entries.Add(new ExternalAttachmentsEntry { File = file });
+
+            return result;
+        }
+
+        /// <summary>
+        /// The file chosen in the open-file dialog, null when none is chosen; a method of its own, so that the logic
+        /// beside it runs where there is no window.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static string ChooseFile(string filter)
+        {
+            using (var dialog = new System.Windows.Forms.OpenFileDialog { Multiselect = false, Filter = filter })
+                return dialog.ShowDialog() == System.Windows.Forms.DialogResult.OK ? dialog.FileName : null;
+        }
+
+        /// <summary>
+        /// Removes the entry of the file with the given id; the file itself leaves the package when it is saved.
+        /// </summary>
+        public Status RemoveEntry(IGeneralFormsContainerElement packageForm, Guid fileId)
+        {
+            var entry = Entries?.FirstOrDefault(x => x.File != null && x.File.Guid == fileId);
+            if (entry == null)
+                return new Status(false, Texts.ExternalAttachments.MissingEntryToRemove);
+
+            Entries.Remove(entry);
+            return new Status(true, Texts.ExternalAttachments.FileHasBeenRemoved);
+        }
+
+        /// <summary>
+        /// Opens the entry's file in the program the system associates with it.
+        /// </summary>
+        public void ShowExternalAttachmentFile(IGeneralFormsContainer package, IGeneralFormsContainerElement packageForm, Guid fileId)
+        {
+            var entry = Entries?.FirstOrDefault(x => x.File != null && x.File.Guid == fileId);
+            if (entry != null)
+                Process.Start(entry.File.GeneratePathToTheFile(GetExternalAttachmentsFolderPath(package.GetPathToExtractedFormFolder(packageForm.Id))));
         }
 
         private void Attach<T>(ObservableCollection<T> items) where T : INotifyPropertyChanged
