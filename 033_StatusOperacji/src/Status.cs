@@ -3,6 +3,7 @@ namespace StatusOperacji
     /// <summary>
     /// The outcome of an operation: whether it succeeded, a message for the user and the details behind it.
     /// </summary>
+    [System.Serializable]
     public class Status
     {
         public bool Success { get; set; }
