@@ -271,7 +271,7 @@ namespace BraneTor.FinancialStatements.Import
                 // a new period when all balance-sheet columns are imported.
                 if (parametryPrzenoszenia.CelPrzenoszenia == CelPrzenoszeniaDanych.Korekta ||
                     (parametryPrzenoszenia.CelPrzenoszenia == CelPrzenoszeniaDanych.NowyOkres &&
-                     parametryPrzenoszenia.BilansImportOpcja == BilansImportOpcja.WszystkieKolumny))
+                     parametryPrzenoszenia.BilansImportOpcja == BilansImportOpcja.IMPORT_WSZYSTKO))
                 {
                     string sourcePath = AdditionalInformationEntry.GetPathToTheFilesFolder(sourcePackage.GetPathToExtractedFormFolder(formaPakietu));
 

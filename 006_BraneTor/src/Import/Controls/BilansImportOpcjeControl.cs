@@ -20,14 +20,14 @@ namespace BraneTor.Import.Controls
 
     private void ButtonProdukcyjne_Click(object sender, RoutedEventArgs e)
     {
-      Odpowiedz = BilansImportOpcja.Produkcyjne;
+      Odpowiedz = BilansImportOpcja.IMPORT_WSZYSTKO;
 
       WyslijSygnal(e);
     }
 
     private void ButtonProdukcyjneZajecia_Click(object sender, RoutedEventArgs e)
     {
-      Odpowiedz = BilansImportOpcja.ProdukcyjneZajecia;
+      Odpowiedz = BilansImportOpcja.IMPORT_DANE_POROWNAWCZE;
       e.Handled = true;
 
       WyslijSygnal(e);

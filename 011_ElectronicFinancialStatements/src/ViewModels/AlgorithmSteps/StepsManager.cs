@@ -1,7 +1,6 @@
-using BraneTor.Style;
-using BraneTorSharedResources.Properties;
 using MiroTra;
 using MiroTra.AlgorithmSteps;
+using ElectronicFinancialStatements.Enums;
 using ElectronicFinancialStatements.ViewModels.AlgorithmSteps.Enums;
 using System.Collections.Generic;
 using System.Linq;
@@ -24,7 +23,7 @@ namespace ElectronicFinancialStatements.ViewModels.AlgorithmSteps
             set
             {
                 algorithmSteps = value;
-                NotifyPropertyChanged(this, BraneTorText.PROPERTY_STEPS);
+                NotifyPropertyChanged(this, nameof(AlgorithmSteps));
             }
         }
         public Step CurrentStep
@@ -33,7 +32,7 @@ namespace ElectronicFinancialStatements.ViewModels.AlgorithmSteps
             set
             {
                 currentStep = value;
-                NotifyPropertyChanged(this, BraneTorText.PROPERTY_CURRENT_STEP);
+                NotifyPropertyChanged(this, nameof(CurrentStep));
             }
         }
         public bool ThereIsMoreThanOneStep
@@ -49,6 +48,45 @@ namespace ElectronicFinancialStatements.ViewModels.AlgorithmSteps
         public StepsManager() : base()
         {
             AlgorithmSteps = new List<Step>();
+        }
+
+        /// <summary>
+        /// The steps of the recipient's filing: KRS takes the signed statement through its own
+        /// portal, KAS goes through the package, the sending and the UPO, a tax office or a budget
+        /// establishment's supervising body gets a PDF. With openUpoStep the wizard opens on the UPO
+        /// step (KAS), otherwise on the first step.
+        /// </summary>
+        public StepsManager(FinancialStatementKind statementKind, bool openUpoStep) : this()
+        {
+            switch (statementKind)
+            {
+                case FinancialStatementKind.KRS:
+                    AlgorithmSteps = new List<Step>
+                    {
+                        new Step(1, "Utworzenie i podpisanie pliku XML sprawozdania", StepKind.CREATING_AND_SIGNING_XML, null),
+                        new Step(2, "Wysłanie sprawozdania do KRS", StepKind.SENDING_KRS, null)
+                    };
+                    break;
+                case FinancialStatementKind.KAS:
+                    AlgorithmSteps = new List<Step>
+                    {
+                        new Step(1, "Utworzenie i podpisanie pliku XML sprawozdania", StepKind.CREATING_AND_SIGNING_XML, null),
+                        new Step(2, "Dodatkowe pliki i informacje", StepKind.ADDING_FILES, null),
+                        new Step(3, "Utworzenie i podpisanie paczki dla KAS", StepKind.GENERATING_KAS_PACKAGE, null),
+                        new Step(4, "Wysłanie paczki do KAS", StepKind.SENDING_KAS_PACKAGE, null),
+                        new Step(5, "Pobranie UPO", StepKind.GETTING_DISPLAYING_XML_UPO, null)
+                    };
+                    break;
+                case FinancialStatementKind.US:
+                    AlgorithmSteps = new List<Step> { new Step(1, "Utworzenie pliku PDF dla urzędu skarbowego", StepKind.CREATING_PDF_FOR_US, null) };
+                    break;
+                case FinancialStatementKind.SAMORZ_ZAKL_BUDZETOWY:
+                    AlgorithmSteps = new List<Step> { new Step(1, "Utworzenie pliku PDF dla jednostki nadrzędnej", StepKind.CREATING_PDF_FOR_US_SAMORZ_ZAKL_BUDZETOWY, null) };
+                    break;
+            }
+
+            CurrentStep = (openUpoStep ? AlgorithmSteps.FirstOrDefault(step => step.StepKind == StepKind.GETTING_DISPLAYING_XML_UPO) : null)
+                ?? AlgorithmSteps.FirstOrDefault();
         }
 
         #region PUBLIC METHODS
