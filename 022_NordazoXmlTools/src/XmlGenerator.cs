@@ -28,5 +28,25 @@ namespace Nordazo.XmlTools
                 return Encoding.UTF8.GetString(stream.ToArray());
             }
         }
+
+        /// <summary>
+        /// Whether the text is a well-formed XML document.
+        /// </summary>
+        public static bool CheckIfStringIsXml(string text)
+        {
+            if (string.IsNullOrWhiteSpace(text))
+            {
+                return false;
+            }
+            try
+            {
+                new XmlDocument().LoadXml(text);
+                return true;
+            }
+            catch (XmlException)
+            {
+                return false;
+            }
+        }
     }
 }

@@ -1352,5 +1352,19 @@ namespace ElectronicFinancialStatements.Texts {
                 return hKwGNNI01c83D3EPD0.cruc6RSiHZWlE0U4l1.LhHLgvbfox(47488);
             }
         }
+
+        // Members the callers use that the hidden resource held under ids no file names: each gives a
+        // placeholder made from its name (the XML prefix of the KAS requests, the element names of the
+        // metric template, the import dialog's filter description, the message before the reference
+        // number is recorded).
+        public static string KasApiRequestEncoding => "#" + nameof(KasApiRequestEncoding);
+
+        public static string FileMetricTemplateRootElement => "#" + nameof(FileMetricTemplateRootElement);
+
+        public static string FileMetricTemplateActualStructureElement => "#" + nameof(FileMetricTemplateActualStructureElement);
+
+        public static string MainFileExtensionFilterDescription => "#" + nameof(MainFileExtensionFilterDescription);
+
+        public static string AddingReferenceNumberToPackageBeforeSend => "#" + nameof(AddingReferenceNumberToPackageBeforeSend);
     }
 }

@@ -16,4 +16,9 @@ public static class TaskEx
     {
         return Task.Run(function);
     }
+
+    public static Task<TResult> Run<TResult>(Func<Task<TResult>> function)
+    {
+        return Task.Run(function);
+    }
 }

@@ -63,5 +63,14 @@ namespace ElectronicFinancialStatements.KasApi.ApiStatusCodes
         {
             return _statusCodes.FirstOrDefault(x => x.Code == code);
         }
+
+        /// <summary>
+        /// Whether the status comes with a document: the UPO, issued once processing ended with an
+        /// official receipt (the 2xx codes).
+        /// </summary>
+        public static bool IsDocument(StatusCode statusCode)
+        {
+            return statusCode != null && statusCode.Code >= 200 && statusCode.Code < 300;
+        }
     }
 }

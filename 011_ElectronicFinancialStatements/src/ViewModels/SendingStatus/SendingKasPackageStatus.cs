@@ -91,6 +91,11 @@ namespace ElectronicFinancialStatements.ViewModels.SendingStatus
             Message = message;
             ErrorDetails = errorDetails;
         }
+
+        public SendingKasPackageStatus(StatusOperacji.Status status)
+            : this(status.Success, status.Message, status.Details)
+        {
+        }
         #endregion
 
         #region PrivatePropertyChangedMethod
