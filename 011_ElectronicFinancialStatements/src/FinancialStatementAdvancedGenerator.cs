@@ -190,7 +190,7 @@ namespace ElectronicFinancialStatements
                 signaturesAdditionalInformation,
                 financialStatementApprovalDate,
                 subjectEmailAddress,
-                typeof(Program),
+                typeof(DostawcaDrukowDruki.Entities.DrukiFormsProviderCreator),
                 fileMetricInfo.GetPathToAssembly(currentOpenForm.FormFilesDirectory),
                 Package.PathToPackageFile, 
                 Package.PathToExtractedPackage, 

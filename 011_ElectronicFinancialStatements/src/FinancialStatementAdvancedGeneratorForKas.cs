@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Nordazo.StatusOperacji;
+using StatusOperacji;
 using DrukProject.Entities.Package;
 using DostawcaDrukowDruki.Entities;
 using DostawcaDrukowProject.Entities;
@@ -14,7 +14,7 @@ namespace ElectronicFinancialStatements
     /// </summary>
     public class FinancialStatementAdvancedGeneratorForKas : FinancialStatementAdvancedGenerator
     {
-        public FinancialStatementAdvancedGeneratorForKas(Package package, DostawcaDrukowDruki formsProvider, IFormsPdfExporter packagePdfExporter, XmlSignaturesManager xmlSignaturesManager) 
+        public FinancialStatementAdvancedGeneratorForKas(Package package, DostawcaDrukowDruki.Entities.DostawcaDrukowDruki formsProvider, IFormsPdfExporter packagePdfExporter, XmlSignaturesManager xmlSignaturesManager) 
             : base(package, formsProvider, packagePdfExporter, xmlSignaturesManager)
         {
         }

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using Nordazo.StatusOperacji;
+using StatusOperacji;
 using DrukProject.Entities.Package;
 using DostawcaDrukowDruki.Entities;
 using ElectronicFinancialStatements.ExportPdf;
@@ -18,7 +18,7 @@ namespace ElectronicFinancialStatements
         private readonly string XmlDsigFilter2ReferenceAlgorithm;
         private readonly KrsSignaturesConfigurationChecker KrsSignaturesConfigurationChecker;
         
-        public FinancialStatementAdvancedGeneratorForKrs(Package package, DostawcaDrukowDruki formsProvider, IFormsPdfExporter packagePdfExporter, XmlSignaturesManager xmlSignaturesManager, 
+        public FinancialStatementAdvancedGeneratorForKrs(Package package, DostawcaDrukowDruki.Entities.DostawcaDrukowDruki formsProvider, IFormsPdfExporter packagePdfExporter, XmlSignaturesManager xmlSignaturesManager, 
             KrsSignaturesConfigurationChecker krsSignaturesConfigurationChecker)
             : base(package, formsProvider, packagePdfExporter, xmlSignaturesManager)
         {

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using DostawcaDrukowDruki.Entities;
 using DrukProject.Entities.Package;
 using ElectronicFinancialStatements.ExportPdf;
-using Nordazo.StatusOperacji;
+using StatusOperacji;
 using Nordazo.XmlTools.Signatures;
 
 namespace ElectronicFinancialStatements
@@ -13,7 +13,7 @@ namespace ElectronicFinancialStatements
     /// </summary>
     public class FinancialStatementAdvancedGeneratorForUs : FinancialStatementAdvancedGenerator
     {
-        public FinancialStatementAdvancedGeneratorForUs(Package package, DostawcaDrukowDruki formsProvider, IFormsPdfExporter packagePdfExporter, XmlSignaturesManager xmlSignaturesManager) 
+        public FinancialStatementAdvancedGeneratorForUs(Package package, DostawcaDrukowDruki.Entities.DostawcaDrukowDruki formsProvider, IFormsPdfExporter packagePdfExporter, XmlSignaturesManager xmlSignaturesManager) 
             : base(package, formsProvider, packagePdfExporter, xmlSignaturesManager)
         { 
         }

@@ -4,13 +4,10 @@ using System.Windows;
 using DostawcaDrukowProject.Entities;
 using Druk = DrukProject.Druk;
 using DrukProject.Deklaracje;
-using DrukProject.Deklaracje.Helpers;
-using DrukProject.DeklaracjeXml.Walidator;
 using DrukProject.ElectronicFinancialStatements;
 using DrukProject.ElectronicFinancialStatements.Enums;
 using DrukProject.ElectronicFinancialStatements.ExternalAdditionalFilesToAttach;
 using DrukProject.ElectronicFinancialStatements.Formulas;
-using DrukProject.ElectronicFinancialStatements.Helpers;
 using DrukProject.ElectronicFinancialStatements.KasApi;
 using DrukProject.Entities;
 using DrukProject.Entities.Package;
@@ -72,10 +69,10 @@ namespace ElectronicFinancialStatements
 
             TypeOfCalculationsUnit calculationsUnit = form != null
                 ? form.GetFinancialStatementCalculationUnit()
-                : TypeOfCalculationsUnit.None;
+                : TypeOfCalculationsUnit.NONE;
 
             Formula formula = null;
-            if (calculationsUnit != TypeOfCalculationsUnit.None)
+            if (calculationsUnit != TypeOfCalculationsUnit.NONE)
             {
                 // A unit of None never asks for a formula, so it falls through to the
                 // missing-formula failure below.
@@ -131,10 +128,10 @@ namespace ElectronicFinancialStatements
 
             TypeOfCalculationsUnit calculationsUnit = form != null
                 ? form.GetFinancialStatementCalculationUnit()
-                : TypeOfCalculationsUnit.None;
+                : TypeOfCalculationsUnit.NONE;
 
             Formula formula = null;
-            if (calculationsUnit != TypeOfCalculationsUnit.None)
+            if (calculationsUnit != TypeOfCalculationsUnit.NONE)
             {
                 formula = form?.Druk
                     ?.ElectronicFinancialStatements
@@ -184,7 +181,7 @@ namespace ElectronicFinancialStatements
 
             Status status;
             xmlContentInfo = form.GetXmlForFinancialStatement(
-                typeof(FinancialStatementXmlDataContract),
+                typeof(DrukiFormsProviderCreator),
                 calculationsUnit,
                 pathToAssembly,
                 Package.PathToPackageFile,

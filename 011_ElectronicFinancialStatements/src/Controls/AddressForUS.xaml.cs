@@ -13,7 +13,7 @@ using Nordazo.InternetConnection;
 using UsApiManager.Enums;
 using System.Windows.Input;
 using ElectronicFinancialStatements.KasApi.Configuration;
-using Nordazo.StatusOperacji;
+using StatusOperacji;
 using ExceptionExtensionProject;
 
 namespace ElectronicFinancialStatements.Controls

@@ -66,7 +66,7 @@ namespace ElectronicFinancialStatements.ViewModels
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static FileInfo GetStatementFileInfo(FinancialStatementFile statementFile)
+        internal static PackageFile GetStatementFileInfo(FinancialStatementFile statementFile)
         {
             return statementFile.File;
         }
@@ -152,7 +152,7 @@ namespace ElectronicFinancialStatements.ViewModels
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static FileInfo GetAdditionalDocumentFile(Document document)
+        internal static PackageFile GetAdditionalDocumentFile(Document document)
         {
             return document.File;
         }
@@ -351,11 +351,10 @@ namespace ElectronicFinancialStatements.ViewModels
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static Status GetErrorInfoOf(Exception exception)
+        internal static string GetErrorInfoOf(Exception exception)
         {
-            // The error information is built from the exception through an extension method, which
-            // turns the exception into a Status for the same reporting path used by the file and
-            // generator calls.
+            // The error information is built from the exception through an extension method, as
+            // text for the details of the same reporting path used by the file and generator calls.
             return exception.ErrorInfo();
         }
 
@@ -416,7 +415,7 @@ namespace ElectronicFinancialStatements.ViewModels
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static string GetInitRequestXsdFilePath(KasApi.Configuration.Configuration configuration, string directory)
         {
-            return configuration.GetPathToTheInitRequestXsdFile(directory);
+            return configuration.GetPathToInitRequestXsdSchemas(directory);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -5,20 +5,14 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
-using BraneTor.SharedResources.UsApiKlient;
 using DrukProject.ElectronicFinancialStatements;
 using DrukProject.ElectronicFinancialStatements.FilesInfo;
-using DrukProject.ElectronicFinancialStatements.FilesProduction;
-using DrukProject.ElectronicFinancialStatements.UnauthorizedPersons;
 using DrukProject.Helpers;
 using ElectronicFinancialStatements.KasApi;
 using ElectronicFinancialStatements.KasApi.ApiFiles.FinishResponse;
 using ElectronicFinancialStatements.KasApi.ApiFiles.InitResponse;
 using ElectronicFinancialStatements.ViewModels.SendingStatus;
-using ElectronicFinancialStatements.Windows;
-using Nordazo.StatusOperacji;
-using Microsoft.Threading.Tasks;
-using PropertyChanged;
+using StatusOperacji;
 using WPFMessages;
 using WPFMessages.Enums;
 
@@ -37,7 +31,7 @@ namespace ElectronicFinancialStatements.ViewModels
         /// </summary>
         private async Task SendKasPackageAsync()
         {
-            var status = this.EqKYPDHYq5();
+            var status = this.ValidateBeforeSendingToKas();
             if (!status.Success)
             {
                 Error.Show(status.Message, status.Details, ParentWindow);
@@ -46,25 +40,25 @@ namespace ElectronicFinancialStatements.ViewModels
 
             if (this.ThereAreChangesToSave)
             {
-                if (Question.Show(Texts.KasApiQuestionSaveChangesAndSend, ParentWindow).ResponseEnum != ResponseEnum.TAK)
+                if (Question.Show(Texts.KasApiQuestionSaveChangesAndSend, ParentWindow).ResponseEnum != ResponseEnum.Yes)
                     return;
 
-                if (!this.JujNhl5fA1())
+                if (!this.SavePackage())
                 {
                     this.SendingKasPackageMessages.Add(new SendingKasPackageStatus(false, Texts.SendingPackageSavingErrorBeforeSend));
                     return;
                 }
             }
-            else if (Question.Show(Texts.KasApiQuestionSend, ParentWindow).ResponseEnum != ResponseEnum.TAK)
+            else if (Question.Show(Texts.KasApiQuestionSend, ParentWindow).ResponseEnum != ResponseEnum.Yes)
                 return;
 
             try
             {
                 // A new token source is created for every send, so a cancellation requested during
                 // an earlier send cannot affect this one.
-                this.CTahtHBAo8 = new System.Threading.CancellationTokenSource();
+                this._cancellationTokenSource = new System.Threading.CancellationTokenSource();
                 this.SendingKasPackageIsInProgress = true;
-                await SendKasPackageFilesAsync(this.CTahtHBAo8.Token);
+                await SendKasPackageFilesAsync(this._cancellationTokenSource.Token);
             }
             finally
             {
@@ -74,8 +68,8 @@ namespace ElectronicFinancialStatements.ViewModels
                 CommandManager.InvalidateRequerySuggested();
                 // Cancelling the token after the send ends stops any upload still holding the
                 // token; only PutFileAsync receives it.
-                if (this.CTahtHBAo8 != null)
-                    this.CTahtHBAo8.Cancel();
+                if (this._cancellationTokenSource != null)
+                    this._cancellationTokenSource.Cancel();
             }
         }
 
@@ -89,9 +83,9 @@ namespace ElectronicFinancialStatements.ViewModels
             SendingKasPackageMessages.Clear();
             SendingKasPackageMessages.Add(new SendingKasPackageStatus(true, Texts.KasApiSendingStarted));
 
-            var pathToTheSfinFile = QNYhfeS2Yh.GetPathToTheFinancialStatementFile(DrukProject.ElectronicFinancialStatements.FilesInfo.Enums.FileKind.FinancialStatementKasXml);
-            var initStatusInfo = await G8rhQtIl3P.SendInitAsync(System.IO.File.ReadAllText(pathToTheSfinFile));
-            SendingKasPackageMessages.Add(new SendingKasPackageStatus(initStatusInfo));
+            var pathToTheSfinFile = _filesManager.GetPathToTheFinancialStatementFile(DrukProject.ElectronicFinancialStatements.FilesInfo.Enums.FileKind.INIT_REQUEST_XML_FILE);
+            var initStatusInfo = await _kasApiClient.SendInitAsync(System.IO.File.ReadAllText(pathToTheSfinFile));
+            SendingKasPackageMessages.Add(new SendingKasPackageStatus(initStatusInfo.Status, initStatusInfo.Message, initStatusInfo.ApiResponseAsJson()));
             if (!initStatusInfo.Status)
                 return;
 
@@ -100,26 +94,26 @@ namespace ElectronicFinancialStatements.ViewModels
             var sessionToken = initStatusInfo.ApiResponse.GetHederEntryValue(Response.EntryKey.SessionToken);
             var documentReferenceNumber = initStatusInfo.ApiResponse.GetHederEntryValue(Response.EntryKey.DocumentReferenceNumber);
 
-            var pathToThePdfFile = QNYhfeS2Yh.GetPathToTheFinancialStatementFile(DrukProject.ElectronicFinancialStatements.FilesInfo.Enums.FileKind.OfficialFormWithFnancialStatementPdfBeforeSend);
-            SendingKasPackageMessages.Add(new SendingKasPackageStatus(true, string.Format(Texts.KasApiPutFileStart, Path.GetFileName(pathToThePdfFile))));
-            var putFileStatus = await G8rhQtIl3P.PutFileAsync(pathToThePdfFile, sessionToken, documentReferenceNumber, token);
+            var pathToThePdfFile = _filesManager.GetPathToTheFinancialStatementFile(DrukProject.ElectronicFinancialStatements.FilesInfo.Enums.FileKind.ENCRYPTED_ZIP_FILE_WITH_STATEMENT_AND_METRIC);
+            SendingKasPackageMessages.Add(new SendingKasPackageStatus(true, Texts.KasApiPutFileStart(Path.GetFileName(pathToThePdfFile))));
+            var putFileStatus = await _kasApiClient.PutFileAsync(pathToThePdfFile, sessionToken, documentReferenceNumber, token);
             #region PROGRESS
-            SendingKasPackageMessages.Add(new SendingKasPackageStatus(putFileStatus));
+            SendingKasPackageMessages.Add(new SendingKasPackageStatus(putFileStatus.Status, putFileStatus.Message, putFileStatus.ApiResponseAsJson()));
             if (!putFileStatus.Status)
                 return;
             #endregion PROGRESS
 
             // This step runs synchronously between the upload and the finish call, and it must
             // succeed before the finish file is read.
-            var referenceNumberStatus = HV8N1sSSRN(sessionToken);
+            var referenceNumberStatus = GenerateFinishRequest(sessionToken);
             SendingKasPackageMessages.Add(new SendingKasPackageStatus(referenceNumberStatus));
             if (!referenceNumberStatus.Success)
                 return;
 
-            var pathToTheFinishFile = QNYhfeS2Yh.GetPathToTheFinancialStatementFile(DrukProject.ElectronicFinancialStatements.FilesInfo.Enums.FileKind.SfinXmlRZiSAfterSend);
-            var sendFinishStatus = await G8rhQtIl3P.SendFinishAsync(System.IO.File.ReadAllText(pathToTheFinishFile));
+            var pathToTheFinishFile = _filesManager.GetPathToTheFinancialStatementFile(DrukProject.ElectronicFinancialStatements.FilesInfo.Enums.FileKind.FINISH_REQUEST_XML_FILE);
+            var sendFinishStatus = await _kasApiClient.SendFinishAsync(System.IO.File.ReadAllText(pathToTheFinishFile));
             #region PROGRESS
-            SendingKasPackageMessages.Add(new SendingKasPackageStatus(sendFinishStatus));
+            SendingKasPackageMessages.Add(new SendingKasPackageStatus(sendFinishStatus.Status, sendFinishStatus.Message, sendFinishStatus.ApiResponseAsJson()));
             if (!sendFinishStatus.Status)
                 return;
             #endregion PROGRESS
@@ -128,29 +122,29 @@ namespace ElectronicFinancialStatements.ViewModels
 
             // The finish response's status code is checked together with the session data before
             // the reference number is added; a mismatch stops before saving.
-            if (!iBdhKOBE27.Equals(sessionToken, documentReferenceNumber, sendFinishStatus.ApiResponse.StatusCode))
+            if (!_kasApiSendingInfoManager.SetSendingInfo(sessionToken, documentReferenceNumber, sendFinishStatus.ApiResponse.Timestamp))
             {
                 SendingKasPackageMessages.Add(new SendingKasPackageStatus(false, Texts.AddingReferenceNumberToPackageErrorAfterSend, string.Empty));
                 return;
             }
 
-            var addingReferenceNumberStatus = mVuYQKTrxB(sessionToken);
+            var addingReferenceNumberStatus = AddPackageReferenceNumber(sessionToken);
             // A failure here is reported but does not stop the method; saving and recording the
             // sending details still follow.
             if (!addingReferenceNumberStatus.Success)
                 SendingKasPackageMessages.Add(new SendingKasPackageStatus(false, Texts.AddingReferenceNumberToPackageErrorAfterSend, addingReferenceNumberStatus.Message));
 
             // The save error text reuses the message from before sending.
-            if (!JujNhl5fA1())
+            if (!SavePackage())
             {
                 SendingKasPackageMessages.Add(new SendingKasPackageStatus(false, Texts.SendingPackageSavingErrorBeforeSend));
                 return;
             }
 
-            aOqYZT8S3f(null, sendFinishStatus.ApiResponse.Content, sessionToken);
-            this.SendingFinancialStatementInfo = iBdhKOBE27.GetSendingInfo();
+            DocumentUpdateDatabase(null, sendFinishStatus.Message, sessionToken);
+            this.SendingFinancialStatementInfo = _kasApiSendingInfoManager.GetSendingInfo();
 
-            SendingKasPackageMessages.Add(new SendingKasPackageStatus(true, Texts.KasApiSendingFnishedWithoutControlStatements));
+            SendingKasPackageMessages.Add(new SendingKasPackageStatus(true, Texts.KasApiFinancialStatementHasBeenSend));
         }
 
         #endregion PRIVATE - METHODS

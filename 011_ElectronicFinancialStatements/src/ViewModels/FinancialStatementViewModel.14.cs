@@ -16,6 +16,11 @@ namespace ElectronicFinancialStatements.ViewModels
     public partial class FinancialStatementViewModel : INotifyPropertyChanged
     {
         /// <summary>
+        /// Milliseconds between two status checks of a sent package.
+        /// </summary>
+        private const int StatusCheckDelay = 1000;
+
+        /// <summary>
         /// Polls the status of the sent package until a final answer, a failure, cancellation or
         /// the attempt limit, then decodes, validates and saves the receipt XML and its printout
         /// and reports acceptance. Each step that fails adds a message and returns, so later steps
@@ -25,12 +30,12 @@ namespace ElectronicFinancialStatements.ViewModels
         {
             SendingKasPackageMessages.Clear();
 
-            SendingFinancialStatementInfo = sendingInfoProvider.GetSendingInfo();
+            SendingFinancialStatementInfo = _kasApiSendingInfoManager.GetSendingInfo();
 
             if (SendingFinancialStatementInfo == null
                 || string.IsNullOrWhiteSpace(SendingFinancialStatementInfo.ReferenceNumber))
             {
-                SendingKasPackageMessages.Add(new SendingKasPackageStatus(false, Texts.ElectronicFinancialStatements.KasApiMissingReferenceNumber));
+                SendingKasPackageMessages.Add(new SendingKasPackageStatus(false, Texts.ElectronicFinancialStatements.KasApiMisingReferenceNumberToGetStatus));
                 return;
             }
 
@@ -42,12 +47,12 @@ namespace ElectronicFinancialStatements.ViewModels
             #region get document status
             do
             {
-                SendingKasPackageMessages.Add(new SendingKasPackageStatus(true, Texts.ElectronicFinancialStatements.KasApiGeneralInfoBeforeEachStatusChecking(attempt, SleepToGetCorrectUpo)));
+                SendingKasPackageMessages.Add(new SendingKasPackageStatus(true, Texts.ElectronicFinancialStatements.KasApiGeneralInfoBeforeEachStatusChecking(attempt, _limit)));
                 await TaskEx.Delay(500);
 
                 // Blocks on .Result inside an async method. The request runs on another thread,
                 // but the caller's thread waits until it finishes.
-                uploadRequestStatusResponse = TaskEx.Run(() => RequestStatus()).Result;
+                uploadRequestStatusResponse = TaskEx.Run(() => GetStatus()).Result;
                 if (uploadRequestStatusResponse?.ApiResponse != null)
                 {
                     statusCode = statusCodeRepo.GetCode(uploadRequestStatusResponse.ApiResponse.Code);
@@ -71,7 +76,7 @@ namespace ElectronicFinancialStatements.ViewModels
 
                 if (!string.IsNullOrWhiteSpace(uploadRequestStatusResponse?.ApiResponse?.Details))
                 {
-                    ShowStatusCodeResult(uploadRequestStatusResponse.ApiResponse.Code, uploadRequestStatusResponse.ApiResponse.Details ?? string.Empty);
+                    DocumentUpdateDatabase(uploadRequestStatusResponse.ApiResponse.Code, uploadRequestStatusResponse.ApiResponse.Details ?? string.Empty);
                 }
 
                 // A recognised code ends polling when it is a failure or a final success. Only a
@@ -92,10 +97,10 @@ namespace ElectronicFinancialStatements.ViewModels
                 attempt += 1;
             }
             // The loop also ends when the code is unrecognised, including when no response arrived
-            // and statusCode was never set. It keeps at most SleepToGetCorrectUpo attempts; with a
+            // and statusCode was never set. It keeps at most _limit attempts; with a
             // limit of 3, attempts 1, 2 and 3 run and the loop stops when attempt reaches 4.
             while (!token.IsCancellationRequested
-                && attempt <= SleepToGetCorrectUpo
+                && attempt <= _limit
                 && statusCode != null
                 && !statusCode.IsFinalSuccess);
             #endregion
@@ -104,7 +109,7 @@ namespace ElectronicFinancialStatements.ViewModels
             // That response goes on to the document check below.
             if (token.IsCancellationRequested
                 || uploadRequestStatusResponse == null
-                || !uploadRequestStatusResponse.IsSuccessful
+                || !uploadRequestStatusResponse.Status
                 || statusCode == null)
             {
                 return;
@@ -116,8 +121,8 @@ namespace ElectronicFinancialStatements.ViewModels
             {
                 if (statusCode.Success)
                 {
-                    SendingKasPackageMessages.Add(new SendingKasPackageStatus(true, Texts.ElectronicFinancialStatements.KasApiDocumentSuccessStatus));
-                    ShowStatusCodeResult(uploadRequestStatusResponse.ApiResponse?.Code, Texts.ElectronicFinancialStatements.KasApiDocumentSuccessStatus ?? "");
+                    SendingKasPackageMessages.Add(new SendingKasPackageStatus(true, Texts.ElectronicFinancialStatements.KasApiDocumentAcceptedStatus));
+                    DocumentUpdateDatabase(uploadRequestStatusResponse.ApiResponse?.Code, Texts.ElectronicFinancialStatements.KasApiDocumentAcceptedStatus ?? "");
                 }
                 return;
             }
@@ -128,7 +133,7 @@ namespace ElectronicFinancialStatements.ViewModels
             if (coded64UpoString == null)
             {
                 SendingKasPackageMessages.Add(new SendingKasPackageStatus(false, Texts.ElectronicFinancialStatements.KasApiCantGetUpo, uploadRequestStatusResponse.ApiResponseAsJson()));
-                ShowStatusCodeResult(uploadRequestStatusResponse.ApiResponse?.Code, string.Concat(Texts.ElectronicFinancialStatements.KasApiCantGetUpo, " ", uploadRequestStatusResponse.ApiResponse?.Details));
+                DocumentUpdateDatabase(uploadRequestStatusResponse.ApiResponse?.Code, string.Concat(Texts.ElectronicFinancialStatements.KasApiCantGetUpo, " ", uploadRequestStatusResponse.ApiResponse?.Details));
                 return;
             }
 
@@ -137,49 +142,49 @@ namespace ElectronicFinancialStatements.ViewModels
             // FromBase64String throws FormatException on malformed input, and nothing here catches
             // it.
             var upoXml = Encoding.UTF8.GetString(Convert.FromBase64String(uploadRequestStatusResponse.ApiResponse.Upo.Value));
-            if (!IsValidUpoXml(upoXml))
+            if (!CheckIfTextIsXml(upoXml))
             {
-                ShowStatusCodeResult(uploadRequestStatusResponse.ApiResponse?.Code, Texts.ElectronicFinancialStatements.KasApiCantReadUpo ?? "");
+                DocumentUpdateDatabase(uploadRequestStatusResponse.ApiResponse?.Code, Texts.ElectronicFinancialStatements.KasApiUpoXmlContentIsInvalid ?? "");
                 SendingKasPackageMessages.Add(new SendingKasPackageStatus(false, Texts.ElectronicFinancialStatements.KasApiUpoXmlContentIsInvalid));
                 return;
             }
 
             // The XML file is saved before the printout, and the printout step runs only after
             // this save succeeds.
-            var upoSaveResult = documentPackage.SaveUpoXmlFile(upoXml);
+            var upoSaveResult = _filesManager.SaveUpoXmlFile(upoXml);
             if (!upoSaveResult.Success)
             {
-                ShowStatusCodeResult(uploadRequestStatusResponse.ApiResponse?.Code, upoSaveResult.Message ?? "");
+                DocumentUpdateDatabase(uploadRequestStatusResponse.ApiResponse?.Code, upoSaveResult.Message ?? "");
                 SendingKasPackageMessages.Add(new SendingKasPackageStatus(upoSaveResult));
                 return;
             }
 
-            var upoPrintoutResult = await SaveUpoPrintoutAsync();
+            var upoPrintoutResult = await GetOrWaitForUpo();
             if (!upoPrintoutResult.Success)
             {
                 SendingKasPackageMessages.Add(new SendingKasPackageStatus(upoPrintoutResult));
-                ShowStatusCodeResult(uploadRequestStatusResponse.ApiResponse?.Code, upoPrintoutResult.Message ?? "");
+                DocumentUpdateDatabase(uploadRequestStatusResponse.ApiResponse?.Code, upoPrintoutResult.Message ?? "");
                 return;
             }
 
             // The printout result can report success while the file is still absent, so its
             // existence is checked separately.
-            if (!UpoPrintoutExists())
+            if (!CheckIfPackageHasAttachedUpo(_gettingUpo))
             {
-                SendingKasPackageMessages.Add(new SendingKasPackageStatus(false, Texts.ElectronicFinancialStatements.KasApiUpoPrintoutCantBeSaved));
+                SendingKasPackageMessages.Add(new SendingKasPackageStatus(false, Texts.ElectronicFinancialStatements.KasApiErrorWhileSavingPackageChangesAfterGettingUpo));
                 return;
             }
 
-            SendingKasPackageMessages.Add(new SendingKasPackageStatus(true, Texts.ElectronicFinancialStatements.KasApiUpoPrintoutHasBeenSaved));
-            ShowStatusCodeResult(uploadRequestStatusResponse.ApiResponse?.Code, Texts.ElectronicFinancialStatements.KasApiUpoXmlFileHasBeenSaved ?? "");
+            SendingKasPackageMessages.Add(new SendingKasPackageStatus(true, Texts.ElectronicFinancialStatements.KasApiUpoXmlFileHasBeenSaved));
+            DocumentUpdateDatabase(uploadRequestStatusResponse.ApiResponse?.Code, Texts.ElectronicFinancialStatements.KasApiUpoXmlFileHasBeenSaved ?? "");
             // Refreshes the receipt state as soon as the XML and printout are saved, even if
             // reading the confirmation fails next.
-            RefreshUpoState();
+            RefreshUpoFileInfo();
 
             bool documentAccepted;
             // documentAccepted is only meaningful when the read succeeds. On failure this method
             // returns without a message of its own.
-            var upoReadResult = ReadUpoConfirmation(out documentAccepted);
+            var upoReadResult = DocumentUpdateUpoStatus(out documentAccepted);
             if (!upoReadResult.Success)
             {
                 return;
@@ -190,19 +195,19 @@ namespace ElectronicFinancialStatements.ViewModels
             this.ShowUpo = true;
             if (documentAccepted)
             {
-                ShowStatusCodeResult(uploadRequestStatusResponse.ApiResponse?.Code, Texts.ElectronicFinancialStatements.KasApiDocumentAcceptedStatus ?? "");
+                DocumentUpdateDatabase(uploadRequestStatusResponse.ApiResponse?.Code, Texts.ElectronicFinancialStatements.KasApiDocumentAcceptedStatus ?? "");
             }
             else
             {
-                SendingKasPackageMessages.Add(new SendingKasPackageStatus(false, Texts.ElectronicFinancialStatements.KasApiDocumentRejected));
-                ShowStatusCodeResult(uploadRequestStatusResponse.ApiResponse?.Code, Texts.ElectronicFinancialStatements.KasApiDocumentRejectedStatus ?? "");
+                SendingKasPackageMessages.Add(new SendingKasPackageStatus(false, Texts.ElectronicFinancialStatements.KasApiDocumentRejectedAfterGettingUPO));
+                DocumentUpdateDatabase(uploadRequestStatusResponse.ApiResponse?.Code, Texts.ElectronicFinancialStatements.KasApiDocumentRejectedStatus ?? "");
             }
 
             // wyświetlamy UPO
             if (ShowUpo)
             {
-                SendingKasPackageMessages.Add(new SendingKasPackageStatus(true, Texts.ElectronicFinancialStatements.KasApiUpoIsReadyToShow));
-                RefreshUpoState();
+                SendingKasPackageMessages.Add(new SendingKasPackageStatus(true, Texts.ElectronicFinancialStatements.KasApiCloseWindowToShowUpo));
+                RefreshUpoFileInfo();
             }
         }
     }

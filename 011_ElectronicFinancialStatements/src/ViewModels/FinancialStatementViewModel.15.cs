@@ -3,14 +3,6 @@
 using System;
 using System.ComponentModel;
 using System.Threading.Tasks;
-using BraneTor.Commands;
-using BraneTor.Drukarka.Desktop;
-using BraneTor.Prompt;
-using BraneTor.Shared.CommonInterfaces;
-using BraneTor.Shared.Commons;
-using BraneTor.Shared.UsFiles;
-using BraneTor.Shared.ViewModels;
-using MiroTra.Commands;
 using DrukProject;
 using DrukProject.ElectronicFinancialStatements.FilesInfo;
 using DrukProject.ElectronicFinancialStatements.FilesInfo.Enums;
@@ -20,10 +12,8 @@ using ElectronicFinancialStatements.KasApi.ApiFiles.StatusResponse;
 using ElectronicFinancialStatements.KasApi.ApiStatusCodes;
 using ElectronicFinancialStatements.Texts;
 using ExceptionExtensionProject;
-using Nordazo.StatusOperacji;
+using StatusOperacji;
 using Nordazo.XmlTools;
-using Microsoft.Runtime.CompilerServices;
-using UsApiManager.ApiDownloadTools;
 using WzoryDrukowUstawienia;
 
 #endregion
@@ -46,9 +36,9 @@ namespace ElectronicFinancialStatements.ViewModels
 
       try
       {
-        var packagePath = FilesManager.GetPathToTheFinancialStatementFile(FileKind.Package);
+        var packagePath = _filesManager.GetPathToTheFinancialStatementFile(FileKind.UPO_XML_FILE);
 
-        result = await eSyrena.PackageAddUpo(packagePath);
+        result = await _gettingUpo.PackageAddUpo(packagePath);
       }
       catch (Exception ex)
       {
@@ -66,7 +56,7 @@ namespace ElectronicFinancialStatements.ViewModels
     /// </summary>
     private async Task<RequestResponse<StatusResponse>> GetStatus()
     {
-      return await kasApiClient.SendStatusAsync(SendingFinancialStatementInfo.ReferenceNumber);
+      return await _kasApiClient.SendStatusAsync(SendingFinancialStatementInfo.ReferenceNumber);
     }
   }
 }

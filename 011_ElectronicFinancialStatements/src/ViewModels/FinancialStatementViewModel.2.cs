@@ -34,34 +34,34 @@ namespace ElectronicFinancialStatements.ViewModels
         /// </summary>
         [SuppressMessage("ReSharper", "ExcessiveIndentation")]
         public ICommand AddAdditionalDocumentCommand =>
-            new GenericRelayCommand<AdditionalDocumentKind?>(AddAdditionalDocument, CanAddAdditionalDocument);
+            new GenericRelayCommand<AdditionalDocumentKind?>(AddAdditionalDocument, _ => AdditionalDocumentAddingConditionIsOk());
 
         [SuppressMessage("ReSharper", "ExcessiveIndentation")]
         public ICommand ViewAdditionalDocumentCommand =>
-            new GenericRelayCommand<Document>(ViewAdditionalDocument, CanViewAdditionalDocument);
+            new GenericRelayCommand<Document>(EditAdditionalDocument, _ => AdditionalDocumentEditingConditionIsOk());
 
         [SuppressMessage("ReSharper", "ExcessiveIndentation")]
         public ICommand RemoveAdditionalDocumentCommand =>
-            new GenericRelayCommand<Document>(RemoveAdditionalDocument, CanRemoveAdditionalDocument);
+            new GenericRelayCommand<Document>(RemoveAdditionalDocument, _ => AdditionalDocumentRemovingConditionIsOk());
 
         [SuppressMessage("ReSharper", "ExcessiveIndentation")]
         public ICommand AddSigningPersonInfoCommand =>
-            new GenericRelayCommand<object>(AddSigningPersonInfo, CanAddSigningPersonInfo);
+            new GenericRelayCommand<object>(_ => AddSigningPersonAdditionalInfo(), _ => AdditionalInformationAboutSignatureAddingConditionIsOk());
 
         [SuppressMessage("ReSharper", "ExcessiveIndentation")]
         public ICommand EditSigningPersonInfoCommand =>
-            new GenericRelayCommand<SigningPerson>(EditSigningPersonInfo, CanEditSigningPersonInfo);
+            new GenericRelayCommand<SigningPerson>(EditFinancialStatementAdditionalInfoWindow, _ => AdditionalInformationAboutSignatureEditingConditionIsOk());
 
         [SuppressMessage("ReSharper", "ExcessiveIndentation")]
         public ICommand RemoveSigningPersonInfoCommand =>
-            new GenericRelayCommand<SigningPerson>(RemoveSigningPersonInfo, CanRemoveSigningPersonInfo);
+            new GenericRelayCommand<SigningPerson>(RemoveFinancialStatementAdditionalInfoWindow, _ => CanEditSignaturesAdditionalInfo());
 
         [SuppressMessage("ReSharper", "ExcessiveIndentation")]
-        public ICommand ViewWindowClosedCommand => new RelayCommand(ViewWindowClosed, null);
+        public ICommand ViewWindowClosedCommand => new RelayCommand(_ => DocumentBackgroundTaskTokenCancel(), null);
 
         [SuppressMessage("ReSharper", "ExcessiveIndentation")]
         public ICommand ViewWindowClosingCommand
-            => new RelayCommand(ViewWindowClosing, CanViewWindowClosing);
+            => new RelayCommand(e => ((CancelEventArgs)e).Cancel = !CanCloseWindow(), null);
 
         /// <summary>
         /// The async command is created through the factory and cast; the cast fails if the factory
@@ -73,37 +73,37 @@ namespace ElectronicFinancialStatements.ViewModels
 
         [SuppressMessage("ReSharper", "ExcessiveIndentation")]
         public ICommand CheckStatusAndGetUpoCommand
-            => (AsyncCommand<object>)AsyncCommandCreator.Create(CheckStatusAndGetUpoAsync, CanCheckStatusAndGetUpo);
+            => (AsyncCommand<object>)AsyncCommandCreator.Create(CheckStatusAndGetUpoAsync, CanGetUpo);
 
         [SuppressMessage("ReSharper", "ExcessiveIndentation")]
         public ICommand RemoveFinancialStatementSignatureCommand =>
-            new GenericRelayCommand<XmlSignatureProperties>(RemoveFinancialStatementSignature, CanRemoveFinancialStatementSignature);
+            new GenericRelayCommand<XmlSignatureProperties>(RemoveSignatureFromFinancialStatementMethod, _ => ShouldRemoveSignatureFromFinancialStatementCommandBeEnabled());
 
         [SuppressMessage("ReSharper", "ExcessiveIndentation")]
         public ICommand RemoveInitRequestSignatureCommand =>
-            new GenericRelayCommand<XmlSignatureProperties>(RemoveInitRequestSignature, CanRemoveInitRequestSignature);
+            new GenericRelayCommand<XmlSignatureProperties>(RemoveSignatureFromInitRequestMethod, _ => ShouldRemoveSignatureFromInitRequestCommandBeEnabled());
 
         [SuppressMessage("ReSharper", "ExcessiveIndentation")]
         public ICommand ClearFinancialStatementApprovalDateCommand
-            => new RelayCommand(ClearFinancialStatementApprovalDate, CanClearFinancialStatementApprovalDate);
+            => new RelayCommand(_ => DeleteFinancialStatementApprovalDate(), _ => ShouldDeleteFinancialStatementApprovalDateCommandBeEnabled());
 
         [SuppressMessage("ReSharper", "ExcessiveIndentation")]
         public Window ParentWindow
         {
-            get { return anLhmHlAxU; }
-            set { anLhmHlAxU = value; }
+            get { return _window; }
+            set { _window = value; }
         }
 
         public ObservableCollection<Document> AdditionalDocuments
         {
-            get { return ar7heAtw2R; }
-            set { ar7heAtw2R = value; }
+            get { return _additionalDocuments; }
+            set { _additionalDocuments = value; }
         }
 
         public ObservableCollection<SigningPerson> FinancialStatementSignaturesAdditionalInfo
         {
-            get { return L3hhsVGv8g; }
-            set { L3hhsVGv8g = value; }
+            get { return _signingPersons; }
+            set { _signingPersons = value; }
         }
 
         /// <summary>
@@ -112,12 +112,12 @@ namespace ElectronicFinancialStatements.ViewModels
         /// </summary>
         public DateTime? FinancialStatementApprovalDate
         {
-            get { return QNYhfeS2Yh?.FinancialStatementApprovalDate; }
+            get { return _filesManager?.FinancialStatementApprovalDate; }
             set
             {
-                if (QNYhfeS2Yh != null && QNYhfeS2Yh.FinancialStatementApprovalDate != value)
+                if (_filesManager != null && _filesManager.FinancialStatementApprovalDate != value)
                 {
-                    QNYhfeS2Yh.FinancialStatementApprovalDate = value;
+                    _filesManager.FinancialStatementApprovalDate = value;
                     OnPropertyChanged("FinancialStatementApprovalDate");
                 }
             }
@@ -129,14 +129,14 @@ namespace ElectronicFinancialStatements.ViewModels
         /// </summary>
         public string SubjectEmailAddress
         {
-            get { return QNYhfeS2Yh?.SubjectEmailAddress; }
+            get { return _filesManager?.SubjectEmailAddress; }
             set
             {
-                if (QNYhfeS2Yh != null)
+                if (_filesManager != null)
                 {
-                    if (QNYhfeS2Yh.SubjectEmailAddress != value)
+                    if (_filesManager.SubjectEmailAddress != value)
                     {
-                        QNYhfeS2Yh.SubjectEmailAddress = value;
+                        _filesManager.SubjectEmailAddress = value;
                         OnPropertyChanged("SubjectEmailAddress");
                     }
                 }
@@ -145,47 +145,47 @@ namespace ElectronicFinancialStatements.ViewModels
 
         public IEnumerable<AdditionalDocumentKind> AdditionalDocumentsKindToChoose
         {
-            get { return DuPh4vEbnB; }
-            private set { DuPh4vEbnB = value; }
+            get { return _additionalDocumentKinds; }
+            private set { _additionalDocumentKinds = value; }
         }
 
         [SuppressMessage("ReSharper", "ExcessiveIndentation")]
         public StepsManager StepsManager
         {
-            get { return sEXhVPEJDj; }
-            set { sEXhVPEJDj = value; }
+            get { return _stepsManager; }
+            set { _stepsManager = value; }
         }
 
         [SuppressMessage("ReSharper", "ExcessiveIndentation")]
         public Configuration KasApiConfiguration
         {
-            get { return pCdhZElJbU; }
-            private set { pCdhZElJbU = value; }
+            get { return _configuration; }
+            private set { _configuration = value; }
         }
 
         public SendingInfo SendingFinancialStatementInfo
         {
-            get { return alKh6slEaR; }
+            get { return _sendingInfo; }
             protected set
             {
                 // The previous SendingInfo is unhooked first; otherwise a replaced instance would
                 // keep raising change notifications into this view model.
-                if (alKh6slEaR != null)
+                if (_sendingInfo != null)
                 {
-                    alKh6slEaR.PropertyChanged -= SendingFinancialStatementInfo_PropertyChanged;
+                    _sendingInfo.PropertyChanged -= HandleSourcePropertyChanged;
                 }
 
-                alKh6slEaR = value;
+                _sendingInfo = value;
 
                 // KasApiReferenceNumberExists is derived from this object, so both notifications
                 // are raised whenever the instance is swapped.
                 OnPropertyChanged(nameof(SendingFinancialStatementInfo));
                 OnPropertyChanged(nameof(KasApiReferenceNumberExists));
 
-                if (alKh6slEaR != null)
+                if (_sendingInfo != null)
                 {
-                    alKh6slEaR.PropertyChanged -= SendingFinancialStatementInfo_PropertyChanged;
-                    alKh6slEaR.PropertyChanged += SendingFinancialStatementInfo_PropertyChanged;
+                    _sendingInfo.PropertyChanged -= HandleSourcePropertyChanged;
+                    _sendingInfo.PropertyChanged += HandleSourcePropertyChanged;
                 }
             }
         }
@@ -199,8 +199,8 @@ namespace ElectronicFinancialStatements.ViewModels
 
         public bool ShowUpo
         {
-            get { return flHhkXo2VM; }
-            private set { flHhkXo2VM = value; }
+            get { return _stateFlag; }
+            private set { _stateFlag = value; }
         }
 
         /// <summary>
@@ -217,7 +217,7 @@ namespace ElectronicFinancialStatements.ViewModels
             AdditionalDocuments = new ObservableCollection<Document>();
             // A new cancellation source per instance lets pending asynchronous work of this screen
             // be cancelled independently.
-            CTahtHBAo8 = new CancellationTokenSource();
+            _cancellationTokenSource = new CancellationTokenSource();
         }
 
         ///<summary>
@@ -236,30 +236,30 @@ namespace ElectronicFinancialStatements.ViewModels
             IFinancialStatementFileSizeValidator initRequestFileSizeValidator,
             IAdditionalDocumentsManager additionalDocumentsManager, XmlSignaturesManager xmlSignaturesManager) : this()
         {
-            Noiu1BWia0 = xmlSignaturesManager;
-            keihiWggAd = numberOfTriesToGetUpo;
-            gFUh9DkEYM = financialStatementFileSizeValidator;
-            IxohFcQd7e = initRequestFileSizeValidator;
-            tGfhPprry8 = packageSaver;
+            _xmlSignaturesManager = xmlSignaturesManager;
+            _limit = numberOfTriesToGetUpo;
+            _financialStatementFileSizeValidator = financialStatementFileSizeValidator;
+            _additionalDocumentFileSizeValidator = initRequestFileSizeValidator;
+            _packageSaver = packageSaver;
             // Unsubscribing before subscribing keeps a saver shared between view models from
             // invoking this handler more than once per event.
-            tGfhPprry8.PackageHasChangesToSaveEvent -= _packageSaver_PackageHasChangesToSaveEvent;
-            tGfhPprry8.PackageHasChangesToSaveEvent += _packageSaver_PackageHasChangesToSaveEvent;
-            qW5hHyIur3 = documentUpdater;
-            n74hnjg8X9 = upoManager;
-            G8rhQtIl3P = kasApiClient;
-            iBdhKOBE27 = kasApiSendingInfoManager;
+            _packageSaver.PackageHasChangesToSaveEvent -= OnPackageHasChangesToSave;
+            _packageSaver.PackageHasChangesToSaveEvent += OnPackageHasChangesToSave;
+            _manageFinancialStatementStatus = documentUpdater;
+            _gettingUpo = upoManager;
+            _kasApiClient = kasApiClient;
+            _kasApiSendingInfoManager = kasApiSendingInfoManager;
             KasApiConfiguration = kasApiConfig;
             WindowTitle = windowTitle;
-            OkEhTP5voQ = xmlXsdValidator;
-            sMwhg7aZhS = financialStatementGenerator;
-            QNYhfeS2Yh = filesManager;
+            _xmlXsdValidator = xmlXsdValidator;
+            _financialStatementAdvancedGenerator = financialStatementGenerator;
+            _filesManager = filesManager;
             StepsManager = stepsManager;
 
             Type additionalDocumentKindType = typeof(AdditionalDocumentKind);
-            // Statement and AuditorsReport are left out of the kinds offered to the user, so the
+            // The statement and the auditor's report are left out of the kinds offered to the user, so the
             // choice list never contains them.
-            var kindsToExclude = new[] { AdditionalDocumentKind.Statement, AdditionalDocumentKind.AuditorsReport };
+            var kindsToExclude = new[] { AdditionalDocumentKind.SprawozdanieFinansowe, AdditionalDocumentKind.OpiniaBieglegoRewidentaSprawozdaniaFInansowego };
 
             // The query is deferred; the enum values are filtered again each time the list is
             // enumerated.
@@ -273,23 +273,37 @@ namespace ElectronicFinancialStatements.ViewModels
 
             // Without a files manager the empty collections created by the parameterless
             // constructor stay in place and no collection change handlers are attached.
-            if (QNYhfeS2Yh != null)
+            if (_filesManager != null)
             {
                 // The view model binds to the files manager's own collections, so edits made here
                 // change that object's state directly.
-                AdditionalDocuments = QNYhfeS2Yh.AdditionalDocuments;
-                AdditionalDocuments.CollectionChanged -= AdditionalDocuments_CollectionChanged;
-                AdditionalDocuments.CollectionChanged += AdditionalDocuments_CollectionChanged;
+                AdditionalDocuments = _filesManager.AdditionalDocuments;
+                AdditionalDocuments.CollectionChanged -= OnCollectionChanged;
+                AdditionalDocuments.CollectionChanged += OnCollectionChanged;
 
-                FinancialStatementSignaturesAdditionalInfo = QNYhfeS2Yh.FinancialStatementSignaturesAdditionalInfo;
+                FinancialStatementSignaturesAdditionalInfo = _filesManager.FinancialStatementSignaturesAdditionalInfo;
                 FinancialStatementSignaturesAdditionalInfo.CollectionChanged -= FinancialStatementSignaturesAdditionalInfo_CollectionChanged;
                 FinancialStatementSignaturesAdditionalInfo.CollectionChanged += FinancialStatementSignaturesAdditionalInfo_CollectionChanged;
             }
 
             // Restores the last known sending state so reopening the screen shows an already filed
             // package; with no sending info manager the state stays null.
-            SendingFinancialStatementInfo = iBdhKOBE27?.GetLastSendingInfo();
-            MCphzU4raZ = additionalDocumentsManager;
+            SendingFinancialStatementInfo = _kasApiSendingInfoManager?.GetSendingInfo();
+            _additionalDocumentsManager = additionalDocumentsManager;
+        }
+
+        /// <summary>
+        /// Reads the state of the statement's files (the XML and its signatures, the package request
+        /// and the UPO) for the window; a recipient with no files manager has none.
+        /// </summary>
+        private void Initialize()
+        {
+            if (_filesManager == null)
+                return;
+
+            UpdateFinancialSignatures();
+            GetXmlAndDisplayContent(false);
+            RefreshUpoFileInfo();
         }
 
         private void FinancialStatementSignaturesAdditionalInfo_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)

@@ -36,26 +36,26 @@ namespace ElectronicFinancialStatements.ViewModels
 		/// </summary>
 		private void ExecuteInitRequestFileOperation()
 		{
-			Status status = qsOZaVD7n();
+			Status status = ValidateBeforeRemoveInitRequestFile();
 
 			if (status.Success == false)
 			{
-				Teol9qNjLCnpDh6TJXx(status.Message, ParentWindow);
+				Error.Show(status.Message, ParentWindow);
 				return;
 			}
 
-			Response response = (Response)pBye7iNTPEgPUlWZhDp(xg8ql0NEiEh6nPIYt95(), ParentWindow);
+			Response response = Question.Show(Texts.ElectronicFinancialStatements.QuestionRemoveInitRequestXml, ParentWindow);
 
-			if (response.ResponseEnum != WPFMessages.Enums.ResponseEnum.OK)
+			if (response.ResponseEnum != WPFMessages.Enums.ResponseEnum.Yes)
 			{
 				return;
 			}
 
 			// The init request is fetched only after the user has answered OK. An earlier cancel
 			// never reaches the file operation.
-			FinancialStatementFile initRequestFile = QNYhfeS2Yh.GetFinancialStatementFile(FileKind.InitRequestFile);
+			FinancialStatementFile initRequestFile = _filesManager.GetFinancialStatementFile(FileKind.INIT_REQUEST_XML_FILE);
 
-			Status operationStatus = mFbQtuN6TC5VoYTYlHu(QNYhfeS2Yh, initRequestFile);
+			Status operationStatus = _filesManager.RemoveGeneralFinancialStatementFile(initRequestFile);
 			if (operationStatus.Success == false)
 			{
 				WPFMessages.Error.Show(operationStatus.Message, operationStatus.Details, ParentWindow);
@@ -63,7 +63,7 @@ namespace ElectronicFinancialStatements.ViewModels
 
 			// Runs even when the operation failed and the error was shown, so the view always
 			// refreshes after a confirmed attempt.
-			TWeYOdjJyQ(false);
+			GetXmlAndDisplayContent(false);
 		}
 
 		/// <summary>
@@ -78,7 +78,7 @@ namespace ElectronicFinancialStatements.ViewModels
 			System.Windows.Forms.SaveFileDialog saveFileDialog = new System.Windows.Forms.SaveFileDialog();
 			try
 			{
-				saveFileDialog.Filter = Texts.Common.XmlFiles + hKwGNNI01c83D3EPD0.cruc6RSiHZWlE0U4l1.LhHLgvbfox(4000) + (string)WnqIZGNpl8xvf2QU4WX() + hKwGNNI01c83D3EPD0.cruc6RSiHZWlE0U4l1.LhHLgvbfox(4012) + (string)WnqIZGNpl8xvf2QU4WX();
+				saveFileDialog.Filter = Texts.Common.XmlFiles + hKwGNNI01c83D3EPD0.cruc6RSiHZWlE0U4l1.LhHLgvbfox(4000) + WzoryDrukowUstawienia.Ustawienia.PlikXmlRozszerzenie + hKwGNNI01c83D3EPD0.cruc6RSiHZWlE0U4l1.LhHLgvbfox(4012) + WzoryDrukowUstawienia.Ustawienia.PlikXmlRozszerzenie;
 
 				saveFileDialog.CheckPathExists = true;
 				saveFileDialog.FileName        = defaultFileName;
@@ -87,7 +87,7 @@ namespace ElectronicFinancialStatements.ViewModels
 
 				// A name rejected by the check leaves filePath empty, which is handled the same
 				// way as cancelling the dialog.
-				if (saveFileDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK && !xVnGM6NkBXvd4yBDvMN(saveFileDialog.FileName))
+				if (saveFileDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK && !string.IsNullOrWhiteSpace(saveFileDialog.FileName))
 				{
 					filePath = saveFileDialog.FileName;
 				}
@@ -128,13 +128,13 @@ namespace ElectronicFinancialStatements.ViewModels
 			// Unsaved edits block the export, so the exported file always matches what is stored.
 			if (ThereAreChangesToSave)
 			{
-				Teol9qNjLCnpDh6TJXx(rfiNQINW3JAkZCnKUxG(), ParentWindow);
+				Error.Show(Texts.ElectronicFinancialStatements.SaveChangesBeforeExportingFinancialStatementFile, ParentWindow);
 				return;
 			}
 
-			if (SaveFile(QNYhfeS2Yh.GetPathToTheFinancialStatementFile(FileKind.FinancialStatementFile), (string)vfW5ESNnuEh7UpIHTou()))
+			if (SaveFile(_filesManager.GetPathToTheFinancialStatementFile(FileKind.FINANCIAL_STATEMENT_XML_FILE), WzoryDrukowUstawienia.ElectronicFinancialStatementApiFileNames.ElectronicFinancialStatementApiXmlFileName))
 			{
-				WPFMessages.Information.Show(Texts.ElectronicFinancialStatements.ExportingFinancialStatementXmlSuccess, ParentWindow);
+				WPFMessages.Information.Show(Texts.ElectronicFinancialStatements.XmlFileHasBeenExported, ParentWindow);
 			}
 		}
 
@@ -155,9 +155,9 @@ namespace ElectronicFinancialStatements.ViewModels
 
 		private void CheckFinancialStatementFileSizeBeforeGeneratingFromInitRequestFileBeforeSave()
 		{
-			if (PYEo9LN2w1A7iXPPYOp(sMwhg7aZhS, string.Empty, false))
+			if (_financialStatementAdvancedGenerator.GeneratePdf(string.Empty, false))
 			{
-				zNZYytJ8YY(default(int?), (string)r4wTF5NXHGDpJ1mRKVt());
+				DocumentUpdateDatabase(default(int?), (string)r4wTF5NXHGDpJ1mRKVt());
 				return;
 			}
 		}
@@ -175,7 +175,7 @@ namespace ElectronicFinancialStatements.ViewModels
 				status.Success = false;
 				status.Message = Texts.ElectronicFinancialStatements.ImportingFinancialStatementIsImpossibleBecauseItsAlreadySend;
 			}
-			else if (System.IO.File.Exists(QNYhfeS2Yh.GetPathToTheFinancialStatementFile(FileKind.InitRequestFile)))
+			else if (System.IO.File.Exists(_filesManager.GetPathToTheFinancialStatementFile(FileKind.INIT_REQUEST_XML_FILE)))
 			{
 				status.Success = false;
 				status.Message = Texts.ElectronicFinancialStatements.ImportingFinancialStatementIsImpossibleBecauseInitRequestFileExists;
@@ -199,50 +199,50 @@ namespace ElectronicFinancialStatements.ViewModels
 
 			if (status.Success == false)
 			{
-				Teol9qNjLCnpDh6TJXx(status.Message, ParentWindow);
+				Error.Show(status.Message, ParentWindow);
 				return;
 			}
 
 			if (ThereAreChangesToSave)
 			{
-				Teol9qNjLCnpDh6TJXx(XZQtykNFp1SBbIfRYpv(), ParentWindow);
+				Error.Show(Texts.ElectronicFinancialStatements.ImportingFinancialStatementFileSaveChangesBefore, ParentWindow);
 				return;
 			}
 
-			FinancialStatementFile financialStatementFile = QNYhfeS2Yh.GetFinancialStatementFile(FileKind.FinancialStatementFile);
+			FinancialStatementFile financialStatementFile = _filesManager.GetFinancialStatementFile(FileKind.FINANCIAL_STATEMENT_XML_FILE);
 
-			if (sMwhg7aZhS.FileHasMaxNumberOfSignatures(QNYhfeS2Yh.GetPathToTheFinancialStatementFile(financialStatementFile)))
+			if (_financialStatementAdvancedGenerator.FileHasMaxNumberOfSignatures(_filesManager.GetPathToTheFinancialStatementFile(financialStatementFile)))
 			{
-				Teol9qNjLCnpDh6TJXx(lSqwc1NDqrujixc1kM0(), ParentWindow);
+				Error.Show(Texts.ElectronicFinancialStatements.ImportingFinancialStatementFileSignatureImpossibleBecauseToManySignaturesInExistingDocument, ParentWindow);
 				return;
 			}
 
 			Status importStatus;
-			string signatureFilePath = xgPYNi2PeA(financialStatementFile, out importStatus);
+			string signatureFilePath = GetPathToFileToLoad(financialStatementFile, out importStatus);
 
 			// Attaching happens only when choosing the file succeeded and the check on the
 			// returned path passes.
-			if (importStatus.Success && !fuZvfSe11eo6RwcH0iV(signatureFilePath) && h7tPu3N88OSNcRK6JNA(signatureFilePath))
+			if (importStatus.Success && !string.IsNullOrWhiteSpace(signatureFilePath) && File.Exists(signatureFilePath))
 			{
-				importStatus = AttachSignaturesFromFile(financialStatementFile, signatureFilePath, gFUh9DkEYM);
+				importStatus = AttachSignaturesFromFile(financialStatementFile, signatureFilePath, _financialStatementFileSizeValidator);
 				if (importStatus.Success == false)
 				{
-					WPFMessages.Error.Show(Texts.ElectronicFinancialStatements.ImportingFinancialStatementXmlFileError, importStatus.Message, ParentWindow);
+					WPFMessages.Error.Show(Texts.ElectronicFinancialStatements.ImportingFinancialStatementFileError, importStatus.Message, ParentWindow);
 					return;
 				}
 
 				// The stored file information is updated only after a successful attach. A failed
 				// attach returns before this line.
-				QNYhfeS2Yh.UpdateInformationAboutSignedXmlFile(financialStatementFile);
+				_filesManager.UpdateInformationAboutSignedXmlFile(financialStatementFile);
 				WPFMessages.Information.Show(Texts.ElectronicFinancialStatements.ImportingFinancialStatementXmlFileSuccess, ParentWindow);
-				ErFYrMjI38();
+				UpdateFinancialSignatures();
 				return;
 			}
 
 			// An empty path means the user picked nothing, so no error is shown.
 			if (!string.IsNullOrWhiteSpace(signatureFilePath))
 			{
-				WPFMessages.Error.Show(Texts.ElectronicFinancialStatements.ImportingFinancialStatementXmlFileError, importStatus.Message, ParentWindow);
+				WPFMessages.Error.Show(Texts.ElectronicFinancialStatements.ImportingFinancialStatementFileError, importStatus.Message, ParentWindow);
 			}
 		}
 
@@ -257,7 +257,7 @@ namespace ElectronicFinancialStatements.ViewModels
 
 			try
 			{
-				string financialStatementXfsFilePath = QNYhfeS2Yh.GetPathToTheFinancialStatementFile(financialStatementFile);
+				string financialStatementXfsFilePath = _filesManager.GetPathToTheFinancialStatementFile(financialStatementFile);
 
 				SignerXadesEnveloped signerXadesEnveloped = new SignerXadesEnveloped();
 
@@ -292,7 +292,7 @@ namespace ElectronicFinancialStatements.ViewModels
 				// Only signatures not already in the stored file are counted and attached.
 				// Re-importing the same file fails with "no new signatures" rather than
 				// duplicating them.
-				IEnumerable<string> newSignatures = Noiu1BWia0.GetNewSignatures(allListedSignaturesInXmlFileOutPut, signaturesToImport);
+				IEnumerable<string> newSignatures = _xmlSignaturesManager.GetNewSignatures(allListedSignaturesInXmlFileOutPut, signaturesToImport);
 				if (newSignatures == null || !newSignatures.Any())
 				{
 					status.Success = false;
@@ -300,7 +300,7 @@ namespace ElectronicFinancialStatements.ViewModels
 					return status;
 				}
 
-				status = sMwhg7aZhS.CheckIfSignaturesContainsReferenceTransformWithUnhandledAlgorithm(newSignatures);
+				status = _financialStatementAdvancedGenerator.CheckIfSignaturesContainsReferenceTransformWithUnhandledAlgorithm(newSignatures);
 				if (status.Success == false)
 				{
 					return status;
@@ -311,7 +311,7 @@ namespace ElectronicFinancialStatements.ViewModels
 				int allSignaturesCount = allListedSignaturesInXmlFileOutPut?.Count ?? 0;
 				int newSignaturesCount = newSignatures.Count();
 
-				if (sMwhg7aZhS.FileWillHaveToManySignatures(allSignaturesCount, newSignaturesCount))
+				if (_financialStatementAdvancedGenerator.FileWillHaveToManySignatures(allSignaturesCount, newSignaturesCount))
 				{
 					status.Success = false;
 					status.Message = Texts.ElectronicFinancialStatements.CanNotImportXmlDocumentSignatureBecauseToManySignatures;
@@ -336,7 +336,7 @@ namespace ElectronicFinancialStatements.ViewModels
 
 				// The signed result is size-checked with the validator for this file kind before
 				// anything is written.
-				status = Jqp8vEN9hS9ucrVe1S6(financialStatementFileValidator, signedDocument);
+				status = financialStatementFileValidator.CheckFinancialStatementXmlContentMaxSize(signedDocument);
 				if (status.Success == false)
 				{
 					return status;
@@ -344,30 +344,30 @@ namespace ElectronicFinancialStatements.ViewModels
 
 				// A unique temporary folder keeps the signed copy under its stored file name
 				// without clashing with other imports.
-				string directoryWithFilesPath = Path.Combine((string)SlRLY3Nq2Npka96FYkk(), Guid.NewGuid().ToString());
+				string directoryWithFilesPath = Path.Combine(GetTemporaryDirectoryPath(), Guid.NewGuid().ToString());
 
 				// When this check on the new folder path is true, the method returns the current
 				// status, which is still successful, and the file is not replaced.
-				if (gQ47KxNuuPmtSaYCVHd(directoryWithFilesPath))
+				if (CheckIfDirectoryExists(directoryWithFilesPath))
 				{
 					return status;
 				}
 
 				Directory.CreateDirectory(directoryWithFilesPath);
 
-				string signedFilePath = Path.Combine(directoryWithFilesPath, ((PackageFile)financialStatementFile.GetFinancialStatementXmlFile()).StoredFileName);
+				string signedFilePath = Path.Combine(directoryWithFilesPath, financialStatementFile.File.StoredFileName);
 
-				PdVLFaN1n3w7iDAaNc8(signedFilePath, signedDocument);
+				WriteTextToFile(signedFilePath, signedDocument);
 
 				// The returned status is the final result. The temporary-folder cleanup that
 				// follows cannot change it.
-				status = QNYhfeS2Yh.ReplaceGeneralFinancialStatementXmlFile(financialStatementFile, signedFilePath);
+				status = _filesManager.ReplaceGeneralFinancialStatementXmlFile(financialStatementFile, signedFilePath);
 
 				// A failure to delete the temporary folder is ignored, so it never turns a
 				// completed replace into an error.
 				try
 				{
-					CfBALVNiA6wHJMX67C2(directoryWithFilesPath);
+					DeleteDirectoryAtPath(directoryWithFilesPath);
 				}
 				catch
 				{
@@ -416,51 +416,60 @@ namespace ElectronicFinancialStatements.ViewModels
 
 			if (status.Success == false)
 			{
-				Teol9qNjLCnpDh6TJXx(status.Message, ParentWindow);
+				Error.Show(status.Message, ParentWindow);
 				return;
 			}
 
 			if (ThereAreChangesToSave)
 			{
-				WPFMessages.Error.Show((string)lDu6quNJCtvupt1jH55(), ParentWindow);
+				WPFMessages.Error.Show(GetImportingInitRequestFileSaveChangesBeforeText(), ParentWindow);
 				return;
 			}
 
-			FinancialStatementFile initRequestFile = QNYhfeS2Yh.GetFinancialStatementFile(FileKind.InitRequestFile);
+			FinancialStatementFile initRequestFile = _filesManager.GetFinancialStatementFile(FileKind.INIT_REQUEST_XML_FILE);
 
-			if (sMwhg7aZhS.FileHasMaxNumberOfSignatures(QNYhfeS2Yh.GetPathToTheFinancialStatementFile(initRequestFile)))
+			if (_financialStatementAdvancedGenerator.FileHasMaxNumberOfSignatures(_filesManager.GetPathToTheFinancialStatementFile(initRequestFile)))
 			{
-				Teol9qNjLCnpDh6TJXx(Am3YytNzZ7P0VQ1O6en(), ParentWindow);
+				Error.Show(GetImportingInitRequestSignatureImpossibleText(), ParentWindow);
 				return;
 			}
 
 			Status importStatus;
-			string signatureFilePath = xgPYNi2PeA(initRequestFile, out importStatus);
+			string signatureFilePath = GetPathToFileToLoad(initRequestFile, out importStatus);
 
 			// Uses the init request's own size validator, unlike the statement import.
-			if (importStatus.Success && !fuZvfSe11eo6RwcH0iV(signatureFilePath) && h7tPu3N88OSNcRK6JNA(signatureFilePath))
+			if (importStatus.Success && !string.IsNullOrWhiteSpace(signatureFilePath) && File.Exists(signatureFilePath))
 			{
-				importStatus = AttachSignaturesFromFile(initRequestFile, signatureFilePath, IxohFcQd7e);
+				importStatus = AttachSignaturesFromFile(initRequestFile, signatureFilePath, _additionalDocumentFileSizeValidator);
 				if (importStatus.Success == false)
 				{
 					WPFMessages.Error.Show(Texts.ElectronicFinancialStatements.ImportingInitRequestFileError, importStatus.Message, ParentWindow);
 					return;
 				}
 
-				O0HlcAIyFnMGSRh93fK(QNYhfeS2Yh, initRequestFile);
+				UpdateSignedXmlFileInformation(_filesManager, initRequestFile);
 				WPFMessages.Information.Show(Texts.ElectronicFinancialStatements.ImportingInitRequestFileSuccess, ParentWindow);
-				TWeYOdjJyQ(false);
+				GetXmlAndDisplayContent(false);
 				return;
 			}
 
 			// Unlike the statement import, this branch uses the path check rather than an
 			// emptiness test to decide whether to show the error.
-			if (!fuZvfSe11eo6RwcH0iV(signatureFilePath))
+			if (!string.IsNullOrWhiteSpace(signatureFilePath))
 			{
 				WPFMessages.Error.Show(Texts.ElectronicFinancialStatements.ImportingInitRequestFileError, importStatus.Message, ParentWindow);
 			}
 		}
 
 		#endregion
+
+		/// <summary>
+		/// A hidden string of this piece (the status text recorded for the document): it decodes nothing
+		/// and gives a placeholder made from its name.
+		/// </summary>
+		private static object r4wTF5NXHGDpJ1mRKVt()
+		{
+			return "#" + nameof(r4wTF5NXHGDpJ1mRKVt);
+		}
 	}
 }

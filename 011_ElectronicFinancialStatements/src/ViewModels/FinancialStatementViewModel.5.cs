@@ -10,7 +10,6 @@ using ElectronicFinancialStatements.ViewModels.FilesInfo;
 using ElectronicFinancialStatements.ViewModels.SendingStatus;
 using System.Xml;
 using ElectronicFinancialStatements.Signing;
-using ElectronicFinancialStatements.Texts;
 using Nordazo.XmlTools.Signatures;
 using DrukProject;
 using WzoryDrukowUstawienia;
@@ -32,7 +31,7 @@ namespace ElectronicFinancialStatements.ViewModels
 
 			status = new Status(false);
 
-			var financialStatementFilePath = m_FilesManager.GetPathToTheFinancialStatementFile(financialStatementFile);
+			var financialStatementFilePath = _filesManager.GetPathToTheFinancialStatementFile(financialStatementFile);
 
 			// The path is resolved before the null check, so the files manager receives a null
 			// argument when no file is given.
@@ -77,7 +76,7 @@ namespace ElectronicFinancialStatements.ViewModels
 				// the content must also parse as XML before anything else is loaded.
 				if ((string.Compare(sourceFileExtension, Ustawienia.PlikXmlRozszerzenie, true) != 0 &&
 				     string.Compare(sourceFileExtension, Ustawienia.PlikXadesRozszerzenie, true) != 0) ||
-				    !IsCorrectXml(File.ReadAllText(sourceFilePath)))
+				    !CheckIfTextIsXml(File.ReadAllText(sourceFilePath)))
 				{
 					status.Success = false;
 					status.Message = ElectronicFinancialStatements.Texts.ElectronicFinancialStatements.ImportedFileIsntCorrectXmlFile;
@@ -160,15 +159,15 @@ namespace ElectronicFinancialStatements.ViewModels
 			}
 
 			// The message is shown only when the export reports success.
-			if (ExportXmlFile(m_FilesManager.GetFilePath(DrukProject.ElectronicFinancialStatements.FilesInfo.Enums.FileKind.InitRequestXmlFile), ElectronicFinancialStatementApiFileNames.InitRequestXmlFileName))
-				Information.Show(ElectronicFinancialStatements.Texts.ElectronicFinancialStatements.ExportingInitRequestXmlFileIsFinishedSuccessfuly, ParentWindow);
+			if (SaveFile(_filesManager.GetPathToTheFinancialStatementFile(DrukProject.ElectronicFinancialStatements.FilesInfo.Enums.FileKind.INIT_REQUEST_XML_FILE), ElectronicFinancialStatementApiFileNames.InitRequestXmlFileName))
+				Information.Show(ElectronicFinancialStatements.Texts.ElectronicFinancialStatements.InitRequestXmlFileHasBeenExported, ParentWindow);
 		}
 
 		private void FinancialStatementSignaturesCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
 		{
 			// The collection property is raised on every change so bindings on the list refresh
 			// even for moves or resets.
-			RaisePropertyChanged(this, Ustawienia.FinancialStatementSignaturesCollectionName);
+			OnPropertyChanged(this, Ustawienia.FinancialStatementSignaturesCollectionName);
 
 			if (e.NewItems != null)
 				foreach (var signature in e.NewItems)
@@ -186,7 +185,7 @@ namespace ElectronicFinancialStatements.ViewModels
 
 		private void InitRequestSignaturesCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
 		{
-			RaisePropertyChanged(this, Ustawienia.InitRequestSignaturesCollectionName);
+			OnPropertyChanged(this, Ustawienia.InitRequestSignaturesCollectionName);
 
 			// Items are cast to XmlSignatureProperties; any other type in this collection throws
 			// InvalidCastException.
@@ -206,7 +205,7 @@ namespace ElectronicFinancialStatements.ViewModels
 
 		private void SendingKasPackageStatusCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
 		{
-			RaisePropertyChanged(this, "SendingKasPackageCommand");
+			OnPropertyChanged(this, "SendingKasPackageCommand");
 
 			if (e.NewItems != null)
 				foreach (var item in e.NewItems)
@@ -224,25 +223,25 @@ namespace ElectronicFinancialStatements.ViewModels
 
 		private void FinancialStatementSignaturePropertyChange(object sender, PropertyChangedEventArgs e)
 		{
-			RaisePropertyChanged(this, Ustawienia.FinancialStatementSignaturesCollectionName);
+			OnPropertyChanged(this, Ustawienia.FinancialStatementSignaturesCollectionName);
 
 			// The item's own change is forwarded as well, besides the collection-level
 			// notification.
-			RaisePropertyChanged(sender, e.PropertyName);
+			OnPropertyChanged(sender, e.PropertyName);
 		}
 
 		private void SendingKasPackageStatusPropertyChange(object sender, PropertyChangedEventArgs e)
 		{
-			RaisePropertyChanged(this, "SendingKasPackageCommand");
+			OnPropertyChanged(this, "SendingKasPackageCommand");
 
-			RaisePropertyChanged(sender, e.PropertyName);
+			OnPropertyChanged(sender, e.PropertyName);
 		}
 
 		private void InitRequestSignaturePropertyChange(object sender, PropertyChangedEventArgs e)
 		{
-			RaisePropertyChanged(this, Ustawienia.InitRequestSignaturesCollectionName);
+			OnPropertyChanged(this, Ustawienia.InitRequestSignaturesCollectionName);
 
-			RaisePropertyChanged(sender, e.PropertyName);
+			OnPropertyChanged(sender, e.PropertyName);
 		}
 
 		#endregion
@@ -253,19 +252,19 @@ namespace ElectronicFinancialStatements.ViewModels
 			// signatures.
 			FinancialStatementSignatures.Clear();
 
-			var financialStatementFilePath = m_FilesManager.GetPathToTheFinancialStatementFile(DrukProject.ElectronicFinancialStatements.FilesInfo.Enums.FileKind.FinancialStatementXmlFile);
+			var financialStatementFilePath = _filesManager.GetPathToTheFinancialStatementFile(DrukProject.ElectronicFinancialStatements.FilesInfo.Enums.FileKind.FINANCIAL_STATEMENT_XML_FILE);
 
 			if (financialStatementFilePath != null && (File.Exists(financialStatementFilePath)))
 			{
 				// The property is replaced with a new collection rather than filled; handlers
 				// subscribed to the cleared instance do not follow it.
-				FinancialStatementSignatures = m_XmlSignaturesManager.GetSignaturesFromXmlFile(financialStatementFilePath);
+				FinancialStatementSignatures = _xmlSignaturesManager.GetSignaturesFromXmlFile(financialStatementFilePath);
 			}
 		}
 
 		private void UpdateFinancialSignatures()
 		{
-			var financialStatementXmlFilePath = m_FilesManager.GetFilePath(DrukProject.ElectronicFinancialStatements.FilesInfo.Enums.FileKind.FinancialStatementXmlFile);
+			var financialStatementXmlFilePath = _filesManager.GetPathToTheFinancialStatementFile(DrukProject.ElectronicFinancialStatements.FilesInfo.Enums.FileKind.FINANCIAL_STATEMENT_XML_FILE);
 
 			FinancialStatementXmlDetailedFileInfo = new DetailedFileInfo(financialStatementXmlFilePath);
 
@@ -280,11 +279,11 @@ namespace ElectronicFinancialStatements.ViewModels
 		{
 			InitRequestSignatures.Clear();
 
-			var initRequestFilePath = m_FilesManager.GetFilePath(DrukProject.ElectronicFinancialStatements.FilesInfo.Enums.FileKind.InitRequestXmlFile);
+			var initRequestFilePath = _filesManager.GetPathToTheFinancialStatementFile(DrukProject.ElectronicFinancialStatements.FilesInfo.Enums.FileKind.INIT_REQUEST_XML_FILE);
 
 			if (initRequestFilePath != null && (File.Exists(initRequestFilePath)))
 			{
-				InitRequestSignatures = m_XmlSignaturesManager.GetSignaturesFromXmlFile(initRequestFilePath);
+				InitRequestSignatures = _xmlSignaturesManager.GetSignaturesFromXmlFile(initRequestFilePath);
 			}
 		}
 	}

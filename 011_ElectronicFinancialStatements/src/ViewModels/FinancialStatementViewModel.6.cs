@@ -5,7 +5,6 @@ using ExceptionExtensionProject;
 using System.ComponentModel;
 using System.Windows;
 using System.Text.RegularExpressions;
-using DrukProject.ElectronicFinancialStatements.WzorDeklaracji1;
 using System.IO;
 using Nordazo.XmlTools.Signatures;
 using DrukProject.ElectronicFinancialStatements.Interfaces;
@@ -24,11 +23,7 @@ using hKwGNNI01c83D3EPD0;
 using DrukProject.ElectronicFinancialStatements.AdditionalDocuments.Enums;
 using DrukProject.ElectronicFinancialStatements.FilesInfo.Enums;
 using DrukProject.ElectronicFinancialStatements.SignaturesInformation;
-using Nordazo.WpfCommandsApi.WpfCommandsApi;
 using StatusOperacji;
-using DrukProject.ArchiveXmlDataSource;
-using DrukProject.AccountStatements;
-using DrukProject.AccountStatements.Enums;
 
 namespace ElectronicFinancialStatements.ViewModels
 {
@@ -43,7 +38,7 @@ namespace ElectronicFinancialStatements.ViewModels
             // The init request XML file is the marker used throughout this class: once it exists
             // on disk, attachments and signing person information can no longer be added or
             // removed.
-            String xmlInitRequestPath = QNYhfeS2Yh.GetPathToTheFinancialStatementFile(FileKind.InitRequestXmlFile);
+            String xmlInitRequestPath = _filesManager.GetPathToTheFinancialStatementFile(FileKind.INIT_REQUEST_XML_FILE);
 
             // The existence flag is refreshed on every call, even when the caller only wants the
             // check, so the navigation rules and the adding-files validation see the current state
@@ -57,7 +52,7 @@ namespace ElectronicFinancialStatements.ViewModels
             }
 
             InitRequestXmlDetailedFileInfo = new FilesInfo.DetailedFileInfo(xmlInitRequestPath);
-            qCCYJx810g();
+            UpdateInitRequestSignatures();
         }
 
 
@@ -72,7 +67,7 @@ namespace ElectronicFinancialStatements.ViewModels
             // Forward navigation needs both the step manager's own rule, fed with which artefacts
             // already exist, and no running send or status/UPO check; a step change during either
             // operation is blocked here.
-            if (StepsManager.CanMoveToTheNextStep(FinancialStatementXmlFileExists, FinancialStatementSignatures != null && FinancialStatementSignatures.Any(),
+            if (StepsManager.CanDisplayNextStep(FinancialStatementXmlFileExists, FinancialStatementSignatures != null && FinancialStatementSignatures.Any(),
                     InitRequestXmlFileExists, InitRequestSignatures != null && InitRequestSignatures.Any(),
                     KasApiReferenceNumberExists, UpoXmlFileExists)
                 && !CheckingStatusAndGettingUpoIsInProgress && !SendingKasPackageIsInProgress)
@@ -88,7 +83,7 @@ namespace ElectronicFinancialStatements.ViewModels
         /// <returns></returns>
         private bool CanMoveToPreviousStep()
         {
-            if (StepsManager.CanMoveToThePreviousStep() && !CheckingStatusAndGettingUpoIsInProgress && !SendingKasPackageIsInProgress)
+            if (StepsManager.CanDisplayPreviousStep() && !CheckingStatusAndGettingUpoIsInProgress && !SendingKasPackageIsInProgress)
             {
                 return true;
             }
@@ -118,7 +113,7 @@ namespace ElectronicFinancialStatements.ViewModels
         {
             // Only the adding-files step has data to validate; every other step is treated as
             // correct and navigation is left to the step manager.
-            if (StepsManager.CurrentStep.Kind != StepKind.ADDING_FILES)
+            if (StepsManager.CurrentStep.StepKind != StepKind.ADDING_FILES)
             {
                 return true;
             }
@@ -127,15 +122,15 @@ namespace ElectronicFinancialStatements.ViewModels
             // once it has been generated the date is no longer validated here.
             if (!InitRequestXmlFileExists)
             {
-                if (!QNYhfeS2Yh.FinancialStatementApprovalDate.HasValue)
+                if (!_filesManager.FinancialStatementApprovalDate.HasValue)
                 {
-                    Error.Show(ElectronicFinancialStatements.Texts.ElectronicFinancialStatements.FinancialStatementApprovalDateIsEmpty, ParentWindow);
+                    Error.Show(ElectronicFinancialStatements.Texts.ElectronicFinancialStatements.EnterFinancialStatementApprovalDateBeforeNextStep, ParentWindow);
                     return false;
                 }
 
                 // Only the date part is compared, so a time of day on the stored value or on the
                 // limits never moves a date out of range; both limits are inclusive.
-                DateTime approvalDate = QNYhfeS2Yh.FinancialStatementApprovalDate.Value.Date;
+                DateTime approvalDate = _filesManager.FinancialStatementApprovalDate.Value.Date;
                 if (approvalDate < ElectronicFinancialStatementSettings.MinimalFinancialStatementApprovalDate.Date
                     || approvalDate > ElectronicFinancialStatementSettings.MaximalFinancialStatementApprovalDate.Date)
                 {
@@ -148,10 +143,10 @@ namespace ElectronicFinancialStatements.ViewModels
 
             // An empty or whitespace identifier passes; the format is enforced only when something
             // has been entered.
-            if (!String.IsNullOrWhiteSpace(QNYhfeS2Yh.EntityIdentifier)
-                && !Regex.IsMatch(QNYhfeS2Yh.EntityIdentifier, cruc6RSiHZWlE0U4l1.LhHLgvbfox(4190)))
+            if (!String.IsNullOrWhiteSpace(_filesManager.SubjectEmailAddress)
+                && !Regex.IsMatch(_filesManager.SubjectEmailAddress, cruc6RSiHZWlE0U4l1.LhHLgvbfox(4190)))
             {
-                Error.Show(ElectronicFinancialStatements.Texts.ElectronicFinancialStatements.EntityIdentifierHasWrongFormat, ParentWindow);
+                Error.Show(ElectronicFinancialStatements.Texts.ElectronicFinancialStatements.FinancialStatementSubjectEmailAddressFormatError, ParentWindow);
                 return false;
             }
 
@@ -177,7 +172,7 @@ namespace ElectronicFinancialStatements.ViewModels
         /// </summary>
         private void RefreshCurrentStep()
         {
-            switch (StepsManager.CurrentStep.Kind)
+            switch (StepsManager.CurrentStep.StepKind)
             {
                 case StepKind.ADDING_FILES:
                     {
@@ -188,8 +183,8 @@ namespace ElectronicFinancialStatements.ViewModels
                     }
                 case StepKind.CREATING_AND_SIGNING_XML:
                     {
-                        ErFYrMjI38();
-                        jgaYF5oq99();
+                        UpdateFinancialSignatures();
+                        RefreshUpoFileInfo();
                         break;
                     }
                 case StepKind.GENERATING_KAS_PACKAGE:
@@ -199,7 +194,7 @@ namespace ElectronicFinancialStatements.ViewModels
                     }
                 case StepKind.SENDING_KRS:
                     {
-                        ErFYrMjI38();
+                        UpdateFinancialSignatures();
                         break;
                     }
                 case StepKind.GETTING_DISPLAYING_XML_UPO:
@@ -207,7 +202,7 @@ namespace ElectronicFinancialStatements.ViewModels
                         // Messages from sending are cleared when entering the UPO step so that
                         // only messages from the status and UPO check are shown there.
                         SendingKasPackageMessages.Clear();
-                        jgaYF5oq99();
+                        RefreshUpoFileInfo();
                         break;
                     }
                 default: { break; }
@@ -261,7 +256,7 @@ namespace ElectronicFinancialStatements.ViewModels
                 return result;
             }
 
-            if (File.Exists(QNYhfeS2Yh.GetPathToTheFinancialStatementFile(FileKind.InitRequestXmlFile)))
+            if (File.Exists(_filesManager.GetPathToTheFinancialStatementFile(FileKind.INIT_REQUEST_XML_FILE)))
             {
                 result.Success = false;
                 result.Message = ElectronicFinancialStatements.Texts.ElectronicFinancialStatements.AddingAdditionalDocumentsIsImpossibleBecauseInitRequestFileExists;
@@ -311,7 +306,7 @@ namespace ElectronicFinancialStatements.ViewModels
                 using (OpenFileDialog ofd = new OpenFileDialog())
                 {
                     ofd.Multiselect = false;
-                    ofd.Filter = AvailableFormat.GenerateFileNameFilter(QNYhfeS2Yh.AvailableAdditionalFilesFormats, true);
+                    ofd.Filter = AvailableFormat.GenerateFileNameFilter(_filesManager.AvailableAdditionalFilesFormats, true);
 
                     // Cancelling the dialog ends the method without any message.
                     if (ofd.ShowDialog() == System.Windows.Forms.DialogResult.OK)
@@ -323,7 +318,7 @@ namespace ElectronicFinancialStatements.ViewModels
                                 , ParentWindow);
                             return;
                         }
-                        FilesManager fileManager = QNYhfeS2Yh;
+                        FilesManager fileManager = _filesManager;
                         DrukProject.Tools.Entities.FileNamesValidatorStatus status2 = fileManager.CheckAdditionalDocumentFile(ofd.FileName);
                         // If the user declined the proposed name normalization, nothing is copied
                         // and no error is shown.
@@ -414,7 +409,7 @@ namespace ElectronicFinancialStatements.ViewModels
                 result.Success = false;
                 result.Message = ElectronicFinancialStatements.Texts.ElectronicFinancialStatements.RemovingAdditionalDocumentsIsImpossibleBecauseItsAlreadySend;
             }
-            else if (File.Exists(QNYhfeS2Yh.GetPathToTheFinancialStatementFile(FileKind.InitRequestXmlFile)))
+            else if (File.Exists(_filesManager.GetPathToTheFinancialStatementFile(FileKind.INIT_REQUEST_XML_FILE)))
             {
                 result.Success = false;
                 result.Message = ElectronicFinancialStatements.Texts.ElectronicFinancialStatements.RemovingAdditionalDocumentsIsImpossibleBecauseInitRequestFileExists;
@@ -444,7 +439,7 @@ namespace ElectronicFinancialStatements.ViewModels
 
             // Only an explicit YES removes the document; any other answer leaves the list
             // untouched.
-            if(WPFMessages.Question.Show(ElectronicFinancialStatements.Texts.ElectronicFinancialStatements.QuestionToRemoveAdditionalDocument(tmp.File.SourceFileName),ParentWindow).ResponseEnum != ResponseEnum.YES)
+            if(WPFMessages.Question.Show(ElectronicFinancialStatements.Texts.ElectronicFinancialStatements.QuestionToRemoveAdditionalDocument(tmp.File.SourceFileName),ParentWindow).ResponseEnum != ResponseEnum.Yes)
                 return;
             
             // Only the entry is removed from the list; this method does not delete the copied file
@@ -461,11 +456,11 @@ namespace ElectronicFinancialStatements.ViewModels
             {
                 // Editing silently does nothing when no opener is available or the document has no
                 // file; only failures reported by the opener or exceptions reach the user.
-                if (MCphzU4raZ != null)
+                if (_additionalDocumentsManager != null)
                 {
                     if (document != null && document.File != null)
                     {
-                        StatusOperacji.Status openingStatus = MCphzU4raZ.OpenAdditionalDocument(document, QNYhfeS2Yh);
+                        StatusOperacji.Status openingStatus = ViewAdditionalDocumentWith(_additionalDocumentsManager, document, _filesManager);
                         if (!openingStatus.Success)
                         {
                             Error.Show(openingStatus.Message, openingStatus.Details, ParentWindow);
@@ -475,7 +470,7 @@ namespace ElectronicFinancialStatements.ViewModels
             }
             catch (Exception ex)
             {
-                Error.Show(ElectronicFinancialStatements.Texts.ElectronicFinancialStatements.ErrorWhileEditingAdditionalDocument,
+                Error.Show(ElectronicFinancialStatements.Texts.ElectronicFinancialStatements.ErrorAdditionalDocumentFileGeneralText,
                     ex.ErrorInfo(),
                     ParentWindow);
             }
@@ -498,7 +493,7 @@ namespace ElectronicFinancialStatements.ViewModels
                 result.Message = ElectronicFinancialStatements.Texts.ElectronicFinancialStatements.AddingAdditionalInformationAboutFinancialStatementSignatureIsImpossibleBecauseItsAlreadySend;
                 return result;
             }
-            if (File.Exists(QNYhfeS2Yh.GetPathToTheFinancialStatementFile(FileKind.InitRequestXmlFile)))
+            if (File.Exists(_filesManager.GetPathToTheFinancialStatementFile(FileKind.INIT_REQUEST_XML_FILE)))
             {
                 result.Success = false;
                 result.Message = ElectronicFinancialStatements.Texts.ElectronicFinancialStatements.AddingAdditionalInformationAboutFinancialStatementSignatureIsImpossibleBecauseInitRequestFileExists;
@@ -538,9 +533,9 @@ namespace ElectronicFinancialStatements.ViewModels
             SigningPerson signingPerson = new SigningPerson();
             SignaturesAdditionalInfo.AddEditSignatureInfoViewModel signatureInfoViewModel = new SignaturesAdditionalInfo.AddEditSignatureInfoViewModel(signingPerson);
 
-            xcMYcoLD9O(signatureInfoViewModel);
+            ShowAddEditSignatureInfoWindow(signatureInfoViewModel);
 
-            if (signatureInfoViewModel.IsAccepted)
+            if (signatureInfoViewModel.ChangesHasBeenAccepted)
             {
                 FinancialStatementSignaturesAdditionalInfo.Add(signingPerson);
             }
@@ -563,7 +558,7 @@ namespace ElectronicFinancialStatements.ViewModels
                 result.Success = false;
                 result.Message = ElectronicFinancialStatements.Texts.ElectronicFinancialStatements.EditingAdditionalInformationAboutFinancialStatementSignatureIsImpossibleBecauseItsAlreadySend;
             }
-            else if (File.Exists(QNYhfeS2Yh.GetPathToTheFinancialStatementFile(FileKind.InitRequestXmlFile)))
+            else if (File.Exists(_filesManager.GetPathToTheFinancialStatementFile(FileKind.INIT_REQUEST_XML_FILE)))
             {
                 result.Success = false;
                 result.Message = ElectronicFinancialStatements.Texts.ElectronicFinancialStatements.EditingAdditionalInformationAboutFinancialStatementSignatureIsImpossibleBecauseInitRequestFileExists;

@@ -29,12 +29,12 @@ namespace ElectronicFinancialStatements.ViewModels
         {
             // The document's background tasks are cancelled first, then the token source held by
             // this view model; the null-conditional call allows the source to be absent.
-            if (MCphzU4raZ != null)
+            if (_additionalDocumentsManager != null)
             {
-                MCphzU4raZ.BackgroundTaskTokenCancel();
+                RemoveTemporaryDocumentsFilesWith(_additionalDocumentsManager);
             }
 
-            CTahtHBAo8?.Cancel();
+            _cancellationTokenSource?.Cancel();
         }
 
         private void OnCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
@@ -69,7 +69,7 @@ namespace ElectronicFinancialStatements.ViewModels
         /// <param name="urzadSkarbowyEsp">'Urzad skarbowy' code from Esp list.</param>
         public void DocumentUpdateUsEsp(BazaKontrahentowProject.Entities.DictionaryValue urzadSkarbowyEsp)
         {
-            qW5hHyIur3.UpdateUsEsp(urzadSkarbowyEsp);
+            UpdateUsEspStatus(_manageFinancialStatementStatus, urzadSkarbowyEsp);
         }
 
         /// <summary>
@@ -78,7 +78,7 @@ namespace ElectronicFinancialStatements.ViewModels
         /// <returns>'Urzad skarbowy' code from Esp list.</returns>
         public BazaKontrahentowProject.Entities.DictionaryValue DocumentGetUsEsp()
         {
-            return qW5hHyIur3.GetUsEsp();
+            return GetUsEspStatus(_manageFinancialStatementStatus);
         }
 
         /// <summary>
@@ -90,9 +90,9 @@ namespace ElectronicFinancialStatements.ViewModels
         {
             // The UPO path is resolved from the file kind even if the file is missing; the
             // database update receives the path as it is.
-            var upoFilePath = QNYhfeS2Yh.GetPathToTheFinancialStatementFile(FileKind.Upo);
+            var upoFilePath = _filesManager.GetPathToTheFinancialStatementFile(FileKind.UPO_XML_FILE);
 
-            return qW5hHyIur3.DocumentUpdateUpoStatusInDatabase(upoFilePath, out statusWasUpdate);
+            return _manageFinancialStatementStatus.DocumentUpdateUpoStatusInDatabase(upoFilePath, out statusWasUpdate);
         }
 
         /// <summary>Update document data in database.</summary>
@@ -100,7 +100,7 @@ namespace ElectronicFinancialStatements.ViewModels
         /// <param name="statusId">Id of status from Kas Api.</param>
         private void DocumentUpdateDatabase(int? fileStatus, string statusId)
         {
-            qW5hHyIur3.DocumentUpdateDatabase(fileStatus, statusId);
+            _manageFinancialStatementStatus.DocumentUpdateDatabase(fileStatus, statusId);
         }
 
         /// <summary>Update document data in database.</summary>
@@ -109,7 +109,7 @@ namespace ElectronicFinancialStatements.ViewModels
         /// <param name="referenceNumber">Reference number.</param>
         private void DocumentUpdateDatabase(int? fileStatus, string statusId, string referenceNumber)
         {
-            qW5hHyIur3.DocumentUpdateDatabase(fileStatus, statusId, referenceNumber);
+            _manageFinancialStatementStatus.DocumentUpdateDatabase(fileStatus, statusId, referenceNumber);
         }
 
         #endregion
@@ -118,7 +118,7 @@ namespace ElectronicFinancialStatements.ViewModels
 
         private void EditFinancialStatementAdditionalInfoWindow(SigningPerson o)
         {
-            var status = TB9YCx8gvv();
+            var status = GetStatusEditingAdditionalInformationAboutFinancialStatementSignature();
 
             if (!status.Success)
             {
@@ -156,17 +156,17 @@ namespace ElectronicFinancialStatements.ViewModels
                 status.Success = false;
                 status.Message =
                     ElectronicFinancialStatements.Texts.ElectronicFinancialStatements
-                        .YouCantChangeAdditionalSignatureInformationAfterTheUPOStatus;
+                        .RemovingAdditionalInformationAboutFinancialStatementSignatureIsImpossibleBecauseItsAlreadySend;
 
                 return status;
             }
 
-            if (File.Exists(QNYhfeS2Yh.GetPathToTheFinancialStatementFile(FileKind.InitRequest)))
+            if (File.Exists(_filesManager.GetPathToTheFinancialStatementFile(FileKind.INIT_REQUEST_XML_FILE)))
             {
                 status.Success = false;
                 status.Message =
                     ElectronicFinancialStatements.Texts.ElectronicFinancialStatements
-                        .YouCantChangeAdditionalSignatureInformationAfterDeletingUnsignedFile;
+                        .RemovingAdditionalInformationAboutFinancialStatementSignatureIsImpossibleBecauseInitRequestFileExists;
 
                 return status;
             }
@@ -192,9 +192,9 @@ namespace ElectronicFinancialStatements.ViewModels
             if (FinancialStatementSignaturesAdditionalInfo == null)
                 return;
 
-            var question = RemoveAssociatedEntryWithRecordQuestion(
+            var question = Question.Show(
                 ElectronicFinancialStatements.Texts.ElectronicFinancialStatements
-                    .QuestionToRemoveAdditionalInformationAboutFinancialStatementSignature(o.PersonNip));
+                    .QuestionToRemoveAdditionalInformationAboutFinancialStatementSignature(GetNameOfSigningPerson(o)), ParentWindow).ResponseEnum;
 
             // Only an explicit Yes removes the entry; any other answer, including closing the
             // dialog, keeps it.
@@ -213,34 +213,34 @@ namespace ElectronicFinancialStatements.ViewModels
         /// </summary>
         private Status CreateFinancialStatementFileMetricXmlFile()
         {
-            if (!QNYhfeS2Yh.FinancialStatementApprovalDate.HasValue)
+            if (!_filesManager.FinancialStatementApprovalDate.HasValue)
                 return new Status(false,
                     ElectronicFinancialStatements.Texts.ElectronicFinancialStatements
                         .CantGenerateMetricFileBecauseFinancialStatementApprovalDateIsNull);
 
-            var status = sMwhg7aZhS.GenerateFinancialStatementFileMetricXml(
-                QNYhfeS2Yh.GetFinancialStatementFile(FileKind.UnsignedFinancialStatement),
-                QNYhfeS2Yh.AdditionalDocuments,
-                QNYhfeS2Yh.FinancialStatementSignaturesAdditionalInfo,
-                QNYhfeS2Yh.FinancialStatementApprovalDate.Value,
-                QNYhfeS2Yh.FinancialStatementName,
+            var status = _financialStatementAdvancedGenerator.GenerateFinancialStatementFileMetricXml(
+                _filesManager.GetFinancialStatementFile(FileKind.FINANCIAL_STATEMENT_XML_FILE),
+                _filesManager.AdditionalDocuments,
+                _filesManager.FinancialStatementSignaturesAdditionalInfo,
+                _filesManager.FinancialStatementApprovalDate.Value,
+                _filesManager.SubjectEmailAddress,
                 out FinancialStatementXmlContentInfo xmlContentInfo);
 
             if (!status.Success)
                 return status;
 
-            status = sMwhg7aZhS.CheckFinancialStatementFileMetricXmlContent(xmlContentInfo.StatementObjectAsXml);
+            status = CheckMetricContentStructure(_financialStatementAdvancedGenerator, xmlContentInfo.StatementObjectAsXml);
             if (!status.Success)
                 return status;
 
             // When the validity check fails, the status from the content check is returned, and
             // that status is a success; the caller then continues without the metric file being
             // saved here.
-            if (!sMwhg7aZhS.CheckIfFinancialStatementFileMetricXmlContentIsValid(xmlContentInfo.StatementObjectAsXml,
-                xmlContentInfo.PrzestrzenNazw, OkEhTP5voQ, ParentWindow))
+            if (!_financialStatementAdvancedGenerator.CheckIfFinancialStatementFileMetricXmlContentIsValid(xmlContentInfo.StatementObjectAsXml,
+                xmlContentInfo.PrzestrzenNazw, _xmlXsdValidator, ParentWindow))
                 return status;
 
-            return QNYhfeS2Yh.SaveNewFinancialStatementFileMetricAsXmlFile(xmlContentInfo);
+            return _filesManager.SaveNewFinancialStatementFileMetricAsXmlFile(xmlContentInfo);
         }
 
         /// <summary>
@@ -262,7 +262,7 @@ namespace ElectronicFinancialStatements.ViewModels
             {
                 Error.Show(
                     ElectronicFinancialStatements.Texts.ElectronicFinancialStatements
-                        .GeneralErrorWhileCreatingFinancialStatementFileMetricXml,
+                        .GeneralErrorWhileGeneratingFileMetricXml,
                     status.Message, ParentWindow);
                 return;
             }
@@ -311,7 +311,7 @@ namespace ElectronicFinancialStatements.ViewModels
                     break;
                 }
 
-                if (File.Exists(QNYhfeS2Yh.GetPathToTheFinancialStatementFile(FileKind.InitRequest)))
+                if (File.Exists(_filesManager.GetPathToTheFinancialStatementFile(FileKind.INIT_REQUEST_XML_FILE)))
                 {
                     status.Success = false;
                     status.Message =
@@ -334,16 +334,16 @@ namespace ElectronicFinancialStatements.ViewModels
             var status = new Status(false);
 
             string financialStatementFilePath =
-                QNYhfeS2Yh.GetPathToTheFinancialStatementFile(FileKind.UnsignedFinancialStatement);
+                _filesManager.GetPathToTheFinancialStatementFile(FileKind.FINANCIAL_STATEMENT_XML_FILE);
             string fileMetricFilePath =
-                QNYhfeS2Yh.GetPathToTheFinancialStatementFile(FileKind.FinancialStatementFileMetric);
+                _filesManager.GetPathToTheFinancialStatementFile(FileKind.FILE_METRIC_XML_FILE);
 
             if (!File.Exists(financialStatementFilePath) || !File.Exists(fileMetricFilePath))
             {
                 status.Success = false;
                 status.Message =
                     ElectronicFinancialStatements.Texts.ElectronicFinancialStatements
-                        .FileDoesNotExistInSetPath;
+                        .FileDoesntExist;
                 return status;
             }
 
@@ -365,7 +365,7 @@ namespace ElectronicFinancialStatements.ViewModels
 
                 if (AdditionalDocuments?.Any() ?? false)
                 {
-                    filesToZip.AddRange(AdditionalDocuments.Select(vjahbGpDE2));
+                    filesToZip.AddRange(AdditionalDocuments.Select(document => GetPathToAdditionalDocument(_filesManager, document)));
                 }
 
                 // The limit counts the statement and the metric file as well, so at most
@@ -374,25 +374,25 @@ namespace ElectronicFinancialStatements.ViewModels
                 {
                     status.Success = false;
                     status.Message =
-                        ElectronicFinancialStatements.Texts.ElectronicFinancialStatements.TooManyFilesInZipFile;
+                        ElectronicFinancialStatements.Texts.ElectronicFinancialStatements.KasApiZipFileCanNotBeCreateadBecauseTooManyFiles;
                     break;
                 }
 
-                status = sMwhg7aZhS.CreateZipFileWithStatementFiles(filesToZip,
+                status = _financialStatementAdvancedGenerator.CreateZipFileWithStatementFiles(filesToZip,
                     pathToTheFileZipWithFilesStatementAndMetric);
                 if (!status.Success)
                     break;
 
-                status = QNYhfeS2Yh.SaveZipFileWithStatementAndMetric(pathToTheFileZipWithFilesStatementAndMetric);
+                status = _filesManager.SaveZipFileWithStatementAndMetric(pathToTheFileZipWithFilesStatementAndMetric);
                 if (!status.Success)
                     break;
 
                 // The init request object is created here and later completed by the encryption
                 // step; CreatingInitRequestCreateEncryptedZip and CreatingInitRequestCreateXml
                 // rely on this field being set by this step first.
-                plNhyspXg3 = new InitRequest();
-                sMwhg7aZhS.FillInitRequestWithFinancialStatementFile(plNhyspXg3,
-                    QNYhfeS2Yh.GetFinancialStatementFile(FileKind.ZipFileWithFilesStatementAndMetric));
+                _initRequest = new InitRequest();
+                FillInitRequestForZip(_financialStatementAdvancedGenerator, _initRequest,
+                    _filesManager.GetFinancialStatementFile(FileKind.ZIP_FILE_WITH_STATEMENT_AND_METRIC));
 
                 status.Success = true;
             } while (false);
@@ -419,7 +419,7 @@ namespace ElectronicFinancialStatements.ViewModels
             var status = new Status(false);
 
             var zipFile = new FileInfo(
-                QNYhfeS2Yh.GetPathToTheFinancialStatementFile(FileKind.ZipFileWithFilesStatementAndMetric));
+                _filesManager.GetPathToTheFinancialStatementFile(FileKind.ZIP_FILE_WITH_STATEMENT_AND_METRIC));
 
             if (!zipFile.Exists)
             {
@@ -447,26 +447,26 @@ namespace ElectronicFinancialStatements.ViewModels
                 // the saved zip is left untouched by the encryption call.
                 FileInfo zipFileCopy = zipFile.CopyTo(Path.Combine(localFiles, zipFile.Name), true);
 
-                status = sMwhg7aZhS.CreateEncryptedZipFileWithStatementAndMetricFiles(zipFileCopy.FullName,
+                status = _financialStatementAdvancedGenerator.CreateEncryptedZipFileWithStatementAndMetricFiles(zipFileCopy.FullName,
                     encryptedZipFilePath, out byte[] encryptionKey, out byte[] initializationVector);
                 if (!status.Success)
                     break;
 
                 // The encrypted file is verified before it is saved, so an unverifiable package
                 // never replaces the stored one.
-                status = QNYhfeS2Yh.VerifyEncryptedZipFileWithStatementAndMetric(new FileInfo(encryptedZipFilePath));
+                status = CheckEncryptedZipFileSizeOf(_filesManager, new FileInfo(encryptedZipFilePath));
                 if (!status.Success)
                     break;
 
-                status = QNYhfeS2Yh.SaveEcryptedZipFileWithStatementAndMetric(encryptedZipFilePath);
+                status = _filesManager.SaveEcryptedZipFileWithStatementAndMetric(encryptedZipFilePath);
                 if (!status.Success)
                     break;
 
                 // The generated key and IV go into the init request together with the configured
                 // certificate; they exist only in this call, so this step must run in the same
                 // pass as the encryption.
-                sMwhg7aZhS.FillInitRequestWithEncryptionData(plNhyspXg3,
-                    QNYhfeS2Yh.GetFinancialStatementFile(FileKind.EncryptedZipFileWithStatementAndMetric),
+                FillInitRequestForEncryptedZip(_financialStatementAdvancedGenerator, _initRequest,
+                    _filesManager.GetFinancialStatementFile(FileKind.ENCRYPTED_ZIP_FILE_WITH_STATEMENT_AND_METRIC),
                     encryptionKey, initializationVector,
                     new X509Certificate2(KasApiConfiguration.CertificateBytes));
 
@@ -491,7 +491,7 @@ namespace ElectronicFinancialStatements.ViewModels
         private Status CreatingInitRequestCreateXml()
         {
             // Generating init request xml.
-            var status = sMwhg7aZhS.GenerateInitRequestXml(plNhyspXg3,
+            var status = _financialStatementAdvancedGenerator.GenerateInitRequestXml(_initRequest,
                 out FinancialStatementXmlContentInfo xmlContentInfo);
 
             do
@@ -499,11 +499,11 @@ namespace ElectronicFinancialStatements.ViewModels
                 if (!status.Success)
                     break;
 
-                if (!sMwhg7aZhS.CheckIfXmlContentIsValid(xmlContentInfo.StatementObjectAsXml,
+                if (!_financialStatementAdvancedGenerator.CheckIfXmlContentIsValid(xmlContentInfo.StatementObjectAsXml,
                     KasApiConfiguration.GetPathToInitRequestXsdSchemas(
                         Path.GetDirectoryName(Assembly.GetEntryAssembly().Location)),
-                    Namespacer.GetRootNamespace(plNhyspXg3.GetType()),
-                    OkEhTP5voQ, ParentWindow))
+                    Namespacer.GetRootNamespace(_initRequest.GetType()),
+                    _xmlXsdValidator, ParentWindow))
                 {
                     status.Success = false;
                     status.Message =
@@ -511,12 +511,12 @@ namespace ElectronicFinancialStatements.ViewModels
                     break;
                 }
 
-                status = QNYhfeS2Yh.SaveInitRequestAsXmlFile(xmlContentInfo);
+                status = _filesManager.SaveInitRequestAsXmlFile(xmlContentInfo);
             } while (false);
 
             // Called with false on every outcome, including failure, once xml generation has
             // finished.
-            TWeYOdjJyQ(false);
+            GetXmlAndDisplayContent(false);
 
             return status;
         }

@@ -11,7 +11,6 @@ using DrukProject.Deklaracje;
 using DrukProject.ElectronicFinancialStatements.FilesInfo;
 using DrukProject.ElectronicFinancialStatements.FilesInfo.Enums;
 using DrukProject.ElectronicFinancialStatements.Interfaces;
-using DrukProject.ElectronicFinancialStatements.Interfaces.KasApi;
 using DrukProject.Entities.Package;
 using DrukProject.Entities.Package.Saving;
 using ElectronicFinancialStatements.Helpers;
@@ -21,11 +20,7 @@ using StatusOperacji;
 using WPFMessages;
 using WPFMessages.Enums;
 using DrukProject.ElectronicFinancialStatements.Formulas;
-using DrukProject.ElectronicFinancialStatements.Interfaces.KasApi.GettingInitResponse;
-using DrukProject.ElectronicFinancialStatements.KasApi.Common;
 using ElectronicFinancialStatements.KasApi.ApiFiles.FinishRequest;
-using ElectronicFinancialStatements.Packages;
-using ElectronicFinancialStatements.Packages.Generators;
 using ElectronicFinancialStatements.Signing;
 using WzoryDrukowUstawienia;
 
@@ -35,7 +30,7 @@ namespace ElectronicFinancialStatements.ViewModels
     {
         private Status AddPackageReferenceNumber(string referenceNumber)
         {
-            return qW5hHyIur3.PackageAddReferenceNumber(referenceNumber);
+            return _manageFinancialStatementStatus.PackageAddReferenceNumber(referenceNumber);
         }
 
         /// <summary>
@@ -58,7 +53,7 @@ namespace ElectronicFinancialStatements.ViewModels
         private Status CheckFileSignatures(FileKind fileKind)
         {
             SignerXadesEnveloped signer = new SignerXadesEnveloped();
-            string filePath = QNYhfeS2Yh.GetPathToTheFinancialStatementFile(fileKind);
+            string filePath = _filesManager.GetPathToTheFinancialStatementFile(fileKind);
             List<string> signatureMethods;
             Status status = signer.GetSignaturesFromXmlDocument(filePath, out signatureMethods);
             if (!status.Success)
@@ -66,7 +61,7 @@ namespace ElectronicFinancialStatements.ViewModels
                 return status;
             }
 
-            status = signer.CheckIfSignaturesHaveCorrectSignatureMethod(signatureMethods, RequiredSignatureMethod());
+            status = signer.CheckIfSignaturesHaveCorrectSignatureMethod(signatureMethods, GetRequiredXmlSignatureAlgorithmUrl());
             if (!status.Success)
             {
                 return status;
@@ -87,21 +82,21 @@ namespace ElectronicFinancialStatements.ViewModels
                 return new Status(false, Texts.ElectronicFinancialStatements.KasApiPackageCantBeSendBecauseItsAlreadySend);
             }
 
-            Status signaturesStatus = CheckFileSignatures(FileKind.FinancialStatement);
+            Status signaturesStatus = CheckFileSignatures(FileKind.FINANCIAL_STATEMENT_XML_FILE);
             if (!signaturesStatus.Success)
             {
                 // The outer message says which file failed, while the signer's own message is kept
                 // as the detail.
-                return new Status(false, FinancialStatementSignaturesErrorText(), signaturesStatus.Message);
+                return new Status(false, GetPackageCantBeSendBecauseOfSignaturesErrorsText(), signaturesStatus.Message);
             }
 
-            signaturesStatus = CheckFileSignatures(FileKind.InitRequest);
+            signaturesStatus = CheckFileSignatures(FileKind.INIT_REQUEST_XML_FILE);
             if (!signaturesStatus.Success)
             {
                 return new Status(false, Texts.ElectronicFinancialStatements.KasApiPackageCantBeSendBecauseOfInitRequestSignaturesErrors, signaturesStatus.Message);
             }
 
-            DateTime? approvalDate = QNYhfeS2Yh.FinancialStatementApprovalDate;
+            DateTime? approvalDate = _filesManager.FinancialStatementApprovalDate;
             if (!approvalDate.HasValue)
             {
                 return new Status(false, Texts.ElectronicFinancialStatements.MissingFinancialStatementApprovalDateBeforeSendingToKas);
@@ -109,21 +104,21 @@ namespace ElectronicFinancialStatements.ViewModels
 
             // The metric file is optional: when it is absent the structure check is skipped rather
             // than failing.
-            string metricFilePath = QNYhfeS2Yh.GetPathToTheFinancialStatementFile(FileKind.FinancialStatementMetric);
+            string metricFilePath = _filesManager.GetPathToTheFinancialStatementFile(FileKind.FILE_METRIC_XML_FILE);
             if (File.Exists(metricFilePath))
             {
-                Status metricStatus = sMwhg7aZhS.CheckIfFinancialStatementFileMetricContentHasActualStructure(File.ReadAllText(metricFilePath));
+                Status metricStatus = _financialStatementAdvancedGenerator.CheckIfFinancialStatementFileMetricContentHasActualStructure(File.ReadAllText(metricFilePath));
                 if (!metricStatus.Success)
                 {
-                    return new Status(false, MetricStructureErrorText(), metricStatus.Message);
+                    return new Status(false, GetOldMetricStructureText(), metricStatus.Message);
                 }
             }
 
-            string financialStatementFilePath = QNYhfeS2Yh.GetPathToTheFinancialStatementFile(FileKind.FinancialStatement);
-            Status sizeStatus = gFUh9DkEYM.CheckFinancialStatementXmlFileMaxSize(financialStatementFilePath);
+            string financialStatementFilePath = _filesManager.GetPathToTheFinancialStatementFile(FileKind.FINANCIAL_STATEMENT_XML_FILE);
+            Status sizeStatus = _financialStatementFileSizeValidator.CheckFinancialStatementXmlFileMaxSize(financialStatementFilePath);
             if (!sizeStatus.Success)
             {
-                return new Status(false, FileSizeErrorText(), sizeStatus.Message);
+                return new Status(false, GetStatementXmlFileTooBigText(), sizeStatus.Message);
             }
 
             return new Status(true);
@@ -131,13 +126,13 @@ namespace ElectronicFinancialStatements.ViewModels
 
         private void RefreshUpoFileInfo()
         {
-            string upoFilePath = QNYhfeS2Yh.GetPathToTheFinancialStatementFile(FileKind.Upo);
+            string upoFilePath = _filesManager.GetPathToTheFinancialStatementFile(FileKind.UPO_XML_FILE);
             // Existence is read from disk each time, so a receipt deleted outside the program
             // shows as missing after a refresh.
             UpoXmlFileExists = File.Exists(upoFilePath);
-            if (n74hnjg8X9 != null)
+            if (_gettingUpo != null)
             {
-                UpoFileIsAttached = n74hnjg8X9.UpoFileIsAttached;
+                UpoFileIsAttached = CheckIfPackageHasAttachedUpo(_gettingUpo);
             }
         }
 
@@ -159,10 +154,10 @@ namespace ElectronicFinancialStatements.ViewModels
             // Starts as a failure so that each early return carries Success false together with
             // its own message.
             Status status = new Status(false);
-            FinishRequest finishRequest = sMwhg7aZhS.CreateFinishRequest(
+            FinishRequest finishRequest = _financialStatementAdvancedGenerator.CreateFinishRequest(
                 referenceNumber,
-                QNYhfeS2Yh.GetFinancialStatementFile(FileKind.ZipPackage).File.SourceFileName,
-                QNYhfeS2Yh.GetFinancialStatementFile(FileKind.EncryptedPackage).File.SourceFileName);
+                _filesManager.GetFinancialStatementFile(FileKind.ZIP_FILE_WITH_STATEMENT_AND_METRIC).File.SourceFileName,
+                _filesManager.GetFinancialStatementFile(FileKind.ENCRYPTED_ZIP_FILE_WITH_STATEMENT_AND_METRIC).File.SourceFileName);
             if (finishRequest == null)
             {
                 status.Success = false;
@@ -171,14 +166,14 @@ namespace ElectronicFinancialStatements.ViewModels
             }
 
             FinancialStatementXmlContentInfo contentInfo;
-            status = sMwhg7aZhS.GenerateFinishRequestXml(finishRequest, out contentInfo);
+            status = _financialStatementAdvancedGenerator.GenerateFinishRequestXml(finishRequest, out contentInfo);
             if (!status.Success)
             {
                 return status;
             }
 
             string xsdFilePath = KasApiConfiguration.GetPathToTheFinishRequestXsdFile(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location));
-            if (!sMwhg7aZhS.ValidateXmlWithXsd(contentInfo.Content, xsdFilePath, contentInfo.FileName, OkEhTP5voQ, ParentWindow))
+            if (!_financialStatementAdvancedGenerator.CheckIfXmlContentIsValid(contentInfo.StatementObjectAsXml, xsdFilePath, contentInfo.PrzestrzenNazw, _xmlXsdValidator, ParentWindow))
             {
                 status.Success = false;
                 status.Message = Texts.ElectronicFinancialStatements.KasApiFinishRequestXmlFileHasErrors;
@@ -187,11 +182,11 @@ namespace ElectronicFinancialStatements.ViewModels
 
             // On success the save status message is replaced by the generated-request text; on
             // failure the save status is returned unchanged.
-            status = QNYhfeS2Yh.SaveFinishRequestXml(contentInfo);
+            status = SaveFinishRequestXml(_filesManager, contentInfo);
             if (status.Success)
             {
                 status.Success = true;
-                status.Message = FinishRequestGeneratedText();
+                status.Message = GetFinishRequestXmlFileHasBeenCreatedText();
             }
 
             return status;
@@ -216,7 +211,7 @@ namespace ElectronicFinancialStatements.ViewModels
         {
             // The status line is refreshed only after a successful save, so a failed save leaves
             // the previous message in place.
-            bool saved = tGfhPprry8.SavePackage(true, true);
+            bool saved = _packageSaver.SavePackage(true, true);
             if (saved)
             {
                 RefreshStatusMessage();
@@ -241,7 +236,7 @@ namespace ElectronicFinancialStatements.ViewModels
             // none of them the message becomes empty.
             if (InitRequestSignatures != null && InitRequestSignatures.Any())
             {
-                message = InitRequestSignedText();
+                message = GetXmlInitGeneratedContentSignedText();
             }
             else if (InitRequestXmlFileExists)
             {
@@ -253,15 +248,15 @@ namespace ElectronicFinancialStatements.ViewModels
             }
             else if (FinancialStatementXmlFileExists)
             {
-                message = FinancialStatementXmlGeneratedText();
+                message = GetXmlGeneratedContentText();
             }
 
-            SetStatusMessage(null, message);
+            DocumentUpdateDatabase(null, message);
         }
 
         private void OnPackageHasChangesToSave(object sender, PackageHasChangesToSaveEventArgs e)
         {
-            ThereAreChangesToSave = e.HasChangesToSave;
+            ThereAreChangesToSave = CheckIfThereAreChangesToSave(e);
         }
 
         /// <summary>
@@ -289,7 +284,7 @@ namespace ElectronicFinancialStatements.ViewModels
                 return true;
             }
 
-            ResponseEnum response = Question.Show(SaveChangesQuestionText(), true, "", ParentWindow).ResponseEnum;
+            ResponseEnum response = Question.Show(GetUnsavedDataBeforeCloseText(), true, "", ParentWindow).ResponseEnum;
             if (response == ResponseEnum.Yes)
             {
                 if (SavePackage())
@@ -298,7 +293,7 @@ namespace ElectronicFinancialStatements.ViewModels
                 }
 
                 // A failed save keeps the window open so the changes are not lost.
-                Error.Show(SavingPackageErrorText(), ParentWindow);
+                Error.Show(GetGeneralErrorWhileSavingDataText(), ParentWindow);
                 return canClose;
             }
 
@@ -331,7 +326,27 @@ namespace ElectronicFinancialStatements.ViewModels
             }
             catch
             {
-                Error.Show(OpeningAddressErrorText(), ParentWindow);
+                Error.Show(GetWebAddressOpeningErrorText(), ParentWindow);
+            }
+        }
+
+        /// <summary>
+        /// Saves the PDF of the package's forms (the copy for the tax office or the budget
+        /// establishment's supervising body) where the user chooses.
+        /// </summary>
+        private void ExportFinancialStatementToPdfDocument()
+        {
+            using (var saveFileDialog = new System.Windows.Forms.SaveFileDialog { Filter = "PDF (*.pdf)|*.pdf", FileName = ElectronicFinancialStatementSettings.AutoGeneratedPdfFileName })
+            {
+                if (saveFileDialog.ShowDialog() != System.Windows.Forms.DialogResult.OK)
+                {
+                    return;
+                }
+
+                if (_financialStatementAdvancedGenerator.GeneratePdf(saveFileDialog.FileName, false))
+                {
+                    Information.Show(Texts.ElectronicFinancialStatements.PdfForUsHasBeenExported, ParentWindow);
+                }
             }
         }
 

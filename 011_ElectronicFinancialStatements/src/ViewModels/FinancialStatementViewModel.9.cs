@@ -44,7 +44,7 @@ namespace ElectronicFinancialStatements.ViewModels
             {
                 x = new StatusOperacji.Status(false,
                     Texts.ElectronicFinancialStatements
-                        .RemovingSignatureFromFinancialStatementIsImpossibleBecauseNoSignatureIsSelected);
+                        .RemovingSignatureFromFinancialStatementIsImpossibleBecauseSignaturePropertiesAreNull);
                 return x;
             }
 
@@ -73,11 +73,11 @@ namespace ElectronicFinancialStatements.ViewModels
                 x.Success = false;
                 x.Message =
                     Texts.ElectronicFinancialStatements
-                        .RemovingSignatureFromFinancialStatementIsImpossibleBecauseKasApiReferenceNumberFileExists;
+                        .RemovingSignatureFromFinancialStatementIsImpossibleBecauseItsAlreadySend;
                 return x;
             }
 
-            if (!System.IO.File.Exists(QNYhfeS2Yh.FileName(FileKind.FinancialStatementFile)))
+            if (!System.IO.File.Exists(_filesManager.GetPathToTheFinancialStatementFile(FileKind.FINANCIAL_STATEMENT_XML_FILE)))
             {
                 x.Success = false;
                 x.Message =
@@ -88,7 +88,7 @@ namespace ElectronicFinancialStatements.ViewModels
 
             // Once a submission request file exists, the statement's signatures must stay as they
             // are. The request is refused until that file is gone.
-            if (System.IO.File.Exists(QNYhfeS2Yh.FileName(FileKind.InitRequestFile)))
+            if (System.IO.File.Exists(_filesManager.GetPathToTheFinancialStatementFile(FileKind.INIT_REQUEST_XML_FILE)))
             {
                 x.Success = false;
                 x.Message =
@@ -119,11 +119,11 @@ namespace ElectronicFinancialStatements.ViewModels
             if (Question.Show(
                     Texts.ElectronicFinancialStatements
                         .QuestionRemoveSignatureFromFinancialStatementFile(signatureProperties.SubjectName,
-                            signatureProperties.SigningTime), ParentWindow) != ResponseEnum.Yes)
+                            signatureProperties.SigningTime), ParentWindow).ResponseEnum != ResponseEnum.Yes)
                 return;
 
             FinancialStatementFile fsFile =
-                (FinancialStatementFile) QNYhfeS2Yh.GetFile(FileKind.FinancialStatementFile);
+                (FinancialStatementFile) _filesManager.GetFinancialStatementFile(FileKind.FINANCIAL_STATEMENT_XML_FILE);
 
             StatusOperacji.Status removeOneSignature = RemoveOneSignature(fsFile, signatureProperties);
 
@@ -133,8 +133,8 @@ namespace ElectronicFinancialStatements.ViewModels
             {
                 // The list is reloaded from the file only on success, so a failed removal keeps
                 // the signature visible.
-                RefreshFinancialStatementSignatures();
-                Messages.Show(Texts.ElectronicFinancialStatements.RemovingSignatureFromXmlFileSuccess, ParentWindow);
+                UpdateFinancialStatementSignatures();
+                Information.Show(Texts.ElectronicFinancialStatements.RemovingSignatureFromXmlFileSuccess, ParentWindow);
             }
         }
 
@@ -166,7 +166,7 @@ namespace ElectronicFinancialStatements.ViewModels
                 x.Success = false;
                 x.Message =
                     Texts.ElectronicFinancialStatements
-                        .RemovingSignatureFromInitRequestIsImpossibleBecauseNoSignatureIsSelected;
+                        .RemovingSignatureFromInitRequestIsImpossibleBecauseSignaturePropertiesAreNull;
                 return x;
             }
 
@@ -193,11 +193,11 @@ namespace ElectronicFinancialStatements.ViewModels
                 x.Success = false;
                 x.Message =
                     Texts.ElectronicFinancialStatements
-                        .TheInitRequestFileIsAlreadySent;
+                        .RemovingSignatureFromInitRequestIsImpossibleBecauseItsAlreadySend;
                 return x;
             }
 
-            if (!System.IO.File.Exists(QNYhfeS2Yh.FileName(FileKind.InitRequestFile)))
+            if (!System.IO.File.Exists(_filesManager.GetPathToTheFinancialStatementFile(FileKind.INIT_REQUEST_XML_FILE)))
             {
                 x.Success = false;
                 x.Message =
@@ -221,12 +221,12 @@ namespace ElectronicFinancialStatements.ViewModels
             if (Question.Show(
                     Texts.ElectronicFinancialStatements
                         .QuestionRemoveSignatureFromInitRequestFile(signatureProperties.SubjectName,
-                            signatureProperties.SigningTime), ParentWindow) != ResponseEnum.Yes)
+                            signatureProperties.SigningTime), ParentWindow).ResponseEnum != ResponseEnum.Yes)
                 return;
 
             // The request file is treated through the same type as the statement file so that it
             // can share the one removal routine.
-            FinancialStatementFile fsFile = (FinancialStatementFile) QNYhfeS2Yh.GetFile(FileKind.InitRequestFile);
+            FinancialStatementFile fsFile = (FinancialStatementFile) _filesManager.GetFinancialStatementFile(FileKind.INIT_REQUEST_XML_FILE);
 
             StatusOperacji.Status removeStatus = RemoveOneSignature(fsFile, signatureProperties);
 
@@ -238,8 +238,8 @@ namespace ElectronicFinancialStatements.ViewModels
             else
             {
                 // This refresh happens only after a successful removal.
-                RefreshInitRequestSignatures(false);
-                Messages.Show(Texts.ElectronicFinancialStatements.RemovingSignatureFromInitRequestXmlFileSuccess,
+                GetXmlAndDisplayContent(false);
+                Information.Show(Texts.ElectronicFinancialStatements.RemovingSignatureFromXmlFileSuccess,
                     ParentWindow);
             }
         }
@@ -255,7 +255,7 @@ namespace ElectronicFinancialStatements.ViewModels
             {
                 // The signature is removed from the file at this path and the result is written
                 // back to the same path, so no second copy of the statement is kept.
-                string temporaryFileName = QNYhfeS2Yh.UnprotectedFileName(fFile);
+                string temporaryFileName = GetPathToStatementFile(_filesManager, fFile);
                 string destinationFileName = "";
 
                 StatusOperacji.Status removeStatus =
@@ -270,19 +270,19 @@ namespace ElectronicFinancialStatements.ViewModels
                 // the write succeeded.
                 try
                 {
-                    FilesManager.TemporaryFileWasLocked(FileLockerProject.FileLocker.Instance, temporaryFileName);
+                    FileLockerProject.FileLocker.Instancja.UnlockFileStream(temporaryFileName);
 
                     System.IO.File.WriteAllText(temporaryFileName, destinationFileName);
                 }
                 finally
                 {
-                    ((FileLockerProject.FileLocker) FileLockerProject.FileLocker.Instance).LockFileStream(
+                    FileLockerProject.FileLocker.Instancja.LockFileStream(
                         System.IO.File.OpenRead(temporaryFileName));
                 }
 
                 // Cached file information is refreshed only after the write, so that later checks
                 // see the file without the removed signature.
-                QNYhfeS2Yh.RefreshFileInfo(fFile);
+                UpdateSignedXmlFileInformation(_filesManager, fFile);
 
                 return new StatusOperacji.Status(true);
             }
@@ -292,7 +292,7 @@ namespace ElectronicFinancialStatements.ViewModels
                 errorStatus.Success = false;
                 errorStatus.Message =
                     Texts.ElectronicFinancialStatements
-                        .RemovingXmlSignatureFailed;
+                        .RemovingSignaturesFromXmlFileGeneralError;
                 errorStatus.Details = ExceptionExtensionProject.ExceptionExtension.ErrorInfo(exception);
                 return errorStatus;
             }
@@ -332,8 +332,8 @@ namespace ElectronicFinancialStatements.ViewModels
         /// </summary>
         private StatusOperacji.Status CheckWhetherUpoDateShouldBeKeptInXml()
         {
-            if (!System.IO.File.Exists(QNYhfeS2Yh.FileName(FileKind.CheckOrGetUpoRequestFile)) &&
-                !System.IO.File.Exists(QNYhfeS2Yh.FileName(FileKind.InitRequestFile)))
+            if (!System.IO.File.Exists(_filesManager.GetPathToTheFinancialStatementFile(FileKind.FILE_METRIC_XML_FILE)) &&
+                !System.IO.File.Exists(_filesManager.GetPathToTheFinancialStatementFile(FileKind.INIT_REQUEST_XML_FILE)))
                 return new StatusOperacji.Status(true);
 
             return new StatusOperacji.Status(false,
@@ -363,30 +363,16 @@ namespace ElectronicFinancialStatements.ViewModels
 
         #endregion
 
-        #region RegisterFinancialStatementApprovalDateCommand
-
-        private void OnRegisterFinancialStatementApprovalDateCommandExecute(object parameter)
-        {
-            RegisterFinancialStatementApprovalDate();
-        }
-
-        private bool OnRegisterFinancialStatementApprovalDateCommandCanExecute(object arg)
-        {
-            return ShouldRegisterFinancialStatementApprovalDateCommandBeEnabled();
-        }
-
-        #endregion
-
         #region GenerateInitRequestFileCommand
 
         private void OnGenerateInitRequestFileCommandExecute(object parameter)
         {
-            GenerateInitRequestFile();
+            CreatingInitRequestInit();
         }
 
         private bool OnGenerateInitRequestFileCommandCanExecute(object arg)
         {
-            return ShouldGenerateInitRequestFileCommandBeEnabled();
+            return CanCreateInitRequest();
         }
 
         #endregion
@@ -395,12 +381,12 @@ namespace ElectronicFinancialStatements.ViewModels
 
         private void OnSendKasPackageCommandExecute(object parameter)
         {
-            SendKasPackage();
+            SendKasPackageAsync();
         }
 
         private bool OnSendKasPackageCommandCanExecute(object arg)
         {
-            return ShouldSendKasPackageCommandBeEnabled();
+            return CanSendKasPackage();
         }
 
         #endregion
@@ -409,12 +395,12 @@ namespace ElectronicFinancialStatements.ViewModels
 
         private void OnCheckStatusAndGetUpoCommandExecute(object parameter)
         {
-            CheckStatusAndGetUpo();
+            CheckStatusAndGetUpoAsync();
         }
 
         private bool OnCheckStatusAndGetUpoCommandCanExecute(object arg)
         {
-            return ShouldCheckStatusAndGetUpoCommandBeEnabled();
+            return CanGetUpo();
         }
 
         #endregion
@@ -423,95 +409,12 @@ namespace ElectronicFinancialStatements.ViewModels
 
         private void OnSignFinancialStatementFileCommandExecute(object parameter)
         {
-            SignFinancialStatementFile();
+            InvokeSignFinancialStatementCommand();
         }
 
         private bool OnSignFinancialStatementFileCommandCanExecute(object arg)
         {
-            return ShouldSignFinancialStatementFileCommandBeEnabled();
-        }
-
-        #endregion
-
-        #region OpenUpoFileCommand
-
-        private void OnOpenUpoFileCommandExecute(object parameter)
-        {
-            OpenUpoFile();
-        }
-
-        private bool OnOpenUpoFileCommandCanExecute(object arg)
-        {
-            return ShouldOpenUpoFileCommandBeEnabled();
-        }
-
-        #endregion
-
-        #region PrintUpoCommand
-
-        private void OnPrintUpoCommandExecute(object parameter)
-        {
-            PrintUpo();
-        }
-
-        private bool OnPrintUpoCommandCanExecute(object arg)
-        {
-            return ShouldPrintUpoCommandBeEnabled();
-        }
-
-        #endregion
-
-        #region PrintConfirmationOfSubmissionCommand
-
-        private void OnPrintConfirmationOfSubmissionCommandExecute(object parameter)
-        {
-            PrintConfirmationOfSubmission();
-        }
-
-        private bool OnPrintConfirmationOfSubmissionCommandCanExecute(object arg)
-        {
-            return ShouldPrintConfirmationOfSubmissionCommandBeEnabled();
-        }
-
-        #endregion
-
-        #region SaveConfirmationOfSubmissionCommand
-
-        private void OnSaveConfirmationOfSubmissionCommandExecute(object parameter)
-        {
-            SaveConfirmationOfSubmission();
-        }
-
-        private bool OnSaveConfirmationOfSubmissionCommandCanExecute(object arg)
-        {
-            return ShouldSaveConfirmationOfSubmissionCommandBeEnabled();
-        }
-
-        #endregion
-
-        #region OpenFilesFolderCommand
-
-        private void OnOpenFilesFolderCommandExecute(object parameter)
-        {
-            OpenFilesFolder();
-        }
-
-        #endregion
-
-        #region ShowHelpCommand
-
-        private void OnShowHelpCommandExecute(object parameter)
-        {
-            ShowHelp();
-        }
-
-        #endregion
-
-        #region ShowInstructionsCommand
-
-        private void OnShowInstructionsCommandExecute(object parameter)
-        {
-            ShowInstructions();
+            return CanSignFinancialStatement();
         }
 
         #endregion
@@ -520,12 +423,12 @@ namespace ElectronicFinancialStatements.ViewModels
 
         private void OnAddAdditionalDocumentCommandExecute(object parameter)
         {
-            AddAdditionalDocument();
+            AddAdditionalDocument(parameter as AdditionalDocumentKind?);
         }
 
         private bool OnAddAdditionalDocumentCommandCanExecute(object arg)
         {
-            return ShouldAddAdditionalDocumentCommandBeEnabled();
+            return AdditionalDocumentAddingConditionIsOk();
         }
 
         #endregion
@@ -534,67 +437,13 @@ namespace ElectronicFinancialStatements.ViewModels
 
         private void OnSignInitRequestFileCommandExecute(object parameter)
         {
-            SignInitRequestFile();
+            InvokeSignInitRequestXmlFileCommand();
         }
 
 
         private bool OnSignInitRequestFileCommandCanExecute(object arg)
         {
-            return ShouldSignInitRequestFileCommandBeEnabled();
-        }
-
-        #endregion
-
-        #region VerifySignatureOfFinancialStatementFileCommand
-
-        private void OnVerifySignatureOfFinancialStatementFileCommandExecute(object parameter)
-        {
-            VerifySignatureOfFinancialStatementFile();
-        }
-
-        private bool OnVerifySignatureOfFinancialStatementFileCommandCanExecute(object arg)
-        {
-            return ShouldVerifySignatureOfFinancialStatementFileCommandBeEnabled();
-        }
-
-        #endregion
-
-        #region VerifySignatureOfInitRequestFileCommand
-
-        private void OnVerifySignatureOfInitRequestFileCommandExecute(object parameter)
-        {
-            VerifySignatureOfInitRequestFile();
-        }
-
-        private bool OnVerifySignatureOfInitRequestFileCommandCanExecute(object arg)
-        {
-            return ShouldVerifySignatureOfInitRequestFileCommandBeEnabled();
-        }
-
-        #endregion
-
-        #region VerifyAdditionalDocumentsSignaturesCommand
-
-        private void OnVerifyAdditionalDocumentsSignaturesCommandExecute(object parameter)
-        {
-            VerifyAdditionalDocumentsSignatures();
-        }
-
-        private bool OnVerifyAdditionalDocumentsSignaturesCommandCanExecute(object arg)
-        {
-            return ShouldVerifyAdditionalDocumentsSignaturesCommandBeEnabled();
-        }
-
-        #endregion
-
-        #region OpenAdditionalDocumentSignatureCommand
-
-        /// <summary>
-        /// The document kind may be null and is passed on unchanged.
-        /// </summary>
-        private void OnOpenAdditionalDocumentSignatureCommandExecute(AdditionalDocumentKind? documentKind)
-        {
-            OpenAdditionalDocumentSignature(documentKind);
+            return CanSignInitRequestXmlFile();
         }
 
         #endregion

@@ -28,12 +28,6 @@ namespace ElectronicFinancialStatements.ViewModels
     {
         #region Public properties
 
-        /// <summary>
-        /// Both step-related properties read through this, so it must be set for multi-step
-        /// navigation to show.
-        /// </summary>
-        public AlgorithmSteps.StepsManager StepsManager { get; set; }
-
         public event PropertyChangedEventHandler PropertyChanged;
 
         public string WindowTitle
@@ -72,7 +66,7 @@ namespace ElectronicFinancialStatements.ViewModels
                 {
                     // The outgoing file info is detached so a replaced object no longer reports
                     // hash or property changes into this view model.
-                    _hashCalculatedFinancialStatementXmlFile.PropertyChanged -= HashCalculatedFinancialStatementXmlFilePropertyChanged;
+                    _hashCalculatedFinancialStatementXmlFile.PropertyChanged -= HandleSecondSourcePropertyChanged;
                 }
                 _hashCalculatedFinancialStatementXmlFile = value;
                 // The change is raised before the handler is attached, so bindings read the new
@@ -84,8 +78,8 @@ namespace ElectronicFinancialStatements.ViewModels
                     // same instance is assigned again. In that case the block above has already
                     // detached it, so the handler is never added twice and each file change is
                     // handled once.
-                    _hashCalculatedFinancialStatementXmlFile.PropertyChanged -= HashCalculatedFinancialStatementXmlFilePropertyChanged;
-                    _hashCalculatedFinancialStatementXmlFile.PropertyChanged += HashCalculatedFinancialStatementXmlFilePropertyChanged;
+                    _hashCalculatedFinancialStatementXmlFile.PropertyChanged -= HandleSecondSourcePropertyChanged;
+                    _hashCalculatedFinancialStatementXmlFile.PropertyChanged += HandleSecondSourcePropertyChanged;
                 }
             }
         }
@@ -102,7 +96,7 @@ namespace ElectronicFinancialStatements.ViewModels
                 {
                     // The old message collection is detached so additions to a discarded
                     // collection no longer reach this view model.
-                    _sendingKasPackageMessages.CollectionChanged -= SendingKasPackageMessagesCollectionChanged;
+                    _sendingKasPackageMessages.CollectionChanged -= SendingKasPackageStatusCollectionChanged;
                 }
                 _sendingKasPackageMessages = value;
                 OnPropertyChanged(nameof(SendingKasPackageMessages));
@@ -110,8 +104,8 @@ namespace ElectronicFinancialStatements.ViewModels
                 {
                     // Same detach-then-attach pattern as the file info setters: reassigning the
                     // same collection still leaves exactly one CollectionChanged handler.
-                    _sendingKasPackageMessages.CollectionChanged -= SendingKasPackageMessagesCollectionChanged;
-                    _sendingKasPackageMessages.CollectionChanged += SendingKasPackageMessagesCollectionChanged;
+                    _sendingKasPackageMessages.CollectionChanged -= SendingKasPackageStatusCollectionChanged;
+                    _sendingKasPackageMessages.CollectionChanged += SendingKasPackageStatusCollectionChanged;
                 }
             }
         }
@@ -237,7 +231,7 @@ namespace ElectronicFinancialStatements.ViewModels
             {
                 if (_hashCalculatedInitRequestXmlFile != null)
                 {
-                    _hashCalculatedInitRequestXmlFile.PropertyChanged -= HashCalculatedInitRequestXmlFilePropertyChanged;
+                    _hashCalculatedInitRequestXmlFile.PropertyChanged -= HandleThirdSourcePropertyChanged;
                 }
                 _hashCalculatedInitRequestXmlFile = value;
                 OnPropertyChanged(nameof(InitRequestXmlDetailedFileInfo));
@@ -245,8 +239,8 @@ namespace ElectronicFinancialStatements.ViewModels
                 {
                     // The handler is removed first so that assigning the current instance again
                     // does not double-subscribe.
-                    _hashCalculatedInitRequestXmlFile.PropertyChanged -= HashCalculatedInitRequestXmlFilePropertyChanged;
-                    _hashCalculatedInitRequestXmlFile.PropertyChanged += HashCalculatedInitRequestXmlFilePropertyChanged;
+                    _hashCalculatedInitRequestXmlFile.PropertyChanged -= HandleThirdSourcePropertyChanged;
+                    _hashCalculatedInitRequestXmlFile.PropertyChanged += HandleThirdSourcePropertyChanged;
                 }
             }
         }
@@ -329,49 +323,49 @@ namespace ElectronicFinancialStatements.ViewModels
         /// Each read of a command property builds a new command object. Nothing is cached between
         /// reads, and a null CanExecute delegate leaves the command always enabled.
         /// </summary>
-        public ICommand CloseWindowCommand => new GenericRelayCommand<object>(CloseWindow, null);
+        public ICommand CloseWindowCommand => new GenericRelayCommand<object>(_ => CloseWindow(), null);
 
         /// <summary>
-        /// Saving is gated by CanSaveChanges on every evaluation, because a fresh command wraps the
+        /// Saving is gated by CanSavePackage on every evaluation, because a fresh command wraps the
         /// current predicate each time.
         /// </summary>
-        public ICommand SaveChangesCommand => new GenericRelayCommand<object>(SaveChanges, CanSaveChanges);
+        public ICommand SaveChangesCommand => new GenericRelayCommand<object>(_ => SavePackage(), _ => CanSavePackage());
 
-        public ICommand SignFinancialStatementXmlDocumentCommand => new GenericRelayCommand<object>(SignFinancialStatementXmlDocument, CanSignFinancialStatementXmlDocument);
+        public ICommand SignFinancialStatementXmlDocumentCommand => new GenericRelayCommand<object>(_ => InvokeSignFinancialStatementCommand(), _ => CanSignFinancialStatement());
 
-        public ICommand SignInitRequestXmlDocumentCommand => new GenericRelayCommand<object>(SignInitRequestXmlDocument, CanSignInitRequestXmlDocument);
+        public ICommand SignInitRequestXmlDocumentCommand => new GenericRelayCommand<object>(_ => InvokeSignInitRequestXmlFileCommand(), _ => CanSignInitRequestXmlFile());
 
-        public ICommand CreateFinancialStatementXmlDocumentCommand => new GenericRelayCommand<object>(CreateFinancialStatementXmlDocument, CanCreateFinancialStatementXmlDocument);
+        public ICommand CreateFinancialStatementXmlDocumentCommand => new GenericRelayCommand<object>(_ => InvokeCreateFinancialStatementCommand(), _ => CanCreateFinancialStatement());
 
         /// <summary>
         /// The create-and-send action is wired as a command even though its handler name marks it
-        /// as asynchronous. Its enabled state comes from CanCreateFilesToSendToKasAsync.
+        /// as asynchronous. Its enabled state comes from CanCreateInitRequest.
         /// </summary>
-        public ICommand CreateFilesToSendToKasCommand => new GenericRelayCommand<object>(CreateFilesToSendToKasAsync, CanCreateFilesToSendToKasAsync);
+        public ICommand CreateFilesToSendToKasCommand => new GenericRelayCommand<object>(_ => CreatingInitRequestInit(), _ => CanCreateInitRequest());
 
-        public ICommand RemoveFinancialStatementXmlDocumentCommand => new GenericRelayCommand<object>(RemoveFinancialStatementXmlDocument, CanRemoveFinancialStatementXmlDocument);
+        public ICommand RemoveFinancialStatementXmlDocumentCommand => new GenericRelayCommand<object>(_ => InvokeRemoveFinancialStatementXmlFileCommand(), _ => CanRemoveFinancialStatementXmlFile());
 
-        public ICommand RemoveInitRequestXmlDocumentCommand => new GenericRelayCommand<object>(RemoveInitRequestXmlDocument, CanRemoveInitRequestXmlDocument);
+        public ICommand RemoveInitRequestXmlDocumentCommand => new GenericRelayCommand<object>(_ => ExecuteInitRequestFileOperation(), _ => CanRemoveInitRequestXmlFile());
 
-        public ICommand ExportFinancialStatementXmlDocumentCommand => new GenericRelayCommand<object>(ExportFinancialStatementXmlDocument, CanExportFinancialStatementXmlDocument);
+        public ICommand ExportFinancialStatementXmlDocumentCommand => new GenericRelayCommand<object>(_ => ExportFinancialStatementXmlToFile(), _ => CanExportFinancialStatementXmlToFile());
 
-        public ICommand ExportFinancialStatementToPdfDocumentCommand => new GenericRelayCommand<object>(ExportFinancialStatementToPdfDocument, CanExportFinancialStatementToPdfDocument);
+        public ICommand ExportFinancialStatementToPdfDocumentCommand => new GenericRelayCommand<object>(_ => ExportFinancialStatementToPdfDocument(), _ => CheckIfTheGenerationOfTheFileIsAllowed());
 
-        public ICommand OpenPageWithInstructionsForKrsCommand => new GenericRelayCommand<object>(OpenPageWithInstructionsForKrs, null);
+        public ICommand OpenPageWithInstructionsForKrsCommand => new GenericRelayCommand<object>(_ => OpenKrsSendingInformation(), null);
 
-        public ICommand OpenPageToSignPdfWithPzCommand => new GenericRelayCommand<object>(OpenPageToSignPdfWithPz, null);
+        public ICommand OpenPageToSignPdfWithPzCommand => new GenericRelayCommand<object>(_ => OpenSignDocumentWithTrustedProfileInformation(), null);
 
-        public ICommand OpenPageWithLoginForKrsCommand => new GenericRelayCommand<object>(OpenPageWithLoginForKrs, null);
+        public ICommand OpenPageWithLoginForKrsCommand => new GenericRelayCommand<object>(_ => OpenKrsGovLogin(), null);
 
-        public ICommand ImportFinancialStatementXmlDocumentCommand => new GenericRelayCommand<object>(ImportFinancialStatementXmlDocument, CanImportFinancialStatementXmlDocument);
+        public ICommand ImportFinancialStatementXmlDocumentCommand => new GenericRelayCommand<object>(_ => ImportSignature(), _ => ContinueIfThereAreChangesRegardingImportExportFinancialStatement());
 
-        public ICommand ImportInitRequestXmlDocumentCommand => new GenericRelayCommand<object>(ImportInitRequestXmlDocument, CanImportInitRequestXmlDocument);
+        public ICommand ImportInitRequestXmlDocumentCommand => new GenericRelayCommand<object>(_ => ImportInitRequestFileFromFile(), _ => CanImportInitRequestFileFromFile());
 
-        public ICommand ExportInitRequestXmlDocumentCommand => new GenericRelayCommand<object>(ExportInitRequestXmlDocument, CanExportInitRequestXmlDocument);
+        public ICommand ExportInitRequestXmlDocumentCommand => new GenericRelayCommand<object>(_ => ExportInitRequestXmlFile(), _ => CanImportSignatures());
 
-        public ICommand NextStepCommand => new GenericRelayCommand<object>(NextStep, CanNextStep);
+        public ICommand NextStepCommand => new GenericRelayCommand<object>(_ => GoToNextStep(), _ => CanMoveToNextStep());
 
-        public ICommand PreviousStepCommand => new GenericRelayCommand<object>(PreviousStep, CanPreviousStep);
+        public ICommand PreviousStepCommand => new GenericRelayCommand<object>(_ => GoToPreviousStep(), _ => CanMoveToPreviousStep());
 
         #endregion
 

@@ -7,16 +7,12 @@ using DrukProject.ElectronicFinancialStatements.Interfaces;
 using DrukProject.Entities.Package;
 using DrukProject.Entities.Package.Saving;
 using DostawcaDrukowDruki.Entities;
-using Nordazo.WpfCommands.My;
 using Nordazo.XmlTools.Signatures;
-using Nordazo.XmlTools.Signatures.Helpers;
-using Nordazo.XmlTools.Signatures.InteropSignatureXadesBes;
 using ElectronicFinancialStatements.ExportPdf;
 using DrukProject.ElectronicFinancialStatements.FilesInfo;
 using ElectronicFinancialStatements.Enums;
 using ElectronicFinancialStatements.Helpers;
 using ElectronicFinancialStatements.ViewModels;
-using ElectronicFinancialStatements.Wpf.UserControls;
 
 namespace ElectronicFinancialStatements.Views
 {
