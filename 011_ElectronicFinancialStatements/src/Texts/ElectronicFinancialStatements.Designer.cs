@@ -1356,7 +1356,7 @@ namespace ElectronicFinancialStatements.Texts {
         // Members the callers use that the hidden resource held under ids no file names: each gives a
         // placeholder made from its name (the XML prefix of the KAS requests, the element names of the
         // metric template, the import dialog's filter description, the message before the reference
-        // number is recorded).
+        // number is recorded, the error of moving the converted import file).
         public static string KasApiRequestEncoding => "#" + nameof(KasApiRequestEncoding);
 
         public static string FileMetricTemplateRootElement => "#" + nameof(FileMetricTemplateRootElement);
@@ -1366,5 +1366,7 @@ namespace ElectronicFinancialStatements.Texts {
         public static string MainFileExtensionFilterDescription => "#" + nameof(MainFileExtensionFilterDescription);
 
         public static string AddingReferenceNumberToPackageBeforeSend => "#" + nameof(AddingReferenceNumberToPackageBeforeSend);
+
+        public static string ErrorMoveFilesIntoTargetLocation => "#" + nameof(ErrorMoveFilesIntoTargetLocation);
     }
 }
