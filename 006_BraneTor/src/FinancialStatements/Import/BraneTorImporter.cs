@@ -151,7 +151,7 @@ namespace BraneTor.FinancialStatements.Import
                         logger.Log(false, Resources.ElectronicFinancialStatements.ErrorOldFileFormat);
                     }
                     else if (DrukProject.Helpers.MinAppVersionHelper.MinAppVersionCheck<Package>(Path.Combine(packagePathTemp,
-                        Ustawienia.PackageConfigFile), ApplicationUpdateChecker.AktualizacjaAplikacji.AktualnaWersja, AplikacjeWykorzystujaceDruki.BraneTorElX))
+                        Ustawienia.PackageConfigFile), ApplicationUpdateChecker.AktualizacjaAplikacji.AktualnaWersja, AplikacjeWykorzystujaceDruki.BRANETOR))
                     {
                         sourcePackage = Package.ToObject(_messagesFilePath, packagePathTemp);
                     }
@@ -269,8 +269,8 @@ namespace BraneTor.FinancialStatements.Import
 
                 // Additional information and attachments are copied only for a correction, or for
                 // a new period when all balance-sheet columns are imported.
-                if (parametryPrzenoszenia.CelPrzenoszenia == CelPrzenoszeniaDanych.Korekta ||
-                    (parametryPrzenoszenia.CelPrzenoszenia == CelPrzenoszeniaDanych.NowyOkres &&
+                if (parametryPrzenoszenia.CelPrzenoszenia == CelPrzenoszeniaDanych.PRZENOSZENIE_DANYCH ||
+                    (parametryPrzenoszenia.CelPrzenoszenia == CelPrzenoszeniaDanych.IMPORT &&
                      parametryPrzenoszenia.BilansImportOpcja == BilansImportOpcja.IMPORT_WSZYSTKO))
                 {
                     string sourcePath = AdditionalInformationEntry.GetPathToTheFilesFolder(sourcePackage.GetPathToExtractedFormFolder(formaPakietu));

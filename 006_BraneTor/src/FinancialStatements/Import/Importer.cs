@@ -71,14 +71,14 @@ namespace BraneTor.FinancialStatements.Import
             // The form-file filter built above is passed in as an argument, so the 2017 entry is
             // combined with it rather than replacing it.
             if (canImportFromBilansNordazo2017)
-                filesFilter = string.Format(Komunikaty_pl_PL.ZapisPliku_NazwaZDomyslnymRozszerzeniem, Komunikaty_pl_PL.ZapisPliku_SprawozdanieFinansowe2017, Ustawienia.DrukRozszerzenie, Ustawienia.Sprawozdanie2017Rozszerzenie, filesFilter, Ustawienia.Sprawozdanie2017RozszerzenieOpis, Ustawienia.Sprawozdanie2017Rozszerzenie);
+                filesFilter = string.Format(Komunikaty_pl_PL.ZapisPliku_NazwaZDomyslnymiRozszerzeniami, Komunikaty_pl_PL.ZapisPliku_SprawozdanieFinansowe2017, Ustawienia.DrukRozszerzenie, Ustawienia.Sprawozdanie2017Rozszerzenie, filesFilter, Ustawienia.Sprawozdanie2017RozszerzenieOpis, Ustawienia.Sprawozdanie2017Rozszerzenie);
             return filesFilter;
         }
 
         /// <summary>
         /// Runs asynchronously; progress and problems go to the logger.
         /// </summary>
-        public abstract System.Threading.Tasks.Task Import(IGeneralFormsContainer destinationFormsContainer, DostawcaDrukowDruki.Entities.DostawcaDrukowDruki destinationFormsProvider, bool licenseIsCommercial, ParametryPrzenoszeniaDanych parametryPrzenoszenia, Nordazo.StatusOperacji.Interfaces.IStatusLoggerWithSummary logger);
+        public abstract System.Threading.Tasks.Task Import(IGeneralFormsContainer destinationFormsContainer, DostawcaDrukowDruki.Entities.DostawcaDrukowDruki destinationFormsProvider, bool licenseIsCommercial, ParametryPrzenoszeniaDanych parametryPrzenoszenia, StatusOperacji.Interfaces.IStatusLoggerWithSummary logger);
 
         public abstract bool AskBilansImportOption { get; }
     }
