@@ -36,9 +36,9 @@ namespace DrukProject.ElectronicFinancialStatements.FilesInfo
 
         private void InitAvailableAdditionalFilesFormats()
         {
-            // ANY is left out, so every concrete format is offered, each with the same file name
-            // pattern from the settings.
-            var formats = ((AvailableFormats[])Enum.GetValues(typeof(AvailableFormats))).Where(x => x != AvailableFormats.ANY);
+            // ANY and NONE are left out, so every concrete format is offered, each with the same
+            // file name pattern from the settings.
+            var formats = ((AvailableFormats[])Enum.GetValues(typeof(AvailableFormats))).Where(x => x != AvailableFormats.ANY && x != AvailableFormats.NONE);
             // With no values other than ANY, no format is added and the list stays as the base
             // class left it.
             if (formats != null && formats.Any())
