@@ -66,6 +66,15 @@ namespace BazaKontrahentowProject.Entities
             return NazwaNazwiskoImie;
         }
 
+        /// <summary>
+        /// Ties the contact to the contractor and takes its name.
+        /// </summary>
+        public virtual void CopyData(Kontrahent kontrahent)
+        {
+            Kontrahent = kontrahent;
+            Nazwa = kontrahent.NazwaPelnaKontrahenta;
+        }
+
         public static IEnumerable<Kontakt> Lista(ISession session)
         {
             return session.QueryOver<Kontakt>().List();

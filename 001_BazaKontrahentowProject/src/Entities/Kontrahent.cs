@@ -63,6 +63,11 @@ namespace BazaKontrahentowProject.Entities
         /// </summary>
         public virtual bool IsInStaleState { get; set; }
 
+        /// <summary>
+        /// Ustawiane przez okno, gdy dane podmiotu zmieniono, a nie zostały jeszcze zapisane; nie jest zapisywane.
+        /// </summary>
+        public virtual bool IsChanged { get; set; }
+
         private bool czyWyrozniony;
         /// <summary>
         /// Wyróżnienie wiersza na liście podmiotów (np. podmiot do poprawienia); nie jest zapisywane.

@@ -1,5 +1,4 @@
 using BazaKontrahentowProject.Entities.Helpers;
-using BraneTorDataAccess.Modele;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Windows;

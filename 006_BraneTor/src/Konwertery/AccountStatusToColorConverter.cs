@@ -23,7 +23,7 @@ namespace BraneTor.Konwertery
 				if (value is AccountStatusKind)
 				{
 					AccountStatusKind status = (AccountStatusKind)value;
-					if (status == AccountStatusKind.InNotActual)
+					if (status == AccountStatusKind.RACHUNEK_PRZYPISANY_DO_PODATNIKA)
 					{
 						kolor = new SolidColorBrush(Colors.Green);
 					}

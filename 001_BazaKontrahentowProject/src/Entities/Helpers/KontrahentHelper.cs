@@ -14,6 +14,18 @@ namespace BazaKontrahentowProject.Entities.Helpers
     public static class KontrahentHelper
     {
         /// <summary>
+        /// A contractor without contacts gets one made from its own name, to be saved with it.
+        /// </summary>
+        public static void AddDefaultContacts(Kontrahent kontrahent, ISession session)
+        {
+            if (kontrahent.Kontakty.Any(x => !x.IsDeleted))
+                return;
+            var kontakt = new Kontakt();
+            kontakt.CopyData(kontrahent);
+            kontrahent.Kontakty.Add(kontakt);
+        }
+
+        /// <summary>
         /// Metoda pobiera listę wszystkich podmiotów, które mogą mieć sprawdzony status konta
         /// </summary>
         /// <param name="subjects">lista podmiotów</param>

@@ -8,6 +8,19 @@ namespace BazaKontrahentowProject.Entities.Helpers
     public static partial class SettingsHelper
     {
         /// <summary>
+        /// The status of the conversion of the contractors' values to the dictionaries (0 when not done), from the
+        /// database's settings row.
+        /// </summary>
+        public static int ConvertedToNewDictionaryValuesV1StatusGet()
+        {
+            using (var session = NHibernateSessionManager.Instance.GetSession())
+            {
+                var settings = session.QueryOver<Settings>().List();
+                return settings.Count > 0 ? settings[0].ConvertedToNewDictionaryValuesV1Status : 0;
+            }
+        }
+
+        /// <summary>
         /// Reads the version the program expects (from the assembly) and the database's version and
         /// compares them. A failed read is returned as it is; a database without a version gives
         /// NO_INFO_ABOUT_DB_VERSION. An update is needed when the database is older.

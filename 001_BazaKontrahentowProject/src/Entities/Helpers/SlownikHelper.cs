@@ -22,6 +22,14 @@ namespace BazaKontrahentowProject.Entities.Helpers
         public static List<DictionaryValue> WojewodztwaKolekcjaZeSlownika => KolekcjaZeSlownika(RodzajSlownika.TKodWojewodztw);
 
         /// <summary>
+        /// The communes of a voivodeship: those whose code starts with the voivodeship's code.
+        /// </summary>
+        public static List<DictionaryValue> GminyKolekcjaZeSlownikaFiltrWojewodztwa(string wojewodztwo)
+        {
+            return GminyKolekcjaZeSlownika.Where(x => x.Key != null && x.Key.StartsWith(wojewodztwo)).ToList();
+        }
+
+        /// <summary>
         /// Whether the dictionary of the given kind holds the code.
         /// </summary>
         public static bool DictionaryFindValue(RodzajSlownika rodzajSlownika, string kod)

@@ -31,6 +31,11 @@ namespace BazaKontrahentowProject.Teksty.Bledy
             get { return " | "; }
         }
 
+        public static string AktualizacjaWersji
+        {
+            get { return "Nie zaktualizowano danych kontrahenta do wersji zapisanej w bazie."; }
+        }
+
         public static string NieprawidłowyFormat
         {
             get

@@ -15,9 +15,9 @@ using BazaKontrahentowProject.Enums;
 using ExceptionExtensionProject;
 using BraneTor.Enums;
 using BraneTor.Properties;
+using Settings = BraneTor.Properties.Settings;
 using KonfiguracjaUzytkownikaProjekt;
 using KonfiguracjaUzytkownikaProjekt.Enums;
-using LSgiP8QkOVEAN0h60f;
 using WzoryDrukowMechanizmy;
 using Cursors = System.Windows.Input.Cursors;
 
@@ -82,7 +82,7 @@ namespace BraneTor.Okna.Kontrahenci
         {
             InitializeComponent();
             _tryb = TrybOknoBazaKontrahentow.STANDARD;
-            _rodzajDanych = RodzajDanychKontrahenta.Kontrahent;
+            _rodzajDanych = RodzajDanychKontrahenta.DANE_KONTRAHENTA;
             _oknoGlowne = oknoGlowne;
         }
 
@@ -97,7 +97,7 @@ namespace BraneTor.Okna.Kontrahenci
             _tryb = TrybOknoBazaKontrahentow.STANDARD;
             _trybPoprawianiaDanych = trybPoprawianiaDanych;
             _kontrahenciDoPoprawy = listaKontrahentowDoPoprawy;
-            _rodzajDanych = RodzajDanychKontrahenta.Kontrahent;
+            _rodzajDanych = RodzajDanychKontrahenta.DANE_KONTRAHENTA;
             _oknoGlowne = oknoGlowne;
         }
 
@@ -214,19 +214,19 @@ namespace BraneTor.Okna.Kontrahenci
             if (_tryb != TrybOknoBazaKontrahentow.WSKAZYWANIE_KONTRAHENTA_DO_IMPORTU_DO_DRUKU &&
                 _tryb != TrybOknoBazaKontrahentow.WSKAZYWANIE_KONTRAHENTA_DO_RELACJI)
             {
-                KontrahenciOknoOtworz(item.Id, TrybOknoKontrahent.STANDARDOWY, RodzajDanychKontrahenta.Kontrahent);
+                KontrahenciOknoOtworz(item.Id, TrybOknoKontrahent.STANDARDOWY, RodzajDanychKontrahenta.DANE_KONTRAHENTA);
                 return;
             }
 
             switch (_rodzajDanych)
             {
-                case RodzajDanychKontrahenta.Kontakt:
+                case RodzajDanychKontrahenta.DANE_KONTAKTOWE:
                     KontrahenciOknoOtworz(item.Id, TrybOknoKontrahent.WYBIERANIE_KONTAKTU,
-                        RodzajDanychKontrahenta.Kontakt);
+                        RodzajDanychKontrahenta.DANE_KONTAKTOWE);
                     break;
-                case RodzajDanychKontrahenta.Relacja:
+                case RodzajDanychKontrahenta.RELACJE:
                     KontrahenciOknoOtworz(item.Id, TrybOknoKontrahent.WYBIERANIE_RELACJI,
-                        RodzajDanychKontrahenta.Relacja);
+                        RodzajDanychKontrahenta.RELACJE);
                     break;
                 default:
                     WybierzKontrahenta();
@@ -245,7 +245,7 @@ namespace BraneTor.Okna.Kontrahenci
 
             if (kontrahent != null)
             {
-                KontrahenciOknoOtworz(kontrahent.Id, TrybOknoKontrahent.STANDARDOWY, RodzajDanychKontrahenta.Kontrahent);
+                KontrahenciOknoOtworz(kontrahent.Id, TrybOknoKontrahent.STANDARDOWY, RodzajDanychKontrahenta.DANE_KONTRAHENTA);
             }
         }
 
@@ -256,7 +256,7 @@ namespace BraneTor.Okna.Kontrahenci
 
         private void MenuKontrahentNowy_Click(object sender, RoutedEventArgs e)
         {
-            KontrahenciOknoOtworz(0, TrybOknoKontrahent.STANDARDOWY, RodzajDanychKontrahenta.Kontrahent);
+            KontrahenciOknoOtworz(0, TrybOknoKontrahent.STANDARDOWY, RodzajDanychKontrahenta.DANE_KONTRAHENTA);
         }
 
         private void buttonWybierz_Click(object sender, RoutedEventArgs e)
@@ -304,7 +304,7 @@ namespace BraneTor.Okna.Kontrahenci
 
             if (kontrahent != null)
             {
-                KontrahenciOknoOtworz(kontrahent.Id, TrybOknoKontrahent.WYBIERANIE_RELACJI, RodzajDanychKontrahenta.Relacja);
+                KontrahenciOknoOtworz(kontrahent.Id, TrybOknoKontrahent.WYBIERANIE_RELACJI, RodzajDanychKontrahenta.RELACJE);
             }
         }
 
@@ -333,7 +333,7 @@ namespace BraneTor.Okna.Kontrahenci
             if (kontrahent != null)
             {
                 KontrahenciOknoOtworz(kontrahent.Id, TrybOknoKontrahent.WYBIERANIE_KONTAKTU,
-                    RodzajDanychKontrahenta.Kontakt);
+                    RodzajDanychKontrahenta.DANE_KONTAKTOWE);
             }
         }
 
@@ -342,13 +342,13 @@ namespace BraneTor.Okna.Kontrahenci
             var konfiguracjaBazyDanych = KonfiguracjaUzytkownika.Instancja.KonfiguracjaBazyDanych;
 
             // SQL Server databases use a different export path from other database types.
-            if (konfiguracjaBazyDanych.DatabaseType == DatabaseTypes.MSSqlServer)
+            if (konfiguracjaBazyDanych.DatabaseType == DatabaseTypes.REMOTE_SERVER_DB)
             {
-                AhBN0gRxrs3DfqQL3i.Nw7OhjJkVd(this, konfiguracjaBazyDanych, true);
+                ObslugaOknaGlownego.EksportPlikBazyKontrahentow(this, konfiguracjaBazyDanych, true);
                 return;
             }
 
-            AhBN0gRxrs3DfqQL3i.nW9OiupRi1(this);
+            ObslugaOknaGlownego.Eksport(this);
         }
 
         private void buttonImport_Click(object sender, RoutedEventArgs e)
@@ -358,7 +358,7 @@ namespace BraneTor.Okna.Kontrahenci
                 return;
             }
 
-            if (!AhBN0gRxrs3DfqQL3i.zRZOqXy7IB(this))
+            if (!ObslugaOknaGlownego.Import(this))
             {
                 return;
             }
@@ -386,19 +386,19 @@ namespace BraneTor.Okna.Kontrahenci
                 return;
             }
 
-            if (!_oknoGlowne.cEj9KAYi3G(false))
+            if (!_oknoGlowne.CzyFunkcjaKomercyjnaDostepna(false))
             {
                 return;
             }
 
             // This window is closed before the main window continues the operation.
             Close();
-            _oknoGlowne.Ppu95QkM2n();
+            _oknoGlowne.ImportDanychSubjektu();
         }
 
         private void eksportWszystkiKontrahenciCSV_Click(object sender, RoutedEventArgs e)
         {
-            var okno = new OknoEksportPodmiotow(BazaPodmiotowFormatEksportu.CSVWszyscy)
+            var okno = new OknoEksportPodmiotow(BazaPodmiotowFormatEksportu.XLS)
             {
                 Owner = this
             };
@@ -472,7 +472,7 @@ namespace BraneTor.Okna.Kontrahenci
             }
             else
             {
-                WpfHelper.WpfHelper.SetHelpKeyword(this, Teksty.IDsPomocyHelper.Baza.Kontrahenci);
+                WpfHelper.WpfHelper.SetHelpKeyword(this, BraneTor.Enums.Slowa.Slowa.BazaKontrahentow);
             }
 
             KontrahenciUstaw();
@@ -521,7 +521,7 @@ namespace BraneTor.Okna.Kontrahenci
                 : Visibility.Collapsed;
             // This button is enabled only when the main window exists and its check called with
             // true passes. The click handler runs the same check with false before acting.
-            buttonUzupelnijDaneKontrahentow.IsEnabled = _oknoGlowne != null && _oknoGlowne.cEj9KAYi3G(true);
+            buttonUzupelnijDaneKontrahentow.IsEnabled = _oknoGlowne != null && _oknoGlowne.CzyFunkcjaKomercyjnaDostepna(true);
             buttonExport.Visibility = _trybPoprawianiaDanych ? Visibility.Collapsed : Visibility.Visible;
             buttonImport.Visibility = _trybPoprawianiaDanych ? Visibility.Collapsed : Visibility.Visible;
             separatorImportEksport.Visibility = _trybPoprawianiaDanych ? Visibility.Collapsed : Visibility.Visible;
@@ -562,7 +562,7 @@ namespace BraneTor.Okna.Kontrahenci
 
             // This runs last, so on SQL Server the import button is always hidden, whatever was
             // set above from _trybPoprawianiaDanych.
-            if (KonfiguracjaUzytkownika.Instancja.KonfiguracjaBazyDanych.DatabaseType == DatabaseTypes.MSSqlServer)
+            if (KonfiguracjaUzytkownika.Instancja.KonfiguracjaBazyDanych.DatabaseType == DatabaseTypes.REMOTE_SERVER_DB)
             {
                 buttonImport.Visibility = Visibility.Collapsed;
             }
@@ -691,7 +691,7 @@ namespace BraneTor.Okna.Kontrahenci
                 // and WPF allows it only when the window was shown with ShowDialog.
                 if (trybOknaKontrahent == TrybOknoKontrahent.WYBIERANIE_RELACJI && oknoKontrahent.WybranaRelacja != null)
                 {
-                    WybranyKontrahent = oknoKontrahent.WybranaRelacja.Kontrahent1;
+                    WybranyKontrahent = oknoKontrahent.WybranaRelacja.Kontrahent;
                     DialogResult = true;
                     return;
                 }
@@ -844,7 +844,7 @@ namespace BraneTor.Okna.Kontrahenci
 
                 // Nothing is deleted when no row is selected or the user answers anything but Tak.
                 if (zaznaczeni.Count <= 0 ||
-                    WPFMessages.Question.Show(BraneTor.Teksty.Pytania.Kontrahent.CzyUsunac(zaznaczeni.Count), this).ResponseEnum != WPFMessages.Enums.ResponseEnum.Tak)
+                    WPFMessages.Question.Show(BraneTor.Teksty.Pytania.Kontrahent.CzyUsunac(zaznaczeni.Count), this).ResponseEnum != WPFMessages.Enums.ResponseEnum.Yes)
                 {
                     return;
                 }

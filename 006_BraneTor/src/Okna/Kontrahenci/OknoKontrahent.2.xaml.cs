@@ -2,7 +2,6 @@ using BazaKontrahentowProject;
 using BazaKontrahentowProject.Entities;
 using BazaKontrahentowProject.Entities.Helpers;
 using BazaKontrahentowProject.Enums;
-using BazaKontrahentowProject.Repositories;
 using BazaKontrahentowProject.Validation.Rules;
 using CheckingVatStatus.Entitites;
 using BraneTor.Enums;
@@ -15,12 +14,9 @@ using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using ExceptionExtension.Extensions;
 using ClassExtensionProject;
-using Karty;
 using KrajEdeklaracjeAttributeProject;
 using WpfHelper;
-using WpfHelper.Validators;
 using WPFMessages;
 using WPFMessages.Enums;
 
@@ -49,12 +45,12 @@ namespace BraneTor.Okna.Kontrahenci
 
             // An id of zero or less means a new record, so there is nothing to read from the
             // database.
-            if (Rh5fzlT4wQ <= 0)
+            if (_idKontrahenta <= 0)
                 return;
 
             using (var session = NHibernateSessionManager.Instance.OpenSession())
             {
-                var kontrahent = (Kontrahent)Rh5fzlT4wQ.DajDobryObiektNhibernate(session);
+                var kontrahent = (Kontrahent)Kontrahent.Dane(_idKontrahenta, session);
 
                 if (kontrahent == null)
                     return;
@@ -71,12 +67,12 @@ namespace BraneTor.Okna.Kontrahenci
                 // Voivodeship enum names use '_' where the displayed name has '-', so the name is
                 // converted before it is shown; Nieustalone maps to an empty string, not to its
                 // enum name.
-                if (kontrahent.Wojewodztwo == Wojewodztwa.Nieustalone)
+                if (kontrahent.Wojewodztwo == Wojewodztwa.BRAK_DANYCH)
                     WojewodztwoWartoscPrzedKonwersja = string.Empty;
                 else
                     WojewodztwoWartoscPrzedKonwersja = kontrahent.Wojewodztwo.ToString().Replace('_', '-');
 
-                if (kontrahent.WojewodztwoKorespondencja == Wojewodztwa.Nieustalone)
+                if (kontrahent.WojewodztwoKorespondencja == Wojewodztwa.BRAK_DANYCH)
                     WojewodztwoKorespondencjaWartoscPrzedKonwersja = string.Empty;
                 else
                     WojewodztwoKorespondencjaWartoscPrzedKonwersja = kontrahent.WojewodztwoKorespondencja.ToString().Replace('_', '-');
@@ -131,11 +127,11 @@ namespace BraneTor.Okna.Kontrahenci
 
             bool czyNowyKontrahent = false;
 
-            if (Rh5fzlT4wQ > 0)
+            if (_idKontrahenta > 0)
             {
                 using (var session = NHibernateSessionManager.Instance.OpenSession())
                 {
-                    var kontrahent = (Kontrahent)Rh5fzlT4wQ.DajDobryObiektNhibernate(session);
+                    var kontrahent = (Kontrahent)Kontrahent.Dane(_idKontrahenta, session);
 
                     if (kontrahent == null)
                     {
@@ -145,8 +141,8 @@ namespace BraneTor.Okna.Kontrahenci
                     }
                     else
                     {
-                        if (bDsfnmjINe)
-                            KontrahentHelper.Instance.AddDefaultContacts(kontrahent, session);
+                        if (_sprawdzanieMozliwe)
+                            KontrahentHelper.AddDefaultContacts(kontrahent, session);
 
                         Kontrahent = kontrahent;
                     }
@@ -158,9 +154,9 @@ namespace BraneTor.Okna.Kontrahenci
                 // check results passed in.
                 Kontrahent = new Kontrahent();
 
-                if (RktfIJlfRD != null)
+                if (_dataGus != null)
                 {
-                    var status = rKBf7TVeds(RktfIJlfRD);
+                    var status = PobierzDaneZGusByRegon(_dataGus);
 
                     // A failed fill is reported but the new record is still shown, with whatever
                     // data was filled.
@@ -170,14 +166,14 @@ namespace BraneTor.Okna.Kontrahenci
                     }
                 }
 
-                if (sE1fLjwaVM != null)
+                if (_vatStatusResult != null)
                 {
                     // A new record takes either the VAT result or the account result, never both;
                     // the account result is used only when the VAT result was not checked.
-                    if (sE1fLjwaVM.ResultStatusKind != VatStatusKind.NotChecking)
-                        bCifmNMs1c(sE1fLjwaVM);
-                    else if (sE1fLjwaVM.AccountStatusKind != AccountStatusKind.NotChecking)
-                        kAmfV0g5fu(sE1fLjwaVM);
+                    if (_vatStatusResult.ResultStatusKind != VatStatusKind.BRAK_DANYCH)
+                        SprawdzStatusVat(_vatStatusResult);
+                    else if (_vatStatusResult.AccountStatusKind != AccountStatusKind.BRAK_DANYCH)
+                        wyswietlWynikSprawdzaniaStatusuCzynnegoPatnikaPodatkuVat(_vatStatusResult);
                 }
 
                 // A new record is flagged so the call at the end can treat it as changed from the
@@ -191,8 +187,8 @@ namespace BraneTor.Okna.Kontrahenci
 
                 // The report date panels are hidden, not collapsed, when no check was made, so the
                 // layout keeps their space.
-                stackPanelRaportDate.Visibility = Kontrahent.KontrahentStatusVat == null || Kontrahent.KontrahentStatusVat.StatusPodatnikaVat == VatStatusKind.NotChecking ? Visibility.Hidden : Visibility.Visible;
-                stackPanelAccountRaportDate.Visibility = Kontrahent?.KontrahentStatusKonta == null || Kontrahent.KontrahentStatusKonta.KontrahentStatusKonta == AccountStatusKind.NotChecking ? Visibility.Hidden : Visibility.Visible;
+                stackPanelRaportDate.Visibility = Kontrahent.KontrahentStatusVat == null || Kontrahent.KontrahentStatusVat.StatusPodatnikaVat == VatStatusKind.BRAK_DANYCH ? Visibility.Hidden : Visibility.Visible;
+                stackPanelAccountRaportDate.Visibility = Kontrahent?.KontrahentStatusKonta == null || Kontrahent.KontrahentStatusKonta.StatusKontaPodatnikaVat == AccountStatusKind.BRAK_DANYCH ? Visibility.Hidden : Visibility.Visible;
 
                 // Unsubscribing first keeps a single handler attached when the record is loaded
                 // again, so each property change does not prompt the PESEL question more than
@@ -201,12 +197,12 @@ namespace BraneTor.Okna.Kontrahenci
                 Kontrahent.PropertyChanged += Kontrahent_PropertyChanged;
             }
 
-            if (VODfDxEJVj == TrybOknoKontrahent.WYBIERANIE_RELACJI)
+            if (_tryl == TrybOknoKontrahent.WYBIERANIE_RELACJI)
             {
                 Zakladki.SelectedItem = zakladkaPowiazani;
                 WpfHelper.WpfHelper.SetHelpKeyword(this, BraneTor.Enums.Slowa.Slowa.OknoRelacjaKontrahenta);
             }
-            else if (VODfDxEJVj == TrybOknoKontrahent.WYBIERANIE_KONTAKTU)
+            else if (_tryl == TrybOknoKontrahent.WYBIERANIE_KONTAKTU)
             {
                 Zakladki.SelectedItem = zakladkaKontakty;
                 WpfHelper.WpfHelper.SetHelpKeyword(this, BraneTor.Enums.Slowa.Slowa.OknoRelacjaKontrahenta);
@@ -218,30 +214,30 @@ namespace BraneTor.Okna.Kontrahenci
 
             // This runs after the mode check, so a requested data kind overrides the tab chosen
             // for the mode, while the help keyword set above stays.
-            switch (aNcfdTA5Zo)
+            switch (_rodzajDanychKontrahenta)
             {
-                case RodzajDanychKontrahenta.NazwaPelna:
+                case RodzajDanychKontrahenta.DANE_KONTRAHENTA:
                     Zakladki.SelectedItem = zakladkaDanePodstawowe;
                     break;
-                case RodzajDanychKontrahenta.NIP:
+                case RodzajDanychKontrahenta.BRAK_INFORMACJI:
                     Zakladki.SelectedItem = zakladkaDanePodstawowe;
                     break;
-                case RodzajDanychKontrahenta.Kontakty:
+                case RodzajDanychKontrahenta.DANE_KONTAKTOWE:
                     Zakladki.SelectedItem = zakladkaKontakty;
                     break;
-                case RodzajDanychKontrahenta.Relacje:
+                case RodzajDanychKontrahenta.RELACJE:
                     Zakladki.SelectedItem = zakladkaPowiazani;
                     break;
             }
 
-            xLnjS6lJRP(czyNowyKontrahent);
+            ZmienWartoscKontrolek(czyNowyKontrahent);
         }
 
         private void Kontrahent_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
             // Any property change, including those made below from the PESEL, goes through this
             // call with true.
-            xLnjS6lJRP(true);
+            ZmienWartoscKontrolek(true);
 
             // Only a Pesel change triggers the birth-data logic; every other property change only
             // goes through the call above.
@@ -255,7 +251,7 @@ namespace BraneTor.Okna.Kontrahenci
                     // birth data is never filled from a duplicate number.
                     if (KontrahentRules.PeselJuzJest(Kontrahent))
                     {
-                        Error.Show(BazaKontrahentowProject.Teksty.Bledy.Kontrahent.WprowadzonyPeselJuzWystepujeWBazieDanych, this);
+                        Error.Show(BazaKontrahentowProject.Teksty.Bledy.Kontrahent.WalidacjaNieunikalnyPesel, this);
 
                         return;
                     }
@@ -264,7 +260,7 @@ namespace BraneTor.Okna.Kontrahenci
                     // that fails parsing leaves them untouched.
                     if (
                         Question.Show(BraneTor.Teksty.Pytania.Kontrahent.CzyZaktualizowacDaneNaPodstawiePesel,
-                            this).ResponseEnum == ResponseEnum.Tak)
+                            this).ResponseEnum == ResponseEnum.Yes)
                     {
                         Kontrahent.Plec = pesel.Plec;
                         Kontrahent.DzienUrodzenia = pesel.DzienUrodzenia;

@@ -33,9 +33,9 @@ namespace BraneTor.Okna.Kontrahenci
                 var status = new Status(true);
                 // An id of zero or less means a new record, so there is nothing in the database to
                 // check yet.
-                if (Rh5fzlT4wQ > 0)
+                if (_idKontrahenta > 0)
                 {
-                    status = Kontr.CheckIfEntityExist(Rh5fzlT4wQ);
+                    status = Kontr.CheckIfEntityExist(_idKontrahenta);
                 }
                 if (!status.Success)
                 {
@@ -64,7 +64,7 @@ namespace BraneTor.Okna.Kontrahenci
 
                 try
                 {
-                    PobierzRejestr();
+                    PrzepiszWartosciSlownikow();
 
                     using (var session = NHibernateSessionManager.Instance.GetSession())
                     {
@@ -72,7 +72,7 @@ namespace BraneTor.Okna.Kontrahenci
                         {
                             session.SaveOrUpdate(Kontrahent);
                             transaction.Commit();
-                            NotifyPropertyChanged(false);
+                            ZmienWartoscKontrolek(false);
                         }
                     }
                 }
@@ -168,7 +168,7 @@ namespace BraneTor.Okna.Kontrahenci
                         Kontrahent.Version = actualVersion;
                         session.SaveOrUpdate(Kontrahent);
                         transaction.Commit();
-                        NotifyPropertyChanged(false);
+                        ZmienWartoscKontrolek(false);
                     }
                 }
             }
@@ -210,7 +210,7 @@ namespace BraneTor.Okna.Kontrahenci
                 {
                     using (var transaction = session.BeginTransaction())
                     {
-                        var k = Kontr.Dane(Rh5fzlT4wQ, session);
+                        var k = Kontr.Dane(_idKontrahenta, session);
                         Kontrahent.Kontakty = k.Kontakty;
                         Kontrahent.KontrahentRelacjaKontrahent1 = k.KontrahentRelacjaKontrahent1;
                         Kontrahent.KontrahentRelacjaKontrahent2 = k.KontrahentRelacjaKontrahent2;
@@ -230,8 +230,19 @@ namespace BraneTor.Okna.Kontrahenci
             // This runs even when the reload failed, so the window always treats the record as
             // modified and unsaved.
             Kontrahent.IsChanged = true;
-            NotifyPropertyChanged(true);
+            ZmienWartoscKontrolek(true);
             return result;
+        }
+
+        /// <summary>
+        /// Shows the entity again after its contacts and relations were read anew.
+        /// </summary>
+        private void RefreshWindow(Kontr kontrahent)
+        {
+            DataContext = null;
+            DataContext = kontrahent;
+            OdswiezLiczbeKontaktow();
+            OdswiezLiczbeRelacji();
         }
 
         /// <summary>
@@ -245,7 +256,7 @@ namespace BraneTor.Okna.Kontrahenci
             {
                 using (var transaction = session.BeginTransaction())
                 {
-                    version = Kontr.Dane(Rh5fzlT4wQ, session).Version;
+                    version = Kontr.Dane(_idKontrahenta, session).Version;
                 }
             }
             return version;
@@ -257,7 +268,7 @@ namespace BraneTor.Okna.Kontrahenci
         private Status PytanieOKonfliktWersji()
         {
             var result = new Status(false);
-            var odpowiedz = Question.Show(TPytania.ZapisDanychKonfliktWersji, this).ResponseEnum;
+            var odpowiedz = Question.Show(TPytania.ZapisDanychNiekatualneDane, this).ResponseEnum;
             if (odpowiedz == ResponseEnum.Yes)
             {
                 result.Success = true;

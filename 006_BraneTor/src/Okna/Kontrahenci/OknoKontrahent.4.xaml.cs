@@ -13,6 +13,8 @@ using WPFMessages.Entities;
 using WPFMessages.Enums;
 using BazaKontrahentowProject.Teksty;
 using BraneTor.Enums;
+using Informacje = BazaKontrahentowProject.Teksty.Informacje;
+using Bledy = BazaKontrahentowProject.Teksty.Bledy;
 
 namespace BraneTor.Okna.Kontrahenci
 {
@@ -123,9 +125,9 @@ namespace BraneTor.Okna.Kontrahenci
             // Starts from the current DialogResult, so a window already closed with a positive
             // result keeps it unless a save below changes it.
             bool wynikOkna = DialogResult.HasValue && DialogResult.Value;
-            if (M1lCqxYy9M)
+            if (_trybEdycji)
             {
-                Response response = Question.Show(Informacje.Kontrahent.QuestionDataNotSavedBeforeClosingWindow, this);
+                Response response = Question.Show(BraneTor.Teksty.Pytania.Kontrahent.CzyZapisacZmiany, this);
                 if (response.ResponseEnum == ResponseEnum.Yes)
                 {
                     // A failed save cancels the close, so the window stays open with the user's
@@ -154,7 +156,7 @@ namespace BraneTor.Okna.Kontrahenci
 
             if (zamknijOkno)
             {
-                qj9CjBOCJM = true;
+                _zmianaWToku = true;
                 if (Kontrahent != null)
                 {
                     // Unsubscribes before the rollback, so changes from the rollback do not reach
@@ -184,11 +186,11 @@ namespace BraneTor.Okna.Kontrahenci
             {
                 return;
             }
-            // In VODfDxEJVj mode a double click runs DodajFakture instead of opening the contact
+            // In _tryl mode a double click runs DodajFakture instead of opening the contact
             // editor.
-            if (VODfDxEJVj == TrybOknoKontrahent.WYBIERANIE_KONTAKTU)
+            if (_tryl == TrybOknoKontrahent.WYBIERANIE_KONTAKTU)
             {
-                DodajFakture();
+                WybierzKontakt();
             }
             else
             {
@@ -220,7 +222,7 @@ namespace BraneTor.Okna.Kontrahenci
                 List<Kontakt> kontakty = kontaktyGrid.SelectedItems.Cast<Kontakt>().ToList<Kontakt>();
                 if (kontakty != null && kontakty.Count > 0)
                 {
-                    if (Question.Show(PytanieUsunKontakty(kontakty), this).ResponseEnum == ResponseEnum.Yes)
+                    if (Question.Show(BraneTor.Teksty.Pytania.Kontakt.CzyUsunac(kontakty.Count), this).ResponseEnum == ResponseEnum.Yes)
                     {
                         // Contacts are not marked while the record is stale; the user is only told
                         // why.
@@ -234,9 +236,9 @@ namespace BraneTor.Okna.Kontrahenci
                             {
                                 // Contacts are only marked here, not deleted. The filter hides
                                 // marked rows, so the count below drops at once.
-                                kontakt.OznaczDoUsuniecia = true;
+                                kontakt.IsDeleted = true;
                             }
-                            kontaktyGrid.Items.Filter = (Object kon) => !((Kontakt)kon).OznaczDoUsuniecia;
+                            kontaktyGrid.Items.Filter = (Object kon) => !((Kontakt)kon).IsDeleted;
                         }
                     }
                 }
@@ -245,7 +247,7 @@ namespace BraneTor.Okna.Kontrahenci
             {
                 // InvalidOperationException gets its own message; any other exception falls
                 // through to the general one.
-                Error.Show(Bledy.Kontakt.RemoveData, ex.ErrorInfo(), this);
+                Error.Show(Bledy.Kontakt.UsuwanieDanych, ex.ErrorInfo(), this);
             }
             catch (Exception ex)
             {

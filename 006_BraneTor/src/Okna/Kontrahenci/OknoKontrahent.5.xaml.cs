@@ -34,8 +34,8 @@ namespace BraneTor.Okna.Kontrahenci
             // sprawdzenie poprawnosci danych
             bool valid = true;
 
-            // Returns without validating while qj9CjBOCJM is set or when no text box was given.
-            if (qj9CjBOCJM || textBox == null)
+            // Returns without validating while _zmianaWToku is set or when no text box was given.
+            if (_zmianaWToku || textBox == null)
             {
                 return;
             }
@@ -79,7 +79,7 @@ namespace BraneTor.Okna.Kontrahenci
             // failed is not checked again.
             if (jestNip && valid)
             {
-                valid = JxTfT2Wyxl.Validate(textBox.Text);
+                valid = _validator.NipIsValid(textBox.Text);
             }
 
             // Each flag is always overwritten, so a field that becomes valid clears its earlier
@@ -108,22 +108,22 @@ namespace BraneTor.Okna.Kontrahenci
         /// </summary>
         private void comboBoxWojewodztwa_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            ZaladujGminyWojewodztwa(sender as ComboBox, RodzajAdresu.Zamieszkania);
+            ZaladujGminyWojewodztwa(sender as ComboBox, RodzajAdresu.ADRES_PODSTAWOWY);
         }
 
         private void comboBoxWojewodztwa_Loaded(object sender, RoutedEventArgs e)
         {
-            ZaladujGminyWojewodztwa(sender as ComboBox, RodzajAdresu.Zamieszkania);
+            ZaladujGminyWojewodztwa(sender as ComboBox, RodzajAdresu.ADRES_PODSTAWOWY);
         }
 
         private void comboBoxWojewodztwaKorespondencja_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            ZaladujGminyWojewodztwa(sender as ComboBox, RodzajAdresu.Korespondencja);
+            ZaladujGminyWojewodztwa(sender as ComboBox, RodzajAdresu.ADRES_DO_KORESPONDENCJI);
         }
 
         private void comboBoxWojewodztwaKorespondencja_Loaded(object sender, RoutedEventArgs e)
         {
-            ZaladujGminyWojewodztwa(sender as ComboBox, RodzajAdresu.Korespondencja);
+            ZaladujGminyWojewodztwa(sender as ComboBox, RodzajAdresu.ADRES_DO_KORESPONDENCJI);
         }
 
         private void comboBoxGminy_SelectionChanged(object sender, SelectionChangedEventArgs e)
@@ -154,7 +154,7 @@ namespace BraneTor.Okna.Kontrahenci
             PrzepiszWybranyElement(sender as ComboBoxWithFilter, comboBoxKraje);
             // The selection is copied into the hidden box first, then domestic address data is
             // cleared for a foreign country.
-            WyczyscDaneAdresuZagranicznego(sender as ComboBoxWithFilter, RodzajAdresu.Zamieszkania);
+            WyczyscDaneAdresuZagranicznego(sender as ComboBoxWithFilter, RodzajAdresu.ADRES_PODSTAWOWY);
         }
 
         private void comboBoxKrajeZFiltrem_Loaded(object sender, RoutedEventArgs e)
@@ -184,13 +184,13 @@ namespace BraneTor.Okna.Kontrahenci
 
         private void comboBoxKrajeKorespondencjaZFiltrem_Loaded(object sender, RoutedEventArgs e)
         {
-            WyczyscDaneAdresuZagranicznego(sender as ComboBoxWithFilter, RodzajAdresu.Korespondencja);
+            WyczyscDaneAdresuZagranicznego(sender as ComboBoxWithFilter, RodzajAdresu.ADRES_DO_KORESPONDENCJI);
         }
 
         private void comboBoxKrajeKorespondencjaZFiltrem_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             PrzepiszWybranyElement(sender as ComboBoxWithFilter, comboBoxKrajeKorespondencja);
-            WyczyscDaneAdresuZagranicznego(sender as ComboBoxWithFilter, RodzajAdresu.Korespondencja);
+            WyczyscDaneAdresuZagranicznego(sender as ComboBoxWithFilter, RodzajAdresu.ADRES_DO_KORESPONDENCJI);
         }
 
         private void comboBoxKrajeKorespondencja_Loaded(object sender, RoutedEventArgs e)
@@ -240,11 +240,11 @@ namespace BraneTor.Okna.Kontrahenci
                 // With no voivodeship chosen, the full municipality list is shown unfiltered.
                 if (value == null)
                 {
-                    if (rodzaj == RodzajAdresu.Zamieszkania)
+                    if (rodzaj == RodzajAdresu.ADRES_PODSTAWOWY)
                     {
                         comboBoxGminyZFiltrem.ItemsSource = SlownikHelper.GminyKolekcjaZeSlownika;
                     }
-                    else if (rodzaj == RodzajAdresu.Korespondencja)
+                    else if (rodzaj == RodzajAdresu.ADRES_DO_KORESPONDENCJI)
                     {
                         comboBoxGminyKorespondencjaZFiltrem.ItemsSource = SlownikHelper.GminyKolekcjaZeSlownika;
                     }
@@ -265,11 +265,11 @@ namespace BraneTor.Okna.Kontrahenci
                 // loading error.
                 string wojewodztwo = ((string)wojewodztwoSlownik.Value).Substring(0, 2);
 
-                if (rodzaj == RodzajAdresu.Zamieszkania)
+                if (rodzaj == RodzajAdresu.ADRES_PODSTAWOWY)
                 {
                     comboBoxGminyZFiltrem.ItemsSource = SlownikHelper.GminyKolekcjaZeSlownikaFiltrWojewodztwa(wojewodztwo);
                 }
-                else if (rodzaj == RodzajAdresu.Korespondencja)
+                else if (rodzaj == RodzajAdresu.ADRES_DO_KORESPONDENCJI)
                 {
                     comboBoxGminyKorespondencjaZFiltrem.ItemsSource = SlownikHelper.GminyKolekcjaZeSlownikaFiltrWojewodztwa(wojewodztwo);
                 }
@@ -364,14 +364,14 @@ namespace BraneTor.Okna.Kontrahenci
 
             // For a foreign country the voivodeship, postal code and municipality are cleared,
             // along with the text left in the municipality filter box.
-            if (rodzaj == RodzajAdresu.Zamieszkania)
+            if (rodzaj == RodzajAdresu.ADRES_PODSTAWOWY)
             {
                 Kontrahent.WojewodztwoSlownik = null;
                 Kontrahent.KodPocztowy = string.Empty;
                 Kontrahent.GminaSlownik = null;
                 comboBoxGminyZFiltrem.SetSelectedText(string.Empty);
             }
-            else if (rodzaj == RodzajAdresu.Korespondencja)
+            else if (rodzaj == RodzajAdresu.ADRES_DO_KORESPONDENCJI)
             {
                 Kontrahent.WojewodztwoKorespondencjaSlownik = null;
                 Kontrahent.KodPocztowyKorespondencja = string.Empty;

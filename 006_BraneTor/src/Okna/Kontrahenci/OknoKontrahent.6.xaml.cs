@@ -1,11 +1,6 @@
-using BazaKontrahentow.Database;
-using BazaKontrahentow.Database.Model;
 using DostawcaDrukowProject.Calculations.Helpers;
 using BraneTor.Helpers;
 using BraneTor.Podmioty.Windows;
-using BraneTor.StartWindow;
-using BraneTor.StartWindow.Tabs.Panele.PanelZakupy;
-using BraneTor.Teksty.Napisy;
 using GUSApiManager;
 using GUSApiManager.Entities;
 using GUSApiManager.Enums;
@@ -41,7 +36,7 @@ namespace BraneTor.Okna.Kontrahenci
         {
             var searchBy = SearchByEnum.Nip;
             var search = string.Empty;
-            var address = new Uri(Properties.Resources.GusBaseAddress).AbsoluteUri;
+            var address = new Uri(Properties.Settings.Default.GUS_GateService).AbsoluteUri;
             var isNipValid = true;
 
             // A tax number always wins, even when other numbers are filled in. The window is
@@ -62,7 +57,7 @@ namespace BraneTor.Okna.Kontrahenci
             }
             else
             {
-                ShowInformationMessage(Informacje.Kontrahent.SearchValueCantBeEmpty, this);
+                Information.Show(Informacje.Kontrahent.SearchValueCantBeEmpty, this);
                 return;
             }
 
@@ -72,11 +67,11 @@ namespace BraneTor.Okna.Kontrahenci
             // number goes to the registry unchecked.
             if (searchBy == SearchByEnum.Nip)
             {
-                isNipValid = JxTfT2Wyxl.NipIsValid(search);
+                isNipValid = _validator.NipIsValid(search);
 
                 if (isNipValid == false)
                 {
-                    ShowInformationMessage(Informacje.Kontrahent.WrongSearchValue(searchBy.ToString().ToUpper()), this);
+                    Information.Show(Informacje.Kontrahent.WrongSearchValue(searchBy.ToString().ToUpper()), this);
                     return;
                 }
             }
@@ -87,11 +82,11 @@ namespace BraneTor.Okna.Kontrahenci
 
             if (searchBy == SearchByEnum.Regon)
             {
-                isNipValid = JxTfT2Wyxl.RegonIsValid(search);
+                isNipValid = _validator.RegonIsValid(search);
 
                 if (isNipValid == false)
                 {
-                    ShowInformationMessage(Informacje.Kontrahent.WrongSearchValue(searchBy.ToString().ToUpper()), this);
+                    Information.Show(Informacje.Kontrahent.WrongSearchValue(searchBy.ToString().ToUpper()), this);
                     return;
                 }
             }
@@ -113,7 +108,7 @@ namespace BraneTor.Okna.Kontrahenci
 
             if (windowStatus.Success == false)
             {
-                ShowErrorMessage(Bledy.Kontrahent.GettingDataFromGUSError, windowStatus.Message, this);
+                Error.Show(Bledy.Kontrahent.GettingDataFromGUSError, windowStatus.Message, this);
                 return;
             }
 
@@ -121,7 +116,7 @@ namespace BraneTor.Okna.Kontrahenci
 
             if (response.Status == false)
             {
-                ShowErrorMessage(Bledy.Kontrahent.GettingDataFromGUSError, $"{response.Code}{Environment.NewLine}{response.Message}", this);
+                Error.Show(Bledy.Kontrahent.GettingDataFromGUSError, $"{response.Code}{Environment.NewLine}{response.Message}", this);
                 return;
             }
 
@@ -131,7 +126,7 @@ namespace BraneTor.Okna.Kontrahenci
             {
                 if (response.Code == StatusCode.NoContent.ToString("D"))
                 {
-                    ShowInformationMessage(Informacje.Kontrahent.NoDataFound, this);
+                    Information.Show(Informacje.Kontrahent.NoRecordFromGUS, this);
                 }
                 else
                 {
@@ -160,11 +155,11 @@ namespace BraneTor.Okna.Kontrahenci
                 return;
             }
 
-            var fillStatus = FillKontrahentFromGusData(data);
+            var fillStatus = PobierzDaneZGusByRegon(data);
 
             if (fillStatus.Success == false)
             {
-                ShowErrorMessage(fillStatus.Message, fillStatus.Details, this);
+                Error.Show(fillStatus.Message, fillStatus.Details, this);
             }
         }
 
@@ -191,7 +186,7 @@ namespace BraneTor.Okna.Kontrahenci
                     // Closing the choice window without accepting gives a false dialog result,
                     // which counts as cancellation.
                     operationCanceled = !window.DialogResult.Value;
-                    data = (GUSApiManager.Entities.Data)window.SelectedData;
+                    data = (GUSApiManager.Entities.Data)window.SelectedDataFromGUS;
                 }
                 else
                 {

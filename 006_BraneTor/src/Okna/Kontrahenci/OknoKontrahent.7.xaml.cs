@@ -5,32 +5,17 @@ using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using BazaKontrahentowProject.Converter;
 using BazaKontrahentowProject.Entities;
 using BazaKontrahentowProject.Entities.Helpers;
 using CheckingVatStatus;
 using CheckingVatStatus.Entitites;
-using BraneTor.Okna.Bank;
-using BraneTor.Okna.Informacje;
-using BraneTor.Okna.Parametry;
-using BraneTor.Okna.Wykonaj;
 using BraneTorSharedResources.Controls;
-using Ekrany.Sklep.Api.BazaKontrahentow;
 using FileSystemTools;
 using Nordazo.ExternalTasksRunner;
 using StatusOperacji;
 using GUSApiManager.Entities;
-using BazaKontrahentowProject.Entities.Base;
 using BazaKontrahentowProject.Enums;
-using BazaKontrahentowProject.Entities.Interface;
 using BazaKontrahentowProject.Interfaces;
-using AdresMultiTextbox =
-    BazaKontrahentowProject.Entities.Helpers.AdresMultiTextbox;
-using BazaKontrahentowProject.Interface;
-using ClassExtensions;
-using CMDNordazo;
-using PrintDocument = DostawcaDrukow.Entities.PrintDocument;
-using DocumentType = DostawcaDrukow.Enums.DocumentType;
 
 namespace BraneTor.Okna.Kontrahenci
 {
@@ -55,10 +40,10 @@ namespace BraneTor.Okna.Kontrahenci
                     #region Personalia
                     // When the register does not say whether the partner is a natural person, the
                     // status stays OsobaFizyczna.
-                    Kontrahent.StatusPrawny = StatusPrawny.OsobaFizyczna;
+                    Kontrahent.StatusPrawny = StatusPrawny.OSOBA_FIZYCZNA;
                     if (e.OsobaFizyczna.HasValue)
                     {
-                        Kontrahent.StatusPrawny = e.OsobaFizyczna.Value ? StatusPrawny.OsobaFizyczna : StatusPrawny.OsobaPrawna;
+                        Kontrahent.StatusPrawny = e.OsobaFizyczna.Value ? StatusPrawny.OSOBA_FIZYCZNA : StatusPrawny.PODMIOT_NIEBEDACY_OSOBA_FIZYCZNA;
                     }
                     Kontrahent.Nip = e.Nip ?? string.Empty;
                     Kontrahent.Regon = e.Regon ?? string.Empty;
@@ -89,13 +74,13 @@ namespace BraneTor.Okna.Kontrahenci
                         GUSApiManager.Entities.Kraj kraj = (e.SiedzibaAdres as GUSApiManager.Entities.Adres)?.Kraj;
                         // The country is matched by name, and only when it has a non-empty code.
                         // FirstOrDefault leaves null when no dictionary entry matches.
-                        Kontrahent.KrajSlownik = kraj != null && !string.IsNullOrEmpty(kraj.Kod) ? SlownikHelper.KrajeKolekcjaZeSlownika.FirstOrDefault(u => u.Nazwa == kraj.Nazwa) : null;
+                        Kontrahent.KrajSlownik = kraj != null && !string.IsNullOrEmpty(kraj.Kod) ? SlownikHelper.KrajeKolekcjaZeSlownika.FirstOrDefault(u => u.Value == kraj.Nazwa) : null;
 
                         // Wojweodztwo
                         GUSApiManager.Entities.Wojewodztwo wojewodztwo = (e.SiedzibaAdres as GUSApiManager.Entities.Adres)?.Wojewodztwo;
                         if (wojewodztwo != null)
                         {
-                            Kontrahent.WojewodztwoSlownik = !string.IsNullOrEmpty(wojewodztwo.Kod) ? SlownikHelper.WojewodztwaKolekcjaZeSlownika.FirstOrDefault(u => u.Kod == wojewodztwo.Kod) : null;
+                            Kontrahent.WojewodztwoSlownik = !string.IsNullOrEmpty(wojewodztwo.Kod) ? SlownikHelper.WojewodztwaKolekcjaZeSlownika.FirstOrDefault(u => u.Key == wojewodztwo.Kod) : null;
                             wojewodztwoKod = wojewodztwo.Kod;
                         }
 
@@ -119,7 +104,7 @@ namespace BraneTor.Okna.Kontrahenci
                             // Concatenating null strings yields an empty string, so the key is
                             // empty only when all three codes are null or empty. In that case no
                             // lookup is made.
-                            Kontrahent.GminaSlownik = !string.IsNullOrEmpty(gminaKod) ? SlownikHelper.GminyKolekcjaZeSlownika.FirstOrDefault(u => u.Kod == gminaKod) : null;
+                            Kontrahent.GminaSlownik = !string.IsNullOrEmpty(gminaKod) ? SlownikHelper.GminyKolekcjaZeSlownika.FirstOrDefault(u => u.Key == gminaKod) : null;
                         }
                     }
                     #endregion
@@ -140,13 +125,13 @@ namespace BraneTor.Okna.Kontrahenci
 
                         // Kraj
                         GUSApiManager.Entities.Kraj kraj = e.KorespondencjaAdres.Kraj;
-                        Kontrahent.KrajKorespondencjaSlownik = kraj != null && !string.IsNullOrEmpty(kraj.Kod) ? SlownikHelper.KrajeKolekcjaZeSlownika.FirstOrDefault(u => u.Nazwa == kraj.Nazwa) : null;
+                        Kontrahent.KrajKorespondencjaSlownik = kraj != null && !string.IsNullOrEmpty(kraj.Kod) ? SlownikHelper.KrajeKolekcjaZeSlownika.FirstOrDefault(u => u.Value == kraj.Nazwa) : null;
 
                         // Wojewodztwo
                         GUSApiManager.Entities.Wojewodztwo wojewodztwo = e.KorespondencjaAdres?.Wojewodztwo;
                         if (wojewodztwo != null)
                         {
-                            Kontrahent.WojewodztwoKorespondencjaSlownik = !string.IsNullOrEmpty(wojewodztwo.Kod) ? SlownikHelper.WojewodztwaKolekcjaZeSlownika.FirstOrDefault(u => u.Kod == wojewodztwo.Kod) : null;
+                            Kontrahent.WojewodztwoKorespondencjaSlownik = !string.IsNullOrEmpty(wojewodztwo.Kod) ? SlownikHelper.WojewodztwaKolekcjaZeSlownika.FirstOrDefault(u => u.Key == wojewodztwo.Kod) : null;
                             wojewodztwoKod = wojewodztwo.Kod;
                         }
 
@@ -161,7 +146,7 @@ namespace BraneTor.Okna.Kontrahenci
                         if (gmina != null)
                         {
                             string gminaKod = wojewodztwoKod + powiatKod + gmina.Kod;
-                            Kontrahent.GminaKorespondencjaSlownik = !string.IsNullOrEmpty(gminaKod) ? SlownikHelper.GminyKolekcjaZeSlownika.FirstOrDefault(u => u.Kod == gminaKod) : null;
+                            Kontrahent.GminaKorespondencjaSlownik = !string.IsNullOrEmpty(gminaKod) ? SlownikHelper.GminyKolekcjaZeSlownika.FirstOrDefault(u => u.Key == gminaKod) : null;
                         }
                     }
                     #endregion
@@ -172,8 +157,8 @@ namespace BraneTor.Okna.Kontrahenci
                     // Without a code, both keep the values left after the reset.
                     if (!string.IsNullOrEmpty(kodUrzeduSkarbowego))
                     {
-                        Kontrahent.UrzadSkarbowySlownik = SlownikHelper.UrzedySkarboweKolekcjaZeSlownika.FirstOrDefault(u => u.Kod == kodUrzeduSkarbowego);
-                        Kontrahent.NaczelnikUrzeduSkarbowegoSlownik = SlownikHelper.NaczelnicyUrzedowSkarbowychKolekcjaZeSlownika.FirstOrDefault(u => u.Kod == kodUrzeduSkarbowego);
+                        Kontrahent.UrzadSkarbowySlownik = SlownikHelper.UrzedySkarboweKolekcjaZeSlownika.FirstOrDefault(u => u.Key == kodUrzeduSkarbowego);
+                        Kontrahent.NaczelnikUrzeduSkarbowegoSlownik = SlownikHelper.NaczelnicyUrzedowSkarbowychKolekcjaZeSlownika.FirstOrDefault(u => u.Key == kodUrzeduSkarbowego);
                     }
                     #endregion
 
@@ -182,7 +167,7 @@ namespace BraneTor.Okna.Kontrahenci
                     // InvalidOperationException when Items is changed while ItemsSource is in use.
                     relacjeGrid.ItemsSource = null;
                     relacjeGrid.Items.Clear();
-                    OdswiezWidokRelacji();
+                    OdswiezLiczbeRelacji();
                     #endregion
 
                     #region Kontakty
@@ -200,7 +185,7 @@ namespace BraneTor.Okna.Kontrahenci
                         // CopyData runs first, so the fields set after it take precedence over the
                         // copied values.
                         kontakt.CopyData(Kontrahent);
-                        kontakt.KontrahentId = Kontrahent.Id;
+                        kontakt.Kontrahent = Kontrahent;
                         // Trim drops the separating space when the second name is empty, e.g. "A"
                         // + " " + "" gives "A".
                         kontakt.Imie = (Kontrahent.Imie1 + " " + Kontrahent.Imie2).Trim();
@@ -213,22 +198,22 @@ namespace BraneTor.Okna.Kontrahenci
                         // its own Items collection, separate from Kontrahent.Kontakty.
                         kontaktyGrid.Items.Add(kontakt);
                     }
-                    OdswiezWidokKontaktow();
+                    OdswiezLiczbeKontaktow();
                     #endregion
 
                     // These boxes are refreshed after all data has been assigned, so they reflect
                     // the new identifiers.
-                    OdswiezPoleTekstowe(textBoxNip);
-                    OdswiezPoleTekstowe(textBoxRegon);
-                    OdswiezPoleTekstowe(textBoxPesel);
+                    WalidujTextBox(textBoxNip);
+                    WalidujTextBox(textBoxRegon);
+                    WalidujTextBox(textBoxPesel);
                     Cursor = null;
                 }
             }
             catch (Exception ex)
             {
                 status.Success = false;
-                status.Message = MessageReader.GetErrorMessage("PobierzDaneZGusByRegon");
-                status.Details = ex.ExtendedMessage();
+                status.Message = BraneTor.Teksty.Bledy.Kontrahent.FillingCustomerWithDataFromGUSError;
+                status.Details = ExceptionExtensionProject.ExceptionExtension.ErrorInfo(ex);
             }
 
             return status;
@@ -236,17 +221,17 @@ namespace BraneTor.Okna.Kontrahenci
 
         private void comboBoxPrefiks_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            UstawWybranyElement(sender as ComboBox, comboBoxPrefiksZFiltrem);
+            SynchronizujComboBoxZFiltrem(sender as ComboBox, comboBoxPrefiksZFiltrem);
         }
 
         private void comboBoxPrefiksZFiltrem_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            UstawWybranyElementZFiltrem(sender as ComboBoxWithFilter, comboBoxPrefiks);
+            PrzepiszWybranyElement(sender as ComboBoxWithFilter, comboBoxPrefiks);
         }
 
         private void comboBoxPrefiksZFiltrem_Loaded(object sender, RoutedEventArgs e)
         {
-            UstawWybranyElement(comboBoxPrefiks, sender as ComboBoxWithFilter);
+            SynchronizujComboBoxZFiltrem(comboBoxPrefiks, sender as ComboBoxWithFilter);
         }
         
         private void textBoxSkrotWyszukiwania_GotFocus(object sender, RoutedEventArgs e)
@@ -269,7 +254,7 @@ namespace BraneTor.Okna.Kontrahenci
             // already entered is kept.
             if (string.IsNullOrEmpty(Kontrahent.Krs))
             {
-                Kontrahent.Krs = statusVat.Krs;
+                Kontrahent.Krs = statusVat.ResultKrs;
             }
 
             // The bank account from the VAT check is likewise used only when the field is empty.
@@ -281,6 +266,20 @@ namespace BraneTor.Okna.Kontrahenci
             // The report date panel is shown only after a VAT result has been applied.
             stackPanelRaportDate.Visibility = Visibility.Visible;
             PokazRaportStatusuVat(true);
+        }
+
+        /// <summary>
+        /// The search shortcut starts as the name when it is empty.
+        /// </summary>
+        private void PasteText()
+        {
+            if (string.IsNullOrEmpty(Kontrahent.NazwaSkrocona))
+                Kontrahent.NazwaSkrocona = Kontrahent.Nazwa;
+        }
+
+        private void PokazRaportStatusuVat(bool pokaz)
+        {
+            stackPanelRaportDate.Visibility = pokaz ? Visibility.Visible : Visibility.Hidden;
         }
     }
 }

@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Markup;
 using System.ComponentModel;
-using BraneTor.Okna.Plik;
 using BazaKontrahentowProject.Entities;
 using ExceptionExtensionProject;
 
@@ -33,13 +32,13 @@ namespace BraneTor.Okna.Kontrahenci
 
             // The account number returned by the service replaces the one on the record, so what
             // is saved is the number that was checked.
-            Kontrahent.BankAccountNumber = e.NrRachunku;
+            Kontrahent.BankAccountNumber = e.AccountNumber;
 
             stackPanelAccountRaportDate.Visibility = Visibility.Visible;
 
             // The check changes the record without the user editing a field, so the changes are
             // flagged as unsaved to get them written.
-            ustawZmianyNiezapisane(true);
+            ZmienWartoscKontrolek(true);
         }
         /// <summary>
         /// Checks the partner's VAT payer status by NIP in a modal window and shows the result only
@@ -59,20 +58,20 @@ namespace BraneTor.Okna.Kontrahenci
                 }
                 else
                 {
-                    BraneTor.Podmioty.Windows.WindowCheckingVatStatus window = new Podmioty.Windows.WindowCheckingVatStatus(textBoxNip.Text, null, null, false, CheckingVatStatus.Enums.VatStatusApiMethod.GetStatusByNip);
+                    BraneTor.Podmioty.Windows.WindowCheckingVatStatus window = new Podmioty.Windows.WindowCheckingVatStatus(textBoxNip.Text, null, null, false, CheckingVatStatus.Enums.VatStatusApiMethod.SEARCH_BY_NIP);
                     window.Owner = this;
 
                     window.ShowDialog();
 
                     // Result is read after the modal window closes; null means no result was
                     // produced and is reported as a failure, not as an empty status.
-                    CheckingVatStatus.Entitites.VatStatusResult vatStatusResult = (CheckingVatStatus.Entitites.VatStatusResult)window.Result;
+                    CheckingVatStatus.Entitites.VatStatusResult vatStatusResult = (CheckingVatStatus.Entitites.VatStatusResult)window.VatStatusResult;
 
                     if (vatStatusResult != null)
                     {
                         if (vatStatusResult.Status.Success)
                         {
-                            wyswietlStatusPodatnikaVat(vatStatusResult);
+                            SprawdzStatusVat(vatStatusResult);
                         }
                         else
                         {
@@ -114,12 +113,12 @@ namespace BraneTor.Okna.Kontrahenci
                 }
                 else
                 {
-                    BraneTor.Podmioty.Windows.WindowCheckingVatStatus window = new Podmioty.Windows.WindowCheckingVatStatus(textBoxNip.Text, (string)textBoxAccountNumber.GetValue(TextBox.TextProperty), null, false, CheckingVatStatus.Enums.VatStatusApiMethod.GetStatusOfAccountAndSubjectByNipAndAccountNumber);
+                    BraneTor.Podmioty.Windows.WindowCheckingVatStatus window = new Podmioty.Windows.WindowCheckingVatStatus(textBoxNip.Text, (string)textBoxAccountNumber.GetValue(TextBox.TextProperty), null, false, CheckingVatStatus.Enums.VatStatusApiMethod.CHECK_BANK_ACCOUNT_BY_NIP);
                     window.Owner = this;
 
                     window.ShowDialog();
 
-                    CheckingVatStatus.Entitites.VatStatusResult vatStatusResult = (CheckingVatStatus.Entitites.VatStatusResult)window.Result;
+                    CheckingVatStatus.Entitites.VatStatusResult vatStatusResult = (CheckingVatStatus.Entitites.VatStatusResult)window.VatStatusResult;
 
                     if (vatStatusResult != null)
                     {
@@ -150,6 +149,10 @@ namespace BraneTor.Okna.Kontrahenci
                 (
                     EksportDrukow.Enums.StatusReportKind.Subject
                 );
+        }
+        private void SprawdźStatusCzynnegoPatnikaPodatkuVat_Click(object sender, RoutedEventArgs e)
+        {
+            sprawdzStatusCzynnegoPatnikaPodatkuVat();
         }
         private void SprawdźStatusKontaBankowegoKontrahenta_Click(object sender, RoutedEventArgs e)
         {
@@ -223,7 +226,7 @@ namespace BraneTor.Okna.Kontrahenci
                     new PdfReportProject.ReportInfo(
                                 Kontrahent.KontrahentStatusVat.DataRaportuStatusuPodatnikaVat,
                                 Kontrahent.KontrahentStatusVat.DataWywolaniaZapytaniaRaportuStatusuPodatnikaVat,
-                                Kontrahent.KontrahentStatusVat.Source)
+                                Kontrahent.KontrahentStatusVat.IdentyfikatorZapytaniaStatusVat)
                 );
 
                 reportWhiteList = new PdfReportProject.ReportWhiteListVatStatus(dataForGeneratingVatStatusReport);
@@ -250,7 +253,7 @@ namespace BraneTor.Okna.Kontrahenci
                     new PdfReportProject.ReportInfo(
                                 Kontrahent.KontrahentStatusKonta.DataRaportuStatusuKontaPodatnikaVat,
                                 Kontrahent.KontrahentStatusKonta.DataWywolaniaZapytaniaRaportuStatusuKontaPodatnikaVat,
-                                Kontrahent.KontrahentStatusKonta.Source)
+                                Kontrahent.KontrahentStatusKonta.IdentyfikatorZapytaniaPrzypisaneKonto)
                 );
 
                 reportWhiteList = new PdfReportProject.ReportWhiteListAccountSignedToSubject(dataForGeneratingVatStatusReport);
@@ -293,7 +296,7 @@ namespace BraneTor.Okna.Kontrahenci
             {
                 if (this.Kontrahent.KontrahentStatusKonta != null)
                 {
-                    if (this.Kontrahent.KontrahentStatusKonta.StatusKontaPodatnikaVat != BazaKontrahentowProject.Enums.AccountStatusKind.NULL)
+                    if (this.Kontrahent.KontrahentStatusKonta.StatusKontaPodatnikaVat != BazaKontrahentowProject.Enums.AccountStatusKind.BRAK_DANYCH)
                     {
                         ResetujStatusRachunkuBankowego();
                     }
@@ -308,7 +311,7 @@ namespace BraneTor.Okna.Kontrahenci
             {
                 if (this.Kontrahent.KontrahentStatusVat != null)
                 {
-                    if (this.Kontrahent.KontrahentStatusVat.StatusPodatnikaVat != BazaKontrahentowProject.Enums.VatStatusKind.NULL)
+                    if (this.Kontrahent.KontrahentStatusVat.StatusPodatnikaVat != BazaKontrahentowProject.Enums.VatStatusKind.BRAK_DANYCH)
                     {
                         // A changed NIP makes both the payer status and the account status stale,
                         // because the account check is tied to the NIP.
@@ -325,7 +328,7 @@ namespace BraneTor.Okna.Kontrahenci
                 if (Kontrahent.KontrahentStatusVat != null)
                 {
                     // REGON changes clear both results in the same way as NIP changes.
-                    if (this.Kontrahent.KontrahentStatusVat.StatusPodatnikaVat != BazaKontrahentowProject.Enums.VatStatusKind.NULL)
+                    if (this.Kontrahent.KontrahentStatusVat.StatusPodatnikaVat != BazaKontrahentowProject.Enums.VatStatusKind.BRAK_DANYCH)
                     {
                         ResetujStatusPodatnikaVat();
                         ResetujStatusRachunkuBankowego();
@@ -420,7 +423,7 @@ namespace BraneTor.Okna.Kontrahenci
                     {
                         // Declining clears the flag, so the check box does not stay ticked while
                         // the address was not copied.
-                        Kontrahent.LiveKorespondencjaRownoscKontrahentZasilacze = false;
+                        Kontrahent.AdresPodstawowyTakiSamJakKorespondencyjny = false;
                     }
                 }
             }

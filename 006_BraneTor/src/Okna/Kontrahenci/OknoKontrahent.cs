@@ -3,13 +3,10 @@ namespace BraneTor.Okna.Kontrahenci
     using BazaKontrahentowProject;
     using BazaKontrahentowProject.Entities;
     using BazaKontrahentowProject.Entities.Helpers;
-    using BazaKontrahentowProject.Entities.Wyjatki;
     using BazaKontrahentowProject.Enums;
     using BazaKontrahentowProject.Interfaces;
     using BazaKontrahentowProject.Teksty;
     using BraneTor.Enums;
-    using BraneTor.Podstawowe;
-    using BraneTor.Uzytkownik;
     using Nordazo.AktywacjaAplikacji;
     using System;
     using System.ComponentModel;
@@ -34,14 +31,14 @@ namespace BraneTor.Okna.Kontrahenci
             // the field therefore also reaches the bound value.
             if ((e.IsUp && (e.Key == Key.Delete || e.Key == Key.Back)) || e.IsDown)
             {
-                var upDowncButton = sender as Xceed.Wpf.Toolkit.IntegerUpDown;
+                var upDowncButton = sender as BraneTor.Kontrolki.IntegerUpDown;
 
                 if (upDowncButton == null)
                     return;
 
                 var bindingExpression =
                     BindingOperations.GetBindingExpression(upDowncButton,
-                        Xceed.Wpf.Toolkit.IntegerUpDown.ValueProperty);
+                        BraneTor.Kontrolki.IntegerUpDown.ValueProperty);
 
                 if (bindingExpression != null)
                 {
@@ -96,14 +93,14 @@ namespace BraneTor.Okna.Kontrahenci
                 if (!(items.Count > 0))
                     return;
 
-                if (((Response)P7guedbylPKVgqFkNVw(dRVMOEe1s3RADNvrgay(items.Count), this)).ResponseEnum != ResponseEnum.Yes)
+                if (((Response)Question.Show(BraneTor.Teksty.Pytania.KontrahentRelacja.CzyUsunac(items.Count), this)).ResponseEnum != ResponseEnum.Yes)
                     return;
 
                 // This is checked after the confirmation, so the user is asked first and only then
                 // told the data is stale.
                 if (Kontrahent.IsInStaleState)
                 {
-                    i88FXHeXKdPqa6Qgw7b(BazaKontrahentowProject.Teksty.Informacje.Kontrahent.SubjectDataIsInStaleStateRelations, this);
+                    Information.Show(BazaKontrahentowProject.Teksty.Informacje.Kontrahent.SubjectDataIsInStaleStateRelations, this);
                     return;
                 }
 
@@ -115,11 +112,11 @@ namespace BraneTor.Okna.Kontrahenci
                     item.RelacjaPodstawowa.IsDeleted = true;
                 }
 
-                ((CollectionView)OLeiTXeKVGKccaOP7NV(relacjeGrid)).Filter = ShowItems;
+                ((CollectionView)relacjeGrid.Items).Filter = ShowItems;
             }
             catch (Exception ex)
             {
-                H6Rhq3bzMRXvY18Vb5p(BazaKontrahentowProject.Teksty.Bledy.KontrahentRelacja.UsuwanieDanych, AIuQ7WemrXHE0TKDPhi(ex), this);
+                Error.Show(BazaKontrahentowProject.Teksty.Bledy.KontrahentRelacja.UsuwanieDanych, ExceptionExtensionProject.ExceptionExtension.ErrorInfo(ex), this);
             }
             finally
             {
@@ -133,9 +130,9 @@ namespace BraneTor.Okna.Kontrahenci
         /// </summary>
         private void OVsjm25LI5(object sender, EventArgs e)
         {
-            if (Kontrahent.StatusPrawny == StatusPrawny.OsobaFizyczna)
+            if (Kontrahent.StatusPrawny == StatusPrawny.OSOBA_FIZYCZNA)
             {
-                Kontrahent.StatusPrawny = StatusPrawny.OsobaPrawna;
+                Kontrahent.StatusPrawny = StatusPrawny.PODMIOT_NIEBEDACY_OSOBA_FIZYCZNA;
                 ZmienWartoscKontrolek(false);
             }
 
@@ -143,24 +140,24 @@ namespace BraneTor.Okna.Kontrahenci
             UstawKontrolkiRelacji();
 
             // In pick mode, the user is told when there is nothing to pick. The window stays open.
-            if (VODfDxEJVj == TrybOknoKontrahent.WYBIERANIE_RELACJI)
+            if (_tryl == TrybOknoKontrahent.WYBIERANIE_RELACJI)
             {
                 var czyRelacje1 = Kontrahent.KontrahentRelacjaKontrahent1 != null && Kontrahent.KontrahentRelacjaKontrahent1.Any();
                 var czyRelacje2 = Kontrahent.KontrahentRelacjaKontrahent2 != null && Kontrahent.KontrahentRelacjaKontrahent2.Any();
 
                 if (!czyRelacje1 && !czyRelacje2)
-                    i88FXHeXKdPqa6Qgw7b(BraneTor.Teksty.Informacje.Kontrahent.KontrahentNiePosiadaRelacjiDoImportu, this);
+                    Information.Show(BraneTor.Teksty.Informacje.Kontrahent.KontrahentNiePosiadaRelacjiDoImportu, this);
             }
-            else if (VODfDxEJVj == TrybOknoKontrahent.WYBIERANIE_KONTAKTU)
+            else if (_tryl == TrybOknoKontrahent.WYBIERANIE_KONTAKTU)
             {
                 if (Kontrahent.Kontakty == null || !Kontrahent.Kontakty.Any())
-                    i88FXHeXKdPqa6Qgw7b(Eni0HleHshec1h67eMU(), this);
+                    Information.Show(BraneTor.Teksty.Informacje.Kontrahent.KontrahentNiePosiadaKontaktowDoImportu, this);
             }
 
-            if (bDsfnmjINe)
+            if (_sprawdzanieMozliwe)
                 Zapisz();
 
-            aNLj1qGIkp();
+            ZaladujHistorieZmian();
         }
 
         /// <summary>
@@ -170,12 +167,12 @@ namespace BraneTor.Okna.Kontrahenci
         private void UstawKontrolkiKontaktow()
         {
             buttonKontaktWybierz.Visibility =
-                VODfDxEJVj == TrybOknoKontrahent.WYBIERANIE_KONTAKTU ?
+                _tryl == TrybOknoKontrahent.WYBIERANIE_KONTAKTU ?
                     System.Windows.Visibility.Visible :
                     System.Windows.Visibility.Collapsed;
 
             contextMenuKontaktWybierz.Visibility =
-                VODfDxEJVj == TrybOknoKontrahent.WYBIERANIE_KONTAKTU ?
+                _tryl == TrybOknoKontrahent.WYBIERANIE_KONTAKTU ?
                     System.Windows.Visibility.Visible :
                     System.Windows.Visibility.Collapsed;
 
@@ -199,7 +196,7 @@ namespace BraneTor.Okna.Kontrahenci
         /// </summary>
         private void ZmienWartoscKontrolek(Boolean czyZmiana)
         {
-            M1lCqxYy9M = czyZmiana;
+            _trybEdycji = czyZmiana;
             buttonZapisz.IsEnabled = czyZmiana;
         }
 
@@ -220,7 +217,7 @@ namespace BraneTor.Okna.Kontrahenci
 
                 if (selectedItem != null)
                 {
-                    if (VODfDxEJVj == TrybOknoKontrahent.WYBIERANIE_RELACJI)
+                    if (_tryl == TrybOknoKontrahent.WYBIERANIE_RELACJI)
                     {
                         WybierzRelacje();
                         break;
@@ -234,6 +231,14 @@ namespace BraneTor.Okna.Kontrahenci
             return;
         }
 
+        /// <summary>
+        /// The relations view leaves out the relations flagged as deleted.
+        /// </summary>
+        private bool ShowItems(object item)
+        {
+            return !((KontrahentRelacjaExtended)item).IsDeleted;
+        }
+
         private void SBOj6SGN9Z(object sender, RoutedEventArgs e)
         {
             OdswiezLiczbeRelacji();
@@ -243,7 +248,7 @@ namespace BraneTor.Okna.Kontrahenci
         {
             // Uses the view's count, so rows hidden by the filter, such as relations flagged as
             // deleted, are not counted.
-            StatusLiczbaRelacji.Content = ((CollectionView)OLeiTXeKVGKccaOP7NV(relacjeGrid)).Count.ToString();
+            StatusLiczbaRelacji.Content = ((CollectionView)relacjeGrid.Items).Count.ToString();
         }
 
         private void x07jKk6i3B(Object sender, SelectionChangedEventArgs e)
@@ -254,12 +259,12 @@ namespace BraneTor.Okna.Kontrahenci
         private void UstawKontrolkiRelacji()
         {
             buttonRelacjaWybierz.Visibility =
-                VODfDxEJVj == TrybOknoKontrahent.WYBIERANIE_RELACJI ?
+                _tryl == TrybOknoKontrahent.WYBIERANIE_RELACJI ?
                     System.Windows.Visibility.Visible :
                     System.Windows.Visibility.Collapsed;
 
             contextMenuRelacjaWybierz.Visibility =
-                VODfDxEJVj == TrybOknoKontrahent.WYBIERANIE_RELACJI ?
+                _tryl == TrybOknoKontrahent.WYBIERANIE_RELACJI ?
                     System.Windows.Visibility.Visible :
                     System.Windows.Visibility.Collapsed;
 
@@ -289,16 +294,16 @@ namespace BraneTor.Okna.Kontrahenci
 
             if (kontrahentRelacja == null)
             {
-                okno = new OknoKontrahentRelacja(Kontrahent, HXpfWvZiTN);
+                okno = new OknoKontrahentRelacja(Kontrahent, _glowneOkno);
                 IsChanged = false;
             }
             else
             {
-                okno = new OknoKontrahentRelacja(kontrahentRelacja, Kontrahent, HXpfWvZiTN);
+                okno = new OknoKontrahentRelacja(kontrahentRelacja, Kontrahent, _glowneOkno);
                 IsChanged = true;
             }
 
-            ra201wenZJaQKjpqpxI(okno, this);
+            okno.Owner = this;
 
             var showDialog = okno.ShowDialog();
 
@@ -323,7 +328,7 @@ namespace BraneTor.Okna.Kontrahenci
                 kontrahentRelacja.Relacja = okno.KontrahentRelacja.Relacja;
             }
 
-            Jk2F0ve0CWrjKDLyVFS(relacjeGrid, Kontrahent.KolekcjaRelacjiExtended);
+            relacjeGrid.ItemsSource = Kontrahent.KolekcjaRelacjiExtended;
 
             OdswiezLiczbeRelacji();
         }
@@ -369,7 +374,7 @@ namespace BraneTor.Okna.Kontrahenci
         {
             do
             {
-                PumjDZId5Y(sender as TextBox);
+                WalidujTextBox(sender as TextBox);
             }
             while (false);
         }
@@ -411,7 +416,7 @@ namespace BraneTor.Okna.Kontrahenci
 
         private bool CzyTekstPoprawny(string text)
         {
-            Regex regex = new Regex((string)lXrMk4b3eSbv10IOyVQ(55364));
+            Regex regex = new Regex((string)Foy16sUTQ0IfJK7JEug.cPs3oiULo1woflmGR7p.hAK8gy5oSi(55364));
             return regex.IsMatch(text);
         }
 

@@ -52,7 +52,7 @@ namespace BraneTor.Okna.Kontrahenci
 
         private readonly TrybOknoKontrahent _tryl = TrybOknoKontrahent.STANDARDOWY;
 
-        private readonly RodzajDanychKontrahenta _rodzajDanychKontrahenta = RodzajDanychKontrahenta.DanePodstawowe;
+        private readonly RodzajDanychKontrahenta _rodzajDanychKontrahenta = RodzajDanychKontrahenta.DANE_KONTRAHENTA;
         
         private KontrahentRelacjaExtended _wybranaRelacja;
 
@@ -271,13 +271,24 @@ namespace BraneTor.Okna.Kontrahenci
             // Stored first, since the later steps read it to decide between adding and editing.
             _idKontrahenta = idKontrahent;
 
-            ZainicjujKolekcje();
+            UstawWartosciSlownikow();
 
             // Must run before WylaczRegonINipPrzyModyfikacaji, because the text boxes and the
             // button it touches exist only after the XAML is loaded.
             InitializeComponent();
 
             WylaczRegonINipPrzyModyfikacaji();
+        }
+
+        public OknoKontrahent(int idKontrahent, TrybOknoKontrahent tryb, RodzajDanychKontrahenta rodzajDanychKontrahenta, bool sprawdzanieMozliwe,
+            OknoGlowneAplikacja glowneOkno, Data dataGus, VatStatusResult vatStatusResult) : this(idKontrahent)
+        {
+            _tryl = tryb;
+            _rodzajDanychKontrahenta = rodzajDanychKontrahenta;
+            _sprawdzanieMozliwe = sprawdzanieMozliwe;
+            _glowneOkno = glowneOkno;
+            _dataGus = dataGus;
+            _vatStatusResult = vatStatusResult;
         }
         #endregion Konstruktor
 

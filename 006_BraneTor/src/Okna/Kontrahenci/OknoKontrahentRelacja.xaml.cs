@@ -10,11 +10,12 @@ using BazaKontrahentowProject.Entities.Helpers;
 using BazaKontrahentowProject.Enums;
 using BazaKontrahentowProject.Teksty;
 using BraneTor.Enums;
-using BraneTor.Okna.Windows;
 using BraneTor.Teksty;
 using ExceptionExtensionProject;
 using KolejnoscAttributeProject;
 using NHibernate.Validator.Engine;
+using Bledy = BazaKontrahentowProject.Teksty.Bledy;
+using Pytania = BraneTor.Teksty.Pytania;
 using WPFMessages;
 using WPFMessages.Enums;
 
@@ -59,6 +60,19 @@ namespace BraneTor.Okna.Kontrahenci
                                            Kontrahent1 = kontrahent
                                        };
             this.oknoGlowne = oknoGlowne;
+        }
+
+        /// <summary>
+        /// Edits an existing relation of the contractor: the window starts with its sides and kind.
+        /// </summary>
+        public OknoKontrahentRelacja(KontrahentRelacja kontrahentRelacja, Kontrahent kontrahent, OknoGlowneAplikacja oknoGlowne) : this(kontrahent, oknoGlowne)
+        {
+            kontrahentRelacjaTmp = new KontrahentRelacjaTmp
+                                       {
+                                           Kontrahent1 = kontrahentRelacja.Kontrahent1,
+                                           Kontrahent2 = kontrahentRelacja.Kontrahent2,
+                                           Relacja = kontrahentRelacja.Relacja
+                                       };
         }
 
         private void buttonOk_Click(object sender, RoutedEventArgs e)
@@ -175,7 +189,7 @@ namespace BraneTor.Okna.Kontrahenci
             bool wynik = DialogResult.HasValue && DialogResult.Value;
             if (zmienioneDane && !wynik)
             {
-                if (Question.Show(Pytania.KontrahentRelacja.CzyPotwierdzicZmiany, this).ResponseEnum == ResponseEnum.TAK)
+                if (Question.Show(Pytania.KontrahentRelacja.CzyPotwierdzicZmiany, this).ResponseEnum == ResponseEnum.Yes)
                 {
                     // If the user agrees to keep the changes but validation fails, the close is
                     // cancelled so the entry can be corrected rather than lost.
@@ -221,7 +235,7 @@ namespace BraneTor.Okna.Kontrahenci
             if (wyczyszczenie == 1)
             {
                 if (Question.Show(Pytania.KontrahentRelacja.CzyWyczyscicWybranegoKontrahenta, this).ResponseEnum !=
-                    ResponseEnum.TAK)
+                    ResponseEnum.Yes)
                 {
                     return;
                 }
@@ -231,7 +245,7 @@ namespace BraneTor.Okna.Kontrahenci
             if (wyczyszczenie == 2)
             {
                 if (Question.Show(Pytania.KontrahentRelacja.CzyWyczyscicWybranegoKontrahenta, this).ResponseEnum !=
-                    ResponseEnum.TAK)
+                    ResponseEnum.Yes)
                 {
                     return;
                 }
@@ -241,7 +255,7 @@ namespace BraneTor.Okna.Kontrahenci
 
         private Kontrahent WybierzKontrahenta()
         {
-            var dialog = new OknoBazaKontrahentow(TrybOknoBazaKontrahentow.WSKAZYWANIE_KONTRAHENTA_DO_RELACJI, RodzajDanychKontrahenta.BRAK_ZMIAN, oknoGlowne) { Owner = this };
+            var dialog = new OknoBazaKontrahentow(TrybOknoBazaKontrahentow.WSKAZYWANIE_KONTRAHENTA_DO_RELACJI, RodzajDanychKontrahenta.BRAK_INFORMACJI, oknoGlowne) { Owner = this };
             // This stays null when the picker is cancelled or nothing is chosen, and callers then
             // leave the field unchanged.
             Kontrahent kontrahent = null;

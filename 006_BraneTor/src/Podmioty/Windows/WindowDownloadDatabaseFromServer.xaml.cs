@@ -33,6 +33,15 @@ namespace BraneTor.Podmioty.Windows
             }
         }
         public event PropertyChangedEventHandler PropertyChanged;
+
+        /// <summary>
+        /// The fields fill a new server configuration, which the download then uses.
+        /// </summary>
+        public WindowDownloadDatabaseFromServer()
+        {
+            InitializeComponent();
+            KonfiguracjaBazyDanychTemp = new KonfiguracjaBazyDanych { DatabaseType = KonfiguracjaUzytkownikaProjekt.Enums.DatabaseTypes.REMOTE_SERVER_DB };
+        }
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected void OnPropertyChanged(string propertyName)
         {
@@ -130,7 +139,7 @@ namespace BraneTor.Podmioty.Windows
                 WPFMessages.Error.Show(BazaKontrahentowProject.Teksty.Bledy.Connection.ConnectionError, status.Message, this);
                 return;
             }
-            status = DatabaseServerHelper.DownloadDatabase(this, KonfiguracjaBazyDanychTemp, false);
+            status = ObslugaOknaGlownego.EksportPlikBazyKontrahentow(this, KonfiguracjaBazyDanychTemp, false);
             // The dialog closes only after a successful download.
             if (status.Success)
                 Close();
@@ -139,7 +148,7 @@ namespace BraneTor.Podmioty.Windows
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void buttonPickCertLocation_Click(object sender, RoutedEventArgs e)
         {
-            string sslCertLocation = DatabaseServerHelper.PickCertificateFile(this);
+            string sslCertLocation = ObslugaOknaGlownego.OpenCertificateFileDialog(this);
             // An empty result keeps the previously chosen path.
             if (!string.IsNullOrEmpty(sslCertLocation))
                 textBoxCertLocation.Text = sslCertLocation;

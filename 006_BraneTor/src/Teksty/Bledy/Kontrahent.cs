@@ -8,5 +8,7 @@ namespace BraneTor.Teksty.Bledy
     { 
         public static string GettingDataFromGUSError { get { return Messages.bladPodczasPobieraniDanychZGUS; } }
         public static string FillingCustomerWithDataFromGUSError { get { return Messages.bladPodczasWypelaniaKontrahentaDanymiPobranymiZGus; } }
+        public static string SelectingDataFromGUSError { get { return "Wystąpił błąd podczas wyboru danych pobranych z GUS."; } }
+        public static string NowaBaza { get { return "Wystąpił błąd podczas tworzenia nowej bazy kontrahentów."; } }
     }
 }

@@ -88,9 +88,9 @@ namespace BraneTor.WykazPodatnikow.View
             // is a NIP and Both means it is a REGON, matching the radio buttons.
             if (string.IsNullOrEmpty(value) && string.IsNullOrEmpty(regon))
             {
-                if (SubjectStatusProvider.VatStatusApiMethod == VatStatusApiMethod.Gov)
+                if (SubjectStatusProvider.VatStatusApiMethod == VatStatusApiMethod.CHECK_BANK_ACCOUNT_BY_NIP)
                     value = textBoxAccountStatusSearchedValue.Text;
-                else if (SubjectStatusProvider.VatStatusApiMethod == VatStatusApiMethod.Both)
+                else if (SubjectStatusProvider.VatStatusApiMethod == VatStatusApiMethod.CHECK_BANK_ACCOUNT_BY_REGON)
                     regon = textBoxAccountStatusSearchedValue.Text;
             }
 
@@ -144,7 +144,7 @@ namespace BraneTor.WykazPodatnikow.View
                     return getSatusStatus;
                 }
 
-                if (SubjectStatusProvider.VatStatusApiMethod == VatStatusApiMethod.Gov)
+                if (SubjectStatusProvider.VatStatusApiMethod == VatStatusApiMethod.CHECK_BANK_ACCOUNT_BY_NIP)
                 {
                     if (string.IsNullOrWhiteSpace(SubjectStatusProvider.SearchedValue))
                     {
@@ -159,7 +159,7 @@ namespace BraneTor.WykazPodatnikow.View
                         return getSatusStatus;
                     }
                 }
-                else if (SubjectStatusProvider.VatStatusApiMethod == VatStatusApiMethod.Both)
+                else if (SubjectStatusProvider.VatStatusApiMethod == VatStatusApiMethod.CHECK_BANK_ACCOUNT_BY_REGON)
                 {
                     if (string.IsNullOrWhiteSpace(SubjectStatusProvider.SearchedValue))
                     {
@@ -239,7 +239,7 @@ namespace BraneTor.WykazPodatnikow.View
 
                 // Green marks an active account and red marks any other status. ClearData puts it
                 // back to black.
-                textBoxStatus.Foreground = SubjectStatusProvider.VatStatusResult.AccountStatusKind == AccountStatusKind.Active
+                textBoxStatus.Foreground = SubjectStatusProvider.VatStatusResult.AccountStatusKind == AccountStatusKind.RACHUNEK_PRZYPISANY_DO_PODATNIKA
                     ? Brushes.Green
                     : Brushes.Red;
 
@@ -279,7 +279,7 @@ namespace BraneTor.WykazPodatnikow.View
         /// </summary>
         private void CheckAccountByOnChecked(object sender, RoutedEventArgs e)
         {
-            SubjectStatusProvider.VatStatusApiMethod = VatStatusApiMethod.Gov;
+            SubjectStatusProvider.VatStatusApiMethod = VatStatusApiMethod.CHECK_BANK_ACCOUNT_BY_NIP;
         }
 
         /// <summary>
@@ -288,7 +288,7 @@ namespace BraneTor.WykazPodatnikow.View
         /// </summary>
         private void CheckAccountByRegonOnChecked(object sender, RoutedEventArgs e)
         {
-            SubjectStatusProvider.VatStatusApiMethod = VatStatusApiMethod.Both;
+            SubjectStatusProvider.VatStatusApiMethod = VatStatusApiMethod.CHECK_BANK_ACCOUNT_BY_REGON;
         }
 
         private void CheckAccountOnClick(object sender, RoutedEventArgs e)

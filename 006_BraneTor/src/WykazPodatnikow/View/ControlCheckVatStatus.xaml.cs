@@ -60,9 +60,9 @@ namespace BraneTor.WykazPodatnikow.View
             // stay empty.
             if (string.IsNullOrEmpty(nip) && string.IsNullOrEmpty(regon))
             {
-                if (SubjectStatusProvider.VatStatusApiMethod == VatStatusApiMethod.Nip)
+                if (SubjectStatusProvider.VatStatusApiMethod == VatStatusApiMethod.SEARCH_BY_NIP)
                     nip = textBoxVatStatusSearchedValue.Text;
-                else if (SubjectStatusProvider.VatStatusApiMethod == VatStatusApiMethod.Regon)
+                else if (SubjectStatusProvider.VatStatusApiMethod == VatStatusApiMethod.SEARCH_BY_REGON)
                     regon = textBoxVatStatusSearchedValue.Text;
             }
 
@@ -184,7 +184,7 @@ namespace BraneTor.WykazPodatnikow.View
 
                 var searchedValue = SubjectStatusProvider.SearchedValue;
 
-                if (SubjectStatusProvider.VatStatusApiMethod == VatStatusApiMethod.Nip)
+                if (SubjectStatusProvider.VatStatusApiMethod == VatStatusApiMethod.SEARCH_BY_NIP)
                 {
                     if (string.IsNullOrWhiteSpace(searchedValue))
                     {
@@ -200,7 +200,7 @@ namespace BraneTor.WykazPodatnikow.View
                         return status;
                     }
                 }
-                else if (SubjectStatusProvider.VatStatusApiMethod == VatStatusApiMethod.Regon)
+                else if (SubjectStatusProvider.VatStatusApiMethod == VatStatusApiMethod.SEARCH_BY_REGON)
                 {
                     if (string.IsNullOrWhiteSpace(searchedValue))
                     {
@@ -216,7 +216,7 @@ namespace BraneTor.WykazPodatnikow.View
                         return status;
                     }
                 }
-                else if (SubjectStatusProvider.VatStatusApiMethod == VatStatusApiMethod.AccountNumber)
+                else if (SubjectStatusProvider.VatStatusApiMethod == VatStatusApiMethod.SEARCH_BY_ACCOUNT)
                 {
                     if (string.IsNullOrWhiteSpace(searchedValue))
                     {
@@ -295,7 +295,7 @@ namespace BraneTor.WykazPodatnikow.View
                     // exact string match. If the spacing or format differs, nothing is selected.
                     // For NIP and REGON searches, the first account returned is preselected.
                     SubjectStatusProvider.AccountNumber = SubjectStatusProvider.VatStatusApiMethod ==
-                                                          VatStatusApiMethod.AccountNumber
+                                                          VatStatusApiMethod.SEARCH_BY_ACCOUNT
                         ? SubjectStatusProvider.AccountNumbers.FirstOrDefault(a =>
                             a.Equals(SubjectStatusProvider.SearchedValue))
                         : SubjectStatusProvider.AccountNumbers.FirstOrDefault();
@@ -303,7 +303,7 @@ namespace BraneTor.WykazPodatnikow.View
                 }
 
                 // Green marks an active VAT taxpayer; every other status kind is shown in red.
-                textBoxStatus.Foreground = SubjectStatusProvider.VatStatusResult.ResultStatusKind == VatStatusKind.Active
+                textBoxStatus.Foreground = SubjectStatusProvider.VatStatusResult.ResultStatusKind == VatStatusKind.PODMIOT_VAT_CZYNNY
                     ? Brushes.Green
                     : Brushes.Red;
 
@@ -328,17 +328,17 @@ namespace BraneTor.WykazPodatnikow.View
 
         private void CheckingVatStatusUsingNipRadioButton_OnChecked(object sender, RoutedEventArgs e)
         {
-            SubjectStatusProvider.VatStatusApiMethod = VatStatusApiMethod.Nip;
+            SubjectStatusProvider.VatStatusApiMethod = VatStatusApiMethod.SEARCH_BY_NIP;
         }
 
         private void CheckingVatStatusUsingRegonRadioButton_OnChecked(object sender, RoutedEventArgs e)
         {
-            SubjectStatusProvider.VatStatusApiMethod = VatStatusApiMethod.Regon;
+            SubjectStatusProvider.VatStatusApiMethod = VatStatusApiMethod.SEARCH_BY_REGON;
         }
 
         private void CheckingVatStatusUsingAccountRadioButton_OnChecked(object sender, RoutedEventArgs e)
         {
-            SubjectStatusProvider.VatStatusApiMethod = VatStatusApiMethod.AccountNumber;
+            SubjectStatusProvider.VatStatusApiMethod = VatStatusApiMethod.SEARCH_BY_ACCOUNT;
         }
 
         private void ButtonImportSubject_OnClick(object sender, RoutedEventArgs e)

@@ -27,7 +27,7 @@ namespace BraneTor.WykazPodatnikow.ViewModel
             // The base reset runs first. AccountStatus is set afterwards, so whatever the base
             // reset does, this provider always ends with NotSet.
             base.DataReset();
-            AccountStatus = AccountStatusKind.NotSet;
+            AccountStatus = AccountStatusKind.BRAK_DANYCH;
         }
     }
 }

@@ -1,5 +1,4 @@
 using BazaKontrahentowProject.Entities;
-using BazaKontrahentowProject.Kontrahenci;
 using BraneTor.Enums;
 using BraneTor.Okna;
 using BraneTor.Okna.Kontrahenci;
@@ -107,7 +106,7 @@ namespace BraneTor.WykazPodatnikow.ViewModel
 
                     // The add window is opened in add mode with the registry data and the VAT
                     // status result so the form can be prefilled.
-                    OknoBazaKontrahentow okno = new OknoBazaKontrahentow(TrybOknoBazaKontrahentow.DODAWANIE_KONTRAHENTA_DO_BAZY, BazaKontrahentowProject.Enums.RodzajDanychKontrahenta.FIRMA, _subjectStatusProvider.OknoGlowneAplikacja, _subjectStatusProvider.SubjectDataFromGus, _subjectStatusProvider.VatStatusResult)
+                    OknoBazaKontrahentow okno = new OknoBazaKontrahentow(TrybOknoBazaKontrahentow.DODAWANIE_KONTRAHENTA_DO_BAZY, BazaKontrahentowProject.Enums.RodzajDanychKontrahenta.DANE_KONTRAHENTA, _subjectStatusProvider.OknoGlowneAplikacja, _subjectStatusProvider.SubjectDataFromGus, _subjectStatusProvider.VatStatusResult)
                     {
                         Owner = _subjectStatusProvider.ParentWindow
                     };
@@ -137,15 +136,15 @@ namespace BraneTor.WykazPodatnikow.ViewModel
                 // searched value.
                 switch (_subjectStatusProvider.VatStatusApiMethod)
                 {
-                    case VatStatusApiMethod.WhiteList:
-                    case VatStatusApiMethod.WhiteListIndividual:
+                    case VatStatusApiMethod.SEARCH_BY_NIP:
+                    case VatStatusApiMethod.CHECK_BANK_ACCOUNT_BY_NIP:
                         window = new WindowGetDataFromGUS(url, _subjectStatusProvider.SearchedValue?.Trim(), SearchByEnum.Nip);
                         break;
-                    case VatStatusApiMethod.WhiteEntityStatusByBankAccount:
-                    case VatStatusApiMethod.WhiteEntityStatusByRegon:
+                    case VatStatusApiMethod.CHECK_BANK_ACCOUNT_BY_REGON:
+                    case VatStatusApiMethod.SEARCH_BY_REGON:
                         window = new WindowGetDataFromGUS(url, _subjectStatusProvider.SearchedValue?.Trim(), SearchByEnum.Regon);
                         break;
-                    case VatStatusApiMethod.WhiteEntityStatusByNip:
+                    case VatStatusApiMethod.SEARCH_BY_ACCOUNT:
                         window = new WindowGetDataFromGUS(url, _subjectStatusProvider.SubjectNip?.Trim(), SearchByEnum.Nip);
                         break;
                     default:
@@ -175,7 +174,7 @@ namespace BraneTor.WykazPodatnikow.ViewModel
                 // The response code is text, so StatusCode.Success is formatted with "D" as its
                 // underlying number. A response flagged as successful with a different code still
                 // counts as a failure.
-                if (!estateStatus.Status || estateStatus.Code != StatusCode.Success.ToString("D"))
+                if (!estateStatus.Status || estateStatus.Code != StatusCode.OK.ToString("D"))
                 {
                     _statusOperacji.Success = false;
                     _statusOperacji.Message = "Nie mogę pobrać danych z GUSu";
@@ -220,7 +219,7 @@ namespace BraneTor.WykazPodatnikow.ViewModel
             {
                 // The main window reference is cast explicitly here. A different runtime type
                 // would throw and be reported as a failed status.
-                OknoBazaKontrahentow okno = new OknoBazaKontrahentow(TrybOknoBazaKontrahentow.WSKAZYWANIE_KONTRAHENTA_DO_IMPORTU_DO_DRUKU, BazaKontrahentowProject.Enums.RodzajDanychKontrahenta.FIRMA, (OknoGlowneAplikacja)_subjectStatusProvider.OknoGlowneAplikacja)
+                OknoBazaKontrahentow okno = new OknoBazaKontrahentow(TrybOknoBazaKontrahentow.WSKAZYWANIE_KONTRAHENTA_DO_IMPORTU_DO_DRUKU, BazaKontrahentowProject.Enums.RodzajDanychKontrahenta.DANE_KONTRAHENTA, (OknoGlowneAplikacja)_subjectStatusProvider.OknoGlowneAplikacja)
                 {
                     Owner = _subjectStatusProvider.ParentWindow
                 };

@@ -74,12 +74,12 @@ using System.Windows.Controls;
                         && paraGrupaAdresowaKontrahent.GrupaDaneKontrahenta.CheckVatStatus
                         && !string.IsNullOrWhiteSpace(nip))
                     {
-                        var vatStatus = CheckingVatStatus.VatStatus.CheckSubjectVatStatus(nip, null, CheckingVatStatus.Enums.VatStatusApiMethod.CheckVatAndIbanStatus, true, CheckingVatStatus.ProductServerAddressManager.Instance);
+                        var vatStatus = CheckingVatStatus.VatStatus.CheckSubjectVatStatus(nip, null, CheckingVatStatus.Enums.VatStatusApiMethod.SEARCH_BY_NIP, true, CheckingVatStatus.ProductServerAddressManager.Instance);
                         // Only a successful lookup can block the import; a failed lookup lets it
                         // go ahead.
                         if (vatStatus.Status.Success)
                         {
-                            if (!vatStatus.ResultStatusKind.Equals(BazaKontrahentowProject.Enums.VatStatusKind.Active))
+                            if (!vatStatus.ResultStatusKind.Equals(BazaKontrahentowProject.Enums.VatStatusKind.PODMIOT_VAT_CZYNNY))
                             {
                                 stopVatStatusVerification = true;
                             }

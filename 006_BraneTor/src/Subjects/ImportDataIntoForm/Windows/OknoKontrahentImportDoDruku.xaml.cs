@@ -11,6 +11,17 @@ namespace BraneTor.Subjects.ImportDataIntoForm.Windows {
 		public ImportWindowViewModel ViewModel { get; set; }
 
 		/// <summary>
+		/// Shows the forms of the view model with their address groups; the subjects are picked through the
+		/// main window's contractor list.
+		/// </summary>
+		public OknoKontrahentImportDoDruku(ImportWindowViewModel viewModel, Okna.OknoGlowneAplikacja oknoGlowneAplikacja) {
+			ViewModel = viewModel;
+			InitializeComponent();
+			DataContext = viewModel;
+			importSubjectDataView.OknoGlowneAplikacja = oknoGlowneAplikacja;
+		}
+
+		/// <summary>
 		/// Keeps OK and Enter disabled until ViewModel is set and some address group has a selected
 		/// subject; null collections count as nothing selected.
 		/// </summary>

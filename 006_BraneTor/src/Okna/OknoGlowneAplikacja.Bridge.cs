@@ -1,0 +1,39 @@
+// Temporary, not a part of the program: the main window OknoGlowneAplikacja is not in the build yet (issue 18),
+// so this declares the class with the members that the contractor windows call, each as its piece declares it
+// (.xaml.cs Restartuj, .8, .9, .16, .17, .18), so that those windows compile. None of them is run here. Delete this
+// file when the main window's pieces come into the build.
+using System;
+using BraneTor.Okna.Kontrahenci;
+
+namespace BraneTor.Okna
+{
+    public partial class OknoGlowneAplikacja : System.Windows.Window
+    {
+        public bool Restartuj { get; set; }
+
+        internal bool CzyFunkcjaKomercyjnaDostepna(bool bezKomunikatu)
+        {
+            throw new NotSupportedException("OknoGlowneAplikacja");
+        }
+
+        internal void ImportDanychSubjektu()
+        {
+            throw new NotSupportedException("OknoGlowneAplikacja");
+        }
+
+        public bool BazaKontrahentowAktualizujSlowniki(out StatusOperacji.Status status, bool forceUpdate = false)
+        {
+            throw new NotSupportedException("OknoGlowneAplikacja");
+        }
+
+        public StatusOperacji.Status BazaKontrahentowKonwertuj(OknoBazaKontrahentow oknoBazaKontrahentow, bool wymusKonwersje, bool zapiszKopie)
+        {
+            throw new NotSupportedException("OknoGlowneAplikacja");
+        }
+
+        public void SprawdzAktualizacjeSlownikow(bool forceUpdate)
+        {
+            throw new NotSupportedException("OknoGlowneAplikacja");
+        }
+    }
+}
