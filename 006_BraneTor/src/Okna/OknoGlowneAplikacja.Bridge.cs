@@ -1,6 +1,7 @@
 // Temporary, not a part of the program: the main window OknoGlowneAplikacja is not in the build yet (issue 18),
 // so this declares the class with the members that the contractor windows call, each as its piece declares it
-// (.xaml.cs Restartuj, .8, .9, .16, .17, .18), so that those windows compile. None of them is run here. Delete this
+// (.xaml.cs Restartuj, .7, .8, .9, .12, .16, .17, .18), so that those windows compile; IsClosing, which DatabaseUpdater
+// calls, is declared in no piece. None of them is run here. Delete this
 // file when the main window's pieces come into the build.
 using System;
 using BraneTor.Okna.Kontrahenci;
@@ -32,6 +33,21 @@ namespace BraneTor.Okna
         }
 
         public void SprawdzAktualizacjeSlownikow(bool forceUpdate)
+        {
+            throw new NotSupportedException("OknoGlowneAplikacja");
+        }
+
+        public void ShowConfigurationWindow(System.Windows.Window senderWindow)
+        {
+            throw new NotSupportedException("OknoGlowneAplikacja");
+        }
+
+        public void ProgramAktualizacja()
+        {
+            throw new NotSupportedException("OknoGlowneAplikacja");
+        }
+
+        public bool IsClosing()
         {
             throw new NotSupportedException("OknoGlowneAplikacja");
         }

@@ -8,6 +8,37 @@ namespace BazaKontrahentowProject.Entities.Helpers
     public static partial class SettingsHelper
     {
         /// <summary>
+        /// The version of the first structure of the database, before any update.
+        /// </summary>
+        public static Version InitialDatabaseVersion
+        {
+            get { return new Version(1, 0, 0, 0); }
+        }
+
+        /// <summary>
+        /// Records the version in the database's settings row (made when there is none).
+        /// </summary>
+        public static Status DatabaseVersionUpdate(Version version)
+        {
+            try
+            {
+                using (var session = NHibernateSessionManager.Instance.GetSession())
+                using (var transaction = session.BeginTransaction())
+                {
+                    var settings = session.QueryOver<Settings>().OrderBy(x => x.Id).Asc.Take(1).SingleOrDefault() ?? new Settings();
+                    settings.DatabaseVersion = version.ToString();
+                    session.SaveOrUpdate(settings);
+                    transaction.Commit();
+                }
+                return new Status(true);
+            }
+            catch (Exception exc)
+            {
+                return new Status(false, exc.Message, exc.ToString());
+            }
+        }
+
+        /// <summary>
         /// The status of the conversion of the contractors' values to the dictionaries (0 when not done), from the
         /// database's settings row.
         /// </summary>

@@ -171,7 +171,7 @@ namespace BraneTor.Podmioty.Windows
 
             // The licence register number is the database name, and only for server databases. For
             // other types it stays null, and the texts leave it out.
-            if (_konfiguracjaBazyDanych.DatabaseType == DatabaseTypes.Server)
+            if (_konfiguracjaBazyDanych.DatabaseType == DatabaseTypes.REMOTE_SERVER_DB)
             {
                 DatabaseIsServerType = true;
                 _currentLicenceRegisterNumber = _konfiguracjaBazyDanych.DatabaseName;
@@ -387,7 +387,7 @@ namespace BraneTor.Podmioty.Windows
                 // in the Server branch.
                 ConnectionConfiguration connectionConfiguration = null;
 
-                if (_konfiguracjaBazyDanych.DatabaseType == DatabaseTypes.Server)
+                if (_konfiguracjaBazyDanych.DatabaseType == DatabaseTypes.REMOTE_SERVER_DB)
                 {
                     SslConfiguration sslConfiguration = null;
 
@@ -481,9 +481,9 @@ namespace BraneTor.Podmioty.Windows
             // This dispatches on the script's own DatabaseType, not on the configuration. A type
             // other than Server or Sqlite gives a failed status with no message.
             var databaseType = updateScript.DatabaseType;
-            if (databaseType != DatabaseTypes.Server)
+            if (databaseType != DatabaseTypes.REMOTE_SERVER_DB)
             {
-                if (databaseType == DatabaseTypes.Sqlite)
+                if (databaseType == DatabaseTypes.FILE_DB)
                 {
                     return DatabaseHelper.ExecuteCommandSQLITE(script);
                 }
@@ -583,7 +583,7 @@ namespace BraneTor.Podmioty.Windows
                 return;
             }
 
-            Status status = DatabaseCopyManager.CreateDatabaseCopy();
+            Status status = ObslugaOknaGlownego.Nowa();
 
             if (!status.Success)
             {
@@ -598,7 +598,7 @@ namespace BraneTor.Podmioty.Windows
         //buttonSaveToFile - zapis tworzonj kopii do pliku
         private void buttonSaveToFile_Click(object sender, RoutedEventArgs e)
         {
-            DatabaseCopyManager.SaveDatabaseCopyToFile(this);
+            ObslugaOknaGlownego.Eksport(this);
         }
 
 
@@ -753,7 +753,7 @@ namespace BraneTor.Podmioty.Windows
                 statusCreateCopy =
                     DatabaseHelper.BackupImportDatabase(connectionConfigurationBackupDatabase, true,
                         pathToBackupFile,
-                        DatabaseOperation.DatabaseExportToFile);
+                        DatabaseOperation.BACKUP);
 
                 if (!statusCreateCopy.Success)
                 {
@@ -765,7 +765,7 @@ namespace BraneTor.Podmioty.Windows
                 statusCreateCopy =
                     DatabaseHelper.BackupImportDatabase(connectionConfigurationBackupDatabase, false,
                         pathToBackupFile,
-                        DatabaseOperation.CopyDatabase);
+                        DatabaseOperation.IMPORT);
                 if (!statusCreateCopy.Success)
                 {
                     return statusCreateCopy;
@@ -827,7 +827,7 @@ namespace BraneTor.Podmioty.Windows
 
                 status =
                     DatabaseHelper.BackupImportDatabase(connectionConfigurationUserCopy, true, pathToVerificationFile,
-                        DatabaseOperation.DatabaseExportToFile);
+                        DatabaseOperation.BACKUP);
 
                 if (status.Success)
                 {
