@@ -33,7 +33,7 @@ namespace CheckingVatStatus
         private static Subject GetSubjectFromList(
             List<Subject> subjectList,
             string searchedValue,
-            Window windowOwner)
+            object windowOwner)
         {
             Subject subject = null;
 
@@ -43,7 +43,7 @@ namespace CheckingVatStatus
                     subjectList,
                     searchedValue)
                 {
-                    Owner = windowOwner
+                    Owner = windowOwner as Window
                 };
 
                 windowSelectSubject.ShowDialog();
@@ -79,7 +79,7 @@ namespace CheckingVatStatus
             VatStatusApiMethod vatStatusApiMethod,
             bool updateSubjectVatStatus,
             IServerAddressManager serverAddressManager,
-            Window windowOwner)
+            object windowOwner)
         {
             // Returns a result whose Status is always set by the finally block; an empty or null
             // searchValue skips all work and yields Success with no data.
@@ -362,7 +362,7 @@ namespace CheckingVatStatus
             VatStatusApiMethod vatStatusApiMethod,
             bool updateSubjectVatStatus,
             IServerAddressManager serverAddressManager,
-            Window ownerWindow)
+            object ownerWindow)
         {
             return CheckSubjectStatus(
                 searchValue,
