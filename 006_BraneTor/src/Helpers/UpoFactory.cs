@@ -25,16 +25,16 @@ namespace BraneTor.Helpers
             // Any kind without a case returns null, so callers must handle a null provider.
             switch (upoType)
             {
-                case BazaKontrahentowProject.Enums.UpoType.Upo6:
+                case BazaKontrahentowProject.Enums.UpoType.UPO_V6:
                     upoProvider = new Upo6Provider(Ustawienia.KatalogUstawieniaUzytkownika, formsManager, new FileDownloader());
                     break;
 
 
-                case BazaKontrahentowProject.Enums.UpoType.FinancialStatement:
+                case BazaKontrahentowProject.Enums.UpoType.UPO_FINANCIAL_STATEMENT:
                     upoProvider = new UpoFinancialStatementProvider(Ustawienia.KatalogUstawieniaUzytkownika, formsManager, new FileDownloader());
                     break;
 
-                case BazaKontrahentowProject.Enums.UpoType.Upo7:
+                case BazaKontrahentowProject.Enums.UpoType.UPO_V7:
                     upoProvider = new Upo7Provider(Ustawienia.KatalogUstawieniaUzytkownika, formsManager, new FileDownloader());
                     break;
             }

@@ -261,7 +261,7 @@ namespace BraneTor.PackageForms.Controls
 				PackageForm packageForm = this.DataContext as PackageForm;
 				// The form to import is paired with this control's form as the node that should
 				// take it in.
-				this.ImportExistingPackageEvent(sender, new ImportExistingPackageToPackageFormEventArgs(e.RelatedForm, packageForm));
+				this.ImportExistingPackageEvent(sender, new ImportExistingPackageToPackageFormEventArgs { RelatedForm = e.RelatedForm, PackageForm = packageForm });
 			}
 		}
 

@@ -120,12 +120,12 @@ namespace BraneTor.PackageForms.Controls
             // the saved choice, Never keeps the panel open, anything else opens it only while some
             // address is failing.
             if (konfiguracjaUzytkownika.Ogolne != null
-                && konfiguracjaUzytkownika.Ogolne.TurnOffAttachmentPanel == ShowingAttachmentsPanel.Always)
+                && konfiguracjaUzytkownika.Ogolne.TurnOffAttachmentPanel == ShowingAttachmentsPanel.BASED_ON_LAST_SETTING)
             {
                 isExpanded = konfiguracjaUzytkownika.Ogolne.ShowAttachmentPanel;
             }
             else if (konfiguracjaUzytkownika.Ogolne != null
-                && konfiguracjaUzytkownika.Ogolne.TurnOffAttachmentPanel == ShowingAttachmentsPanel.Never)
+                && konfiguracjaUzytkownika.Ogolne.TurnOffAttachmentPanel == ShowingAttachmentsPanel.SHOW)
             {
                 isExpanded = true;
             }
@@ -141,7 +141,7 @@ namespace BraneTor.PackageForms.Controls
         {
             if (konfiguracjaUzytkownika != null
                 && konfiguracjaUzytkownika.Ogolne != null
-                && konfiguracjaUzytkownika.Ogolne.TurnOffAttachmentPanel == ShowingAttachmentsPanel.Always)
+                && konfiguracjaUzytkownika.Ogolne.TurnOffAttachmentPanel == ShowingAttachmentsPanel.BASED_ON_LAST_SETTING)
             {
                 // The expander state is saved only while a main form was shown, so a hidden panel
                 // does not overwrite the saved choice.
