@@ -10,7 +10,6 @@ using IxraVo.eDeklaracjeWebService;
 using ElectronicFinancialStatements.ExportPdf;
 using ExceptionExtensionProject;
 using Nordazo.InternetConnection;
-using XDyV53Dn5YrWEitXxU;
 
 namespace IxraVo
 	{

@@ -25,7 +25,7 @@ using IxraVo.Okna.WindowUpo;
 using IxraVo.Okna.WindowUpo.Enums;
 using ElectronicFinancialStatements.ExportPdf;
 using ExceptionExtensionProject;
-using InternetConnection;
+using Nordazo.InternetConnection;
 using WpfHelper;
 using System.IO;
 using System.Windows.Forms;

@@ -7,25 +7,19 @@ namespace IxraVo
 	using BazaKontrahentowProject.Texts;
 	using DostawcaDrukowDruki.Entities;
 	using DostawcaDrukowProject.Calculations.Interfaces;
-	using DrukProject.Abstracts;
 	using DrukProject.ElectronicFinancialStatements.Interfaces;
 	using DrukProject.Entities.Package;
-	using DrukProject.Entities.Package.Extension;
 	using DrukProject.Entities.Package.Saving;
 	using ElectronicFinancialStatements.Enums;
 	using ElectronicFinancialStatements.ExportPdf;
 	using ElectronicFinancialStatements.Views;
 	using EksportDrukow.Enums;
-	using EksportDrukow.Exports;
 	using IxraVo.eDeklaracjeWebService;
-	using IxraVo.eDeklaracjeUslugaWebService;
 	using IxraVo.Klasy;
-	using IxraVo.Klasy.Settings;
 	using IxraVo.Okna;
 	using IxraVo.Properties;
 	using IxraVo.Validation;
 	using Nordazo.InternetConnection;
-	using Nordazo.StatusOperacji;
 	using KonfiguracjaUzytkownikaProjekt;
 	using NHibernate.Linq;
 	using StatusOperacji;
@@ -36,13 +30,9 @@ namespace IxraVo
 	using System.Windows.Controls;
 	using System.Windows.Input;
 	using WpfHelper;
-	using WpfHelper.ViewModels.Validation;
 	using WPFMessages;
 	using WPFMessages.Enums;
-	using WPFMessages.Texts;
 	using WzoryDrukowUstawienia;
-	using static ElectronicFinancialStatements.Items.Interfaces.IFinancialStatementManager;
-	using static WPFMessages.Messages;
 
 	/// <inheritdoc />
 	/// <summary>

@@ -14,8 +14,6 @@ using DrukProject.Entities.Package;
 using DrukProject.Entities.Package.Saving;
 using DostawcaDrukowProject.Calculations.Helpers;
 using IxraVo.Klasy;
-using IxraVo.Enumeratory;
-using IxraVo.Mechanizmy;
 using WPFMessages;
 using WPFMessages.Enums;
 using StatusOperacji;

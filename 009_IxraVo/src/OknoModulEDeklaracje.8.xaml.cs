@@ -6,26 +6,15 @@ using System.Windows.Controls;
 namespace IxraVo
 {
 	#region
-	using BazaKontrahentowProject.CollectionsViewSource;
 	using BazaKontrahentowProject.Entities;
-	using DrukarkaDokumentuVATProject;
-	using DrukProject.ElectronicFinancialStatements.Containers;
-	using DrukProject.ElectronicFinancialStatements.Packaging;
 	using DrukProject.Entities.Package;
 	using DrukProject.Entities.Package.Saving;
-	using DrukProject.MessageService;
 	using IxraVo.Klasy;
 	using ElectronicFinancialStatements.ExportPdf;
-	using ElectronicFinancialStatements.Messages;
-	using ExceptionExtension;
-	using Nordazo.StatusOperacji.Entities.Status.Operacja;
+	using ExceptionExtensionProject;
 	using Nordazo.XmlTools;
-	using InternetConnections;
-	using Message.View;
-	using Mvvm.ViewModel;
+	using Nordazo.InternetConnection;
 	using Newtonsoft.Json;
-	using OkresRozliczeniowy.ViewModel;
-	using StatusPrezentacji.ViewModel;
 	using System;
 	using System.ComponentModel;
 	using System.Web.Services.Description;
@@ -33,11 +22,7 @@ namespace IxraVo
 	using System.Windows.Controls;
 	using System.Windows.Media.Animation;
 	using System.Xaml;
-	using Printing;
 	using DrukProject.ElectronicFinancialStatements.Interfaces;
-	using Nordazo.XmlTools.Entities;
-	using Message;
-	using KonfiguracjaUzytkownikaProjekt.Constants;
 	using ElectronicFinancialStatements;
 	#endregion
 

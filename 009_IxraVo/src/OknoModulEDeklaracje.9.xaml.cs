@@ -35,6 +35,7 @@ using ElectronicFinancialStatements.ExportPdf;
 using StatusOperacji;
 using DrukProject.ElectronicFinancialStatements.AdditionalDocuments;
 using Path = System.IO.Path;
+using IPackageSaver = DrukProject.Entities.Package.Saving.IPackageSaver;
 
 namespace IxraVo
 {

@@ -24,6 +24,7 @@ namespace IxraVo
     using System.Windows.Controls;
     using System.Windows.Media.Imaging;
     using WzoryDrukowDrukowanie.Interfaces;
+    using IPackageSaver = DrukProject.Entities.Package.Saving.IPackageSaver;
 
     /// <summary>
     /// Interaction logic for OknoModulEDeklaracje.xaml

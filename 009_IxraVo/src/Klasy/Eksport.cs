@@ -17,6 +17,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
 using WzoryDrukowUstawienia;
+using Enums = DostawcaDrukowProject.Enums;
 
 namespace IxraVo.Klasy
 {
@@ -47,7 +48,7 @@ namespace IxraVo.Klasy
         {
             // Overload for an explicit UPO file path. It uses the UpoForSigning template and only
             // attaches it, without saving the package.
-            return ExportAndImportUPOToInternalPackage(ustawieniaEDeklaracje, upoProvider, package, dokument, aplikacjaJestKomercyjna, packageFormsManipulator, xmlUpoPath, false, Enums.UpoType.UpoForSigning);
+            return ExportAndImportUPOToInternalPackage(ustawieniaEDeklaracje, upoProvider, package, dokument, aplikacjaJestKomercyjna, packageFormsManipulator, xmlUpoPath, false, Enums.UpoType.UPO);
         }
 
         ///<summary>
@@ -64,7 +65,7 @@ namespace IxraVo.Klasy
         {
             // Overload that derives the UPO path from the document. It uses the InfoAboutUpo
             // template and saves the package after attaching.
-            return ExportAndImportUPOToInternalPackage(ustawieniaEDeklaracje, upoProvider, package, dokument, aplikacjaJestKomercyjna, packageFormsManipulator, null, true, Enums.UpoType.InfoAboutUpo);
+            return ExportAndImportUPOToInternalPackage(ustawieniaEDeklaracje, upoProvider, package, dokument, aplikacjaJestKomercyjna, packageFormsManipulator, null, true, Enums.UpoType.UPO);
         }
 
         /// <summary>

@@ -14,8 +14,6 @@
     using BazaKontrahentowProject.Helpers;
     using DostawcaDrukowProject;
     using DostawcaDrukowProject.Calculations.Interfaces;
-    using DostawcaDrukowProject.Calculations.XDyV53Dn5YrWEitXxU;
-    using DostawcaDrukowProject.Druki;
     using IxraVo.eDeklaracjeWebService;
     using IxraVo.Klasy;
     using Nordazo.InternetConnection;

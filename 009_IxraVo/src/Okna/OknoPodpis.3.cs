@@ -9,7 +9,6 @@ using System.Xml;
 using IxraVo.Klasy;
 using IxraVo.JPK.Entities;
 using IxraVo.JPK.Entities.DocumentStatus;
-using IxraVo.JPK.WebApi;
 using DostawcaDrukowProject.Calculations.Interfaces;
 using StatusOperacji;
 using IxraVo.JPK.Enums;

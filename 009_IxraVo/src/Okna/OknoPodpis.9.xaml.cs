@@ -1,9 +1,5 @@
 using IxraVo.JPK.Classes;
-using IxraVo.JPK.Classes.KsiegaPrzychodowKosztow;
-using IxraVo.JPK.Classes.RchAndMag;
-using IxraVo.JPK.Classes.WynagrodzeniaPracownikomIPobraneZaliczkiNaPd;
 using IxraVo.JPK.Entities;
-using IxraVo.JPK.Services;
 using ExceptionExtensionProject;
 using Nordazo.XmlTools;
 using KonfiguracjaUzytkownikaProjekt;
@@ -19,13 +15,10 @@ using IxraVo.Klasy;
 using WzoryDrukowUstawienia;
 using System.Diagnostics;
 using WPFMessages;
-using WzoryDrukowWarstwaBazyDanych;
-using BraneTorSharedResources.Dane;
 using BazaKontrahentowProject.Entities;
 using System.Linq.Expressions;
 using BazaKontrahentowProject.Helpers;
 using System.Threading.Tasks;
-using DostawcaDrukowProject.Drukuj;
 using DostawcaDrukowProject.Calculations.Interfaces;
 using DostawcaDrukowProject;
 
