@@ -33,7 +33,7 @@ namespace IxraVo
 
 			Mouse.OverrideCursor = Cursors.Wait;
 
-			QTYD07ALY8 = await new RM17gZZLFUdhcpunJV(rKBD2uHVBu).RW4A085I5S(VOaDfN0rOU, dBODrlX9A1, bWKD3Bxokg, n6WD8lblRy, sulDDVHhyr, f7xDjrIy75);
+			QTYD07ALY8 = await new RM17gZZLFUdhcpunJV(applicationInfo).RW4A085I5S(ustawieniaEDeklaracje, upoProvider, pakietDokumentow, dokumentZaznaczony, sulDDVHhyr, packageFormsManipulator);
 			if (QTYD07ALY8 != Guid.Empty)
 				{
 				// The id is copied and the field cleared before marking, so the field is empty
@@ -42,7 +42,7 @@ namespace IxraVo
 				Guid packageFormId = QTYD07ALY8;
 				QTYD07ALY8 = Guid.Empty;
 
-				bWKD3Bxokg.GetMainForm().PackageForms.First(x => x.Id == packageFormId).Displayed = true;
+				pakietDokumentow.GetMainForm().PackageForms.First(x => x.Id == packageFormId).Displayed = true;
 				}
 
 			Mouse.OverrideCursor = null;
@@ -59,7 +59,7 @@ namespace IxraVo
 				{
 				Mouse.OverrideCursor = Cursors.Wait;
 
-				QTYD07ALY8 = await new RM17gZZLFUdhcpunJV(rKBD2uHVBu).A8fAyva55x(VOaDfN0rOU, dBODrlX9A1, bWKD3Bxokg, DokumentZaznaczony, sulDDVHhyr, f7xDjrIy75, xmlUpoPath);
+				QTYD07ALY8 = await new RM17gZZLFUdhcpunJV(applicationInfo).A8fAyva55x(ustawieniaEDeklaracje, upoProvider, pakietDokumentow, DokumentZaznaczony, sulDDVHhyr, packageFormsManipulator, xmlUpoPath);
 				// A non-empty Guid stored in the shared field counts as success; Guid.Empty
 				// reports failure with a message.
 				if (QTYD07ALY8 != Guid.Empty)

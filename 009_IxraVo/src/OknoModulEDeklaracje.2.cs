@@ -122,11 +122,11 @@ namespace IxraVo
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void EDeklaracjeGrid_TargetUpdated(object sender, System.Windows.Data.DataTransferEventArgs e)
         {
-            if (XKmDLRym2o != null)
+            if (sortowanaKolumna != null)
             {
-                // XKmDLRym2o is null until Loaded has run. Rebinding the grid's data can clear the
+                // sortowanaKolumna is null until Loaded has run. Rebinding the grid's data can clear the
                 // column's sort arrow, so the direction remembered at load is put back.
-                XKmDLRym2o.SortDirection = U0QDUPWXyH;
+                sortowanaKolumna.SortDirection = kierunekSortowania;
             }
 
             ZaznaczDokument(EDeklaracjeGrid);
@@ -148,9 +148,9 @@ namespace IxraVo
             ZaznaczDokument(gridView);
             // Single throws unless exactly one column has the header Tekst.Zapis. Only string
             // headers can match.
-            XKmDLRym2o = gridView.Columns.Single(w => w.Header as string == Tekst.Zapis);
+            sortowanaKolumna = gridView.Columns.Single(w => w.Header as string == Tekst.Zapis);
             // SortDirection.Value throws if that column has no sort direction when the grid loads.
-            U0QDUPWXyH = XKmDLRym2o.SortDirection.Value;
+            kierunekSortowania = sortowanaKolumna.SortDirection.Value;
         }
 
         /// <summary>
@@ -165,7 +165,7 @@ namespace IxraVo
             // picked either.
             if (se9DX6RV58 > 0)
             {
-                Dokument dokument = System.Linq.Enumerable.FirstOrDefault<Dokument>(GMKDaxuj9o.DokumentyKolekcja, w => w.DownloadingId == se9DX6RV58);
+                Dokument dokument = System.Linq.Enumerable.FirstOrDefault<Dokument>(gridViewModel.DokumentyKolekcja, w => w.DownloadingId == se9DX6RV58);
                 if (dokument == null)
                 {
                     return;
@@ -174,8 +174,8 @@ namespace IxraVo
                 // Forces a layout pass so the grid's rows are measured and generated before the
                 // two calls below.
                 EDeklaracjeGrid.UpdateLayout();
-                ofxxkpF45pT48tk7VZw(EDeklaracjeGrid, dokument);
-                mTcJcyFwnovdlQeb2qo(EDeklaracjeGrid, dokument);
+                EDeklaracjeGrid.ScrollIntoView(dokument);
+                EDeklaracjeGrid.SelectedItem = dokument;
                 return;
             }
 
@@ -184,7 +184,7 @@ namespace IxraVo
                 return;
             }
 
-            if (0 == SNeTqMFRZaFuITP9pOl(grid.SelectedItems))
+            if (0 == grid.SelectedItems.Count)
             {
                 grid.SelectedIndex = 0;
             }
@@ -203,64 +203,64 @@ namespace IxraVo
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void UstawFocus(System.Windows.Controls.Control control)
         {
-            BWHuZGFI8udIVyE6B11(control);
+            control.Focus();
             System.Windows.Input.Keyboard.Focus(control);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void PierwszaStrona_Click(object sender, System.Windows.RoutedEventArgs e)
         {
-            a3Px3U1SKp(1, false);
+            NumerNowaStrona(1, false);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void OstatniaStrona_Click(object sender, System.Windows.RoutedEventArgs e)
         {
-            a3Px3U1SKp(v4OZC664Yk().Druk.LiczbaStron, false);
+            NumerNowaStrona(otwartyDrukEDeklaracji.Druk.LiczbaStron, false);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void PoprzedniaStrona_Click(object sender, System.Windows.RoutedEventArgs e)
         {
             // On the first page this requests page 0.
-            a3Px3U1SKp(v4OZC664Yk().AktualnaStronaNumer - 1, false);
+            NumerNowaStrona(otwartyDrukEDeklaracji.AktualnaStronaNumer - 1, false);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void NastepnaStrona_Click(object sender, System.Windows.RoutedEventArgs e)
         {
-            a3Px3U1SKp(pMA8QrFuFd82WNnrMB8(v4OZC664Yk()) + 1, false);
+            NumerNowaStrona(otwartyDrukEDeklaracji.AktualnaStronaNumer + 1, false);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void Pomniejsz()
         {
-            if (v4OZC664Yk() == null)
+            if (otwartyDrukEDeklaracji == null)
             {
                 return;
             }
 
             // Slider.Value is coerced into Minimum..Maximum, so repeated zooming stops at the
             // ends.
-            zoomSlider.Value -= T2g8sIFg5IHRPMHLZs3(zoomSlider);
+            zoomSlider.Value -= zoomSlider.SmallChange;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void Powieksz()
         {
-            if (v4OZC664Yk() == null)
+            if (otwartyDrukEDeklaracji == null)
             {
                 return;
             }
 
             System.Windows.Controls.Slider slider = zoomSlider;
-            ivUExtF5CnGXfp5KGST(slider, VmDomVFTr8vugVLHvoj(slider) + T2g8sIFg5IHRPMHLZs3(zoomSlider));
+            slider.Value = slider.Value + zoomSlider.SmallChange;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void zoomSlider_ValueChanged(object sender, System.Windows.RoutedPropertyChangedEventArgs<double> e)
         {
-            if (v4OZC664Yk() != null)
+            if (otwartyDrukEDeklaracji != null)
             {
                 // This changes the in-memory setting only. It persists when the settings are
                 // saved, and only while a print view exists.
@@ -276,19 +276,19 @@ namespace IxraVo
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void comboNumerStrony_SelectionChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
         {
-            if (DuTxN6FUiikFx5SrrpJ(comboNumerStrony) == null)
+            if (comboNumerStrony.SelectedItem == null)
             {
                 return;
             }
 
-            if (v4OZC664Yk() == null)
+            if (otwartyDrukEDeklaracji == null)
             {
                 return;
             }
 
-            MyItemStringDecimal item = (MyItemStringDecimal)DuTxN6FUiikFx5SrrpJ(comboNumerStrony);
+            MyItemStringDecimal item = (MyItemStringDecimal)comboNumerStrony.SelectedItem;
             // The cast truncates the decimal value, so 3.9 becomes page 3.
-            a3Px3U1SKp((int)item.Wartosc, false);
+            NumerNowaStrona((int)item.Wartosc, false);
         }
 
         /// <summary>
@@ -309,10 +309,10 @@ namespace IxraVo
             // Only 1 up to the print's page count is accepted. With 12 pages, "12" navigates,
             // while "0", "13" or "abc" go to hX4x7viVrc.
             if (int.TryParse(comboNumerStrony.Text, out numerStrony)
-                && numerStrony <= hyepCUFqom5YNBHCPke(v4OZC664Yk().Druk)
+                && numerStrony <= otwartyDrukEDeklaracji.Druk.LiczbaStron
                 && numerStrony > 0)
             {
-                a3Px3U1SKp(numerStrony, false);
+                NumerNowaStrona(numerStrony, false);
                 return;
             }
 
@@ -340,15 +340,15 @@ namespace IxraVo
                 xKLxo1rM8k();
 
                 //Create a temporary structure to hold the uncompressed files.
-                katalog = System.IO.Path.Combine((string)J6aDfdFzIUVTwaCnZEi(), Guid.NewGuid().ToString());
+                katalog = System.IO.Path.Combine((string)Ustawienia.SciezkaTymczasowa, Guid.NewGuid().ToString());
                 // Each opening unpacks into a new GUID-named subdirectory, so repeated openings
                 // never share a directory.
-                wynik = new WzoryDrukowPakowanie.Pakowanie((string)J6aDfdFzIUVTwaCnZEi()).Wypakuj(sciezkaPakietu, katalog);
+                wynik = new WzoryDrukowPakowanie.Pakowanie((string)Ustawienia.SciezkaTymczasowa).Wypakuj(sciezkaPakietu, katalog);
                 if (!wynik.Success)
                 {
-                    rcA0AArf9B8eQGg8vTn(null);
+                    Mouse.OverrideCursor = null;
                     wynik.Success = false;
-                    sYOVjdrb3oNWVMtTYKG(lxgjpP2vjT5BRkx4e0t(1958), wynik.Details, this);
+                    WPFMessages.Error.Show(lxgjpP2vjT5BRkx4e0t(1958), wynik.Details, this);
                     return wynik;
                 }
 
@@ -358,7 +358,7 @@ namespace IxraVo
                     // The package file is locked only when the locker does not already hold it.
                     // The stream is handed to the locker and not disposed here, so it stays open
                     // after this method returns.
-                    if (iShjgSrpC8gT1J3WIbP(FileLockerProject.FileLocker.Instancja, sciezkaPakietu) == null)
+                    if (FileLockerProject.FileLocker.Instancja.GetFileStream(sciezkaPakietu) == null)
                     {
                         FileLockerProject.FileLocker.Instancja.LockFileStream(new FileStream(sciezkaPakietu, FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite));
                         File.SetAttributes(sciezkaPakietu, File.GetAttributes(sciezkaPakietu) & ~System.IO.FileAttributes.ReadOnly);
@@ -374,7 +374,7 @@ namespace IxraVo
 
                 // This reads the package config file from the unpacked directory, so it must
                 // follow unpacking.
-                if (!DrukProject.Helpers.MinAppVersionHelper.MinAppVersionCheck<Package>(System.IO.Path.Combine(katalog, Ustawienia.PackageConfigFile), rKBD2uHVBu.AppVersion, uc2N7Cr9Ds9ylyLRULy(rKBD2uHVBu)))
+                if (!DrukProject.Helpers.MinAppVersionHelper.MinAppVersionCheck<Package>(System.IO.Path.Combine(katalog, Ustawienia.PackageConfigFile), applicationInfo.AppVersion, applicationInfo.AppId))
                 {
                     WPFMessages.Error.Show(
                         Lang.Localizations.MinAppVersionIsTooLowRequiredDownloadDataAgain + Environment.NewLine + Lang.Localizations.TheCurrentWorkingDirectoryWillBeDeleted,
@@ -390,34 +390,34 @@ namespace IxraVo
                     return wynik;
                 }
 
-                K5w8s2rFdqAx8dHqMln(vupD9XnSYQ);
-                this.Package = (Package)BeWh3mrruNlTBbdGTul(sciezkaPakietu, katalog);
-                Nd6D7VHO9S = new DostawcaDrukowDruki.Entities.DostawcaDrukowDruki(
-                    bWKD3Bxokg,
+                packageNeedsToBeSavedInfoProvider.StopMonitor();
+                this.Package = (Package)Package.ToObject(sciezkaPakietu, katalog);
+                printingProvider = new DostawcaDrukowDruki.Entities.DostawcaDrukowDruki(
+                    pakietDokumentow,
                     warstwaKontrolkiDruku,
                     sulDDVHhyr,
                     true,
-                    rKBD2uHVBu
+                    applicationInfo
                 );
 
-                // StartMonitor receives both Package and Nd6D7VHO9S, so both must be assigned
+                // StartMonitor receives both Package and printingProvider, so both must be assigned
                 // first.
-                vupD9XnSYQ.StartMonitor(this.Package, Nd6D7VHO9S);
+                packageNeedsToBeSavedInfoProvider.StartMonitor(this.Package, printingProvider);
                 this.Package.SentToEDeklaracje = true;
 
                 // The tree, the main form and the AdditionalDocumentsManager are set up only when
-                // bWKD3Bxokg is non-null. Otherwise OsDDHTPJKm keeps its earlier value.
-                if (bWKD3Bxokg != null)
+                // pakietDokumentow is non-null. Otherwise additionalDocumentsManager keeps its earlier value.
+                if (pakietDokumentow != null)
                 {
                     packageFormsTreeView.DataContext = this.Package;
-                    PackageForm formularzGlowny = this.bWKD3Bxokg.GetMainForm();
+                    PackageForm formularzGlowny = this.pakietDokumentow.GetMainForm();
                     aJkdGMp90k();
                     Rk1x6V542d(formularzGlowny);
-                    this.OsDDHTPJKm = new AdditionalDocumentsManager();
+                    this.additionalDocumentsManager = new AdditionalDocumentsManager();
                 }
 
                 p7xxVLkZ3I();
-                rcA0AArf9B8eQGg8vTn(Cursors.Wait);
+                Mouse.OverrideCursor = Cursors.Wait;
                 UstawStan(false);
                 UstawFocus(scrollViewer);
             }
@@ -428,18 +428,15 @@ namespace IxraVo
                 WPFMessages.Error.Show(ExceptionHelper.GetAllExceptionMessages(exc), this);
                 FileLockerProject.FileLocker.Instancja.UnlockLockedFiles(katalog);
                 md1xeI3C07(katalog);
-                cFlMv0rC6d2MI1lhTpH(this);
+                this.Close();
                 return wynik;
             }
             catch (Exception ex)
             {
                 Mouse.OverrideCursor = null;
                 wynik.Success = false;
-                sYOVjdrb3oNWVMtTYKG("Wystąpił nieprzewidywany błąd. Zostanie wyświetlone okno " + Environment.NewLine
-                                    + "z danymi on błędzie, proszę zapisać te dane i podać przy zgłoszeniu błędu",
-                    aCS5XSrJfyw981LCflS(ex),
-                    this
-                );
+                WPFMessages.Error.Show("Wystąpił nieprzewidywany błąd. Zostanie wyświetlone okno " + Environment.NewLine
+                                    + "z danymi on błędzie, proszę zapisać te dane i podać przy zgłoszeniu błędu", ExceptionExtensionProject.ExceptionExtension.ErrorInfo(ex));
 
                 FileLockerProject.FileLocker.Instancja.UnlockLockedFiles(katalog);
                 md1xeI3C07(katalog);

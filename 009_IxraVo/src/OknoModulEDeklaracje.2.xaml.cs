@@ -76,19 +76,19 @@ namespace IxraVo
 
             this.SetTransmitOption();
 
-            this.nHtDJhUlhF = formsExportTextProvider;
-            this.yuADRV4tSR = upoFactory;
-            this.gIWDQu7uPd = packageStoreDecalarationId;
-            this.rKBD2uHVBu = applicationInfo;
+            this.textsProvider = formsExportTextProvider;
+            this.upoFactory = upoFactory;
+            this.storeId = packageStoreDecalarationId;
+            this.applicationInfo = applicationInfo;
             this.DokumentZaznaczony = dokument;
-            this.Bo4DWlK6BR = trybProgramu;
+            this.trybPracyProgramu = trybProgramu;
             this.aFoD59UvZW = plikXml;
             this.aEPDSYDrot = plikNordazo;
             this.sulDDVHhyr = aplikacjaJestKomercyjna;
-            this.VOaDfN0rOU = ustawieniaEDeklaracje;
-            this.f7xDjrIy75 = packageFormsManipulator;
-            this.zVeDw76qZm = wsHelper;
-            this.lHyDi53Sjy = drukowanieWspolne;
+            this.ustawieniaEDeklaracje = ustawieniaEDeklaracje;
+            this.packageFormsManipulator = packageFormsManipulator;
+            this.webServicesHelper = wsHelper;
+            this.specialPrintingManager = drukowanieWspolne;
             this.mUPDF0E0xh = rodzajAktywacjiDarmowy;
             this.KhVDbjeNgU = assemblyProdukt;
             this.vosDgQEilQ = drukujInformacjaNordazo;
@@ -103,7 +103,7 @@ namespace IxraVo
             // them.
             this.LoadPackageFromArchive(archiveToSendFilePath);
 
-            this.ListaDokumentowTabItem.DataContext = this.GMKDaxuj9o;
+            this.ListaDokumentowTabItem.DataContext = this.gridViewModel;
 
             this.UpdateDataOptions();
 
@@ -130,8 +130,8 @@ namespace IxraVo
             ApplicationInfo applicationInfo)
             : this()
         {
-            this.gIWDQu7uPd = packageDecalarationId;
-            this.rKBD2uHVBu = applicationInfo;
+            this.storeId = packageDecalarationId;
+            this.applicationInfo = applicationInfo;
             this.AdditionalDocuments = new ObservableCollection<Document>();
 
             this.InitializeComponent();
@@ -140,14 +140,14 @@ namespace IxraVo
 
             this.SetTransmitOption();
 
-            this.nHtDJhUlhF = formsExportTextProvider;
-            this.yuADRV4tSR = upoFactory;
-            this.Bo4DWlK6BR = trybProgramu;
+            this.textsProvider = formsExportTextProvider;
+            this.upoFactory = upoFactory;
+            this.trybPracyProgramu = trybProgramu;
             this.sulDDVHhyr = aplikacjaJestKomercyjna;
-            this.VOaDfN0rOU = ustawieniaEDeklaracje;
-            this.f7xDjrIy75 = packageFormsManipulator;
-            this.zVeDw76qZm = wsHelper;
-            this.lHyDi53Sjy = drukowanieWspolne;
+            this.ustawieniaEDeklaracje = ustawieniaEDeklaracje;
+            this.packageFormsManipulator = packageFormsManipulator;
+            this.webServicesHelper = wsHelper;
+            this.specialPrintingManager = drukowanieWspolne;
             this.mUPDF0E0xh = rodzajAktywacjiDarmowy;
             this.KhVDbjeNgU = assemblyProdukt;
             this.vosDgQEilQ = drukujInformacjaNordazo;
@@ -155,7 +155,7 @@ namespace IxraVo
 
             this.LoadYearMonthComboBoxes();
 
-            this.ListaDokumentowTabItem.DataContext = this.GMKDaxuj9o;
+            this.ListaDokumentowTabItem.DataContext = this.gridViewModel;
 
             this.UpdateDataOptions();
 
@@ -176,7 +176,7 @@ namespace IxraVo
             if (!string.IsNullOrEmpty(this.csEDsUTQcb))
             {
                 var document = DocumentExistInDeclarationsInformationProvider.GetDocumentFromDatabase(this.csEDsUTQcb);
-                this.GMKDaxuj9o.AddIfNotExists(document);
+                this.gridViewModel.AddIfNotExists(document);
             }
         }
 
@@ -186,15 +186,15 @@ namespace IxraVo
         /// </summary>
         private void loadUpoProvider()
         {
-            if (this.dBODrlX9A1 == null)
+            if (this.upoProvider == null)
             {
                 if (this.DokumentZaznaczony.DocumentIsFinancialStatement)
                 {
-                    this.dBODrlX9A1 = this.yuADRV4tSR.CreateUpoProvider(UpoType.SprawozdaniaFinansowe, this.rKBD2uHVBu);
+                    this.upoProvider = this.upoFactory.CreateUpoProvider(UpoType.SprawozdaniaFinansowe, this.applicationInfo);
                 }
                 else
                 {
-                    this.dBODrlX9A1 = this.yuADRV4tSR.CreateUpoProvider(this.DokumentZaznaczony.GetUpoType(), this.rKBD2uHVBu);
+                    this.upoProvider = this.upoFactory.CreateUpoProvider(this.DokumentZaznaczony.GetUpoType(), this.applicationInfo);
                 }
                 return;
             }
@@ -203,14 +203,14 @@ namespace IxraVo
             // from an e-declaration or KAS document is replaced, any other type is kept.
             if (this.DokumentZaznaczony.DocumentIsFinancialStatement)
             {
-                if (this.dBODrlX9A1.UpoType == UpoType.EDeklaracje || this.dBODrlX9A1.UpoType == UpoType.Kas)
+                if (this.upoProvider.UpoType == UpoType.EDeklaracje || this.upoProvider.UpoType == UpoType.Kas)
                 {
-                    this.dBODrlX9A1 = this.yuADRV4tSR.CreateUpoProvider(UpoType.SprawozdaniaFinansowe, this.rKBD2uHVBu);
+                    this.upoProvider = this.upoFactory.CreateUpoProvider(UpoType.SprawozdaniaFinansowe, this.applicationInfo);
                 }
             }
-            else if (this.dBODrlX9A1.UpoType != this.DokumentZaznaczony.GetUpoType())
+            else if (this.upoProvider.UpoType != this.DokumentZaznaczony.GetUpoType())
             {
-                this.dBODrlX9A1 = this.yuADRV4tSR.CreateUpoProvider(this.DokumentZaznaczony.GetUpoType(), this.rKBD2uHVBu);
+                this.upoProvider = this.upoFactory.CreateUpoProvider(this.DokumentZaznaczony.GetUpoType(), this.applicationInfo);
             }
         }
 
@@ -223,8 +223,8 @@ namespace IxraVo
             this.comboBoxDocumentStatusFilter.ItemsSource = Enum.GetValues(typeof(DocumentStatus)).Cast<DocumentStatus>();
             this.comboBoxDocumentStatusFilter.SelectedIndex = 0;
 
-            this.CdADPs087C = new BitmapImage(new Uri(@"/Resources/Oczko100_7.png", UriKind.Relative));
-            this.lOeDTdZVvX = new BitmapImage(new Uri(@"/Resources/nordazo_zlote.ico", UriKind.Relative));
+            this.BmpImage = new BitmapImage(new Uri(@"/Resources/Oczko100_7.png", UriKind.Relative));
+            this.BmpImageOptima = new BitmapImage(new Uri(@"/Resources/nordazo_zlote.ico", UriKind.Relative));
         }
 
         private void LoadFormsToSend()
@@ -254,8 +254,8 @@ namespace IxraVo
             else
             {
                 this.PackageHaveAdditionalDocuments = true;
-                // The condition above checks Package, while the loop reads bWKD3Bxokg.
-                foreach (var item in this.bWKD3Bxokg.KasFilesManager.AdditionalDocuments)
+                // The condition above checks Package, while the loop reads pakietDokumentow.
+                foreach (var item in this.pakietDokumentow.KasFilesManager.AdditionalDocuments)
                 {
                     this.AdditionalDocuments.Add(item);
                 }
@@ -336,7 +336,7 @@ namespace IxraVo
                 // Falls back from the saved default option to the last 12 months and then to all
                 // dates, so a default year that has dropped out of the range still yields a valid
                 // selection.
-                CreationDateFilterItem defaultDateFilterOption = this.CreationDateFilterList.FirstOrDefault(x => x.Id == this.VOaDfN0rOU.DomyslnaOpcjaFiltrowaniaCzasu);
+                CreationDateFilterItem defaultDateFilterOption = this.CreationDateFilterList.FirstOrDefault(x => x.Id == this.ustawieniaEDeklaracje.DomyslnaOpcjaFiltrowaniaCzasu);
 
                 //przy zmianie lat zakresu filtrów może zniknąć rok filtra domyślnego
                 if (defaultDateFilterOption == null)
@@ -351,38 +351,38 @@ namespace IxraVo
 
                 // The filters are applied to the model directly, before the combo boxes are set,
                 // because the selection handlers are detached below and do not apply them.
-                this.GMKDaxuj9o.SetYearFilter(defaultDateFilterOption);
+                this.gridViewModel.SetYearFilter(defaultDateFilterOption);
 
-                this.GMKDaxuj9o.SetMonthFilter(this.VOaDfN0rOU.IloscMiesiecyDoPoczatkowegoFiltrowaniaDokumentow);
+                this.gridViewModel.SetMonthFilter(this.ustawieniaEDeklaracje.IloscMiesiecyDoPoczatkowegoFiltrowaniaDokumentow);
 
                 // Index 1 matches the archive combo item selected below, which keeps the model and
                 // the UI in agreement.
-                this.GMKDaxuj9o.SetArchiveFilter(1);
+                this.gridViewModel.SetArchiveFilter(1);
 
-                this.GMKDaxuj9o.LoadActualMonth();
+                this.gridViewModel.LoadActualMonth();
 
                 // Each selection is set with its handler detached, so the initial values do not
                 // trigger filtering or reloading a second time.
-                this.comboBoxYearFilter.SelectionChanged -= this.comboBoxYearFilterSelectionChanged;
+                this.comboBoxYearFilter.SelectionChanged -= this.EDokumentyZestawienieComboBox_SelectionChanged;
                 this.comboBoxYearFilter.SelectedItem = defaultDateFilterOption;
-                this.comboBoxYearFilter.SelectionChanged += this.comboBoxYearFilterSelectionChanged;
+                this.comboBoxYearFilter.SelectionChanged += this.EDokumentyZestawienieComboBox_SelectionChanged;
 
-                this.comboBoxMonthFilter.SelectionChanged -= this.comboBoxMonthFilterSelectionChanged;
+                this.comboBoxMonthFilter.SelectionChanged -= this.OnSelectionChangedFilterMonth;
                 // The month count is used directly as an item index, so it must lie within the
                 // range of the month combo's items, or an exception sends control to the catch
                 // block.
-                this.comboBoxMonthFilter.SelectedItem = this.comboBoxMonthFilter.Items[this.VOaDfN0rOU.IloscMiesiecyDoPoczatkowegoFiltrowaniaDokumentow];
-                this.comboBoxMonthFilter.SelectionChanged += this.comboBoxMonthFilterSelectionChanged;
+                this.comboBoxMonthFilter.SelectedItem = this.comboBoxMonthFilter.Items[this.ustawieniaEDeklaracje.IloscMiesiecyDoPoczatkowegoFiltrowaniaDokumentow];
+                this.comboBoxMonthFilter.SelectionChanged += this.OnSelectionChangedFilterMonth;
 
-                this.comboBoxArchiveFilter.SelectionChanged -= this.comboBoxArchiveFilterSelectionChanged;
+                this.comboBoxArchiveFilter.SelectionChanged -= this.OnSelectionChangedFilterArchivalDocuments;
                 this.comboBoxArchiveFilter.SelectedItem = this.comboBoxArchiveFilter.Items[1];
-                this.comboBoxArchiveFilter.SelectionChanged += this.comboBoxArchiveFilterSelectionChanged;
+                this.comboBoxArchiveFilter.SelectionChanged += this.OnSelectionChangedFilterArchivalDocuments;
             }
             catch (Exception ex)
             {
                 // The current month is still loaded after a failure, so the list is not left
                 // empty.
-                this.GMKDaxuj9o.LoadActualMonth();
+                this.gridViewModel.LoadActualMonth();
 
                 WPFMessages.Error.Show("Wystąpił błąd podczas wczytywania numerów lat i miesięcy do filtrów.", ExceptionExtension.ErrorInfo(ex), this);
             }
@@ -399,7 +399,7 @@ namespace IxraVo
         {
             if (this.comboBoxYearFilter != null)
             {
-                this.comboBoxYearFilter.SelectionChanged -= this.comboBoxYearFilterSelectionChanged;
+                this.comboBoxYearFilter.SelectionChanged -= this.EDokumentyZestawienieComboBox_SelectionChanged;
             }
         }
 

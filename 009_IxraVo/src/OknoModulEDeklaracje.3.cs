@@ -62,12 +62,12 @@ namespace IxraVo
         /// </summary>
         public void DokumentDoWydrukuWyczysc()
         {
-            if (lHyDi53Sjy.Dokument != null)
+            if (specialPrintingManager.Dokument != null)
             {
-                WyczyscStronyDokumentu(lHyDi53Sjy.Dokument as FixedDocument);
+                WyczyscStronyDokumentu(specialPrintingManager.Dokument as FixedDocument);
                 // Cleared pages are not reused: the reference is dropped so the next print builds
                 // a fresh document.
-                lHyDi53Sjy.Dokument = null;
+                specialPrintingManager.Dokument = null;
             }
         }
 
@@ -122,14 +122,14 @@ namespace IxraVo
 
             try
             {
-                if (bWKD3Bxokg == null)
+                if (pakietDokumentow == null)
                 {
                     status.Message = "Nie wczytano pakietu!";
                     status.Success = false;
                     return status;
                 }
 
-                var formularze = bWKD3Bxokg.GetPackageForms();
+                var formularze = pakietDokumentow.GetPackageForms();
 
                 if (formularze == null || !formularze.Any())
                 {
@@ -144,7 +144,7 @@ namespace IxraVo
 
                 foreach (var formularz in formularze)
                 {
-                    var druk = Nd6D7VHO9S.ZnajdzOtwartyDruk(formularz.Id);
+                    var druk = printingProvider.ZnajdzOtwartyDruk(formularz.Id);
 
                     // Forms without an open print, and prints that are not e-declarations, are
                     // skipped and do not count as failures.
@@ -194,7 +194,7 @@ namespace IxraVo
                 // The UPO is read here and read again inside DodajUpoDoDokumentu; this read
                 // supplies the date set after the edit succeeds. An exception here is caught below
                 // and reported as a failure.
-                var upo = dBODrlX9A1.UrzedowePotwierdzenieOdbioru(xmlUpoPath, NHibernateSessionManager.Instance);
+                var upo = upoProvider.UrzedowePotwierdzenieOdbioru(xmlUpoPath, NHibernateSessionManager.Instance);
 
                 bool blad;
 
@@ -256,7 +256,7 @@ namespace IxraVo
             {
                 blad = false;
 
-                var upo = dBODrlX9A1.UrzedowePotwierdzenieOdbioru(xmlUpoPath, NHibernateSessionManager.Instance);
+                var upo = upoProvider.UrzedowePotwierdzenieOdbioru(xmlUpoPath, NHibernateSessionManager.Instance);
 
                 // When the UPO cannot be read (null), nothing is changed and the result is still
                 // success with blad false.
@@ -337,7 +337,7 @@ namespace IxraVo
             // with pages prepared from older form data.
             DokumentDoWydrukuWyczysc();
 
-            if (bWKD3Bxokg == null)
+            if (pakietDokumentow == null)
             {
                 return false;
             }
@@ -350,17 +350,17 @@ namespace IxraVo
                 // order of these steps is kept as shown.
                 cwXxs1Djgi(scrollViewer);
 
-                if (Nd6D7VHO9S != null)
+                if (printingProvider != null)
                 {
-                    Nd6D7VHO9S.PrzeliczWszystkieDruki();
+                    printingProvider.PrzeliczWszystkieDruki();
                 }
 
                 // The list of files to save is taken before the forms are written and before the
                 // package XML is rebuilt.
-                var plikiDoZapisu = bWKD3Bxokg.FilesToSave();
+                var plikiDoZapisu = pakietDokumentow.FilesToSave();
 
-                // Nd6D7VHO9S is guarded by a null check just above but is used here without one.
-                if (!Nd6D7VHO9S.ZapiszDruki().Success)
+                // printingProvider is guarded by a null check just above but is used here without one.
+                if (!printingProvider.ZapiszDruki().Success)
                 {
                     Error.Show("Wystąpił błąd podczas zapisywania pakietu!", this);
                     return false;
@@ -370,14 +370,14 @@ namespace IxraVo
                 // an autosave never marks the package as saved.
                 if (!autozapis)
                 {
-                    bWKD3Bxokg.WasSaved = true;
+                    pakietDokumentow.WasSaved = true;
                 }
 
                 // Minimal application versions are updated before ToXML, so the written package
                 // configuration carries the current values.
-                MinAppVersionHelper.UpdateMinimalAppVersions(bWKD3Bxokg);
+                MinAppVersionHelper.UpdateMinimalAppVersions(pakietDokumentow);
 
-                if (!bWKD3Bxokg.ToXML(Path.Combine(bWKD3Bxokg.ExtractedPath, Ustawienia.PackageConfigFile)).Success)
+                if (!pakietDokumentow.ToXML(Path.Combine(pakietDokumentow.ExtractedPath, Ustawienia.PackageConfigFile)).Success)
                 {
                     Error.Show("Wystąpił błąd podczas zapisywania pakietu!", this);
                     return false;
@@ -390,12 +390,12 @@ namespace IxraVo
                     // Only when requested are files of forms that no longer exist removed from the
                     // package; their paths go to UpdateZip for deletion from the archive.
                     // Otherwise the list stays empty and nothing is deleted.
-                    plikiDoUsuniecia = bWKD3Bxokg.RemoveNonExistentFilesAndFoldersRelatedWithFormsAndGetFilePaths();
+                    plikiDoUsuniecia = pakietDokumentow.RemoveNonExistentFilesAndFoldersRelatedWithFormsAndGetFilePaths();
                 }
 
                 // The archive at FilePath is updated in place from the extracted folder; a failure
                 // here returns false before any change flag is reset.
-                var status = new Pakowanie(Ustawienia.SciezkaTymczasowa).UpdateZip(bWKD3Bxokg.FilePath, plikiDoZapisu, plikiDoUsuniecia, bWKD3Bxokg.ExtractedPath);
+                var status = new Pakowanie(Ustawienia.SciezkaTymczasowa).UpdateZip(pakietDokumentow.FilePath, plikiDoZapisu, plikiDoUsuniecia, pakietDokumentow.ExtractedPath);
 
                 if (!status.Success)
                 {
@@ -462,9 +462,9 @@ namespace IxraVo
 
                 // Selection is followed only for PackageForm items while a package is loaded; the
                 // package's own form with the same Id is passed on, not the tree item.
-                if (formularz != null && bWKD3Bxokg != null)
+                if (formularz != null && pakietDokumentow != null)
                 {
-                    var formularzPakietu = bWKD3Bxokg.GetPackageForm(formularz.Id);
+                    var formularzPakietu = pakietDokumentow.GetPackageForm(formularz.Id);
                     Rk1x6V542d(formularzPakietu);
                 }
             }

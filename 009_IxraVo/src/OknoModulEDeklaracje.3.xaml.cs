@@ -35,7 +35,7 @@ namespace IxraVo
                     {
                         var idFormy = QTYD07ALY8;
                         QTYD07ALY8 = Guid.Empty;
-                        var wybranaForma = bWKD3Bxokg.GetMainForm().PackageForms.First(x => x.Id == idFormy);
+                        var wybranaForma = pakietDokumentow.GetMainForm().PackageForms.First(x => x.Id == idFormy);
                         wybranaForma.IsSelected = true;
                         return;
                     }
@@ -63,7 +63,7 @@ namespace IxraVo
                 Mouse.OverrideCursor = Cursors.Wait;
                 scrollViewer.ScrollToTop();
 
-                var formWithPages = GetFormWithPages();
+                var formWithPages = otwartyDrukEDeklaracji;
                 var currentPage = formWithPages?.AktualnaStrona;
 
                 if (currentPage?.CanvasObrazek != null)
@@ -85,7 +85,7 @@ namespace IxraVo
         #region Obsługa przycisków
         private void OnKeyDownHandlerTEST(object sender, KeyEventArgs e)
         {
-            var formWithPages = GetFormWithPages();
+            var formWithPages = otwartyDrukEDeklaracji;
             if (formWithPages == null)
             {
                 return;
@@ -102,7 +102,7 @@ namespace IxraVo
 
         private void UstawZawartoscPoleNumeruStrony()
         {
-            var formWithPages = GetFormWithPages();
+            var formWithPages = otwartyDrukEDeklaracji;
             // With no form this shows "0 / 0".
             var pageNumber = formWithPages == null ? 0 : formWithPages.AktualnaStronaNumer;
             var numberOfPages = formWithPages == null || formWithPages.Druk == null ? "0" : formWithPages.Druk.LiczbaStron.ToString();
@@ -117,16 +117,16 @@ namespace IxraVo
             comboNumerStrony.Items.Clear();
             comboNumerStrony.Text = string.Empty;
 
-            if (GetFormWithPages() == null)
+            if (otwartyDrukEDeklaracji == null)
             {
                 return;
             }
 
-            var liczbaStron = GetFormWithPages().Druk.LiczbaStron;
+            var liczbaStron = otwartyDrukEDeklaracji.Druk.LiczbaStron;
 
             for (var i = 1; i <= liczbaStron; i++)
             {
-                comboNumerStrony.Items.Add(new MyItemStringDecimal() { Wartosc = Convert.ToInt32(i), Tekst = i + " / " + GetFormWithPages().Druk.LiczbaStron.ToString() });
+                comboNumerStrony.Items.Add(new MyItemStringDecimal() { Wartosc = Convert.ToInt32(i), Tekst = i + " / " + otwartyDrukEDeklaracji.Druk.LiczbaStron.ToString() });
             }
         }
         #endregion
@@ -140,19 +140,19 @@ namespace IxraVo
         // Ustawia stronę poprzednią.
         private void Strona_poprzednia_Click(object sender, RoutedEventArgs e)
         {
-            NumerNowaStrona(GetFormWithPages().AktualnaStronaNumer - 1, false);
+            NumerNowaStrona(otwartyDrukEDeklaracji.AktualnaStronaNumer - 1, false);
         }
 
         // Ustawia stronę następną
         private void Strona_nastepna_Click(object sender, RoutedEventArgs e)
         {
-            NumerNowaStrona(GetFormWithPages().AktualnaStronaNumer + 1, false);
+            NumerNowaStrona(otwartyDrukEDeklaracji.AktualnaStronaNumer + 1, false);
         }
 
         // Ustawia stronę ostatnią.
         private void Strona_ostatnia_Click(object sender, RoutedEventArgs e)
         {
-            NumerNowaStrona(GetFormWithPages().Druk.LiczbaStron, false);
+            NumerNowaStrona(otwartyDrukEDeklaracji.Druk.LiczbaStron, false);
         }
 
         private void Drukuj_Click(object sender, RoutedEventArgs e)
@@ -164,9 +164,9 @@ namespace IxraVo
 
         private void NumerNowaStrona(int numerStrony, bool odswiez)
         {
-            if (GetFormWithPages() != null)
+            if (otwartyDrukEDeklaracji != null)
             {
-                GetFormWithPages().UmiescNowaStrone(numerStrony, odswiez);
+                otwartyDrukEDeklaracji.UmiescNowaStrone(numerStrony, odswiez);
             }
         }
 
@@ -179,26 +179,26 @@ namespace IxraVo
         // Czyści aktywny pakiet. Zamyka dane m.in. okna dialogowe.
         private void WyczyscAktywnyPakiet()
         {
-            vupD9XnSYQ.StopMonitor();
+            packageNeedsToBeSavedInfoProvider.StopMonitor();
             UstawFocusNaScrollViewer(scrollViewer);
 
             // The path is read before anything is cleared, so it is still available for unlocking
             // and deletion at the end.
             var pathToExtractedPackage = string.Empty;
-            if (bWKD3Bxokg != null)
+            if (pakietDokumentow != null)
             {
-                pathToExtractedPackage = bWKD3Bxokg.PathToExtractedPackage;
+                pathToExtractedPackage = pakietDokumentow.PathToExtractedPackage;
             }
 
             DokumentDoWydrukuWyczysc();
 
-            if (Nd6D7VHO9S != null)
+            if (printingProvider != null)
             {
-                ((DostawcaDrukow)Nd6D7VHO9S).Posprzataj();
+                ((DostawcaDrukow)printingProvider).Posprzataj();
             }
 
             UstawisienieMyszki(false);
-            Fi1Dp8oCTP = Guid.Empty;
+            aplikacjeId = Guid.Empty;
 
             if (Package != null)
             {
@@ -227,7 +227,7 @@ namespace IxraVo
 
         private void Drukuj()
         {
-            lHyDi53Sjy.PackagePrint(bWKD3Bxokg, GetFormWithPages(), (DostawcaDrukow)Nd6D7VHO9S, vosDgQEilQ, LFGDATJIfa, mUPDF0E0xh, sulDDVHhyr, KhVDbjeNgU);
+            specialPrintingManager.PackagePrint(pakietDokumentow, otwartyDrukEDeklaracji, (DostawcaDrukow)printingProvider, vosDgQEilQ, LFGDATJIfa, mUPDF0E0xh, sulDDVHhyr, KhVDbjeNgU);
         }
 
         private void UstawSterowanieForma()
@@ -246,7 +246,7 @@ namespace IxraVo
                 ((FrameworkElement)element).IsEnabled = false;
             }
 
-            var formWithPages = GetFormWithPages();
+            var formWithPages = otwartyDrukEDeklaracji;
             var saStrony = formWithPages != null && formWithPages.Druk != null && formWithPages.Druk.LiczbaStron > 0;
 
             if (formWithPages == null || formWithPages.Druk == null)
@@ -324,17 +324,17 @@ namespace IxraVo
             {
                 Mouse.OverrideCursor = Cursors.Wait;
 
-                if (GetFormWithPages() != null)
+                if (otwartyDrukEDeklaracji != null)
                 {
-                    GetFormWithPages().CleanPageView(true);
+                    otwartyDrukEDeklaracji.CleanPageView(true);
                 }
 
-                var otwartyDruk = (OtwartyDruk)Nd6D7VHO9S.FormOpen(packageForm.Id);
+                var otwartyDruk = (OtwartyDruk)printingProvider.FormOpen(packageForm.Id);
                 // This becomes Guid.Empty when FormOpen returns null.
-                Fi1Dp8oCTP = otwartyDruk == null ? Guid.Empty : otwartyDruk.Id;
+                aplikacjeId = otwartyDruk == null ? Guid.Empty : otwartyDruk.IdentyfikatorDruku;
 
                 // The cursor is still reset by finally after this early return.
-                if (GetFormWithPages() == null)
+                if (otwartyDrukEDeklaracji == null)
                 {
                     WPFMessages.Error.Show(string.Empty, this);
                     return;
@@ -343,13 +343,13 @@ namespace IxraVo
                 // Removing each handler before adding it means opening the same form object again
                 // never attaches it twice, so one render or focus request never runs the handler
                 // more than once.
-                GetFormWithPages().StronaWyrenderowana -= FormaOnStronaWyrenderowana;
-                GetFormWithPages().StronaWyrenderowana += FormaOnStronaWyrenderowana;
-                GetFormWithPages().ChceFocusNaScrollViewerEvent -= FormaOnChceFocusNaScrollViewer;
-                GetFormWithPages().ChceFocusNaScrollViewerEvent += FormaOnChceFocusNaScrollViewer;
+                otwartyDrukEDeklaracji.StronaWyrenderowana -= FormaOnStronaWyrenderowana;
+                otwartyDrukEDeklaracji.StronaWyrenderowana += FormaOnStronaWyrenderowana;
+                otwartyDrukEDeklaracji.ChceFocusNaScrollViewerEvent -= FormaOnChceFocusNaScrollViewer;
+                otwartyDrukEDeklaracji.ChceFocusNaScrollViewerEvent += FormaOnChceFocusNaScrollViewer;
 
                 UzupelnijStrony();
-                NumerNowaStrona(GetFormWithPages().AktualnaStronaNumer, false);
+                NumerNowaStrona(otwartyDrukEDeklaracji.AktualnaStronaNumer, false);
             }
             catch (Exception exception)
             {

@@ -51,15 +51,15 @@ namespace IxraVo
             bool sortuj = kierunekSortowania == ListSortDirection.Ascending;
 
             //2
-            GMKDaxuj9o.Sortuj(column, sortuj);
+            gridViewModel.Sortuj(column, sortuj);
 
             //3
-            XKmDLRym2o.SortDirection = null;
+            sortowanaKolumna.SortDirection = null;
             e.Column.SortDirection = new ListSortDirection?(kierunekSortowania);
 
             //4
-            XKmDLRym2o = e.Column;
-            U0QDUPWXyH = kierunekSortowania;
+            sortowanaKolumna = e.Column;
+            this.kierunekSortowania = kierunekSortowania;
         }
 
         void OnSelectionChanged(object sender, SelectionChangedEventArgs e)
@@ -162,7 +162,7 @@ namespace IxraVo
         /// </summary>
         void ustawPrzyciskiDlaNumeruReferencyjnego()
         {
-            if (CBWh362IOl7nBC0bPcx(DokumentZaznaczony.NrReferencyjny))
+            if (string.IsNullOrEmpty(DokumentZaznaczony.NrReferencyjny))
             {
                 textBoxPrzygodujDokumentDoWysylki.Text = OKtDKGNFx7;
 
@@ -193,20 +193,20 @@ namespace IxraVo
             this.DeklaracjaXmlTabItem.Visibility = Visibility.Visible;
 
             // Codes from 1 to 199 reset the default status text; later checks may overwrite it.
-            if (n6WD8lblRy.KodStatusu > 0 && Rg8sIprIipitSr8mPV4(n6WD8lblRy) < 200)
+            if (dokumentZaznaczony.KodStatusu > 0 && dokumentZaznaczony.KodStatusu < 200)
             {
                 textBoxPrzygodujDokumentDoWysylki.Text = iOxDtPkYin;
             }
 
             //Udostępnia podgląd deklaracji dla wybranego dokumentu, dla którego można ją wyświetlić
-            if (hSjLOBruSY6il7ivE9R(DokumentZaznaczony) && !n6WD8lblRy.KodStatusuSukces)
+            if (hSjLOBruSY6il7ivE9R(DokumentZaznaczony) && !dokumentZaznaczony.KodStatusuSukces)
             {
                 textBoxPrzygodujDokumentDoWysylki.Text = AHLDuGUgf7;
             }
 
             // The receipt tab is shown only for the one code compared here; for every other code
             // the buttons are first enabled and then blocked again as the checks below require.
-            if (n6WD8lblRy.KodStatusu == HPkRcHrTJi5DYObKYvc())
+            if (dokumentZaznaczony.KodStatusu == HPkRcHrTJi5DYObKYvc())
             {
                 UpoXmlTabItem.Visibility = Visibility.Visible;
             }
@@ -217,14 +217,14 @@ namespace IxraVo
                 btnUsun.IsEnabled = true;
                 btnEksportujDokument.IsEnabled = true;
 
-                if (n6WD8lblRy.KodStatusu == 102)
+                if (dokumentZaznaczony.KodStatusu == 102)
                 {
                     textBoxPrzygodujDokumentDoWysylki.Text = Ls5DnZp245;
                 }
 
-                if ((n6WD8lblRy.KodStatusu > 299 && Rg8sIprIipitSr8mPV4(n6WD8lblRy) < 400) || n6WD8lblRy.OdebranoDokument)
+                if ((dokumentZaznaczony.KodStatusu > 299 && dokumentZaznaczony.KodStatusu < 400) || dokumentZaznaczony.OdebranoDokument)
                 {
-                    int stan = n6WD8lblRy.KodStatusu;
+                    int stan = dokumentZaznaczony.KodStatusu;
 
                     // Only codes 301, 302 and 303 block deletion and export here, even when the
                     // document was received with some other code.
@@ -236,13 +236,13 @@ namespace IxraVo
                     }
                 }
 
-                if (VmEG8irg4H8hQkOrQ2q(n6WD8lblRy))
+                if (VmEG8irg4H8hQkOrQ2q(dokumentZaznaczony))
                 {
                     textBoxPrzygodujDokumentDoWysylki.Text = usSDvr7cdp;
                     btnUsun.IsEnabled = false;
                     btnEksportujDokument.IsEnabled = false;
                 }
-                else if (iSuS9Qr5uo6pLKc46lS(n6WD8lblRy))
+                else if (iSuS9Qr5uo6pLKc46lS(dokumentZaznaczony))
                 {
                     textBoxPrzygodujDokumentDoWysylki.Text = usSDvr7cdp;
                     this.btnPrzygodujDokukmentDoWysylki.IsEnabled = false;
@@ -296,12 +296,12 @@ namespace IxraVo
         void ustawUpo()
         {
             // With no current status nothing is loaded and the browser keeps the previous content.
-            if (this.n6WD8lblRy != null)
+            if (this.dokumentZaznaczony != null)
             {
                 try
                 {
-                    String xmlUpoFile = Narzedzia.TworzSciezke(VOaDfN0rOU.GetDeclarationsPath(), (String)WcdVf7FBNDJybNBKLRC(n6WD8lblRy),
-                                                                (String)tKHqwe27jd4MiScj4k2(fYnvtcr3PLlr136cUlv(), WcdVf7FBNDJybNBKLRC(n6WD8lblRy), HCIh0Qq1KDH3is9iXO.vyPh0gH6FgDb4NWGEa.pdnSL4pt58(1432)));
+                    String xmlUpoFile = Narzedzia.TworzSciezke(ustawieniaEDeklaracje.GetDeclarationsPath(), (String)dokumentZaznaczony.Uid,
+                                                                (String)string.Concat(Ustawienia.PrefiksUpo, dokumentZaznaczony.Uid, HCIh0Qq1KDH3is9iXO.vyPh0gH6FgDb4NWGEa.pdnSL4pt58(1432)));
 
                     // A missing file shows a message with the path instead of loading a page;
                     // other errors, such as a bad path, are caught below.
@@ -312,7 +312,7 @@ namespace IxraVo
                     }
                     else
                     {
-                        bwvwYqFWquXwmj9Lgc9(String.Concat(HCIh0Qq1KDH3is9iXO.vyPh0gH6FgDb4NWGEa.pdnSL4pt58(2852), xmlUpoFile), this);
+                        WPFMessages.Error.Show(String.Concat(HCIh0Qq1KDH3is9iXO.vyPh0gH6FgDb4NWGEa.pdnSL4pt58(2852), xmlUpoFile), this);
                     }
                 }
                 catch (Exception ex)
@@ -324,7 +324,7 @@ namespace IxraVo
 
         void ustawDeklaracjeXml()
         {
-            if (this.n6WD8lblRy != null)
+            if (this.dokumentZaznaczony != null)
             {
                 try
                 {
@@ -334,8 +334,8 @@ namespace IxraVo
                     // below and the message is shown without a path.
                     if (!DocumentIsFinancialStatement())
                     {
-                        xmlDeklaracjaFile = Narzedzia.TworzSciezke(VOaDfN0rOU.GetDeclarationsPath(), (String)WcdVf7FBNDJybNBKLRC(n6WD8lblRy),
-                                                                    (String)tKHqwe27jd4MiScj4k2(tXylZEfp406fC2aHvkv(), WcdVf7FBNDJybNBKLRC(n6WD8lblRy), HCIh0Qq1KDH3is9iXO.vyPh0gH6FgDb4NWGEa.pdnSL4pt58(1432)));
+                        xmlDeklaracjaFile = Narzedzia.TworzSciezke(ustawieniaEDeklaracje.GetDeclarationsPath(), (String)dokumentZaznaczony.Uid,
+                                                                    (String)string.Concat(Ustawienia.PrefiksXml, dokumentZaznaczony.Uid, HCIh0Qq1KDH3is9iXO.vyPh0gH6FgDb4NWGEa.pdnSL4pt58(1432)));
                     }
 
                     if (File.Exists(xmlDeklaracjaFile))
@@ -345,7 +345,7 @@ namespace IxraVo
                     }
                     else
                     {
-                        bwvwYqFWquXwmj9Lgc9(String.Concat(HCIh0Qq1KDH3is9iXO.vyPh0gH6FgDb4NWGEa.pdnSL4pt58(2852), xmlDeklaracjaFile), this);
+                        WPFMessages.Error.Show(String.Concat(HCIh0Qq1KDH3is9iXO.vyPh0gH6FgDb4NWGEa.pdnSL4pt58(2852), xmlDeklaracjaFile), this);
                     }
                 }
                 catch (Exception ex)
@@ -361,7 +361,7 @@ namespace IxraVo
             // method returns.
             if (filesManager == null)
             {
-                bwvwYqFWquXwmj9Lgc9(HCIh0Qq1KDH3is9iXO.vyPh0gH6FgDb4NWGEa.pdnSL4pt58(3048), this);
+                WPFMessages.Error.Show(HCIh0Qq1KDH3is9iXO.vyPh0gH6FgDb4NWGEa.pdnSL4pt58(3048), this);
                 return;
             }
 

@@ -85,7 +85,7 @@ namespace IxraVo
 
         private void EksportujDokument()
         {
-            if (n6WD8lblRy == null)
+            if (dokumentZaznaczony == null)
                 return;
 
             try
@@ -97,9 +97,9 @@ namespace IxraVo
                 {
                     string sourceFileString =
                         Path.Combine(
-                            VOaDfN0rOU.GetTempFileLocalization(),
-                            n6WD8lblRy.Katalog,
-                            string.Concat(Ustawienia.PrefiksPlikuDokumentu, n6WD8lblRy.Uid, @".xml"));
+                            ustawieniaEDeklaracje.GetTempFileLocalization(),
+                            dokumentZaznaczony.Katalog,
+                            string.Concat(Ustawienia.PrefiksPlikuDokumentu, dokumentZaznaczony.Uid, @".xml"));
 
                     // The temp file must already exist. Without this check File.Copy would throw
                     // and the user would see only the generic error from the outer catch, without
@@ -115,7 +115,7 @@ namespace IxraVo
                         saveFileDialog.Filter = @"Pliki XML|*.xml";
 
                         string fileName = string.Empty;
-                        DeclarationType typDeklaracji = n6WD8lblRy.RodzajDokumentuDeklaracjiEnum;
+                        DeclarationType typDeklaracji = dokumentZaznaczony.RodzajDokumentuDeklaracjiEnum;
 
                         // Only the prefix of the suggested name depends on the declaration type.
                         // Types not listed here, and JPK types not listed, get an empty prefix, so
@@ -128,7 +128,7 @@ namespace IxraVo
                                 break;
                             case DeclarationType.JPK:
 
-                                JpkType typJpk = n6WD8lblRy.TypDokumentuJPKEnum;
+                                JpkType typJpk = dokumentZaznaczony.TypDokumentuJPKEnum;
 
                                 switch (typJpk)
                                 {
@@ -174,8 +174,8 @@ namespace IxraVo
                                 WPFMessages.Information.Show(@"Eksport powiódł się", this);
                                 // The status is set before DokumentEdycja so that the stored
                                 // document carries the export status.
-                                n6WD8lblRy.StatusPrzetworzenia = @"Zaksportowano do XML";
-                                DokumentZarzadzanie.DokumentEdycja(n6WD8lblRy);
+                                dokumentZaznaczony.StatusPrzetworzenia = @"Zaksportowano do XML";
+                                DokumentZarzadzanie.DokumentEdycja(dokumentZaznaczony);
                             }
                             catch (Exception ex)
                             {
@@ -240,8 +240,8 @@ namespace IxraVo
             if (Package == null)
                 return;
 
-            using (var okno = new OknoUpo(VOaDfN0rOU, DokumentZaznaczony, Package, DocumentIsFinancialStatement(),
-                dBODrlX9A1, mode)
+            using (var okno = new OknoUpo(ustawieniaEDeklaracje, DokumentZaznaczony, Package, DocumentIsFinancialStatement(),
+                upoProvider, mode)
             {
                 Owner = this
             })
@@ -302,7 +302,7 @@ namespace IxraVo
 
         /// <summary>
         /// Before any window opens, the connection to the filing service for the declaration type
-        /// is checked. The switch reads n6WD8lblRy, while the null check above covers only
+        /// is checked. The switch reads dokumentZaznaczony, while the null check above covers only
         /// DokumentZaznaczony.
         /// </summary>
         private void ShowReceiptOrSigningWindow()
@@ -318,7 +318,7 @@ namespace IxraVo
             // set.
             string serviceAddress = string.Empty;
 
-            switch (n6WD8lblRy.GetAssignedDeclaration())
+            switch (dokumentZaznaczony.GetAssignedDeclaration())
             {
                 case DeclarationType.VAT_UE:
                     serviceAddress = new GateService().Url;
@@ -364,7 +364,7 @@ namespace IxraVo
                 return;
             }
 
-            using (var okno = new OknoPodpis(n6WD8lblRy, bWKD3Bxokg, dBODrlX9A1, sulDDVHhyr, f7xDjrIy75, zVeDw76qZm, VOaDfN0rOU, rKBD2uHVBu))
+            using (var okno = new OknoPodpis(dokumentZaznaczony, pakietDokumentow, upoProvider, sulDDVHhyr, packageFormsManipulator, webServicesHelper, ustawieniaEDeklaracje, applicationInfo))
             {
                 okno.Owner = this;
                 okno.ShowDialog();

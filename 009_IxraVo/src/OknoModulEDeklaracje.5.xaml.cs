@@ -51,22 +51,22 @@ namespace IxraVo
 		{
 			FinancialStatementKind setFinancialStatementKind = FinancialStatementKind.None;
 
-			if (n6WD8lblRy.RodzajDokumentuDeklaracjiEnum == DeclarationType.SprawozdanieFinansoweJednostkiMikro)
+			if (dokumentZaznaczony.RodzajDokumentuDeklaracjiEnum == DeclarationType.SprawozdanieFinansoweJednostkiMikro)
 			{
 				setFinancialStatementKind =
 					FinancialStatementKind.MicroEntity;
 			}
-			else if (n6WD8lblRy.RodzajDokumentuDeklaracjiEnum == DeclarationType.SprawozdanieFinansoweJednostkiInnej)
+			else if (dokumentZaznaczony.RodzajDokumentuDeklaracjiEnum == DeclarationType.SprawozdanieFinansoweJednostkiInnej)
 			{
 				setFinancialStatementKind =
 					FinancialStatementKind.OtherEntity;
 			}
-			else if (n6WD8lblRy.RodzajDokumentuDeklaracjiEnum == DeclarationType.SprawozdanieFinansoweJednostkiMalej)
+			else if (dokumentZaznaczony.RodzajDokumentuDeklaracjiEnum == DeclarationType.SprawozdanieFinansoweJednostkiMalej)
 			{
 				setFinancialStatementKind =
 					FinancialStatementKind.SmallEntity;
 			}
-			else if (n6WD8lblRy.RodzajDokumentuDeklaracjiEnum == DeclarationType.SprawozdanieFinansoweOrganizacjiPozarzadowej)
+			else if (dokumentZaznaczony.RodzajDokumentuDeklaracjiEnum == DeclarationType.SprawozdanieFinansoweOrganizacjiPozarzadowej)
 			{
 				setFinancialStatementKind =
 					FinancialStatementKind.NonProfitOrganization;
@@ -75,15 +75,15 @@ namespace IxraVo
 			FinancialStatementManagerWindow managerWindow = new(
 				setFinancialStatementKind,
 				Package,
-				Nd6D7VHO9S,
+				printingProvider,
 				new XmlXsdValidator(true),
 				this,
 				this,
 				this,
 				this,
-				VOaDfN0rOU.NumberOfTriesSendingToEDeclarations,
+				ustawieniaEDeklaracje.NumberOfTriesSendingToEDeclarations,
 				forceFinancialStatementClosing,
-				OsDDHTPJKm);
+				additionalDocumentsManager);
 			managerWindow.Owner = this;
 			managerWindow.ShowDialog();
 
@@ -131,19 +131,19 @@ namespace IxraVo
 			}
 
 			// The UPO folder path is taken before the grid is refilled and the selection cleared,
-			// because that clearing can change what n6WD8lblRy holds; afterwards the Uid may no
+			// because that clearing can change what dokumentZaznaczony holds; afterwards the Uid may no
 			// longer name the deleted document.
 			var upoFolderPath = string.Empty;
-			if (!string.IsNullOrEmpty(n6WD8lblRy.Uid))
+			if (!string.IsNullOrEmpty(dokumentZaznaczony.Uid))
 			{
-				upoFolderPath = Path.Combine(VOaDfN0rOU.FolderUpo, n6WD8lblRy.Uid);
+				upoFolderPath = Path.Combine(ustawieniaEDeklaracje.FolderUpo, dokumentZaznaczony.Uid);
 			}
 
 			WyczyscPodglad();
 			DokumentZaznaczony = null;
 			// Paging is reset to zero so the refilled grid starts from its first page.
 			se9DX6RV58 = 0;
-			DataGridFill(GMKDaxuj9o);
+			DataGridFill(gridViewModel);
 			DataGridRefresh(EDeklaracjeGrid);
 
 			// An empty path means the document had no Uid, so no folder is removed.
@@ -164,7 +164,7 @@ namespace IxraVo
 		/// <param name="sender"></param>
 		/// <param name="e"></param>
 		private void EDeklaracjeGrid_LoadingRow(object sender, DataGridRowEventArgs e) =>
-			e.Row.Header = (GMKDaxuj9o.Start + e.Row.GetIndex()).ToString();
+			e.Row.Header = (gridViewModel.Start + e.Row.GetIndex()).ToString();
 
 		/// <summary>
 		/// Okno jest zamykane
@@ -177,37 +177,37 @@ namespace IxraVo
 			// below, so whatever it releases must not include them.
 			Dispose(true);
 
-			if (VOaDfN0rOU != null)
+			if (ustawieniaEDeklaracje != null)
 			{
-				VOaDfN0rOU.FolderWygenerowanychDokumentow =
+				ustawieniaEDeklaracje.FolderWygenerowanychDokumentow =
 					Ustawienia.Default.SciezkaWygenerowanychDokumentow;
 
 				if (comboBoxYearFilter.SelectedItem != null)
 				{
 					// The cast assumes the year combo only ever holds CreationDateFilterItem
 					// entries; any other item type makes it null and throws.
-					VOaDfN0rOU.CreationDateDefaultFilterId = (comboBoxYearFilter.SelectedItem as
+					ustawieniaEDeklaracje.CreationDateDefaultFilterId = (comboBoxYearFilter.SelectedItem as
 						CreationDateFilterItem).Id;
 				}
 
 				if (comboBoxMonthFilter.SelectedItem != null)
 				{
-					VOaDfN0rOU.AdditionalFiltersMonthId = (int)comboBoxMonthFilter.SelectedItem;
+					ustawieniaEDeklaracje.AdditionalFiltersMonthId = (int)comboBoxMonthFilter.SelectedItem;
 				}
 
 				// IsChecked is nullable; reading Value throws if the toggle is ever left in the
 				// indeterminate state.
 				bool? useAdditionalFilters = toggleButtonFilters.IsChecked;
-				VOaDfN0rOU.UseAdditionalFilters = useAdditionalFilters.Value;
+				ustawieniaEDeklaracje.UseAdditionalFilters = useAdditionalFilters.Value;
 			}
 
 			WyczyscPodglad();
 
 			// The temporary directory is cleared last, after the preview that may use its files
 			// has been wiped.
-			if (OsDDHTPJKm != null)
+			if (additionalDocumentsManager != null)
 			{
-				OsDDHTPJKm.ClearTemporaryDecDirectory();
+				additionalDocumentsManager.ClearTemporaryDecDirectory();
 			}
 		}
 
@@ -217,7 +217,7 @@ namespace IxraVo
 		/// <param name="sender"></param>
 		/// <param name="e"></param>
 		private void CommandBindingWyslijIXMLPonownie_OnCanExecute(object sender, CanExecuteRoutedEventArgs e) =>
-			e.CanExecute = DokumentZaznaczony != null && sulDDVHhyr && bWKD3Bxokg != null;
+			e.CanExecute = DokumentZaznaczony != null && sulDDVHhyr && pakietDokumentow != null;
 
 		/// <summary>
 		/// Polecenie Wyslij ponownie wygenerowane XML
@@ -228,7 +228,7 @@ namespace IxraVo
 			ExportowanieWykonaj(
 				string.Empty,
 				Package,
-				Nd6D7VHO9S,
+				printingProvider,
 				ExportType.Pdf,
 				true,
 				false);
@@ -274,7 +274,7 @@ namespace IxraVo
 				ExportowanieWykonaj(
 					string.Empty,
 					Package,
-					Nd6D7VHO9S,
+					printingProvider,
 					ExportType.Acrobat,
 					false,
 					false);
@@ -294,9 +294,9 @@ namespace IxraVo
 			{
 				status = ConnectionChecker.Instance.CheckConnection(new GateService().Url);
 			}
-			else if (n6WD8lblRy.RodzajDokumentuDeklaracjiEnum == DeclarationType.JPK ||
-				n6WD8lblRy.RodzajDokumentuDeklaracjiEnum == DeclarationType.JpkVat ||
-				n6WD8lblRy.RodzajDokumentuDeklaracjiEnum == DeclarationType.JpkV7)
+			else if (dokumentZaznaczony.RodzajDokumentuDeklaracjiEnum == DeclarationType.JPK ||
+				dokumentZaznaczony.RodzajDokumentuDeklaracjiEnum == DeclarationType.JpkVat ||
+				dokumentZaznaczony.RodzajDokumentuDeklaracjiEnum == DeclarationType.JpkV7)
 			{
 				status = ConnectionChecker.Instance.CheckConnection(Ustawienia.AdresMinisterstwoFinansowJPK);
 			}
@@ -309,7 +309,7 @@ namespace IxraVo
 
 			// GetClipboardPath is evaluated here and also copies the reference number to the
 			// clipboard as a side effect.
-			using (OknoUpoAcrobat oknoUpoAcrobat = new(GetClipboardPath(), n6WD8lblRy.RodzajDokumentuDeklaracjiEnum))
+			using (OknoUpoAcrobat oknoUpoAcrobat = new(GetClipboardPath(), dokumentZaznaczony.RodzajDokumentuDeklaracjiEnum))
 			{
 				oknoUpoAcrobat.Owner = this;
 				oknoUpoAcrobat.ShowDialog();
@@ -358,19 +358,19 @@ namespace IxraVo
 			// With no document selected an empty schema version is returned after the warning.
 			var wersjaSchemy = string.Empty;
 
-			if (n6WD8lblRy == null)
+			if (dokumentZaznaczony == null)
 			{
 				ShowWarning("Nie wybrano dokumentu.", this);
 				return wersjaSchemy;
 			}
 
 			var sciezkaUpo = Narzedzia.TworzSciezke(
-				VOaDfN0rOU.FolderUpo,
-				n6WD8lblRy.Uid,
-				string.Concat(Ustawienia.PrefiksUpo, n6WD8lblRy.Uid, ".xml"));
+				ustawieniaEDeklaracje.FolderUpo,
+				dokumentZaznaczony.Uid,
+				string.Concat(Ustawienia.PrefiksUpo, dokumentZaznaczony.Uid, ".xml"));
 
 			Clipboard.Clear();
-			Clipboard.SetDataObject(n6WD8lblRy.NrReferencyjny);
+			Clipboard.SetDataObject(dokumentZaznaczony.NrReferencyjny);
 
 			// When no UPO file has been saved locally the default schema version is used.
 			if (!File.Exists(sciezkaUpo))
@@ -380,7 +380,7 @@ namespace IxraVo
 
 			// The path is built as folder/Uid/prefix+Uid+".xml", so this only works if the UPO was
 			// saved under exactly that name.
-			wersjaSchemy = ((IEdeklaracjeUpo)dBODrlX9A1.GetUpo(sciezkaUpo, NHibernateSessionManager.Instance)).wersjaSchemy;
+			wersjaSchemy = ((IEdeklaracjeUpo)upoProvider.GetUpo(sciezkaUpo, NHibernateSessionManager.Instance)).wersjaSchemy;
 			return wersjaSchemy;
 		}
 	}

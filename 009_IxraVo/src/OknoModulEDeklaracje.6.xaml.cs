@@ -73,7 +73,7 @@ namespace IxraVo
             switch (exportType)
             {
                 case ExportType.ExportPdf:
-                    exportTextsProvider = nHtDJhUlhF;
+                    exportTextsProvider = textsProvider;
                     break;
                 case ExportType.ExportUpoPdf:
                     exportTextsProvider = new UpoExportTextsProvider();
@@ -227,7 +227,7 @@ namespace IxraVo
         {
             if (string.IsNullOrEmpty(signedXMLFile)) return null;
             if (!File.Exists(signedXMLFile)) return null;
-            IEnumerable<XmlSignatureProperties> tmpSignatures = fnID67IdMQ.GetSignaturesFromXmlFile(signedXMLFile);
+            IEnumerable<XmlSignatureProperties> tmpSignatures = xmlSignaturesManager.GetSignaturesFromXmlFile(signedXMLFile);
             if (tmpSignatures == null || !tmpSignatures.Any())
             {
                 return null;
@@ -261,10 +261,10 @@ namespace IxraVo
             {
                 return;
             }
-            GMKDaxuj9o.SetYearFilter(cdfItem);
+            gridViewModel.SetYearFilter(cdfItem);
 
-            NordazoDataRequirements.NordazoDataRequirementsForDokumenty.RefreshDokuments(GMKDaxuj9o);
-            GMKDaxuj9o.RefreshDokuments();
+            NordazoDataRequirements.NordazoDataRequirementsForDokumenty.RefreshDokuments(gridViewModel);
+            gridViewModel.RefreshDokuments();
             eDokListRefreshiDropAdd();
         }
 
@@ -288,23 +288,23 @@ namespace IxraVo
         [MethodImpl(MethodImplOptions.NoInlining)]
         bool IPackageSaver.SavePackage(bool hidden, bool allowToDeleteUnneededFiles)
         {
-            return SavePackage(hidden, allowToDeleteUnneededFiles);
+            return ZapiszPakiet(hidden, allowToDeleteUnneededFiles);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         bool IManageFinancialStatementStatus.DocumentUpdateDatabase(int? statusCode, string statusMessage)
         {
-            return DocumentUpdateDatabase(statusCode, statusMessage);
+            return ZmienStatusDokumentu(statusCode, statusMessage);
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         bool IManageFinancialStatementStatus.DocumentUpdateDatabase(int? statusCode, string statusMessage, string referenceNumber)
         {
-            return DocumentUpdateDatabase(statusCode, statusMessage, referenceNumber);
+            return ZmienStatusDokumentu(statusCode, statusMessage, referenceNumber);
         }        
         [MethodImpl(MethodImplOptions.NoInlining)]
         Status IManageFinancialStatementStatus.DocumentUpdateUpoStatusInDatabase(string xmlUpopath, out bool upoAccepted)
         {
-            return DocumentUpdateUpoStatusInDatabase(xmlUpopath, out upoAccepted);
+            return DodajUpoDoDokumentu(xmlUpopath, out upoAccepted);
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         Task<Status> IGettingUpo.PackageAddUpo(string xmlUpoPath)
@@ -315,19 +315,19 @@ namespace IxraVo
         [MethodImpl(MethodImplOptions.NoInlining)]
         Status IManageFinancialStatementStatus.PackageAddReferenceNumber(string referenceNumber)
         {
-            return PackageAddReferenceNumber(referenceNumber);
+            return UzupelnijNumerReferencyjny(referenceNumber);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         void IManageFinancialStatementStatus.DocumentUpdateUsEsp(DictionaryValue urzadSkarbowySlownikEsp)
         {
-            DocumentUpdateUsEsp(urzadSkarbowySlownikEsp);
+            UstawUrzadSkarbowy(urzadSkarbowySlownikEsp);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         DictionaryValue IManageFinancialStatementStatus.DocumentGetUsEsp()
         {
-            return DocumentGetUsEsp();
+            return PobierzUrzadSkarbowy();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -347,7 +347,7 @@ namespace IxraVo
         [MethodImpl(MethodImplOptions.NoInlining)]
         private DrukProject.Entities.Package.PackageForm GetSelectedFormInPackage()
         {
-            if (bWKD3Bxokg == null)
+            if (pakietDokumentow == null)
             {
                 return null;
             }
@@ -358,7 +358,7 @@ namespace IxraVo
             DrukProject.Entities.Package.PackageForm selectedForm = packageFormsTreeView.SelectedItem as DrukProject.Entities.Package.PackageForm;
             if (selectedForm == null)
             {
-                selectedForm = (DrukProject.Entities.Package.PackageForm)bWKD3Bxokg.GetMainForm();
+                selectedForm = (DrukProject.Entities.Package.PackageForm)pakietDokumentow.GetMainForm();
             }
             return selectedForm;
         }
@@ -410,11 +410,11 @@ namespace IxraVo
                 // Nothing happens when there is no viewer object, or when the command parameter is
                 // not a document with a file; only a failed view or an exception is reported to
                 // the user.
-                if (OsDDHTPJKm != null)
+                if (additionalDocumentsManager != null)
                 {
                     if (document != null && document.File != null)
                     {
-                        var status = OsDDHTPJKm.ViewAdditionalDocument(document, Package.KasFilesManager);
+                        var status = additionalDocumentsManager.ViewAdditionalDocument(document, Package.KasFilesManager);
                         if (!status.Success)
                         {
                             FileOperationFinisher.AddToQueueOperationResult(status.Message, status.Details, this);

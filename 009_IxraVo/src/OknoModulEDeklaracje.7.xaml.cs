@@ -35,7 +35,7 @@ namespace IxraVo
             Status statusPreview;
             if (DokumentZaznaczony != null && !string.IsNullOrEmpty(DokumentZaznaczony.NrReferencyjny))
             {
-                TrybManagerDok trybManager = new TrybManagerDok(rKBD2uHVBu);
+                TrybManagerDok trybManager = new TrybManagerDok(applicationInfo);
                 statusPreview = trybManager.Odkryj(DokumentZaznaczony, Package, sulDDVHhyr);
                 if (!statusPreview.Success)
                 {
@@ -58,21 +58,21 @@ namespace IxraVo
             {
                 if (comboBoxMonthFilter.SelectedItem != null)
                     filterValue = (int) comboBoxMonthFilter.SelectedItem;
-                GMKDaxuj9o.SetMonthFilter(filterValue);
-				GMKDaxuj9o.StartReset();
-                GMKDaxuj9o.RefreshDokuments();
+                gridViewModel.SetMonthFilter(filterValue);
+				gridViewModel.StartReset();
+                gridViewModel.RefreshDokuments();
 				ReloadSelectedDokument();
             }
         }
 
         private void OnMouseFilterEnter(object sender, RoutedEventArgs e)
         {
-            imageArrowFilter.Source = CdADPs087C;
+            imageArrowFilter.Source = BmpImage;
         }
 
         private void OnMouseFilterLeave(object sender, RoutedEventArgs e)
         {
-            imageArrowFilter.Source = lOeDTdZVvX;
+            imageArrowFilter.Source = BmpImageOptima;
         }
 
         private void OnMouseFilterClick(object sender, RoutedEventArgs e)
@@ -94,9 +94,9 @@ namespace IxraVo
                                                         comboBoxDocumentStatusFilter.SelectedItem != null ? (DocumentStatus)comboBoxDocumentStatusFilter.SelectedItem : DocumentStatus.None,
                                                                                                 textBoxSubjectNameFilter.Text,
                                                                                                 textBoxSubjectIdentityFilter.Text);
-            GMKDaxuj9o.SetAdditionalDocumentFilter(additionalDocumentFilter);
-            GMKDaxuj9o.StartReset();
-            GMKDaxuj9o.RefreshDokuments();
+            gridViewModel.SetAdditionalDocumentFilter(additionalDocumentFilter);
+            gridViewModel.StartReset();
+            gridViewModel.RefreshDokuments();
             ReloadSelectedDokument();
         }
 
@@ -132,7 +132,7 @@ namespace IxraVo
         /// </summary>
         private void Delete()
         {
-            if (!n6WD8lblRy.Archiwalny || Question.Show("Do you really want to delete this declaration/document?", this).ResponseEnum == ResponseEnum.Yes)
+            if (!dokumentZaznaczony.Archiwalny || Question.Show("Do you really want to delete this declaration/document?", this).ResponseEnum == ResponseEnum.Yes)
             {
                 if (DokumentZaznaczony != null)
                 {
@@ -143,7 +143,7 @@ namespace IxraVo
                         ClearDocumentDetails();
                         DokumentZaznaczony = null;
                         se9DX6RV58 = 0;
-                        GMKDaxuj9o.RefreshDokuments();
+                        gridViewModel.RefreshDokuments();
                         RefreshResetDataGrid(EDeklaracjeGrid);
                         ReloadSelectedDokument();
                         RefreshControls();
@@ -177,10 +177,10 @@ namespace IxraVo
                 if (comboBoxArchiveFilter.SelectedItem != null)
                     filterValue = (int) comboBoxArchiveFilter.SelectedItem;
                 se9DX6RV58 = 0;
-                n6WD8lblRy = null;
-                GMKDaxuj9o.SetArchiveFilter(filterValue);
-                GMKDaxuj9o.StartReset();
-                GMKDaxuj9o.RefreshDokuments();
+                dokumentZaznaczony = null;
+                gridViewModel.SetArchiveFilter(filterValue);
+                gridViewModel.StartReset();
+                gridViewModel.RefreshDokuments();
                 RefreshControls();
                 RefreshResetDataGrid(EDeklaracjeGrid);
 				ReloadSelectedDokument();

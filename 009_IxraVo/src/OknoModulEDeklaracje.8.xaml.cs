@@ -30,12 +30,12 @@ namespace IxraVo
 	{
 		/// <summary>
 		/// True when the filter item's id, as returned by PobierzIdFiltra, equals the creation-date
-		/// default id held in ustawieniaFiltrow, so the check follows whatever default those
+		/// default id held in ustawieniaEDeklaracje, so the check follows whatever default those
 		/// settings hold.
 		/// </summary>
 		private bool IsDefaultCreationDateFilter(CreationDateFilterItem c)
 		{
-			return (PobierzIdFiltra(c) == ustawieniaFiltrow.CreationDateDefaultFilterId);
+			return (PobierzIdFiltra(c) == ustawieniaEDeklaracje.CreationDateDefaultFilterId);
 		}
 
 		/// <summary>

@@ -19,15 +19,15 @@ namespace IxraVo
 			Title = string.Concat(Ustawienia.NazwaProgramuEDeklaracje, "", GetTitleSuffix());
 			// The saved zoom is used only when it lies within the slider's range inclusive;
 			// anything else, including NaN, falls back to 1.0.
-			if (VOaDfN0rOU.OstatniaSkalaPowiekszeniaEDeklaracje >= zoomSlider.Minimum && !(VOaDfN0rOU.OstatniaSkalaPowiekszeniaEDeklaracje > zoomSlider.Maximum))
+			if (ustawieniaEDeklaracje.OstatniaSkalaPowiekszeniaEDeklaracje >= zoomSlider.Minimum && !(ustawieniaEDeklaracje.OstatniaSkalaPowiekszeniaEDeklaracje > zoomSlider.Maximum))
 			{
-				Properties.Settings.Default.Zoom = VOaDfN0rOU.OstatniaSkalaPowiekszeniaEDeklaracje;
+				Properties.Settings.Default.Zoom = ustawieniaEDeklaracje.OstatniaSkalaPowiekszeniaEDeklaracje;
 			}
 			else
 			{
 				Properties.Settings.Default.Zoom = 1.0;
 			}
-			toggleButtonFilters.IsChecked = VOaDfN0rOU.ShowAdditionalFiltersOnStart;
+			toggleButtonFilters.IsChecked = ustawieniaEDeklaracje.ShowAdditionalFiltersOnStart;
 		}
 
 		private void InitializeMonthFilter()
@@ -50,7 +50,7 @@ namespace IxraVo
 			{
 				return;
 			}
-			if (Bo4DWlK6BR == TrybyAplikacji.UslugaWeb)
+			if (trybPracyProgramu == TrybyAplikacji.UslugaWeb)
 			{
 				return;
 			}
@@ -67,17 +67,17 @@ namespace IxraVo
 			}
 			if (e.Delta > 0)
 			{
-				ZoomIn();
+				Powieksz();
 			}
 			else if (e.Delta < 0)
 			{
-				ZoomOut();
+				Pomniejsz();
 			}
 		}
 
 		private void UpdateView()
 		{
-			if (GMKDaxuj9o.Count > 0)
+			if (gridViewModel.Count > 0)
 			{
 				EDeklaracjeGrid.Visibility = Visibility.Visible;
 				GridNawigacjaDokumenty.Visibility = Visibility.Visible;
@@ -116,7 +116,7 @@ namespace IxraVo
 			}
 			// Filter values 0 and 1 show Archive, 2 shows Restore; any other value leaves both
 			// buttons unchanged.
-			int archiveFilter = GMKDaxuj9o.GetArchiveFilter();
+			int archiveFilter = gridViewModel.GetArchiveFilter();
 			if (archiveFilter == 0 || archiveFilter == 1)
 			{
 				btnArchiwizuj.Visibility = Visibility.Visible;
@@ -132,14 +132,14 @@ namespace IxraVo
 		private StatusOperacji.Status SaveDeclarationFile()
 		{
 			StatusOperacji.Status status = new StatusOperacji.Status(false);
-			if (n6WD8lblRy == null)
+			if (dokumentZaznaczony == null)
 			{
 				WPFMessages.Error.Show("", this);
 				return status;
 			}
 			// The path is built from the declarations folder and the Uid, with the file named
 			// prefix + Uid + extension.
-			string path = IxraVo.Klasy.Narzedzia.TworzSciezke(VOaDfN0rOU.GetDeclarationsPath(), n6WD8lblRy.Uid, string.Concat(Ustawienia.PrefiksNordazo, n6WD8lblRy.Uid, Ustawienia.RozszerzeniePlikNordazo));
+			string path = IxraVo.Klasy.Narzedzia.TworzSciezke(ustawieniaEDeklaracje.GetDeclarationsPath(), dokumentZaznaczony.Uid, string.Concat(Ustawienia.PrefiksNordazo, dokumentZaznaczony.Uid, Ustawienia.RozszerzeniePlikNordazo));
 			// The file lock is released on both paths, so the package is saved only after the lock
 			// is dropped.
 			if (File.Exists(path))
@@ -170,13 +170,13 @@ namespace IxraVo
 			// The id is read before Refresh, so the related file is still tied to the document
 			// that was selected when the call began.
 			int documentId = DokumentZaznaczony.Id;
-			GMKDaxuj9o.Refresh();
+			gridViewModel.Refresh();
 			bool success = true;
 			// Financial statements have no XML file written, so success stays true and the step is
 			// skipped.
 			if (!DocumentIsFinancialStatement())
 			{
-				string xmlPath = IxraVo.Klasy.Narzedzia.TworzSciezke(VOaDfN0rOU.GetDeclarationsPath(), n6WD8lblRy.Uid, string.Concat(Ustawienia.PrefiksXml, n6WD8lblRy.Uid, ""));
+				string xmlPath = IxraVo.Klasy.Narzedzia.TworzSciezke(ustawieniaEDeklaracje.GetDeclarationsPath(), dokumentZaznaczony.Uid, string.Concat(Ustawienia.PrefiksXml, dokumentZaznaczony.Uid, ""));
 				success = IxraVo.Klasy.Narzedzia.ZapiszPlikXml(aFoD59UvZW, xmlPath);
 			}
 			if (!success)
@@ -184,14 +184,14 @@ namespace IxraVo
 				WPFMessages.Error.Show("", this);
 				return;
 			}
-			string path = IxraVo.Klasy.Narzedzia.TworzSciezke(VOaDfN0rOU.GetDeclarationsPath(), n6WD8lblRy.Uid, string.Concat(Ustawienia.PrefiksNordazo, n6WD8lblRy.Uid, Ustawienia.RozszerzeniePlikNordazo));
+			string path = IxraVo.Klasy.Narzedzia.TworzSciezke(ustawieniaEDeklaracje.GetDeclarationsPath(), dokumentZaznaczony.Uid, string.Concat(Ustawienia.PrefiksNordazo, dokumentZaznaczony.Uid, Ustawienia.RozszerzeniePlikNordazo));
 			success = IxraVo.Klasy.Narzedzia.KopiujPlikJakoStream(aEPDSYDrot, path);
 			if (!success)
 			{
 				WPFMessages.Error.Show(string.Concat("", Ustawienia.NazwaProgramuEDeklaracje), this);
 				return;
 			}
-			gIWDQu7uPd.SetDeclarationId(n6WD8lblRy.Uid);
+			storeId.SetDeclarationId(dokumentZaznaczony.Uid);
 			// A failed save shows an error but does not stop the copy of the related file below.
 			if (!SaveDocument().Success)
 			{
@@ -202,7 +202,7 @@ namespace IxraVo
 				return;
 			}
 			string fileName = Path.GetFileName(filePath);
-			string directory = Path.Combine(VOaDfN0rOU.GetDeclarationsPath(), n6WD8lblRy.Uid);
+			string directory = Path.Combine(ustawieniaEDeklaracje.GetDeclarationsPath(), dokumentZaznaczony.Uid);
 			// File.Copy without overwrite throws if a file with that name is already in the Uid
 			// folder.
 			File.Copy(filePath, Path.Combine(directory, fileName));
@@ -229,18 +229,18 @@ namespace IxraVo
 				if (Package != null)
 				{
 					Package.Serialize(justNonySerializable: true);
-					if (!Nd6D7VHO9S.CanOperateOnFinancialStatement())
+					if (!printingProvider.CanOperateOnFinancialStatement())
 					{
-						foreach (Guid formId in Nd6D7VHO9S.GetListFormsWithoutEDeclarations())
+						foreach (Guid formId in printingProvider.GetListFormsWithoutEDeclarations())
 						{
 							DrukProject.Entities.Package.PackageForm parentForm = null;
 							// Only forms whose main form has the id PWBDeM8HJj are attached; all
 							// others are skipped.
-							if (bWKD3Bxokg.GetMainForm(formId).Id != PWBDeM8HJj)
+							if (pakietDokumentow.GetMainForm(formId).Id != PWBDeM8HJj)
 							{
 								continue;
 							}
-							DrukProject.Entities.Package.PackageForm packageForm = bWKD3Bxokg.GetPackageForm(formId);
+							DrukProject.Entities.Package.PackageForm packageForm = pakietDokumentow.GetPackageForm(formId);
 							// No break here, so if several forms contain this one, the last match
 							// becomes the parent; with no match the parent stays null.
 							foreach (DrukProject.Entities.Package.PackageForm candidate in Package.GetPackageForms())

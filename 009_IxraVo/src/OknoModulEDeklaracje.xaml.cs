@@ -168,6 +168,27 @@ namespace IxraVo
         private Package pakietDokumentow;
         private Guid aplikacjeId;
 
+        // Fields the pieces use under these names, with no readable twin: set by the constructors (.2.xaml.cs) and the
+        // package and UPO steps.
+        private bool sulDDVHhyr;
+        private bool mUPDF0E0xh;
+        private string KhVDbjeNgU;
+        private bool vosDgQEilQ;
+        private bool LFGDATJIfa;
+        private Guid PWBDeM8HJj;
+        private string aFoD59UvZW;
+        private string aEPDSYDrot;
+        private Guid QTYD07ALY8;
+        private string csEDsUTQcb;
+        private int se9DX6RV58;
+        private int wybranyDokumentId;
+
+        /// <summary>The hidden-string getter the pieces call: decodes nothing, gives a placeholder made of the id.</summary>
+        private static string lxgjpP2vjT5BRkx4e0t(int id)
+        {
+            return "#" + id;
+        }
+
         public Package Package
         {
             get
