@@ -96,7 +96,7 @@ namespace IxraVo
                 // Marking the key handled stops WPF's own focus movement. Holding Shift reverses
                 // the direction.
                 e.Handled = true;
-                formWithPages.KontrolkaByTabOrder(null, (Keyboard.Modifiers & ModifierKeys.Shift) == ModifierKeys.Shift ? KierunekPrzechodzenia.Poprzednia : KierunekPrzechodzenia.Nastepna, string.Empty);
+                formWithPages.KontrolkaByTabOrder(null, (Keyboard.Modifiers & ModifierKeys.Shift) == ModifierKeys.Shift ? KierunekPrzechodzenia.DO_TYTLU : KierunekPrzechodzenia.DO_PRZODU, string.Empty);
             }
         }
 

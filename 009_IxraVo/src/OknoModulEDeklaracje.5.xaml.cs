@@ -112,7 +112,7 @@ namespace IxraVo
 		/// <param name="e"></param>
 		private void DeleteDocButton_OnClick(object sender, RoutedEventArgs e)
 		{
-			if (ShowQuestion(Dokument.QuestionRemoveDocument, this) != ResponseEnum.Yes)
+			if (Question.Show(Dokument.QuestionRemoveDocument, this).ResponseEnum != ResponseEnum.Yes)
 			{
 				return;
 			}
@@ -121,7 +121,7 @@ namespace IxraVo
 			// the user answers the question and then gets the warning.
 			if (DokumentZaznaczony == null)
 			{
-				ShowWarning("Nie wybrano dokumentu do usunięcia.", this);
+				Warning.Show("Nie wybrano dokumentu do usunięcia.", this);
 				return;
 			}
 
@@ -303,7 +303,7 @@ namespace IxraVo
 
 			if (!status.Success)
 			{
-				Notification(status.Details);
+				Information.Show(status.Details);
 				return;
 			}
 
@@ -360,7 +360,7 @@ namespace IxraVo
 
 			if (dokumentZaznaczony == null)
 			{
-				ShowWarning("Nie wybrano dokumentu.", this);
+				Warning.Show("Nie wybrano dokumentu.", this);
 				return wersjaSchemy;
 			}
 

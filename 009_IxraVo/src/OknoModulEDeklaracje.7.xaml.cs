@@ -39,11 +39,11 @@ namespace IxraVo
                 statusPreview = trybManager.Odkryj(DokumentZaznaczony, Package, sulDDVHhyr);
                 if (!statusPreview.Success)
                 {
-					ErrorWindow(statusPreview.Message, statusPreview.Details, this);
+					Error.Show(statusPreview.Message, statusPreview.Details, this);
                 }
                 else if (CheckDocumentStatus().Success)
                 {
-                    Warning("You must select document!", this);
+                    Warning.Show("You must select document!", this);
                 }
             }
         }
@@ -86,12 +86,12 @@ namespace IxraVo
         /// </summary>
         private void FilterAction()
         {
-            DeclarationType actualType = DeclarationType.None;
+            DeclarationType actualType = DeclarationType.NONE;
             if (comboBoxDocumentTypeFilter.SelectedItem != null)
                 actualType = (DeclarationType)comboBoxDocumentTypeFilter.SelectedItem;
             AdditionalDocumentFilter additionalDocumentFilter = new AdditionalDocumentFilter(textBoxDocumentNameFilter.Text,
                                                                                                 actualType,
-                                                        comboBoxDocumentStatusFilter.SelectedItem != null ? (DocumentStatus)comboBoxDocumentStatusFilter.SelectedItem : DocumentStatus.None,
+                                                        comboBoxDocumentStatusFilter.SelectedItem != null ? (DocumentStatus)comboBoxDocumentStatusFilter.SelectedItem : DocumentStatus.BRAK_DANYCH,
                                                                                                 textBoxSubjectNameFilter.Text,
                                                                                                 textBoxSubjectIdentityFilter.Text);
             gridViewModel.SetAdditionalDocumentFilter(additionalDocumentFilter);
