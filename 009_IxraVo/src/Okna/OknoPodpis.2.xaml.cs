@@ -32,8 +32,8 @@ namespace IxraVo.Okna
 
             // The marker file sits under decPath and the document Uid and is named prefix + Uid +
             // ".xml". For Uid "42" that gives PrefiksZnacznikWysylkiJPK + "42.xml".
-            string jpkPath = IxraVo.Klasy.Narzedzia.TworzSciezke(decPath, tafb3n1O1D.Uid,
-                string.Concat(WzoryDrukowUstawienia.Ustawienia.PrefiksZnacznikiWysylkiJPK, tafb3n1O1D.Uid, ".xml"));
+            string jpkPath = IxraVo.Klasy.Narzedzia.TworzSciezke(decPath, _dokument.Uid,
+                string.Concat(WzoryDrukowUstawienia.Ustawienia.PrefiksZnacznikiWysylkiJPK, _dokument.Uid, ".xml"));
             if (File.Exists(jpkPath))
             {
                 statusOperacji = JpkDocumentToolsForSending.LoadJpkDocumentTools(jpkPath, out jpkDocumentToolsForSending);
@@ -182,9 +182,9 @@ namespace IxraVo.Okna
 
         private void btnPodpisz_Click(object sender, RoutedEventArgs e)
         {
-            // Everything below reads tafb3n1O1D, so the method stops before validation when it is
+            // Everything below reads _dokument, so the method stops before validation when it is
             // null.
-            if (tafb3n1O1D == null)
+            if (_dokument == null)
             {
                 WPFMessages.Error.Show(HCIh0Qq1KDH3is9iXO.vyPh0gH6FgDb4NWGEa.pdnSL4pt58(11148), this);
                 return;
@@ -199,19 +199,19 @@ namespace IxraVo.Okna
 
                 // All checks run before anything is reported, so the user sees every missing field
                 // in one message. Null and empty count as missing; whitespace does not.
-                if (tafb3n1O1D.IdentyfikatorPodatnika1 == null || tafb3n1O1D.IdentyfikatorPodatnika1 == string.Empty)
+                if (_dokument.IdentyfikatorPodatnika1 == null || _dokument.IdentyfikatorPodatnika1 == string.Empty)
                 {
                     czyDanePoprawne = false;
                     er.Add(HCIh0Qq1KDH3is9iXO.vyPh0gH6FgDb4NWGEa.pdnSL4pt58(10050));
                 }
 
-                if (tafb3n1O1D.ImiePierwsze1 == null || tafb3n1O1D.ImiePierwsze1 == string.Empty)
+                if (_dokument.ImiePierwsze1 == null || _dokument.ImiePierwsze1 == string.Empty)
                 {
                     czyDanePoprawne = false;
                     er.Add(HCIh0Qq1KDH3is9iXO.vyPh0gH6FgDb4NWGEa.pdnSL4pt58(10100));
                 }
 
-                if (tafb3n1O1D.Nazwisko1 == null || tafb3n1O1D.Nazwisko1 == string.Empty)
+                if (_dokument.Nazwisko1 == null || _dokument.Nazwisko1 == string.Empty)
                 {
                     czyDanePoprawne = false;
                     er.Add(HCIh0Qq1KDH3is9iXO.vyPh0gH6FgDb4NWGEa.pdnSL4pt58(10112));
@@ -260,13 +260,13 @@ namespace IxraVo.Okna
                 }
 
                 var podpis = new IxraVo.Klasy.Podpis();
-                string declarationpath = YrhbkKoVnl.GetDeclarationsPath();
-                string pathlogik = IxraVo.Klasy.Narzedzia.TworzSciezke(declarationpath, tafb3n1O1D.Uid,
-                    string.Concat(WzoryDrukowUstawienia.Ustawienia.PrefiksXml, tafb3n1O1D.Uid, ".xml"));
-                string pathauth = IxraVo.Klasy.Narzedzia.TworzSciezke(declarationpath, tafb3n1O1D.Uid,
-                    string.Concat(WzoryDrukowUstawienia.Ustawienia.PrefiksXmlDaneAutoryzujace, tafb3n1O1D.Uid, ".xml"));
-                string pathauthunsigned = IxraVo.Klasy.Narzedzia.TworzSciezke(declarationpath, tafb3n1O1D.Uid,
-                    string.Concat(WzoryDrukowUstawienia.Ustawienia.PrefiksXmlPodpisanyDaneAutoryzujace, tafb3n1O1D.Uid, ".xml"));
+                string declarationpath = _ustawieniaEDeklaracje.GetDeclarationsPath();
+                string pathlogik = IxraVo.Klasy.Narzedzia.TworzSciezke(declarationpath, _dokument.Uid,
+                    string.Concat(WzoryDrukowUstawienia.Ustawienia.PrefiksXml, _dokument.Uid, ".xml"));
+                string pathauth = IxraVo.Klasy.Narzedzia.TworzSciezke(declarationpath, _dokument.Uid,
+                    string.Concat(WzoryDrukowUstawienia.Ustawienia.PrefiksXmlDaneAutoryzujace, _dokument.Uid, ".xml"));
+                string pathauthunsigned = IxraVo.Klasy.Narzedzia.TworzSciezke(declarationpath, _dokument.Uid,
+                    string.Concat(WzoryDrukowUstawienia.Ustawienia.PrefiksXmlPodpisanyDaneAutoryzujace, _dokument.Uid, ".xml"));
 
                 // Signing needs the declaration XML on disk. Without it the method stops before
                 // any signing work.
@@ -290,9 +290,9 @@ namespace IxraVo.Okna
                 {
                     // This reassignment must come after PrzygotujZnacznikiJPK, which still reads
                     // the original declaration path.
-                    pathlogik = IxraVo.Klasy.Narzedzia.TworzSciezke(declarationpath, tafb3n1O1D.Uid,
-                        string.Concat(WzoryDrukowUstawienia.Ustawienia.PrefiksInitUploadJPK, tafb3n1O1D.Uid, ".xml"));
-                    podpisanie = podpis.PodpiszDeklaracjeDanymiAutoryzujacymi(Dokument, daneAutoryzacyjne, income, pathlogik, pathauth, pathauthunsigned, datenbirthday, SignType.St8, GPHb9cLTNl);
+                    pathlogik = IxraVo.Klasy.Narzedzia.TworzSciezke(declarationpath, _dokument.Uid,
+                        string.Concat(WzoryDrukowUstawienia.Ustawienia.PrefiksInitUploadJPK, _dokument.Uid, ".xml"));
+                    podpisanie = podpis.PodpiszDeklaracjeDanymiAutoryzujacymi(Dokument, daneAutoryzacyjne, income, pathlogik, pathauth, pathauthunsigned, datenbirthday, SignType.St8, _encryption);
                 }
 
                 // No message of its own is shown on failure.
@@ -301,12 +301,12 @@ namespace IxraVo.Okna
                     return;
                 }
 
-                string sciezkaPodpisanego = IxraVo.Klasy.Narzedzia.TworzSciezke(declarationpath, tafb3n1O1D.Uid,
-                    string.Concat(WzoryDrukowUstawienia.Ustawienia.PrefiksXmlPodpisany, tafb3n1O1D.Uid, ".xml"));
+                string sciezkaPodpisanego = IxraVo.Klasy.Narzedzia.TworzSciezke(declarationpath, _dokument.Uid,
+                    string.Concat(WzoryDrukowUstawienia.Ustawienia.PrefiksXmlPodpisany, _dokument.Uid, ".xml"));
 
                 // The signed file has its own prefix, separate from the unsigned and authorisation
                 // files, and is shown before moving to step 5.
-                JSyFeapMQp(webBrowserPodpisanyXml, sciezkaPodpisanego);
+                PokazPlikWPrzegladarce(webBrowserPodpisanyXml, sciezkaPodpisanego);
                 TabControlKrokiWysylki.SelectedItem = TabKrok5;
             }
             catch (Exception ex)
@@ -319,13 +319,13 @@ namespace IxraVo.Okna
         private bool PrzygotujZnacznikiJPK(string sciezka)
         {
             bool wynik = true;
-            string skrotCertyfikatu = YrhbkKoVnl.PodpisSkrot;
+            string skrotCertyfikatu = _ustawieniaEDeklaracje.PodpisSkrot;
 
-            // The created object is returned through the out parameter N7Xb0gdBqd. It is saved
+            // The created object is returned through the out parameter _jpkDocumentTools. It is saved
             // only when creation succeeded.
             StatusOperacji.Status statusZnacznikow = TZwbdr0a2O(sciezka,
-                string.Concat(WzoryDrukowUstawienia.Ustawienia.PrefiksZnacznikiJPK, tafb3n1O1D.Uid, ".xml"),
-                skrotCertyfikatu, out N7Xb0gdBqd);
+                string.Concat(WzoryDrukowUstawienia.Ustawienia.PrefiksZnacznikiJPK, _dokument.Uid, ".xml"),
+                skrotCertyfikatu, out _jpkDocumentTools);
             if (!statusZnacznikow.Success)
             {
                 wynik = false;
@@ -335,7 +335,7 @@ namespace IxraVo.Okna
 
             // The tools are saved under the document Uid. A save failure is reported here and
             // makes the method return false.
-            StatusOperacji.Status statusZapisu = N7Xb0gdBqd.SaveJpkDocumentTools(tafb3n1O1D.Uid);
+            StatusOperacji.Status statusZapisu = _jpkDocumentTools.SaveJpkDocumentTools(_dokument.Uid);
             if (!statusZapisu.Success)
             {
                 wynik = false;

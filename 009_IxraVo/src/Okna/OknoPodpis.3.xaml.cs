@@ -45,12 +45,12 @@ namespace IxraVo.Okna
 
 				czyKontynuuj = true;
 				podpis = new IxraVo.Klasy.Podpis();
-				pathDirectory = YrhbkKoVnl.KatalogDocelowy;
+				pathDirectory = _ustawieniaEDeklaracje.KatalogDocelowy;
 
 				// fileName is the signed output and xmlName the unsigned input; both live in a
 				// subfolder named by Uid under the target directory.
-				fileName = Klasy.Narzedzia.TworzSciezke(pathDirectory, tafb3n1O1D.Uid, string.Concat(WzoryDrukowUstawienia.Ustawienia.PrefiksXmlPodpisKwalifikowany, tafb3n1O1D.Uid, ".xml"));
-				xmlName = Klasy.Narzedzia.TworzSciezke(pathDirectory, tafb3n1O1D.Uid, string.Concat(WzoryDrukowUstawienia.Ustawienia.PrefiksXml, tafb3n1O1D.Uid, ".xml"));
+				fileName = Klasy.Narzedzia.TworzSciezke(pathDirectory, _dokument.Uid, string.Concat(WzoryDrukowUstawienia.Ustawienia.PrefiksXmlPodpisKwalifikowany, _dokument.Uid, ".xml"));
+				xmlName = Klasy.Narzedzia.TworzSciezke(pathDirectory, _dokument.Uid, string.Concat(WzoryDrukowUstawienia.Ustawienia.PrefiksXml, _dokument.Uid, ".xml"));
 
 				if (Dokument.RodzajDokumentuDeklaracjiEnum == DeclarationType.Jpk
 					|| Dokument.RodzajDokumentuDeklaracjiEnum == DeclarationType.JpkV7M
@@ -59,7 +59,7 @@ namespace IxraVo.Okna
 					// JPK path: the source XML is compressed and encrypted, and an upload request
 					// is built; on success xmlName is repointed at that request, so the request
 					// file is what gets signed instead of the declaration XML.
-					wynikXml = GenerateXmlJpk(xmlName, string.Concat(WzoryDrukowUstawienia.Ustawienia.PrefiksXml, tafb3n1O1D.Uid, ".xml"), pathDirectory, out N7Xb0gdBqd);
+					wynikXml = GenerateXmlJpk(xmlName, string.Concat(WzoryDrukowUstawienia.Ustawienia.PrefiksXml, _dokument.Uid, ".xml"), pathDirectory, out _jpkDocumentTools);
 
 					if (wynikXml.Success == false)
 					{
@@ -68,7 +68,7 @@ namespace IxraVo.Okna
 					}
 					else
 					{
-						wynikInitUpload = N7Xb0gdBqd.GenerateInitUploadXml(tafb3n1O1D.Uid);
+						wynikInitUpload = _jpkDocumentTools.GenerateInitUploadXml(_dokument.Uid);
 
 						if (wynikInitUpload.Success == false)
 						{
@@ -80,7 +80,7 @@ namespace IxraVo.Okna
 							// From here xmlName names the init-upload file written by
 							// GenerateInitUploadXml; PodpiszDeklaracjaKluczemPrywatnym below signs
 							// this path into fileName.
-							xmlName = Klasy.Narzedzia.TworzSciezke(pathDirectory, tafb3n1O1D.Uid, string.Concat(WzoryDrukowUstawienia.Ustawienia.PrefiksInitUploadJPK, tafb3n1O1D.Uid, ".xml"));
+							xmlName = Klasy.Narzedzia.TworzSciezke(pathDirectory, _dokument.Uid, string.Concat(WzoryDrukowUstawienia.Ustawienia.PrefiksInitUploadJPK, _dokument.Uid, ".xml"));
 						}
 					}
 				}
@@ -92,7 +92,7 @@ namespace IxraVo.Okna
 					return;
 
 				PokazPlikWPrzegladarce(webBrowserPodpisanyXml, fileName);
-				Klasy.Narzedzia.ZapiszDokument(tafb3n1O1D);
+				Klasy.Narzedzia.ZapiszDokument(_dokument);
 
 				TabControlKrokiWysylki.SelectedItem = TabKrok5;
 			}
@@ -138,14 +138,14 @@ namespace IxraVo.Okna
 			try
 			{
 				DrukProject.Druk druk;
-				PackageForm glownyFormularz = F7JbqIvOAQ.GetMainForm();
-				DostawcaDrukowDruki.Entities.DostawcaDrukowDruki dostawcaDrukow = new DostawcaDrukowDruki.Entities.DostawcaDrukowDruki(F7JbqIvOAQ, null, a7ibXQRRfO, true, pubbyvgwlo);
+				PackageForm glownyFormularz = _package.GetMainForm();
+				DostawcaDrukowDruki.Entities.DostawcaDrukowDruki dostawcaDrukow = new DostawcaDrukowDruki.Entities.DostawcaDrukowDruki(_package, null, _aplikacjaJestKomercyjna, true, _applicationInfo);
 
 				// The main form's CzyWalidowac flag controls validation for the whole package.
 				if (((OtwartyDruk)dostawcaDrukow.GetOpenedForm(glownyFormularz.Id)).Druk.CzyWalidowac == false)
 					return status;
 
-				IEnumerable<PackageForm> packageForms = F7JbqIvOAQ.GetPackageFormsSorted();
+				IEnumerable<PackageForm> packageForms = _package.GetPackageFormsSorted();
 
 				if (packageForms != null && packageForms.Any() == true)
 				{
@@ -241,30 +241,30 @@ namespace IxraVo.Okna
 				// The IV is read from the same Aes instance whose key is later encrypted with
 				// EncryptKeyBase64, so key, IV and ciphertext must all come from that one
 				// instance.
-				string aesIVHashBase64 = Convert.ToBase64String(GPHb9cLTNl.Aes.IV);
-				string ZipSumBase64 = Convert.ToBase64String(GPHb9cLTNl.GenerateSHA256Key(xmlName));
+				string aesIVHashBase64 = Convert.ToBase64String(_encryption.Aes.IV);
+				string ZipSumBase64 = Convert.ToBase64String(_encryption.GenerateSHA256Key(xmlName));
 
 				// The gzip file keeps the base name of fileName with only the extension changed,
 				// and it sits in the same per-document folder as the XML.
 				string gzipName = Path.ChangeExtension(fileName, "gzip");
-				string gzipPath = Klasy.Narzedzia.TworzSciezke(pathDirectory, tafb3n1O1D.Uid, gzipName);
+				string gzipPath = Klasy.Narzedzia.TworzSciezke(pathDirectory, _dokument.Uid, gzipName);
 
 				IxraVo.JPK.Classes.Compress.CompressFile(xmlName, gzipPath);
-				byte[] xmlGZipEncrypt = GPHb9cLTNl.EncryptAes(System.IO.File.ReadAllBytes(gzipPath));
+				byte[] xmlGZipEncrypt = _encryption.EncryptAes(System.IO.File.ReadAllBytes(gzipPath));
 				int lengthEncryptFile = xmlGZipEncrypt.Length;
 
 				// Strictly less than MaxFileSize; a file of exactly that size is rejected. When
 				// rejected, jpkTools stays null and the returned status is a failure.
 				if (lengthEncryptFile < IxraVo.JPK.Classes.JpkDocumentTools.MaxFileSize)
 				{
-					string aesKeyBase64 = GPHb9cLTNl.EncryptKeyBase64(GPHb9cLTNl.Aes.Key);
+					string aesKeyBase64 = _encryption.EncryptKeyBase64(_encryption.Aes.Key);
 					// Concatenating an empty string leaves the name unchanged, so the encrypted
 					// file name equals gzipName.
 					string encryptedFileName = string.Concat(gzipName, "");
-					string encryptedHashBase64 = GPHb9cLTNl.GenerateHashBase64(xmlGZipEncrypt);
+					string encryptedHashBase64 = _encryption.GenerateHashBase64(xmlGZipEncrypt);
 
 					jpkTools = new IxraVo.JPK.Classes.JpkDocumentTools(
-									Path.Combine(pathDirectory, tafb3n1O1D.Uid),
+									Path.Combine(pathDirectory, _dokument.Uid),
 									fileName,
 									encryptedFileName,
 									aesKeyBase64,

@@ -65,16 +65,16 @@ namespace IxraVo.Okna {
             StatusOperacji.Status status;
             string dirsave, savePath;
 
-            dirsave = YrhbkKoVnl.GetDeclarationsPath();
-            savePath = Path.Combine(dirsave, tafb3n1O1D.Uid, string.Concat(WzoryDrukowUstawienia.Ustawienia.PrefiksXml, tafb3n1O1D.Uid, HCIh0Qq1KDH3is9iXO.vyPh0gH6FgDb4NWGEa.pdnSL4pt58(1432)));
+            dirsave = _ustawieniaEDeklaracje.GetDeclarationsPath();
+            savePath = Path.Combine(dirsave, _dokument.Uid, string.Concat(WzoryDrukowUstawienia.Ustawienia.PrefiksXml, _dokument.Uid, HCIh0Qq1KDH3is9iXO.vyPh0gH6FgDb4NWGEa.pdnSL4pt58(1432)));
 
-            // GenerateInitUpload is called only when N7Xb0gdBqd was obtained successfully.
-            status = TZwbdr0a2O(savePath, string.Concat(WzoryDrukowUstawienia.Ustawienia.PrefiksInitUpload, tafb3n1O1D.Uid, HCIh0Qq1KDH3is9iXO.vyPh0gH6FgDb4NWGEa.pdnSL4pt58(1432)), dirsave, out N7Xb0gdBqd);
+            // GenerateInitUpload is called only when _jpkDocumentTools was obtained successfully.
+            status = TZwbdr0a2O(savePath, string.Concat(WzoryDrukowUstawienia.Ustawienia.PrefiksInitUpload, _dokument.Uid, HCIh0Qq1KDH3is9iXO.vyPh0gH6FgDb4NWGEa.pdnSL4pt58(1432)), dirsave, out _jpkDocumentTools);
             if (status.Success == false) {
                 return status;
             }
 
-            status = N7Xb0gdBqd.GenerateInitUpload(tafb3n1O1D.Uid);
+            status = _jpkDocumentTools.GenerateInitUpload(_dokument.Uid);
 
             if (!status.Success) {
                 WPFMessages.Error.Show(status.Message, status.Details, this);
@@ -117,9 +117,9 @@ namespace IxraVo.Okna {
             StatusOperacji.Status status = new StatusOperacji.Status(true);
 
             try {
-                string dirsave = YrhbkKoVnl.GetDeclarationsPath();
-                pathToNewFileDocumentWithPatch = Path.Combine(dirsave, tafb3n1O1D.Uid,
-                                                        string.Concat(WzoryDrukowUstawienia.Ustawienia.PrefiksPodpisanyXml, tafb3n1O1D.Uid, HCIh0Qq1KDH3is9iXO.vyPh0gH6FgDb4NWGEa.pdnSL4pt58(1432)));
+                string dirsave = _ustawieniaEDeklaracje.GetDeclarationsPath();
+                pathToNewFileDocumentWithPatch = Path.Combine(dirsave, _dokument.Uid,
+                                                        string.Concat(WzoryDrukowUstawienia.Ustawienia.PrefiksPodpisanyXml, _dokument.Uid, HCIh0Qq1KDH3is9iXO.vyPh0gH6FgDb4NWGEa.pdnSL4pt58(1432)));
 
                 // File.WriteAllBytes overwrites an existing signed file at this path. Any
                 // exception becomes a failed status instead of propagating.
@@ -143,11 +143,11 @@ namespace IxraVo.Okna {
                 // The entity is updated in memory first, then its status is changed and logged,
                 // and only then is it saved. An exception partway through leaves the in-memory
                 // changes in place.
-                tafb3n1O1D.Podpisany = true;
-                tafb3n1O1D.SposobPodpisu = sposobPodpisu;
-                DokumentZarzadzanie.ZmianaStatusuPodstawowy(tafb3n1O1D, DokumentyStatusyEnum.Signed);
-                LogDokument.CreateLog(tafb3n1O1D, sposobPodpisu);
-                DokumentZarzadzanie.DokumentEdycja(tafb3n1O1D);
+                _dokument.Podpisany = true;
+                _dokument.SposobPodpisu = sposobPodpisu;
+                DokumentZarzadzanie.ZmianaStatusuPodstawowy(_dokument, DokumentyStatusyEnum.Signed);
+                LogDokument.CreateLog(_dokument, sposobPodpisu);
+                DokumentZarzadzanie.DokumentEdycja(_dokument);
             } catch (Exception e) {
                 status.Success = false;
                 status.Message = HCIh0Qq1KDH3is9iXO.vyPh0gH6FgDb4NWGEa.pdnSL4pt58(12146);
@@ -194,7 +194,7 @@ namespace IxraVo.Okna {
 
                 // This is the generated file that is looked for after GenerujTrescDokumentu runs.
                 // It is computed before the dialog, so it does not depend on where the user saves.
-                savePath = Path.Combine(YrhbkKoVnl.GetDeclarationsPath(), Dokument.Uid, string.Concat(fileName, Dokument.Uid, HCIh0Qq1KDH3is9iXO.vyPh0gH6FgDb4NWGEa.pdnSL4pt58(1432)));
+                savePath = Path.Combine(_ustawieniaEDeklaracje.GetDeclarationsPath(), Dokument.Uid, string.Concat(fileName, Dokument.Uid, HCIh0Qq1KDH3is9iXO.vyPh0gH6FgDb4NWGEa.pdnSL4pt58(1432)));
 
                 using (System.Windows.Forms.SaveFileDialog sfd = new System.Windows.Forms.SaveFileDialog()) {
 
@@ -310,7 +310,7 @@ namespace IxraVo.Okna {
 
             // The preview is loaded before the step changes, so step 5 opens with the signed file
             // shown.
-            JSyFeapMQp(webBrowserPodpisanyXml, pathToNewFile);
+            PokazPlikWPrzegladarce(webBrowserPodpisanyXml, pathToNewFile);
             TabControlKrokiWysylki.SelectedItem = TabKrok5;
         }
 
@@ -329,7 +329,7 @@ namespace IxraVo.Okna {
             StatusOperacji.Status status = new StatusOperacji.Status(true);
             try {
                 bool fileBeforeSigningIsCorrect = false;
-                string declarationsPath = YrhbkKoVnl.GetDeclarationsPath();
+                string declarationsPath = _ustawieniaEDeklaracje.GetDeclarationsPath();
                 string prefix = string.Empty;
 
                 // For any other declaration type the prefix stays empty, so the search path has no
@@ -345,7 +345,7 @@ namespace IxraVo.Okna {
                         break;
                 }
 
-                string searchFile = Path.Combine(declarationsPath, tafb3n1O1D.Uid, string.Concat(prefix, tafb3n1O1D.Uid, HCIh0Qq1KDH3is9iXO.vyPh0gH6FgDb4NWGEa.pdnSL4pt58(1432)));
+                string searchFile = Path.Combine(declarationsPath, _dokument.Uid, string.Concat(prefix, _dokument.Uid, HCIh0Qq1KDH3is9iXO.vyPh0gH6FgDb4NWGEa.pdnSL4pt58(1432)));
 
                 // Import needs the unsigned file in the document's folder to compare against. If
                 // the file is not there, the user is told and nothing else changes.

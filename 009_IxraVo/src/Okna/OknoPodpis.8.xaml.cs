@@ -14,10 +14,15 @@ namespace IxraVo.Okna
         /// <summary>
         /// Metoda sprawdzająca dokument i wysyłająca go.
         /// </summary>
+        private void rImbZise1e(object sender, System.Windows.RoutedEventArgs e)
+        {
+            SprawdzIWyslij();
+        }
+
         private async void SprawdzIWyslij()
         {
             // Nothing is asked or sent when there is no document.
-            if (tafb3n1O1D == null)
+            if (_dokument == null)
             {
                 return;
             }
@@ -25,7 +30,7 @@ namespace IxraVo.Okna
             bool potwierdzone = false;
             bool pierwszeWyslanie = true;
             // The tax office name is added to the question only when it is not empty.
-            string nazwaUrzedu = tafb3n1O1D.NazwaUrzeduSkarbowego;
+            string nazwaUrzedu = _dokument.NazwaUrzeduSkarbowego;
             string pytanie = HCIh0Qq1KDH3is9iXO.vyPh0gH6FgDb4NWGEa.pdnSL4pt58(27256);
             if (!string.IsNullOrEmpty(nazwaUrzedu))
             {
@@ -46,8 +51,8 @@ namespace IxraVo.Okna
             // A non-blank reference number means the document was sent before: the confirmation
             // question is skipped and it is treated as a resend. A null or whitespace-only number
             // counts as a first send.
-            if (tafb3n1O1D.NrReferencyjny != null &&
-                tafb3n1O1D.NrReferencyjny.Trim() != string.Empty)
+            if (_dokument.NrReferencyjny != null &&
+                _dokument.NrReferencyjny.Trim() != string.Empty)
             {
                 potwierdzone = true;
                 pierwszeWyslanie = false;
@@ -92,15 +97,13 @@ namespace IxraVo.Okna
             // Only the regular declaration and the three listed audit file types are sent; any
             // other type ends here without sending.
             var typDeklaracji = Dokument.RodzajDokumentuDeklaracjiEnum;
-            if (typDeklaracji == DeclarationType.EDeklaracja)
+            if (typDeklaracji == DeclarationType.E_DEKLARACJA)
             {
-                await WyslijDokument(tafb3n1O1D, pierwszeWyslanie);
+                await WyslijDoEDeklaracji(_dokument, pierwszeWyslanie);
             }
-            else if (typDeklaracji == DeclarationType.JPK_VAT ||
-                     typDeklaracji == DeclarationType.JPK_MAG ||
-                     typDeklaracji == DeclarationType.JPK_WB)
+            else if (typDeklaracji == DeclarationType.JPK)
             {
-                await WyslijDokumentJPK(tafb3n1O1D, pierwszeWyslanie);
+                await WyslijDokumentJPK(_dokument, pierwszeWyslanie);
             }
         }
     }

@@ -249,6 +249,12 @@ namespace IxraVo.Okna
         private byte[] _key;
         private bool _kryptografiaAktywna;
         private bool _calculationsInitialized;
+        private bool _aplikacjaJestKomercyjna;
+        // Fields the pieces use under these names, with no readable twin: the imported signed file, whether its
+        // comparison matched, and the backing field of ImportSignedFileWithTrustedProfileSucess (.4.xaml.cs).
+        private byte[] lnBb6yf2vy;
+        private bool t1jbEx8ads;
+        private bool DrRbOX1IPH;
         #endregion
     }
 }
