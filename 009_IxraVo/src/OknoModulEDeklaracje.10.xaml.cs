@@ -33,7 +33,7 @@ namespace IxraVo
 
 			Mouse.OverrideCursor = Cursors.Wait;
 
-			QTYD07ALY8 = await new RM17gZZLFUdhcpunJV(applicationInfo).RW4A085I5S(ustawieniaEDeklaracje, upoProvider, pakietDokumentow, dokumentZaznaczony, sulDDVHhyr, packageFormsManipulator);
+			QTYD07ALY8 = await new Klasy.Eksport(applicationInfo).ExportAndImportUPOToInternalPackage(ustawieniaEDeklaracje, upoProvider, pakietDokumentow, dokumentZaznaczony, sulDDVHhyr, packageFormsManipulator);
 			if (QTYD07ALY8 != Guid.Empty)
 				{
 				// The id is copied and the field cleared before marking, so the field is empty
@@ -59,7 +59,7 @@ namespace IxraVo
 				{
 				Mouse.OverrideCursor = Cursors.Wait;
 
-				QTYD07ALY8 = await new RM17gZZLFUdhcpunJV(applicationInfo).A8fAyva55x(ustawieniaEDeklaracje, upoProvider, pakietDokumentow, DokumentZaznaczony, sulDDVHhyr, packageFormsManipulator, xmlUpoPath);
+				QTYD07ALY8 = await new Klasy.Eksport(applicationInfo).ExportAndImportUPOToInternalPackage(ustawieniaEDeklaracje, upoProvider, pakietDokumentow, DokumentZaznaczony, sulDDVHhyr, packageFormsManipulator, xmlUpoPath);
 				// A non-empty Guid stored in the shared field counts as success; Guid.Empty
 				// reports failure with a message.
 				if (QTYD07ALY8 != Guid.Empty)

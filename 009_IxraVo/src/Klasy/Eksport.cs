@@ -18,6 +18,7 @@ using System.Windows;
 using System.Windows.Input;
 using WzoryDrukowUstawienia;
 using Enums = DostawcaDrukowProject.Enums;
+using IxraVo.Properties;
 
 namespace IxraVo.Klasy
 {

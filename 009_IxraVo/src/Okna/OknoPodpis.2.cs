@@ -84,7 +84,7 @@
 
                                     // Both results are only reported. A failure here does not stop
                                     // the receipt polling below.
-                                    RM17gZZLFUdhcpunJV xd = new RM17gZZLFUdhcpunJV(this._zrodloDanych);
+                                    Eksport xd = new Eksport(this._zrodloDanych);
                                     var result = xd.ItuAL70SJL(this._dokumentDruku, this._druk, this._wzorDruku);
                                     if (!result.Success)
                                     {
@@ -132,7 +132,7 @@
                                     this.Dokument.StatusPrzetworzenia = opisStatusu;
                                     DokumentZarzadzanie.DokumentEdycja(this.Dokument);
 
-                                    RM17gZZLFUdhcpunJV xd = new RM17gZZLFUdhcpunJV(this._zrodloDanych);
+                                    Eksport xd = new Eksport(this._zrodloDanych);
                                     var result = xd.ItuAL70SJL(this._dokumentDruku, this._druk, this._wzorDruku);
                                     if (!result.Success)
                                     {
@@ -296,7 +296,7 @@
                     // A non-empty Guid moves the wizard to the next step. An empty Guid closes the
                     // window, and the history and button-restore lines below still run after
                     // Close.
-                    this._idPodpisu = await new RM17gZZLFUdhcpunJV(this._zrodloDanych).RW4A085I5S(
+                    this._idPodpisu = await new Eksport(this._zrodloDanych).ExportAndImportUPOToInternalPackage(
                         this._konfiguracja, this._dostawcaDrukow,
                         this._druk, this._dokumentDruku, this._wzorDruku, this._ustawieniaPodpisu);
 

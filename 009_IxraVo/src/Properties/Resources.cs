@@ -1,7 +1,7 @@
 namespace IxraVo.Properties
 {
     /// <summary>
-    /// The module's texts for the UPO export.
+    /// The module's texts for the UPO export and the UPO import (Klasy/Eksport).
     /// </summary>
     internal class Resources
     {
@@ -14,5 +14,10 @@ namespace IxraVo.Properties
         internal static string NiezdefiniowanyRodzajEksportu => "Niezdefiniowany rodzaj eksportu: {0}.";
         internal static string SciezkaDocelowaNieMozeBycPusta => "Ścieżka docelowa nie może być pusta.";
         internal static string TrwaEksport => "Trwa eksport...";
+        internal static string ADSO_Error => "Wystąpił błąd.";
+        internal static string ADSO_UnableToLoadUPO => "Nie udało się wczytać UPO.";
+        internal static string APSD_ErrorInUpoDocument => "Błąd w dokumencie UPO.";
+        internal static string APSD_NoUpoInUpoPath => "Brak pliku UPO we wskazanej lokalizacji.";
+        internal static string APSD_NoUpoPattern => "Brak wzoru UPO dla tej wersji schematu.";
     }
 }
