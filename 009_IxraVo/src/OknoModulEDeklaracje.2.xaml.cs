@@ -190,11 +190,11 @@ namespace IxraVo
             {
                 if (this.DokumentZaznaczony.DocumentIsFinancialStatement)
                 {
-                    this.upoProvider = this.upoFactory.CreateUpoProvider(UpoType.SprawozdaniaFinansowe, this.applicationInfo);
+                    this.upoProvider = this.upoFactory.CreateUpoProvider(UpoType.UPO_FINANCIAL_STATEMENT, this.applicationInfo);
                 }
                 else
                 {
-                    this.upoProvider = this.upoFactory.CreateUpoProvider(this.DokumentZaznaczony.GetUpoType(), this.applicationInfo);
+                    this.upoProvider = this.upoFactory.CreateUpoProvider(this.DokumentZaznaczony.TypDokumentuUpoEnum, this.applicationInfo);
                 }
                 return;
             }
@@ -203,14 +203,14 @@ namespace IxraVo
             // from an e-declaration or KAS document is replaced, any other type is kept.
             if (this.DokumentZaznaczony.DocumentIsFinancialStatement)
             {
-                if (this.upoProvider.UpoType == UpoType.EDeklaracje || this.upoProvider.UpoType == UpoType.Kas)
+                if (this.upoProvider.UpoType != UpoType.UPO_FINANCIAL_STATEMENT)
                 {
-                    this.upoProvider = this.upoFactory.CreateUpoProvider(UpoType.SprawozdaniaFinansowe, this.applicationInfo);
+                    this.upoProvider = this.upoFactory.CreateUpoProvider(UpoType.UPO_FINANCIAL_STATEMENT, this.applicationInfo);
                 }
             }
-            else if (this.upoProvider.UpoType != this.DokumentZaznaczony.GetUpoType())
+            else if (this.upoProvider.UpoType != this.DokumentZaznaczony.TypDokumentuUpoEnum)
             {
-                this.upoProvider = this.upoFactory.CreateUpoProvider(this.DokumentZaznaczony.GetUpoType(), this.applicationInfo);
+                this.upoProvider = this.upoFactory.CreateUpoProvider(this.DokumentZaznaczony.TypDokumentuUpoEnum, this.applicationInfo);
             }
         }
 
@@ -240,7 +240,7 @@ namespace IxraVo
 
             //dodanie informacji o załączonych dokumentach
             if (this.DokumentZaznaczony == null ||
-                this.DokumentZaznaczony.DocumentType != DeclarationType.SprawozdanieFinansowe ||
+                !this.DokumentZaznaczony.DocumentIsFinancialStatement ||
                 this.Package == null ||
                 this.Package.KasFilesManager == null ||
                 this.Package.KasFilesManager.AdditionalDocuments == null ||
@@ -336,7 +336,7 @@ namespace IxraVo
                 // Falls back from the saved default option to the last 12 months and then to all
                 // dates, so a default year that has dropped out of the range still yields a valid
                 // selection.
-                CreationDateFilterItem defaultDateFilterOption = this.CreationDateFilterList.FirstOrDefault(x => x.Id == this.ustawieniaEDeklaracje.DomyslnaOpcjaFiltrowaniaCzasu);
+                CreationDateFilterItem defaultDateFilterOption = this.CreationDateFilterList.FirstOrDefault(x => x.Id == this.ustawieniaEDeklaracje.CreationDateDefaultFilterId);
 
                 //przy zmianie lat zakresu filtrów może zniknąć rok filtra domyślnego
                 if (defaultDateFilterOption == null)
@@ -353,7 +353,7 @@ namespace IxraVo
                 // because the selection handlers are detached below and do not apply them.
                 this.gridViewModel.SetYearFilter(defaultDateFilterOption);
 
-                this.gridViewModel.SetMonthFilter(this.ustawieniaEDeklaracje.IloscMiesiecyDoPoczatkowegoFiltrowaniaDokumentow);
+                this.gridViewModel.SetMonthFilter(this.ustawieniaEDeklaracje.CreationMonthDefaultFilter);
 
                 // Index 1 matches the archive combo item selected below, which keeps the model and
                 // the UI in agreement.
@@ -371,7 +371,7 @@ namespace IxraVo
                 // The month count is used directly as an item index, so it must lie within the
                 // range of the month combo's items, or an exception sends control to the catch
                 // block.
-                this.comboBoxMonthFilter.SelectedItem = this.comboBoxMonthFilter.Items[this.ustawieniaEDeklaracje.IloscMiesiecyDoPoczatkowegoFiltrowaniaDokumentow];
+                this.comboBoxMonthFilter.SelectedItem = this.comboBoxMonthFilter.Items[this.ustawieniaEDeklaracje.CreationMonthDefaultFilter];
                 this.comboBoxMonthFilter.SelectionChanged += this.OnSelectionChangedFilterMonth;
 
                 this.comboBoxArchiveFilter.SelectionChanged -= this.OnSelectionChangedFilterArchivalDocuments;

@@ -144,7 +144,7 @@ namespace IxraVo
 
                 foreach (var formularz in formularze)
                 {
-                    var druk = printingProvider.ZnajdzOtwartyDruk(formularz.Id);
+                    var druk = printingProvider.DrukPobierz(formularz.Id);
 
                     // Forms without an open print, and prints that are not e-declarations, are
                     // skipped and do not count as failures.
@@ -360,7 +360,7 @@ namespace IxraVo
                 var plikiDoZapisu = pakietDokumentow.FilesToSave();
 
                 // printingProvider is guarded by a null check just above but is used here without one.
-                if (!printingProvider.ZapiszDruki().Success)
+                if (!printingProvider.SaveFormsData().Success)
                 {
                     Error.Show("Wystąpił błąd podczas zapisywania pakietu!", this);
                     return false;

@@ -329,8 +329,8 @@ namespace IxraVo
                     otwartyDrukEDeklaracji.CleanPageView(true);
                 }
 
-                var otwartyDruk = (OtwartyDruk)printingProvider.FormOpen(packageForm.Id);
-                // This becomes Guid.Empty when FormOpen returns null.
+                var otwartyDruk = (OtwartyDruk)printingProvider.DrukPobierz(packageForm.Id);
+                // This becomes Guid.Empty when DrukPobierz returns null.
                 aplikacjeId = otwartyDruk == null ? Guid.Empty : otwartyDruk.IdentyfikatorDruku;
 
                 // The cursor is still reset by finally after this early return.
@@ -354,7 +354,7 @@ namespace IxraVo
             catch (Exception exception)
             {
                 // The exception is shown to the user and not rethrown.
-                WPFMessages.Error.Show(string.Empty, exception.ToStringTraceInformation(), this);
+                WPFMessages.Error.Show(string.Empty, exception.ErrorInfo(), this);
             }
             finally
             {

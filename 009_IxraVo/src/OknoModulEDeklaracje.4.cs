@@ -103,36 +103,29 @@ namespace IxraVo
                 if (DokumentZaznaczony != null)
                 {
                     //ustawia adres bramki dla rodzaju dokumentu
-                    if (DokumentZaznaczony.RodzajDokumentuDeklaracjiEnum == DeclarationType.Declaration)
+                    if (DokumentZaznaczony.RodzajDokumentuDeklaracjiEnum == DeclarationType.E_DEKLARACJA)
                     {
                         uri = new GateService().Url;
                     }
-                    else if (DokumentZaznaczony.RodzajDokumentuDeklaracjiEnum == DeclarationType.Jpk
-                        || DokumentZaznaczony.RodzajDokumentuDeklaracjiEnum == DeclarationType.JpkVat
-                        || DokumentZaznaczony.RodzajDokumentuDeklaracjiEnum == DeclarationType.JpkInvoices)
+                    else if (DokumentZaznaczony.RodzajDokumentuDeklaracjiEnum == DeclarationType.JPK)
                     {
                         string apiAdres = AdresProxyJPK.GetApiAdres().AbsoluteUri;
 
                         uri = apiAdres;
                     }
-                    else if (DokumentZaznaczony.RodzajDokumentuDeklaracjiEnum == DeclarationType.FinancialStatement)
+                    else if (DokumentZaznaczony.DocumentIsFinancialStatement)
                     {
                         uri = ((Uri)inmov0rw947tTRO1xvl()).AbsoluteUri;
                     }
 
                     //ustawia przyciski w zależności od rodzaju dokumentu
-                    if (DokumentZaznaczony.RodzajDokumentuDeklaracjiEnum == DeclarationType.Declaration
-                        || DokumentZaznaczony.RodzajDokumentuDeklaracjiEnum == DeclarationType.Jpk
-                        || DokumentZaznaczony.RodzajDokumentuDeklaracjiEnum == DeclarationType.JpkVat
-                        || DokumentZaznaczony.RodzajDokumentuDeklaracjiEnum == DeclarationType.JpkInvoices)
+                    if (DokumentZaznaczony.RodzajDokumentuDeklaracjiEnum == DeclarationType.E_DEKLARACJA
+                        || DokumentZaznaczony.RodzajDokumentuDeklaracjiEnum == DeclarationType.JPK)
                     {
                         //Zmiana tekstu tekstu na przycisku dodaj do wysyłki
                         zmianaTekstuNaPrzyciskuPrzygotujDokumentDoWysylki();
                     }
-                    else if (DokumentZaznaczony.RodzajDokumentuDeklaracjiEnum == DeclarationType.FinancialStatement
-                        || DokumentZaznaczony.RodzajDokumentuDeklaracjiEnum == DeclarationType.FinancialStatementKrs
-                        || DokumentZaznaczony.RodzajDokumentuDeklaracjiEnum == DeclarationType.FinancialStatementCorrection
-                        || DokumentZaznaczony.RodzajDokumentuDeklaracjiEnum == DeclarationType.FinancialStatementAttachment)
+                    else if (DokumentZaznaczony.DocumentIsFinancialStatement)
                     {
                         ustawPrzyciskiDlaNumeruReferencyjnego();
                     }

@@ -61,7 +61,7 @@ namespace IxraVo
                     FileName = fileTitle
                 })
                 {
-                    if (saveFileDialog.ShowDialog() == DialogResult.OK)
+                    if (saveFileDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                     {
                         destinationFile = saveFileDialog.FileName;
                     }
@@ -166,7 +166,7 @@ namespace IxraVo
 
                         // Cancelling the dialog leaves the document untouched. The status is
                         // changed and stored only after the copy has succeeded.
-                        if (saveFileDialog.ShowDialog() == DialogResult.OK && !string.IsNullOrEmpty(saveFileDialog.FileName))
+                        if (saveFileDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK && !string.IsNullOrEmpty(saveFileDialog.FileName))
                         {
                             try
                             {
@@ -356,7 +356,7 @@ namespace IxraVo
                 // A UPO counts as missing only when the document has a reference number, meaning
                 // it was sent, but the UPO has not been filled in yet.
                 bool upoMissing = DokumentZaznaczony != null
-                                  && !string.IsNullOrEmpty(DokumentZaznaczony.NumerReferencyjny)
+                                  && !string.IsNullOrEmpty(DokumentZaznaczony.NrReferencyjny)
                                   && !DokumentZaznaczony.UzupelnionoUpo;
 
                 ReportSigningForDocument(upoMissing);

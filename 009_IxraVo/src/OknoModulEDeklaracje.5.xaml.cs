@@ -112,7 +112,7 @@ namespace IxraVo
 		/// <param name="e"></param>
 		private void DeleteDocButton_OnClick(object sender, RoutedEventArgs e)
 		{
-			if (Question.Show(Dokument.QuestionRemoveDocument, this).ResponseEnum != ResponseEnum.Yes)
+			if (Question.Show(BazaKontrahentowProject.Texts.Dokument.QuestionRemoveDocument, this).ResponseEnum != ResponseEnum.Yes)
 			{
 				return;
 			}
@@ -175,7 +175,7 @@ namespace IxraVo
 		{
 			// Dispose runs first, yet the filter controls and settings object are still read
 			// below, so whatever it releases must not include them.
-			Dispose(true);
+			Dispose();
 
 			if (ustawieniaEDeklaracje != null)
 			{
@@ -192,13 +192,13 @@ namespace IxraVo
 
 				if (comboBoxMonthFilter.SelectedItem != null)
 				{
-					ustawieniaEDeklaracje.AdditionalFiltersMonthId = (int)comboBoxMonthFilter.SelectedItem;
+					ustawieniaEDeklaracje.CreationMonthDefaultFilter = (int)comboBoxMonthFilter.SelectedItem;
 				}
 
 				// IsChecked is nullable; reading Value throws if the toggle is ever left in the
 				// indeterminate state.
 				bool? useAdditionalFilters = toggleButtonFilters.IsChecked;
-				ustawieniaEDeklaracje.UseAdditionalFilters = useAdditionalFilters.Value;
+				ustawieniaEDeklaracje.ShowAdditionalFiltersOnStart = useAdditionalFilters.Value;
 			}
 
 			WyczyscPodglad();
@@ -290,13 +290,11 @@ namespace IxraVo
 
 			// The connection is checked against the service that issues this document's UPO; other
 			// document types keep a non-successful status and stop with its details.
-			if (DokumentZaznaczony.RodzajDokumentuDeklaracjiEnum == DeclarationType.EDeklaracja)
+			if (DokumentZaznaczony.RodzajDokumentuDeklaracjiEnum == DeclarationType.E_DEKLARACJA)
 			{
 				status = ConnectionChecker.Instance.CheckConnection(new GateService().Url);
 			}
-			else if (dokumentZaznaczony.RodzajDokumentuDeklaracjiEnum == DeclarationType.JPK ||
-				dokumentZaznaczony.RodzajDokumentuDeklaracjiEnum == DeclarationType.JpkVat ||
-				dokumentZaznaczony.RodzajDokumentuDeklaracjiEnum == DeclarationType.JpkV7)
+			else if (dokumentZaznaczony.RodzajDokumentuDeklaracjiEnum == DeclarationType.JPK)
 			{
 				status = ConnectionChecker.Instance.CheckConnection(Ustawienia.AdresMinisterstwoFinansowJPK);
 			}

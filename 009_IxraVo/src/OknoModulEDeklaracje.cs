@@ -158,11 +158,7 @@ namespace IxraVo
 			{
 				return false;
 			}
-			DeclarationType type = DokumentZaznaczony.RodzajDokumentuDeklaracjiEnum;
-			return type == DeclarationType.DeklaracjeJpk
-				|| type == DeclarationType.EDeklaracje
-				|| type == DeclarationType.KsiegaSprzedazy
-				|| type == DeclarationType.KsiegaKup;
+			return DokumentZaznaczony.DocumentIsFinancialStatement;
 		}
 
 		private void AddRelatedFile(string filePath)

@@ -215,11 +215,11 @@ namespace IxraVo
                 // aplikacjeId. Callers must handle null.
                 if (this.printingProvider != null)
                 {
-                    if (this.printingProvider.SprawdzCzyIstnieje(this.aplikacjeId))
+                    if (this.printingProvider.JestDruk(this.aplikacjeId))
                     {
                         // Znajdz's result is cast, so an entry of another type under aplikacjeId
                         // throws InvalidCastException here.
-                        return (DostawcaDrukowProject.Entities.OtwartyDruk)this.printingProvider.Znajdz(this.aplikacjeId);
+                        return (DostawcaDrukowProject.Entities.OtwartyDruk)this.printingProvider.DrukPobierz(this.aplikacjeId);
                     }
                 }
                 return null;
