@@ -4,6 +4,18 @@ namespace IxraVo.Klasy
 {
     public class CreationDateFilterItem
     {
+        #region Constants
+
+        // The ids and texts of the fixed entries the module's year filter lists beside the years (OknoModulEDeklaracje);
+        // the ids differ from every year's id.
+        public const string AllMonthsValue = "ALL";
+        public const string CurrentYearValue = "CURRENT_YEAR";
+        public const string CurrentYearText = "Bieżący rok";
+        public const string Last12MonthsValue = "LAST_12_MONTHS";
+        public const string Last12MonthsText = "Ostatnie 12 miesięcy";
+
+        #endregion
+
         #region Fields
 
         private string _id;
