@@ -152,7 +152,7 @@ namespace IxraVo
                     frmSignatures = GetSignatures();
                 }
                 //wyszukujemy eksporter formularzy
-                DrukProject.Enums.FormatDruku exportFormat = FormatDruku.Pdf;
+                DrukProject.Enums.FormatDruku exportFormat = FormatDruku.PDF;
                 IFormsExporter exporter = EksportDrukow.Exporters.FormsExporterFactory.GetExporter(
                     exportTextsProvider, package, formsProvider, footer, exportFormat,
                     null, exportType, exportAdditionalInformation, frmSignatures);
