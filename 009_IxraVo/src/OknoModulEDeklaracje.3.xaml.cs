@@ -166,7 +166,7 @@ namespace IxraVo
         {
             if (otwartyDrukEDeklaracji != null)
             {
-                otwartyDrukEDeklaracji.UmiescNowaStrone(numerStrony, odswiez);
+                otwartyDrukEDeklaracji.StronaWczytaj(numerStrony, odswiez);
             }
         }
 
@@ -343,8 +343,8 @@ namespace IxraVo
                 // Removing each handler before adding it means opening the same form object again
                 // never attaches it twice, so one render or focus request never runs the handler
                 // more than once.
-                otwartyDrukEDeklaracji.StronaWyrenderowana -= FormaOnStronaWyrenderowana;
-                otwartyDrukEDeklaracji.StronaWyrenderowana += FormaOnStronaWyrenderowana;
+                otwartyDrukEDeklaracji.ZmianaStronyEvent -= FormaOnStronaWyrenderowana;
+                otwartyDrukEDeklaracji.ZmianaStronyEvent += FormaOnStronaWyrenderowana;
                 otwartyDrukEDeklaracji.ChceFocusNaScrollViewerEvent -= FormaOnChceFocusNaScrollViewer;
                 otwartyDrukEDeklaracji.ChceFocusNaScrollViewerEvent += FormaOnChceFocusNaScrollViewer;
 

@@ -142,7 +142,7 @@ namespace IxraVo.Okna
 				DostawcaDrukowDruki.Entities.DostawcaDrukowDruki dostawcaDrukow = new DostawcaDrukowDruki.Entities.DostawcaDrukowDruki(_package, null, _aplikacjaJestKomercyjna, true, _applicationInfo);
 
 				// The main form's CzyWalidowac flag controls validation for the whole package.
-				if (((OtwartyDruk)dostawcaDrukow.GetOpenedForm(glownyFormularz.Id)).Druk.CzyWalidowac == false)
+				if (((OtwartyDruk)dostawcaDrukow.DrukPobierz(glownyFormularz.Id)).Druk.CzyWalidowac == false)
 					return status;
 
 				IEnumerable<PackageForm> packageForms = _package.GetPackageFormsSorted();
@@ -151,7 +151,7 @@ namespace IxraVo.Okna
 				{
 					foreach (PackageForm packageForm in packageForms)
 					{
-						OtwartyDruk otwartyDruk = (OtwartyDruk)dostawcaDrukow.GetOpenedForm(packageForm.Id);
+						OtwartyDruk otwartyDruk = (OtwartyDruk)dostawcaDrukow.DrukPobierz(packageForm.Id);
 						otwartyDruk.Waliduj();
 
 						druk = otwartyDruk.Druk;

@@ -136,7 +136,7 @@ namespace IxraVo.Okna
 
                     // The file is opened through a new DostawcaDrukowDruki built for this package,
                     // only to copy the declaration's authorization method flags.
-                    var otwartyDruk = (OtwartyDruk)new DostawcaDrukowDruki.Entities.DostawcaDrukowDruki(_package, null, _aplikacjaJestKomercyjna, true, _applicationInfo).WczytajPlik(form.Id);
+                    var otwartyDruk = (OtwartyDruk)new DostawcaDrukowDruki.Entities.DostawcaDrukowDruki(_package, null, _aplikacjaJestKomercyjna, true, _applicationInfo).DrukPobierz(form.Id);
                     MetodaAutoryzacjiEDeklaracjeKopia = otwartyDruk.Druk.EDeklaracje.MetodaAutoryzacji;
                 }
 
