@@ -284,7 +284,7 @@ namespace IxraVo.Okna
                 // method returns; PrzygotujZnacznikiJPK has already shown the error.
                 if (Dokument.GetDeklaracjaRodzaj() != DeclarationType.NIP8ChangeVAT_R)
                 {
-                    podpisanie = podpis.PodpiszDeklaracjeDanymiAutoryzujacymi(Dokument, daneAutoryzacyjne, income, pathlogik, pathauth, pathauthunsigned, datenbirthday, SignType.XAdES, null);
+                    podpisanie = podpis.PodpiszDeklaracjeDanymiAutoryzujacymi(Dokument, daneAutoryzacyjne, income, pathlogik, pathauth, pathauthunsigned, datenbirthday, SignType.PODPIS_DANE_AUTORYZUJACE, null);
                 }
                 else if (this.PrzygotujZnacznikiJPK(pathlogik))
                 {
@@ -292,7 +292,7 @@ namespace IxraVo.Okna
                     // the original declaration path.
                     pathlogik = IxraVo.Klasy.Narzedzia.TworzSciezke(declarationpath, _dokument.Uid,
                         string.Concat(WzoryDrukowUstawienia.Ustawienia.PrefiksInitUploadJPK, _dokument.Uid, ".xml"));
-                    podpisanie = podpis.PodpiszDeklaracjeDanymiAutoryzujacymi(Dokument, daneAutoryzacyjne, income, pathlogik, pathauth, pathauthunsigned, datenbirthday, SignType.St8, _encryption);
+                    podpisanie = podpis.PodpiszDeklaracjeDanymiAutoryzujacymi(Dokument, daneAutoryzacyjne, income, pathlogik, pathauth, pathauthunsigned, datenbirthday, SignType.PODPIS_DANE_AUTORYZUJACE_JPK, _encryption);
                 }
 
                 // No message of its own is shown on failure.

@@ -52,9 +52,7 @@ namespace IxraVo.Okna
 				fileName = Klasy.Narzedzia.TworzSciezke(pathDirectory, _dokument.Uid, string.Concat(WzoryDrukowUstawienia.Ustawienia.PrefiksXmlPodpisKwalifikowany, _dokument.Uid, ".xml"));
 				xmlName = Klasy.Narzedzia.TworzSciezke(pathDirectory, _dokument.Uid, string.Concat(WzoryDrukowUstawienia.Ustawienia.PrefiksXml, _dokument.Uid, ".xml"));
 
-				if (Dokument.RodzajDokumentuDeklaracjiEnum == DeclarationType.Jpk
-					|| Dokument.RodzajDokumentuDeklaracjiEnum == DeclarationType.JpkV7M
-					|| Dokument.RodzajDokumentuDeklaracjiEnum == DeclarationType.JpkV7K)
+				if (Dokument.RodzajDokumentuDeklaracjiEnum == DeclarationType.JPK)
 				{
 					// JPK path: the source XML is compressed and encrypted, and an upload request
 					// is built; on success xmlName is repointed at that request, so the request

@@ -177,13 +177,12 @@ namespace IxraVo.Okna {
                 if (string.IsNullOrEmpty(fileName)) {
                     DeclarationType rodzaj = Dokument.RodzajDokumentuDeklaracjiEnum;
                     switch (rodzaj) {
-                        case DeclarationType.Deklaracja:
-                        case DeclarationType.Informacja:
+                        case DeclarationType.E_DEKLARACJA:
 
                             fileName = WzoryDrukowUstawienia.Ustawienia.PrefiksXml;
 
                             break;
-                        case DeclarationType.Jpk:
+                        case DeclarationType.JPK:
 
                             fileName = WzoryDrukowUstawienia.Ustawienia.PrefiksSeedJpk;
 
@@ -336,11 +335,10 @@ namespace IxraVo.Okna {
                 // prefix.
                 DeclarationType rodzaj = Dokument.RodzajDokumentuDeklaracjiEnum;
                 switch (rodzaj) {
-                    case DeclarationType.Deklaracja:
-                    case DeclarationType.Informacja:
+                    case DeclarationType.E_DEKLARACJA:
                         prefix = WzoryDrukowUstawienia.Ustawienia.PrefiksXml;
                         break;
-                    case DeclarationType.Jpk:
+                    case DeclarationType.JPK:
                         prefix = WzoryDrukowUstawienia.Ustawienia.PrefiksSeedJpk;
                         break;
                 }

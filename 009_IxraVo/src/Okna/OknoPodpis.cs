@@ -141,11 +141,11 @@ namespace IxraVo.Okna
                 // set. A null OsobaFizyczna or a null document keeps the value unchanged.
                 if (_dokument != null && _dokument.OsobaFizyczna.HasValue && _dokument.OsobaFizyczna.Value == false)
                 {
-                    if (_metodaAutoryzacji.HasFlag(SignType.PodpisElektroniczny))
-                        _metodaAutoryzacji -= SignType.PodpisElektroniczny;
+                    if (_metodaAutoryzacji.HasFlag(SignType.PODPIS_CERTYFIKATEM_KWALIFIKOWANYM))
+                        _metodaAutoryzacji -= SignType.PODPIS_CERTYFIKATEM_KWALIFIKOWANYM;
 
-                    if (_metodaAutoryzacji.HasFlag(SignType.DaneAutoryzujace))
-                        _metodaAutoryzacji -= SignType.DaneAutoryzujace;
+                    if (_metodaAutoryzacji.HasFlag(SignType.PODPIS_DANE_AUTORYZUJACE))
+                        _metodaAutoryzacji -= SignType.PODPIS_DANE_AUTORYZUJACE;
                 }
 
                 OnPropertyChanged(MembersOf<OknoPodpis>.GetName(x => x.MetodaAutoryzacjiEDeklaracjeKopia));

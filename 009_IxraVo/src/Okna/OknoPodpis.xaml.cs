@@ -149,7 +149,7 @@ namespace IxraVo.Okna
                     // Brak is skipped even when its flag is set, so it never counts as a signing
                     // method. If Brak is zero, HasFlag(Brak) is true for every value, and that
                     // would add one to the count for every declaration.
-                    if (!MetodaAutoryzacjiEDeklaracjeKopia.HasFlag(signType) || signType == SignType.Brak)
+                    if (!MetodaAutoryzacjiEDeklaracjeKopia.HasFlag(signType) || signType == SignType.NONE)
                         continue;
 
                     liczbaMetodAutoryzacji++;
