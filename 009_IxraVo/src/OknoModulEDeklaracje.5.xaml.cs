@@ -7,25 +7,19 @@ namespace IxraVo
 	using BazaKontrahentowProject.Texts;
 	using DostawcaDrukowDruki.Entities;
 	using DostawcaDrukowProject.Calculations.Interfaces;
-	using DrukProject.Abstracts;
 	using DrukProject.ElectronicFinancialStatements.Interfaces;
 	using DrukProject.Entities.Package;
-	using DrukProject.Entities.Package.Extension;
 	using DrukProject.Entities.Package.Saving;
 	using ElectronicFinancialStatements.Enums;
 	using ElectronicFinancialStatements.ExportPdf;
 	using ElectronicFinancialStatements.Views;
 	using EksportDrukow.Enums;
-	using EksportDrukow.Exports;
 	using IxraVo.eDeklaracjeWebService;
-	using IxraVo.eDeklaracjeUslugaWebService;
 	using IxraVo.Klasy;
-	using IxraVo.Klasy.Settings;
 	using IxraVo.Okna;
 	using IxraVo.Properties;
 	using IxraVo.Validation;
 	using Nordazo.InternetConnection;
-	using Nordazo.StatusOperacji;
 	using KonfiguracjaUzytkownikaProjekt;
 	using NHibernate.Linq;
 	using StatusOperacji;
@@ -36,13 +30,9 @@ namespace IxraVo
 	using System.Windows.Controls;
 	using System.Windows.Input;
 	using WpfHelper;
-	using WpfHelper.ViewModels.Validation;
 	using WPFMessages;
 	using WPFMessages.Enums;
-	using WPFMessages.Texts;
 	using WzoryDrukowUstawienia;
-	using static ElectronicFinancialStatements.Items.Interfaces.IFinancialStatementManager;
-	using static WPFMessages.Messages;
 
 	/// <inheritdoc />
 	/// <summary>
@@ -61,22 +51,22 @@ namespace IxraVo
 		{
 			FinancialStatementKind setFinancialStatementKind = FinancialStatementKind.None;
 
-			if (n6WD8lblRy.RodzajDokumentuDeklaracjiEnum == DeclarationType.SprawozdanieFinansoweJednostkiMikro)
+			if (dokumentZaznaczony.RodzajDokumentuDeklaracjiEnum == DeclarationType.SprawozdanieFinansoweJednostkiMikro)
 			{
 				setFinancialStatementKind =
 					FinancialStatementKind.MicroEntity;
 			}
-			else if (n6WD8lblRy.RodzajDokumentuDeklaracjiEnum == DeclarationType.SprawozdanieFinansoweJednostkiInnej)
+			else if (dokumentZaznaczony.RodzajDokumentuDeklaracjiEnum == DeclarationType.SprawozdanieFinansoweJednostkiInnej)
 			{
 				setFinancialStatementKind =
 					FinancialStatementKind.OtherEntity;
 			}
-			else if (n6WD8lblRy.RodzajDokumentuDeklaracjiEnum == DeclarationType.SprawozdanieFinansoweJednostkiMalej)
+			else if (dokumentZaznaczony.RodzajDokumentuDeklaracjiEnum == DeclarationType.SprawozdanieFinansoweJednostkiMalej)
 			{
 				setFinancialStatementKind =
 					FinancialStatementKind.SmallEntity;
 			}
-			else if (n6WD8lblRy.RodzajDokumentuDeklaracjiEnum == DeclarationType.SprawozdanieFinansoweOrganizacjiPozarzadowej)
+			else if (dokumentZaznaczony.RodzajDokumentuDeklaracjiEnum == DeclarationType.SprawozdanieFinansoweOrganizacjiPozarzadowej)
 			{
 				setFinancialStatementKind =
 					FinancialStatementKind.NonProfitOrganization;
@@ -85,15 +75,15 @@ namespace IxraVo
 			FinancialStatementManagerWindow managerWindow = new(
 				setFinancialStatementKind,
 				Package,
-				Nd6D7VHO9S,
+				printingProvider,
 				new XmlXsdValidator(true),
 				this,
 				this,
 				this,
 				this,
-				VOaDfN0rOU.NumberOfTriesSendingToEDeclarations,
+				ustawieniaEDeklaracje.NumberOfTriesSendingToEDeclarations,
 				forceFinancialStatementClosing,
-				OsDDHTPJKm);
+				additionalDocumentsManager);
 			managerWindow.Owner = this;
 			managerWindow.ShowDialog();
 
@@ -122,7 +112,7 @@ namespace IxraVo
 		/// <param name="e"></param>
 		private void DeleteDocButton_OnClick(object sender, RoutedEventArgs e)
 		{
-			if (ShowQuestion(Dokument.QuestionRemoveDocument, this) != ResponseEnum.Yes)
+			if (Question.Show(BazaKontrahentowProject.Texts.Dokument.QuestionRemoveDocument, this).ResponseEnum != ResponseEnum.Yes)
 			{
 				return;
 			}
@@ -131,7 +121,7 @@ namespace IxraVo
 			// the user answers the question and then gets the warning.
 			if (DokumentZaznaczony == null)
 			{
-				ShowWarning("Nie wybrano dokumentu do usunięcia.", this);
+				Warning.Show("Nie wybrano dokumentu do usunięcia.", this);
 				return;
 			}
 
@@ -141,19 +131,19 @@ namespace IxraVo
 			}
 
 			// The UPO folder path is taken before the grid is refilled and the selection cleared,
-			// because that clearing can change what n6WD8lblRy holds; afterwards the Uid may no
+			// because that clearing can change what dokumentZaznaczony holds; afterwards the Uid may no
 			// longer name the deleted document.
 			var upoFolderPath = string.Empty;
-			if (!string.IsNullOrEmpty(n6WD8lblRy.Uid))
+			if (!string.IsNullOrEmpty(dokumentZaznaczony.Uid))
 			{
-				upoFolderPath = Path.Combine(VOaDfN0rOU.FolderUpo, n6WD8lblRy.Uid);
+				upoFolderPath = Path.Combine(ustawieniaEDeklaracje.FolderUpo, dokumentZaznaczony.Uid);
 			}
 
 			WyczyscPodglad();
 			DokumentZaznaczony = null;
 			// Paging is reset to zero so the refilled grid starts from its first page.
 			se9DX6RV58 = 0;
-			DataGridFill(GMKDaxuj9o);
+			DataGridFill(gridViewModel);
 			DataGridRefresh(EDeklaracjeGrid);
 
 			// An empty path means the document had no Uid, so no folder is removed.
@@ -174,7 +164,7 @@ namespace IxraVo
 		/// <param name="sender"></param>
 		/// <param name="e"></param>
 		private void EDeklaracjeGrid_LoadingRow(object sender, DataGridRowEventArgs e) =>
-			e.Row.Header = (GMKDaxuj9o.Start + e.Row.GetIndex()).ToString();
+			e.Row.Header = (gridViewModel.Start + e.Row.GetIndex()).ToString();
 
 		/// <summary>
 		/// Okno jest zamykane
@@ -185,39 +175,39 @@ namespace IxraVo
 		{
 			// Dispose runs first, yet the filter controls and settings object are still read
 			// below, so whatever it releases must not include them.
-			Dispose(true);
+			Dispose();
 
-			if (VOaDfN0rOU != null)
+			if (ustawieniaEDeklaracje != null)
 			{
-				VOaDfN0rOU.FolderWygenerowanychDokumentow =
+				ustawieniaEDeklaracje.FolderWygenerowanychDokumentow =
 					Ustawienia.Default.SciezkaWygenerowanychDokumentow;
 
 				if (comboBoxYearFilter.SelectedItem != null)
 				{
 					// The cast assumes the year combo only ever holds CreationDateFilterItem
 					// entries; any other item type makes it null and throws.
-					VOaDfN0rOU.CreationDateDefaultFilterId = (comboBoxYearFilter.SelectedItem as
+					ustawieniaEDeklaracje.CreationDateDefaultFilterId = (comboBoxYearFilter.SelectedItem as
 						CreationDateFilterItem).Id;
 				}
 
 				if (comboBoxMonthFilter.SelectedItem != null)
 				{
-					VOaDfN0rOU.AdditionalFiltersMonthId = (int)comboBoxMonthFilter.SelectedItem;
+					ustawieniaEDeklaracje.CreationMonthDefaultFilter = (int)comboBoxMonthFilter.SelectedItem;
 				}
 
 				// IsChecked is nullable; reading Value throws if the toggle is ever left in the
 				// indeterminate state.
 				bool? useAdditionalFilters = toggleButtonFilters.IsChecked;
-				VOaDfN0rOU.UseAdditionalFilters = useAdditionalFilters.Value;
+				ustawieniaEDeklaracje.ShowAdditionalFiltersOnStart = useAdditionalFilters.Value;
 			}
 
 			WyczyscPodglad();
 
 			// The temporary directory is cleared last, after the preview that may use its files
 			// has been wiped.
-			if (OsDDHTPJKm != null)
+			if (additionalDocumentsManager != null)
 			{
-				OsDDHTPJKm.ClearTemporaryDecDirectory();
+				additionalDocumentsManager.ClearTemporaryDecDirectory();
 			}
 		}
 
@@ -227,7 +217,7 @@ namespace IxraVo
 		/// <param name="sender"></param>
 		/// <param name="e"></param>
 		private void CommandBindingWyslijIXMLPonownie_OnCanExecute(object sender, CanExecuteRoutedEventArgs e) =>
-			e.CanExecute = DokumentZaznaczony != null && sulDDVHhyr && bWKD3Bxokg != null;
+			e.CanExecute = DokumentZaznaczony != null && sulDDVHhyr && pakietDokumentow != null;
 
 		/// <summary>
 		/// Polecenie Wyslij ponownie wygenerowane XML
@@ -238,7 +228,7 @@ namespace IxraVo
 			ExportowanieWykonaj(
 				string.Empty,
 				Package,
-				Nd6D7VHO9S,
+				printingProvider,
 				ExportType.Pdf,
 				true,
 				false);
@@ -284,7 +274,7 @@ namespace IxraVo
 				ExportowanieWykonaj(
 					string.Empty,
 					Package,
-					Nd6D7VHO9S,
+					printingProvider,
 					ExportType.Acrobat,
 					false,
 					false);
@@ -300,26 +290,24 @@ namespace IxraVo
 
 			// The connection is checked against the service that issues this document's UPO; other
 			// document types keep a non-successful status and stop with its details.
-			if (DokumentZaznaczony.RodzajDokumentuDeklaracjiEnum == DeclarationType.EDeklaracja)
+			if (DokumentZaznaczony.RodzajDokumentuDeklaracjiEnum == DeclarationType.E_DEKLARACJA)
 			{
 				status = ConnectionChecker.Instance.CheckConnection(new GateService().Url);
 			}
-			else if (n6WD8lblRy.RodzajDokumentuDeklaracjiEnum == DeclarationType.JPK ||
-				n6WD8lblRy.RodzajDokumentuDeklaracjiEnum == DeclarationType.JpkVat ||
-				n6WD8lblRy.RodzajDokumentuDeklaracjiEnum == DeclarationType.JpkV7)
+			else if (dokumentZaznaczony.RodzajDokumentuDeklaracjiEnum == DeclarationType.JPK)
 			{
 				status = ConnectionChecker.Instance.CheckConnection(Ustawienia.AdresMinisterstwoFinansowJPK);
 			}
 
 			if (!status.Success)
 			{
-				Notification(status.Details);
+				Information.Show(status.Details);
 				return;
 			}
 
 			// GetClipboardPath is evaluated here and also copies the reference number to the
 			// clipboard as a side effect.
-			using (OknoUpoAcrobat oknoUpoAcrobat = new(GetClipboardPath(), n6WD8lblRy.RodzajDokumentuDeklaracjiEnum))
+			using (OknoUpoAcrobat oknoUpoAcrobat = new(GetClipboardPath(), dokumentZaznaczony.RodzajDokumentuDeklaracjiEnum))
 			{
 				oknoUpoAcrobat.Owner = this;
 				oknoUpoAcrobat.ShowDialog();
@@ -368,19 +356,19 @@ namespace IxraVo
 			// With no document selected an empty schema version is returned after the warning.
 			var wersjaSchemy = string.Empty;
 
-			if (n6WD8lblRy == null)
+			if (dokumentZaznaczony == null)
 			{
-				ShowWarning("Nie wybrano dokumentu.", this);
+				Warning.Show("Nie wybrano dokumentu.", this);
 				return wersjaSchemy;
 			}
 
 			var sciezkaUpo = Narzedzia.TworzSciezke(
-				VOaDfN0rOU.FolderUpo,
-				n6WD8lblRy.Uid,
-				string.Concat(Ustawienia.PrefiksUpo, n6WD8lblRy.Uid, ".xml"));
+				ustawieniaEDeklaracje.FolderUpo,
+				dokumentZaznaczony.Uid,
+				string.Concat(Ustawienia.PrefiksUpo, dokumentZaznaczony.Uid, ".xml"));
 
 			Clipboard.Clear();
-			Clipboard.SetDataObject(n6WD8lblRy.NrReferencyjny);
+			Clipboard.SetDataObject(dokumentZaznaczony.NrReferencyjny);
 
 			// When no UPO file has been saved locally the default schema version is used.
 			if (!File.Exists(sciezkaUpo))
@@ -390,7 +378,7 @@ namespace IxraVo
 
 			// The path is built as folder/Uid/prefix+Uid+".xml", so this only works if the UPO was
 			// saved under exactly that name.
-			wersjaSchemy = ((IEdeklaracjeUpo)dBODrlX9A1.GetUpo(sciezkaUpo, NHibernateSessionManager.Instance)).wersjaSchemy;
+			wersjaSchemy = ((IEdeklaracjeUpo)upoProvider.UrzedowePotwierdzenieOdbioru(sciezkaUpo, NHibernateSessionManager.Instance)).wersjaSchemy;
 			return wersjaSchemy;
 		}
 	}

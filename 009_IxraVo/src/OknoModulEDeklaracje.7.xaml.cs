@@ -14,8 +14,6 @@ using DrukProject.Entities.Package;
 using DrukProject.Entities.Package.Saving;
 using DostawcaDrukowProject.Calculations.Helpers;
 using IxraVo.Klasy;
-using IxraVo.Enumeratory;
-using IxraVo.Mechanizmy;
 using WPFMessages;
 using WPFMessages.Enums;
 using StatusOperacji;
@@ -37,15 +35,15 @@ namespace IxraVo
             Status statusPreview;
             if (DokumentZaznaczony != null && !string.IsNullOrEmpty(DokumentZaznaczony.NrReferencyjny))
             {
-                TrybManagerDok trybManager = new TrybManagerDok(rKBD2uHVBu);
+                TrybManagerDok trybManager = new TrybManagerDok(applicationInfo);
                 statusPreview = trybManager.Odkryj(DokumentZaznaczony, Package, sulDDVHhyr);
                 if (!statusPreview.Success)
                 {
-					ErrorWindow(statusPreview.Message, statusPreview.Details, this);
+					Error.Show(statusPreview.Message, statusPreview.Details, this);
                 }
                 else if (CheckDocumentStatus().Success)
                 {
-                    Warning("You must select document!", this);
+                    Warning.Show("You must select document!", this);
                 }
             }
         }
@@ -60,21 +58,21 @@ namespace IxraVo
             {
                 if (comboBoxMonthFilter.SelectedItem != null)
                     filterValue = (int) comboBoxMonthFilter.SelectedItem;
-                GMKDaxuj9o.SetMonthFilter(filterValue);
-				GMKDaxuj9o.StartReset();
-                GMKDaxuj9o.RefreshDokuments();
+                gridViewModel.SetMonthFilter(filterValue);
+				gridViewModel.StartReset();
+                gridViewModel.RefreshDokuments();
 				ReloadSelectedDokument();
             }
         }
 
         private void OnMouseFilterEnter(object sender, RoutedEventArgs e)
         {
-            imageArrowFilter.Source = CdADPs087C;
+            imageArrowFilter.Source = BmpImage;
         }
 
         private void OnMouseFilterLeave(object sender, RoutedEventArgs e)
         {
-            imageArrowFilter.Source = lOeDTdZVvX;
+            imageArrowFilter.Source = BmpImageOptima;
         }
 
         private void OnMouseFilterClick(object sender, RoutedEventArgs e)
@@ -88,17 +86,17 @@ namespace IxraVo
         /// </summary>
         private void FilterAction()
         {
-            DeclarationType actualType = DeclarationType.None;
+            DeclarationType actualType = DeclarationType.NONE;
             if (comboBoxDocumentTypeFilter.SelectedItem != null)
                 actualType = (DeclarationType)comboBoxDocumentTypeFilter.SelectedItem;
             AdditionalDocumentFilter additionalDocumentFilter = new AdditionalDocumentFilter(textBoxDocumentNameFilter.Text,
                                                                                                 actualType,
-                                                        comboBoxDocumentStatusFilter.SelectedItem != null ? (DocumentStatus)comboBoxDocumentStatusFilter.SelectedItem : DocumentStatus.None,
+                                                        comboBoxDocumentStatusFilter.SelectedItem != null ? (DocumentStatus)comboBoxDocumentStatusFilter.SelectedItem : DocumentStatus.BRAK_DANYCH,
                                                                                                 textBoxSubjectNameFilter.Text,
                                                                                                 textBoxSubjectIdentityFilter.Text);
-            GMKDaxuj9o.SetAdditionalDocumentFilter(additionalDocumentFilter);
-            GMKDaxuj9o.StartReset();
-            GMKDaxuj9o.RefreshDokuments();
+            gridViewModel.SetAdditionalDocumentFilter(additionalDocumentFilter);
+            gridViewModel.StartReset();
+            gridViewModel.RefreshDokuments();
             ReloadSelectedDokument();
         }
 
@@ -134,7 +132,7 @@ namespace IxraVo
         /// </summary>
         private void Delete()
         {
-            if (!n6WD8lblRy.Archiwalny || Question.Show("Do you really want to delete this declaration/document?", this).ResponseEnum == ResponseEnum.Yes)
+            if (!dokumentZaznaczony.Archiwalny || Question.Show("Do you really want to delete this declaration/document?", this).ResponseEnum == ResponseEnum.Yes)
             {
                 if (DokumentZaznaczony != null)
                 {
@@ -145,7 +143,7 @@ namespace IxraVo
                         ClearDocumentDetails();
                         DokumentZaznaczony = null;
                         se9DX6RV58 = 0;
-                        GMKDaxuj9o.RefreshDokuments();
+                        gridViewModel.RefreshDokuments();
                         RefreshResetDataGrid(EDeklaracjeGrid);
                         ReloadSelectedDokument();
                         RefreshControls();
@@ -179,10 +177,10 @@ namespace IxraVo
                 if (comboBoxArchiveFilter.SelectedItem != null)
                     filterValue = (int) comboBoxArchiveFilter.SelectedItem;
                 se9DX6RV58 = 0;
-                n6WD8lblRy = null;
-                GMKDaxuj9o.SetArchiveFilter(filterValue);
-                GMKDaxuj9o.StartReset();
-                GMKDaxuj9o.RefreshDokuments();
+                dokumentZaznaczony = null;
+                gridViewModel.SetArchiveFilter(filterValue);
+                gridViewModel.StartReset();
+                gridViewModel.RefreshDokuments();
                 RefreshControls();
                 RefreshResetDataGrid(EDeklaracjeGrid);
 				ReloadSelectedDokument();

@@ -141,11 +141,11 @@ namespace IxraVo.Okna
                 // set. A null OsobaFizyczna or a null document keeps the value unchanged.
                 if (_dokument != null && _dokument.OsobaFizyczna.HasValue && _dokument.OsobaFizyczna.Value == false)
                 {
-                    if (_metodaAutoryzacji.HasFlag(SignType.PodpisElektroniczny))
-                        _metodaAutoryzacji -= SignType.PodpisElektroniczny;
+                    if (_metodaAutoryzacji.HasFlag(SignType.PODPIS_CERTYFIKATEM_KWALIFIKOWANYM))
+                        _metodaAutoryzacji -= SignType.PODPIS_CERTYFIKATEM_KWALIFIKOWANYM;
 
-                    if (_metodaAutoryzacji.HasFlag(SignType.DaneAutoryzujace))
-                        _metodaAutoryzacji -= SignType.DaneAutoryzujace;
+                    if (_metodaAutoryzacji.HasFlag(SignType.PODPIS_DANE_AUTORYZUJACE))
+                        _metodaAutoryzacji -= SignType.PODPIS_DANE_AUTORYZUJACE;
                 }
 
                 OnPropertyChanged(MembersOf<OknoPodpis>.GetName(x => x.MetodaAutoryzacjiEDeklaracjeKopia));
@@ -249,6 +249,12 @@ namespace IxraVo.Okna
         private byte[] _key;
         private bool _kryptografiaAktywna;
         private bool _calculationsInitialized;
+        private bool _aplikacjaJestKomercyjna;
+        // Fields the pieces use under these names, with no readable twin: the imported signed file, whether its
+        // comparison matched, and the backing field of ImportSignedFileWithTrustedProfileSucess (.4.xaml.cs).
+        private byte[] lnBb6yf2vy;
+        private bool t1jbEx8ads;
+        private bool DrRbOX1IPH;
         #endregion
     }
 }

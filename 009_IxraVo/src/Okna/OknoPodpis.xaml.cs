@@ -4,20 +4,12 @@ using DostawcaDrukowProject.Calculations.Helpers;
 using DostawcaDrukowProject.Entities;
 using DostawcaDrukowProject.Interfaces;
 using DrukProject.Entities.Package;
-using BraneTorSharedResources.Exceptions;
 using IxraVo.JPK.Classes;
 using IxraVo.Klasy;
-using IxraVo.Klasy.RodzajDowoduAutoryzacji.Klasy;
 using ExceptionExtensionProject;
 using Nordazo.InternetConnection;
-using BraneTorSharedResources.Classes;
-using Nordazo.InternetConnection.Enums;
-using Nordazo.InternetConnection.Prefix;
-using Nordazo.InternetConnection.Prefix.Enums;
 using StatusOperacji;
 using KonfiguracjaUzytkownikaProjekt;
-using BraneTorSharedResources.Enums;
-using BraneTorSharedResources.Interfejsy;
 using System;
 using System.ComponentModel;
 using System.IO;
@@ -144,7 +136,7 @@ namespace IxraVo.Okna
 
                     // The file is opened through a new DostawcaDrukowDruki built for this package,
                     // only to copy the declaration's authorization method flags.
-                    var otwartyDruk = (OtwartyDruk)new DostawcaDrukowDruki.Entities.DostawcaDrukowDruki(_package, null, _aplikacjaJestKomercyjna, true, _applicationInfo).WczytajPlik(form.Id);
+                    var otwartyDruk = (OtwartyDruk)new DostawcaDrukowDruki.Entities.DostawcaDrukowDruki(_package, null, _aplikacjaJestKomercyjna, true, _applicationInfo).DrukPobierz(form.Id);
                     MetodaAutoryzacjiEDeklaracjeKopia = otwartyDruk.Druk.EDeklaracje.MetodaAutoryzacji;
                 }
 
@@ -157,7 +149,7 @@ namespace IxraVo.Okna
                     // Brak is skipped even when its flag is set, so it never counts as a signing
                     // method. If Brak is zero, HasFlag(Brak) is true for every value, and that
                     // would add one to the count for every declaration.
-                    if (!MetodaAutoryzacjiEDeklaracjeKopia.HasFlag(signType) || signType == SignType.Brak)
+                    if (!MetodaAutoryzacjiEDeklaracjeKopia.HasFlag(signType) || signType == SignType.NONE)
                         continue;
 
                     liczbaMetodAutoryzacji++;
