@@ -213,6 +213,14 @@ namespace BraneTor
 		/// Hidden-string getter of the main service address (Program.cs); it decodes nothing and gives a placeholder.
 		/// </summary>
 		internal static string vk9OvTp8u() => "#vk9OvTp8u";
+
+		/// <summary>
+		/// Hidden-string getters of the update server's addresses (the installers' folder and the version information); they
+		/// decode nothing and give placeholders, so the update check reports that it could not ask.
+		/// </summary>
+		internal static string GetApplicationAddress() => "#GetApplicationAddress";
+
+		internal static string GetVersionInfoAddress() => "#GetVersionInfoAddress";
 		#endregion
 	}
 }

@@ -6,6 +6,7 @@ namespace BraneTor.Enums
 	public enum WindowLicenseDifferencesMode
 	{
 		NORMAL,
-		LICENSE_ACTIVATION
+		LICENSE_ACTIVATION,
+		LICENSE_CHANGE
 	}
 }

@@ -20,6 +20,8 @@ using System.Windows.Navigation;
 using System.Windows.Threading;
 using WpfAnimatedGif;
 using WzoryDrukowUstawienia;
+using Informacje = BraneTor.Teksty.Informacje;
+using Bledy = BraneTor.Teksty.Bledy;
 
 namespace BraneTor.Okna
 {
@@ -150,7 +152,7 @@ namespace BraneTor.Okna
 
             Aktualizacja = new ApplicationUpdateChecker.AktualizacjaAplikacji((IAktualizacjaCheckWindow)this, UstawieniaProgram.GetApplicationAddress(), (string)UstawieniaProgram.GetVersionInfoAddress());
 
-            AutoUpdateSearchCheckBox.IsChecked = rejestr.PobierzUstawienieAutoWyszukiwanieAktualizacji();
+            AutoUpdateSearchCheckBox.IsChecked = rejestr.FlagaDomyslnieWlaczona;
 
             this.NumerBazyDanych = databaseVersion;
         }
@@ -257,7 +259,7 @@ namespace BraneTor.Okna
                             {
                                 KonfiguracjaBazyDanych konfiguracjaBazy = (KonfiguracjaBazyDanych)((KonfiguracjaUzytkownika)KonfiguracjaUzytkownika.Instancja).KonfiguracjaBazyDanych;
 
-                                if (konfiguracjaBazy.DatabaseType == DatabaseTypes.MSSqlServer && !string.IsNullOrEmpty(konfiguracjaBazy.DatabaseName))
+                                if (konfiguracjaBazy.DatabaseType == DatabaseTypes.REMOTE_SERVER_DB && !string.IsNullOrEmpty(konfiguracjaBazy.DatabaseName))
                                 {
                                     textBlockWarningDatabaseUpdate.Visibility = System.Windows.Visibility.Visible;
                                     textBlockWarningDatabaseUpdate.Text = string.Concat(Teksty.Ostrzezenia.ProgramAktualizacja.OstrzezenieAktualizacjaPosiadaszStarasBazeZMagazynem, konfiguracjaBazy.DatabaseName, ".");
@@ -364,12 +366,12 @@ namespace BraneTor.Okna
 
         private void AutoUpdateSearchCheckBox_Checked(object sender, RoutedEventArgs e)
         {
-            this.rejestr.ZapiszUstawienieAutoWyszukiwanieAktualizacji(true);
+            this.rejestr.FlagaDomyslnieWlaczona = true;
         }
 
         private void AutoUpdateSearchCheckBox_Unchecked(object sender, RoutedEventArgs e)
         {
-            this.rejestr.ZapiszUstawienieAutoWyszukiwanieAktualizacji(false);
+            this.rejestr.FlagaDomyslnieWlaczona = false;
         }
 
         Dispatcher IAktualizacjaCheckWindow.Dispatcher

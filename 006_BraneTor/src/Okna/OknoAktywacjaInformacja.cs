@@ -89,14 +89,11 @@ namespace BraneTor.Okna
       // An activation type with no matching enum member gets an empty label.
       switch ((RodzajAktywacji)aktywacjaInfo.RodzajAktywacjiInt)
       {
-        case RodzajAktywacji.NrKlucza:
+        case RodzajAktywacji.DARMOWA:
           strZaakceptowany = Nordazo.AktywacjaAplikacji.Texts.Aktywacja.ZaakceptowanyNumerKlucza;
           break;
-        case RodzajAktywacji.Licencja:
+        case RodzajAktywacji.KOMERCYJNA:
           strZaakceptowany = Nordazo.AktywacjaAplikacji.Texts.Aktywacja.ZaakceptowanaLicencja;
-          break;
-        case RodzajAktywacji.Demo:
-          strZaakceptowany = Nordazo.AktywacjaAplikacji.Texts.Aktywacja.ZaakceptowanyNumerDemo;
           break;
         default:
           strZaakceptowany = string.Empty;
@@ -195,7 +192,7 @@ namespace BraneTor.Okna
         // The release runs synchronously on the main window's dispatcher with trybCichy false.
         // Only after that does this dialog close, and since DialogResult is not set, ShowDialog
         // returns false.
-        oknoGlowne.Dispatcher.Invoke(new DelegateZwolnijLicencje(oknoGlowne.ZwolnijLicencjeDelegateAsync), false);
+        oknoGlowne.Dispatcher.Invoke(new DelegateZwolnijLicencje(oknoGlowne.ZakonczDzialanieAplikacji), false);
 
         Close();
       }

@@ -1,4 +1,4 @@
-// Stand-in for the AppReg activation/licence SOAP service (part 018): a local HttpListener on 127.0.0.1 that refuses every activation, registration, verification, release, licence-list and auto-extension request in the service's own reply format.
+// Stand-in for the AppReg activation/licence SOAP service (part 018): a local HttpListener on 127.0.0.1 that refuses every activation, registration, verification, release, licence-list and auto-extension request in the service's own reply format, and every vendor-account login (TalreTra's login service).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -130,6 +130,11 @@ namespace ActivationServiceStub
                     return new XElement(ns + "KomunikatStatus");
                 case "WyswietlDaneLogowania":
                     return new XElement(ns + "WyswietlDaneLogowania");
+                case "Login":
+                    return new XElement(ns + "loginResult", new XElement(ns + "status", false), new XElement(ns + "accountNeedsToBeUpdated", false),
+                        new XElement(ns + "message", "Odmowa logowania: konto '" + Field(request, "email") + "' nie istnieje (lokalne zastępstwo usługi licencji)."), new XElement(ns + "accounts"));
+                case "AutoLoginLinkGet":
+                    return new XElement(ns + "link");
                 default:
                     return new XElement(ns + "komunikatAktywacja");
             }

@@ -32,6 +32,7 @@ using WPFMessages.Enums;
 using WPFMessages.Windows;
 using ExceptionExtensionProject;
 using License = Nordazo.AktywacjaAplikacji.AktywacjaWebService.License;
+using Window = System.Windows.Window;
 
 namespace BraneTor.Okna.Aktywacja
 {
@@ -268,6 +269,29 @@ namespace BraneTor.Okna.Aktywacja
         #endregion
 
         #region Inicjalizacja okna
+        /// <summary>
+        /// The window runs in the given mode for the given activation; a licence warning and a licence to activate at
+        /// once may be handed in. The steps are set up once the window is shown.
+        /// </summary>
+        public OknoAktywacjaAplikacji(TrybOknoAktywacja trybOkna, ActivationWindowOpeningMode windowActivationMode, AktywacjaAplikacjiInfo aktywacjaInfo,
+            OknoGlowneAplikacja oknoGlowneAplikacja, LicenseWarning licenseWarning, License licenseFromBase)
+        {
+            InitializeComponent();
+
+            this.trybOkna = trybOkna;
+            this.WindowActivationMode = windowActivationMode;
+            this.aktywacjaInfo = aktywacjaInfo;
+            this.oknoGlowneAplikacja = oknoGlowneAplikacja;
+            this.licenseWarning = licenseWarning;
+            this.licenseFromBase = licenseFromBase;
+            this.aktywacja = new Nordazo.AktywacjaAplikacji.AktywacjaAplikacji(Properties.Settings.Default.IdAplikacja);
+            this.rejestr = new ObslugaRejestruAktywacja();
+            this.SavedLoginData = KonfiguracjaUzytkownika.Instancja.KonfiguracjaAktywacji.DaneLogowania;
+            this.SavedUserLicenseData = KonfiguracjaUzytkownika.Instancja.KonfiguracjaAktywacji.DaneUzytkownikaLicencji;
+
+            Loaded += (sender, e) => InicjujOkno();
+        }
+
         private void WindowActivation_Loaded(object sender, RoutedEventArgs e)
         {
             UkryjNaglowkiZakladek();
@@ -400,7 +424,7 @@ namespace BraneTor.Okna.Aktywacja
                         this.stackPanelWithLicenses.Height = 450;
                     }
 
-                    OknoPolozenie.DopasujDoEkranu(this);
+                    PolozenieOkna.DopasujDoEkranu(this);
 
                     // Setting SelectedItem raises SelectionChanged, which downloads the licence
                     // list.
@@ -425,7 +449,7 @@ namespace BraneTor.Okna.Aktywacja
                     this.Title = Informations.TytulOknoAktywacja;
                     gridAktywacja.Visibility = Visibility.Visible;
 
-                    OknoPolozenie.DopasujDoEkranu(this);
+                    PolozenieOkna.DopasujDoEkranu(this);
                 }
                 else if (typOknoOtwarcia != TrybOknoAktywacja.REJESTRACJA)
                 {
@@ -1154,7 +1178,7 @@ namespace BraneTor.Okna.Aktywacja
                 aktywacjaNewInfoJsonAktywacja.Imie = string.Empty;
                 aktywacjaNewInfoJsonAktywacja.Nazwisko = string.Empty;
 
-                status = aktywacja.Aktywuj(RodzajAktywacji.NIEKOMERCYJNA_AKTYWACJA, aktywacjaNewInfoJsonAktywacja, out isReminded, 0);
+                status = aktywacja.Aktywuj(RodzajAktywacji.DARMOWA, aktywacjaNewInfoJsonAktywacja, out isReminded, 0);
             }
             else if (typOknoOtwcarcia == TrybOknoAktywacja.REJESTRACJA_I_AKTYWACJA)
             {
@@ -1164,7 +1188,7 @@ namespace BraneTor.Okna.Aktywacja
                 aktywacjaNewInfoJsonAktywacja.Uzytkownik = UzytkownikTextBox.Text.Trim();
                 aktywacjaNewInfoJsonAktywacja.Haslo = PasswordBox.Password.Trim();
 
-                status = aktywacja.Aktywuj(RodzajAktywacji.KOMERCYJNA_AKTYWACJA, aktywacjaNewInfoJsonAktywacja, out isReminded, idKonta);
+                status = aktywacja.Aktywuj(RodzajAktywacji.KOMERCYJNA, aktywacjaNewInfoJsonAktywacja, out isReminded, idKonta);
             }
             else
             {
@@ -1196,7 +1220,7 @@ namespace BraneTor.Okna.Aktywacja
             // The finish step shows this date through its binding to LicenseEndDate.
             LicenseEndDate = endDateFromLicense.ToString(WzoryDrukowUstawienia.Ustawienia.FormatDatyInny);
 
-            ActivatedLicenseKind = RodzajAktywacji.KOMERCYJNA_AKTYWACJA;
+            ActivatedLicenseKind = RodzajAktywacji.KOMERCYJNA;
 
             // The height is recorded before the step changes, so Window_SizeChanged can shift the
             // window by half the growth.
@@ -1308,7 +1332,7 @@ namespace BraneTor.Okna.Aktywacja
 
             if (checkerAktywacja.ActivateNonCommercial())
             {
-                ActivatedLicenseKind = RodzajAktywacji.NIEKOMERCYJNA_AKTYWACJA;
+                ActivatedLicenseKind = RodzajAktywacji.DARMOWA;
 
                 poprzedniaWysokoscOkna = this.ActualHeight;
 

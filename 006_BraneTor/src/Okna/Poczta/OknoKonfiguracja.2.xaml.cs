@@ -7,7 +7,6 @@ using System.Windows.Threading;
 using WpfHelper;
 using System.IO;
 using BraneTor.Helpers;
-using BraneTor.Ustawienia;
 using BraneTorSharedResources;
 using Microsoft.Win32;
 
@@ -86,11 +85,5 @@ namespace BraneTor.Okna.Poczta
           System.Windows.Input.Mouse.OverrideCursor = null;
         }
       }
-    }
-
-    private void GitHubUpdateStarter()
-    {
-      TrwaSzukanieAktualizacji(false);
-    }
-  }
+    }  }
 }

@@ -28,7 +28,7 @@ namespace BraneTor.Okna.Poczta
             // Runs the validation first, so that nothing is written to the configuration while any
             // entered value is invalid.
             List<string> bledy;
-            if (CzyDanePoprawne(out bledy) == false)
+            if (WalidacjaKonfiguracji(out bledy) == false)
             {
                 // Validation can fail without giving any message. In that case the dialog stays
                 // open and nothing is shown.
@@ -54,7 +54,7 @@ namespace BraneTor.Okna.Poczta
 
             // E-Deklaracje
             if (string.IsNullOrEmpty(textBoxDeclarationsFolder.Text) == false)
-                przerwij = ZmienFolderEDeklaracji();
+                przerwij = ZmienFolderDeklaracji();
 
             // A failed move of the e-declarations folder stops here, before any other setting is
             // written. Moving this check later would save some settings and not others.
@@ -62,7 +62,7 @@ namespace BraneTor.Okna.Poczta
 
             // Bazy lokalne
             if (string.IsNullOrEmpty(textBoxFlatFilesFolder.Text) == false)
-                przerwij = ZmienFolderBazLokalnych();
+                przerwij = SaveConfiguration();
 
             // Same rule for the local databases folder. It runs after the e-declarations folder,
             // so a failure there also leaves the first folder change in place.
@@ -72,7 +72,7 @@ namespace BraneTor.Okna.Poczta
 
             // These options are saved only for a hybrid activation in the activated state. In
             // every other state the stored values stay as they were, whatever the checkboxes show.
-            if (AktywacjaInfo.RodzajAktywacji == RodzajAktywacjiElementu.Hybrydowa && AktywacjaInfo.StanAktywacji == StanAktywacji.Aktywowana)
+            if (AktywacjaInfo.AplikacjaJestKomercyjnaAktywna)
             {
                 #region Ustawienia ogólne
 
@@ -102,9 +102,9 @@ namespace BraneTor.Okna.Poczta
             // If none of the three radio buttons is checked, the stored attachments panel setting
             // is left unchanged.
             if (radioShowAttachmentsPanel.IsChecked == true)
-                KonfiguracjaUzytkownika.Ogolne.TurnOffAttachmentPanel = ShowingAttachmentsPanel.On;
-            else if (radioHideAttachmentsPanel.IsChecked == true) KonfiguracjaUzytkownika.Ogolne.TurnOffAttachmentPanel = ShowingAttachmentsPanel.Off;
-            else if (radioShowHideAttachmentsPanelBasedOnLastSetting.IsChecked == true) KonfiguracjaUzytkownika.Ogolne.TurnOffAttachmentPanel = ShowingAttachmentsPanel.BasedOnLastSetting;
+                KonfiguracjaUzytkownika.Ogolne.TurnOffAttachmentPanel = ShowingAttachmentsPanel.SHOW;
+            else if (radioHideAttachmentsPanel.IsChecked == true) KonfiguracjaUzytkownika.Ogolne.TurnOffAttachmentPanel = ShowingAttachmentsPanel.HIDE;
+            else if (radioShowHideAttachmentsPanelBasedOnLastSetting.IsChecked == true) KonfiguracjaUzytkownika.Ogolne.TurnOffAttachmentPanel = ShowingAttachmentsPanel.BASED_ON_LAST_SETTING;
 
             #region poczta
 
@@ -112,12 +112,12 @@ namespace BraneTor.Okna.Poczta
 
             // With nothing selected, the encryption mode falls back to none.
             KonfiguracjaUzytkownika.Smtp.TrybSzyfrowania = SzyfrowanieCombo.SelectedValue != null ? (PocztaTrybySzyfrowania) SzyfrowanieCombo.SelectedValue
-                                                               : PocztaTrybySzyfrowania.Brak;
+                                                               : PocztaTrybySzyfrowania.BEZ_SZYFROWANIA;
             #endregion
 
             #region Adres serwera i port SMTP
 
-            KonfiguracjaUzytkownika.Smtp.AdresSerweraSmtp = AdresSerweraTextBox.Text.Trim();
+            KonfiguracjaUzytkownika.Smtp.AdresSerwera = AdresSerweraTextBox.Text.Trim();
 
             int port;
             // Text that is not a number is stored as port 0, for example "abc" gives 0. The
@@ -135,7 +135,7 @@ namespace BraneTor.Okna.Poczta
 
             // With nothing selected, authentication falls back to automatic detection.
             KonfiguracjaUzytkownika.Smtp.TrybUwierzytelniania = UwierzytelnianieCombo.SelectedValue != null ? (PocztaTrybyUwierzytelniania) UwierzytelnianieCombo.SelectedValue
-                                                                    : PocztaTrybyUwierzytelniania.AutomatyczneWykrywanie;
+                                                                    : PocztaTrybyUwierzytelniania.BEZ_UWIERZYTELNIANIA;
             #endregion
 
             #region Dane użytkownika
@@ -144,7 +144,7 @@ namespace BraneTor.Okna.Poczta
             KonfiguracjaUzytkownika.Smtp.Uzytkownik = UzytkownikTextBox.Text.Trim();
             // The password is trimmed like the other fields, so leading and trailing spaces are
             // never stored.
-            KonfiguracjaUzytkownika.Smtp.Haslo = HasloTextBox.Password.Trim();
+            KonfiguracjaUzytkownika.Smtp.HasloOdszyfrowane = HasloTextBox.Password.Trim();
 
             #endregion
 
@@ -153,20 +153,20 @@ namespace BraneTor.Okna.Poczta
             // If neither mail-client option is chosen, the sending method is saved as not
             // specified.
             if (MamKlientaPocztowego.IsChecked == true)
-                KonfiguracjaUzytkownika.Smtp.SposobWysylaniaDrukow = PocztaSposobWysylaniaDrukow.DomyslnyKlientPocztowy;
+                KonfiguracjaUzytkownika.Smtp.SposobWysylaniaDrukow = PocztaSposobWysylaniaDrukow.KLIENT_POCZTOWY;
             else if (NieMamKlientaPocztowego.IsChecked == true)
-                KonfiguracjaUzytkownika.Smtp.SposobWysylaniaDrukow = PocztaSposobWysylaniaDrukow.ZintegrowanyKlientPocztowy;
+                KonfiguracjaUzytkownika.Smtp.SposobWysylaniaDrukow = PocztaSposobWysylaniaDrukow.APLIKACJA_BRANETOR;
             else
-                KonfiguracjaUzytkownika.Smtp.SposobWysylaniaDrukow = PocztaSposobWysylaniaDrukow.NieOkreslony;
+                KonfiguracjaUzytkownika.Smtp.SposobWysylaniaDrukow = PocztaSposobWysylaniaDrukow.BRAK_DANYCH;
 
             #endregion
 
             #region Kopia wiadomosci
 
             if (checkBoxKopiaSmtp.IsChecked == true)
-                KonfiguracjaUzytkownika.Smtp.RodzajKopiiWiadomosci = PocztaRodzajeKopiiWiadomosci.DoMnieJawnie;
+                KonfiguracjaUzytkownika.Smtp.RodzajKopiiWiadomosci = PocztaRodzajeKopiiWiadomosci.SMTP;
             else
-                KonfiguracjaUzytkownika.Smtp.RodzajKopiiWiadomosci = PocztaRodzajeKopiiWiadomosci.NikomuJawnie;
+                KonfiguracjaUzytkownika.Smtp.RodzajKopiiWiadomosci = PocztaRodzajeKopiiWiadomosci.BRAK_KOPII;
 
             #endregion
 
@@ -223,7 +223,7 @@ namespace BraneTor.Okna.Poczta
             #endregion
 
             // Printing options follow the same activation rule as the general options above.
-            if (AktywacjaInfo.RodzajAktywacji == RodzajAktywacjiElementu.Hybrydowa && AktywacjaInfo.StanAktywacji == StanAktywacji.Aktywowana)
+            if (AktywacjaInfo.AplikacjaJestKomercyjnaAktywna)
             {
                 #region Ustawienia drukowania
 
@@ -232,7 +232,7 @@ namespace BraneTor.Okna.Poczta
                 switch (radioButtonOriginalSize.IsChecked)
                 {
                     case true:
-                        KonfiguracjaUzytkownika.UstawieniaDrukowanie.TrybSkalowania = TrybSkalowania.OryginalnyRozmiar;
+                        KonfiguracjaUzytkownika.UstawieniaDrukowanie.TrybSkalowania = TrybSkalowania.Oryginalny;
                         break;
 
                     case null:
@@ -240,12 +240,12 @@ namespace BraneTor.Okna.Poczta
                         switch (radioButtonScalableSize.IsChecked)
                         {
                             case true:
-                                KonfiguracjaUzytkownika.UstawieniaDrukowanie.TrybSkalowania = TrybSkalowania.SkalowalnyRozmiar;
+                                KonfiguracjaUzytkownika.UstawieniaDrukowanie.TrybSkalowania = TrybSkalowania.Procentowy;
                                 break;
 
                             case null:
                             case false:
-                                KonfiguracjaUzytkownika.UstawieniaDrukowanie.TrybSkalowania = TrybSkalowania.DopasowanyRozmiar;
+                                KonfiguracjaUzytkownika.UstawieniaDrukowanie.TrybSkalowania = TrybSkalowania.Dopasowanie;
                                 break;
                         }
 
@@ -270,7 +270,7 @@ namespace BraneTor.Okna.Poczta
 
             // Database settings are checked and written only when they differ from the stored
             // ones. This avoids a connection test and a restart request when nothing changed.
-            if (CzyZmienionoUstawieniaBazyDanych())
+            if (IsDbDataChanged())
             {
                 // Starts as success, so the flat-file option, which skips the connection test,
                 // goes straight to saving.
@@ -280,7 +280,7 @@ namespace BraneTor.Okna.Poczta
                 {
                     // A server database needs a valid name before its connection is tested. An
                     // invalid name skips the test entirely.
-                    var statusNazwy = SprawdzNazweBazyDanych(DBNazwaBazyDanychTextBox.Text.Trim());
+                    var statusNazwy = BazaKontrahentowProject.DatabaseHelper.CheckIfDatabaseNameIsValid(DBNazwaBazyDanychTextBox.Text.Trim());
                     if (statusNazwy.Success == false)
                     {
                         // Marks the save as aborted but does not return. The export option below
@@ -290,7 +290,7 @@ namespace BraneTor.Okna.Poczta
                     }
                     else
                     {
-                        odpowiedz = SprawdzPolaczenieZBazaDanych();
+                        odpowiedz = CheckConnection();
                     }
                 }
 
@@ -300,9 +300,9 @@ namespace BraneTor.Okna.Poczta
                     {
                         // Dostawca bazy danych
                         if (BazaWPlikuCheckBox.IsChecked.Value)
-                            KonfiguracjaUzytkownika.KonfiguracjaBazyDanych.DatabaseType = DatabaseTypes.FlatFiles;
+                            KonfiguracjaUzytkownika.KonfiguracjaBazyDanych.DatabaseType = DatabaseTypes.FILE_DB;
                         else if (BazaNaSerwerzeCheckBox.IsChecked.Value)
-                            KonfiguracjaUzytkownika.KonfiguracjaBazyDanych.DatabaseType = DatabaseTypes.MsSqlServer;
+                            KonfiguracjaUzytkownika.KonfiguracjaBazyDanych.DatabaseType = DatabaseTypes.REMOTE_SERVER_DB;
 
                         // Server fields are saved even for the flat-file option, so switching back
                         // to a server later shows the same values.
@@ -314,13 +314,13 @@ namespace BraneTor.Okna.Poczta
                         #region Zapis hasła
 
                         // Zapisujemy haslo z DBHasloTextBox
-                        KonfiguracjaUzytkownika.KonfiguracjaBazyDanych.SetPasswordFromSecurityString(DBHasloTextBox.GetSecurePassword());
+                        KonfiguracjaUzytkownika.KonfiguracjaBazyDanych.PasswordEncrypted = DBHasloTextBox.Password;
 
                         KonfiguracjaUzytkownika.KonfiguracjaBazyDanych.UseSsl = checkBoxUseSSL.IsChecked.Value;
-                        KonfiguracjaUzytkownika.KonfiguracjaBazyDanych.CertLocation = textBoxCertLocation.Text.Trim();
+                        KonfiguracjaUzytkownika.KonfiguracjaBazyDanych.CertificateLocationEncrypted = textBoxCertLocation.Text.Trim();
 
                         // Zapisujemy haslo z DBHasloTextBoxSSL
-                        KonfiguracjaUzytkownika.KonfiguracjaBazyDanych.CertPassword = DBHasloTextBoxSSL.Password;
+                        KonfiguracjaUzytkownika.KonfiguracjaBazyDanych.CertificatePasswordEncrypted = DBHasloTextBoxSSL.Password;
 
                         #endregion
                     }

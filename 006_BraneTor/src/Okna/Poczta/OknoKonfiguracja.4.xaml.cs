@@ -12,6 +12,7 @@ using WPFMessages.Enums;
 using WPFMessages.Windows;
 using WzoryDrukowMechanizmy;
 using ClassExtensionProject;
+using BraneTor.Properties;
 
 namespace BraneTor.Okna.Poczta
 {
@@ -24,12 +25,7 @@ namespace BraneTor.Okna.Poczta
 
 		private void Button_Zapisz_Click(object sender, RoutedEventArgs e)
 		{
-			ZapiszKonfiguracje();
-		}
-
-		private void Wiadomosc_SpolszczSie(object sender, RoutedEventArgs e)
-		{
-			WidzialemMniejszaDeklaracje();
+			AkceptujBtnClick(false);
 		}
 
 		#endregion
@@ -271,19 +267,13 @@ namespace BraneTor.Okna.Poczta
 
 			textBlock.Inlines.Add(string.Format(Konfiguracja.OknoKonfiguracja.ZaDuzoPlikowKomunikat, liczbaPlikow, rozmiar, UstawieniaGeneralne.Default.WandalImportu, folder));
 
-			CheckBox blokadaWyswietlenia = new CheckBox() { Content = Konfiguracja.OknoKonfiguracja.ZaDuzoPlikowNiePokazuj };
-
-			blokadaWyswietlenia.Checked += BlokadaWyswietlenia_Checked;
-
-			parametry.Owner = this;
+			parametry.OwnerWindow = this;
 
 			parametry.Title = Konfiguracja.OknoKonfiguracja.PoroblemieNaPoczcie;
 
-			parametry.AdditionalMessage = blokadaWyswietlenia;
+			parametry.MessageContent = textBlock;
 
-			parametry.InformationTextBlock = textBlock;
-
-			parametry.WindowType = WindowType.OK_No;
+			parametry.WindowType = WindowType.YesNo;
 
 			okno.ShowDialog();
 

@@ -1,18 +1,13 @@
 using BazaKontrahentowProject.Teksty;
-using BraneTor.Konfiguracja;
 using BraneTor.Narzedziowe;
 using BraneTor.Teksty;
 using Nordazo.AktywacjaAplikacji;
 using Nordazo.AktywacjaAplikacji.Enums;
-using NordazoTools;
-using Kolejki.Entities;
 using KonfiguracjaUzytkownikaProjekt;
 using KonfiguracjaUzytkownikaProjekt.Enums;
-using ObslugaOkienWpfProject;
 using System;
 using WpfHelper;
 using System.Net.Mail;
-using IxraVo.Errors;
 using System.ServiceModel;
 using ConfigurableProxy.Entities;
 using WzoryDrukowUstawienia.Konfiguracja;
@@ -31,7 +26,7 @@ namespace BraneTor.Okna.Poczta
         private void UwierzytelnianieCombo_SelectionChanged(object e, System.Windows.Controls.SelectionChangedEventArgs i)
         {
             if (UwierzytelnianieCombo.SelectedItem != null
-                && (KonfiguracjaUzytkownikaProjekt.Enums.PocztaTrybyUwierzytelniania)UwierzytelnianieCombo.SelectedItem == PocztaTrybyUwierzytelniania.Podstawowe)
+                && (KonfiguracjaUzytkownikaProjekt.Enums.PocztaTrybyUwierzytelniania)UwierzytelnianieCombo.SelectedItem == PocztaTrybyUwierzytelniania.NORMALNE_HASŁO)
             {
                 this.UzytkownikTextBox.IsEnabled = true;
                 this.HasloTextBox.IsEnabled = true;
@@ -116,7 +111,7 @@ namespace BraneTor.Okna.Poczta
             // check shows the error dialog.
             if (!String.IsNullOrEmpty(this.AdresEmailTextBox.Text)
                 && !BraneTor.Narzedziowe.FormatValidator.EmailIsValid(this.AdresEmailTextBox.Text))
-                Error.ShowDialog(String.Format(BazaKontrahentowProject.Teksty.Bledy.Wspolne.NieprawidłowyFormat, "adresu e-mail"), this);
+                WPFMessages.Error.Show(String.Format(BazaKontrahentowProject.Teksty.Bledy.Wspolne.NieprawidłowyFormat, "adresu e-mail"), this);
         }
     }
 }

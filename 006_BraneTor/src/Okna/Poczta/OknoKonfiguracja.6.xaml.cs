@@ -7,7 +7,6 @@ using BazaKontrahentowProject.Entities.Connection;
 using BraneTor.Dictionaries.Windows;
 using BraneTor.Enums;
 using BraneTor.Helpers;
-using BraneTor.Kontrolki.Entities;
 using BraneTor.Podmioty.Windows;
 using KonfiguracjaUzytkownikaProjekt;
 using KonfiguracjaUzytkownikaProjekt.Enums;
@@ -28,7 +27,6 @@ namespace BraneTor.Okna.Poczta
             if (this.zakladki.SelectedItem is TabItem selectedItem)
             {
                 WpfHelper.WpfHelper.SetHelpKeyword(this, WpfHelper.WpfHelper.GetHelpKeyword(selectedItem));
-                this.ZaznaczHelpDlaAktualnejZakladki(selectedItem);
             }
             else
             {
@@ -61,24 +59,6 @@ namespace BraneTor.Okna.Poczta
             {
                 this.numericPercent.Value = 100;
             }
-        }
-
-        private void BtnWczytajPresetStandardowy_OnClick(object sender, RoutedEventArgs e)
-        {
-            this.OBC0fJ3qht.WczytajPresetValleTix();
-        }
-
-        private void BtnUsunFolder_Click(object sender, RoutedEventArgs e)
-        {
-            this.OBC0fJ3qht.DokumentDoWydrukuWyczysc();
-        }
-        private void BtnWyczyscFilePath_Click(object sender, RoutedEventArgs e)
-        {
-            this.OBC0fJ3qht.DokumentDoWydrukuWyczysc();
-        }
-        private void BtnWczytajPreset_OnClick(object sender, RoutedEventArgs e)
-        {
-            this.OBC0fJ3qht.WczytajPresetValleTix();
         }
 
         private void ButtonWyborSlownikow_OnClick(object sender, RoutedEventArgs e)
@@ -204,7 +184,7 @@ namespace BraneTor.Okna.Poczta
                 }
                 else
                 {
-                    sucessMessage = Teksty.Informacje.Connection.ConnectionWithDatabaseSuccess;
+                    sucessMessage = BazaKontrahentowProject.Teksty.Informacje.Connection.ConnectionWithDatabaseSucess;
                 }
 
                 MessageBox.Show(this, sucessMessage, string.Empty, MessageBoxButton.OK, MessageBoxImage.Information);
@@ -235,7 +215,7 @@ namespace BraneTor.Okna.Poczta
             // A null port becomes an empty string through ToString().
             ConnectionConfiguration configuration = new ConnectionConfiguration(this.DBAdresSerweraTextBox.Text.Trim(), this.DBNazwaUzytkownikaTextBox.Text.Trim(), this.DBPortIntegerUpDown.Value.ToString(), this.DBHasloTextBox.Password, this.checkBoxUseSSL.IsChecked.Value, this.DBNazwaBazyDanychTextBox.Text.Trim(), sslConfiguration);
 
-            return ConnectionManager.RunConnectionTest(configuration, true);
+            return DatabaseHelper.TestConnectionToDbOnServer(configuration, true);
         }
 
         private void dbRunCreator_Click(object sender, RoutedEventArgs e)
@@ -249,13 +229,13 @@ namespace BraneTor.Okna.Poczta
             databaseConfiguration.UserName = this.DBNazwaUzytkownikaTextBox.Text.Trim();
             databaseConfiguration.PasswordEncrypted = this.DBHasloTextBox.Password;
             databaseConfiguration.UseSsl = this.checkBoxUseSSL.IsChecked.Value;
-            databaseConfiguration.CertificatLocation = this.textBoxCertLocation.Text.Trim();
+            databaseConfiguration.CertificateLocationEncrypted = this.textBoxCertLocation.Text.Trim();
             databaseConfiguration.CertificatePasswordEncrypted = this.DBHasloTextBoxSSL.Password;
 
             WindowConnectionCreator windowConnectionCreator = new WindowConnectionCreator(databaseConfiguration) { Owner = this };
             windowConnectionCreator.ShowDialog();
 
-            if (windowConnectionCreator.IsCorrectlyConnected())
+            if (windowConnectionCreator.SuccessfullConnection)
             {
                 // The creator's result is loaded without touching the Tags. IsDbDataChanged then
                 // compares it with the previous baseline, and PolaczZBazaNaSerwerze runs only if
@@ -264,7 +244,7 @@ namespace BraneTor.Okna.Poczta
 
                 if (this.IsDbDataChanged())
                 {
-                    this.PolaczZBazaNaSerwerze();
+                    this.AkceptujBtnClick(true);
                 }
             }
         }
@@ -279,7 +259,7 @@ namespace BraneTor.Okna.Poczta
 
             // A DatabaseType other than InFile or Server leaves both checkboxes and their Tags as
             // they were.
-            if (databaseType == DatabaseTypes.InFile)
+            if (databaseType == DatabaseTypes.FILE_DB)
             {
                 BazaWPlikuCheckBox.IsChecked = true;
                 if (!isCorrectlyConnected)
@@ -288,7 +268,7 @@ namespace BraneTor.Okna.Poczta
                     BazaNaSerwerzeCheckBox.Tag = false;
                 }
             }
-            else if (databaseType == DatabaseTypes.Server)
+            else if (databaseType == DatabaseTypes.REMOTE_SERVER_DB)
             {
                 BazaNaSerwerzeCheckBox.IsChecked = true;
                 if (!isCorrectlyConnected)
@@ -304,7 +284,7 @@ namespace BraneTor.Okna.Poczta
             this.DBNazwaUzytkownikaTextBox.Text = configuration.UserName;
             this.DBHasloTextBox.Password = configuration.PasswordEncrypted;
             this.checkBoxUseSSL.IsChecked = configuration.UseSsl;
-            this.textBoxCertLocation.Text = configuration.CertificatLocation;
+            this.textBoxCertLocation.Text = configuration.CertificateLocationEncrypted;
             this.DBHasloTextBoxSSL.Password = configuration.CertificatePasswordEncrypted;
 
             if (!isCorrectlyConnected)
@@ -315,24 +295,14 @@ namespace BraneTor.Okna.Poczta
                 this.DBNazwaUzytkownikaTextBox.Tag = configuration.UserName;
                 this.DBHasloTextBox.Tag = configuration.PasswordEncrypted;
                 this.checkBoxUseSSL.Tag = configuration.UseSsl;
-                this.textBoxCertLocation.Tag = configuration.CertificatLocation;
+                this.textBoxCertLocation.Tag = configuration.CertificateLocationEncrypted;
                 this.DBHasloTextBoxSSL.Tag = configuration.CertificatePasswordEncrypted;
             }
         }
 
-        private void BtnWczytajPrezentDefaultowy_Click(object sender, RoutedEventArgs e)
-        {
-            this.PobierzPotwierdzenieOWczytaniePresetu();
-        }
-
-        private void BtnCzyscAdres_Click(object sender, RoutedEventArgs e)
-        {
-            this.PusCzyscPolaTekstowe();
-        }
-
         private void CheckConnection_Click(object sender, RoutedEventArgs e)
         {
-            string sciezka = PlikiHelper.PobierzSciezkeDoPlikuPfx(this);
+            FileHelper.OpenFileDialogForCertificate(out string sciezka);
 
             // An empty path, for example from a cancelled picker, keeps the current certificate
             // location.

@@ -73,7 +73,7 @@ namespace BraneTor.Okna.Poczta
                 if (mode != WindowMode.ADD_USER && user == null)
                 {
                     WPFMessages.Error.Show(string.Concat("", selectedUser != null ? selectedUser.UserName : null, ""), this);
-                    RefreshListOfUsers();
+                    PobierzUzytkownikow();
                     return;
                 }
 
@@ -83,20 +83,20 @@ namespace BraneTor.Okna.Poczta
 
                 if (loginWindow.ActionSuccess)
                 {
-                    RefreshListOfUsers();
+                    PobierzUzytkownikow();
 
                     // When the dialog reports the account deleted, this window closes instead of
                     // returning to the list.
                     if (loginWindow.UserAccountDeleted)
                     {
-                        CloseWindow(true);
+                        DialogResult = true;
                         return;
                     }
                 }
             }
             else
             {
-                Messages.MsgBoxError(status.Message, status.Details, this);
+                WPFMessages.Error.Show(status.Message, status.Details, this);
             }
         }
 
@@ -118,7 +118,7 @@ namespace BraneTor.Okna.Poczta
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void RefreshButton_Click(object sender, RoutedEventArgs e)
         {
-            RefreshListOfUsers();
+            PobierzUzytkownikow();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -130,13 +130,13 @@ namespace BraneTor.Okna.Poczta
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void OptionCheckBox_Checked(object sender, RoutedEventArgs e)
         {
-            UpdateOptions();
+            WlaczWszystkieMechanizmyWeryfikacjiStatusuVat();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void OptionCheckBox_Unchecked(object sender, RoutedEventArgs e)
         {
-            UpdateOptions();
+            WlaczWszystkieMechanizmyWeryfikacjiStatusuVat();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -175,7 +175,7 @@ namespace BraneTor.Okna.Poczta
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void OpenFlatFilesLocationClick(object sender, RoutedEventArgs e)
         {
-            this.textBoxFlatFilesFolder.Text = KonfiguracjaPlikPlaski.GetDefaultFlatFilesPath();
+            this.textBoxFlatFilesFolder.Text = WzoryDrukowUstawienia.Ustawienia.KatalogPlikiPlaskie;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -197,7 +197,7 @@ namespace BraneTor.Okna.Poczta
             // Jezeli lokalizacja plikow plaskich zostala zmieniona, to rozpoczynamy procedure przenoszenia plikow plaskich:
             originalFlatFilesPath = KonfiguracjaUzytkownika.KonfiguracjaPlikPlaski.GetFlatFilesPath();
 
-            if (GetPathSelectedByUser(originalFlatFilesPath, flatFilesLocation, false, out success))
+            if (ZaDuzoPlikow(originalFlatFilesPath, flatFilesLocation, false, out success))
             {
                 var copyFilesWindow = new BraneTor.Okna.Konfiguracja.OknoKopiowaniePlikow(originalFlatFilesPath, flatFilesLocation, true)
                     {
@@ -207,11 +207,11 @@ namespace BraneTor.Okna.Poczta
 
                 // A DialogResult of null passes this check, but only true finishes the move and
                 // stores the new location.
-                if (!copyFilesWindow.Cancelled && copyFilesWindow.DialogResult != false && copyFilesWindow.CopyStatus.Success)
+                if (!copyFilesWindow.OperationCanceled && copyFilesWindow.DialogResult != false && copyFilesWindow.StatusOperacji.Success)
                 {
                     if (copyFilesWindow.DialogResult == true)
                     {
-                        FinishFlatFilesMove(originalFlatFilesPath, true);
+                        UsunFolder(originalFlatFilesPath, true);
                         KonfiguracjaUzytkownika.KonfiguracjaPlikPlaski.FlatFilesLocation = this.textBoxFlatFilesFolder.Text;
                     }
 
@@ -220,13 +220,13 @@ namespace BraneTor.Okna.Poczta
 
                 if (!copyFilesWindow.StatusOperacji.Success)
                 {
-                    Messages.MsgBoxError(copyFilesWindow.StatusOperacji.Message, copyFilesWindow.CopyStatus.Details, this);
+                    WPFMessages.Error.Show(copyFilesWindow.StatusOperacji.Message, copyFilesWindow.StatusOperacji.Details, this);
                 }
 
                 // Any other outcome of the copy returns true after the directories and files it
                 // created in the target are removed.
                 success = true;
-                RemoveCreatedItems(copyFilesWindow.CreatedDirectories, copyFilesWindow.CreatedFiles, flatFilesLocation);
+                UsunSkopiowanePliki(copyFilesWindow.CreatedDirectories, copyFilesWindow.CreatedFiles, flatFilesLocation);
                 return success;
             }
 
@@ -237,8 +237,8 @@ namespace BraneTor.Okna.Poczta
             }
 
             // Otherwise the user decides; only YES returns true.
-            var result = Messages.MsgBoxQuestion("Czy chcesz kontynuować?", this);
-            if (result.ResponseEnum == ResponseEnum.YES)
+            var result = WPFMessages.Question.Show("Czy chcesz kontynuować?", this);
+            if (result.ResponseEnum == ResponseEnum.Yes)
             {
                 success = true;
             }

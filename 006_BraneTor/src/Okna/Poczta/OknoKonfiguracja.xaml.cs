@@ -13,6 +13,9 @@ using WPFMessages.Entities;
 using WPFMessages.Enums;
 using System.Collections.ObjectModel;
 using System.Net.Sockets;
+using ConfigurableProxy.Enums;
+using KonfiguracjaUzytkownikaProjekt.Enums;
+using WzoryDrukowUstawienia.Enums;
 
 namespace BraneTor.Okna.Poczta
 {
@@ -123,7 +126,7 @@ namespace BraneTor.Okna.Poczta
 						{
 							pokazZakladke = true;
 						}
-						else if (UsersHelper.CurrentUser.IsAdministrator)
+						else if (ApplicationLogin.AccountManager.Instance.UserIsAdmin())
 						{
 							pokazZakladke = true;
 							PobierzUzytkownikow();
@@ -208,7 +211,7 @@ namespace BraneTor.Okna.Poczta
 				// resolved path, which may differ from the raw stored value.
 				staryFolder = KonfiguracjaUzytkownika.UstawieniaEDeklaracje.GetDeclarationsPath();
 
-				if (CzyKopiowacPliki(staryFolder, nowyFolder, true, out result))
+				if (ZaDuzoPlikow(staryFolder, nowyFolder, true, out result))
 				{
 					OknoKopiowaniePlikow okno = new OknoKopiowaniePlikow(staryFolder, nowyFolder, _rejestrMultiKlipper);
 					okno.Owner = this;
@@ -218,7 +221,7 @@ namespace BraneTor.Okna.Poczta
 
 					// A null DialogResult also passes this check. In that case the path stays
 					// unchanged and result is returned as CzyKopiowacPliki left it.
-					if (okno.KopiowaniePrzerwane == false && okienkoWynik != false && okno.StatusOperacji.Success)
+					if (okno.OperationCanceled == false && okienkoWynik != false && okno.StatusOperacji.Success)
 					{
 						okienkoWynik = okno.DialogResult;
 
@@ -232,7 +235,7 @@ namespace BraneTor.Okna.Poczta
 								// and only when _rejestrMultiKlipper is set.
 								Response response = WPFMessages.Question.Show("Pliki zostały skopiowane. Czy usunąć poprzedni folder " + staryFolder + "?", this);
 
-								if (response.Response == ResponseEnum.TakDlaWszystkich || response.Response == ResponseEnum.Tak)
+								if (response.ResponseEnum == ResponseEnum.Yes)
 								{
 									UsunFolder(staryFolder, true);
 								}
@@ -262,7 +265,7 @@ namespace BraneTor.Okna.Poczta
 					// Answering Nie returns true; any other answer returns false.
 					Response response = WPFMessages.Question.Show("Nie można skopiować plików do wskazanego folderu. Czy anulować zmianę folderu?", this);
 
-					if (response.Response == ResponseEnum.Nie)
+					if (response.ResponseEnum == ResponseEnum.No)
 					{
 						result = true;
 					}
@@ -274,122 +277,146 @@ namespace BraneTor.Okna.Poczta
 
 		#endregion
 
-		#region Kontrolki
+		#region Inicjalizacja okna
 
-		internal OknoKonfiguracja windowConfiguration;
-		internal TabControl zakladki;
-		internal TabItem zakladkaUstawieniaOgolne;
-		internal RadioButton radioShowAttachmentsPanel;
-		internal RadioButton radioHideAttachmentsPanel;
-		internal RadioButton radioShowHideAttachmentsPanelBasedOnLastSetting;
-		internal Button buttonEditDictionaries;
-		internal TextBox textBoxDeclarationsFolder;
-		internal Button buttonDefaultFolder;
-		internal Button buttonPickFolderForEDeclaration;
-		internal StackPanel stackPanelNumberOfTriesSendingToEDeclarations;
-		internal BraneTor.Kontrolki.IntegerUpDown textBoxNumberOfTriesSendingToEDeclarations;
-		internal CheckBox checkBoxDisableGettingUpo;
-		internal CheckBox checkBoxTurnOffFillInExamplesNotification;
-		internal CheckBox checkBoxTurnOffAutoLicenseExtension;
-		internal CheckBox checkBoxTurnOffAutoApplyPackageFormsUpdate;
-		internal CheckBox checkBoxDontShowControlIsOnTheNextPageQuestion;
-		internal TabItem zakladkaWysylanieDrukow;
-		internal RadioButton MamKlientaPocztowego;
-		internal RadioButton NieMamKlientaPocztowego;
-		internal GroupBox UstawieniaOgolneGroupBox;
-		internal Label label3;
-		internal TextBox AdresSerweraTextBox;
-		internal Label label6;
-		internal BraneTor.Kontrolki.IntegerUpDown timeout;
-		internal TextBox PortTextBox;
-		internal Label label1;
-		internal Label PortDomyslnyLabel;
-		internal Label label2;
-		internal TextBox AdresEmailTextBox;
-		internal GroupBox ZabezpieczeniaUwierzytelnianieGroupBox;
-		internal Label label7;
-		internal ComboBox SzyfrowanieCombo;
-		internal Label label8;
-		internal ComboBox UwierzytelnianieCombo;
-		internal Label label4;
-		internal TextBox UzytkownikTextBox;
-		internal Label label5;
-		internal PasswordBox HasloTextBox;
-		internal GroupBox KopiaGroupBox;
-		internal CheckBox checkBoxKopiaSmtp;
-		internal TabItem zakladkaSerwerProxy;
-		internal RadioButton configTypeNoProxy;
-		internal RadioButton configTypeAutoDiscover;
-		internal RadioButton configTypeSystem;
-		internal RadioButton configTypeManual;
-		internal TextBox httpAdresAdres;
-		internal BraneTor.Kontrolki.IntegerUpDown httpAdresPort;
-		internal CheckBox useHTTPAdressAsDefault;
-		internal TextBox sslAdresAdres;
-		internal BraneTor.Kontrolki.IntegerUpDown sslAdresPort;
-		internal TextBox excludePatterns;
-		internal RadioButton configTypeAutoScript;
-		internal TextBox autoConfigUrl;
-		internal TabItem zakladkaDrukowanie;
-		internal GroupBox groupBoxMarginesy;
-		internal StackPanel stackPanelMarginHorizontal;
-		internal BraneTor.Kontrolki.IntegerUpDown numericMarginLeft;
-		internal BraneTor.Kontrolki.IntegerUpDown numericMarginTop;
-		internal GroupBox groupBoxSkalowanie;
-		internal RadioButton radioButtonOriginalSize;
-		internal RadioButton radioButtonScalableSize;
-		internal RadioButton radioButtonFitSize;
-		internal CheckBox checkBoxZachowajProporcje;
-		internal StackPanel stackPanel3;
-		internal BraneTor.Kontrolki.IntegerUpDown numericPercent;
-		internal GroupBox groupBoxInneDrukowanie;
-		internal CheckBox checkBoxWylaczoneDrukowanieStopki;
-		internal CheckBox checkPrintFills;
-		internal GroupBox groupBoxWyrownanie;
-		internal ComboBox comboBoxWyrownaniePoziome;
-		internal ComboBox comboBoxWyrownaniePionowe;
-		internal TabItem zakladkaKonfiguracjaBazyDanych;
-		internal RadioButton BazaWPlikuCheckBox;
-		internal RadioButton BazaNaSerwerzeCheckBox;
-		internal Button dbRunCreator;
-		internal GroupBox DBUstawieniaOgolneGroupBox;
-		internal TextBox DBAdresSerweraTextBox;
-		internal BraneTor.Kontrolki.IntegerUpDown DBPortIntegerUpDown;
-		internal TextBox DBNazwaBazyDanychTextBox;
-		internal TextBox DBNazwaUzytkownikaTextBox;
-		internal PasswordBox DBHasloTextBox;
-		internal GroupBox DBUstawieniaZaawansowaneGroupBox;
-		internal CheckBox checkBoxUseSSL;
-		internal Grid gridDbSSLSettings;
-		internal TextBox textBoxCertLocation;
-		internal Button buttonPickCertLocation;
-		internal PasswordBox DBHasloTextBoxSSL;
-		internal Button dbTestConnection;
-		internal TabItem zakladkaUzytkownicy;
-		internal DockPanel dockPanelUsers;
-		internal Button addNewUser;
-		internal Button deleteUser;
-		internal Button editUser;
-		internal Button buttonRefresh;
-		internal DataGrid gridUsers;
-		internal DataGridTemplateColumn kolumnaUzytkownicy1;
-		internal DataGridTemplateColumn kolumnaUzytkownicy2;
-		internal DataGridTemplateColumn kolumnaUzytkownicy3;
-		internal TabItem zakladkaEksport;
-		internal CheckBox checkBoxProtectPDFFile;
-		internal TabItem zakladkaWeryfikacja;
-		internal CheckBox checkBoxWeryfikujDruk;
-		internal GroupBox groupBoxVatStatus;
-		internal CheckBox checkBoxWeryfikujStatusVat;
-		internal CheckBox checkBoxWeryfikujVatPodczasImportu;
-		internal CheckBox checkBoxWeryfikujVatPodczasWypelnianiaDruku;
-		internal CheckBox checkBoxWeryfikujVatPrzedWysylka;
-		internal CheckBox checkBoxWeryfikujVatPrzedImportemDokumentu;
-		internal TextBox textBoxFlatFilesFolder;
-		internal Button buttonFlatFilesDefaultFolder;
-		internal Button buttonPickFolderForFlatFiles;
-		internal Button buttonOk;
-		internal Button buttonAnuluj;
+		// Set when the user changes the e-declarations folder or the flat files folder; only a changed folder is checked.
+		private bool hER0CYOD2f;
+
+		private bool m3d0BqFyg8;
+
+		/// <summary>
+		/// The window edits the given configuration (its caller saves it) and opens on the given tab.
+		/// </summary>
+		public OknoKonfiguracja(KonfiguracjaUzytkownika konfiguracja, AktywacjaAplikacjiInfo aktywacjaInfo, OknoGlowneAplikacja owner, BraneTor.Enums.ZakladkiUstawienia aktywnaZakladka)
+		{
+			InitializeComponent();
+
+			_owner = owner;
+			KonfiguracjaUzytkownika = konfiguracja;
+			AktywacjaInfo = aktywacjaInfo;
+
+			WczytajKonfiguracje();
+			ZaladujUzytkownikow();
+
+			zakladki.SelectedIndex = (int)aktywnaZakladka;
+		}
+
+		/// <summary>
+		/// Shows the stored settings in the controls, as AkceptujBtnClick reads them back.
+		/// </summary>
+		private void WczytajKonfiguracje()
+		{
+			var ogolne = KonfiguracjaUzytkownika.Ogolne;
+			checkBoxWeryfikujDruk.IsChecked = ogolne.CzyWeryfikowacDruk;
+			checkBoxWeryfikujStatusVat.IsChecked = ogolne.CzySprawdzacStatusVat;
+			checkBoxWeryfikujVatPodczasImportu.IsChecked = ogolne.CzySprawdzacStatusVatPrzedImportemKontrahenta;
+			checkBoxWeryfikujVatPodczasWypelnianiaDruku.IsChecked = ogolne.CzySprawdzacStatusVatPodczasWypelnianiaDruku;
+			checkBoxWeryfikujVatPrzedWysylka.IsChecked = ogolne.CzySprawdzacStatusVatPrzedWysylka;
+			checkBoxWeryfikujVatPrzedImportemDokumentu.IsChecked = ogolne.CzySprawdzacStatusVatPrzedImportemDokumentu;
+			checkBoxTurnOffFillInExamplesNotification.IsChecked = ogolne.TurnOffFillInExamplesNotification;
+			checkBoxTurnOffAutoApplyPackageFormsUpdate.IsChecked = ogolne.TurnOffAutoApplyPackageFormsUpdate;
+			checkBoxDontShowControlIsOnTheNextPageQuestion.IsChecked = ogolne.DontShowControlIsOnTheNextPageQuestion;
+			checkBoxTurnOffAutoLicenseExtension.IsChecked = ogolne.TurnOffLicenseAutoExtension;
+			WlaczWszystkieMechanizmyWeryfikacjiStatusuVat();
+			radioShowAttachmentsPanel.IsChecked = ogolne.TurnOffAttachmentPanel == ShowingAttachmentsPanel.SHOW;
+			radioHideAttachmentsPanel.IsChecked = ogolne.TurnOffAttachmentPanel == ShowingAttachmentsPanel.HIDE;
+			radioShowHideAttachmentsPanelBasedOnLastSetting.IsChecked = ogolne.TurnOffAttachmentPanel == ShowingAttachmentsPanel.BASED_ON_LAST_SETTING;
+
+			textBoxDeclarationsFolder.Text = KonfiguracjaUzytkownika.UstawieniaEDeklaracje.DeclarationsPath;
+			textBoxNumberOfTriesSendingToEDeclarations.Value = KonfiguracjaUzytkownika.UstawieniaEDeklaracje.NumberOfTriesSendingToEDeclarations;
+			checkBoxDisableGettingUpo.IsChecked = KonfiguracjaUzytkownika.UstawieniaEDeklaracje.DisableGettingUpoAfterSending;
+
+			// The radio buttons first: choosing the mail client clears the SMTP fields, and the combos reset the port and the
+			// credentials, so the stored values are put in after them.
+			var smtp = KonfiguracjaUzytkownika.Smtp;
+			SzyfrowanieCombo.ItemsSource = Enum.GetValues(typeof(PocztaTrybySzyfrowania));
+			UwierzytelnianieCombo.ItemsSource = Enum.GetValues(typeof(PocztaTrybyUwierzytelniania));
+			MamKlientaPocztowego.IsChecked = smtp.SposobWysylaniaDrukow == PocztaSposobWysylaniaDrukow.KLIENT_POCZTOWY;
+			NieMamKlientaPocztowego.IsChecked = smtp.SposobWysylaniaDrukow == PocztaSposobWysylaniaDrukow.APLIKACJA_BRANETOR;
+			SzyfrowanieCombo.SelectedItem = smtp.TrybSzyfrowania;
+			UwierzytelnianieCombo.SelectedItem = smtp.TrybUwierzytelniania;
+			AdresSerweraTextBox.Text = smtp.AdresSerwera;
+			PortTextBox.Text = smtp.Port.ToString();
+			timeout.Value = smtp.Timeout;
+			AdresEmailTextBox.Text = smtp.AdresEmail;
+			UzytkownikTextBox.Text = smtp.Uzytkownik;
+			HasloTextBox.Password = smtp.HasloOdszyfrowane;
+			checkBoxKopiaSmtp.IsChecked = smtp.RodzajKopiiWiadomosci == PocztaRodzajeKopiiWiadomosci.SMTP;
+
+			var proxy = KonfiguracjaUzytkownika.KonfiguracjaProxy;
+			configTypeNoProxy.IsChecked = proxy.ConfigType == ConfigType.NoProxy;
+			configTypeAutoDiscover.IsChecked = proxy.ConfigType == ConfigType.AutomaticBrowserSettings;
+			configTypeSystem.IsChecked = proxy.ConfigType == ConfigType.SystemSettings;
+			configTypeManual.IsChecked = proxy.ConfigType == ConfigType.DirectProxy;
+			configTypeAutoScript.IsChecked = proxy.ConfigType == ConfigType.AutomaticProxyConfigurationScript;
+			httpAdresAdres.Text = proxy.HTTPAddress.Address;
+			httpAdresPort.Value = proxy.HTTPAddress.Port;
+			useHTTPAdressAsDefault.IsChecked = proxy.UseHTTPAdressAsDefault;
+			sslAdresAdres.Text = proxy.SSLAddress.Address;
+			sslAdresPort.Value = proxy.SSLAddress.Port;
+			excludePatterns.Text = proxy.ExcludePatterns;
+			autoConfigUrl.Text = proxy.AutoConfigUrl;
+
+			var drukowanie = KonfiguracjaUzytkownika.UstawieniaDrukowanie;
+			radioButtonOriginalSize.IsChecked = drukowanie.TrybSkalowania == TrybSkalowania.Oryginalny;
+			radioButtonScalableSize.IsChecked = drukowanie.TrybSkalowania == TrybSkalowania.Procentowy;
+			radioButtonFitSize.IsChecked = drukowanie.TrybSkalowania == TrybSkalowania.Dopasowanie;
+			checkBoxZachowajProporcje.IsChecked = drukowanie.CzyZachowacProporcje;
+			numericPercent.Value = drukowanie.Skala;
+			numericMarginTop.Value = drukowanie.MarginesGorny;
+			numericMarginLeft.Value = drukowanie.MarginesLewy;
+			comboBoxWyrownaniePionowe.ItemsSource = Enum.GetValues(typeof(WyrownanieDrukuPionowe));
+			comboBoxWyrownaniePionowe.SelectedIndex = (int)drukowanie.WyrownanieDrukuPionowe;
+			comboBoxWyrownaniePoziome.ItemsSource = Enum.GetValues(typeof(WyrownanieDrukuPoziome));
+			comboBoxWyrownaniePoziome.SelectedIndex = (int)drukowanie.WyrownanieDrukuPoziome;
+			checkBoxWylaczoneDrukowanieStopki.IsChecked = drukowanie.CzyWylaczoneDrukowanieStopki;
+			checkPrintFills.IsChecked = drukowanie.PrintFills;
+
+			LoadDatabaseConfiguration(KonfiguracjaUzytkownika.KonfiguracjaBazyDanych, false);
+			checkBoxProtectPDFFile.IsChecked = KonfiguracjaUzytkownika.KonfiguracjaEksportu.ProtectPDFFromEditing;
+			textBoxFlatFilesFolder.Text = KonfiguracjaUzytkownika.KonfiguracjaPlikPlaski.GetFlatFilesPath();
+
+			// Filling the folders is no change by the user.
+			hER0CYOD2f = false;
+			m3d0BqFyg8 = false;
+		}
+
+		private void AddUserButton_Click(object sender, RoutedEventArgs e)
+		{
+			AddUser();
+		}
+
+		private void DeleteUserButton_Click(object sender, RoutedEventArgs e)
+		{
+			DeleteUser();
+		}
+
+		/// <summary>
+		/// Removes what an interrupted copy made in the new folder: the files, then the folders, deepest first.
+		/// </summary>
+		private void UsunSkopiowanePliki(System.Collections.Generic.List<string> utworzoneKatalogi, System.Collections.Generic.List<string> utworzonePliki, string folderDocelowy)
+		{
+			foreach (var plik in utworzonePliki)
+			{
+				try { System.IO.File.Delete(plik); }
+				catch { }
+			}
+
+			foreach (var katalog in utworzoneKatalogi.OrderByDescending(k => k.Length))
+			{
+				UsunFolder(katalog);
+			}
+		}
+
+		/// <summary>
+		/// A folder is usable for temporary files when a file can be written in it and removed; otherwise this throws.
+		/// </summary>
+		private void ZweryfikujFolderPlikowTymczasowych(string sciezka)
+		{
+			string plik = System.IO.Path.Combine(sciezka, Guid.NewGuid().ToString("N") + ".tmp");
+			System.IO.File.WriteAllText(plik, string.Empty);
+			System.IO.File.Delete(plik);
+		}
 
 		#endregion
 	}

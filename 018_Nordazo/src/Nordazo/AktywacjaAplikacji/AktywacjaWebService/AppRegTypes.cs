@@ -60,6 +60,7 @@ namespace Nordazo.AktywacjaAplikacji.AktywacjaWebService {
         public System.DateTime StartDate { get; set; }
         public System.DateTime ExpirationDate { get; set; }
         public bool IsAvaiable { get; set; }
+        public string AccessStatus { get; set; }
         
         /// <summary>Chosen in the licence list of the activation window; not sent.</summary>
         [System.Xml.Serialization.SoapIgnoreAttribute()]

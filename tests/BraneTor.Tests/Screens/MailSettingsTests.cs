@@ -1,0 +1,113 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Mail;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Threading;
+using BraneTor.Poczta;
+using KonfiguracjaUzytkownikaProjekt;
+using KonfiguracjaUzytkownikaProjekt.Enums;
+using WzoryDrukowUstawienia;
+using Xunit;
+
+namespace BraneTor.Tests.Screens
+{
+    /// <summary>
+    /// The SMTP settings as the settings window (Poczta/OknoKonfiguracja) stores them in the user configuration, saved and
+    /// loaded again, then used by the mail job (MailService) against Debian's aiosmtpd on a free port of 127.0.0.1.
+    /// </summary>
+    [Collection("Ustawienia")]
+    public class MailSettingsTests : IDisposable
+    {
+        private readonly string _katalog = Path.Combine(Path.GetTempPath(), "MailSettingsTests_" + Guid.NewGuid().ToString("N"));
+        private readonly string _poprzedniKatalog = Ustawienia.KatalogUstawieniaUzytkownika;
+        private readonly int _port = WolnyPort();
+        private readonly Process _serwer;
+
+        public MailSettingsTests()
+        {
+            Directory.CreateDirectory(_katalog);
+            Ustawienia.KatalogUstawieniaUzytkownika = _katalog;
+            _serwer = Process.Start(new ProcessStartInfo("/usr/bin/python3",
+                $"-m aiosmtpd -n -l 127.0.0.1:{_port} -c aiosmtpd.handlers.Mailbox {Path.Combine(_katalog, "mbox")}")
+            { UseShellExecute = false });
+            for (int i = 0; i < 100; i++)
+            {
+                try { using (new TcpClient("127.0.0.1", _port)) break; }
+                catch (SocketException) { Thread.Sleep(100); }
+            }
+        }
+
+        public void Dispose()
+        {
+            try { _serwer.Kill(); } catch { }
+            Ustawienia.KatalogUstawieniaUzytkownika = _poprzedniKatalog;
+            Wczytaj();
+            Directory.Delete(_katalog, true);
+        }
+
+        private static int WolnyPort()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+
+        private static KonfiguracjaUzytkownika Wczytaj()
+        {
+            typeof(KonfiguracjaUzytkownika).GetField("instancja", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            return KonfiguracjaUzytkownika.Instancja;
+        }
+
+        /// <summary>
+        /// The values AkceptujBtnClick writes for "send through the SMTP server" with a copy to the sender, saved as the main
+        /// window saves them after the settings window is accepted, and the configuration loaded again.
+        /// </summary>
+        private KonfiguracjaSmtp ZapiszIWczytaj(int port)
+        {
+            var smtp = Wczytaj().Smtp;
+            smtp.TrybSzyfrowania = PocztaTrybySzyfrowania.BEZ_SZYFROWANIA;
+            smtp.AdresSerwera = "127.0.0.1";
+            smtp.Port = port;
+            smtp.Timeout = 30;
+            smtp.TrybUwierzytelniania = PocztaTrybyUwierzytelniania.BEZ_UWIERZYTELNIANIA;
+            smtp.AdresEmail = "biuro@firma.example";
+            smtp.SposobWysylaniaDrukow = PocztaSposobWysylaniaDrukow.APLIKACJA_BRANETOR;
+            smtp.RodzajKopiiWiadomosci = PocztaRodzajeKopiiWiadomosci.SMTP;
+            KonfiguracjaUzytkownika.Instancja.Zapisz();
+
+            return Wczytaj().Smtp;
+        }
+
+        [Fact]
+        public void SavedSettingsSendTestMessageReceivedByServer()
+        {
+            var smtp = ZapiszIWczytaj(_port);
+            var poczta = new MailService(smtp);
+            poczta.AddRecipient("ksiegowa@firma.example");
+
+            poczta.Send("Wiadomość testowa", "test ustawień poczty", smtp.RodzajKopiiWiadomosci);
+
+            string wiadomosc = File.ReadAllText(Directory.GetFiles(Path.Combine(_katalog, "mbox"), "*", SearchOption.AllDirectories)[0]);
+            Assert.Contains("From: biuro@firma.example", wiadomosc);
+            Assert.Contains("X-RcptTo: ksiegowa@firma.example, biuro@firma.example", wiadomosc);
+        }
+
+        [Fact]
+        public void SavedSettingsWithWrongPortAreReported()
+        {
+            var smtp = ZapiszIWczytaj(WolnyPort());
+            var poczta = new MailService(smtp);
+            poczta.AddRecipient("ksiegowa@firma.example");
+
+            // OknoWiadomoscEmail logs the exception's message as the sending error.
+            var blad = Assert.Throws<SmtpException>(() => poczta.Send("Wiadomość testowa", "test", smtp.RodzajKopiiWiadomosci));
+            Assert.False(string.IsNullOrEmpty(blad.Message));
+            Assert.False(Directory.Exists(Path.Combine(_katalog, "mbox")) && Directory.GetFiles(Path.Combine(_katalog, "mbox"), "*", SearchOption.AllDirectories).Length > 0);
+        }
+    }
+}
