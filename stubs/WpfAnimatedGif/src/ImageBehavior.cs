@@ -1,5 +1,4 @@
-// Stand-in for WpfAnimatedGif's ImageBehavior (not served by any registry): only the member 006 calls; the picture is shown
-// as the Image's source, unanimated (its first frame).
+// Stand-in for WpfAnimatedGif's ImageBehavior (not served): the image source is shown as a still picture.
 using System.Windows.Controls;
 using System.Windows.Media;
 
@@ -8,11 +7,11 @@ namespace WpfAnimatedGif
     public static class ImageBehavior
     {
         /// <summary>
-        /// Shows the picture in the Image; null clears it.
+        /// Shows <paramref name="value"/> in <paramref name="image"/>; null clears it.
         /// </summary>
-        public static void SetAnimatedSource(Image obj, ImageSource value)
+        public static void SetAnimatedSource(Image image, ImageSource value)
         {
-            obj.Source = value;
+            image.Source = value;
         }
     }
 }

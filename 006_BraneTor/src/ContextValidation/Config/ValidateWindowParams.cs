@@ -1,7 +1,6 @@
 namespace BraneTor.ContextValidation.Config
 {
     using ContextValidation.Enums;
-    using DeklaracjeNordazo;
 
     /// <summary>
     /// Window settings for the validation dialog; a new instance has every flag false and no button

@@ -3,7 +3,6 @@ using System;
 namespace BraneTor.ContextValidation.Config
 {
     using ContextValidation.Enums;
-    using DeklaracjeNordazo;
     using DrukProject;
     /// <summary>
     /// zachowanie konkretnego walidatora

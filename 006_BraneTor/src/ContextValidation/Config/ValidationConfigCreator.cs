@@ -1,7 +1,6 @@
 namespace BraneTor.ContextValidation.Config
 {
 using ContextValidation.Enums;
-using DeklaracjeNordazo;
     using System.Windows;
     using DrukProject;
 

@@ -53,6 +53,72 @@ namespace BraneTor.ContextValidation.Controls
         private readonly ValidationConfig validationConfig;
         #endregion Private_fields
 
+        #region Constructor
+        /// <summary>
+        /// Validates every form of the package that the chosen validation applies to (its rules, or the VAT status of its
+        /// contractors), as the configuration says, and lists the findings form by form.
+        /// </summary>
+        public ValidationViewModel(Package package, DostawcaDrukow dostawcaDrukow, ValidationConfig validationConfig)
+        {
+            this.validationConfig = validationConfig;
+            bool statusVat = validationConfig.ValidationType == Enums.ValidationTypes.VAT_STATUS_VALIDATION;
+            var entities = new ObservableCollection<ValidationViewModelEntity>();
+
+            foreach (PackageForm packageForm in package.GetPackageForms())
+            {
+                OtwartyDruk openedForm = dostawcaDrukow.DrukPobierz(packageForm.Id);
+                DrukWalidacja drukWalidacja = openedForm?.Druk?.DrukWalidacja;
+
+                if (drukWalidacja == null || !(statusVat ? drukWalidacja.DruMozeBycSprawdzonyStatusVat : drukWalidacja.DrukWalidowalny))
+                    continue;
+
+                if (statusVat)
+                    openedForm.RunValidationStatusVat();
+                else
+                    openedForm.RunValidation(validationConfig.IncludeIgnoredControls, validationConfig.DeclarationType, validationConfig.CheckVatStatusBeforeSendingDocument);
+
+                entities.Add(new ValidationViewModelEntity { OpenedForm = openedForm, PackageForm = packageForm, DrukWalidacja = drukWalidacja });
+            }
+
+            ValidationViewModelEntities = entities;
+
+            foreach (var entity in entities)
+                Attach(entity);
+        }
+
+        /// <summary>
+        /// Entities added or removed are attached or detached, and the counts are raised again.
+        /// </summary>
+        private void ValidationViewModelEntities_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
+        {
+            if (e.OldItems != null)
+            {
+                foreach (ValidationViewModelEntity entity in e.OldItems)
+                {
+                    entity.PropertyChanged -= ValidationViewModelEntity_PropertyChanged;
+                    entity.DrukWalidacja.ValidationErrors.CollectionChanged -= ValidationErrors_CollectionChanged;
+                    entity.DrukWalidacja.IgnorowanePola.CollectionChanged -= IgnoredFields_CollectionChanged;
+                }
+            }
+
+            if (e.NewItems != null)
+            {
+                foreach (ValidationViewModelEntity entity in e.NewItems)
+                    Attach(entity);
+            }
+
+            ValidationErrors_CollectionChanged(sender, e);
+            IgnoredFields_CollectionChanged(sender, e);
+        }
+
+        private void Attach(ValidationViewModelEntity entity)
+        {
+            entity.PropertyChanged += ValidationViewModelEntity_PropertyChanged;
+            entity.DrukWalidacja.ValidationErrors.CollectionChanged += ValidationErrors_CollectionChanged;
+            entity.DrukWalidacja.IgnorowanePola.CollectionChanged += IgnoredFields_CollectionChanged;
+        }
+        #endregion Constructor
+
         #region Public_methods
         public ObservableCollection<ValidationViewModelEntity> ValidationViewModelEntities
         {

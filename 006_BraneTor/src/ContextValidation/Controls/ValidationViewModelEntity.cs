@@ -96,6 +96,20 @@ namespace BraneTor.ContextValidation.Controls
 			{
 				return drukWalidacja;
 			}
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set
+			{
+				if (drukWalidacja != null)
+				{
+					drukWalidacja.PropertyChanged -= DrukWalidacja_PropertyChanged;
+				}
+				drukWalidacja = value;
+				if (drukWalidacja != null)
+				{
+					drukWalidacja.PropertyChanged += DrukWalidacja_PropertyChanged;
+				}
+				OnPropertyChanged(this, "DrukWalidacja");
+			}
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -14,8 +14,8 @@ namespace BraneTor.ContextValidation.Texts
         /// The error and warning labels come from the shared common translations, not from
         /// ControlText.
         /// </summary>
-        public static string ErrorInfo                       { get { return Translates.Translate.Info_Common_Error; } }
-        public static string WarningInfo                     { get { return Translates.Translate.Info_Common_Warning; } }
+        public static string ErrorInfo                       { get { return WPFMessages.Helpers.MessageButtons.DefaultTitle(WPFMessages.Enums.WindowType.Error); } }
+        public static string WarningInfo                     { get { return WPFMessages.Helpers.MessageButtons.DefaultTitle(WPFMessages.Enums.WindowType.Warning); } }
         public static string NoValidationIgnoredFields       { get { return ControlText.NoValidationIgnoredFields; } }
 
         // Actions
