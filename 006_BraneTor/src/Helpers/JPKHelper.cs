@@ -10,7 +10,6 @@ using BazaKontrahentowProject.Entities.Helpers;
 using BazaKontrahentowProject.Interfaces;
 using BazaKontrahentowProject.Proxy;
 using BraneTor.Enums;
-using BraneTor.Exceptions;
 using BraneTor.Teksty;
 using ExceptionExtensionProject;
 using KonfiguracjaUzytkownikaProjekt.Entities;
@@ -25,6 +24,7 @@ using WzoryDrukowUstawienia;
 using Information = BraneTor.Teksty.Informacje.JPK;
 using Question = BraneTor.Teksty.Pytania.JPK;
 using Error = BraneTor.Teksty.Bledy.JPK;
+using IFilter = KonfiguracjaUzytkownikaProjekt.Interfaces.IFilter;
 
 namespace BraneTor.Helpers
 {
@@ -92,7 +92,7 @@ namespace BraneTor.Helpers
                 if (filter.DataFiltrWlaczony)
                 {
                     var dateRange = filter.DataRodzajFiltra;
-                    if (dateRange == DataRodzajFiltra.Zakres)
+                    if (dateRange == DataRodzajFiltra.POMIEDZY)
                     {
                         var startDate = filter.DateStart;
                         if (startDate == null)
@@ -112,7 +112,7 @@ namespace BraneTor.Helpers
                             }
                         }
                     }
-                    else if (dateRange == DataRodzajFiltra.WybranyDzien)
+                    else if (dateRange == DataRodzajFiltra.ROWNA_SIE)
                     {
                         var db = filter.DateStart;
                         if (db == null)
@@ -178,12 +178,12 @@ namespace BraneTor.Helpers
             bool showStart = false;
             bool showEnd = false;
             var x = filter.DataRodzajFiltra;
-            if (x == DataRodzajFiltra.Zakres)
+            if (x == DataRodzajFiltra.POMIEDZY)
             {
                 showStart = true;
                 showEnd = true;
             }
-            else if (x == DataRodzajFiltra.WybranyDzien)
+            else if (x == DataRodzajFiltra.ROWNA_SIE)
                 showStart = true;
 
             filter.ShowStartDateFilter = showStart;

@@ -28,6 +28,10 @@ using System.Windows.Input;
 using WPFMessages.Enums;
 using Window = System.Windows.Window;
 
+using Bledy = BraneTor.Teksty.Bledy;
+using Informacje = BraneTor.Teksty.Informacje;
+using Pytania = BraneTor.Teksty.Pytania;
+using JPKHelper = BraneTor.Helpers.JPKHelper;
 namespace BraneTor.JPK.EWPZarzadzanie.Windows
 {
     /// <summary>
@@ -167,8 +171,7 @@ namespace BraneTor.JPK.EWPZarzadzanie.Windows
         {
             try
             {
-                // NA and ZBIOR_DANYCH are not offered as compare kinds.
-                comboBoxDateCompareKind.ItemsSource = ((DataRodzajFiltra[])Enum.GetValues(typeof(DataRodzajFiltra))).Cast<DataRodzajFiltra>().Where(x => x != DataRodzajFiltra.NA).Where(x => x != DataRodzajFiltra.ZBIOR_DANYCH).ToList();
+                comboBoxDateCompareKind.ItemsSource = ((DataRodzajFiltra[])Enum.GetValues(typeof(DataRodzajFiltra))).Cast<DataRodzajFiltra>().ToList();
             }
             catch (Exception e)
             {
@@ -450,7 +453,7 @@ namespace BraneTor.JPK.EWPZarzadzanie.Windows
             {
                 var r = WPFMessages.Question.Show(Pytania.EWP.CzyUsunac(selectedRows.Count), this);
 
-                if (r.ResponseEnum == ResponseEnum.Tak)
+                if (r.ResponseEnum == ResponseEnum.Yes)
                 {
                     try
                     {
@@ -561,7 +564,7 @@ namespace BraneTor.JPK.EWPZarzadzanie.Windows
                         // end date is saved as a disabled date filter with both dates cleared, so
                         // the next opening does not start from a half-set range. Other compare
                         // kinds keep a single date.
-                        if (EWPFiltrWybrany.DataRodzajFiltra == DataRodzajFiltra.ZAKRES
+                        if (EWPFiltrWybrany.DataRodzajFiltra == DataRodzajFiltra.POMIEDZY
                             && (!EWPFiltrWybrany.DateStart.HasValue || !EWPFiltrWybrany.DateEnd.HasValue))
                             niepelnyZakresDat = true;
 

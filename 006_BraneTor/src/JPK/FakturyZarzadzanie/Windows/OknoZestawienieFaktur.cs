@@ -79,6 +79,22 @@ namespace BraneTor.JPK.FakturyZarzadzanie.Windows {
             }
         }
         /// <summary>
+        /// Opens the window in the given mode: the list with the saved filter, or the invoices of the given filter for a
+        /// JPK_FA, read against the minimal document version.
+        /// </summary>
+        public OknoZestawienieFaktur(BraneTor.Enums.TrybDzialaniaJPK trybDzialania, BraneTor.Okna.OknoGlowneAplikacja oknoGlowneAplikacja, KonfiguracjaUzytkownikaProjekt.Entities.FakturaFiltr fakturaFiltr, string minimalnaWersjaDokumentu, DostawcaDrukowProject.Calculations.Helpers.ApplicationInfo applicationInfo) {
+            this.InitializeComponent();
+            this.trybDzialania = trybDzialania;
+            this.oknoGlowneAplikacja = oknoGlowneAplikacja;
+            this.minimalnaWersjaDokumentu = minimalnaWersjaDokumentu;
+            this.applicationInfo = applicationInfo;
+            this.DataContext = this;
+            this.ConfigureWindow();
+            this.ConfigureFilters();
+            this.SetFilter(fakturaFiltr);
+            this.DocumentsFill();
+        }
+        /// <summary>
         /// Opens the list mode with no preset filter and no minimum version.
         /// </summary>
         public OknoZestawienieFaktur(BraneTor.Okna.OknoGlowneAplikacja oknoGlowneAplikacja, DostawcaDrukowProject.Calculations.Helpers.ApplicationInfo applicationInfo): this(BraneTor.Enums.TrybDzialaniaJPK.WYSWIETL_LISTE, oknoGlowneAplikacja, null, null, applicationInfo) {
@@ -251,7 +267,7 @@ namespace BraneTor.JPK.FakturyZarzadzanie.Windows {
                 System.Collections.IList selectedItems = this.dataGridFaktury.SelectedItems;
                 if (selectedItems != null && selectedItems.Count > 0) {
                     WPFMessages.Entities.Response response = WPFMessages.Question.Show(BraneTor.Teksty.Pytania.Faktury.CzyUsunac(selectedItems.Count), this);
-                    if (response.ResponseEnum == WPFMessages.Enums.ResponseEnum.YES) {
+                    if (response.ResponseEnum == WPFMessages.Enums.ResponseEnum.Yes) {
                         NHibernate.ISession session = BazaKontrahentowProject.NHibernateSessionManager.Instance.GetSession();
                         try {
                             using (NHibernate.ITransaction transaction = session.BeginTransaction()) {
@@ -382,11 +398,11 @@ namespace BraneTor.JPK.FakturyZarzadzanie.Windows {
                         // An incomplete date filter is switched off and cleared before saving. A
                         // range needs both dates and an exact match needs the start date. Other
                         // kinds are not checked.
-                        if (dateFilterKind == KonfiguracjaUzytkownikaProjekt.Enums.DataRodzajFiltra.ZAKRES) {
+                        if (dateFilterKind == KonfiguracjaUzytkownikaProjekt.Enums.DataRodzajFiltra.POMIEDZY) {
                             incompleteDates = !this.FakturaFiltrWybrany.DateStart.HasValue || !this.FakturaFiltrWybrany.DateEnd.HasValue;
                         }
                         else {
-                            if (dateFilterKind == KonfiguracjaUzytkownikaProjekt.Enums.DataRodzajFiltra.DOKLADNIE) {
+                            if (dateFilterKind == KonfiguracjaUzytkownikaProjekt.Enums.DataRodzajFiltra.ROWNA_SIE) {
                                 incompleteDates = !this.FakturaFiltrWybrany.DateStart.HasValue;
                             }
                         }

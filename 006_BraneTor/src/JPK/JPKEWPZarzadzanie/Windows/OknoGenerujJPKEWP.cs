@@ -79,7 +79,7 @@ namespace BraneTor.JPK.JPKEWPZarzadzanie.Windows
       try
       {
         this.EWPFiltr = new EWPFiltr();
-        this.EWPFiltr.DataRodzajFiltra = DataRodzajFiltra.MiesiacBiezacy;
+        this.EWPFiltr.DataRodzajFiltra = DataRodzajFiltra.OBECNY_MIESIAC;
       }
       catch (Exception ex)
       {
@@ -194,7 +194,7 @@ namespace BraneTor.JPK.JPKEWPZarzadzanie.Windows
         {
           Error.Show(statusOperacji.Message, statusOperacji.Details, this);
           // Closes the opened form. The record already saved to the database stays.
-          this.oknoGlowneAplikacja.ZamknijDruk(false, false, false);
+          this.oknoGlowneAplikacja.WyczyscDokument(false, false, false);
         }
 
         this.Close();

@@ -15,7 +15,6 @@ using DostawcaDrukowProject.Calculations.Helpers;
 using DostawcaDrukowProject.Calculations.Interfaces;
 using DostawcaDrukowProject.Entities;
 using DostawcaDrukowProject.FormsManager;
-using DostawcaDrukowProject.FormsManager.FormsProvider;
 using BraneTor.Enums;
 using BraneTor.Helpers;
 using BraneTor.JPK.Shared.Helpers;
@@ -32,6 +31,9 @@ using WPFMessages;
 using WzoryDrukowMechanizmy;
 using JPKKind = BraneTor.Enums.JPKKind;
 
+using Bledy = BraneTor.Teksty.Bledy;
+using Informacje = BraneTor.Teksty.Informacje;
+using JPKHelper = BraneTor.Helpers.JPKHelper;
 namespace BraneTor.JPK.JPKEWPZarzadzanie.Windows
 {
     public partial class OknoZestawienieJPKEWP : INotifyPropertyChanged
@@ -100,7 +102,7 @@ namespace BraneTor.JPK.JPKEWPZarzadzanie.Windows
 
         private void ComboBoxDateCompareKindWypelnij()
         {
-            comboBoxDateCompareKind.ItemsSource = Enum.GetValues(typeof(DataOperationsOptions));
+            comboBoxDateCompareKind.ItemsSource = Enum.GetValues(typeof(DataRodzajFiltra));
         }
 
         private void KonfiguracjaWczytaj()
@@ -234,11 +236,11 @@ namespace BraneTor.JPK.JPKEWPZarzadzanie.Windows
             {
                 bool wylacz = false;
                 var rodzaj = ZestawienieJPKEWPFiltrWybrany.DataRodzajFiltra;
-                if (rodzaj == DataRodzajFiltra.Przedzial)
+                if (rodzaj == DataRodzajFiltra.POMIEDZY)
                 {
                     wylacz = !ZestawienieJPKEWPFiltrWybrany.DateStart.HasValue || !ZestawienieJPKEWPFiltrWybrany.DateEnd.HasValue;
                 }
-                else if (rodzaj == DataRodzajFiltra.Od)
+                else if (rodzaj == DataRodzajFiltra.ROWNA_SIE)
                 {
                     wylacz = !ZestawienieJPKEWPFiltrWybrany.DateStart.HasValue;
                 }
@@ -305,23 +307,23 @@ namespace BraneTor.JPK.JPKEWPZarzadzanie.Windows
                     }
                     else
                     {
-                        ((DostawcaDrukow)oknoGlowne.DostawcaDrukowPobierz()).JPK_EWPProxy = zestawienie;
+                        ((DostawcaDrukow)oknoGlowne.DostawcaDrukow).JPK_EWPProxy = zestawienie;
 
                         var formularz = oknoGlowne.GetOpenedMainForm();
 
-                        var otwartyDruk = (OtwartyDruk)((DostawcaDrukow)oknoGlowne.DostawcaDrukowPobierz()).DrukPobierz(formularz.Id);
+                        var otwartyDruk = (OtwartyDruk)((DostawcaDrukow)oknoGlowne.DostawcaDrukow).DrukPobierz(formularz.Id);
 
                         BazaKontrahentowProject.Entities.JPK_EWP jpkEwp = null;
 
                         // On failure the opened form is still shown and this window stays open. On
                         // success the list window closes.
-                        status = otwartyDruk.FillJPK_EWPSummary((ICalculationsFormsProvider)oknoGlowne.DostawcaDrukowPobierz(), null, out jpkEwp);
+                        status = otwartyDruk.FillJPK_EWPSummary((ICalculationsFormsProvider)oknoGlowne.DostawcaDrukow, null, out jpkEwp);
 
                         if (!status.Success)
                         {
                             Mouse.OverrideCursor = null;
                             WPFMessages.Error.Show(status.Message, status.Details, this);
-                            oknoGlowne.DrukWyswietl(false, false, false);
+                            oknoGlowne.WyczyscDokument(false, false, false);
                         }
                         else
                         {

@@ -11,7 +11,6 @@ using DostawcaDrukowProject.Calculations.Helpers;
 using KonfiguracjaUzytkownikaProjekt.Entities;
 using System.Threading.Tasks;
 using BraneTor.JPK.FakturyZarzadzanie.Windows;
-using KonfiguracjaUzytkownikaProjekt.Entities.Helpers;
 using BraneTor.JPK.Shared.Entities;
 using Nordazo.InternetConnection;
 using BraneTor.JPK.Shared.Helpers;
@@ -97,11 +96,11 @@ namespace BraneTor.JPK.JPKFAZarzadzanie.Windows
             {
                 // The issue-date filter matches the radio button that is checked by default in the
                 // XAML.
-                FakturaFiltr = new FakturaFiltr() { DataRodzajFiltra = KonfiguracjaUzytkownikaProjekt.Enums.DataRodzajFiltra.DataWystawienia };
+                FakturaFiltr = new FakturaFiltr() { DataRodzajFiltra = KonfiguracjaUzytkownikaProjekt.Enums.DataRodzajFiltra.POMIEDZY };
             }
             catch (Exception exc)
             {
-                WPFMessages.WPFMessages.Error.Show(BraneTor.Teksty.Bledy.Faktury.SettingFilterFailed, ExceptionExtensionProject.ExceptionExtension.ErrorInfo(exc), this);
+                WPFMessages.Error.Show(BraneTor.Teksty.Bledy.Faktury.SettingFilterFailed, ExceptionExtensionProject.ExceptionExtension.ErrorInfo(exc), this);
             }
         }
 
@@ -117,7 +116,7 @@ namespace BraneTor.JPK.JPKFAZarzadzanie.Windows
 
         async Task<StatusOperacji.Status> BackgroundTask()
         {
-            StatusOperacji.Status status = new Nordazo.StatusOperacji.Status(true);
+            StatusOperacji.Status status = new StatusOperacji.Status(true);
 
             try
             {
@@ -154,12 +153,12 @@ namespace BraneTor.JPK.JPKFAZarzadzanie.Windows
                 }
                 if (!status.Success)
                 {
-                    WPFMessages.WPFMessages.Error.Show(status.Message, status.Details, this);
+                    WPFMessages.Error.Show(status.Message, status.Details, this);
                     return status;
                 }
                 if (!invoiceExists)
                 {
-                    WPFMessages.WPFMessages.Information.Show(Teksty.Informacje.JPKFA.DocumentsNotFound, this);
+                    WPFMessages.Information.Show(Teksty.Informacje.JPKFA.DocumentsNotFound, this);
                     return status;
                 }
 
@@ -169,18 +168,18 @@ namespace BraneTor.JPK.JPKFAZarzadzanie.Windows
                 if (documentVersionInfo == null)
                 {
                     status.Success = false;
-                    WPFMessages.WPFMessages.Error.Show(Teksty.Bledy.JPKFA.GetingJpkFaVersionFailed, this);
+                    WPFMessages.Error.Show(Teksty.Bledy.JPKFA.GetingJpkFaVersionFailed, this);
                     return status;
                 }
                 if (!documentVersionInfo.Status.Success)
                 {
-                    WPFMessages.WPFMessages.Error.Show(documentVersionInfo.Status.Message, documentVersionInfo.Status.Details, this);
+                    WPFMessages.Error.Show(documentVersionInfo.Status.Message, documentVersionInfo.Status.Details, this);
                     return documentVersionInfo.Status;
                 }
                 if (string.IsNullOrEmpty(documentVersionInfo.JpkFaVersion))
                 {
                     status.Success = false;
-                    WPFMessages.WPFMessages.Error.Show(Teksty.Bledy.JPKFA.GetingJpkFaVersionFailed, this);
+                    WPFMessages.Error.Show(Teksty.Bledy.JPKFA.GetingJpkFaVersionFailed, this);
                     return status;
                 }
 
@@ -214,7 +213,7 @@ namespace BraneTor.JPK.JPKFAZarzadzanie.Windows
                 status = CreateJpkFaSummary(queryResult, documentVersionInfo.JpkFaVersion, out jpk);
                 if (!status.Success)
                 {
-                    WPFMessages.WPFMessages.Error.Show(status.Message, status.Details, this);
+                    WPFMessages.Error.Show(status.Message, status.Details, this);
                     Close();
                     return status;
                 }
@@ -227,27 +226,27 @@ namespace BraneTor.JPK.JPKFAZarzadzanie.Windows
 
                 if (!status.Success)
                 {
-                    WPFMessages.WPFMessages.Error.Show(status.Message, status.Details, this);
+                    WPFMessages.Error.Show(status.Message, status.Details, this);
                     Close();
                     return status;
                 }
 
                 // The proxy has to be set before FillJPKFASummary runs, because the fill reads
                 // from the same object it is passed.
-                _mainForm.FaVYH9t3SX().ZestawienieJPKFAProxy = new ZestawienieJPKFAProxy(jpk);
+                _mainForm.DostawcaDrukow.ZestawienieJPKFAProxy = new ZestawienieJPKFAProxy(jpk);
 
                 PackageForm packageForm = (PackageForm)_mainForm.GetOpenedMainForm();
-                OtwartyDruk otwartyDrukObj = (OtwartyDruk)_mainForm.FaVYH9t3SX().DrukPobierz(packageForm.Id);
+                OtwartyDruk otwartyDrukObj = (OtwartyDruk)_mainForm.DostawcaDrukow.DrukPobierz(packageForm.Id);
                 // The out parameter replaces the local jpk built earlier; after this call it
                 // refers to whatever the fill returns.
-                status = otwartyDrukObj.FillJPKFASummary(_mainForm.FaVYH9t3SX(), _contractor, out jpk);
+                status = otwartyDrukObj.FillJPKFASummary(_mainForm.DostawcaDrukow, _contractor, out jpk);
 
                 if (!status.Success)
                 {
-                    WPFMessages.WPFMessages.Error.Show(status.Message, status.Details, this);
+                    WPFMessages.Error.Show(status.Message, status.Details, this);
                     // When filling fails, this call runs before the dialog closes. The form has
                     // already been opened by then.
-                    _mainForm.udst09vjxt(false, false, false);
+                    _mainForm.WyczyscDokument(false, false, false);
                     Close();
                     return status;
                 }
@@ -259,7 +258,7 @@ namespace BraneTor.JPK.JPKFAZarzadzanie.Windows
             }
             catch (Exception exc)
             {
-                WPFMessages.WPFMessages.Error.Show(Teksty.Bledy.JPKFA.CreatingJPKFAFailed, exc.ErrorInfo(), this);
+                WPFMessages.Error.Show(Teksty.Bledy.JPKFA.CreatingJPKFAFailed, exc.ErrorInfo(), this);
             }
 
             return status;
@@ -267,7 +266,7 @@ namespace BraneTor.JPK.JPKFAZarzadzanie.Windows
 
         StatusOperacji.Status CreateJpkFaSummary(ObservableCollection<FakturaProxy> fakturas, string version, out ZestawienieJPKFA jpk)
         {
-            StatusOperacji.Status status = new Nordazo.StatusOperacji.Status(true);
+            StatusOperacji.Status status = new StatusOperacji.Status(true);
             jpk = new ZestawienieJPKFA();
             try
             {
@@ -343,15 +342,15 @@ namespace BraneTor.JPK.JPKFAZarzadzanie.Windows
             // future. Only the first failing check shows its message.
             if (!FakturaFiltr.DateStart.HasValue)
             {
-                WPFMessages.WPFMessages.Information.Show(Teksty.Informacje.JPK.DateFromEmptyJPK, this);
+                WPFMessages.Information.Show(Teksty.Informacje.JPK.DateFromEmptyJPK, this);
                 return result;
             }
             if (!FakturaFiltr.DateEnd.HasValue)
-                WPFMessages.WPFMessages.Information.Show(Teksty.Informacje.JPK.DateToEmptyJPK, this);
+                WPFMessages.Information.Show(Teksty.Informacje.JPK.DateToEmptyJPK, this);
             else if (FakturaFiltr.DateEnd < FakturaFiltr.DateStart)
-                WPFMessages.WPFMessages.Information.Show(Teksty.Informacje.JPK.DateFromHigherThenEndJPK, this);
+                WPFMessages.Information.Show(Teksty.Informacje.JPK.DateFromHigherThenEndJPK, this);
             else if (FakturaFiltr.DateEnd > dummyDate)
-                WPFMessages.WPFMessages.Information.Show(Teksty.Informacje.JPK.DateEndHigherThenCurrentJPK, this);
+                WPFMessages.Information.Show(Teksty.Informacje.JPK.DateEndHigherThenCurrentJPK, this);
             else
                 result = true;
 
@@ -376,7 +375,7 @@ namespace BraneTor.JPK.JPKFAZarzadzanie.Windows
             }
             catch (Exception exc)
             {
-                WPFMessages.WPFMessages.Error.Show(Teksty.Bledy.Ogolne.Exception, exc.ErrorInfo(), this);
+                WPFMessages.Error.Show(Teksty.Bledy.Inne.BladAplikacji, exc.ErrorInfo(), this);
             }            
         }
 
@@ -431,7 +430,7 @@ namespace BraneTor.JPK.JPKFAZarzadzanie.Windows
             {
                 // The contractor database opens in import mode for the buyer data kind, and this
                 // is the same for both the seller and the buyer buttons.
-                OknoBazaKontrahentow okno = new OknoBazaKontrahentow(TrybOknoBazaKontrahentow.WSKAZYWANIE_KONTRAHENTA_DO_IMPORTU_DO_DRUKU, RodzajDanychKontrahenta.NABYWCA, _mainForm) { Owner = Window.GetWindow(this) };
+                OknoBazaKontrahentow okno = new OknoBazaKontrahentow(TrybOknoBazaKontrahentow.WSKAZYWANIE_KONTRAHENTA_DO_IMPORTU_DO_DRUKU, RodzajDanychKontrahenta.DANE_KONTRAHENTA, _mainForm) { Owner = Window.GetWindow(this) };
 
                 // A null result means the dialog was cancelled, nothing was chosen, or opening it
                 // failed.
@@ -440,7 +439,7 @@ namespace BraneTor.JPK.JPKFAZarzadzanie.Windows
             }
             catch (Exception exc)
             {
-                WPFMessages.WPFMessages.Error.Show(Teksty.Bledy.Ogolne.Exception, exc.ErrorInfo(), this);
+                WPFMessages.Error.Show(Teksty.Bledy.Inne.BladAplikacji, exc.ErrorInfo(), this);
             }
 
             return wynik;

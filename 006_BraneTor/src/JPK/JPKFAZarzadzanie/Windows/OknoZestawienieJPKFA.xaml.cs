@@ -26,6 +26,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using WPFMessages;
 using WzoryDrukowMechanizmy;
+using JPKHelper = BraneTor.Helpers.JPKHelper;
 namespace BraneTor.JPK.JPKFAZarzadzanie.Windows
 {
   /// <summary>
@@ -211,13 +212,13 @@ namespace BraneTor.JPK.JPKFAZarzadzanie.Windows
         bool wyczyscFiltrDaty = false;
         DataRodzajFiltra dataRodzajFiltra = 
                          ZestawienieJPKFAFiltrWybrany.DataRodzajFiltra;
-        if (dataRodzajFiltra == DataRodzajFiltra.Pomiedzy)
+        if (dataRodzajFiltra == DataRodzajFiltra.POMIEDZY)
         {
           if (!ZestawienieJPKFAFiltrWybrany.DateStart.HasValue 
               || !ZestawienieJPKFAFiltrWybrany.DateEnd.HasValue)
             wyczyscFiltrDaty = true;
         }
-        else if (dataRodzajFiltra == DataRodzajFiltra.Rowna)
+        else if (dataRodzajFiltra == DataRodzajFiltra.ROWNA_SIE)
         {
           if (!ZestawienieJPKFAFiltrWybrany.DateStart.HasValue)
             wyczyscFiltrDaty = true;
@@ -317,14 +318,14 @@ namespace BraneTor.JPK.JPKFAZarzadzanie.Windows
           if (status.Success)
           {
             // The selected proxy is handed to the forms provider before the opened form is filled.
-            MainWindow.PobierzDostawceDrukow().ZestawienieJPKFAProxy = 
+            MainWindow.DostawcaDrukow.ZestawienieJPKFAProxy = 
               zestawienieProxy;
             var packageForm = MainWindow.GetOpenedMainForm();
-            var druk = MainWindow.PobierzDostawceDrukow()
+            var druk = MainWindow.DostawcaDrukow
                                  .DrukPobierz(packageForm.Id);
             ZestawienieJPKFA zestawienie;
             status = druk.FillJPKFASummary(
-              (ICalculationsFormsProvider)MainWindow.PobierzDostawceDrukow(), 
+              (ICalculationsFormsProvider)MainWindow.DostawcaDrukow, 
               null, 
               out zestawienie);
             if (status.Success)
@@ -338,7 +339,7 @@ namespace BraneTor.JPK.JPKFAZarzadzanie.Windows
               Error.Show(status.Message, status.Details, this);
               // The package is already open at this point, so a failed fill closes that form
               // rather than leaving it half-filled.
-              MainWindow.ZamknijBiezacyDruk(false, false, false);
+              MainWindow.WyczyscDokument(false, false, false);
             }
           }
           else

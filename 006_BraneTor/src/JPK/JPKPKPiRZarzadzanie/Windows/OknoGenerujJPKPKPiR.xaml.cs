@@ -26,6 +26,8 @@ namespace BraneTor.JPK.JPKPKPiRZarzadzanie.Windows
     using System.Threading.Tasks;
     using System.Windows;
     using System.Windows.Input;
+    using Bledy = BraneTor.Teksty.Bledy;
+    using Informacje = BraneTor.Teksty.Informacje;
 
     /// <summary>
     /// Interaction logic for OknoGenerujJPKPKPiR.xaml
@@ -123,7 +125,7 @@ namespace BraneTor.JPK.JPKPKPiRZarzadzanie.Windows
             try
             {
                 PKPiRFiltr = new PKPiRFiltr();
-                PKPiRFiltr.DataRodzajFiltra = DataRodzajFiltra.RozliczeniowaVATProdukcja;
+                PKPiRFiltr.DataRodzajFiltra = DataRodzajFiltra.POMIEDZY;
             }
             catch (Exception e)
             {
@@ -207,7 +209,7 @@ namespace BraneTor.JPK.JPKPKPiRZarzadzanie.Windows
                         // Pobierz pakiet formularzy i otwórz formularz
                         PackageFormsDownloader packageFormsDownloader = new PackageFormsDownloader(new FormsManager(new Nordazo.InternetConnection.FileDownloader(), ApplicationInfo));
 
-                        status = await packageFormsDownloader.PackageDownloadAndOpenFromServer(DocumentType.JPK_V7, OknoGlowneAplikacja);
+                        status = await packageFormsDownloader.PackageDownloadAndOpenFromServer(DocumentType.JPK_PKPIR, OknoGlowneAplikacja);
 
                         if (status.Success == false)
                         {
@@ -216,19 +218,19 @@ namespace BraneTor.JPK.JPKPKPiRZarzadzanie.Windows
                         }
 
                         // Assigned before the fill step, which receives this same provider.
-                        OknoGlowneAplikacja.PobierzDostawceDrukow().JPK_PKPiRProxy = new JPK_PKPiRProxy(jpk_PKPiR);
+                        OknoGlowneAplikacja.DostawcaDrukow.JPK_PKPiRProxy = new JPK_PKPiRProxy(jpk_PKPiR);
 
                         PackageForm packageForm = OknoGlowneAplikacja.GetOpenedMainForm();
 
-                        OtwartyDruk otwartyDruk = OknoGlowneAplikacja.PobierzDostawceDrukow().DrukPobierz(packageForm.Id);
+                        OtwartyDruk otwartyDruk = OknoGlowneAplikacja.DostawcaDrukow.DrukPobierz(packageForm.Id);
 
                         // Edytuj formularz i pozostaw go otwarty bez zapisywania do bazy danych
-                        status = otwartyDruk.FillJPK_PKPiRSummary(OknoGlowneAplikacja.PobierzDostawceDrukow(), null, out jpk_PKPiR);
+                        status = otwartyDruk.FillJPK_PKPiRSummary(OknoGlowneAplikacja.DostawcaDrukow, null, out jpk_PKPiR);
 
                         if (status.Success == false)
                         {
                             WPFMessages.Error.Show(status.Message, status.Details, this);
-                            OknoGlowneAplikacja.OdswiezStanPrzyciskow(false, false, false);
+                            OknoGlowneAplikacja.WyczyscDokument(false, false, false);
                             break;
                         }
 

@@ -87,14 +87,14 @@ namespace BraneTor.JPK.JPKPKPiRZarzadzanie.Windows
             {
                 bool filtrDatyNiepelny = false;
                 DataRodzajFiltra rodzajFiltra = this.ZestawienieJPKPKPiRFiltrWybrany.DataRodzajFiltra;
-                if (rodzajFiltra == DataRodzajFiltra.Pomiedzy)
+                if (rodzajFiltra == DataRodzajFiltra.POMIEDZY)
                 {
                     if (!this.ZestawienieJPKPKPiRFiltrWybrany.DateStart.HasValue || !this.ZestawienieJPKPKPiRFiltrWybrany.DateEnd.HasValue)
                     {
                         filtrDatyNiepelny = true;
                     }
                 }
-                else if (rodzajFiltra == DataRodzajFiltra.Rowna)
+                else if (rodzajFiltra == DataRodzajFiltra.ROWNA_SIE)
                 {
                     if (!this.ZestawienieJPKPKPiRFiltrWybrany.DateStart.HasValue)
                     {
@@ -196,26 +196,26 @@ namespace BraneTor.JPK.JPKPKPiRZarzadzanie.Windows
             PackageFormsDownloader downloader = new PackageFormsDownloader(formsManager);
             // The form package must be downloaded and opened before the selected summary is handed
             // over. If the download fails, the window stays open and nothing is passed on.
-            var statusPobrania = await downloader.PackageDownloadAndOpenFromServer(DostawcaDrukowProject.Enums.DocumentType.JPK_PKPiR, _oknoGlowneAplikacja);
+            var statusPobrania = await downloader.PackageDownloadAndOpenFromServer(DostawcaDrukowProject.Enums.DocumentType.JPK_PKPIR, _oknoGlowneAplikacja);
             if (!statusPobrania.Success)
             {
                 Mouse.OverrideCursor = null;
                 WPFMessages.Error.Show(statusPobrania.Message, statusPobrania.Details, this);
                 return;
             }
-            ((DostawcaDrukow)_oknoGlowneAplikacja.FaVYH9t3SX()).JPK_PKPiRProxy = zestawienie;
+            ((DostawcaDrukow)_oknoGlowneAplikacja.DostawcaDrukow).JPK_PKPiRProxy = zestawienie;
             PackageForm formularz = (PackageForm)_oknoGlowneAplikacja.GetOpenedMainForm();
-            var druk = (OtwartyDruk)((DostawcaDrukow)_oknoGlowneAplikacja.FaVYH9t3SX()).DrukPobierz(formularz.Id);
+            var druk = (OtwartyDruk)((DostawcaDrukow)_oknoGlowneAplikacja.DostawcaDrukow).DrukPobierz(formularz.Id);
             StatusOperacji.Status status;
             JPK_PKPiR jpk;
-            status = druk.FillJPK_PKPiRSummary((DostawcaDrukowProject.Calculations.Interfaces.ICalculationsFormsProvider)_oknoGlowneAplikacja.FaVYH9t3SX(), null, out jpk);
+            status = druk.FillJPK_PKPiRSummary((DostawcaDrukowProject.Calculations.Interfaces.ICalculationsFormsProvider)_oknoGlowneAplikacja.DostawcaDrukow, null, out jpk);
             // The cursor is cleared before either outcome, so the error box never shows a wait
             // cursor.
             Mouse.OverrideCursor = null;
             if (!status.Success)
             {
                 WPFMessages.Error.Show(status.Message, status.Details, this);
-                _oknoGlowneAplikacja.udst09vjxt(false, false, false);
+                _oknoGlowneAplikacja.WyczyscDokument(false, false, false);
                 return;
             }
             // The list closes only after a successful fill. On failure it stays open so another

@@ -22,6 +22,7 @@ using BazaKontrahentowProject.Proxy;
 using System.ComponentModel;
 using KonfiguracjaUzytkownikaProjekt.Entities;
 
+using JPKHelper = BraneTor.Helpers.JPKHelper;
 namespace BraneTor.JPK.PKPiRZarzadzanie.WIndows
 {
     /// <summary>
@@ -136,7 +137,7 @@ namespace BraneTor.JPK.PKPiRZarzadzanie.WIndows
 
         #region Konstruktor
         //Konstruktor używany tylko dla zestawienia JPK_PKPiR
-        private OknoZestawieniePKPiR(TrybDzialaniaJPK trybDzialania
+        public OknoZestawieniePKPiR(TrybDzialaniaJPK trybDzialania
             , BraneTor.Okna.OknoGlowneAplikacja oknoGlownePrzekazane
             , PKPiRFiltr pkpirFiltr
             , DostawcaDrukowProject.Calculations.Helpers.ApplicationInfo applicationInfo)
@@ -212,12 +213,8 @@ namespace BraneTor.JPK.PKPiRZarzadzanie.WIndows
         {
             try
             {
-                // The two range kinds that take both a lower and an upper comparison are not
-                // offered in this window.
                 this.comboBoxDateCompareKind.ItemsSource =
                     Enum.GetValues(typeof(DataRodzajFiltra)).Cast<DataRodzajFiltra>()
-                        .Where(x => x != DataRodzajFiltra.Wiekszy_Rowny_Mniejszy)
-                        .Where(x => x != DataRodzajFiltra.Wiekszy_Mniejszy)
                         .ToList();
             }
             catch (Exception ex)
@@ -389,7 +386,7 @@ namespace BraneTor.JPK.PKPiRZarzadzanie.WIndows
                     {
                         bool waruenbool = false;
 
-                        if (this.PKPiRFiltrWybrany.DataRodzajFiltra == DataRodzajFiltra.Przedzial)
+                        if (this.PKPiRFiltrWybrany.DataRodzajFiltra == DataRodzajFiltra.POMIEDZY)
                         {
                             if (this.PKPiRFiltrWybrany.DateEnd != null
                                 && this.PKPiRFiltrWybrany.DateStart != null)

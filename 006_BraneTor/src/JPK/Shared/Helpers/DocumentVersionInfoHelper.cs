@@ -144,11 +144,11 @@ namespace BraneTor.JPK.Shared.Helpers
             DostawcaDrukowProject.Enums.DocumentType jpkFaDocType;
             if (year <= 2020)
             {
-                jpkFaDocType = DostawcaDrukowProject.Enums.DocumentType.JPK_FA;
+                jpkFaDocType = DostawcaDrukowProject.Enums.DocumentType.JPK_EWP;
             }
             else
             {
-                jpkFaDocType = DostawcaDrukowProject.Enums.DocumentType.JPK_FA_3;
+                jpkFaDocType = DostawcaDrukowProject.Enums.DocumentType.JPK_EWP_2;
             }
             return jpkFaDocType;
         }
