@@ -56,7 +56,8 @@ namespace BraneTor.Tests.Screens
             public OknoAktualizacji()
             {
                 var gotowy = new ManualResetEventSlim();
-                new Thread(() => { Dispatcher = Dispatcher.CurrentDispatcher; gotowy.Set(); Dispatcher.Run(); }) { IsBackground = true }.Start();
+                // A frame of its own: under Mono, Dispatcher.Run shares one frame between the threads that run it.
+                new Thread(() => { Dispatcher = Dispatcher.CurrentDispatcher; gotowy.Set(); Dispatcher.PushFrame(new DispatcherFrame()); }) { IsBackground = true }.Start();
                 gotowy.Wait();
             }
 

@@ -18,11 +18,12 @@ namespace BraneTor.Tests.Screens
     /// The SMTP settings as the settings window (Poczta/OknoKonfiguracja) stores them in the user configuration, saved and
     /// loaded again, then used by the mail job (MailService) against Debian's aiosmtpd on a free port of 127.0.0.1.
     /// </summary>
-    [Collection("Ustawienia")]
+    [Collection("Database")]
     public class MailSettingsTests : IDisposable
     {
         private readonly string _katalog = Path.Combine(Path.GetTempPath(), "MailSettingsTests_" + Guid.NewGuid().ToString("N"));
         private readonly string _poprzedniKatalog = Ustawienia.KatalogUstawieniaUzytkownika;
+        private readonly string _poprzedniTymczasowy = Ustawienia.SciezkaTymczasowa;
         private readonly int _port = WolnyPort();
         private readonly Process _serwer;
 
@@ -30,6 +31,7 @@ namespace BraneTor.Tests.Screens
         {
             Directory.CreateDirectory(_katalog);
             Ustawienia.KatalogUstawieniaUzytkownika = _katalog;
+            Ustawienia.SciezkaTymczasowa = _katalog;
             _serwer = Process.Start(new ProcessStartInfo("/usr/bin/python3",
                 $"-m aiosmtpd -n -l 127.0.0.1:{_port} -c aiosmtpd.handlers.Mailbox {Path.Combine(_katalog, "mbox")}")
             { UseShellExecute = false });
@@ -44,6 +46,7 @@ namespace BraneTor.Tests.Screens
         {
             try { _serwer.Kill(); } catch { }
             Ustawienia.KatalogUstawieniaUzytkownika = _poprzedniKatalog;
+            Ustawienia.SciezkaTymczasowa = _poprzedniTymczasowy;
             Wczytaj();
             Directory.Delete(_katalog, true);
         }
