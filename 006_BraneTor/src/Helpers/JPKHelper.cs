@@ -25,7 +25,6 @@ using IFilter = KonfiguracjaUzytkownikaProjekt.Interfaces.IFilter;
 using Information = BraneTor.Teksty.Informacje.JPK;
 using Question = BraneTor.Teksty.Pytania.JPK;
 using Error = BraneTor.Teksty.Bledy.JPK;
-using IFilter = KonfiguracjaUzytkownikaProjekt.Interfaces.IFilter;
 
 namespace BraneTor.Helpers
 {
