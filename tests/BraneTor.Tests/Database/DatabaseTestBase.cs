@@ -18,6 +18,8 @@ namespace BraneTor.Tests.Database
     public abstract class DatabaseTestBase : IDisposable
     {
         protected readonly string Folder;
+        private readonly string _previousSettingsFolder = Ustawienia.KatalogUstawieniaUzytkownika;
+        private readonly string _previousTempFolder = Ustawienia.SciezkaTymczasowa;
 
         protected DatabaseTestBase()
         {
@@ -32,6 +34,8 @@ namespace BraneTor.Tests.Database
         public virtual void Dispose()
         {
             NHibernateSessionManager.Instance.CloseSessionFactory();
+            Ustawienia.KatalogUstawieniaUzytkownika = _previousSettingsFolder;
+            Ustawienia.SciezkaTymczasowa = _previousTempFolder;
             try { Directory.Delete(Folder, true); } catch (IOException) { }
         }
     }
