@@ -39,16 +39,6 @@ namespace EksportDrukow.Exporters
 
     private const string PodpisyDeklaracji = "Podpisy ostatniej deklaracji";
 
-    /// <summary>
-    /// A4 in device-independent units (1/96 inch); an export prints on the whole sheet.
-    /// </summary>
-    private static readonly PrintSettings UstawieniaA4 = new PrintSettings
-    {
-      ImageableAreaOrigin = new System.Windows.Point(0, 0),
-      ImageableAreaSize = new Size(793.7, 1122.5),
-      PageOrientation = PageOrientation.Portrait
-    };
-
     private readonly ITextsProvider textsProvider;
     private readonly IGeneralFormsContainer formsContainer;
     private readonly DostawcaDrukow dostawcaDrukow;
@@ -118,44 +108,38 @@ namespace EksportDrukow.Exporters
       {
         Zglos(textsProvider.TrwaEksport(formatDruku.ToString()), false, false);
         blad = textsProvider.NieUdaloSiePrzygotowacDoEksportu;
-        FixedDocument dokument = new Drukowanie(UstawieniaA4, trescStopki, false).DokumentGeneruj(WydrukHelper.GetListOfFormsToPrint(formsContainer, dostawcaDrukow, false));
-        WydrukHelper.DopasujWydruk(dokument, UstawieniaA4, true);
-        if (dokument.Pages.Count == 0)
+        plikXps = StronyDoXps();
+        if (plikXps != null)
         {
-          return;
+          blad = textsProvider.NieUdaloSieUtworzycTymczasowegoPlikuXps;
         }
 
-        wznowienie.WaitOne();
-        blad = textsProvider.NieUdaloSieUtworzycTymczasowegoPlikuXps;
-        plikXps = pdfConverter.FixedDocumentToXpsFile(dokument);
-        if (string.IsNullOrEmpty(plikXps))
+        if (!string.IsNullOrEmpty(plikXps))
         {
-          return;
-        }
+          wznowienie.WaitOne();
+          blad = textsProvider.NieUdaloSiePrzygotowacTymczasowychPlikowPdf;
+          if (generateAdditionalInfo)
+          {
+            plikiDodatkowe.AddRange(new AdditionalInformationPdfGeneratorsFactory()
+              .GetGenerator(dostawcaDrukow.CanOperateOnFinancialStatement(), pdfConverter)
+              .GeneratePdfFilesForAdditionalInformation(dostawcaDrukow, trescStopki, string.IsNullOrEmpty(trescStopki)));
+          }
+          string podpisy = PodpisyGeneruj();
+          if (podpisy != null)
+          {
+            plikiDodatkowe.Add(new AdditionalPdfInfo(podpisy, true));
+          }
 
-        wznowienie.WaitOne();
-        blad = textsProvider.NieUdaloSiePrzygotowacTymczasowychPlikowPdf;
-        if (generateAdditionalInfo)
-        {
-          plikiDodatkowe.AddRange(new AdditionalInformationPdfGeneratorsFactory()
-            .GetGenerator(dostawcaDrukow.CanOperateOnFinancialStatement(), pdfConverter)
-            .GeneratePdfFilesForAdditionalInformation(dostawcaDrukow, trescStopki, string.IsNullOrEmpty(trescStopki)));
+          wznowienie.WaitOne();
+          blad = textsProvider.BladOgolny;
+          pdfConverter.Convert(plikXps, destinationPath, new Nordazo.PdfConverter.DocumentInfo
+          {
+            Author = metadane.GetAuthor(),
+            Subject = metadane.GetCreatorSubject(),
+            Title = Path.GetFileNameWithoutExtension(destinationPath)
+          }, plikiDodatkowe.Select(x => x.FilePath));
+          blad = null;
         }
-        string podpisy = PodpisyGeneruj();
-        if (podpisy != null)
-        {
-          plikiDodatkowe.Add(new AdditionalPdfInfo(podpisy, true));
-        }
-
-        wznowienie.WaitOne();
-        blad = textsProvider.BladOgolny;
-        pdfConverter.Convert(plikXps, destinationPath, new Nordazo.PdfConverter.DocumentInfo
-        {
-          Author = metadane.GetAuthor(),
-          Subject = metadane.GetCreatorSubject(),
-          Title = Path.GetFileNameWithoutExtension(destinationPath)
-        }, plikiDodatkowe.Select(x => x.FilePath));
-        blad = null;
       }
       catch (Exception ex)
       {
@@ -172,6 +156,31 @@ namespace EksportDrukow.Exporters
       }
 
       Zglos(blad ?? textsProvider.EksportZostalZakonczony, true, blad == null);
+    }
+
+    /// <summary>
+    /// The pages of the package's forms as printing builds them, fitted to an A4 sheet, written to a temporary XPS
+    /// file: its path, empty when it could not be written, null when no form has a page. The WPF pages are built
+    /// here alone, so that the export's other steps run where WPF does not.
+    /// </summary>
+    private string StronyDoXps()
+    {
+      // A4 in device-independent units (1/96 inch); an export prints on the whole sheet.
+      PrintSettings arkuszA4 = new PrintSettings
+      {
+        ImageableAreaOrigin = new System.Windows.Point(0, 0),
+        ImageableAreaSize = new Size(793.7, 1122.5),
+        PageOrientation = PageOrientation.Portrait
+      };
+      FixedDocument dokument = new Drukowanie(arkuszA4, trescStopki, false).DokumentGeneruj(WydrukHelper.GetListOfFormsToPrint(formsContainer, dostawcaDrukow, false));
+      WydrukHelper.DopasujWydruk(dokument, arkuszA4, true);
+      if (dokument.Pages.Count == 0)
+      {
+        return null;
+      }
+
+      wznowienie.WaitOne();
+      return pdfConverter.FixedDocumentToXpsFile(dokument);
     }
 
     /// <summary>
