@@ -4,7 +4,6 @@ namespace EksportDrukow.Exporters
   using DostawcaDrukowProject.Entities;
   using DrukProject.Enums;
   using DrukProject.Interfejsy;
-  using EksportDrukow.ElectronicFinancialStatement;
   using EksportDrukow.Enums;
   using EksportDrukow.Interfaces;
   using EksportDrukow.Signatures;

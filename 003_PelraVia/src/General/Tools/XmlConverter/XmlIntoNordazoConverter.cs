@@ -10,7 +10,6 @@ using System.Threading.Tasks;
 using WzoryDrukowUstawienia;
 using WzoryDrukowPakowanie;
 using DostawcaDrukowProject.FormsManager.Reload;
-using DostawcaDrukowDruki.Entities;
 using PackageUpdate = DostawcaDrukowProject.FormsManager.Update;
 using DostawcaDrukowProject.Update;
 using DrukProject.ElectronicFinancialStatements.Enums;
