@@ -48,5 +48,19 @@ namespace ElectronicFinancialStatements.Views
         }
 
         #endregion
+
+        // The view model asks whether the window may close (a send in progress, unsaved changes)
+        // and cancels its background tasks once it has closed.
+        protected override void OnClosing(System.ComponentModel.CancelEventArgs e)
+        {
+            _viewModel.ViewWindowClosingCommand.Execute(e);
+            base.OnClosing(e);
+        }
+
+        protected override void OnClosed(System.EventArgs e)
+        {
+            _viewModel.ViewWindowClosedCommand.Execute(null);
+            base.OnClosed(e);
+        }
     }
 }
