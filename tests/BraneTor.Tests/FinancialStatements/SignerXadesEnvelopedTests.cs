@@ -11,6 +11,7 @@ using Xunit;
 
 namespace BraneTor.Tests.FinancialStatements
 {
+    [Collection("FileLocker")] // StatementGeneratorTests places the same certificate in the store
     public class SignerXadesEnvelopedTests : IDisposable
     {
         private const string Statement = "<?xml version=\"1.0\" encoding=\"UTF-8\"?>\n<tns:Sprawozdanie xmlns:tns=\"urn:test:statement\">\n  <tns:Naglowek>Bilans 2024</tns:Naglowek>\n  <tns:Kwota>1200.50</tns:Kwota>\n</tns:Sprawozdanie>";
@@ -89,7 +90,7 @@ namespace BraneTor.Tests.FinancialStatements
         /// it without its key, as the store hands it over. Mono keeps a stored certificate's key in a key pair
         /// named after the certificate's hash, which this helper writes and removes.
         /// </summary>
-        private sealed class StoreCertificate : IDisposable
+        internal sealed class StoreCertificate : IDisposable
         {
             private const string MonoSecurity = ", Mono.Security, Version=4.0.0.0, Culture=neutral, PublicKeyToken=0738eb9f132ed756";
             private readonly X509Certificate2 withKey;
