@@ -27,7 +27,7 @@ using ElectronicFinancialStatements;
 using System.Runtime.CompilerServices;
 using Nordazo.XmlTools;
 using WpfHelper;
-using FileLocker;
+using FileLockerProject;
 using Microsoft.Win32;
 using WPFMessages;
 using DrukProject.Enums;
@@ -43,13 +43,11 @@ using DrukProject.Entities.Package;
 using DrukProject.Entities.Package.Saving;
 using Microsoft.WindowsAzure.Storage;
 using Microsoft.WindowsAzure.Storage.Table;
-using InternetConnection;
+using Nordazo.InternetConnection;
 using DrukProject.ElectronicFinancialStatements.AdditionalDocuments;
-using DrukProject.ElectronicFinancialStatements.Interfaces.Managers.Dictionaries;
 using System.Security.Cryptography;
 using EksportDrukow.Enums;
 using System.Collections;
-using DrukProject.SendingDocuments;
 using Xceed.Wpf.Toolkit;
 using BraneTorSharedResources;
 using IxraVo.Export;
@@ -75,7 +73,7 @@ namespace IxraVo
             switch (exportType)
             {
                 case ExportType.ExportPdf:
-                    exportTextsProvider = nHtDJhUlhF;
+                    exportTextsProvider = textsProvider;
                     break;
                 case ExportType.ExportUpoPdf:
                     exportTextsProvider = new UpoExportTextsProvider();
@@ -154,7 +152,7 @@ namespace IxraVo
                     frmSignatures = GetSignatures();
                 }
                 //wyszukujemy eksporter formularzy
-                DrukProject.Enums.FormatDruku exportFormat = FormatDruku.Pdf;
+                DrukProject.Enums.FormatDruku exportFormat = FormatDruku.PDF;
                 IFormsExporter exporter = EksportDrukow.Exporters.FormsExporterFactory.GetExporter(
                     exportTextsProvider, package, formsProvider, footer, exportFormat,
                     null, exportType, exportAdditionalInformation, frmSignatures);
@@ -229,7 +227,7 @@ namespace IxraVo
         {
             if (string.IsNullOrEmpty(signedXMLFile)) return null;
             if (!File.Exists(signedXMLFile)) return null;
-            IEnumerable<XmlSignatureProperties> tmpSignatures = fnID67IdMQ.GetSignaturesFromXmlFile(signedXMLFile);
+            IEnumerable<XmlSignatureProperties> tmpSignatures = xmlSignaturesManager.GetSignaturesFromXmlFile(signedXMLFile);
             if (tmpSignatures == null || !tmpSignatures.Any())
             {
                 return null;
@@ -263,10 +261,10 @@ namespace IxraVo
             {
                 return;
             }
-            GMKDaxuj9o.SetYearFilter(cdfItem);
+            gridViewModel.SetYearFilter(cdfItem);
 
-            NordazoDataRequirements.NordazoDataRequirementsForDokumenty.RefreshDokuments(GMKDaxuj9o);
-            GMKDaxuj9o.RefreshDokuments();
+            NordazoDataRequirements.NordazoDataRequirementsForDokumenty.RefreshDokuments(gridViewModel);
+            gridViewModel.RefreshDokuments();
             eDokListRefreshiDropAdd();
         }
 
@@ -290,23 +288,23 @@ namespace IxraVo
         [MethodImpl(MethodImplOptions.NoInlining)]
         bool IPackageSaver.SavePackage(bool hidden, bool allowToDeleteUnneededFiles)
         {
-            return SavePackage(hidden, allowToDeleteUnneededFiles);
+            return ZapiszPakiet(hidden, allowToDeleteUnneededFiles);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         bool IManageFinancialStatementStatus.DocumentUpdateDatabase(int? statusCode, string statusMessage)
         {
-            return DocumentUpdateDatabase(statusCode, statusMessage);
+            return ZmienStatusDokumentu(statusCode, statusMessage);
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         bool IManageFinancialStatementStatus.DocumentUpdateDatabase(int? statusCode, string statusMessage, string referenceNumber)
         {
-            return DocumentUpdateDatabase(statusCode, statusMessage, referenceNumber);
+            return ZmienStatusDokumentu(statusCode, statusMessage, referenceNumber);
         }        
         [MethodImpl(MethodImplOptions.NoInlining)]
         Status IManageFinancialStatementStatus.DocumentUpdateUpoStatusInDatabase(string xmlUpopath, out bool upoAccepted)
         {
-            return DocumentUpdateUpoStatusInDatabase(xmlUpopath, out upoAccepted);
+            return DodajUpoDoDokumentu(xmlUpopath, out upoAccepted);
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         Task<Status> IGettingUpo.PackageAddUpo(string xmlUpoPath)
@@ -317,19 +315,19 @@ namespace IxraVo
         [MethodImpl(MethodImplOptions.NoInlining)]
         Status IManageFinancialStatementStatus.PackageAddReferenceNumber(string referenceNumber)
         {
-            return PackageAddReferenceNumber(referenceNumber);
+            return UzupelnijNumerReferencyjny(referenceNumber);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         void IManageFinancialStatementStatus.DocumentUpdateUsEsp(DictionaryValue urzadSkarbowySlownikEsp)
         {
-            DocumentUpdateUsEsp(urzadSkarbowySlownikEsp);
+            UstawUrzadSkarbowy(urzadSkarbowySlownikEsp);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         DictionaryValue IManageFinancialStatementStatus.DocumentGetUsEsp()
         {
-            return DocumentGetUsEsp();
+            return PobierzUrzadSkarbowy();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -349,7 +347,7 @@ namespace IxraVo
         [MethodImpl(MethodImplOptions.NoInlining)]
         private DrukProject.Entities.Package.PackageForm GetSelectedFormInPackage()
         {
-            if (bWKD3Bxokg == null)
+            if (pakietDokumentow == null)
             {
                 return null;
             }
@@ -360,7 +358,7 @@ namespace IxraVo
             DrukProject.Entities.Package.PackageForm selectedForm = packageFormsTreeView.SelectedItem as DrukProject.Entities.Package.PackageForm;
             if (selectedForm == null)
             {
-                selectedForm = (DrukProject.Entities.Package.PackageForm)bWKD3Bxokg.GetMainForm();
+                selectedForm = (DrukProject.Entities.Package.PackageForm)pakietDokumentow.GetMainForm();
             }
             return selectedForm;
         }
@@ -412,11 +410,11 @@ namespace IxraVo
                 // Nothing happens when there is no viewer object, or when the command parameter is
                 // not a document with a file; only a failed view or an exception is reported to
                 // the user.
-                if (OsDDHTPJKm != null)
+                if (additionalDocumentsManager != null)
                 {
                     if (document != null && document.File != null)
                     {
-                        var status = OsDDHTPJKm.ViewAdditionalDocument(document, Package.KasFilesManager);
+                        var status = additionalDocumentsManager.ViewAdditionalDocument(document, Package.KasFilesManager);
                         if (!status.Success)
                         {
                             FileOperationFinisher.AddToQueueOperationResult(status.Message, status.Details, this);
