@@ -20,7 +20,7 @@ namespace BraneTor.Licencja
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static System.Windows.Documents.FlowDocument WczytajDomyslnyDokument()
 		{
-			return Licencja.WczytajDokument(RodzajAktywacji.Wspolna);
+			return Licencja.WczytajDokument(RodzajAktywacji.BRAK_DANYCH);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -92,12 +92,12 @@ namespace BraneTor.Licencja
 			// left unset by the loader.
 			list.Add(new ObiektLicencji
 			{
-				RodzajLicencji = RodzajAktywacji.Niekomercyjna,
+				RodzajLicencji = RodzajAktywacji.DARMOWA,
 				NazwaDokumentu = Ustawienia.NazwaLicencjiNiekomercyjnej + Ustawienia.RozszerzenieRtf
 			});
 			list.Add(new ObiektLicencji
 			{
-				RodzajLicencji = RodzajAktywacji.Komercyjna,
+				RodzajLicencji = RodzajAktywacji.KOMERCYJNA,
 				NazwaDokumentu = Ustawienia.NazwaLicencjiKomercyjnej + Ustawienia.RozszerzenieRtf,
 				Zalaczniki = new List<string>
 				{
@@ -106,7 +106,7 @@ namespace BraneTor.Licencja
 			});
 			list.Add(new ObiektLicencji
 			{
-				RodzajLicencji = RodzajAktywacji.Wspolna,
+				RodzajLicencji = RodzajAktywacji.BRAK_DANYCH,
 				NazwaDokumentu = Ustawienia.NazwaLicencjiWspolnej + Ustawienia.RozszerzenieRtf,
 				Zalaczniki = new List<string>
 				{

@@ -78,7 +78,7 @@ namespace BraneTor.Licencjonowanie
             }
             else
             {
-                message = PackageForms.Error_Package_NullReference;
+                message = Teksty.PackageForms.Error_Package_NullReference;
             }
             // An empty message means the package may be opened, so no dialog is shown.
             if (!String.IsNullOrWhiteSpace(message))
@@ -94,11 +94,11 @@ namespace BraneTor.Licencjonowanie
             {
                 if (package.SentToEDeklaracje)
                 {
-                    message = PackageForms.Package_ReadOnly_BecauseSentToEdeklaracja;
+                    message = Teksty.PackageForms.Package_ReadOnly_BecauseSentToEdeklaracja;
                 }
                 else
                 {
-                    message = PackageForms.Package_ReadOnly;
+                    message = Teksty.PackageForms.Package_ReadOnly;
                 }
             }
             return message;
@@ -153,9 +153,9 @@ namespace BraneTor.Licencjonowanie
                 OwnerWindow = window,
                 WindowType = WindowType.Information,
                 Title = Nordazo.AktywacjaAplikacji.Texts.Informations.TytulOknaBladOtwarcia,
-                MessageContent = textBlock,
-                ConfigurableButton = button
+                MessageContent = textBlock
             };
+            messageParameters.AddButton(button);
 
             MessageWindow messageWindow = new MessageWindow(messageParameters);
             // This blocks until the user closes the window.

@@ -26,7 +26,7 @@ namespace BraneTor.PackingFiles {
         private async Task<Status> CreateAttachmentsPackage(IGeneralFormsContainer package, EDeklaracje eDeklaracje, string zipTempPath, CancellationToken cancellationToken) {
 
             if (eDeklaracje != null &&
-                 eDeklaracje?.AttachmentGenerationKind != AttachmentGenerationKindEnum.NieGeneruj) {
+                 eDeklaracje?.AttachmentGenerationKind != DrukProject.Deklaracje.Enums.AttachmentGenerationKind.NONE) {
 
                 var filesToPack = package.GetExternalAttachmentsToPack();
 

@@ -1,5 +1,4 @@
 using DrukProject.Entities.Package;
-using DrukProject.ServiceProvider;
 using System;
 using System.Linq;
 using System.Text;
