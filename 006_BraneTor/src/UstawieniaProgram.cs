@@ -77,6 +77,11 @@ namespace BraneTor
 				DateTime.Now.Month,
 				DateTime.Now.Year,
 				KopiaBazyKontrahentowRozszerzenie });
+
+		/// <summary>
+		/// Błąd przeniesienia kopii bazy kontrahentów na jej miejsce.
+		/// </summary>
+		public static string PlikBazaKontrahenciPrzeniesienieBrak => "Nie udało się przenieść kopii bazy kontrahentów.";
 		#endregion Koniguracja Kopii bazy kontrahentow
 
 		/// <summary>

@@ -21,6 +21,7 @@ namespace BraneTor.Teksty
         internal static string bladPodczasPobieraniaWersjiJpkFa { get { return "Błąd podczas pobierania wersji JPK_FA."; } }
         internal static string bladPodczasPróbyUsunieciaDokumentu { get { return "Błąd podczas próby usunięcia dokumentu."; } }
         internal static string bladPodczasSprawdzaniaDostepnychAktualizacji { get { return "Błąd podczas sprawdzania dostępnych aktualizacji."; } }
+        internal static string bladPodczasTworzeniaNowejBazyKontrahentow { get { return "Błąd podczas tworzenia nowej bazy kontrahentów."; } }
         internal static string bladPodczasTworzeniaJPKFA { get { return "Błąd podczas tworzenia JPK_FA."; } }
         internal static string bladPodczasTworzeniaJPKPKPiR { get { return "Błąd podczas tworzenia JPK_PKPiR."; } }
         internal static string bladPodczasTworzeniaRekorduJPKEWPwBazieDanych { get { return "Błąd podczas tworzenia rekordu JPK_EWP w bazie danych."; } }

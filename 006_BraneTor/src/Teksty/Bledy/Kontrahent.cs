@@ -8,5 +8,6 @@ namespace BraneTor.Teksty.Bledy
     { 
         public static string GettingDataFromGUSError { get { return Messages.bladPodczasPobieraniDanychZGUS; } }
         public static string FillingCustomerWithDataFromGUSError { get { return Messages.bladPodczasWypelaniaKontrahentaDanymiPobranymiZGus; } }
+        public static string NowaBaza { get { return Messages.bladPodczasTworzeniaNowejBazyKontrahentow; } }
     }
 }
