@@ -71,7 +71,7 @@ namespace BraneTor.DatabaseUpdater
 
 					switch (databaseVersionDifference)
 					{
-						case DatabaseVersionDifference.TheSame:
+						case DatabaseVersionDifference.SAME:
 							// Equal versions that are still the initial version mean a fresh
 							// database: it is stamped silently with the assembly version instead
 							// of being upgraded.
@@ -80,7 +80,7 @@ namespace BraneTor.DatabaseUpdater
 								// The configuration file check applies only to non-SQL Server
 								// databases; a failure here prevents the silent stamp below
 								// because canContinue becomes false.
-								if (_databaseConfiguration.DatabaseType != DatabaseTypes.SqlServer)
+								if (_databaseConfiguration.DatabaseType != DatabaseTypes.REMOTE_SERVER_DB)
 								{
 									Status configurationStatus = FirebirdConfigurationChecker.CheckConfiguration();
 									if (!configurationStatus.Success)
@@ -112,17 +112,17 @@ namespace BraneTor.DatabaseUpdater
 								canContinue = false;
 							}
 							break;
-						case DatabaseVersionDifference.DatabaseVersionIsNewer:
+						case DatabaseVersionDifference.DB_VERSION_IS_HIGHER:
 							_databaseConfiguration.DatabaseVersion = databaseVersionFromMuncipleDll;
 							// The upgrade is not run here; the flag from the comparison is stored
 							// in the configuration for later use.
 							_databaseConfiguration.DatabaseNeedsToBeUpdated = runDatabaseUpdateInNewThread;
 							break;
-						case DatabaseVersionDifference.VersionIsNewer:
+						case DatabaseVersionDifference.APP_VERSION_IS_HIGHER:
 							databaseVersionUpdateStatus = DatabaseVersionUpdate(databaseVersionFromDatabase, databaseVersionFromMuncipleDll, false, out canContinue);
 							canContinue = false;
 							break;
-						case DatabaseVersionDifference.DatabaseVersionIsTooOld:
+						case DatabaseVersionDifference.NO_INFO_ABOUT_DB_VERSION:
 							// The dialog is modal, so the status below is only filled in after the
 							// user has closed it.
 							ShowDatabaseOldVersionWindow(databaseVersionFromDatabase);
@@ -201,7 +201,7 @@ namespace BraneTor.DatabaseUpdater
 			msg += "To co widzisz, dzieje sie ponieważ: ";
 			msg += "Program stwierdził, że nie jest najnowszej wersji baza.camp";
 			msg += "Jeżeli Twoja baza jest starszej wersji nie szkodzi!";
-			if (_databaseConfiguration.DatabaseType == DatabaseTypes.SqlServer && !string.IsNullOrEmpty(_databaseConfiguration.DatabaseName))
+			if (_databaseConfiguration.DatabaseType == DatabaseTypes.REMOTE_SERVER_DB && !string.IsNullOrEmpty(_databaseConfiguration.DatabaseName))
 			{
 				msg = string.Concat(msg, " Baza danych: ", _databaseConfiguration.DatabaseName);
 			}
@@ -216,7 +216,7 @@ namespace BraneTor.DatabaseUpdater
 			messageContent.TextWrapping = TextWrapping.Wrap;
 
 			parameters.OwnerWindow = _parentWindow;
-			parameters.WindowType = WindowType.YesNoMessage;
+			parameters.WindowType = WindowType.YesNo;
 			parameters.ShowCloseButton = true;
 			parameters.Title = (string)"Informacja";
 			parameters.MessageContent = messageContent;
@@ -233,7 +233,7 @@ namespace BraneTor.DatabaseUpdater
 			{
 				// The extra button is added only for commercial network activations, matching the
 				// extra text added to the message above.
-				parameters.ConfigurableButton = GenerateAktualizujButton(messageWindow);
+				parameters.AddButton(GenerateAktualizujButton(messageWindow));
 			}
 			messageWindow.ShowDialog();
 		}
@@ -244,7 +244,7 @@ namespace BraneTor.DatabaseUpdater
 			MessageWindow messageWindow = new MessageWindow(parameters);
 			parameters.Title = (string)"Uwaga";
 
-			parameters.WindowType = WindowType.SimpleMessage;
+			parameters.WindowType = WindowType.Normal;
 			parameters.ShowCloseButton = true;
 
 			TextBlock messageContent = new TextBlock(new Run(error));
@@ -256,7 +256,7 @@ namespace BraneTor.DatabaseUpdater
 			messageDetails.TextWrapping = TextWrapping.Wrap;
 			parameters.MessageDetails = messageDetails;
 
-			parameters.ConfigurableButton = GenerateAktualizujButton(messageWindow);
+			parameters.AddButton(GenerateAktualizujButton(messageWindow));
 			messageWindow.ShowDialog();
 		}
 

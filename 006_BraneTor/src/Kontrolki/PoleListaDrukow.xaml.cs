@@ -1,10 +1,5 @@
-using BraneTor._Formularze;
 using BraneTorCloudStorage;
-using BraneTorCloudStorage.Helpers;
-using BraneTorDataAccess.Helpers;
-using BraneTorDataAccess.Tworcy;
 using Nordazo.InternetConnection;
-using Nordazo.StatusOperacji.Messages;
 using System;
 using System.Collections.Generic;
 using System.Windows;
@@ -19,6 +14,11 @@ namespace BraneTor.Kontrolki
     /// </summary>
     public partial class PoleListaDrukow : UserControl
     {
+        public PoleListaDrukow()
+        {
+            InitializeComponent();
+        }
+
         /// <summary>
         /// Exposes the inner ItemsControl's source directly. Each item is drawn with the template's
         /// three links, and setting null empties the list.

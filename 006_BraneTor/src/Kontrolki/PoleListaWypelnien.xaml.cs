@@ -1,4 +1,4 @@
-using BraneTor.Helper;
+using BraneTor.Messages.FillInExamples.Windows;
 using BraneTor.Okna;
 using System.Collections.Generic;
 using System.Linq;

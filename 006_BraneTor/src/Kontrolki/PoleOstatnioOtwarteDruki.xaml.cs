@@ -24,6 +24,12 @@ namespace BraneTor.Kontrolki
     {
         private OknoGlowneAplikacja _glowneOkno;
 
+        public PoleOstatnioOtwarteDruki(OknoGlowneAplikacja glowneOkno)
+        {
+            InitializeComponent();
+            _glowneOkno = glowneOkno;
+        }
+
         public System.Collections.IEnumerable ListaDrukow
         {
             get { return (System.Collections.IEnumerable)DrukiItemsControl.ItemsSource; }
@@ -71,7 +77,7 @@ namespace BraneTor.Kontrolki
                         {
                             if (File.Exists(path))
                             {
-                                _glowneOkno.FileOpen(new PackageOpenParams { Sciezka = path });
+                                _glowneOkno.OpenPackage(new PackageOpenParams { Sciezka = path });
                             }
                             else
                             {

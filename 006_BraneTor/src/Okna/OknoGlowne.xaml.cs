@@ -17,8 +17,6 @@ using DostawcaDrukowProject.Tools;
 using BraneTor.PackageForms.Enums;
 using BraneTor.PackageForms.Events;
 using BraneTorCloudStorage.Entities;
-using BraneTorCloudStorage.Enums;
-using BraneTorCloudStorage.GoogleDrive.Entities;
 using BraneTorSharedResources.Properties;
 using DrukProject.Entities.Package;
 using ExceptionExtensionProject;
@@ -38,7 +36,7 @@ namespace BraneTor.Okna
 
             #region Sprawdzanie połączenia internetowego
             Status _statusInternetConnection = new ConnectionChecker()
-                .CheckConnection(pWMYxDlfjc.Id);
+                .CheckConnection(_packageCloudInfo.Id);
 
             // Without a connection the upload is not attempted; the user sees the connection
             // message instead of the checker's own text.
@@ -59,11 +57,11 @@ namespace BraneTor.Okna
             {
                 Mouse.OverrideCursor = Cursors.Wait;
 
-                _fileStream = FileLockerProject.FileLocker.Instancja.GetFileStream(pWMYxDlfjc.DownloadedPath);
+                _fileStream = FileLockerProject.FileLocker.Instancja.GetFileStream(_packageCloudInfo.DownloadedPath);
 
                 if (_fileStream == null)
                 {
-                    _fileStream = File.Open(pWMYxDlfjc.DownloadedPath, FileMode.Open,
+                    _fileStream = File.Open(_packageCloudInfo.DownloadedPath, FileMode.Open,
                                                           FileAccess.Read,
                                                           FileShare.ReadWrite);
                     FileLockerProject.FileLocker.Instancja.LockFileStream(_fileStream);
@@ -72,7 +70,7 @@ namespace BraneTor.Okna
                 // Result blocks the calling thread until the upload task finishes; an exception
                 // from the task surfaces here and is turned into a failed status by the catch.
                 _previousResponse =
-                    CloudStorageActions.UpdateFile(pWMYxDlfjc, _fileStream,
+                    CloudStorageActions.UpdateFile(_packageCloudInfo, _fileStream,
                                                    ApplicationsUsingCloud.BraneTor).Result;
             }
             catch (Exception exception)
@@ -189,7 +187,7 @@ namespace BraneTor.Okna
                 Guid guid;
                 // The returned guid is not used here; only the status decides whether an error is
                 // shown.
-                Status statusOperacji = WIUYJeYPBO.AttachPackageFileWithCheckingIdSerwis(kv3YqAfmml(), form, filePath, relatedFormId, out guid);
+                Status statusOperacji = _formsManager.AttachPackageFileWithCheckingIdSerwis(AktualnyPakiet, form, filePath, relatedFormId, out guid);
 
                 if (!statusOperacji.Success)
                 {
@@ -284,7 +282,7 @@ namespace BraneTor.Okna
                 // the attach status, so a recalculation failure is reported too.
                 if (_status.Success)
                 {
-                    _status = FaVYH9t3SX().PrzeliczWszystkieDruki();
+                    _status = DostawcaDrukow.PrzeliczWszystkieDruki();
                     wTkJovP01A();
                 }
 
@@ -333,7 +331,7 @@ namespace BraneTor.Okna
 
             // Forms are recalculated after every reorder request, whether or not the position
             // changed.
-            FaVYH9t3SX().PrzeliczWszystkieDruki();
+            DostawcaDrukow.PrzeliczWszystkieDruki();
             Y53J3PTYV8(true);
         }
 
@@ -343,11 +341,11 @@ namespace BraneTor.Okna
             // indexes are equal.
             if (oldIndex > newIndex)
             {
-                FaVYH9t3SX().OdswiezJedenDruk(packageForm, -1);
+                DostawcaDrukow.OdswiezJedenDruk(packageForm, -1);
                 return;
             }
 
-            FaVYH9t3SX().OdswiezJedenDruk(packageForm, 1);
+            DostawcaDrukow.OdswiezJedenDruk(packageForm, 1);
         }
 
         private void btnDownloadDatabase_Click(object sender, RoutedEventArgs e)

@@ -14,11 +14,11 @@ using DostawcaDrukowProject.Interfaces;
 using Nordazo.AktywacjaAplikacji;
 using Nordazo.AktywacjaAplikacji.Enums;
 using Nordazo.AktywacjaAplikacji.Texts;
+using Window = System.Windows.Window;
 using KonwerteryProject;
 using StatusOperacji;
 using WzoryDrukowWebService;
 using WzoryDrukowWebService.DrukiWebService;
-using UstawieniaProgram=BraneTor.DrukowanieWspolne.UstawieniaProgram;
 
 namespace BraneTor.Okna
 {
@@ -97,7 +97,7 @@ namespace BraneTor.Okna
                 Version.TryParse(appVer.AssemblyVersion, out var assemblyVersion);
 
                 if (assemblyVersion != null)
-                    lM9BV85IIxhFQ4lJ0qE(b7FY9SxTPg, assemblyVersion);
+                    lM9BV85IIxhFQ4lJ0qE(_obslugaRejestru, assemblyVersion);
             }
             catch (Exception e)
             {
@@ -138,7 +138,7 @@ namespace BraneTor.Okna
 
                 Version.TryParse(wersja.AssemblyVersion, out var wersjaAplikacjiVersion);
 
-                var wersjaRejestr = b7FY9SxTPg.FullVersionView();
+                var wersjaRejestr = _obslugaRejestru.ZapisanaWersja;
 
                 if (wersjaRejestr is null)
                     return false;
@@ -157,13 +157,13 @@ namespace BraneTor.Okna
 
         private void UstawRozmiarOkna()
         {
-            if (YyUeEy5XH3t6nKN9LQe(eIPYjQ04uV.KonfiguracjaOkna))
+            if (YyUeEy5XH3t6nKN9LQe(_konfiguracjaUzytkownika.KonfiguracjaOkna))
                 WindowState = WindowState.Maximized;
             else
             {
                 WindowState = WindowState.Normal;
-                Width = eIPYjQ04uV.KonfiguracjaOkna.WindowWidth;
-                Height = eIPYjQ04uV.KonfiguracjaOkna.WindowHeight;
+                Width = _konfiguracjaUzytkownika.KonfiguracjaOkna.WindowWidth;
+                Height = _konfiguracjaUzytkownika.KonfiguracjaOkna.WindowHeight;
             }
         }
 
@@ -171,13 +171,13 @@ namespace BraneTor.Okna
         {
             var tytul = string.Empty;
 
-            if (kv3YqAfmml() != null)
+            if (AktualnyPakiet != null)
             {
-                if (zeStanemPaczki && pWMYxDlfjc != null)
+                if (zeStanemPaczki && _packageCloudInfo != null)
                 {
                     // The package state enum is turned into its description text; an empty
                     // description adds nothing to the title.
-                    var wersjaAbout = (string)new EnumToDescriptionConverter().Convert(pWMYxDlfjc.State, typeof(string), null, CultureInfo.CurrentCulture);
+                    var wersjaAbout = (string)new EnumToDescriptionConverter().Convert(_packageCloudInfo.State, typeof(string), null, CultureInfo.CurrentCulture);
 
                     if (!string.IsNullOrEmpty(wersjaAbout))
                         tytul = string.Concat(tytul, wersjaAbout, " ");
@@ -185,7 +185,7 @@ namespace BraneTor.Okna
 
                 // Layout: [state ]file name, then the program data, licence note, further data and
                 // version.
-                tytul = string.Concat(tytul, Path.GetFileName(AwA4y7fWD32rf6xhcE7(kv3YqAfmml())), " ");
+                tytul = string.Concat(tytul, Path.GetFileName(AwA4y7fWD32rf6xhcE7(AktualnyPakiet)), " ");
             }
 
             var oInfo = new AssemblyInfoProject.AssemblyInfoClass().Info(Assembly.GetExecutingAssembly());
@@ -193,14 +193,14 @@ namespace BraneTor.Okna
             tytul = string.Concat(tytul, aygAlB5LMhchWfU6vOY(oInfo));
 
             // wersja aktywacji
-            if (S2NY0jDuoG != null && S2NY0jDuoG.StanAktualnejAktywacjiAplikacji == StanAktywacji.AplikacjaNieKomercyjnaAktywna)
+            if (_aktywacjaAplikacjiInfo != null && _aktywacjaAplikacjiInfo.StanAktualnejAktywacjiAplikacji == StanAktywacji.AplikacjaNieKomercyjnaAktywna)
             {
                 // The licence note is added only for an active non-commercial activation: value 1
                 // adds the non-commercial text, value 2 adds the invalid licence text, and any
                 // other value adds nothing.
-                if (S2NY0jDuoG.LicenceState == 1)
+                if (_aktywacjaAplikacjiInfo.LicenceState == 1)
                     tytul = string.Concat(tytul, " ", Informations.TytulAplikacjaNieKomercyjna);
-                else if (S2NY0jDuoG.LicenceState == 2)
+                else if (_aktywacjaAplikacjiInfo.LicenceState == 2)
                     tytul = string.Concat(tytul, " ", Properties.Resources.BlednaLicencja);
             }
 
@@ -224,22 +224,22 @@ namespace BraneTor.Okna
             if (!kontynuuj) return;
 
             // For protected apps the context must pass the print validation before printing.
-            if (S2NY0jDuoG.IsAppProtected && MvcNDJ5BZLvxkYdDLlm(x3nje0Xs5ZwRUMRUtdc(eIPYjQ04uV)))
+            if (_aktywacjaAplikacjiInfo.IsAppProtected && MvcNDJ5BZLvxkYdDLlm(x3nje0Xs5ZwRUMRUtdc(_konfiguracjaUzytkownika)))
                 if (!W8v9I5xtla(ValidationConfigCreator.GetForPrinting()))
                     return;
 
-            var licencjaNieKomercyjna = S2NY0jDuoG.LicenceState == 1;
+            var licencjaNieKomercyjna = _aktywacjaAplikacjiInfo.LicenceState == 1;
 
             var o = new AssemblyInfoProject.AssemblyInfoClass().Info(Assembly.GetExecutingAssembly());
 
-            hbCYFbHUQn.DrukujInformacje(
-                kv3YqAfmml(),
-                Vm7YhECNjC(),
-                FaVYH9t3SX(),
+            _drukowanieWspolne.DrukujInformacje(
+                AktualnyPakiet,
+                AktualnyDruk,
+                DostawcaDrukow,
                 UstawieniaProgram.DrukujInformacjaNordazo,
-                BY4d495bBsRXoPs03Oh(LYLwoV5nyRtP9ZsYQDk(eIPYjQ04uV)),
+                BY4d495bBsRXoPs03Oh(LYLwoV5nyRtP9ZsYQDk(_konfiguracjaUzytkownika)),
                 licencjaNieKomercyjna,
-                S2NY0jDuoG.AplikacjaJestKomercyjnaAktywna,
+                _aktywacjaAplikacjiInfo.AplikacjaJestKomercyjnaAktywna,
                 aygAlB5LMhchWfU6vOY(o));
         }
 
@@ -271,24 +271,24 @@ namespace BraneTor.Okna
 
         private void DrukujMenuPlikDrukujPlik(object sender, RoutedEventArgs e)
         {
-            PokazOkienkoDotyczaceStanu(false, false, pWMYxDlfjc != null);
+            PokazOkienkoDotyczaceStanu(false, false, _packageCloudInfo != null);
         }
 
         private bool PokazOkienkoDotyczaceStanu(bool wymuszonyStart, bool bezUruchomienia, bool packageCloudExist)
         {
             var wynik = false;
 
-            if (kv3YqAfmml() is null)
+            if (AktualnyPakiet is null)
                 return wynik;
 
             // The saved flag is read before the window is shown, because the operations below may
             // change it.
-            var zapisany = kv3YqAfmml().WasSaved;
+            var zapisany = AktualnyPakiet.WasSaved;
 
             // The state window is shown only when the setting flag is on and the call is not
             // marked as running without start, and either the file check passes or the start is
             // forced.
-            var pokaz = (NY3vkZ51uJZOybPp5gH(kv3YqAfmml()) || wymuszonyStart) && TCiY5Wbp3V && !bezUruchomienia;
+            var pokaz = (NY3vkZ51uJZOybPp5gH(AktualnyPakiet) || wymuszonyStart) && TCiY5Wbp3V && !bezUruchomienia;
 
             // A cloud package always takes the first path, even when the state window would not
             // otherwise be shown.
@@ -300,12 +300,12 @@ namespace BraneTor.Okna
             {
                 // Only local files go into the recently opened list; cloud packages are left out.
                 if (!packageCloudExist)
-                    BraneTor.OstatnioOtwarte.OstatnioOtwarteDruki.Dodaj(AwA4y7fWD32rf6xhcE7(kv3YqAfmml()), kv3YqAfmml(), null);
+                    BraneTor.OstatnioOtwarte.OstatnioOtwarteDruki.Dodaj(AwA4y7fWD32rf6xhcE7(AktualnyPakiet), AktualnyPakiet, null);
 
                 StartPageReloadLastOpened();
 
-                if (YqgIo0IeXbJBa2xoYbf(AwA4y7fWD32rf6xhcE7(kv3YqAfmml())))
-                    DiFYEnegmP = Path.GetDirectoryName(AwA4y7fWD32rf6xhcE7(kv3YqAfmml()));
+                if (YqgIo0IeXbJBa2xoYbf(AwA4y7fWD32rf6xhcE7(AktualnyPakiet)))
+                    DiFYEnegmP = Path.GetDirectoryName(AwA4y7fWD32rf6xhcE7(AktualnyPakiet));
 
                 if (wluRBU5Zm3RKycVDLqO())
                     sbq1UKKxqV();
@@ -315,13 +315,13 @@ namespace BraneTor.Okna
                 if (packageCloudExist)
                     wynik = D1IJ4q6Axq();
                 else
-                    pWMYxDlfjc = null;
+                    _packageCloudInfo = null;
             }
 
             // On any failure, the saved flag read before the operation is handed back together
             // with the file.
             if (!wynik)
-                phYs415VeKMqM0QP4Ju(kv3YqAfmml(), zapisany);
+                phYs415VeKMqM0QP4Ju(AktualnyPakiet, zapisany);
 
             return wynik;
         }

@@ -15,30 +15,17 @@ using DostawcaDrukowProject;
 using DostawcaDrukowProject.Enums;
 using DostawcaDrukowProject.FormsManager.Reload;
 using DostawcaDrukowProject.Interfaces;
-using DostawcaDrukowProject.Obslugers;
-using DostawcaDrukowProject.Printing;
 using DostawcaDrukowProject.Saving;
-using BraneTor.WatekWLasciwy;
 using DrukProject;
-using DrukProject.Drukowanie;
-using DrukProject.Drukowanie.Enums;
 using DrukProject.Enums;
-using DrukProject.PrinterPrintQueue;
-using DrukProject.PrinterPrintQueue.EventArgs;
-using DrukProject.ZapisywanieWeWszystkichArkuszach;
 using FileLockerProject;
 using Nordazo.AktywacjaAplikacji;
 using Nordazo.AktywacjaAplikacji.AktywacjaWebService;
-using Nordazo.StatusOperacji;
 using Microsoft.CSharp.RuntimeBinder;
 using Microsoft.Win32;
 using PdfReportProject;
-using PdfReportProject.Obslugers.UstawieniaDruku;
-using PdfReportProject.PageImagesParameters;
-using PdfReportProject.ZapisywanieObrazow;
 using File = System.IO.File;
 using Binding = System.Windows.Data.Binding;
-using BraneTor.Okna.OknoGlowne;
 using ExceptionExtensionProject;
 using WzoryDrukowUstawienia;
 using BraneTor.Rejestr;
@@ -54,19 +41,19 @@ namespace BraneTor.Okna
             {
                 if (UstawieniaProgram.MaxDziennaLiczbaZapisowWersjaDarmowaWlaczana)
                 {
-                    if (S2NY0jDuoG.RodzajAktywacjiInt != 1)
+                    if (_aktywacjaAplikacjiInfo.RodzajAktywacjiInt != 1)
                     {
                         return true;
                     }
 
                     // A count stored on an earlier day is stale, so the limit does not apply yet:
                     // with limit 5 and a count of 5 from yesterday, today's first save is allowed.
-                    if (b7FY9SxTPg.DataAktualnegoLimituZapisow.Date != DateTime.Now.Date)
+                    if (_obslugaRejestru.ZaszyfrowanaData.Date != DateTime.Now.Date)
                     {
                         return true;
                     }
 
-                    var iloscZapisow = b7FY9SxTPg.IloscDzisiejszychZapisow;
+                    var iloscZapisow = _obslugaRejestru.ZaszyfrowanaLiczba1;
 
                     // With limit 5, counts 0 to 4 allow the save and count 5 refuses it.
                     if (iloscZapisow < UstawieniaProgram.MaxDziennaLiczbaZapisowWersjaDarmowa)
@@ -94,19 +81,19 @@ namespace BraneTor.Okna
             {
                 // With activation kind other than 1 the counter is cleared and its date set to
                 // DateTime.MinValue, so a later return to kind 1 starts the day from zero.
-                if (S2NY0jDuoG.RodzajAktywacjiInt != 1)
+                if (_aktywacjaAplikacjiInfo.RodzajAktywacjiInt != 1)
                 {
-                    b7FY9SxTPg.IloscDzisiejszychZapisow = 0;
-                    b7FY9SxTPg.DataAktualnegoLimituZapisow = DateTime.MinValue;
+                    _obslugaRejestru.ZaszyfrowanaLiczba1 = 0;
+                    _obslugaRejestru.ZaszyfrowanaData = DateTime.MinValue;
                     return;
                 }
 
-                var iloscZapisow = b7FY9SxTPg.IloscDzisiejszychZapisow;
+                var iloscZapisow = _obslugaRejestru.ZaszyfrowanaLiczba1;
 
                 // A stored date from an earlier day starts a new day, so this save counts as the
                 // first one (1, not 0); DateTime.Now is stored below, but only its date part is
                 // ever compared.
-                if (b7FY9SxTPg.DataAktualnegoLimituZapisow.Date != DateTime.Now.Date)
+                if (_obslugaRejestru.ZaszyfrowanaData.Date != DateTime.Now.Date)
                 {
                     iloscZapisow = 1;
                 }
@@ -119,8 +106,8 @@ namespace BraneTor.Okna
                     iloscZapisow++;
                 }
 
-                b7FY9SxTPg.IloscDzisiejszychZapisow = iloscZapisow;
-                b7FY9SxTPg.DataAktualnegoLimituZapisow = DateTime.Now;
+                _obslugaRejestru.ZaszyfrowanaLiczba1 = iloscZapisow;
+                _obslugaRejestru.ZaszyfrowanaData = DateTime.Now;
             }
             catch (Exception e)
             {
@@ -168,7 +155,7 @@ namespace BraneTor.Okna
 
                 // Both flags are the inverse of the history flag, so a history save passes false
                 // for both.
-                var operationStatus = SJ8Y3Cv6ZJ.Save(Dokument, PathToPackageFile, !zapisDokumentuDoHistorii, !zapisDokumentuDoHistorii);
+                var operationStatus = _packageSaver.Save(Dokument, PathToPackageFile, !zapisDokumentuDoHistorii, !zapisDokumentuDoHistorii);
 
                 if (operationStatus.Success)
                 {

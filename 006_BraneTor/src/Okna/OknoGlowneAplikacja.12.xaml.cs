@@ -13,9 +13,7 @@ using ConfigurableProxy;
 using DostawcaDrukowProject.FormsManager.Reload;
 using DostawcaDrukowProject.Interfaces;
 using BraneTor.Helpers;
-using BraneTor.OknaLogika;
 using BraneTorSharedResources.Properties;
-using BraneTorSharedResources.Wspolne;
 using DrukProject.Enums;
 using Nordazo.AktywacjaAplikacji;
 using Nordazo.InternetConnection;
@@ -79,7 +77,7 @@ namespace BraneTor.Okna
             // created.
             ProxyHelper.Instance.SetupAddressAuthentication(url);
 
-            var aktualnyStan = new OknoAktualizacjaAplikacji(yn4YfpcWfq.DatabaseVersion);
+            var aktualnyStan = new OknoAktualizacjaAplikacji(_databaseUpdater.DatabaseVersion);
             try
             {
                 aktualnyStan.Owner = this;
@@ -101,7 +99,7 @@ namespace BraneTor.Okna
         {
             // The zoom is saved only while a form view model exists. Slider moves made with no
             // form loaded are not persisted.
-            if (Vm != null)
+            if (AktualnyDruk != null)
                 Settings.Default.Zoom = e.NewValue;
         }
 
@@ -131,9 +129,9 @@ namespace BraneTor.Okna
 
         private void FileSaveClick(object sender, RoutedEventArgs e)
         {
-            // Save passes the third flag only when pWMYxDlfjc is set. Save As always passes false
+            // Save passes the third flag only when _packageCloudInfo is set. Save As always passes false
             // there, with the second flag true.
-            this.WyborFormularzaSave(false, false, pWMYxDlfjc != null);
+            this.WyborFormularzaSave(false, false, _packageCloudInfo != null);
         }
 
         private void FileSaveAsClick(object sender, RoutedEventArgs e)
@@ -191,20 +189,20 @@ namespace BraneTor.Okna
 
         private void PreviewLast(object sender, RoutedEventArgs e)
         {
-            NavigateVm(Vm.Druk.LiczbaStron, false);
+            NavigateVm(AktualnyDruk.Druk.LiczbaStron, false);
         }
 
         private void PreviewPrev(object sender, RoutedEventArgs e)
         {
             // The page number is not bounded here. On page 1 this passes 0, so the range is left
             // to NavigateVm.
-            NavigateVm(Vm.AktualnaStronaNumer - 1, false);
+            NavigateVm(AktualnyDruk.AktualnaStronaNumer - 1, false);
         }
 
         private void PreviewNext(object sender, RoutedEventArgs e)
         {
             // On the last page this passes LiczbaStron + 1, again unbounded here.
-            NavigateVm(Vm.AktualnaStronaNumer + 1, false);
+            NavigateVm(AktualnyDruk.AktualnaStronaNumer + 1, false);
         }
 
         #endregion
@@ -291,7 +289,7 @@ namespace BraneTor.Okna
 
         private void Save_OnCommandExcuted(object sender, ExecutedRoutedEventArgs e)
         {
-            this.WyborFormularzaSave(false, false, this.pWMYxDlfjc != null);
+            this.WyborFormularzaSave(false, false, this._packageCloudInfo != null);
         }
 
         private void Print_OnCommandExcuted(object sender, ExecutedRoutedEventArgs e)
@@ -318,7 +316,7 @@ namespace BraneTor.Okna
 
         private void Pomniejsz()
         {
-            if (Vm == null) return;
+            if (AktualnyDruk == null) return;
             // WPF coerces Value into the range Minimum..Maximum. With Value 95, LargeChange 10 and
             // Minimum 90, the slider ends at 90. The change raises ValueChanged, which stores the
             // setting.
@@ -327,7 +325,7 @@ namespace BraneTor.Okna
 
         private void PowieksjZoom()
         {
-            if (Vm == null) return;
+            if (AktualnyDruk == null) return;
             zoomSlider.Value = zoomSlider.Value + zoomSlider.LargeChange;
         }
 

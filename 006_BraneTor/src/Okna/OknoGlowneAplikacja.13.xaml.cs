@@ -11,7 +11,6 @@ using WPFMessages.Windows;
 using WPFMessages.Entities;
 using WPFMessages.Enums;
 using BraneTor.Helpers;
-using BraneTor.Services;
 using Nordazo.AktywacjaAplikacji;
 using DostawcaDrukowProject.FormsManager.Reload;
 using DostawcaDrukowProject.Interfaces;
@@ -36,7 +35,7 @@ namespace BraneTor.Okna
         {
             // The dictionary only belongs to the page on screen; a request from another form
             // closes any open dictionary instead of showing this one.
-            if (AktywnaStronaDruku().IdentyfikatorDruku != formularzGuid)
+            if (AktualnyDruk.IdentyfikatorDruku != formularzGuid)
             {
                 ZamknijSlownik();
                 return;
@@ -64,7 +63,7 @@ namespace BraneTor.Okna
 
             #region Ustalenie dostepności spisu deklaracji na podstawie uprawnień
 
-            Slownik.LicencjaKomercyjna = S2NY0jDuoG.AplikacjaJestKomercyjnaAktywna;
+            Slownik.LicencjaKomercyjna = _aktywacjaAplikacjiInfo.AplikacjaJestKomercyjnaAktywna;
 
             #endregion
 
@@ -190,7 +189,7 @@ namespace BraneTor.Okna
             try
             {
                 // A request from a form that is not on screen hides the button instead.
-                if (AktywnaStronaDruku().IdentyfikatorDruku != formularzGuid)
+                if (AktualnyDruk.IdentyfikatorDruku != formularzGuid)
                 {
                     UkryjSumatorOpener();
                     return;
@@ -237,7 +236,7 @@ namespace BraneTor.Okna
         {
             try
             {
-                if (AktywnaStronaDruku().IdentyfikatorDruku != formularzGuid)
+                if (AktualnyDruk.IdentyfikatorDruku != formularzGuid)
                     return;
 
                 var o = new MessageParameters();
@@ -245,7 +244,7 @@ namespace BraneTor.Okna
                 var w = new MessageWindow(o);
 
                 // The field's Name is used as the key to find its form control.
-                var kontrolka = ((Druk)AktywnaStronaDruku().DataContext).KontrolkaByGuid((textBox as TextBox).Name);
+                var kontrolka = ((Druk)AktualnyDruk.DataContext).KontrolkaByGuid((textBox as TextBox).Name);
 
                 var parentControlData = new ParentControlData(kontrolka.LiczbaMiejscPoPrzecinku, kontrolka.SumatorMiejscaPoPrzecinku == SumatorRodzajeMiejscPoPrzecinku.SumatorMiejscaPoPrzecinkuStandardowe, w);
 
@@ -278,7 +277,7 @@ namespace BraneTor.Okna
 
                     // The value is saved before the field is refreshed so the refresh shows the
                     // stored value.
-                    AktywnaStronaDruku().ZapiszWartoscKontrolki(textBox);
+                    AktualnyDruk.ZapiszWartoscKontrolki(textBox);
                     OdswiezKontrolke(poleDruku);
                 }
                 else
@@ -295,7 +294,7 @@ namespace BraneTor.Okna
         private void SetReadOnlyByPartialResults(SumatorResult sumatorResult, Control textBox)
         {
             (textBox as TextBox).IsReadOnly = sumatorResult != null && sumatorResult.CheckIfThereAreAnyPartialResults();
-            AktywnaStronaDruku().OdswiezDruk();
+            AktualnyDruk.OdswiezDruk();
         }
 
         private void checkToCentreSumatorControl(Control sumator, Control textBox)

@@ -19,7 +19,6 @@ using DrukProject.Enums;
 using DrukProject.Interfejsy;
 using EksportDrukow.Enums;
 using EksportDrukow.Exporters;
-using EksportDrukow.Windows;
 using ExceptionExtensionProject;
 using Nordazo.AktywacjaAplikacji;
 using Nordazo.AktywacjaAplikacji.Enums;
@@ -53,7 +52,7 @@ namespace BraneTor.Okna
         {
             // An offline activation of kind 2 counts as an already active commercial licence, so
             // the user is told this and no activation window opens.
-            if (S2NY0jDuoG.StanAktywacji == StanAktywacji.AKTYWACJA_OFFLINE && S2NY0jDuoG.RodzajAktywacjiInt == 2)
+            if (_aktywacjaAplikacjiInfo.StanAktywacji == StanAktywacji.AKTYWACJA_OFFLINE && _aktywacjaAplikacjiInfo.RodzajAktywacjiInt == 2)
             {
                 WPFMessages.Information.Show(Nordazo.AktywacjaAplikacji.Texts.Informations.
                     AplikacjaKomercyjnaJestJuzAktywowana, this);
@@ -62,7 +61,7 @@ namespace BraneTor.Okna
 
             // The activation window needs this to succeed. When it fails, the user gets the
             // "already registered" error and nothing is saved or shown.
-            if (!mawYtU5rCs.UruchomWebBrowserOknoAktywacji())
+            if (!_aktywacjaAplikacji.UruchomWebBrowserOknoAktywacji())
             {
                 WPFMessages.Error.Show(Nordazo.AktywacjaAplikacji.Texts.Errors.KomercyjnaAplikacjaZarejestrowana,
                     this);
@@ -80,7 +79,7 @@ namespace BraneTor.Okna
             OknoAktywacjaAplikacji oknoAktywacji = new OknoAktywacjaAplikacji(
                 TrybOknoAktywacja.REJESTRACJA_I_AKTYWACJA,
                 ActivationWindowOpeningMode.ACTIVATE_LICENSE,
-                S2NY0jDuoG, this, null, null);
+                _aktywacjaAplikacjiInfo, this, null, null);
             oknoAktywacji.Owner = this;
             if (oknoAktywacji.ShowDialog() == true)
             {
@@ -93,12 +92,12 @@ namespace BraneTor.Okna
 
         private void MenuItemActivationRegister_Click(object sender, RoutedEventArgs e)
         {
-            if (mawYtU5rCs.UruchomWebBrowserOknoAktywacji())
+            if (_aktywacjaAplikacji.UruchomWebBrowserOknoAktywacji())
             {
                 OknoAktywacjaAplikacji oknoAktywacjiAplikacji = new OknoAktywacjaAplikacji(
                     TrybOknoAktywacja.REJESTRACJA,
                     ActivationWindowOpeningMode.ACTIVATE_LICENSE,
-                    S2NY0jDuoG, this, null, null);
+                    _aktywacjaAplikacjiInfo, this, null, null);
                 oknoAktywacjiAplikacji.Owner = this;
                 if (oknoAktywacjiAplikacji.ShowDialog() == true)
                 {
@@ -114,7 +113,7 @@ namespace BraneTor.Okna
 
         private void MenuItemActivationRegisterActivateOnline_Click(object sender, RoutedEventArgs e)
         {
-            if (!mawYtU5rCs.UruchomWebBrowserOknoAktywacji())
+            if (!_aktywacjaAplikacji.UruchomWebBrowserOknoAktywacji())
             {
                 WPFMessages.Error.Show(Nordazo.AktywacjaAplikacji.Texts.Errors.KomercyjnaAplikacjaZarejestrowana, this);
                 return;
@@ -123,7 +122,7 @@ namespace BraneTor.Okna
             var oknoAktywacji = new OknoAktywacjaAplikacji(
                 TrybOknoAktywacja.REJESTRACJA_I_AKTYWACJA,
                 ActivationWindowOpeningMode.ACTIVATE_LICENSE,
-                S2NY0jDuoG, this, null, null)
+                _aktywacjaAplikacjiInfo, this, null, null)
             {
                 Owner = this
             };
@@ -154,9 +153,9 @@ namespace BraneTor.Okna
                     return false;
                 case ResponseEnum.TAK:
                     // The save result decides the outcome, so a failed or cancelled save stops the
-                    // caller as well. The third argument depends only on whether pWMYxDlfjc is
+                    // caller as well. The third argument depends only on whether _packageCloudInfo is
                     // set.
-                    return ZapiszPakiet(false, false, pWMYxDlfjc != null);
+                    return ZapiszPakiet(false, false, _packageCloudInfo != null);
                 case ResponseEnum.NIE:
                     // "No" means going on without saving; with nieNiePozwalaKontynuowac set to
                     // true, "No" blocks the action in the same way as Cancel.
@@ -222,14 +221,14 @@ namespace BraneTor.Okna
             {
                 // A package saved before offers its own file name. Otherwise the suggested name is
                 // cleaned of special characters so it can be used as a file name.
-                if (PobierzPakiet().WasSaved)
+                if (AktualnyPakiet.WasSaved)
                 {
-                    plikKwerendaDialog.FileName = Path.GetFileName(PobierzPakiet().PathToPackageFile);
+                    plikKwerendaDialog.FileName = Path.GetFileName(AktualnyPakiet.PathToPackageFile);
                 }
                 else
                 {
                     plikKwerendaDialog.FileName = DrukProgramMechanizmy.RemoveSpecialCharacters(
-                        PobierzPakiet().SuggestedSaveName(SaZmienioneDokumenty()), string.Empty);
+                        AktualnyPakiet.SuggestedSaveName(SaZmienioneDokumenty()), string.Empty);
                 }
 
                 // The first folder is preferred; the second is the fallback when it is empty or
@@ -270,7 +269,7 @@ namespace BraneTor.Okna
             // counts as "no changes". It only affects the suggested name.
             try
             {
-                foreach (PackageForm formularz in PobierzPakiet().PackageForms)
+                foreach (PackageForm formularz in AktualnyPakiet.PackageForms)
                 {
                     OtwartyDruk o = DaneOtwartychPlikow().Dokumenty(formularz.Typ);
                     if (o.Druk.CzyModyfikowany)
@@ -294,12 +293,12 @@ namespace BraneTor.Okna
         /// </summary>
         private bool Eksportuj(FormatDruku formatDruku, string sciezkaPliku, bool bezKomunikatu)
         {
-            if (PobierzPakiet() == null)
+            if (AktualnyPakiet == null)
             {
                 return false;
             }
 
-            if (!S2NY0jDuoG.AplikacjaJestKomercyjnaAktywna)
+            if (!_aktywacjaAplikacjiInfo.AplikacjaJestKomercyjnaAktywna)
             {
                 WPFMessages.Information.Show(DrukProject.Teksty.General.FunkcjonalnoscDostepnaKomercyjnie, this);
                 return false;
@@ -344,19 +343,19 @@ namespace BraneTor.Okna
 
                 // The footer text depends on the activation kind: kind 1 is passed as a flag,
                 // together with the footer switch and the commercial state.
-                bool pierwszyRodzajAktywacji = S2NY0jDuoG.RodzajAktywacjiInt == 1;
+                bool pierwszyRodzajAktywacji = _aktywacjaAplikacjiInfo.RodzajAktywacjiInt == 1;
                 AssemblyInfoElement assemblyInformation =
                     new AssemblyInfoClass().Info(Assembly.GetExecutingAssembly());
                 string tekstStopki = DrukowanieStopka.DrukStopkaTresc(
                     UstawieniaProgram.DrukujInformacjaNordazo,
-                    eIPYjQ04uV.UstawieniaDrukowanie.CzyWylaczoneDrukowanieStopki,
+                    _konfiguracjaUzytkownika.UstawieniaDrukowanie.CzyWylaczoneDrukowanieStopki,
                     pierwszyRodzajAktywacji,
-                    S2NY0jDuoG.AplikacjaJestKomercyjnaAktywna,
+                    _aktywacjaAplikacjiInfo.AplikacjaJestKomercyjnaAktywna,
                     assemblyInformation.AssemblyProduct);
 
                 DrukiEksportTextsProvider dostawcaTekstow = new DrukiEksportTextsProvider();
                 IFormsExporter eksporter = FormsExporterFactory.GetExporter(dostawcaTekstow,
-                    (IGeneralFormsContainer)PobierzPakiet(),
+                    (IGeneralFormsContainer)AktualnyPakiet,
                     (DostawcaDrukowProject.Entities.DostawcaDrukow)DaneOtwartychPlikow(),
                     tekstStopki, formatDruku, string.Empty, ExportType.Normal, true, null);
                 if (eksporter == null)

@@ -23,15 +23,12 @@ using Nordazo.AktywacjaAplikacji;
 using BraneTor.Teksty.Informacje;
 using Nordazo.AktywacjaAplikacji.AktywacjaWebService;
 using Nordazo.AktywacjaAplikacji.Texts;
-using BraneTor.Okna.Wzory;
-using BraneTor.Okna.Formularze;
+using Window = System.Windows.Window;
 using BraneTor.Teksty.Pytania;
 using ApplicationUpdateChecker;
-using BraneTor.WindowsRegistryHandlerProvider;
 using Nordazo.AktywacjaAplikacji.Registry;
 using GUSApiManager.WebServiceObjects.YourData;
 using GUSApiManager;
-using BraneTor.Okna.KopiowaniePlikow;
 using DrukProject.Enums;
 using WzoryDrukowDrukowanie;
 
@@ -60,7 +57,7 @@ namespace BraneTor.Okna
 
             try
             {
-                if (this.S2NY0jDuoG.AplikacjaJestKomercyjnaAktywna == false)
+                if (this._aktywacjaAplikacjiInfo.AplikacjaJestKomercyjnaAktywna == false)
                 {
                     WPFMessages.Information.Show(Nordazo.AktywacjaAplikacji.Texts.Errors.WymaganaLicencjaDoUruchomieniaFunkcjonalnosci, this);
                     return;
@@ -72,7 +69,7 @@ namespace BraneTor.Okna
                     return;
 
                 // Without a sending configuration, the settings window opens on the sending tab.
-                if (this.eIPYjQ04uV.KonfigSmtp.SposobWysylaniaDrukow == PocztaSposobWysylaniaDrukow.BRAK_DANYCH)
+                if (this._konfiguracjaUzytkownika.KonfigSmtp.SposobWysylaniaDrukow == PocztaSposobWysylaniaDrukow.BRAK_DANYCH)
                 {
                     WPFMessages.Information.Show(Teksty.Informacje.Wysylanie.BrakKonfiguracjiWysylaniaDrukow, this);
                     this.WyswietlOknoKonfiguracjaAplikacji(ZakladkiUstawienia.WYSYLANIE_DRUKOW, true);
@@ -110,7 +107,7 @@ namespace BraneTor.Okna
                     return;
                 }
 
-                okno = new OknoWiadomoscEmail(sciezkaPliku, format, this.eIPYjQ04uV.KonfigSmtp)
+                okno = new OknoWiadomoscEmail(sciezkaPliku, format, this._konfiguracjaUzytkownika.KonfigSmtp)
                 {
                     Owner = this
                 };
@@ -140,7 +137,7 @@ namespace BraneTor.Okna
 
             wynik = false;
 
-            okno = new OknoKonfiguracja(this.eIPYjQ04uV, this.S2NY0jDuoG, this, aktywnaZakladka)
+            okno = new OknoKonfiguracja(this._konfiguracjaUzytkownika, this._aktywacjaAplikacjiInfo, this, aktywnaZakladka)
             {
                 Owner = this
             };
@@ -151,14 +148,14 @@ namespace BraneTor.Okna
                 return wynik;
 
             // Only the SMTP and proxy settings are copied back from the settings window.
-            this.eIPYjQ04uV.KonfigSmtp = okno.Konfiguracja.KonfigSmtp;
-            this.eIPYjQ04uV.KonfiguracjaProxy = okno.Konfiguracja.KonfiguracjaProxy;
+            this._konfiguracjaUzytkownika.KonfigSmtp = okno.Konfiguracja.KonfigSmtp;
+            this._konfiguracjaUzytkownika.KonfiguracjaProxy = okno.Konfiguracja.KonfiguracjaProxy;
 
             try
             {
-                this.eIPYjQ04uV.Zapisz();
+                this._konfiguracjaUzytkownika.Zapisz();
                 // The proxy is applied only after the configuration has been saved.
-                UstawieniaProxy.Ustaw(this.eIPYjQ04uV.KonfiguracjaProxy);
+                UstawieniaProxy.Ustaw(this._konfiguracjaUzytkownika.KonfiguracjaProxy);
 
                 // True means a restart is needed. When showDialog is false the window is not
                 // closed, and the caller has to act on the result.
@@ -215,13 +212,13 @@ namespace BraneTor.Okna
         {
             // Deactivating without removing the licence requires administrator rights. Removing it
             // does not.
-            if (removeLicense == false && this.mawYtU5rCs.PosiadaUprawnieniaAdministratora == false)
+            if (removeLicense == false && this._aktywacjaAplikacji.PosiadaUprawnieniaAdministratora == false)
             {
                 WPFMessages.Error.Show(Nordazo.AktywacjaAplikacji.Texts.Errors.AktywacjaRejestrBrakUprawnienAdministratora, this);
                 return;
             }
 
-            if (this.mawYtU5rCs.DeaktywacjaAplikacji(removeLicense, true) == false)
+            if (this._aktywacjaAplikacji.DeaktywacjaAplikacji(removeLicense, true) == false)
                 return;
 
             // Restartuj is set before closing, so it is already true while the window closes.
@@ -248,7 +245,7 @@ namespace BraneTor.Okna
                 aktywacja = true;
             }
 
-            this.WnVY15whUF.AktywacjaStatusWeryfikacji = aktywacja;
+            this._obslugaRejestruAktywacji.AktywacjaStatusWeryfikacji = aktywacja;
 
             // A failed check only clears the verification flag and never ends the application.
             if (komunikat.Status == false)
@@ -283,12 +280,12 @@ namespace BraneTor.Okna
             // This path only ever sets the verification flag to true, never to false.
             if (komunikat.AktywacjaAplikacjiInfo.LicencjaJestPrawidlowa)
             {
-                this.WnVY15whUF.AktywacjaStatusWeryfikacji = komunikat.AktywacjaAplikacjiInfo.LicencjaJestPrawidlowa;
+                this._obslugaRejestruAktywacji.AktywacjaStatusWeryfikacji = komunikat.AktywacjaAplikacjiInfo.LicencjaJestPrawidlowa;
                 return;
             }
 
             // For an invalid licence, the licence window opens only if the user answers yes.
-            if (WPFMessages.Warning.Show(String.Format(Messages.Warning.BrakLicencji, this.WnVY15whUF.LicOperatorLogin), this) == WPFMessages.Enums.ResponseEnum.RESPONSE_YES)
+            if (WPFMessages.Warning.Show(String.Format(Messages.Warning.BrakLicencji, this._obslugaRejestruAktywacji.LicOperatorLogin), this) == WPFMessages.Enums.ResponseEnum.RESPONSE_YES)
             {
                 this.PokazOknoOLicencji();
             }

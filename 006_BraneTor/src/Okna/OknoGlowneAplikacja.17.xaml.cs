@@ -82,9 +82,9 @@ namespace BraneTor.Okna
 
 					// The key goes out encrypted and Base64-encoded; the parameter is left out
 					// when there is no key or it is empty.
-					if (S2NY0jDuoG != null && !string.IsNullOrEmpty(S2NY0jDuoG.Klucz))
+					if (_aktywacjaAplikacjiInfo != null && !string.IsNullOrEmpty(_aktywacjaAplikacjiInfo.Klucz))
 					{
-						var licencja = EncryptText(S2NY0jDuoG.Klucz);
+						var licencja = EncryptText(_aktywacjaAplikacjiInfo.Klucz);
 						urlQuery[UstawieniaProgram.ZgloszenieParameterKeyNumber] = licencja;
 					}
 				}
@@ -222,7 +222,7 @@ namespace BraneTor.Okna
 
 		internal void EksportujKontrahentowProgramowychDoPlikuNordazo()
 		{
-			if (!S2NY0jDuoG.AplikacjaJestKomercyjnaAktywna)
+			if (!_aktywacjaAplikacjiInfo.AplikacjaJestKomercyjnaAktywna)
 			{
 				Information.Show(DrukProject.Teksty.General.FunkcjonalnoscDostepnaKomercyjnie, this);
 				return;
@@ -237,7 +237,7 @@ namespace BraneTor.Okna
 		{
 			// Only with an active commercial licence: the calling message window is closed with a
 			// positive result before the contractor window opens.
-			if (S2NY0jDuoG.AplikacjaJestKomercyjnaAktywna)
+			if (_aktywacjaAplikacjiInfo.AplikacjaJestKomercyjnaAktywna)
 			{
 				messageWindow.DialogResult = true;
 				messageWindow.Close();

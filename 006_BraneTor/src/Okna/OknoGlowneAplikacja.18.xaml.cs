@@ -45,7 +45,7 @@ namespace BraneTor.Okna
                 return;
             }
 
-            var viewModel = new ImportWindowViewModel(AktualnieWybranyDruk, AktualnyDostawcaDrukow);
+            var viewModel = new ImportWindowViewModel(AktualnyPakiet, DostawcaDrukow);
             var okno = new OknoKontrahentImportDoDruku(viewModel, this) {Owner = this};
 
             if (okno.ShowDialog() != true)
@@ -73,7 +73,7 @@ namespace BraneTor.Okna
 
             // Autosave is paused for the whole import so it doesn't run between forms. The finally
             // block resumes it even if an import throws.
-            AktualnyDostawcaDrukow.WstrzymajAutozapis();
+            DostawcaDrukow.WstrzymajAutozapis();
 
             try
             {
@@ -113,7 +113,7 @@ namespace BraneTor.Okna
             }
             finally
             {
-                AktualnyDostawcaDrukow.WznowAutozapis();
+                DostawcaDrukow.WznowAutozapis();
             }
         }
 
@@ -139,16 +139,16 @@ namespace BraneTor.Okna
 
             // The package file is unlocked first because generation is given the same path as both
             // source and target.
-            FileLockerProject.FileLocker.Instancja.UnlockLockedFiles(AktualnieWybranyDruk.PathToPackageFile);
+            FileLockerProject.FileLocker.Instancja.UnlockLockedFiles(AktualnyPakiet.PathToPackageFile);
 
             var result = e.DeklaracjaGeneruj(PackingConfigurationManager.PackagingPath,
-                AktualnieWybranyDruk.PathToPackageFile,
-                AktualnieWybranyDruk.PathToPackageFile,
+                AktualnyPakiet.PathToPackageFile,
+                AktualnyPakiet.PathToPackageFile,
                 out statusOperacji);
 
             // The file is locked again, read-only, before the status is checked, so a generation
             // that reports failure still leaves it locked.
-            FileLockerProject.FileLocker.Instancja.LockFile(AktualnieWybranyDruk.PathToPackageFile, FileMode.Open, FileAccess.Read);
+            FileLockerProject.FileLocker.Instancja.LockFile(AktualnyPakiet.PathToPackageFile, FileMode.Open, FileAccess.Read);
 
             if (!statusOperacji.Success)
             {
@@ -220,7 +220,7 @@ namespace BraneTor.Okna
 
                 if (!czyZamknacPaczke)
                 {
-                    var otwartyDruk = AktualnyDostawcaDrukow.DrukPobierz(tabItem.IdentyfikatorDruku);
+                    var otwartyDruk = DostawcaDrukow.DrukPobierz(tabItem.IdentyfikatorDruku);
 
                     if (otwartyDruk != null)
                     {
@@ -243,7 +243,7 @@ namespace BraneTor.Okna
                     return;
                 }
 
-                ZamknijPaczke(true, pWMYxDlfjc != null, false);
+                ZamknijPaczke(true, _packageCloudInfo != null, false);
                 return;
             }
 
@@ -272,7 +272,7 @@ namespace BraneTor.Okna
             {
                 // The package can close only if closing is allowed, a form is selected, the tab
                 // has a form identifier and it is the main tab.
-                if (!allowToClosePackage || AktualnieWybranyDruk == null ||
+                if (!allowToClosePackage || AktualnyPakiet == null ||
                     tabPageToClose.IdentyfikatorDruku == Guid.Empty ||
                     !tabPageToClose.IsMainTab)
                 {
@@ -329,7 +329,7 @@ namespace BraneTor.Okna
                     tabPage.Template = null;
 
                     zakladki.Items.Remove(tabPage);
-                    this.vagY2cuMxn.Clean(tabPage.IdentyfikatorDruku);
+                    this._formsUpToDateOrNonExistentViewModelsRegistry.Clean(tabPage.IdentyfikatorDruku);
                 }
             }
             finally
@@ -364,7 +364,7 @@ namespace BraneTor.Okna
 
                 // Matches the tab control's height to the dock area's current rendered height.
                 zakladki.Height = this.dockContent.ActualHeight;
-                startPage.WersjaBezAktywacji(this, S2NY0jDuoG);
+                startPage.WersjaBezAktywacji(this, _aktywacjaAplikacjiInfo);
             }
 
             zakladki.SelectedItem = strona;

@@ -138,7 +138,7 @@ namespace BraneTor.Okna
         {
             // With an SQL database, loading a copy from here is hidden. Saving and Excel export
             // then keep the state they have in the markup.
-            if (eIPYjQ04uV.KonfiguracjaBazyDanych.DatabaseType == DatabaseTypes.SQL_DATABASE)
+            if (_konfiguracjaUzytkownika.KonfiguracjaBazyDanych.DatabaseType == DatabaseTypes.SQL_DATABASE)
             {
                 kontrahentWczytajKopieBazy.Visibility = System.Windows.Visibility.Collapsed;
                 return;
@@ -155,9 +155,9 @@ namespace BraneTor.Okna
         {
             // An SQL database restores through its configuration, while any other type loads the
             // copy from a file.
-            if (eIPYjQ04uV.KonfiguracjaBazyDanych.DatabaseType == DatabaseTypes.SQL_DATABASE)
+            if (_konfiguracjaUzytkownika.KonfiguracjaBazyDanych.DatabaseType == DatabaseTypes.SQL_DATABASE)
             {
-                BazaKontrahentowMenu.WczytajKopieBazy(this, eIPYjQ04uV.KonfiguracjaBazyDanych, true);
+                BazaKontrahentowMenu.WczytajKopieBazy(this, _konfiguracjaUzytkownika.KonfiguracjaBazyDanych, true);
                 return;
             }
 
@@ -196,11 +196,11 @@ namespace BraneTor.Okna
         {
             // When the package cannot be checked at all, the caller is allowed to continue and
             // only gets an optional notice.
-            if (!VRNYCu42Na.MoznaWalidowac(PobierzPakiet(), false))
+            if (!VRNYCu42Na.MoznaWalidowac(AktualnyPakiet, false))
             {
                 if (e.DisplayGeneralMessages)
                 {
-                    VRNYCu42Na.PokazKomunikatBrakuWalidacji(PobierzPakiet(), false, this);
+                    VRNYCu42Na.PokazKomunikatBrakuWalidacji(AktualnyPakiet, false, this);
                 }
 
                 return true;
@@ -212,11 +212,11 @@ namespace BraneTor.Okna
 
             if (e.ValidationType == ValidationTypes.PACKAGE_VALIDATION)
             {
-                validationResult = ((DostawcaDrukow)PobierzDostawceDrukow()).CheckIfPackageCanBeValidated();
+                validationResult = ((DostawcaDrukow)DostawcaDrukow).CheckIfPackageCanBeValidated();
             }
             else if (e.ValidationType == ValidationTypes.VAT_STATUS_VALIDATION)
             {
-                validationResult = ((DostawcaDrukow)PobierzDostawceDrukow()).CheckIfFormsVatStatusCanBeValidated();
+                validationResult = ((DostawcaDrukow)DostawcaDrukow).CheckIfFormsVatStatusCanBeValidated();
             }
 
             if (!validationResult.Success)
@@ -229,7 +229,7 @@ namespace BraneTor.Okna
                 return true;
             }
 
-            ValidationViewModel validationViewModel = new ValidationViewModel(PobierzPakiet(), (DostawcaDrukow)PobierzDostawceDrukow(), e);
+            ValidationViewModel validationViewModel = new ValidationViewModel(AktualnyPakiet, (DostawcaDrukow)DostawcaDrukow, e);
 
             bool pokazOknoWalidacji;
 
@@ -299,24 +299,24 @@ namespace BraneTor.Okna
 
             // Switches tabs when the faulty field belongs to another form, or when the selected
             // tab is not a form tab such as the start page.
-            if (packageFormId != AktualnyFormularz().PackageFormId || wybranaZakladka == null || wybranaZakladka.RodzajZakladki != RodzajZakladki.DRUK)
+            if (packageFormId != AktualnyDruk.PackageFormId || wybranaZakladka == null || wybranaZakladka.RodzajZakladki != RodzajZakladki.DRUK)
             {
-                PackageForm packageFormSelectTab = (PackageForm)PobierzPakiet().GetPackageForm(packageFormId);
+                PackageForm packageFormSelectTab = (PackageForm)AktualnyPakiet.GetPackageForm(packageFormId);
                 PokazFormularzPakietu(packageFormSelectTab, true);
             }
 
             // Opening the form may not make it current. In that case no field can be looked up, so
             // the method stops.
-            if (AktualnyFormularz().PackageFormId != packageFormId)
+            if (AktualnyDruk.PackageFormId != packageFormId)
             {
                 return;
             }
 
-            Kontrolka packageForm = (Kontrolka)AktualnyFormularz().Druk.ZnajdzKontrolke(whereToShow);
+            Kontrolka packageForm = (Kontrolka)AktualnyDruk.Druk.ZnajdzKontrolke(whereToShow);
 
             // The field lives on one page of the form. That page must be loaded before its control
             // can be found in the drawing layer.
-            if (AktualnyFormularz().NumerStrony != packageForm.NumerStrony)
+            if (AktualnyDruk.NumerStrony != packageForm.NumerStrony)
             {
                 WczytajStrone(packageForm.NumerStrony, false);
             }
@@ -334,14 +334,14 @@ namespace BraneTor.Okna
         public void DokumentDoWydrukuWyczysc()
         {
             // Nothing is printed or previewed, so there is nothing to close.
-            if (hbCYFbHUQn.Dokument == null)
+            if (_drukowanieWspolne.Dokument == null)
             {
                 return;
             }
 
-            ZamknijPodgladDokumentu(hbCYFbHUQn.Dokument);
+            ZamknijPodgladDokumentu(_drukowanieWspolne.Dokument);
             // Cleared after the preview is closed, so later calls return at once.
-            hbCYFbHUQn.Dokument = null;
+            _drukowanieWspolne.Dokument = null;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -408,12 +408,12 @@ namespace BraneTor.Okna
         private void WczytajStrone(int numerStrony, bool odswiez)
         {
             // No form is open, so there is no page to load.
-            if (AktualnyFormularz() == null)
+            if (AktualnyDruk == null)
             {
                 return;
             }
 
-            AktualnyFormularz().StronaWczytaj(numerStrony, odswiez);
+            AktualnyDruk.StronaWczytaj(numerStrony, odswiez);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -11,7 +11,6 @@ using DostawcaDrukowProject.FormsManager.Reload;
 using DostawcaDrukowProject.Interfaces;
 using BraneTor.Enums;
 using BraneTor.Teksty;
-using BraneTor.Teksty.Naglowki;
 using DrukProject.Enums;
 using ExceptionExtensionProject;
 using Nordazo.AktywacjaAplikacji;
@@ -60,7 +59,7 @@ namespace BraneTor.Okna
 			}
 
 			// Opening goes ahead only if the foreground update check allows it.
-			var canContinue = GaHYBwRY61.CheckForUpdateInForeground(packageForms, Dostawca, !eIPYjQ04uV.Faktury.PokazujStronyPoKonwersji);
+			var canContinue = _packageFormsUpdateHelper.CheckForUpdateInForeground(packageForms, Dostawca, !_konfiguracjaUzytkownika.Faktury.PokazujStronyPoKonwersji);
 
 			if(!canContinue)
 			{
@@ -70,9 +69,9 @@ namespace BraneTor.Okna
 			// The queue is cleared before the selected form is processed so no earlier entries are
 			// handled with it; a null selection passes a null id.
 			OtworzDokumenty();
-			vagY2cuMxn.Clear();
+			_formsUpToDateOrNonExistentViewModelsRegistry.Clear();
 
-			vagY2cuMxn.ProcessForm(WybranyDruk?.Id);
+			_formsUpToDateOrNonExistentViewModelsRegistry.ProcessForm(WybranyDruk?.Id);
 		}
 
 		private void TrybPracyZFakturami_Executed(object sender, ExecutedRoutedEventArgs e)

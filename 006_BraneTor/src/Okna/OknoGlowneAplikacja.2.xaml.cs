@@ -163,7 +163,7 @@ namespace BraneTor.Okna
             {
                 if (zablokujInformacjeChmury)
                 {
-                    string sciezkaInformacji = Path.Combine(pWMYxDlfjc.TempPath, BraneTorCloudStorage.Settings.CloudInfoFileName);
+                    string sciezkaInformacji = Path.Combine(_packageCloudInfo.TempPath, BraneTorCloudStorage.Settings.CloudInfoFileName);
                     FileLockerProject.FileLocker.Instancja.LockFileStream(sciezkaInformacji, FileMode.Open, FileAccess.ReadWrite);
                 }
             }
@@ -232,11 +232,11 @@ namespace BraneTor.Okna
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void DodajDoOstatnioOtwartych()
         {
-            // Without pWMYxDlfjc the entry is recorded by Id with a null third argument.
-            if (pWMYxDlfjc != null)
-                BraneTor.OstatnioOtwarte.OstatnioOtwarteDruki.Dodaj(kv3YqAfmml(), pWMYxDlfjc);
+            // Without _packageCloudInfo the entry is recorded by Id with a null third argument.
+            if (_packageCloudInfo != null)
+                BraneTor.OstatnioOtwarte.OstatnioOtwarteDruki.Dodaj(AktualnyPakiet, _packageCloudInfo);
             else
-                BraneTor.OstatnioOtwarte.OstatnioOtwarteDruki.Dodaj(kv3YqAfmml().Id, kv3YqAfmml(), null);
+                BraneTor.OstatnioOtwarte.OstatnioOtwarteDruki.Dodaj(AktualnyPakiet.Id, AktualnyPakiet, null);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -35,7 +35,7 @@ namespace BraneTor.Okna
 
         private void SelectTabPageHandling()
         {
-            if (GetOpenedPackage() != null)
+            if (AktualnyPakiet != null)
             {
                 BraneTorCloseableTabItem selectedTabPage = (BraneTorCloseableTabItem)zakladki.SelectedItem;
 
@@ -43,7 +43,7 @@ namespace BraneTor.Okna
                 // is loaded for them.
                 if (selectedTabPage != null && selectedTabPage.IdentyfikatorDruku != Guid.Empty)
                 {
-                    var aktualnyDruk = GetAktualnyDruk();
+                    var aktualnyDruk = AktualnyDruk;
 
                     // The form is rebuilt only when nothing is shown yet, the tab points at a
                     // different form, or the display layer is empty. Reselecting the form already
@@ -52,7 +52,7 @@ namespace BraneTor.Okna
                         || selectedTabPage.IdentyfikatorDruku != aktualnyDruk.IdentyfikatorDruku
                         || warstwaKontrolkiDruku.Children.Count == 0)
                     {
-                        var form = GetOpenedPackage().GetPackageForm(selectedTabPage.IdentyfikatorDruku);
+                        var form = AktualnyPakiet.GetPackageForm(selectedTabPage.IdentyfikatorDruku);
                         OznaczWyswietlanyFormularz(form);
                         WyswietlPackageForm(form);
                     }
@@ -91,7 +91,7 @@ namespace BraneTor.Okna
             // flags as they were.
             form.Displayed = true;
 
-            var pozostaleFormularze = GetOpenedPackage().GetPackageForms().Where(f => f != form).ToList();
+            var pozostaleFormularze = AktualnyPakiet.GetPackageForms().Where(f => f != form).ToList();
             pozostaleFormularze.ForEach(f => f.Displayed = false);
         }
 
@@ -149,9 +149,9 @@ namespace BraneTor.Okna
             {
                 return true;
             }
-            else if (GetDostawcaDrukow() != null)
+            else if (DostawcaDrukow != null)
             {
-                return GetDostawcaDrukow().JestDruk(packageForm.Id);
+                return DostawcaDrukow.JestDruk(packageForm.Id);
             }
 
             return false;
@@ -177,7 +177,7 @@ namespace BraneTor.Okna
                 CloseTab(tabPage, false);
             }
 
-            GetDostawcaDrukow().RemovePackageForm(packageFormToClose.Id);
+            DostawcaDrukow.RemovePackageForm(packageFormToClose.Id);
         }
 
         PackageFormReloadInfo IPackageFormReloader.PackageFormGetReloadInfo(PackageForm packageForm)
@@ -205,10 +205,10 @@ namespace BraneTor.Okna
         {
             // Validation is offered only when a package is open and the provider has forms that it
             // reports as ready for validation.
-            e.CanExecute = GetOpenedPackage() != null
-                && GetDostawcaDrukow() != null
-                && GetDostawcaDrukow().HasForms
-                && GetDostawcaDrukow().CheckIfFormsCanBeValidated().Success;
+            e.CanExecute = AktualnyPakiet != null
+                && DostawcaDrukow != null
+                && DostawcaDrukow.HasForms
+                && DostawcaDrukow.CheckIfFormsCanBeValidated().Success;
         }
 
         private void WalidujDokumentDodrukuUpCommand(object sender, ExecutedRoutedEventArgs e)
@@ -224,13 +224,13 @@ namespace BraneTor.Okna
         {
             // An editable package is saved in place. A read-only one can only be saved as a new
             // form.
-            if (!GetOpenedPackage().IsReadOnly)
+            if (!AktualnyPakiet.IsReadOnly)
             {
                 VRNYCu42Na.ZapiszDokumentDoWydruku(this, Hyperlink_RequestNavigate, PoZapisaniuDokumentu);
             }
             else
             {
-                VRNYCu42Na.ZapiszJakoNowyFormularz(GetOpenedPackage(), this);
+                VRNYCu42Na.ZapiszJakoNowyFormularz(AktualnyPakiet, this);
             }
         }
 
@@ -238,23 +238,23 @@ namespace BraneTor.Okna
         {
             // Save requires a commercial, activated licence, a provider with something to save,
             // and the flag checked here. Save As only requires the activated state.
-            e.CanExecute = S2NY0jDuoG != null
-                    && S2NY0jDuoG.AplikacjaJestKomercyjnaAktywna
-                    && GetDostawcaDrukow() != null
-                    && GetDostawcaDrukow().JestCoZapisac
+            e.CanExecute = _aktywacjaAplikacjiInfo != null
+                    && _aktywacjaAplikacjiInfo.AplikacjaJestKomercyjnaAktywna
+                    && DostawcaDrukow != null
+                    && DostawcaDrukow.JestCoZapisac
                     && DJDYwC3vea
-                    && S2NY0jDuoG.StanAktywacji == StanAktywacji.Aktywna;
+                    && _aktywacjaAplikacjiInfo.StanAktywacji == StanAktywacji.Aktywna;
         }
 
         private void DokumentSzablonySaveAsCommandUp(object sender, CanExecuteRoutedEventArgs e)
         {
-            e.CanExecute = S2NY0jDuoG != null
-                && S2NY0jDuoG.StanAktywacji == StanAktywacji.Aktywna;
+            e.CanExecute = _aktywacjaAplikacjiInfo != null
+                && _aktywacjaAplikacjiInfo.StanAktywacji == StanAktywacji.Aktywna;
         }
 
         private bool OtwartyDrukMaEDeklaracje()
         {
-            if (GetOpenedPackage() == null)
+            if (AktualnyPakiet == null)
             {
                 return false;
             }
@@ -266,7 +266,7 @@ namespace BraneTor.Okna
                 return false;
             }
 
-            OtwartyDruk otwartyDruk = GetDostawcaDrukow().GetOtwartyDruk(form.Id);
+            OtwartyDruk otwartyDruk = DostawcaDrukow.GetOtwartyDruk(form.Id);
 
             // A missing opened form, missing form data or a missing e-declaration list all count
             // as having no e-declarations.
@@ -292,16 +292,16 @@ namespace BraneTor.Okna
             {
                 scrollViewer.ScrollToHome();
 
-                if (GetAktualnyDruk() != null
-                    && GetAktualnyDruk().AktualnaStrona != null
-                    && GetAktualnyDruk().AktualnaStrona.Projekt != null)
+                if (AktualnyDruk != null
+                    && AktualnyDruk.AktualnaStrona != null
+                    && AktualnyDruk.AktualnaStrona.Projekt != null)
                 {
                     // Zoom is derived from the container width, the saved zoom mode and the page
                     // design width. Without a current page design, the slider keeps its value.
                     double p = StronaProgramMechanizmy.SkalaPowiekszeniaPrzelicz(
                         formContainer.ActualWidth,
                         BraneTorSharedResources.Properties.Settings.Default.TrybPowiekszenia,
-                        GetAktualnyDruk().AktualnaStrona.Projekt.Szerokosc);
+                        AktualnyDruk.AktualnaStrona.Projekt.Szerokosc);
 
                     zoomSlider.Value = p;
                 }

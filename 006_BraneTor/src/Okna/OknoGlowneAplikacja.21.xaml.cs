@@ -9,7 +9,6 @@ using DostawcaDrukowProject.FormsManager.Reload;
 using DostawcaDrukowProject.Interfaces;
 using BraneTor.ContextValidation.Config;
 using BraneTor.PackingFiles;
-using BraneTorSharedResources.ClassExtensions;
 using DrukProject.Deklaracje;
 using DrukProject.Entities.Package;
 using DrukProject.Entities.PodsumowanieDokumentu;
@@ -57,15 +56,15 @@ namespace BraneTor.Okna {
                 if (e != TrybyAplikacji.Weryfikacja && e != TrybyAplikacji.Wysylka)
                     return;
 
-                if (!VRNYCu42Na.CzyFormularzePoprawne(PobierzDostawceFormularzy(), false))
+                if (!VRNYCu42Na.CzyFormularzePoprawne(AktualnyPakiet, false))
                 {
-                    VRNYCu42Na.PokazBledneFormularze(PobierzDostawceFormularzy(), false, this);
+                    VRNYCu42Na.PokazBledneFormularze(AktualnyPakiet, false, this);
                     return;
                 }
             }
 
             PackageForm mainOpenedForm = GetOpenedMainForm();
-            dostDrukZaktualizowany = ((DostawcaDrukow)PobierzDostawceDrukow()).DrukPobierz(mainOpenedForm.Id);
+            dostDrukZaktualizowany = ((DostawcaDrukow)DostawcaDrukow).DrukPobierz(mainOpenedForm.Id);
             declarationType = dostDrukZaktualizowany.Druk.EDeklaracje.DeclarationType;
 
             // The server address depends on the declaration type: the gate service URL for
@@ -88,7 +87,7 @@ namespace BraneTor.Okna {
                 return;
             }
 
-            ValidationConfig validationConfig = ValidationConfig.Load(declarationType, eIPYjQ04uV.Ogolne.KontrolaKontekstowa);
+            ValidationConfig validationConfig = ValidationConfig.Load(declarationType, _konfiguracjaUzytkownika.Ogolne.KontrolaKontekstowa);
             if (!SprawdzPolaKontekstowe(validationConfig))
                 return;
 
@@ -124,14 +123,14 @@ namespace BraneTor.Okna {
             //w trybie wysyłki sprawdzamy formularze, które nie zostaną wysłane elektronicznie
             if (e == TrybyAplikacji.Wysylka)
             {
-                var listaGuidow = ((DostawcaDrukow)PobierzDostawceDrukow()).GetListFormsWithoutEDeclarations();
+                var listaGuidow = ((DostawcaDrukow)DostawcaDrukow).GetListFormsWithoutEDeclarations();
                 List<PackageForm> forms = new List<PackageForm>();
                 foreach (var guid in listaGuidow)
                 {
                     var openedForm = GetOpenedMainForm(guid);
                     var openedMainForm = GetOpenedMainForm();
                     if (openedForm != null && openedMainForm != null && openedForm.Id == openedMainForm.Id)
-                        forms.Add(PobierzDostawceFormularzy().GetPackageForm(guid));
+                        forms.Add(AktualnyPakiet.GetPackageForm(guid));
                 }
 
                 if (forms != null && forms.Any())
@@ -186,7 +185,7 @@ namespace BraneTor.Okna {
                 archivePath = Path.Combine(tempDir, Ustawienia.NameOfEdeklaracjeArchiveWithExternalAttachments);
                 // If packing fails, the half-built temp directory is unlocked and deleted here,
                 // because the shared cleanup further down is never reached after this return.
-                Status statusFilePacking = new PackingHelper().PackExternalAttachments(PobierzDostawceFormularzy(),
+                Status statusFilePacking = new PackingHelper().PackExternalAttachments(AktualnyPakiet,
                     dostDrukZaktualizowany.Druk.EDeklaracje, archivePath, this);
                 if (!statusFilePacking.Success)
                 {
@@ -252,9 +251,9 @@ namespace BraneTor.Okna {
                         status = JpkEwpHelper.ZestawienieEdycja(jpkEwp);
                     }
 
-                    bool aplikacjaAktywna = S2NY0jDuoG.StatusAktywacji == StatusAktywacji.Aktywna;
+                    bool aplikacjaAktywna = _aktywacjaAplikacjiInfo.StatusAktywacji == StatusAktywacji.Aktywna;
                     AssemblyInfoElement assemblyInfo = new AssemblyInfoClass().GetAssemblyInfo(Ustawienia.CzyWersjaTestowa);
-                    string nipPodatnika = PobierzDostawceFormularzy().GetNipPodatnika();
+                    string nipPodatnika = AktualnyPakiet.GetNipPodatnika();
 
                     if (!status.Success)
                     {
@@ -264,7 +263,7 @@ namespace BraneTor.Okna {
                     {
                         WyslijDeklaracje(dokument, e, xsdVersion, nipPodatnika, aplikacjaAktywna,
                             assemblyInfo.Assembly4Version, Ustawienia.IdentyfikatorStanowiska,
-                            eIPYjQ04uV.UstawieniaDrukowania.CzyWylaczoneDrukowanieStopki,
+                            _konfiguracjaUzytkownika.UstawieniaDrukowania.CzyWylaczoneDrukowanieStopki,
                             archiwumZablokowane ? archivePath : String.Empty);
                     }
                 }
@@ -301,7 +300,7 @@ namespace BraneTor.Okna {
                 {
                     // The JPK_FA form must already be generated; if not, the user is informed and
                     // the failed status stops the send.
-                    if (PobierzDostawceDrukow().FormularzJPKFA == null)
+                    if (DostawcaDrukow.FormularzJPKFA == null)
                     {
                         status.Success = false;
                         status.Message = Teksty.Informacje.JPKFA.InformationAboutNeedToGenerateDocumentBeforeSending;
@@ -309,7 +308,7 @@ namespace BraneTor.Okna {
                         return status;
                     }
 
-                    status = PobierzGlownyDruk().FillJPKFADocument((ICalculationsFormsProvider)PobierzDostawceDrukow(), out zestawienie);
+                    status = PobierzGlownyDruk().FillJPKFADocument((ICalculationsFormsProvider)DostawcaDrukow, out zestawienie);
                     if (!status.Success)
                         Error.Show(status.Message, status.Details, this);
                     else
@@ -343,7 +342,7 @@ namespace BraneTor.Okna {
                 {
                     // A JPK_PKPiR form that has not been generated blocks sending with an
                     // information message rather than an error.
-                    if (PobierzDostawceDrukow().FormularzJPKPKPiR == null)
+                    if (DostawcaDrukow.FormularzJPKPKPiR == null)
                     {
                         status.Success = false;
                         status.Message = Teksty.Informacje.JPKPKPiR.InformationAboutNeedToGenerateDocumentBeforeSending;
@@ -351,7 +350,7 @@ namespace BraneTor.Okna {
                         return status;
                     }
 
-                    status = PobierzGlownyDruk().FillJPK_PKPiRDocument((ICalculationsFormsProvider)PobierzDostawceDrukow(), out jpkPkpir);
+                    status = PobierzGlownyDruk().FillJPK_PKPiRDocument((ICalculationsFormsProvider)DostawcaDrukow, out jpkPkpir);
                     if (!status.Success)
                         Error.Show(status.Message, status.Details, this);
                     else

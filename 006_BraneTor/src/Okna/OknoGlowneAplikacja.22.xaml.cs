@@ -21,7 +21,6 @@ using BraneTor.Tools;
 using BraneTorCloudStorage.Entities;
 using DrukProject.Entities;
 using DrukProject.Entities.Package;
-using DrukProject.WpfWindows.WindowHeaders;
 using IxraVo;
 using EksportDrukow.Interfaces;
 using ExceptionExtensionProject;
@@ -31,7 +30,6 @@ using StatusOperacji;
 using Nordazo.WindowsRegistryHandler;
 using KonfiguracjaUzytkownikaProjekt;
 using KonwerteryProject;
-using KonwerteryProject.Messages;
 using Microsoft.Win32;
 using WpfHelper;
 using WPFMessages;
@@ -61,11 +59,11 @@ namespace BraneTor.Okna
             try
             {
 
-                if (!string.IsNullOrEmpty(Vm7YhECNjC().Druk.FillJPK_EWPDocumentFormula))
+                if (!string.IsNullOrEmpty(AktualnyDruk.Druk.FillJPK_EWPDocumentFormula))
                 {
                     // A null forms list is reported to the user as information and the status
                     // fails without attempting the fill.
-                    if (FaVYH9t3SX().GetPackageForms() == null)
+                    if (DostawcaDrukow.GetPackageForms() == null)
                     {
                         result.Success = false;
                         result.Message = Teksty.Bledy.JPKEWP.OpenedFormsProviderNotFound;
@@ -73,7 +71,7 @@ namespace BraneTor.Okna
                     }
                     else
                     {
-                        result = Vm7YhECNjC().FillJPK_EWPDocument(FaVYH9t3SX(), out jpkEwp);
+                        result = AktualnyDruk.FillJPK_EWPDocument(DostawcaDrukow, out jpkEwp);
 
                         if (result.Success)
                         {
@@ -111,9 +109,9 @@ namespace BraneTor.Okna
             // A new helper is created per launch and handed to the module window.
             var wsHelper = new WsHelper();
 
-            var programPomocniczy = new OknoModulEDeklaracje(dokument, trybAplikacji, pierwszyParametr, drugiParametr, S2NY0jDuoG.AplikacjaJestKomercyjnaAktywna, (UstawieniaEDeklaracje)eIPYjQ04uV.UstawieniaEDeklaracje,
-                WIUYJeYPBO, new DrukowanieWspolne.DrukowanieWspolne() { UstawieniaPodgladuWydruku = new UstawieniaPodgladuWydruku(eIPYjQ04uV.UstawieniaDrukowanie, S2NY0jDuoG.AplikacjaJestKomercyjnaAktywna)}, czyPelnaAktywacja, nazwaProduktu, drukujInformacje, wylaczoneDrukowanieStopki, wsHelper, new DrukiEksportTextsProvider(), dodatkowyParametr,
-                new UpoFactory(), this, zoQYuATDHE, GetOpenedMainForm().Id);
+            var programPomocniczy = new OknoModulEDeklaracje(dokument, trybAplikacji, pierwszyParametr, drugiParametr, _aktywacjaAplikacjiInfo.AplikacjaJestKomercyjnaAktywna, (UstawieniaEDeklaracje)_konfiguracjaUzytkownika.UstawieniaEDeklaracje,
+                _formsManager, new DrukowanieWspolne.DrukowanieWspolne() { UstawieniaPodgladuWydruku = new UstawieniaPodgladuWydruku(_konfiguracjaUzytkownika.UstawieniaDrukowanie, _aktywacjaAplikacjiInfo.AplikacjaJestKomercyjnaAktywna)}, czyPelnaAktywacja, nazwaProduktu, drukujInformacje, wylaczoneDrukowanieStopki, wsHelper, new DrukiEksportTextsProvider(), dodatkowyParametr,
+                new UpoFactory(), this, _applicationInfo, GetOpenedMainForm().Id);
 
             // The module is shown modally and disposed in finally, so it is released even when
             // ShowDialog throws.
@@ -149,7 +147,7 @@ namespace BraneTor.Okna
                     return;
                 }
 
-                foreach (var pair in kv3YqAfmml().DeclarationDocumentIdPackageFormIdPairs)
+                foreach (var pair in AktualnyPakiet.DeclarationDocumentIdPackageFormIdPairs)
                 {
                     if (pair.PackageFormId == packageForm.Id)
                     {
@@ -163,12 +161,12 @@ namespace BraneTor.Okna
 
                 if (change)
                 {
-                    kv3YqAfmml().DeclarationDocumentIdPackageFormIdPairs.Add(new DeclarationDocumentIdPackageFormIdPair { DeclarationDocumentId = documentId, PackageFormId = packageForm.Id });
+                    AktualnyPakiet.DeclarationDocumentIdPackageFormIdPairs.Add(new DeclarationDocumentIdPackageFormIdPair { DeclarationDocumentId = documentId, PackageFormId = packageForm.Id });
                 }
 
                 // Runs only after the pair list changed, so the stored mapping includes the new
                 // id.
-                b7O1HKQdOY(true, false, pWMYxDlfjc != null);
+                b7O1HKQdOY(true, false, _packageCloudInfo != null);
             }
             catch
             {
@@ -182,7 +180,7 @@ namespace BraneTor.Okna
         private void StartPrograma(TrybyAplikacji e)
         {
             // Full activation is derived from activation type 1 only; any other type passes false.
-            var czyPelnaAktywacja = S2NY0jDuoG.TypAktywacji == 1;
+            var czyPelnaAktywacja = _aktywacjaAplikacjiInfo.TypAktywacji == 1;
 
             var wsHelper = new WsHelper();
 
@@ -191,9 +189,9 @@ namespace BraneTor.Okna
             // other modes start without one.
             if (e != TrybyAplikacji.EDeklaracjeV2)//Zwykly EDeklaracje
             {
-                var programPomocniczy = new OknoModulEDeklaracje(e, S2NY0jDuoG.AplikacjaJestKomercyjnaAktywna, eIPYjQ04uV.UstawieniaEDeklaracje,
-                        WIUYJeYPBO, new DrukowanieWspolne.DrukowanieWspolne() { UstawieniaPodgladuWydruku = new UstawieniaPodgladuWydruku(eIPYjQ04uV.UstawieniaDrukowanie, S2NY0jDuoG.AplikacjaJestKomercyjnaAktywna) }, czyPelnaAktywacja, new AssemblyInfoClass().GetAssemblyInfo(Assembly.GetExecutingAssembly()).AssemblyProduct,
-                        UstawieniaProgram.DrukujInformacjaNordazo, eIPYjQ04uV.UstawieniaDrukowanie.CzyWylaczoneDrukowanieStopki, wsHelper, new DrukiEksportTextsProvider(), new UpoFactory(), this, zoQYuATDHE);
+                var programPomocniczy = new OknoModulEDeklaracje(e, _aktywacjaAplikacjiInfo.AplikacjaJestKomercyjnaAktywna, _konfiguracjaUzytkownika.UstawieniaEDeklaracje,
+                        _formsManager, new DrukowanieWspolne.DrukowanieWspolne() { UstawieniaPodgladuWydruku = new UstawieniaPodgladuWydruku(_konfiguracjaUzytkownika.UstawieniaDrukowanie, _aktywacjaAplikacjiInfo.AplikacjaJestKomercyjnaAktywna) }, czyPelnaAktywacja, new AssemblyInfoClass().GetAssemblyInfo(Assembly.GetExecutingAssembly()).AssemblyProduct,
+                        UstawieniaProgram.DrukujInformacjaNordazo, _konfiguracjaUzytkownika.UstawieniaDrukowanie.CzyWylaczoneDrukowanieStopki, wsHelper, new DrukiEksportTextsProvider(), new UpoFactory(), this, _applicationInfo);
 
                 try
                 {
@@ -210,12 +208,12 @@ namespace BraneTor.Okna
                 var aktywationInfo = new AssemblyInfoClass().GetAssemblyInfo(Assembly.GetExecutingAssembly());
                 // GetOpenedMainForm() is dereferenced directly, so this mode expects a form to be
                 // open.
-                var programPomocniczy = new OknoModulEDeklaracje(kv3YqAfmml().GetDeclarationDocumentId(GetOpenedMainForm().Id), e,
-                    S2NY0jDuoG.AplikacjaJestKomercyjnaAktywna, eIPYjQ04uV.UstawieniaEDeklaracje, WIUYJeYPBO,
-                    new DrukowanieWspolne.DrukowanieWspolne() { UstawieniaPodgladuWydruku = new UstawieniaPodgladuWydruku((UstawieniaDrukowania)eIPYjQ04uV.UstawieniaDrukowanie, S2NY0jDuoG.AplikacjaJestKomercyjnaAktywna) },
+                var programPomocniczy = new OknoModulEDeklaracje(AktualnyPakiet.GetDeclarationDocumentId(GetOpenedMainForm().Id), e,
+                    _aktywacjaAplikacjiInfo.AplikacjaJestKomercyjnaAktywna, _konfiguracjaUzytkownika.UstawieniaEDeklaracje, _formsManager,
+                    new DrukowanieWspolne.DrukowanieWspolne() { UstawieniaPodgladuWydruku = new UstawieniaPodgladuWydruku((UstawieniaDrukowania)_konfiguracjaUzytkownika.UstawieniaDrukowanie, _aktywacjaAplikacjiInfo.AplikacjaJestKomercyjnaAktywna) },
                     czyPelnaAktywacja, aktywationInfo.AssemblyProduct, WKX5R0atGKueRcsVhXQ(),
-                    eIPYjQ04uV.UstawieniaDrukowanie.CzyWylaczoneDrukowanieStopki, wsHelper,
-                    new DrukiEksportTextsProvider(), new UpoFactory(), zoQYuATDHE);
+                    _konfiguracjaUzytkownika.UstawieniaDrukowanie.CzyWylaczoneDrukowanieStopki, wsHelper,
+                    new DrukiEksportTextsProvider(), new UpoFactory(), _applicationInfo);
 
                 try
                 {
@@ -239,7 +237,7 @@ namespace BraneTor.Okna
         /// </summary>
         private void SprawdzCanExecutePrzykladyWypelnien(object sender, CanExecuteRoutedEventArgs e)
         {
-            var packageForm = kv3YqAfmml() != null && Vm7YhECNjC() != null && kv3YqAfmml().GetPackageForms().Any() ? kv3YqAfmml().GetPackageForm(Vm7YhECNjC().IdentyfikatorDruku) : null;
+            var packageForm = AktualnyPakiet != null && AktualnyDruk != null && AktualnyPakiet.GetPackageForms().Any() ? AktualnyPakiet.GetPackageForm(AktualnyDruk.IdentyfikatorDruku) : null;
 
             e.CanExecute = packageForm != null
                 && packageForm.ShowFillInExamplesNotification;
@@ -254,9 +252,9 @@ namespace BraneTor.Okna
         {
             // When the check fails, the else branch is taken instead of opening the examples
             // window.
-            if (VRNYCu42Na.rh4qdg9ism(kv3YqAfmml(), false))
+            if (VRNYCu42Na.rh4qdg9ism(AktualnyPakiet, false))
             {
-                var exampleFillWindow = new OknoPrzykladyWypelnien(kv3YqAfmml().GetPackageForm(Vm7YhECNjC().IdentyfikatorDruku));
+                var exampleFillWindow = new OknoPrzykladyWypelnien(AktualnyPakiet.GetPackageForm(AktualnyDruk.IdentyfikatorDruku));
 
                 try
                 {
@@ -272,7 +270,7 @@ namespace BraneTor.Okna
             }
             else
             {
-                G04u8RhwncnvuPdgyNm(VRNYCu42Na, kv3YqAfmml(), false, this);
+                G04u8RhwncnvuPdgyNm(VRNYCu42Na, AktualnyPakiet, false, this);
             }
         }
 
@@ -287,7 +285,7 @@ namespace BraneTor.Okna
         /// </summary>
         private void FillInExamplesNotificationMessageControl_CloseButtonClick(object sender, EventArgs e)
         {
-            var package = kv3YqAfmml() != null && Vm7YhECNjC() != null ? kv3YqAfmml().GetPackageForm(Vm7YhECNjC().IdentyfikatorDruku) : null;
+            var package = AktualnyPakiet != null && AktualnyDruk != null ? AktualnyPakiet.GetPackageForm(AktualnyDruk.IdentyfikatorDruku) : null;
 
             if (package != null)
             {
@@ -306,21 +304,21 @@ namespace BraneTor.Okna
         {
             // Any missing object collapses the notice instead of failing on a null reference
             // below.
-            if (kv3YqAfmml() == null || Vm7YhECNjC() == null
-                || S2NY0jDuoG == null || S2NY0jDuoG.AplikacjaJestKomercyjnaAktywna == false
-                || eIPYjQ04uV == null || eIPYjQ04uV.Ogolne == null)
+            if (AktualnyPakiet == null || AktualnyDruk == null
+                || _aktywacjaAplikacjiInfo == null || _aktywacjaAplikacjiInfo.AplikacjaJestKomercyjnaAktywna == false
+                || _konfiguracjaUzytkownika == null || _konfiguracjaUzytkownika.Ogolne == null)
             {
                 fillInExamplesMessage.Visibility = Visibility.Collapsed;
                 return;
             }
 
-            if (eIPYjQ04uV.Ogolne.UkryjPrzykladyWypelnien)
+            if (_konfiguracjaUzytkownika.Ogolne.UkryjPrzykladyWypelnien)
             {
                 fillInExamplesMessage.Visibility = Visibility.Collapsed;
                 return;
             }
 
-            var opakowanie = kv3YqAfmml().GetPackageForm(Vm7YhECNjC().IdentyfikatorDruku);
+            var opakowanie = AktualnyPakiet.GetPackageForm(AktualnyDruk.IdentyfikatorDruku);
 
             if (opakowanie == null
                 || opakowanie.ShowFillInExamplesNotification == false

@@ -9,63 +9,32 @@ using System.Windows.Input;
 using ApplicationUpdateChecker;
 using ApplicationUpdateChecker.Interfaces;
 using ClassExtensionProject;
-using DostawcaDrukow.Core.Interfaces;
-using DostawcaDrukowDruki.Enums;
 using DostawcaDrukowProject;
 using DostawcaDrukowProject.FormsManager.Reload;
 using DostawcaDrukowProject.Interfaces;
 using DostawcaDrukowProject.Tools;
-using BraneTor.Controls;
-using BraneTor.Controls.ControlsPack;
-using BraneTor.DataSharing;
-using BraneTor.DeklaracjeModules;
 using BraneTor.Entities;
 using BraneTor.Enums;
-using BraneTor.Helper;
-using BraneTor.Managers;
-using BraneTor.OknaInformacyjne;
-using BraneTor.OknaInformacyjne.OknoAktualizacji;
 using BraneTor.OstatnioOtwarte;
-using BraneTor.Ustawienia;
-using BraneTor.Ustawienia.KonfiguracjaUzytkownika;
-using BraneTor.Ustawienia.KonfiguracjaUzytkownika.Enums;
-using BraneTor.Ustawienia.UstawieniaGeneratora;
-using BraneTor.Views;
-using BraneTor.Zwiajki;
 using BraneTorCloudStorage;
 using BraneTorCloudStorage.Entities;
-using BraneTorCloudStorage.Enums;
-using BraneTorCloudStorage.Extensions;
-using BraneTorCloudStorage.Style;
-using BraneTorCloudStorage.Windows;
 using ExceptionExtensionProject;
 using FileLockerProject;
 using Nordazo.AktywacjaAplikacji;
 using Nordazo.AktywacjaAplikacji.AktywacjaWebService;
 using Nordazo.AktywacjaAplikacji.Enums;
-using Nordazo.AktywacjaAplikacji.MachineKey;
 using Nordazo.InternetConnection;
-using Nordazo.StatusOperacji;
 using KonfiguracjaUzytkownikaProjekt;
-using KonfiguracjaUzytkownikaProjekt.DecimalComma;
 using KonfiguracjaUzytkownikaProjekt.Enums;
-using SumatorProject;
 using WPFMessages;
 using WPFMessages.Entities;
 using WPFMessages.Enums;
 using WPFMessages.Windows;
-using WzorDeklaracji.Enums;
 using WzoryDrukowDrukowanie;
-using WzoryDrukowKonwertery;
-using WzoryDrukowKonwertery.Constances;
-using WzoryDrukowKonwertery.Services;
 using WzoryDrukowPakowanie;
 using WzoryDrukowUstawienia.Enums;
-using WzoryDrukowWebService.Convertery;
 using static DrukProject.Teksty.General;
-using static BraneTor.Teksty.Wiadomosci.Inne;
 
-using Form = WzoryDrukowUstawienia.Form;
 
 
 namespace BraneTor.Okna
@@ -84,7 +53,7 @@ namespace BraneTor.Okna
             {
                 // Opening from the cloud is offered only with an active commercial licence;
                 // otherwise the user gets an information message and nothing else changes.
-                if (S2NY0jDuoG.AplikacjaJestKomercyjnaAktywna)
+                if (_aktywacjaAplikacjiInfo.AplikacjaJestKomercyjnaAktywna)
                 {
                     #region Active comercial subscription
 
@@ -110,9 +79,9 @@ namespace BraneTor.Okna
 
                     // The explorer starts at the file of the currently open cloud package, if any;
                     // with no open package or no cloud info it gets an empty id.
-                    if (kv3YqAfmml() != null && pWMYxDlfjc != null)
+                    if (AktualnyPakiet != null && _packageCloudInfo != null)
                     {
-                        fileId = pWMYxDlfjc.FileId;
+                        fileId = _packageCloudInfo.FileId;
                     }
 
                     // A supplied packageCloudInfo opens that file directly without showing the
@@ -153,7 +122,7 @@ namespace BraneTor.Okna
                     else
                     {
                         CloudStorageExplorer cloud = new CloudStorageExplorer(
-                            eIPYjQ04uV.KonfiguracjaSerweraZdalnego.DomyslnySerwerZdalny,
+                            _konfiguracjaUzytkownika.KonfiguracjaSerweraZdalnego.DomyslnySerwerZdalny,
                             OpeningModes.Open,
                             WzoryDrukowUstawienia.Ustawienia.SciezkaTymczasowa,
                             fileId,
@@ -192,14 +161,14 @@ namespace BraneTor.Okna
 
                     // The previous cloud package is cleaned only after a new file has been
                     // downloaded, so a cancelled open keeps the old one intact.
-                    if (pWMYxDlfjc != null)
+                    if (_packageCloudInfo != null)
                     {
-                        pWMYxDlfjc.CleanPackage();
+                        _packageCloudInfo.CleanPackage();
                     }
 
                     // The local working copy sits in the download's temp folder under the cloud
                     // title, e.g. temp folder T and title "a.ext" give T\a.ext.
-                    pWMYxDlfjc =
+                    _packageCloudInfo =
                         new PackageCloudInfo(
                             cloudService: cloudFile.CloudService,
                             fileId: cloudFile.Id,
@@ -211,9 +180,9 @@ namespace BraneTor.Okna
 
                     // The temp folder is recorded so it can be handled later together with other
                     // collected paths.
-                    if (U4XY7KTcAb != null)
+                    if (_listaPlikow != null)
                     {
-                        U4XY7KTcAb.Add(cloudFile.TempPath);
+                        _listaPlikow.Add(cloudFile.TempPath);
                     }
 
                     var packageOpenParams = new PackageOpenParams();
@@ -240,9 +209,9 @@ namespace BraneTor.Okna
                 // window.
                 WPFMessages.Error.Show(Teksty.Bledy.Inne.BladOtwieranieDruku, exception.ErrorInfo(), this);
 
-                if (pWMYxDlfjc != null)
+                if (_packageCloudInfo != null)
                 {
-                    pWMYxDlfjc.CleanPackage();
+                    _packageCloudInfo.CleanPackage();
                 }
 
                 Close();
@@ -324,7 +293,7 @@ namespace BraneTor.Okna
                 #region Not comercial
 
                 // Saving or sending to the cloud also requires an active commercial licence.
-                if (!S2NY0jDuoG.AplikacjaJestKomercyjnaAktywna)
+                if (!_aktywacjaAplikacjiInfo.AplikacjaJestKomercyjnaAktywna)
                 {
                     WPFMessages.Information.Show(DrukProject.Teksty.General.FunkcjonalnoscDostepnaKomercyjnie, this);
                     return;
@@ -336,10 +305,10 @@ namespace BraneTor.Okna
 
                 // The server of the currently open cloud package is preferred over the default
                 // configured one.
-                var cloudService = eIPYjQ04uV.KonfiguracjaSerweraZdalnego.DomyslnySerwerZdalny;
+                var cloudService = _konfiguracjaUzytkownika.KonfiguracjaSerweraZdalnego.DomyslnySerwerZdalny;
 
-                if (pWMYxDlfjc != null)
-                    cloudService = pWMYxDlfjc.CloudService;
+                if (_packageCloudInfo != null)
+                    cloudService = _packageCloudInfo.CloudService;
 
                 // The connection is tested before asking about unsaved changes, so an offline user
                 // is not asked to save first.
@@ -366,26 +335,26 @@ namespace BraneTor.Okna
 
                 string fileId = string.Empty;
 
-                if (pWMYxDlfjc != null)
+                if (_packageCloudInfo != null)
                 {
-                    fileId = pWMYxDlfjc.FileId;
+                    fileId = _packageCloudInfo.FileId;
                 }
 
                 string fileName = string.Empty;
 
                 // A saved package suggests its file name; otherwise the generated name is used,
                 // falling back to the package file name when that is empty.
-                if (kv3YqAfmml().IsSaved)
+                if (AktualnyPakiet.IsSaved)
                 {
-                    fileName = Path.GetFileNameWithoutExtension(kv3YqAfmml().PathToPackageFile);
+                    fileName = Path.GetFileNameWithoutExtension(AktualnyPakiet.PathToPackageFile);
                 }
                 else
                 {
-                    fileName = kv3YqAfmml().GetFileName(tQg9ysCh1O());
+                    fileName = AktualnyPakiet.GetFileName(tQg9ysCh1O());
 
                     if (string.IsNullOrEmpty(fileName))
                     {
-                        fileName = Path.GetFileNameWithoutExtension(kv3YqAfmml().PathToPackageFile);
+                        fileName = Path.GetFileNameWithoutExtension(AktualnyPakiet.PathToPackageFile);
                     }
                 }
 
@@ -429,7 +398,7 @@ namespace BraneTor.Okna
                 // cloud info unchanged; a failed upload shows no success message here.
                 if (sendOnly)
                 {
-                    if (ckcJuI9vem(cloudFile, kv3YqAfmml().PathToPackageFile).Success)
+                    if (ckcJuI9vem(cloudFile, AktualnyPakiet.PathToPackageFile).Success)
                     {
                         WPFMessages.Information.Show(Helper.Teksty.Informacje.DrukZapisanyWChmurze, this);
                     }
@@ -442,7 +411,7 @@ namespace BraneTor.Okna
                 string tempPath = I531ylaA6X(WzoryDrukowUstawienia.Ustawienia.SciezkaTymczasowa);
                 var filePath = Path.Combine(tempPath, cloudFile.Title);
 
-                pWMYxDlfjc = new PackageCloudInfo(
+                _packageCloudInfo = new PackageCloudInfo(
                     cloudService: cloudFile.CloudService,
                     fileId: cloudFile.Id,
                     fileName: cloudFile.Title,
@@ -453,18 +422,18 @@ namespace BraneTor.Okna
 
                 // The copy is skipped when the package already lives at the target path, because
                 // creating the target would truncate the source.
-                if (string.Compare(filePath, kv3YqAfmml().PathToPackageFile) != 0)
+                if (string.Compare(filePath, AktualnyPakiet.PathToPackageFile) != 0)
                 {
                     using (var fileStream = System.IO.File.Create(filePath))
                     {
                         // A stream already held by FileLocker is read without being closed; only a
                         // stream opened here is disposed.
-                        FileStream packageStream = FileLocker.Instancja.GetFileStream(kv3YqAfmml().PathToPackageFile);
+                        FileStream packageStream = FileLocker.Instancja.GetFileStream(AktualnyPakiet.PathToPackageFile);
                         bool closePackageStream = false;
 
                         if (packageStream == null)
                         {
-                            packageStream = System.IO.File.OpenRead(kv3YqAfmml().PathToPackageFile);
+                            packageStream = System.IO.File.OpenRead(AktualnyPakiet.PathToPackageFile);
                             closePackageStream = true;
                         }
 
@@ -484,7 +453,7 @@ namespace BraneTor.Okna
                     FileLocker.Instancja.LockFileStream(filePath, FileMode.Open, FileAccess.ReadWrite, FileShare.Read);
 
                     // The package path is changed only after the copy is complete and locked.
-                    kv3YqAfmml().PathToPackageFile = filePath;
+                    AktualnyPakiet.PathToPackageFile = filePath;
                 }
 
                 b7O1HKQdOY(false, false, true);

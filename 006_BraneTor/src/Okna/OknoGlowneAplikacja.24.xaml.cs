@@ -2,18 +2,14 @@ using ApplicationUpdateChecker.Interfaces;
 using ApplicationUpdateChecker.Windows;
 using BazaKontrahentowProject.Entities.Helpers;
 using BazaKontrahentowProject.Proxy;
-using DebugerLog;
 using DostawcaDrukowProject;
 using DostawcaDrukowProject.FormsManager;
 using DostawcaDrukowProject.Entities;
 using DostawcaDrukowProject.FormsManager.Reload;
-using DostawcaDrukowProject.FormsManager.Interfaces;
 using DostawcaDrukowProject.Calculations.Helpers;
 using Nordazo.AktywacjaAplikacji;
 using Nordazo.AktywacjaAplikacji.AktywacjaWebService;
-using Nordazo.StatusOperacji;
 using KonfiguracjaUzytkownikaProjekt;
-using PackageConverter;
 using System;
 using System.Windows;
 using WPFMessages;
@@ -24,77 +20,27 @@ using BraneTor.ApplicationLogin;
 using BraneTor.ApplicationLogin.Windows;
 using BraneTor.ApplicationLogin.Enums;
 using BraneTor.Enums;
-using BraneTor.FirmDetailsSettings.Windows;
-using BraneTor.Windows;
-using BraneTor.EwidencjaFaktur.Windows.Initializers;
-using BraneTor.EwidencjaFaktur.Windows;
-using BraneTor.TimeoutForm.Windows;
 using System.Windows.Input;
-using BraneTor.Preview.Windows.Window;
-using BraneTor.Prints.Windows.Window;
 using BazaKontrahentowProject.Interfaces;
 using ElectronicFinancialStatements.Enums;
 using StatusOperacji.Interfaces;
-using BraneTor.Ksiegowosc;
-using BraneTor.ReportGenerator;
 using DrukProject.Tools;
-using KonfiguracjaUzytkownikaProjekt.Domyslne;
-using BazaKontrahentowProject.Entities.NordazoSynchronization;
-using BraneTor.StanowiskoPersonelChange.Windows;
-using BazaKontrahentowProject.Entities.Dictionaries;
-using BraneTor.ImportXml.Windows;
-using BraneTor.Preview.Windows.Window.Initialize;
-using BraneTor.Preview.Service;
-using ElectronicFinancialStatements.Symbols.Enums;
-using ElectronicFinancialStatements.Balances.Enums;
-using BraneTor.ElectronicFinancialStatements.Windows;
-using DostawcaDrukowProject.Entities.Deklaracje;
-using BraneTor.BankMenager.Windows;
 using StatusOperacji;
-using BazaKontrahentowProject.Proxy.EDeklaracje;
-using BraneTor.StatementDetails.Teksty;
 using BraneTor.JPK.FakturyZarzadzanie.Windows;
 using DrukProject.Enums;
-using BraneTor.JPK.FakturyZarzadzanie.Windows.Initialize;
-using KonfiguracjaUzytkownikaProjekt.Models.FiremnyCzasopismo;
-using BraneTor.JPK.JPKFAZarzadzanie.Windows.Initialize;
 using BraneTor.JPK.JPKFAZarzadzanie.Windows;
-using BraneTor.Dodatki.Gus.Windows;
-using BraneTor.WPIS.Windows;
-using BazaKontrahentowProject.EF;
 using BraneTor.Helpers;
-using DrukProject.Dialogs;
 using System.Security;
 using BraneTor.Teksty;
-using BraneTor.ApplicationLogin.Teksty;
 using WpfHelper;
-using KsiegowoscKontrnahentaProschem;
-using BraneTor.Dodatki.WNT;
-using BraneTor.Umowy.MechanizmyDlaFormularzy.Register;
-using DostawcaDrukowProject.Entities.Interfaces;
-using BraneTor.JPK.EWPZarzadzanie.Windows.Initialize;
 using BraneTor.JPK.EWPZarzadzanie.Windows;
-using StatusOperacji.Exceptions;
-using WzoryDrukowOpis.Tools;
 using BraneTor.ContextValidation.Config;
 using BraneTor.JPK.PKPiRZarzadzanie.WIndows;
-using BraneTor.JPK.PKPiRZarzadzanie.WIndows.Initialize;
-using BraneTor.JPK.JPKEWPZarzadzanie.Windows.Initialize;
 using BraneTor.JPK.JPKEWPZarzadzanie.Windows;
-using OknoInformacyjne;
-using BraneTor.Statements.Windows.Initialize;
-using BraneTor.Statements.Windows;
 using BazaKontrahentowProject.Entities;
-using BraneTor.StartWindow.Windows;
-using KonfiguracjaUzytkownikaProjekt.Models.DaneBiura;
-using BraneTor.Preview.Helpers;
 using DrukProject.Entities.Package;
-using BraneTor.Formularz.Buttons;
-using BraneTor.Statements.Windows.BiznesPlan;
-using BraneTor.JPK.JPKPKPiRZarzadzanie.Windows.Initialize;
 using BraneTor.JPK.JPKPKPiRZarzadzanie.Windows;
 using ApplicationUpdateChecker;
-using BraneTor.ApplicationLogin.Windows.Initialize;
 
 namespace BraneTor.Okna
 {
@@ -183,12 +129,12 @@ namespace BraneTor.Okna
         {
             // Invoice, JPK and ledger lists are for paying customers only; others get an
             // information message and no window opens.
-            if (!snHa18IgGOXGJwW6u64(S2NY0jDuoG))
+            if (!snHa18IgGOXGJwW6u64(_aktywacjaAplikacjiInfo))
             {
                 A7JImXKWeiF8k89Lq7U(DrukProject.Teksty.General.FunkcjonalnoscDostepnaKomercyjnie, this);
                 return;
             }
-            new OknoZestawienieFaktur(this, zoQYuATDHE){ Owner = this}.ShowDialog();
+            new OknoZestawienieFaktur(this, _applicationInfo){ Owner = this}.ShowDialog();
         }
 
         private void ZestawienieJPKFA_Click(object sender, RoutedEventArgs e)
@@ -198,7 +144,7 @@ namespace BraneTor.Okna
         
         private void OtworzZestawienieJPKFA()
         {
-            if (!snHa18IgGOXGJwW6u64(S2NY0jDuoG))
+            if (!snHa18IgGOXGJwW6u64(_aktywacjaAplikacjiInfo))
             {
                 A7JImXKWeiF8k89Lq7U(DrukProject.Teksty.General.FunkcjonalnoscDostepnaKomercyjnie, this);
                 return;
@@ -210,7 +156,7 @@ namespace BraneTor.Okna
             {
                 return;
             }
-            OknoZestawienieJPKFA okno = new OknoZestawienieJPKFA(this, zoQYuATDHE);
+            OknoZestawienieJPKFA okno = new OknoZestawienieJPKFA(this, _applicationInfo);
             YnX4saXxr0PcMRKgbN9(okno, this);
             okno.ShowDialog();
         }
@@ -222,12 +168,12 @@ namespace BraneTor.Okna
 
         private void OtworzZestawienieJPKPKPiR()
         {
-            if (!snHa18IgGOXGJwW6u64(S2NY0jDuoG))
+            if (!snHa18IgGOXGJwW6u64(_aktywacjaAplikacjiInfo))
             {
                 A7JImXKWeiF8k89Lq7U(mmUBDXGiXyBQoZWZqtR(), this);
                 return;
             }
-            new OknoZestawienieJPKPKPiR(this, zoQYuATDHE){ Owner = this}.ShowDialog();
+            new OknoZestawienieJPKPKPiR(this, _applicationInfo){ Owner = this}.ShowDialog();
         }
 
         private void ZestawienieJPKEWP_Click(object sender, RoutedEventArgs e)
@@ -237,12 +183,12 @@ namespace BraneTor.Okna
 
         private void OtworzZestawienieJPKEWP()
         {
-            if (!snHa18IgGOXGJwW6u64(S2NY0jDuoG))
+            if (!snHa18IgGOXGJwW6u64(_aktywacjaAplikacjiInfo))
             {
                 A7JImXKWeiF8k89Lq7U(DrukProject.Teksty.General.FunkcjonalnoscDostepnaKomercyjnie, this);
                 return;
             }
-            new OknoZestawienieJPKEWP(this, zoQYuATDHE){ Owner = this}.ShowDialog();
+            new OknoZestawienieJPKEWP(this, _applicationInfo){ Owner = this}.ShowDialog();
         }
 
         private void ImportPKPiR_Click(object sender, RoutedEventArgs e)
@@ -268,8 +214,8 @@ namespace BraneTor.Okna
                         return;
                     }
                     DostawcaDrukowProject.Entities.OtwartyDruk druk;
-                    DrukProject.Entities.Package.PackageForm formularz = kv3YqAfmml().GetMainForm();
-                    druk = (DostawcaDrukowProject.Entities.OtwartyDruk)clx4ZefnEq2nnaKENtM(FaVYH9t3SX(), formularz.Id);
+                    DrukProject.Entities.Package.PackageForm formularz = AktualnyPakiet.GetMainForm();
+                    druk = (DostawcaDrukowProject.Entities.OtwartyDruk)clx4ZefnEq2nnaKENtM(DostawcaDrukow, formularz.Id);
                     PKPiRProxy dane = (PKPiRProxy)nTEFBtLl7GAtkaV5gep(druk);
                     // A null proxy means no ledger data could be taken from the open form, so
                     // nothing is imported.
@@ -307,8 +253,8 @@ namespace BraneTor.Okna
                 {
                     return;
                 }
-                DrukProject.Entities.Package.PackageForm formularz = (DrukProject.Entities.Package.PackageForm)xU3tRALqKgnaVJCFsK2(kv3YqAfmml());
-                DostawcaDrukowProject.Entities.OtwartyDruk druk = ((DostawcaDrukowProject.Entities.DostawcaDrukow)FaVYH9t3SX()).DrukPobierz(formularz.Id);
+                DrukProject.Entities.Package.PackageForm formularz = (DrukProject.Entities.Package.PackageForm)xU3tRALqKgnaVJCFsK2(AktualnyPakiet);
+                DostawcaDrukowProject.Entities.OtwartyDruk druk = ((DostawcaDrukowProject.Entities.DostawcaDrukow)DostawcaDrukow).DrukPobierz(formularz.Id);
                 BazaKontrahentowProject.Proxy.EWPProxy dane = druk.GetEWPDocumentData();
                 if (dane == null)
                 {
@@ -337,7 +283,7 @@ namespace BraneTor.Okna
         {
             // This check runs first in every case, so even non-commercial users are stopped when
             // the package needs updating.
-            StatusOperacji.Status status = WIUYJeYPBO.CheckIfThereIsPackageUpdate(kv3YqAfmml(), new StatusOperacji.EmptyStatusLoggerWithSummary(), out bool wymagaAktualizacji);
+            StatusOperacji.Status status = _formsManager.CheckIfThereIsPackageUpdate(AktualnyPakiet, new StatusOperacji.EmptyStatusLoggerWithSummary(), out bool wymagaAktualizacji);
             if (!status.Success)
             {
                 A7m0FRIHIdpVfRjVDud(BraneTor.Teksty.Bledy.Faktury.PackageUpdatedFailes, this);
@@ -351,11 +297,11 @@ namespace BraneTor.Okna
                 status.Success = false;
                 return status;
             }
-            if (!S2NY0jDuoG.AplikacjaJestKomercyjnaAktywna)
+            if (!_aktywacjaAplikacjiInfo.AplikacjaJestKomercyjnaAktywna)
             {
                 return status;
             }
-            if (!eIPYjQ04uV.Ogolne.CzyWeryfikowacDruk)
+            if (!_konfiguracjaUzytkownika.Ogolne.CzyWeryfikowacDruk)
             {
                 return status;
             }
@@ -371,12 +317,12 @@ namespace BraneTor.Okna
 
         private void ZestawieniePKPiR_Click(object sender, RoutedEventArgs e)
         {
-            if (!snHa18IgGOXGJwW6u64(S2NY0jDuoG))
+            if (!snHa18IgGOXGJwW6u64(_aktywacjaAplikacjiInfo))
             {
                 WPFMessages.Information.Show(DrukProject.Teksty.General.FunkcjonalnoscDostepnaKomercyjnie, this);
                 return;
             }
-            OknoZestawieniePKPiR okno = new OknoZestawieniePKPiR(this, zoQYuATDHE){ Owner = this};
+            OknoZestawieniePKPiR okno = new OknoZestawieniePKPiR(this, _applicationInfo){ Owner = this};
             okno.ShowDialog();
         }
 
@@ -387,12 +333,12 @@ namespace BraneTor.Okna
 
         private void ZestawienieEWP_Click(object sender, RoutedEventArgs e)
         {
-            if (!snHa18IgGOXGJwW6u64(S2NY0jDuoG))
+            if (!snHa18IgGOXGJwW6u64(_aktywacjaAplikacjiInfo))
             {
                 WPFMessages.Information.Show(DrukProject.Teksty.General.FunkcjonalnoscDostepnaKomercyjnie, this);
                 return;
             }
-            OknoZestawienieEWP okno = new OknoZestawienieEWP(this, zoQYuATDHE);
+            OknoZestawienieEWP okno = new OknoZestawienieEWP(this, _applicationInfo);
             YnX4saXxr0PcMRKgbN9(okno, this);
             okno.ShowDialog();
         }
@@ -416,12 +362,12 @@ namespace BraneTor.Okna
         /// </summary>
         private void SprawozdanieFinansowe_CanExecute(object sender, CanExecuteRoutedEventArgs e)
         {
-            if (FaVYH9t3SX() == null)
+            if (DostawcaDrukow == null)
             {
                 e.CanExecute = false;
                 return;
             }
-            e.CanExecute = ((DostawcaDrukowProject.Entities.DostawcaDrukow)FaVYH9t3SX()).FinancialStatementHaveFormulas() && !((DostawcaDrukowProject.Entities.DostawcaDrukow)FaVYH9t3SX()).IsGeneratingFinancialStatementForKRSDisabled() && !((DostawcaDrukowProject.Entities.DostawcaDrukow)FaVYH9t3SX()).IsFinancialStatementForSamorzadowyZakladBudzetowy();
+            e.CanExecute = ((DostawcaDrukowProject.Entities.DostawcaDrukow)DostawcaDrukow).FinancialStatementHaveFormulas() && !((DostawcaDrukowProject.Entities.DostawcaDrukow)DostawcaDrukow).IsGeneratingFinancialStatementForKRSDisabled() && !((DostawcaDrukowProject.Entities.DostawcaDrukow)DostawcaDrukow).IsFinancialStatementForSamorzadowyZakladBudzetowy();
         }
 
         private void SprawozdanieFinansowe_Executed(object sender, ExecutedRoutedEventArgs e)

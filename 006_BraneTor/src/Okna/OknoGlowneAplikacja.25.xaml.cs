@@ -214,9 +214,9 @@ namespace BraneTor.Okna
         {
             // The UPO summary is enabled only when the statement has formulas and sending to KAS
             // is not disabled.
-            e.CanExecute = _elektronicznyWyciag != null &&
-                           ((DostawcaDrukow)_elektronicznyWyciag).FinancialStatementHaveFormulas() &&
-                           !((DostawcaDrukow)_elektronicznyWyciag).IsSendingFinancialStatementToKASIsDisabled();
+            e.CanExecute = DostawcaDrukow != null &&
+                           ((DostawcaDrukow)DostawcaDrukow).FinancialStatementHaveFormulas() &&
+                           !((DostawcaDrukow)DostawcaDrukow).IsSendingFinancialStatementToKASIsDisabled();
         }
         private void ZweryfikujDownloadPackage(object sender, ExecutedRoutedEventArgs e)
         {
@@ -226,11 +226,11 @@ namespace BraneTor.Okna
         {
             // Headers can be printed for any open statement. For the SamorzadowyZakladBudzetowy
             // kind, the statement must also have data and formulas.
-            e.CanExecute = _elektronicznyWyciag != null &&
-                           _elektronicznyWyciag.IsFinancialStatementOpened() &&
-                           (!((DostawcaDrukow)_elektronicznyWyciag).IsFinancialStatementForSamorzadowyZakladBudzetowy() ||
-                            (_elektronicznyWyciag.FinancialStatementHaveData() &&
-                             ((DostawcaDrukow)_elektronicznyWyciag).FinancialStatementHaveFormulas()));
+            e.CanExecute = DostawcaDrukow != null &&
+                           DostawcaDrukow.IsFinancialStatementOpened() &&
+                           (!((DostawcaDrukow)DostawcaDrukow).IsFinancialStatementForSamorzadowyZakladBudzetowy() ||
+                            (DostawcaDrukow.FinancialStatementHaveData() &&
+                             ((DostawcaDrukow)DostawcaDrukow).FinancialStatementHaveFormulas()));
         }
         private void DrukujNaglowki(object sender, ExecutedRoutedEventArgs e)
         {
@@ -240,9 +240,9 @@ namespace BraneTor.Okna
         {
             // Import also requires that the form's data may be changed for the current statement
             // kind.
-            e.CanExecute = _elektronicznyWyciag != null &&
-                           ((DostawcaDrukow)_elektronicznyWyciag).CanOperateOnFinancialStatement() &&
-                           FormsManager.ZmianaDanychMozliwa(_elektronicznyWyciag, FinancialStatementKind);
+            e.CanExecute = DostawcaDrukow != null &&
+                           ((DostawcaDrukow)DostawcaDrukow).CanOperateOnFinancialStatement() &&
+                           FormsManager.ZmianaDanychMozliwa(DostawcaDrukow, FinancialStatementKind);
         }
         private void ImportFinancialStatement(object sender, ExecutedRoutedEventArgs e)
         {
@@ -257,7 +257,7 @@ namespace BraneTor.Okna
                     VRNYCu42Na.ShowLoadDataSaveRequest(FinancialStatementKind, false, this);
                     return;
                 }
-                canImportFromNordazo2017 = Importer.CanImportFromBilansNordazo2017(_elektronicznyWyciag, FinancialStatementKind);
+                canImportFromNordazo2017 = Importer.CanImportFromBilansNordazo2017(DostawcaDrukow, FinancialStatementKind);
                 // Both texts ask for confirmation, because the import overwrites the form's
                 // current data. The wording depends on whether the 2017 balance import applies.
                 questionText = canImportFromNordazo2017 ? ElectronicFinancialStatements.Texts.ElectronicFinancialStatements.ImportZBilansNordazo2017ZastapiDaneFormularzaCzyKontynuowac : ElectronicFinancialStatements.Texts.ElectronicFinancialStatements.WszelkieDaneFormularzaWraziePozniejszeZmianyPodczasPracyZZewnetrznymiAplikacjamiZostanaUtrataneCzyJestesPewienChceszKontynowac;
@@ -276,7 +276,7 @@ namespace BraneTor.Okna
                     if (FileHelper.IsFileLocked(op.FileName)) return;
                     // Null means no importer matches the file. The error names only the file's
                     // extension.
-                    Importer importer = Importer.Create(op.FileName, zoQYuATDHE);
+                    Importer importer = Importer.Create(op.FileName, _applicationInfo);
                     if (importer == null)
                     {
                         WPFMessages.Error.Show(ElectronicFinancialStatements.Texts.ElectronicFinancialStatements.MissingImporterForGivenFile(new FileInfo(op.FileName).Extension), this);

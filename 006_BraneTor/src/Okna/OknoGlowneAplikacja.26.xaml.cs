@@ -1,45 +1,26 @@
 using ApplicationUpdateChecker;
 using ApplicationUpdateChecker.Interfaces;
 using PelraVia.FinancialStatement.Tools.ConversionManager;
-using PelraVia.FinancialStatement.Tools.Exceptions;
-using PelraVia.FinancialStatement.Tools.TagConvertersManager;
 using PelraVia.General;
 using PelraVia.Jpk.Tools.ConversionManager;
-using PelraVia.Jpk.Tools.TagConvertersManager;
 using DostawcaDrukowDruki;
 using DostawcaDrukowProject.Entities;
 using DostawcaDrukowProject.Enums;
 using DostawcaDrukowProject.FormsManager.Reload;
 using DostawcaDrukowProject.Interfaces;
-using BraneTor.Config;
 using BraneTor.ContextValidation.Config;
-using BraneTor.ContextValidation.Validators;
 using BraneTor.Enums;
-using BraneTor.Extensions;
 using BraneTor.FinancialStatements.Import;
-using BraneTor.FinancialStatements.Import.Views;
 using BraneTor.Okna.Konfiguracja;
 using BraneTor.Okna.Kontrahenci;
 using BraneTor.PackageForms.Events;
-using BraneTor.PackageForms.ManageAttachments.Windows;
-using BraneTor.PackageForms.Views;
-using BraneTor.WindowsManagement;
-using BraneTor.WykazPodatnikow.Windows;
 using DrukProject.Enums;
 using DrukProject.Import;
-using DrukProject.MainWindowStatistics;
-using DrukProject.MainWindowStatistics.DatabaseQuerier;
-using DrukProject.SerwisLogoff;
-using IxraVo.XSD;
-using EksportDrukow.Export.Eksportery;
 using ElectronicFinancialStatementsManageAdditionalInformation.Views;
-using FileLocker;
 using Nordazo.AktywacjaAplikacji;
 using Nordazo.AktywacjaAplikacji.AktywacjaWebService;
 using Nordazo.ExternalTasksRunner;
 using Nordazo.InternetConnection;
-using Nordazo.StatusOperacji;
-using Nordazo.WindowsRegistryHandler.RegistryDataReceiver.Services;
 using System;
 using System.ComponentModel;
 using System.Linq;
@@ -48,10 +29,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using WPFMessages;
 using CheckingVatStatus.FlatFileVerification.Views;
-using DostawcaDrukowProject.FormsSubjects.VatStatus;
 using GUSApiManager;
-using PackageConverter.MainPackageConverter;
-using PackageConverter.MainPackageConverter.Views;
 
 namespace BraneTor.Okna
 {
@@ -116,7 +94,7 @@ namespace BraneTor.Okna
         {
             // The window is used only if both the status succeeds and a window is returned.
             // Otherwise the status message is shown as an error.
-            var attachmentManageWindow = ManageAdditionalInformationWindowManager.GetWindow(this.PackageFormsContainer, e.PackageForm, this.S2NY0jDuoG.AplikacjaJestKomercyjnaAktywna, this.PackageFormsContainer.IsReadOnly, out Nordazo.StatusOperacji.Status status);
+            var attachmentManageWindow = ManageAdditionalInformationWindowManager.GetWindow(this.PackageFormsContainer, e.PackageForm, this._aktywacjaAplikacjiInfo.AplikacjaJestKomercyjnaAktywna, this.PackageFormsContainer.IsReadOnly, out Nordazo.StatusOperacji.Status status);
             {
                 if (status.Success && attachmentManageWindow != null)
                 {
@@ -197,7 +175,7 @@ namespace BraneTor.Okna
             {
                 // Non-commercial installations get an information message instead of the
                 // VAT-status window.
-                if (this.S2NY0jDuoG.AplikacjaJestKomercyjnaAktywna == false)
+                if (this._aktywacjaAplikacjiInfo.AplikacjaJestKomercyjnaAktywna == false)
                 {
                     WPFMessages.Information.Show(DrukProject.Teksty.General.FunkcjonalnoscDostepnaKomercyjnie, this);
                 }
@@ -222,7 +200,7 @@ namespace BraneTor.Okna
         private void I703rwcE55(object sender, ExecutedRoutedEventArgs e)
         {
             {
-                if (this.S2NY0jDuoG.AplikacjaJestKomercyjnaAktywna)
+                if (this._aktywacjaAplikacjiInfo.AplikacjaJestKomercyjnaAktywna)
                 {
                     // The licence is checked again here because CanExecute only checks the forms,
                     // not the commercial status.
@@ -281,7 +259,7 @@ namespace BraneTor.Okna
 
         private void WJm3KM6pTv(object sender, RoutedEventArgs e)
         {
-            if (this.S2NY0jDuoG.AplikacjaJestKomercyjnaAktywna)
+            if (this._aktywacjaAplikacjiInfo.AplikacjaJestKomercyjnaAktywna)
             {
                 // A null window means nothing is shown and no message is given.
                 var flatFileVerificationManagerWindow = FlatFileMainWindowFactory.GetWindow(SubjectOpen);
@@ -300,7 +278,7 @@ namespace BraneTor.Okna
         private void mRF35R8MtR(object sender, RoutedEventArgs e)
         {
             {
-                if (this.S2NY0jDuoG.AplikacjaJestKomercyjnaAktywna)
+                if (this._aktywacjaAplikacjiInfo.AplikacjaJestKomercyjnaAktywna)
                 {
                     var accountsStatusWindow = CheckingVatStatus.AccountsStatus.AccountsStatusWindowFactory.GetWindow(SubjectOpen);
                     // As with the flat-file window, a null window ends the handler silently.
@@ -328,7 +306,7 @@ namespace BraneTor.Okna
 
         private void zI43oyDGAy(object sender, ExecutedRoutedEventArgs e)
         {
-            if (this.S2NY0jDuoG.AplikacjaJestKomercyjnaAktywna == false)
+            if (this._aktywacjaAplikacjiInfo.AplikacjaJestKomercyjnaAktywna == false)
             {
                 WPFMessages.Information.Show(DrukProject.Teksty.General.FunkcjonalnoscDostepnaKomercyjnie, this);
                 return;
@@ -343,15 +321,15 @@ namespace BraneTor.Okna
 
             // Prerequisites are checked before the package is closed, so a failed check leaves the
             // user's package untouched.
-            if (this.g7XYZZm6QX.CheckPrerequisites(this) == false)
+            if (this._financialStatementConversionManager.CheckPrerequisites(this) == false)
             {
                 return;
             }
 
             // The current package is closed before the file is chosen. Cancelling the file
             // selection therefore still leaves no package open.
-            this.ZamknijBiezacyPakiet(false, this.pWMYxDlfjc != null, false);
-            var result = this.g7XYZZm6QX.SelectFileToConvert();
+            this.ZamknijBiezacyPakiet(false, this._packageCloudInfo != null, false);
+            var result = this._financialStatementConversionManager.SelectFileToConvert();
             {
                 if (result.Success)
                 {
@@ -359,7 +337,7 @@ namespace BraneTor.Okna
                     // without conversion and without a message.
                     if (string.IsNullOrWhiteSpace(result.FilePath) == false)
                     {
-                        this.UruchomKonwersjePliku(result.FilePath, this.g7XYZZm6QX);
+                        this.UruchomKonwersjePliku(result.FilePath, this._financialStatementConversionManager);
                     }
                     return;
                 }
@@ -376,7 +354,7 @@ namespace BraneTor.Okna
 
         private void h8S3P2YPH9(object sender, ExecutedRoutedEventArgs e)
         {
-            if (this.S2NY0jDuoG.AplikacjaJestKomercyjnaAktywna == false)
+            if (this._aktywacjaAplikacjiInfo.AplikacjaJestKomercyjnaAktywna == false)
             {
                 WPFMessages.Information.Show(DrukProject.Teksty.General.FunkcjonalnoscDostepnaKomercyjnie, this);
                 return;
@@ -387,14 +365,14 @@ namespace BraneTor.Okna
                 return;
             }
 
-            this.ZamknijBiezacyPakiet(false, this.pWMYxDlfjc != null, false);
-            var fileToConvertInfo = this.UHgYX76Ihc.SelectFileToConvert();
+            this.ZamknijBiezacyPakiet(false, this._packageCloudInfo != null, false);
+            var fileToConvertInfo = this._jpkConversionManager.SelectFileToConvert();
             {
                 if (fileToConvertInfo.Success)
                 {
                     if (string.IsNullOrWhiteSpace(fileToConvertInfo.FilePath) == false)
                     {
-                        this.UruchomKonwersjePliku(fileToConvertInfo.FilePath, this.UHgYX76Ihc);
+                        this.UruchomKonwersjePliku(fileToConvertInfo.FilePath, this._jpkConversionManager);
                     }
                     return;
                 }

@@ -61,8 +61,8 @@ namespace BraneTor.Okna
 			// The page is printed before the entries are cleared, so printing still sees the
 			// external attachments; the guids are read before printing so the clear acts on the
 			// set that existed when printing began.
-			DrukujAktualnaStrone(GetAppModel(), GetPrintSource(GetAppActiveModule()), GetAppActiveModule().AktualnaStronaNumer);
-			((DostawcaDrukow)GetAppModel()).ExternalAttachmentsInformationEntriesClear((PackageForm)GetPackageForm(GetAppActiveModule()), guids);
+			DrukujAktualnaStrone(DostawcaDrukow, GetPrintSource(AktualnyDruk), AktualnyDruk.AktualnaStronaNumer);
+			((DostawcaDrukow)DostawcaDrukow).ExternalAttachmentsInformationEntriesClear((PackageForm)GetPackageForm(AktualnyDruk), guids);
 		}
 
 		/// <summary>
@@ -71,9 +71,9 @@ namespace BraneTor.Okna
 		/// </summary>
 		private void ClearActiveFormData()
 		{
-			((DostawcaDrukow)GetAppModel()).DrukDaneWyczysc(GetAppActiveModule().IdentyfikatorDruku);
-			((DostawcaDrukow)GetAppModel()).AdditionalInformationEntriesClear(new List<PackageForm> { (PackageForm)GetPackageForm(GetAppActiveModule()) });
-			((DostawcaDrukow)GetAppModel()).ExternalAttachmentsInformationEntriesClear(new List<PackageForm> { (PackageForm)GetPackageForm(GetAppActiveModule()) });
+			((DostawcaDrukow)DostawcaDrukow).DrukDaneWyczysc(AktualnyDruk.IdentyfikatorDruku);
+			((DostawcaDrukow)DostawcaDrukow).AdditionalInformationEntriesClear(new List<PackageForm> { (PackageForm)GetPackageForm(AktualnyDruk) });
+			((DostawcaDrukow)DostawcaDrukow).ExternalAttachmentsInformationEntriesClear(new List<PackageForm> { (PackageForm)GetPackageForm(AktualnyDruk) });
 		}
 
 		/// <summary>
@@ -84,7 +84,7 @@ namespace BraneTor.Okna
 		{
 			// The sequence is enumerated several times below, once per clear call, so each call
 			// gets its own list.
-			IEnumerable<PackageForm> forms = GetAppPackageFormsManager().GetPackageForms();
+			IEnumerable<PackageForm> forms = AktualnyPakiet.GetPackageForms();
 			// A null or empty forms list returns without touching the model, so the clear calls
 			// never get an empty list.
 			if (forms == null || !forms.Any())
@@ -92,9 +92,9 @@ namespace BraneTor.Okna
 				return;
 			}
 
-			((DostawcaDrukow)GetAppModel()).DrukiDaneWyczysc(forms.Select(form => form.IdentyfikatorDruku).ToList());
-			((DostawcaDrukow)GetAppModel()).AdditionalInformationEntriesClear(forms.ToList());
-			((DostawcaDrukow)GetAppModel()).ExternalAttachmentsInformationEntriesClear(forms.ToList());
+			((DostawcaDrukow)DostawcaDrukow).DrukiDaneWyczysc(forms.Select(form => form.IdentyfikatorDruku).ToList());
+			((DostawcaDrukow)DostawcaDrukow).AdditionalInformationEntriesClear(forms.ToList());
+			((DostawcaDrukow)DostawcaDrukow).ExternalAttachmentsInformationEntriesClear(forms.ToList());
 		}
 
 		/// <summary>

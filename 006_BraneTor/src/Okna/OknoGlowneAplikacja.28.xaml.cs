@@ -15,11 +15,10 @@ using BraneTor.Entities;
 using BraneTor.Kontrolki.TabPages;
 using BraneTor.PackageForms.Controls;
 using BraneTorCloudStorage.Entities;
-using BraneTorCloudStorage.Enums;
 using Nordazo.AktywacjaAplikacji;
 using Nordazo.AktywacjaAplikacji.AktywacjaWebService;
+using License = Nordazo.AktywacjaAplikacji.AktywacjaWebService.License;
 using Nordazo.FileSystemTools;
-using Nordazo.StatusOperacji;
 using KonfiguracjaUzytkownikaProjekt;
 using DrukProject;
 using DrukProject.Deklaracje;
@@ -34,6 +33,7 @@ using FileLockerProject;
 using WzoryDrukowMechanizmy;
 using WzoryDrukowUstawienia;
 using WzoryDrukowUstawienia.Entities;
+using WzoryDrukowDrukowanie;
 using WPFMessages;
 using WPFMessages.Entities;
 
@@ -525,7 +525,7 @@ namespace BraneTor.Okna
 			return Teksty.Pytania.Inne.PytanieDrukCzyZapisacZmianyPrzedZamknieciemAplikacji;
 		}
 
-		internal static void CleanConversionTempLocations(ConversionManager.ConversionManager conversionManager)
+		internal static void CleanConversionTempLocations(PelraVia.General.Tools.ConversionManager.ConversionManager conversionManager)
 		{
 			conversionManager.CleanTempLocations();
 		}

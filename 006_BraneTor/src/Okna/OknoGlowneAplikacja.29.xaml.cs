@@ -166,7 +166,7 @@ namespace BraneTor.Okna
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object PobierzWlasciwosciAplikacji(object e) { return ((Application)e).Properties; }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static int PobierzLiczbeZRejestru(object e) { return ((ObslugaRejestru)e).PobierzLiczbe(); }
+        internal static int PobierzLiczbeZRejestru(object e) { return ((ObslugaRejestru)e).ZaszyfrowanaLiczba2; }
         /// <summary>
         /// Math.Abs throws OverflowException for int.MinValue, because its positive counterpart
         /// does not fit in an int.
@@ -261,7 +261,7 @@ namespace BraneTor.Okna
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static bool CzyWersjeRozne(object e, object i) { return ((System.Version)e) != ((System.Version)i); }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void ZapiszWersjeWRejestrze(object e, object i) { ((ObslugaRejestru)e).ZapiszWersje((System.Version)i); }
+        internal static void ZapiszWersjeWRejestrze(object e, object i) { ((ObslugaRejestru)e).ZapisanaWersja = (System.Version)i; }
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object PobierzHtmlZmian(object e) { return ((WzoryDrukowWebService.DrukiWebService.ChangelogHtml)e).html; }
         /// <summary>

@@ -21,7 +21,7 @@ namespace BraneTor.Okna
     {
         #region actions
 
-        private void OpenPackage(PackageOpenParams e)
+        internal void OpenPackage(PackageOpenParams e)
         {
             PrzewinDoPoczatku(scrollViewer);
 
@@ -32,7 +32,7 @@ namespace BraneTor.Okna
 
                 // Only local opening drops the held package here; a cloud open keeps it until the
                 // new package has loaded.
-                pWMYxDlfjc = null;
+                _packageCloudInfo = null;
             }
 
             var path = string.Empty;
@@ -49,7 +49,7 @@ namespace BraneTor.Okna
                 if (string.IsNullOrEmpty(e.Sciezka))
                     return;
 
-                if (PlikJestJuzOtwarty(e.Sciezka, false, e.OpeningFromCloud, pWMYxDlfjc))
+                if (PlikJestJuzOtwarty(e.Sciezka, false, e.OpeningFromCloud, _packageCloudInfo))
                     return;
 
                 if (!SprawdzDostepDoPliku(e.Sciezka))
@@ -86,24 +86,24 @@ namespace BraneTor.Okna
                 if (!SprawdzZawartoscPakietu(path))
                     return;
 
-                // The monitor is stopped before CurrentPackage is replaced and restarted with the
+                // The monitor is stopped before AktualnyPakiet is replaced and restarted with the
                 // new package and provider.
-                kFqYYWLHOo.StopMonitor();
+                _packageNeedsToBeSavedInfoProvider.StopMonitor();
 
                 // Detach from the old package so its collection changes no longer reach this
                 // window.
-                if (CurrentPackage != null)
-                    CurrentPackage.PackageFormsCollectionHasChanged -= CurrentPackageOnPackageFormsCollectionHasChanged;
+                if (AktualnyPakiet != null)
+                    AktualnyPakiet.PackageFormsCollectionHasChanged -= CurrentPackageOnPackageFormsCollectionHasChanged;
 
-                CurrentPackage = Package.ToObject(e.Sciezka, path);
-                CurrentPackage.PackageFormsCollectionHasChanged += CurrentPackageOnPackageFormsCollectionHasChanged;
+                AktualnyPakiet = Package.ToObject(e.Sciezka, path);
+                AktualnyPakiet.PackageFormsCollectionHasChanged += CurrentPackageOnPackageFormsCollectionHasChanged;
 
-                vagY2cuMxn = new FormsUpToDateOrNonExistentViewModelsRegistry(messageFormIsOutOfDateOrNonExistent, CurrentPackage, DrukiWebServiceConnectionProxy.Instance);
-                DostawcaDrukow = new DostawcaDrukowDruki.Entities.DostawcaDrukowDruki(CurrentPackage, warstwaKontrolkiDruku, S2NY0jDuoG.AplikacjaJestKomercyjnaAktywna, CurrentPackage.GrupaDruku, zoQYuATDHE);
-                kFqYYWLHOo.StartMonitor(CurrentPackage, DostawcaDrukow);
+                _formsUpToDateOrNonExistentViewModelsRegistry = new FormsUpToDateOrNonExistentViewModelsRegistry(messageFormIsOutOfDateOrNonExistent, AktualnyPakiet, DrukiWebServiceConnectionProxy.Instance);
+                DostawcaDrukow = new DostawcaDrukowDruki.Entities.DostawcaDrukowDruki(AktualnyPakiet, warstwaKontrolkiDruku, _aktywacjaAplikacjiInfo.AplikacjaJestKomercyjnaAktywna, AktualnyPakiet.GrupaDruku, _applicationInfo);
+                _packageNeedsToBeSavedInfoProvider.StartMonitor(AktualnyPakiet, DostawcaDrukow);
 
-                var packageFormsUpToDateInfo = GetPackageFormsUpToDateInfo(CurrentPackage, DostawcaDrukow);
-                var pierwszyFormularz = CurrentPackage.GetFirstForm();
+                var packageFormsUpToDateInfo = GetPackageFormsUpToDateInfo(AktualnyPakiet, DostawcaDrukow);
+                var pierwszyFormularz = AktualnyPakiet.GetFirstForm();
 
                 if (!e.ZachowajStroneStartowa)
                     UkryjStroneStartowa();
@@ -111,22 +111,22 @@ namespace BraneTor.Okna
                 // The first form must be opened before attachment auto-sorting is copied to the
                 // package from it.
                 var druk = (OtwartyDruk)DostawcaDrukow.OtworzDokument(pierwszyFormularz.Id);
-                CurrentPackage.AutosortowanieZalacznikow = druk.Druk.AutosortowanieZalacznikow;
+                AktualnyPakiet.AutosortowanieZalacznikow = druk.Druk.AutosortowanieZalacznikow;
 
-                PackageFormsExpander.ShowPackageForms(packageFormsContainer, CurrentPackage, eIPYjQ04uV);
+                PackageFormsExpander.ShowPackageForms(packageFormsContainer, AktualnyPakiet, _konfiguracjaUzytkownika);
                 borderMenuDocument.Visibility = Visibility.Visible;
 
                 try
                 {
-                    var aktywacjaAplikacjiInfoToAdd = S2NY0jDuoG;
-                    var package = CurrentPackage;
+                    var aktywacjaAplikacjiInfoToAdd = _aktywacjaAplikacjiInfo;
+                    var package = AktualnyPakiet;
                     if (package != null)
                     {
                         package.AddInformationAboutOpeningLicence(aktywacjaAplikacjiInfoToAdd?.Serialize());
                     }
 
                     // Saved data is loaded only when a licence key is present.
-                    if (CurrentPackage != null && S2NY0jDuoG != null && !string.IsNullOrEmpty(S2NY0jDuoG.Klucz) && DostawcaDrukow != null)
+                    if (AktualnyPakiet != null && _aktywacjaAplikacjiInfo != null && !string.IsNullOrEmpty(_aktywacjaAplikacjiInfo.Klucz) && DostawcaDrukow != null)
                     {
                         var statusWczytania = DostawcaDrukow.WczytajDane();
                         // Cleared only after a successful call; the catch below sets it when
@@ -153,7 +153,7 @@ namespace BraneTor.Okna
                     return;
                 }
 
-                hbCYFbHUQn.UstawieniaPodgladuWydruku = new UstawieniaPodgladuWydruku(eIPYjQ04uV.UstawieniaDrukowanie, S2NY0jDuoG.AplikacjaJestKomercyjnaAktywna);
+                _drukowanieWspolne.UstawieniaPodgladuWydruku = new UstawieniaPodgladuWydruku(_konfiguracjaUzytkownika.UstawieniaDrukowanie, _aktywacjaAplikacjiInfo.AplikacjaJestKomercyjnaAktywna);
                 AktualizujListeDokumentow();
                 AktualizujPodgladWydruku();
                 AktualizujStanPolecen();
@@ -170,10 +170,10 @@ namespace BraneTor.Okna
 
                 // The previous package is cleaned only after the new one has opened, so a failed
                 // open leaves it untouched.
-                if (!e.OpeningFromCloud && pWMYxDlfjc != null)
+                if (!e.OpeningFromCloud && _packageCloudInfo != null)
                 {
-                    pWMYxDlfjc.CleanPackage();
-                    pWMYxDlfjc = null;
+                    _packageCloudInfo.CleanPackage();
+                    _packageCloudInfo = null;
                 }
 
                 OdswiezTytulOkna();
@@ -221,7 +221,7 @@ namespace BraneTor.Okna
             if (!VRNYCu42Na.CzyMoznaSprawdzicAktualizacje(package, false))
                 return result;
 
-            GaHYBwRY61.CheckUpdateInBackground(package, dostawcaDrukow, !eIPYjQ04uV.Ogolne.TurnOffAutoApplyPackageFormsUpdate);
+            _packageFormsUpdateHelper.CheckUpdateInBackground(package, dostawcaDrukow, !_konfiguracjaUzytkownika.Ogolne.TurnOffAutoApplyPackageFormsUpdate);
 
             // The flag is read again after the background check is started; IsUpToDate becomes
             // true only if it is set by then.
@@ -241,8 +241,8 @@ namespace BraneTor.Okna
         {
             UsunKatalogTymczasowy(path);
 
-            if (pWMYxDlfjc != null)
-                pWMYxDlfjc.CleanPackage();
+            if (_packageCloudInfo != null)
+                _packageCloudInfo.CleanPackage();
 
             Close();
         }

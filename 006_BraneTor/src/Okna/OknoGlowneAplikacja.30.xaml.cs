@@ -39,12 +39,6 @@ namespace BraneTor.Okna
     public partial class OknoGlowneAplikacja : Window, IPackageFormReloader, IPackageStoreDeclarationId, IAktualizacjaCheckWindow, IActivationProcessWatcher, IPackageFormsProvider, INotifyPropertyChanged
     {
         /// <summary>
-        /// Dictionary popup shared by the form fields. It is retargeted through
-        /// SetSlownikIdKontrolka and SetSlownikItem rather than recreated.
-        /// </summary>
-        internal BraneTorSharedResources.Controls.Slownik.Controls.Slownik Slownik;
-
-        /// <summary>
         /// NoInlining keeps each helper below as its own stack frame, so a JIT or profiler sees it
         /// as a separate method. Each takes object and casts, so a wrong argument type throws
         /// InvalidCastException inside the helper rather than at the caller.
@@ -67,7 +61,7 @@ namespace BraneTor.Okna
             // Returns the save count stored in the registry. Together with
             // SetLiczbaZapisowWRejestrze and SetDataZapisuWRejestrze it forms the daily save
             // counter for the free edition.
-            return ((ObslugaRejestru) obslugaRejestru).PobierzLiczbeZapisow();
+            return ((ObslugaRejestru) obslugaRejestru).ZaszyfrowanaLiczba1;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static int GetMaxDziennaLiczbaZapisow()
@@ -79,12 +73,12 @@ namespace BraneTor.Okna
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void SetLiczbaZapisowWRejestrze(object obslugaRejestru, int liczbaZapisow)
         {
-            ((ObslugaRejestru) obslugaRejestru).UstawLiczbeZapisow(liczbaZapisow);
+            ((ObslugaRejestru) obslugaRejestru).ZaszyfrowanaLiczba1 = liczbaZapisow;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void SetDataZapisuWRejestrze(object obslugaRejestru, DateTime dataZapisu)
         {
-            ((ObslugaRejestru) obslugaRejestru).UstawDateOstatniegoZapisu(dataZapisu);
+            ((ObslugaRejestru) obslugaRejestru).ZaszyfrowanaData = dataZapisu;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object GetBladOgraniczenieZapisu()

@@ -33,7 +33,7 @@ namespace BraneTor.Okna
             {
                 await _attachedPackageFormsManager.DetachPackageFormAsync(args.FormToDetach, args.ParentForm, statusLogger);
                 _formsUpToDateOrNonExistentRegistry.Clean();
-                ((DostawcaDrukow)GetDostawcaDrukow()).PrzeliczWszystkieDruki();
+                ((DostawcaDrukow)DostawcaDrukow).PrzeliczWszystkieDruki();
                 messageParameters.AllowToClose = true;
             }
             catch (Exception ex)

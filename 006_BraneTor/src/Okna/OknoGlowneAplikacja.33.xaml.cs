@@ -21,7 +21,7 @@ namespace BraneTor.Okna
         {
             try
             {
-                await importer.Import(PobierzKontenerFormularzy(), PobierzDostawceDrukow(), aktywacjaAplikacji.AplikacjaJestKomercyjnaAktywna, parametryPrzenoszenia, logger);
+                await importer.Import(PobierzKontenerFormularzy(), DostawcaDrukow, aktywacjaAplikacji.AplikacjaJestKomercyjnaAktywna, parametryPrzenoszenia, logger);
                 oknoImportu.AllowToClose = true;
             }
             catch (Exception ex)

@@ -4,7 +4,6 @@ using DrukProject.Kontrolki;
 using DrukProject.Property;
 using BraneTor.Entities;
 using BraneTor.Enums;
-using BraneTorCloudStorage.Enums;
 using DostawcaDrukowProject.Entities;
 using DostawcaDrukowProject.FormsManager.Reload;
 using DostawcaDrukowProject.Interfaces;
@@ -47,20 +46,20 @@ namespace BraneTor.Okna
             {
                 Mouse.OverrideCursor = Cursors.Wait;
 
-                if (Vm7YhECNjC() != null)
+                if (AktualnyDruk != null)
                 {
-                    Vm7YhECNjC().CleanPageView(false);
+                    AktualnyDruk.CleanPageView(false);
                 }
 
-                OtwartyDruk otwartyDruk = ((DostawcaDrukow)FaVYH9t3SX()).DrukPobierz(e.IdentyfikatorDruku);
+                OtwartyDruk otwartyDruk = ((DostawcaDrukow)DostawcaDrukow).DrukPobierz(e.IdentyfikatorDruku);
 
                 // A missing form leaves the id as Guid.Empty rather than the previous form's id,
                 // so later lookups never point at a stale form.
-                ODTYNyTNm3 = otwartyDruk?.IdentyfikatorDruku ?? Guid.Empty;
+                _idOtwartegoDruku = otwartyDruk?.IdentyfikatorDruku ?? Guid.Empty;
 
                 // The view is checked only after the old page view has been cleaned and the id
                 // updated, so a failed open still leaves no earlier form's page on screen.
-                if (Vm7YhECNjC() == null)
+                if (AktualnyDruk == null)
                 {
                     Error.Show(Teksty.Bledy.Inne.BladOtwieranieDruku, (Window)this);
                     return;
@@ -68,38 +67,38 @@ namespace BraneTor.Okna
 
                 // Each handler is removed before it is added so that re-opening the same tab never
                 // subscribes it twice; a bare += would fire the handler once per earlier open.
-                Vm7YhECNjC().ChcePokazacKomunikatEvent -= jg1JcTH7J0;
-                Vm7YhECNjC().ChcePokazacKomunikatEvent += jg1JcTH7J0;
-                Vm7YhECNjC().ChceSchowacKomunikatEvent -= vlSJlp6Oii;
-                Vm7YhECNjC().ChceSchowacKomunikatEvent += vlSJlp6Oii;
-                Vm7YhECNjC().ChcePokazacKalendarzEvent -= uAfJG8AN43;
-                Vm7YhECNjC().ChcePokazacKalendarzEvent += uAfJG8AN43;
-                M1GMeIKpDcojVYy3Xag(Vm7YhECNjC(), new EventHandler(XE1Jt7WyYm));
-                i3q8rkKxWdQYuj5qthh(Vm7YhECNjC(), new EventHandler(XE1Jt7WyYm));
-                Vm7YhECNjC().ChcePokazacSlownikEvent -= Ma4JH1LVgK;
-                Vm7YhECNjC().ChcePokazacSlownikEvent += Ma4JH1LVgK;
-                Vm7YhECNjC().ChceSchowacSlownikEvent -= hvEJAvv0fR;
-                Vm7YhECNjC().ChceSchowacSlownikEvent += hvEJAvv0fR;
-                Vm7YhECNjC().ChcePokazacSumatorButtonEvent -= OmAJUicNDo;
-                Vm7YhECNjC().ChcePokazacSumatorButtonEvent += OmAJUicNDo;
-                Vm7YhECNjC().ChceSchowacSumatorButtonEvent -= voYJOC48pY;
-                Vm7YhECNjC().ChceSchowacSumatorButtonEvent += voYJOC48pY;
-                Vm7YhECNjC().ChcePokazacSumatorEvent -= qsJJqAc0xF;
-                Vm7YhECNjC().ChcePokazacSumatorEvent += qsJJqAc0xF;
-                Vm7YhECNjC().ChcePokazacListeWielokrotnegoWyboruEvent -= a6AJihuqai;
-                Vm7YhECNjC().ChcePokazacListeWielokrotnegoWyboruEvent += a6AJihuqai;
-                Vm7YhECNjC().ChceSchowacListeWielokrotnegoWyboruEvent -= Dp4JhYrT41;
-                Vm7YhECNjC().ChceSchowacListeWielokrotnegoWyboruEvent += Dp4JhYrT41;
-                Vm7YhECNjC().ZmianaStronyEvent -= ulPJ94Wf35;
-                Vm7YhECNjC().ZmianaStronyEvent += ulPJ94Wf35;
-                AEncEJKsILeoIahAcYW(Vm7YhECNjC(), new EventHandler(PMvJJKJWXY));
-                J7dwOSKJg44iecjrPOX(Vm7YhECNjC(), new EventHandler(PMvJJKJWXY));
+                AktualnyDruk.ChcePokazacKomunikatEvent -= jg1JcTH7J0;
+                AktualnyDruk.ChcePokazacKomunikatEvent += jg1JcTH7J0;
+                AktualnyDruk.ChceSchowacKomunikatEvent -= vlSJlp6Oii;
+                AktualnyDruk.ChceSchowacKomunikatEvent += vlSJlp6Oii;
+                AktualnyDruk.ChcePokazacKalendarzEvent -= uAfJG8AN43;
+                AktualnyDruk.ChcePokazacKalendarzEvent += uAfJG8AN43;
+                M1GMeIKpDcojVYy3Xag(AktualnyDruk, new EventHandler(XE1Jt7WyYm));
+                i3q8rkKxWdQYuj5qthh(AktualnyDruk, new EventHandler(XE1Jt7WyYm));
+                AktualnyDruk.ChcePokazacSlownikEvent -= Ma4JH1LVgK;
+                AktualnyDruk.ChcePokazacSlownikEvent += Ma4JH1LVgK;
+                AktualnyDruk.ChceSchowacSlownikEvent -= hvEJAvv0fR;
+                AktualnyDruk.ChceSchowacSlownikEvent += hvEJAvv0fR;
+                AktualnyDruk.ChcePokazacSumatorButtonEvent -= OmAJUicNDo;
+                AktualnyDruk.ChcePokazacSumatorButtonEvent += OmAJUicNDo;
+                AktualnyDruk.ChceSchowacSumatorButtonEvent -= voYJOC48pY;
+                AktualnyDruk.ChceSchowacSumatorButtonEvent += voYJOC48pY;
+                AktualnyDruk.ChcePokazacSumatorEvent -= qsJJqAc0xF;
+                AktualnyDruk.ChcePokazacSumatorEvent += qsJJqAc0xF;
+                AktualnyDruk.ChcePokazacListeWielokrotnegoWyboruEvent -= a6AJihuqai;
+                AktualnyDruk.ChcePokazacListeWielokrotnegoWyboruEvent += a6AJihuqai;
+                AktualnyDruk.ChceSchowacListeWielokrotnegoWyboruEvent -= Dp4JhYrT41;
+                AktualnyDruk.ChceSchowacListeWielokrotnegoWyboruEvent += Dp4JhYrT41;
+                AktualnyDruk.ZmianaStronyEvent -= ulPJ94Wf35;
+                AktualnyDruk.ZmianaStronyEvent += ulPJ94Wf35;
+                AEncEJKsILeoIahAcYW(AktualnyDruk, new EventHandler(PMvJJKJWXY));
+                J7dwOSKJg44iecjrPOX(AktualnyDruk, new EventHandler(PMvJJKJWXY));
 
                 InicjalizujListeStron();
 
-                if (Vm7YhECNjC().CalculationsAreLoaded)
+                if (AktualnyDruk.CalculationsAreLoaded)
                 {
-                    StatusOperacji.Status status = zUCNbHKA0ypVl9iagpV(Vm7YhECNjC());
+                    StatusOperacji.Status status = zUCNbHKA0ypVl9iagpV(AktualnyDruk);
 
                     if (!status.Success)
                     {
@@ -107,7 +106,7 @@ namespace BraneTor.Okna
                     }
                 }
 
-                EHnJb6ceEW(cXDnqmKS5rSykSK4jpB(Vm7YhECNjC()), false);
+                EHnJb6ceEW(cXDnqmKS5rSykSK4jpB(AktualnyDruk), false);
                 wTkJovP01A();
             }
             catch (Exception e1)
@@ -119,10 +118,10 @@ namespace BraneTor.Okna
                 // These steps run in finally so that banners, form processing and the cursor are
                 // reset even after an error or the early return above; the null-conditional call
                 // passes null when no view exists.
-                MessageFormIsReadOnly.SetVisibility(Vm7YhECNjC());
-                MessageCalculationsError.SetVisibility(Vm7YhECNjC());
+                MessageFormIsReadOnly.SetVisibility(AktualnyDruk);
+                MessageCalculationsError.SetVisibility(AktualnyDruk);
 
-                vagY2cuMxn.ProcessForm(Vm7YhECNjC()?.IdentyfikatorDruku);
+                _formsUpToDateOrNonExistentViewModelsRegistry.ProcessForm(AktualnyDruk?.IdentyfikatorDruku);
 
                 // Clearing the override restores the normal cursor; without it the wait cursor set
                 // at the start would stay on after any exit path.
@@ -137,7 +136,7 @@ namespace BraneTor.Okna
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal void WyczyscDokument(bool nowyDokument, bool odwolanieIZmianaWersji = false, bool aktualizacjaAplikacji = false)
         {
-            kFqYYWLHOo.StopMonitor();
+            _packageNeedsToBeSavedInfoProvider.StopMonitor();
             n61J1T9fUc(scrollViewer);
 
             bool potwierdzenieZapisu = true;
@@ -157,16 +156,16 @@ namespace BraneTor.Okna
             // The extracted package path is read before the document is cleared, because
             // afterwards the object holding it may no longer be available to remove the folder.
             string nazwaPlikuTymczasowego = string.Empty;
-            if (kv3YqAfmml() != null)
+            if (AktualnyPakiet != null)
             {
-                nazwaPlikuTymczasowego = kv3YqAfmml().PathToExtractedPackage;
+                nazwaPlikuTymczasowego = AktualnyPakiet.PathToExtractedPackage;
             }
 
             DokumentDoWydrukuWyczysc();
 
-            if (FaVYH9t3SX() != null)
+            if (DostawcaDrukow != null)
             {
-                CN7LOrKfbc8XRaNTrYN(FaVYH9t3SX());
+                CN7LOrKfbc8XRaNTrYN(DostawcaDrukow);
             }
 
             Y53J3PTYV8(false);
@@ -175,24 +174,24 @@ namespace BraneTor.Okna
 
             // The file name is dropped from the remembered temporary files here so that the later
             // cleanup does not try to delete it.
-            if (odwolanieIZmianaWersji && pWMYxDlfjc != null)
+            if (odwolanieIZmianaWersji && _packageCloudInfo != null)
             {
-                mcXH4rKKFi36EYjWVSc(pWMYxDlfjc);
-                U4XY7KTcAb.Remove(pWMYxDlfjc.FileName);
+                mcXH4rKKFi36EYjWVSc(_packageCloudInfo);
+                _listaPlikow.Remove(_packageCloudInfo.FileName);
             }
 
-            ODTYNyTNm3 = Guid.Empty;
+            _idOtwartegoDruku = Guid.Empty;
             ldKYOq7nFf(null);
 
-            if (vagY2cuMxn != null)
+            if (_formsUpToDateOrNonExistentViewModelsRegistry != null)
             {
-                vagY2cuMxn.Clean();
+                _formsUpToDateOrNonExistentViewModelsRegistry.Clean();
             }
             // The field is set to null even when it was already null, so later code sees a
             // consistent empty state.
-            vagY2cuMxn = null;
+            _formsUpToDateOrNonExistentViewModelsRegistry = null;
 
-            QGnJHWfVJvs8EdSSive(hbCYFbHUQn, null);
+            QGnJHWfVJvs8EdSSive(_drukowanieWspolne, null);
 
             ToggleExtension.WyczyscWszystko();
             CheckBoxLikeRadioButtonExtensions.WyczyscWszystko();
@@ -204,7 +203,7 @@ namespace BraneTor.Okna
             // the list is kept for later.
             UsunPlikiTymczasowe(aktualizacjaAplikacji);
 
-            packageFormsContainer.ClearForms(eIPYjQ04uV);
+            packageFormsContainer.ClearForms(_konfiguracjaUzytkownika);
             borderMenuDocument.Visibility = Visibility.Collapsed;
 
             EHnJb6ceEW(0, false);
@@ -223,9 +222,9 @@ namespace BraneTor.Okna
             // file that cannot be removed.
             try
             {
-                if (aktualizacjaAplikacji && U4XY7KTcAb != null && U4XY7KTcAb.Any())
+                if (aktualizacjaAplikacji && _listaPlikow != null && _listaPlikow.Any())
                 {
-                    foreach (string sciezka in U4XY7KTcAb)
+                    foreach (string sciezka in _listaPlikow)
                     {
                         if (File.Exists(sciezka))
                         {
@@ -235,7 +234,7 @@ namespace BraneTor.Okna
 
                     // The list is set to null after deletion, so any code that adds to it later
                     // has to handle null.
-                    U4XY7KTcAb = null;
+                    _listaPlikow = null;
                 }
             }
             catch
@@ -254,18 +253,18 @@ namespace BraneTor.Okna
             // form and the list remains empty.
             comboNumerStrony.Text = "WSZYSTKIE";
 
-            if (Vm7YhECNjC() == null)
+            if (AktualnyDruk == null)
             {
                 return;
             }
 
-            Int32 liczbaStron = Vm7YhECNjC().Druk.LiczbaStron;
+            Int32 liczbaStron = AktualnyDruk.Druk.LiczbaStron;
 
             // Entries are numbered from 1, for example "2 z 5" for the second of five pages; with
             // zero pages the list stays empty.
             for (Int32 i = 1; i <= liczbaStron; i++)
             {
-                comboNumerStrony.Items.Add(new MyItemStringDecimal { Wartosc = i, Tekst = i.ToString() + " " + "z" + " " + Vm7YhECNjC().Druk.LiczbaStron.ToString() });
+                comboNumerStrony.Items.Add(new MyItemStringDecimal { Wartosc = i, Tekst = i.ToString() + " " + "z" + " " + AktualnyDruk.Druk.LiczbaStron.ToString() });
             }
         }
 
@@ -294,7 +293,7 @@ namespace BraneTor.Okna
             {
                 // The cloud entry is passed only when opening from the cloud; otherwise null is
                 // passed.
-                status = CPCvaNKCdVtPKVsHSJG(wynikowaSciezka, staraNazwaPliku, openFromCloud ? pWMYxDlfjc : null, ApplicationsUsingCloud.BraneTor);
+                status = CPCvaNKCdVtPKVsHSJG(wynikowaSciezka, staraNazwaPliku, openFromCloud ? _packageCloudInfo : null, ApplicationsUsingCloud.BraneTor);
 
                 if (!status.Success)
                 {
@@ -354,10 +353,10 @@ namespace BraneTor.Okna
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void UstawWersjeOtwartegoFormularza()
         {
-            if (Vm7YhECNjC() != null && Vm7YhECNjC().Druk != null)
+            if (AktualnyDruk != null && AktualnyDruk.Druk != null)
             {
                 // The opening parenthesis is not closed in this string.
-                OpenedFormVersionInfo = "(wersja formularza: " + Vm7YhECNjC().Druk.WersjaPakietuNordazo;
+                OpenedFormVersionInfo = "(wersja formularza: " + AktualnyDruk.Druk.WersjaPakietuNordazo;
             }
             else
             {

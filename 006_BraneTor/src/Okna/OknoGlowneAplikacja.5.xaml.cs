@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Input;
 using ApplicationUpdateChecker.Interfaces;
 using BazaKontrahentowProject.Enums;
-using DostawcaDrukowProject.Exceptions;
 using BraneTor.Enums;
 using Nordazo.AktywacjaAplikacji;
 using Nordazo.AktywacjaAplikacji.Enums;
@@ -53,28 +52,28 @@ namespace BraneTor.Okna
 
             // Opening forms requires an active licence, while the register buttons below only need
             // a non-zero activation kind, whatever its state.
-            MenuOtworz.IsEnabled = _obslugaAktywacji.StanAktywacji == StanAktywacji.Aktywny;
-            MenuOstatnioOtwarte.IsEnabled = _obslugaAktywacji.StanAktywacji == StanAktywacji.Aktywny;
+            MenuOtworz.IsEnabled = _aktywacjaAplikacjiInfo.StanAktywacji == StanAktywacji.Aktywny;
+            MenuOstatnioOtwarte.IsEnabled = _aktywacjaAplikacjiInfo.StanAktywacji == StanAktywacji.Aktywny;
             MenuZapisz.IsEnabled = false;
             MenuDrukuj.IsEnabled = false;
             MenuZapiszJako.IsEnabled = false;
             MenuZapiszJakoZdalnie.IsEnabled = false;
             MenuWyslijKopieNaSerwerZdalny.IsEnabled = false;
             MenuWyslijDruk.IsEnabled = false;
-            buttonStronaStartowa.IsEnabled = _obslugaAktywacji.StanAktywacji == StanAktywacji.Aktywny;
+            buttonStronaStartowa.IsEnabled = _aktywacjaAplikacjiInfo.StanAktywacji == StanAktywacji.Aktywny;
             buttonStronaDruki.IsEnabled = true;
             buttonSprawdzAktualizacje.IsEnabled = true;
-            buttonDrukOtworz.IsEnabled = _obslugaAktywacji.StanAktywacji == StanAktywacji.Aktywny;
-            buttonDrukOtworzZdalny.IsEnabled = _obslugaAktywacji.StanAktywacji == StanAktywacji.Aktywny;
-            buttonBazaKontrahentow.IsEnabled = _obslugaAktywacji.RodzajAktywacjiInt != 0;
-            buttonCheckVatsStatus.IsEnabled = _obslugaAktywacji.RodzajAktywacjiInt != 0;
-            buttonCheckAccounts.IsEnabled = _obslugaAktywacji.RodzajAktywacjiInt != 0;
-            buttonFakturyLista.IsEnabled = _obslugaAktywacji.RodzajAktywacjiInt != 0;
-            buttonZestawienieJPKFA.IsEnabled = _obslugaAktywacji.RodzajAktywacjiInt != 0;
-            buttonPKPIR.IsEnabled = _obslugaAktywacji.RodzajAktywacjiInt != 0;
-            buttonZestawienieJPKKPIR.IsEnabled = _obslugaAktywacji.RodzajAktywacjiInt != 0;
-            buttonEWP.IsEnabled = _obslugaAktywacji.RodzajAktywacjiInt != 0;
-            buttonZestawienieJPKEWP.IsEnabled = _obslugaAktywacji.RodzajAktywacjiInt != 0;
+            buttonDrukOtworz.IsEnabled = _aktywacjaAplikacjiInfo.StanAktywacji == StanAktywacji.Aktywny;
+            buttonDrukOtworzZdalny.IsEnabled = _aktywacjaAplikacjiInfo.StanAktywacji == StanAktywacji.Aktywny;
+            buttonBazaKontrahentow.IsEnabled = _aktywacjaAplikacjiInfo.RodzajAktywacjiInt != 0;
+            buttonCheckVatsStatus.IsEnabled = _aktywacjaAplikacjiInfo.RodzajAktywacjiInt != 0;
+            buttonCheckAccounts.IsEnabled = _aktywacjaAplikacjiInfo.RodzajAktywacjiInt != 0;
+            buttonFakturyLista.IsEnabled = _aktywacjaAplikacjiInfo.RodzajAktywacjiInt != 0;
+            buttonZestawienieJPKFA.IsEnabled = _aktywacjaAplikacjiInfo.RodzajAktywacjiInt != 0;
+            buttonPKPIR.IsEnabled = _aktywacjaAplikacjiInfo.RodzajAktywacjiInt != 0;
+            buttonZestawienieJPKKPIR.IsEnabled = _aktywacjaAplikacjiInfo.RodzajAktywacjiInt != 0;
+            buttonEWP.IsEnabled = _aktywacjaAplikacjiInfo.RodzajAktywacjiInt != 0;
+            buttonZestawienieJPKEWP.IsEnabled = _aktywacjaAplikacjiInfo.RodzajAktywacjiInt != 0;
             mainMenuSprawozdanieFinansowe.IsEnabled = true;
             mainMenuJpkXml.IsEnabled = true;
 
@@ -99,7 +98,7 @@ namespace BraneTor.Okna
 
             // Clearing and page menus need an open form with at least one page; a null view model
             // or form counts as no pages.
-            bool drukMaStrony = Vm != null && Vm.Druk != null && Vm.Druk.LiczbaStron > 0;
+            bool drukMaStrony = AktualnyDruk != null && AktualnyDruk.Druk != null && AktualnyDruk.Druk.LiczbaStron > 0;
 
             MenuWyczyscDruk.IsEnabled = drukMaStrony;
             MenuWyczyscStrone.IsEnabled = drukMaStrony;
@@ -120,7 +119,7 @@ namespace BraneTor.Okna
 
             // Kind 0 is the free activation; only the choice of activation is offered, with no
             // info, deactivation or extension entries.
-            if (_obslugaAktywacji.RodzajAktywacjiInt == 0 /*darmowa*/)
+            if (_aktywacjaAplikacjiInfo.RodzajAktywacjiInt == 0 /*darmowa*/)
             {
                 MenuInformacjaAktywacja.Visibility = Visibility.Collapsed;
                 MenuDeaktywacjaAplikacji.Visibility = Visibility.Collapsed;
@@ -139,13 +138,13 @@ namespace BraneTor.Okna
                 // For kind 1 the commercial entry stays visible and extension is hidden. Kind 2
                 // that is not active shows the commercial entry and leaves MenuLicenseExtend at
                 // its earlier value. Every other case shows extension instead.
-                if (_obslugaAktywacji.RodzajAktywacjiInt == 1 /*komercyjna*/)
+                if (_aktywacjaAplikacjiInfo.RodzajAktywacjiInt == 1 /*komercyjna*/)
                 {
                     MenuAktywacjaAplikacjiKomercyjna.Visibility = Visibility.Visible;
                     MenuLicenseExtend.Visibility = Visibility.Collapsed;
                 }
-                else if (_obslugaAktywacji.RodzajAktywacjiInt == 2 &&
-                         _obslugaAktywacji.StanAktywacji != StanAktywacji.Aktywny)
+                else if (_aktywacjaAplikacjiInfo.RodzajAktywacjiInt == 2 &&
+                         _aktywacjaAplikacjiInfo.StanAktywacji != StanAktywacji.Aktywny)
                 {
                     MenuAktywacjaAplikacjiKomercyjna.Visibility = Visibility.Visible;
                 }
@@ -160,7 +159,7 @@ namespace BraneTor.Okna
             MenuUzupelnijDaneKontrahentow.IsEnabled = false;
 
             // With no form open, the save, print and send defaults set above stay disabled.
-            if (Vm == null || Vm.Druk == null)
+            if (AktualnyDruk == null || AktualnyDruk.Druk == null)
                 return;
 
             // Saving is also gated by _zapisDozwolony, but the other file actions are not.
@@ -189,10 +188,10 @@ namespace BraneTor.Okna
             // first also require that the current page is not already that page. Example: on page
             // 3 of 3, next and last are disabled, while previous and first stay enabled if pages 2
             // and 1 exist.
-            MenuStronaNastepna.IsEnabled = Vm.Druk.StronaJest(Vm.AktualnaStronaNumer + 1);
-            buttonStronaNastepna.IsEnabled = Vm.Druk.StronaJest(Vm.AktualnaStronaNumer + 1);
+            MenuStronaNastepna.IsEnabled = AktualnyDruk.Druk.StronaJest(AktualnyDruk.AktualnaStronaNumer + 1);
+            buttonStronaNastepna.IsEnabled = AktualnyDruk.Druk.StronaJest(AktualnyDruk.AktualnaStronaNumer + 1);
 
-            if (Vm.AktualnaStronaNumer != Vm.Druk.LiczbaStron && Vm.Druk.StronaJest(Vm.Druk.LiczbaStron))
+            if (AktualnyDruk.AktualnaStronaNumer != AktualnyDruk.Druk.LiczbaStron && AktualnyDruk.Druk.StronaJest(AktualnyDruk.Druk.LiczbaStron))
             {
                 MenuStronaOstatnia.IsEnabled = true;
                 buttonStronaOstatnia.IsEnabled = true;
@@ -203,10 +202,10 @@ namespace BraneTor.Okna
                 buttonStronaOstatnia.IsEnabled = false;
             }
 
-            MenuStronaPoprzednia.IsEnabled = Vm.Druk.StronaJest(Vm.AktualnaStronaNumer - 1);
-            buttonStronaPoprzednia.IsEnabled = Vm.Druk.StronaJest(Vm.AktualnaStronaNumer - 1);
+            MenuStronaPoprzednia.IsEnabled = AktualnyDruk.Druk.StronaJest(AktualnyDruk.AktualnaStronaNumer - 1);
+            buttonStronaPoprzednia.IsEnabled = AktualnyDruk.Druk.StronaJest(AktualnyDruk.AktualnaStronaNumer - 1);
 
-            if (Vm.Druk.StronaJest(1) && Vm.AktualnaStronaNumer != 1)
+            if (AktualnyDruk.Druk.StronaJest(1) && AktualnyDruk.AktualnaStronaNumer != 1)
             {
                 MenuStronaPierwsza.IsEnabled = true;
                 buttonStronaPierwsza.IsEnabled = true;
@@ -226,15 +225,15 @@ namespace BraneTor.Okna
             // Register import is offered only for activation kind 2 and only when the open form
             // accepts that register type. The result is kept in a property as well as driving the
             // button's visibility.
-            FaktureMoznaImportowac = _obslugaAktywacji.RodzajAktywacjiInt == 2 && CzyMoznaImportowacJpk(JPKKind.FA);
+            FaktureMoznaImportowac = _aktywacjaAplikacjiInfo.RodzajAktywacjiInt == 2 && CzyMoznaImportowacJpk(JPKKind.FA);
             buttonFakturaImport.IsEnabled = true;
             buttonFakturaImport.Visibility = FaktureMoznaImportowac ? Visibility.Visible : Visibility.Collapsed;
 
-            PKPiRMoznaImportowac = _obslugaAktywacji.RodzajAktywacjiInt == 2 && CzyMoznaImportowacJpk(JPKKind.PKPiR);
+            PKPiRMoznaImportowac = _aktywacjaAplikacjiInfo.RodzajAktywacjiInt == 2 && CzyMoznaImportowacJpk(JPKKind.PKPiR);
             buttonPKPiRImport.IsEnabled = true;
             buttonPKPiRImport.Visibility = PKPiRMoznaImportowac ? Visibility.Visible : Visibility.Collapsed;
 
-            EWPMoznaImportowac = _obslugaAktywacji.RodzajAktywacjiInt == 2 && CzyMoznaImportowacJpk(JPKKind.EWP);
+            EWPMoznaImportowac = _aktywacjaAplikacjiInfo.RodzajAktywacjiInt == 2 && CzyMoznaImportowacJpk(JPKKind.EWP);
             buttonEWPImport.IsEnabled = true;
             buttonEWPImport.Visibility = EWPMoznaImportowac ? Visibility.Visible : Visibility.Collapsed; //warunki sa rozbite ze wzgledu na lokalne zmienne przechowujace stan widzialnosci przycisku
 
@@ -255,7 +254,7 @@ namespace BraneTor.Okna
                 separatorSendingDocument.Visibility = Visibility.Visible;
                 buttonEDeklaracjeWeryfikacja.Visibility = Visibility.Visible;
 
-                DeclarationType rodzajDeklaracji = Vm.Druk.EDeklaracje.DeclarationType;
+                DeclarationType rodzajDeklaracji = AktualnyDruk.Druk.EDeklaracje.DeclarationType;
 
                 // Declarations, returns and information forms use the e-declaration send button,
                 // while JPK uses its own button. Any other type shows only validation.

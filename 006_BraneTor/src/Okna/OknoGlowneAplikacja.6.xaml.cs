@@ -49,7 +49,7 @@ namespace BraneTor.Okna
         private void GlownePosTextBox_OnKeyDown(object sender, KeyEventArgs e)
         {
             // Without an active form view, the key is left to its default handling.
-            if (AktywnyWidokDruku() == null)
+            if (AktualnyDruk == null)
                 return;
 
             if (e.Key == Key.Tab || e.Key == Key.Return)
@@ -60,10 +60,10 @@ namespace BraneTor.Okna
 
                 if (Keyboard.Modifiers.HasFlag(ModifierKeys.Shift))
                 {
-                    AktywnyWidokDruku().KontrolkaByTabOrder(null, KierunekPrzechodzenia.Poprzedni, string.Empty);
+                    AktualnyDruk.KontrolkaByTabOrder(null, KierunekPrzechodzenia.Poprzedni, string.Empty);
                 }
                 else
-                    AktywnyWidokDruku().KontrolkaByTabOrder(null, KierunekPrzechodzenia.Nastepny, string.Empty);
+                    AktualnyDruk.KontrolkaByTabOrder(null, KierunekPrzechodzenia.Nastepny, string.Empty);
             }
         }
 
@@ -81,7 +81,7 @@ namespace BraneTor.Okna
             // window open.
             if (odpowiedz == ResponseEnum.YES)
             {
-                if (!ZapiszZmiany(false, false, pWMYxDlfjc != null))
+                if (!ZapiszZmiany(false, false, _packageCloudInfo != null))
                     czy_zamknac = false;
             }
             else if (odpowiedz == ResponseEnum.CANCEL)
@@ -133,23 +133,23 @@ namespace BraneTor.Okna
                 if (e.Cancel)
                     return;
 
-                if (g7XYZZm6QX != null)
+                if (_financialStatementConversionManager != null)
                 {
-                    g7XYZZm6QX.ClearAllWindows();
+                    _financialStatementConversionManager.ClearAllWindows();
                 }
 
-                if (UHgYX76Ihc != null)
+                if (_jpkConversionManager != null)
                 {
-                    UHgYX76Ihc.CleanTempLocations();
+                    _jpkConversionManager.CleanTempLocations();
                 }
 
-                if (SDLYVdVbRd != null)
+                if (_oknoInformacyjne != null)
                 {
-                    SDLYVdVbRd.Loaded -= OknoInformacyjne_Loaded;
-                    SDLYVdVbRd.Closed -= OknoInformacyjne_Closed;
+                    _oknoInformacyjne.Loaded -= OknoInformacyjne_Loaded;
+                    _oknoInformacyjne.Closed -= OknoInformacyjne_Closed;
                 }
 
-                if (eIPYjQ04uV != null)
+                if (_konfiguracjaUzytkownika != null)
                 {
                     #region Katalog
 
@@ -157,12 +157,12 @@ namespace BraneTor.Okna
                     // it.
                     if (!string.IsNullOrEmpty(DiFYEnegmP) && KonfiguracjaUzytkownika.CzyZarejestrowacOstatnioZapisanyOtwartyKatalog(DiFYEnegmP))
                     {
-                        eIPYjQ04uV.OstatnioZapisywanyOtwieranyKatalog = DiFYEnegmP;
+                        _konfiguracjaUzytkownika.OstatnioZapisywanyOtwieranyKatalog = DiFYEnegmP;
                     }
 
                     #endregion Katalog
 
-                    eIPYjQ04uV.WersjaProgramu = Assembly.GetExecutingAssembly().GetName().Version.ToString();
+                    _konfiguracjaUzytkownika.WersjaProgramu = Assembly.GetExecutingAssembly().GetName().Version.ToString();
 
                     #region Okno
 
@@ -170,19 +170,19 @@ namespace BraneTor.Okna
                     // overwriting them.
                     if (WindowState != WindowState.Minimized)
                     {
-                        eIPYjQ04uV.KonfiguracjaOkna.IsMaximized = WindowState == WindowState.Maximized;
-                        eIPYjQ04uV.KonfiguracjaOkna.Height = Height;
-                        eIPYjQ04uV.KonfiguracjaOkna.Width = Width;
+                        _konfiguracjaUzytkownika.KonfiguracjaOkna.IsMaximized = WindowState == WindowState.Maximized;
+                        _konfiguracjaUzytkownika.KonfiguracjaOkna.Height = Height;
+                        _konfiguracjaUzytkownika.KonfiguracjaOkna.Width = Width;
                     }
 
                     #endregion Okno
 
-                    eIPYjQ04uV.Zapisz();
+                    _konfiguracjaUzytkownika.Zapisz();
                 }
 
                 ZwolnijZasoby(ZasobyDostawcyDrukow);
 
-                WyczyscZasobyOkna(false, pWMYxDlfjc != null, true);
+                WyczyscZasobyOkna(false, _packageCloudInfo != null, true);
 
                 // The new process starts only after settings are saved and resources released, so
                 // it reads the stored configuration.
@@ -217,7 +217,7 @@ namespace BraneTor.Okna
 
         private void WidokButtonLeft_OnClick(object sender, RoutedEventArgs e)
         {
-            PrzejdzDoStrony(AktywnyWidokDruku().AktualnaStronaNumer - 1, false);
+            PrzejdzDoStrony(AktualnyDruk.AktualnaStronaNumer - 1, false);
         }
 
         #endregion WidokButtonLeft_OnClick
@@ -226,7 +226,7 @@ namespace BraneTor.Okna
 
         private void WidokButtonRight_OnClick(object sender, RoutedEventArgs e)
         {
-            PrzejdzDoStrony((AktywnyWidokDruku().AktualnaStronaNumer + 1), false);
+            PrzejdzDoStrony((AktualnyDruk.AktualnaStronaNumer + 1), false);
         }
 
         #endregion WidokButtonRight_OnClick
@@ -236,7 +236,7 @@ namespace BraneTor.Okna
         private void WidokButtonLastPage_OnClick(object sender, RoutedEventArgs e)
         {
             // Pages are numbered from 1 to LiczbaStron.
-            PrzejdzDoStrony(AktywnyWidokDruku().Druk.LiczbaStron, false);
+            PrzejdzDoStrony(AktualnyDruk.Druk.LiczbaStron, false);
         }
 
         #endregion WidokButtonLastPage_OnClick
@@ -254,12 +254,12 @@ namespace BraneTor.Okna
 
             // Extend only when the fetched licence ends strictly later than the current one. An
             // equal or earlier end date leaves nothing to apply.
-            if (licencja.DataDo <= S2NY0jDuoG.DataDo)
+            if (licencja.DataDo <= _aktywacjaAplikacjiInfo.DataDo)
             {
                 return false;
             }
 
-            BraneTor.Okna.Aktywacja.OknoAktywacjaAplikacji okno_aktywacji_aplikacji = new BraneTor.Okna.Aktywacja.OknoAktywacjaAplikacji(BraneTor.Enums.TrybOknoAktywacja.REJESTRACJA_I_AKTYWACJA, BraneTor.Enums.ActivationWindowOpeningMode.EXTEND_LICENSE, S2NY0jDuoG, this, scenariuszAktywacjiLicencjiApiWeb, licencja)
+            BraneTor.Okna.Aktywacja.OknoAktywacjaAplikacji okno_aktywacji_aplikacji = new BraneTor.Okna.Aktywacja.OknoAktywacjaAplikacji(BraneTor.Enums.TrybOknoAktywacja.REJESTRACJA_I_AKTYWACJA, BraneTor.Enums.ActivationWindowOpeningMode.EXTEND_LICENSE, _aktywacjaAplikacjiInfo, this, scenariuszAktywacjiLicencjiApiWeb, licencja)
             {
                 Owner = this
             };
@@ -289,7 +289,7 @@ namespace BraneTor.Okna
         {
             // Remaining days are rounded up before the strict comparison, e.g. 2.3 becomes 3 and
             // an expired -4.5 becomes -4.
-            return (int)Math.Ceiling(S2NY0jDuoG.DaysToActivationExpirationDate()) < UstawieniaProgram.DaysToCheckIfLicenseCanBeExtendedAfterItExpiration;
+            return (int)Math.Ceiling(_aktywacjaAplikacjiInfo.DaysToActivationExpirationDate()) < UstawieniaProgram.DaysToCheckIfLicenseCanBeExtendedAfterItExpiration;
         }
 
         #endregion CzyLicencjaMozeBycPrzedluzona()
@@ -302,7 +302,7 @@ namespace BraneTor.Okna
             // its start-up flag here. Any other call returns false.
             if (sprawdzRokKolejny)
             {
-                if (eIPYjQ04uV != null && ((UstawieniaOgolne)eIPYjQ04uV.KonfiguracjaOkna).TurnOffLicenseAutoExtension)
+                if (_konfiguracjaUzytkownika != null && ((UstawieniaOgolne)_konfiguracjaUzytkownika.KonfiguracjaOkna).TurnOffLicenseAutoExtension)
                 {
                     return false;
                 }
@@ -319,7 +319,7 @@ namespace BraneTor.Okna
 
         private bool CzyWyswietlicKontrolkePrzypomnieniaOAktywacji(bool inicjunieProgramu)
         {
-            int idKonta = WnVY15whUF.AktywacjaIdNordazoAccount;
+            int idKonta = _obslugaRejestruAktywacji.AktywacjaIdNordazoAccount;
 
             // A missing account is handled this way only at start-up. Otherwise the checks below
             // continue with the non-positive id.
@@ -330,12 +330,12 @@ namespace BraneTor.Okna
 
             var scenariuszAktywacjiLicencjiApiWeb = new LicenseWarning();
 
-            if (S2NY0jDuoG == null || S2NY0jDuoG.TypLicencji != 2)
+            if (_aktywacjaAplikacjiInfo == null || _aktywacjaAplikacjiInfo.TypLicencji != 2)
             {
                 return false;
             }
 
-            double poziomyczas = S2NY0jDuoG.DniDoKonca;
+            double poziomyczas = _aktywacjaAplikacjiInfo.DniDoKonca;
 
             // Rounded up, e.g. 5.2 days gives 6. A fraction such as 0.4 gives 1 and also marks the
             // last day.
@@ -355,7 +355,7 @@ namespace BraneTor.Okna
                 return true;
             }
 
-            int ostatnie_wyswietlenie = WnVY15whUF.AktywacjaLiczbaDniDoKonca;
+            int ostatnie_wyswietlenie = _obslugaRejestruAktywacji.AktywacjaLiczbaDniDoKonca;
 
             // At start-up, the reminder is skipped unless the day count has dropped since it was
             // last shown. Zero means it was never recorded.
@@ -366,23 +366,23 @@ namespace BraneTor.Okna
 
             scenariuszAktywacjiLicencjiApiWeb.DaysCount = liczbaDni;
             scenariuszAktywacjiLicencjiApiWeb.LastDay = czyLastDay;
-            scenariuszAktywacjiLicencjiApiWeb.ExpirationDate = S2NY0jDuoG.ActivationEndDate();
+            scenariuszAktywacjiLicencjiApiWeb.ExpirationDate = _aktywacjaAplikacjiInfo.ActivationEndDate();
             scenariuszAktywacjiLicencjiApiWeb.WarningOnStartup = inicjunieProgramu;
             scenariuszAktywacjiLicencjiApiWeb.LicenseSoonExpire = liczbaDni <= UstawieniaProgram.PrzypomnieniePierwszeKoniecAbonamentu;
 
             // "Remind me later" brings the warning back at most once per calendar day. Only the
             // date parts are compared.
-            if (S2NY0jDuoG.StanAktywacji == StanAktywacji.AKTYWOWANY && WnVY15whUF.AktywacjaRemindMeLater && WnVY15whUF.AktywacjaDataOstatnieWyswietlenieZblizajacySieKoniec.Date != DateTime.Now.Date)
+            if (_aktywacjaAplikacjiInfo.StanAktywacji == StanAktywacji.AKTYWOWANY && _obslugaRejestruAktywacji.AktywacjaRemindMeLater && _obslugaRejestruAktywacji.AktywacjaDataOstatnieWyswietlenieZblizajacySieKoniec.Date != DateTime.Now.Date)
             {
                 scenariuszAktywacjiLicencjiApiWeb.LicenseWarningKind = LicenseWarningKind.AUTO_TURN_OFF;
                 scenariuszAktywacjiLicencjiApiWeb.ShowWarning = true;
             }
             else if (!inicjunieProgramu)
             {
-                scenariuszAktywacjiLicencjiApiWeb.LicenseWarningKind = S2NY0jDuoG.StanAktywacji == StanAktywacji.AKTYWOWANY ? LicenseWarningKind.AUTO_TURN_OFF : LicenseWarningKind.AUTO_SCENARIO;
+                scenariuszAktywacjiLicencjiApiWeb.LicenseWarningKind = _aktywacjaAplikacjiInfo.StanAktywacji == StanAktywacji.AKTYWOWANY ? LicenseWarningKind.AUTO_TURN_OFF : LicenseWarningKind.AUTO_SCENARIO;
                 scenariuszAktywacjiLicencjiApiWeb.ShowWarning = true;
             }
-            else if (S2NY0jDuoG.StanAktywacji == StanAktywacji.DEMO && liczbaDni <= 0)
+            else if (_aktywacjaAplikacjiInfo.StanAktywacji == StanAktywacji.DEMO && liczbaDni <= 0)
             {
                 scenariuszAktywacjiLicencjiApiWeb.LicenseWarningKind = LicenseWarningKind.AUTO_SCENARIO;
                 scenariuszAktywacjiLicencjiApiWeb.ShowWarning = true;
@@ -396,7 +396,7 @@ namespace BraneTor.Okna
             }
 
             var okno_aktywacji_aplikacji =
-                new BraneTor.Okna.Aktywacja.OknoAktywacjaAplikacji(BraneTor.Enums.TrybOknoAktywacja.REJESTRACJA_I_AKTYWACJA, scenariuszAktywacjiLicencjiApiWeb.LicenseWarningKind == LicenseWarningKind.AUTO_SCENARIO ? BraneTor.Enums.ActivationWindowOpeningMode.EXTEND_LICENSE : BraneTor.Enums.ActivationWindowOpeningMode.UPDATE_APPLICATION, S2NY0jDuoG, this, scenariuszAktywacjiLicencjiApiWeb, null)
+                new BraneTor.Okna.Aktywacja.OknoAktywacjaAplikacji(BraneTor.Enums.TrybOknoAktywacja.REJESTRACJA_I_AKTYWACJA, scenariuszAktywacjiLicencjiApiWeb.LicenseWarningKind == LicenseWarningKind.AUTO_SCENARIO ? BraneTor.Enums.ActivationWindowOpeningMode.EXTEND_LICENSE : BraneTor.Enums.ActivationWindowOpeningMode.UPDATE_APPLICATION, _aktywacjaAplikacjiInfo, this, scenariuszAktywacjiLicencjiApiWeb, null)
                 {
                     Owner = this
                 };
@@ -416,11 +416,11 @@ namespace BraneTor.Okna
             // change the start-up throttling above.
             if (inicjunieProgramu)
             {
-                WnVY15whUF.AktywacjaRemindMeLater = okno_aktywacji_aplikacji.RemindMeLater;
+                _obslugaRejestruAktywacji.AktywacjaRemindMeLater = okno_aktywacji_aplikacji.RemindMeLater;
 
-                WnVY15whUF.AktywacjaDataOstatnieWyswietlenieZblizajacySieKoniec = DateTime.Now;
+                _obslugaRejestruAktywacji.AktywacjaDataOstatnieWyswietlenieZblizajacySieKoniec = DateTime.Now;
 
-                WnVY15whUF.AktywacjaLiczbaDniDoKonca = liczbaDni;
+                _obslugaRejestruAktywacji.AktywacjaLiczbaDniDoKonca = liczbaDni;
             }
 
             // True means the window was shown, even if it was dismissed.

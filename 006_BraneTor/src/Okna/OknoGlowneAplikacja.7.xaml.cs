@@ -1,7 +1,5 @@
 using ApplicationUpdateChecker.Interfaces;
-using ClassExtensionProject.Extensions;
 using BraneTor.Enums;
-using BraneTor.Extensions;
 using Nordazo.AktywacjaAplikacji;
 using Nordazo.AktywacjaAplikacji.Enums;
 using DostawcaDrukowProject.FormsManager.Reload;
@@ -32,9 +30,9 @@ namespace BraneTor.Okna
         private bool PokazInformacjeOKoncuAktywacji()
         {
             bool result = false;
-            // Returns false, meaning no dialog was shown, unless S2NY0jDuoG is set and
+            // Returns false, meaning no dialog was shown, unless _aktywacjaAplikacjiInfo is set and
             // RodzajAktywacjiInt equals 2.
-            if (S2NY0jDuoG == null || S2NY0jDuoG.RodzajAktywacjiInt != 2)
+            if (_aktywacjaAplikacjiInfo == null || _aktywacjaAplikacjiInfo.RodzajAktywacjiInt != 2)
             {
                 return result;
             }
@@ -42,7 +40,7 @@ namespace BraneTor.Okna
             // Ceiling rounds partial days up, so 0.2 days left counts as 1 and -0.5 counts as 0. A
             // licence that expired earlier the same day therefore still meets the iloscDni <= 0
             // test below.
-            int iloscDni = (int)Math.Ceiling(S2NY0jDuoG.IloscDniJakiPozostajeDoKoncaAktywacjiDouble);
+            int iloscDni = (int)Math.Ceiling(_aktywacjaAplikacjiInfo.IloscDniJakiPozostajeDoKoncaAktywacjiDouble);
             // Nothing is shown while more days remain than IloscDniPrzypomnieniaOKoncuAktywacji.
             if (iloscDni > IloscDniPrzypomnieniaOKoncuAktywacji)
             {
@@ -56,9 +54,9 @@ namespace BraneTor.Okna
             // The reminder appears only while the licence is active, the user has not switched
             // reminders off, and it has not already been shown today. Comparing .Date ignores the
             // time of day.
-            if (S2NY0jDuoG.StanAktywacji == StanAktywacji.Aktywna
-                && WnVY15whUF.AktywacjaPokazPrzypomnienieKoniecAktywacji
-                && WnVY15whUF.AktywacjaDataPokazaniaPrzypomnienia.Date != DateTime.Now.Date)
+            if (_aktywacjaAplikacjiInfo.StanAktywacji == StanAktywacji.Aktywna
+                && _obslugaRejestruAktywacji.AktywacjaPokazPrzypomnienieKoniecAktywacji
+                && _obslugaRejestruAktywacji.AktywacjaDataPokazaniaPrzypomnienia.Date != DateTime.Now.Date)
             {
                 przypomnienie = true;
                 infoBlock = new TextBlock
@@ -79,7 +77,7 @@ namespace BraneTor.Okna
 
             // StanAktywacji cannot match both branches, so at most one message is built. The
             // expired message offers no postponement because przypomnienie stays false.
-            if (S2NY0jDuoG.StanAktywacji == StanAktywacji.Nieaktywna && iloscDni <= 0)
+            if (_aktywacjaAplikacjiInfo.StanAktywacji == StanAktywacji.Nieaktywna && iloscDni <= 0)
             {
                 infoBlock = new TextBlock
                 {
@@ -88,7 +86,7 @@ namespace BraneTor.Okna
                 // The displayed end date is the day after DataDo. For example, a DataDo of
                 // 31.03.2024 shows as 01.04.2024. It is formatted in Polish culture whatever the
                 // user's culture is.
-                DateTime dataDo = S2NY0jDuoG.DataDo.AddDays(1.0);
+                DateTime dataDo = _aktywacjaAplikacjiInfo.DataDo.AddDays(1.0);
                 infoBlock.Inlines.Add(string.Format(Nordazo.AktywacjaAplikacji.Texts.Informations.InformacjaAktywacjaKoniec, dataDo.ToString("dd.MM.yyyy", CultureInfo.GetCultureInfo("pl-PL"))));
             }
 
@@ -112,8 +110,8 @@ namespace BraneTor.Okna
                 {
                     // Saves the user's choice together with today's date. The date check above
                     // then suppresses a second reminder on the same day.
-                    WnVY15whUF.AktywacjaPokazPrzypomnienieKoniecAktywacji = response.RemindMeLater;
-                    WnVY15whUF.AktywacjaDataPokazaniaPrzypomnienia = DateTime.Now;
+                    _obslugaRejestruAktywacji.AktywacjaPokazPrzypomnienieKoniecAktywacji = response.RemindMeLater;
+                    _obslugaRejestruAktywacji.AktywacjaDataPokazaniaPrzypomnienia = DateTime.Now;
                 }
             }
 

@@ -9,31 +9,18 @@ using BraneTor.ApplicationLogin.Enums;
 using BraneTor.ApplicationLogin.Windows;
 using BraneTor.Entities;
 using BraneTor.Enums;
-using BraneTor.FileOperations;
-using BraneTor.FormsManager.Translator;
 using BraneTor.Helpers;
 using BraneTor.Kontrolki.TabPages;
-using BraneTor.Menu;
-using BraneTor.Menu.Builders;
-using BraneTor.Menu.Items;
-using BraneTor.Mutexes;
 using BraneTor.Okna.Aktywacja;
 using BraneTor.Properties;
 using BraneTor.Rejestr;
-using BraneTor.Updater.Tasks;
-using BraneTor.Updater.Tasks.WyciaganieDoFolderu;
 using BraneTorCloudStorage;
-using BraneTorCloudStorage.CloudStorage;
-using BraneTorSharedResources.Resources.TextResources;
-using BraneTorSumator.Sums;
 using Nordazo.AktywacjaAplikacji;
 using Nordazo.AktywacjaAplikacji.AktywacjaWebService;
 using Nordazo.AktywacjaAplikacji.Enums;
 using KonfiguracjaUzytkownikaProjekt;
-using KonfiguracjaUzytkownikaProjekt.Entities.ProxySettings;
 using KonfiguracjaUzytkownikaProjekt.Enums;
 using Microsoft.Win32;
-using PackageConverter;
 using System;
 using System.ComponentModel;
 using System.IO;
@@ -46,7 +33,6 @@ using System.Windows;
 using System.Windows.Controls;
 using WPFMessages;
 using WzoryDrukowWebService.DrukiWebService;
-using Database = BazaKontrahentowProject.Entities.Database;
 
 namespace BraneTor.Okna {
     /// <summary>
@@ -69,7 +55,7 @@ namespace BraneTor.Okna {
 
             // The proxy is set before any web call below, including the tutorial film list
             // request.
-            SetDefaultWebProxyFromProxySettings(eIPYjQ04uV.KonfiguracjaProxy);
+            SetDefaultWebProxyFromProxySettings(_konfiguracjaUzytkownika.KonfiguracjaProxy);
 
             emptTqlNjY(false);
 
@@ -85,18 +71,18 @@ namespace BraneTor.Okna {
             if (Restartuj)
                 return;
 
-            if (S2NY0jDuoG.StanAktywacji == StanAktywacji.NIE_AKTYWOWANA)
+            if (_aktywacjaAplikacjiInfo.StanAktywacji == StanAktywacji.NIE_AKTYWOWANA)
             {
                 stanUruchomienia = StanUruchomienia.BRAK_AKTYWACJI;
                 // Activation cannot be written to the registry without administrator rights, so
                 // the activation window is not offered in that case.
-                if (!mawYtU5rCs.MogeZapisacInformacjeAktywacjaDoRejestru())
+                if (!_aktywacjaAplikacji.MogeZapisacInformacjeAktywacjaDoRejestru())
                 {
                     WPFMessages.Error.Show(Nordazo.AktywacjaAplikacji.Texts.Errors.AktywacjaRejestrBrakUprawnienAdministratora, this);
                 }
                 else if (!pominDialogi)
                 {
-                    var oknoAktywacji = new OknoAktywacjaAplikacji(TrybOknoAktywacja.REJESTRACJA_I_AKTYWACJA, ActivationWindowOpeningMode.ACTIVATE_LICENSE, S2NY0jDuoG, this, null, null) { Owner = this };
+                    var oknoAktywacji = new OknoAktywacjaAplikacji(TrybOknoAktywacja.REJESTRACJA_I_AKTYWACJA, ActivationWindowOpeningMode.ACTIVATE_LICENSE, _aktywacjaAplikacjiInfo, this, null, null) { Owner = this };
                     // Successful activation requires a restart; the window is closed further down
                     // and the update check is skipped because Restartuj is set.
                     if (oknoAktywacji.ShowDialog() == true)
@@ -117,10 +103,10 @@ namespace BraneTor.Okna {
                 CheckDatabaseType();
 
                 bool response;
-                StatusOperacji.Status sprawdzeniePoprawnosciBazy = ((IDatabaseUpdateChecker)yn4YfpcWfq).DatabaseVersionsUpdateCheck(out response);
+                StatusOperacji.Status sprawdzeniePoprawnosciBazy = ((IDatabaseUpdateChecker)_databaseUpdater).DatabaseVersionsUpdateCheck(out response);
 
                 if (!sprawdzeniePoprawnosciBazy.Success) {
-                    yn4YfpcWfq.ShowWindowWithCheckingVersionError(sprawdzeniePoprawnosciBazy.Message,sprawdzeniePoprawnosciBazy.Details);
+                    _databaseUpdater.ShowWindowWithCheckingVersionError(sprawdzeniePoprawnosciBazy.Message,sprawdzeniePoprawnosciBazy.Details);
                 }else if (!response) {
                     // A false response with a successful check closes the window without opening
                     // the application.
@@ -161,23 +147,23 @@ namespace BraneTor.Okna {
                         // stay unsaved.
                         try
                         {
-                            int licznik = b7FY9SxTPg.OstatniaWeryfikacjaFunkcjonowania;
+                            int licznik = _obslugaRejestru.ZaszyfrowanaLiczba2;
 
-                            if (S2NY0jDuoG.StanBlokady == StanBlokady.BLOKADA
-                                && S2NY0jDuoG.StanAktywacji == StanAktywacji.AKTYWNA
+                            if (_aktywacjaAplikacjiInfo.StanBlokady == StanBlokady.BLOKADA
+                                && _aktywacjaAplikacjiInfo.StanAktywacji == StanAktywacji.AKTYWNA
                                 && UstawieniaProgram.CykliczneSprawdzanieLicencji > 0)
                             {
                                 // With CykliczneSprawdzanieLicencji = 10, the check runs on the
                                 // 10th, 20th, 30th start and so on; it also runs whenever
                                 // WyslonoLogowanie() reports false, whatever the counter.
                                 if ((Math.Abs(licznik) > 0 && (Math.Abs(licznik) % UstawieniaProgram.CykliczneSprawdzanieLicencji) == 0)
-                                    || !WnVY15whUF.WyslonoLogowanie())
+                                    || !_obslugaRejestruAktywacji.WyslonoLogowanie())
                                 {
-                                    mawYtU5rCs.BreakIfNotActivated(this);
+                                    _aktywacjaAplikacji.BreakIfNotActivated(this);
                                 }
                             }
 
-                            if (S2NY0jDuoG.AplikacjaJestKomercyjnaAktywna)
+                            if (_aktywacjaAplikacjiInfo.AplikacjaJestKomercyjnaAktywna)
                             {
                                 // The cloud upload runs on a background thread so it does not
                                 // block start-up and does not keep the process alive after the
@@ -201,20 +187,20 @@ namespace BraneTor.Okna {
                                 licznik++;
                             else
                                 licznik = 0;
-                            b7FY9SxTPg.wRQUYIqdBq(licznik);
+                            _obslugaRejestru.ZaszyfrowanaLiczba2 = licznik;
                         }
                         catch
                         {
                         }
 
-                        // After opening a passed form, the tab of the form returned by Vm7YhECNjC
+                        // After opening a passed form, the tab of the form returned by AktualnyDruk
                         // is selected if another tab is current.
-                        if (Vm7YhECNjC() != null)
+                        if (AktualnyDruk != null)
                         {
                             var wybranaZakladka = zakladki.SelectedItem as BraneTorCloseableTabItem;
-                            if (wybranaZakladka != null && wybranaZakladka.IdentyfikatorDruku != Vm7YhECNjC().IdentyfikatorDruku)
+                            if (wybranaZakladka != null && wybranaZakladka.IdentyfikatorDruku != AktualnyDruk.IdentyfikatorDruku)
                             {
-                                zakladki.SelectedItem = zakladki.ZnajdzZakladke(Vm7YhECNjC().IdentyfikatorDruku);
+                                zakladki.SelectedItem = zakladki.ZnajdzZakladke(AktualnyDruk.IdentyfikatorDruku);
                             }
                         }
 
@@ -248,7 +234,7 @@ namespace BraneTor.Okna {
             {
                 // Any failure while checking for updates is swallowed so start-up is never
                 // interrupted.
-                if (!Restartuj && !x38YlKlaed() && b7FY9SxTPg.UVdU1Z70Ip())
+                if (!Restartuj && !x38YlKlaed() && _obslugaRejestru.FlagaDomyslnieWlaczona)
                 {
                     var aktualizacja = new AktualizacjaAplikacji(this, GetText.BazowyFolderUstawienUzytkownikow(), Rejestr.ObslugaRejestru.Aktualizowanie().SciezkaDoProgramu);
                     aktualizacja.SprawdzAktualizacje();
@@ -261,14 +247,14 @@ namespace BraneTor.Okna {
 
         private void UstawDomyslnyTypBazyDanych()
         {
-            if (S2NY0jDuoG == null)
+            if (_aktywacjaAplikacjiInfo == null)
                 return;
 
             // Only an active networked commercial licence keeps the configured database type;
             // every other state is forced to MYSQL.
-            if (!S2NY0jDuoG.AplikacjaJestKomercyjnaSieciowaAktywna)
+            if (!_aktywacjaAplikacjiInfo.AplikacjaJestKomercyjnaSieciowaAktywna)
             {
-                eIPYjQ04uV.KonfiguracjaBazyDanych.DatabaseType = DatabaseTypes.MYSQL;
+                _konfiguracjaUzytkownika.KonfiguracjaBazyDanych.DatabaseType = DatabaseTypes.MYSQL;
             }
         }
 
@@ -303,7 +289,7 @@ namespace BraneTor.Okna {
         }
 
         private void CheckDatabaseType() {
-            var dbconf = eIPYjQ04uV.KonfiguracjaBazyDanych;
+            var dbconf = _konfiguracjaUzytkownika.KonfiguracjaBazyDanych;
             switch (dbconf.DatabaseType) {
                 // SQLITE shares the MySQL description text; an unknown type leaves DatabaseInfo
                 // unchanged.
@@ -364,7 +350,7 @@ namespace BraneTor.Okna {
             status = new StatusOperacji.Status(true);
             // The status passed in is overwritten by the check, so the initial value only matters
             // if the call does not assign it.
-            bool response = ((IDatabaseUpdateChecker)yn4YfpcWfq).DatabaseVersionsUpdateCheck(out status, forceUpdate);
+            bool response = ((IDatabaseUpdateChecker)_databaseUpdater).DatabaseVersionsUpdateCheck(out status, forceUpdate);
             if (!status.Success)
             {
                 WPFMessages.Error.Show(status.Message, status.Details, this);

@@ -8,12 +8,11 @@ using DostawcaDrukowProject.Interfaces;
 using BraneTor.KomunikatyWebService;
 using BraneTor.Okna.Kontrahenci;
 using BraneTor.Teksty.Bledy;
+using Kontrahent = BazaKontrahentowProject.Entities.Kontrahent;
 using ExceptionExtensionProject;
 using Nordazo.AktywacjaAplikacji;
-using Nordazo.StatusOperacji;
 using KonfiguracjaUzytkownikaProjekt;
 using NHibernate;
-using PdfReportLibrary.Entities;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -36,7 +35,7 @@ namespace BraneTor.Okna
         #region Metody.Sprawdzenia
 
         /// <summary>
-        /// Notices are fetched only when S2NY0jDuoG is present, its Status is 1 and its activation
+        /// Notices are fetched only when _aktywacjaAplikacjiInfo is present, its Status is 1 and its activation
         /// state is StandardowaZbytData. All service errors are swallowed, so a missing connection
         /// never blocks start-up.
         /// </summary>
@@ -44,17 +43,17 @@ namespace BraneTor.Okna
         {
             try
             {
-                if (S2NY0jDuoG is null)
+                if (_aktywacjaAplikacjiInfo is null)
                 {
                     return;
                 }
 
-                if (this.S2NY0jDuoG.Status != 1)
+                if (this._aktywacjaAplikacjiInfo.Status != 1)
                 {
                     return;
                 }
 
-                if (this.S2NY0jDuoG.StanAktywacji != Nordazo.AktywacjaAplikacji.Enums.StanAktywacji.StandardowaZbytData)
+                if (this._aktywacjaAplikacjiInfo.StanAktywacji != Nordazo.AktywacjaAplikacji.Enums.StanAktywacji.StandardowaZbytData)
                 {
                     return;
                 }
@@ -64,22 +63,22 @@ namespace BraneTor.Okna
                 {
                     var o = s.KomunikatyPobierz(
                         1,
-                        S2NY0jDuoG.RodzajAktywacjiInt);
+                        _aktywacjaAplikacjiInfo.RodzajAktywacjiInt);
 
-                    // Picks at most one notice, taking into account what eIPYjQ04uV records as
+                    // Picks at most one notice, taking into account what _konfiguracjaUzytkownika records as
                     // already shown. With null, no window is created.
-                    Komunikat komunikat = Komunikat.Wybierz(o, this.eIPYjQ04uV);
+                    Komunikat komunikat = Komunikat.Wybierz(o, this._konfiguracjaUzytkownika);
 
                     if (komunikat != null)
                     {
-                        this.SDLYVdVbRd = new WpfOknoInformacyjne.Okna.OknoInformacyjne(komunikat, this, this.dockContent);
+                        this._oknoInformacyjne = new WpfOknoInformacyjne.Okna.OknoInformacyjne(komunikat, this, this.dockContent);
 
                         // Removing each handler before adding it keeps a handler from being
                         // attached twice.
-                        this.SDLYVdVbRd.Loaded -= new RoutedEventHandler(this.OknoInformacyjne_Loaded);
-                        this.SDLYVdVbRd.Loaded += new RoutedEventHandler(this.OknoInformacyjne_Loaded);
-                        this.SDLYVdVbRd.Closed -= new EventHandler(this.OknoInformacyjne_Closed);
-                        this.SDLYVdVbRd.Closed += new EventHandler(this.OknoInformacyjne_Closed);
+                        this._oknoInformacyjne.Loaded -= new RoutedEventHandler(this.OknoInformacyjne_Loaded);
+                        this._oknoInformacyjne.Loaded += new RoutedEventHandler(this.OknoInformacyjne_Loaded);
+                        this._oknoInformacyjne.Closed -= new EventHandler(this.OknoInformacyjne_Closed);
+                        this._oknoInformacyjne.Closed += new EventHandler(this.OknoInformacyjne_Closed);
                     }
                 }
                 finally
@@ -102,11 +101,11 @@ namespace BraneTor.Okna
             {
                 // The record is updated only when the notice names at least one program it was
                 // shown for. Errors are swallowed so closing the window never throws.
-                if (this.eIPYjQ04uV != null && this.SDLYVdVbRd != null && this.SDLYVdVbRd.Komunikat != null)
+                if (this._konfiguracjaUzytkownika != null && this._oknoInformacyjne != null && this._oknoInformacyjne.Komunikat != null)
                 {
-                    if (this.SDLYVdVbRd.Komunikat.WyswietloneProgramy().Count() > 0)
+                    if (this._oknoInformacyjne.Komunikat.WyswietloneProgramy().Count() > 0)
                     {
-                        ((WyswietloneKomunikaty)this.eIPYjQ04uV.WyswietloneKomunikaty).NiePokazujWiecej(this.SDLYVdVbRd.Komunikat, this.SDLYVdVbRd.NiePokazujWiecej);
+                        ((WyswietloneKomunikaty)this._konfiguracjaUzytkownika.WyswietloneKomunikaty).NiePokazujWiecej(this._oknoInformacyjne.Komunikat, this._oknoInformacyjne.NiePokazujWiecej);
                     }
                 }
             }
@@ -120,13 +119,13 @@ namespace BraneTor.Okna
         /// <param name="e"></param>
         private void OknoInformacyjne_Loaded(object sender, RoutedEventArgs e)
         {
-            if (this.eIPYjQ04uV != null && this.SDLYVdVbRd != null && this.SDLYVdVbRd.Komunikat != null)
+            if (this._konfiguracjaUzytkownika != null && this._oknoInformacyjne != null && this._oknoInformacyjne.Komunikat != null)
             {
-                if (this.SDLYVdVbRd.Komunikat.WyswietloneProgramy().Count() > 0)
+                if (this._oknoInformacyjne.Komunikat.WyswietloneProgramy().Count() > 0)
                 {
                     // Stores the display time only if the notice is not already recorded, so
                     // showing it again keeps the first time.
-                    this.eIPYjQ04uV.WyswietloneKomunikaty.DodajGdyNieIstnieje(this.SDLYVdVbRd.Komunikat, DateTime.Now);
+                    this._konfiguracjaUzytkownika.WyswietloneKomunikaty.DodajGdyNieIstnieje(this._oknoInformacyjne.Komunikat, DateTime.Now);
                 }
             }
         }
@@ -143,7 +142,7 @@ namespace BraneTor.Okna
 
             // The registry setting takes precedence. After 19 June 2014 the window is never shown,
             // whatever the setting. Otherwise it is shown only when WersjaNieaktualna is set.
-            if (this.b7FY9SxTPg.NiePokazujInfoPdf())
+            if (this._obslugaRejestru.Flaga1)
             {
                 toReturn = false;
             }
@@ -151,9 +150,9 @@ namespace BraneTor.Okna
             {
                 toReturn = false;
             }
-            else if (this.S2NY0jDuoG != null && this.S2NY0jDuoG.WersjaNieaktualna)
+            else if (this._aktywacjaAplikacjiInfo != null && this._aktywacjaAplikacjiInfo.WersjaNieaktualna)
             {
-                o = new OknoStartoweInfoPdf(this.b7FY9SxTPg);
+                o = new OknoStartoweInfoPdf(this._obslugaRejestru);
                 o.Owner = this;
                 o.ShowDialog();
 
@@ -170,9 +169,9 @@ namespace BraneTor.Okna
         private void PokazOknoStartowe(bool pominOkno)
         {
             // Shown modally, so start-up waits until the user closes it.
-            if (!pominOkno && !this.b7FY9SxTPg.NiePokazujOknaStartowego())
+            if (!pominOkno && !this._obslugaRejestru.Flaga2)
             {
-                OknoStartoweOprogramie o = new OknoStartoweOprogramie(this.b7FY9SxTPg);
+                OknoStartoweOprogramie o = new OknoStartoweOprogramie(this._obslugaRejestru);
                 o.Owner = this;
                 o.ShowDialog();
             }

@@ -85,7 +85,7 @@ namespace BraneTor.Okna {
 				var xml = string.Empty;
 
 				var formularz = this.GetOpenedMainForm();
-				var druk = this.PobierzDostawceDrukow().DrukPobierz(formularz.Id);
+				var druk = this.DostawcaDrukow.DrukPobierz(formularz.Id);
 
 				if (generujXml) {
 					// Null means the form has no statement settings, and that is treated the same
@@ -109,7 +109,7 @@ namespace BraneTor.Okna {
 
 						if (!this.ZapiszDrukDoPliku(FormatDruku.Pdf, file, true)) return;
 
-						var trybSzb = this.PobierzDostawceDrukow().TrybSzb;
+						var trybSzb = this.DostawcaDrukow.TrybSzb;
 
 						pdfFiles = new List<AdditionalFileToAttach> {
 							new AdditionalFileToAttach {
@@ -121,7 +121,7 @@ namespace BraneTor.Okna {
 					}
 
 					FinancialStatementXmlContentInfo xmlInfo = null;
-					var generator = new FinancialStatementXmlOnlyGenerator(this.OtwartyDruk(), this.PobierzDostawceDrukow());
+					var generator = new FinancialStatementXmlOnlyGenerator(this.OtwartyDruk(), this.DostawcaDrukow);
 					var gotowe = generator.GenerateFinancialStatementXml(pdfFiles, out xmlInfo);
 
 					if (!gotowe.Success) {
@@ -173,14 +173,14 @@ namespace BraneTor.Okna {
 
 				var aktywna = false;
 
-				if (S2NY0jDuoG.StatusAktywacji == 1) {
+				if (_aktywacjaAplikacjiInfo.StatusAktywacji == 1) {
 					aktywna = true;
 				}
 
 				var assemblyInfo = new AssemblyInfoClass().PobierzInformacje(Assembly.GetExecutingAssembly());
 				var sciezkaPaczki = this.OtwartyDruk().PathToPackageFile;
 
-				this.LogujDokument(dokument, TrybyAplikacji.SprawozdaniaFinansowe, xml, sciezkaPaczki, aktywna, assemblyInfo.AssemblyProduct, GetCurrentLoginFromMechanizm(), eIPYjQ04uV.AktualnyKontekst.BuildShortUniqueVariantText(), string.Empty);
+				this.LogujDokument(dokument, TrybyAplikacji.SprawozdaniaFinansowe, xml, sciezkaPaczki, aktywna, assemblyInfo.AssemblyProduct, GetCurrentLoginFromMechanizm(), _konfiguracjaUzytkownika.AktualnyKontekst.BuildShortUniqueVariantText(), string.Empty);
 			}
 			catch (OutOfMemoryException e) {
 				Error.Show(GOFSettingsProvider.Instance.TablesDictionary.ErrorOutOfMemoryInternetSoftware, ExceptionExtension.ErrorInfo(e), this);

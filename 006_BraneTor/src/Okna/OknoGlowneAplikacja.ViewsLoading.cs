@@ -45,14 +45,14 @@ namespace BraneTor.Okna
                         if (statusLogger.ThereWasError)
                             continue;
 
-                        attachedForm = await formsManager.AttachRelatedFormAsync(relatedElement, packageForm, GetPackage(), GetDostawcaDrukow(), statusLogger, aktywacjaInfo.AplikacjaJestKomercyjna);
+                        attachedForm = await _formsManager.AttachRelatedFormAsync(relatedElement, packageForm, AktualnyPakiet, DostawcaDrukow, statusLogger, _aktywacjaAplikacjiInfo.AplikacjaJestKomercyjna);
                         // The attached form is closed before its extracted configuration file is
                         // written by the copy, and recalculation is requested through
                         // CalculationsNeedToBeLoaded rather than by reopening it.
-                        formsManager.PackageFormClose(this, attachedForm);
+                        _formsManager.PackageFormClose(this, attachedForm);
 
                         statusLogger.Log(true, FormsManagerTexts.CopyingDataBetweenFormsInProgress);
-                        Status copyStatus = formsManager.CopyDataBetweenForms(GetDostawcaDrukow(), Path.Combine(package.GetPathToExtractedFormFolder(sourceForm), WzoryDrukowUstawienia.Ustawienia.PlikKonfiguracyjny), Path.Combine(GetPackage().GetPathToExtractedFormFolder(attachedForm), WzoryDrukowUstawienia.Ustawienia.PlikKonfiguracyjny), aktywacjaInfo.AplikacjaJestKomercyjna, new ParametryPrzenoszeniaDanych { CelPrzenoszenia = CelPrzenoszeniaDanych.PrzeniesienieDanychNaPodgladJednegoDruku });
+                        Status copyStatus = _formsManager.CopyDataBetweenForms(DostawcaDrukow, Path.Combine(package.GetPathToExtractedFormFolder(sourceForm), WzoryDrukowUstawienia.Ustawienia.PlikKonfiguracyjny), Path.Combine(AktualnyPakiet.GetPathToExtractedFormFolder(attachedForm), WzoryDrukowUstawienia.Ustawienia.PlikKonfiguracyjny), _aktywacjaAplikacjiInfo.AplikacjaJestKomercyjna, new ParametryPrzenoszeniaDanych { CelPrzenoszenia = CelPrzenoszeniaDanych.PrzeniesienieDanychNaPodgladJednegoDruku });
                         if (copyStatus.Success)
                         {
                             statusLogger.Log(true, FormsManagerTexts.CopyingDataBetweenFormsHasFinished);
@@ -62,7 +62,7 @@ namespace BraneTor.Okna
                             attachedForm.DontShowFillInExamplesNotification = sourceForm.DontShowFillInExamplesNotification;
                             // Every form is recalculated after each successful copy, so with N
                             // source forms the recalculation runs N times.
-                            GetDostawcaDrukow().PrzeliczWszystkieDruki();
+                            DostawcaDrukow.PrzeliczWszystkieDruki();
                         }
                         else
                         {
@@ -70,7 +70,7 @@ namespace BraneTor.Okna
                             {
                                 // On a failed copy the new form is detached again, leaving the
                                 // package without a half-filled form.
-                                await formsManager.DetachPackageFormAsync(attachedForm, packageForm, statusLogger);
+                                await _formsManager.DetachPackageFormAsync(attachedForm, packageForm, statusLogger);
                             }
                             statusLogger.Log(false, copyStatus.Message, copyStatus.Details);
                         }
@@ -78,7 +78,7 @@ namespace BraneTor.Okna
                 }
                 else
                 {
-                    attachedForm = await formsManager.AttachRelatedFormAsync(relatedElement, packageForm, GetPackage(), GetDostawcaDrukow(), statusLogger, aktywacjaInfo.AplikacjaJestKomercyjna);
+                    attachedForm = await _formsManager.AttachRelatedFormAsync(relatedElement, packageForm, AktualnyPakiet, DostawcaDrukow, statusLogger, _aktywacjaAplikacjiInfo.AplikacjaJestKomercyjna);
                 }
                 // Set on both the normal and the exception path so the progress window can be
                 // closed whatever happened.
@@ -96,15 +96,15 @@ namespace BraneTor.Okna
                 return;
             }
 
-            updateInfo = await packageUpdater.ActionToCheckForUpdateInForeground(GetPackage(), checkAllPackageForms, statusLogger);
+            updateInfo = await packageUpdater.ActionToCheckForUpdateInForeground(AktualnyPakiet, checkAllPackageForms, statusLogger);
             if (updateInfo?.UpdateInfoCollection?.Any() == true)
             {
-                if (!((KonfiguracjaUzytkownikaProjekt.UstawieniaOgolne)konfiguracjaUzytkownika.Ogolne).TurnOffAutoApplyPackageFormsUpdate)
+                if (!((KonfiguracjaUzytkownikaProjekt.UstawieniaOgolne)_konfiguracjaUzytkownika.Ogolne).TurnOffAutoApplyPackageFormsUpdate)
                 {
                     // Dropped from topmost so that windows raised while the update is applied are
                     // not hidden behind it.
                     progressWindow.Topmost = false;
-                    await packageUpdater.ApplyUpdateInfoWithoutWindow(GetPackage(), GetDostawcaDrukow(), updateInfo, statusLogger);
+                    await packageUpdater.ApplyUpdateInfoWithoutWindow(AktualnyPakiet, DostawcaDrukow, updateInfo, statusLogger);
                 }
                 else
                 {
@@ -114,7 +114,7 @@ namespace BraneTor.Okna
                 }
             }
 
-            if (!((KonfiguracjaUzytkownikaProjekt.UstawieniaOgolne)konfiguracjaUzytkownika.Ogolne).TurnOffLogView)
+            if (!((KonfiguracjaUzytkownikaProjekt.UstawieniaOgolne)_konfiguracjaUzytkownika.Ogolne).TurnOffLogView)
             {
                 if (updateInfo.UpdateInfoCollection == null || !updateInfo.UpdateInfoCollection.Any())
                 {

@@ -30,7 +30,7 @@ namespace BraneTor.Okna
             // set stay as they are.
             try
             {
-                foreach (PackageForm packageForm in PobierzMenedzerDrukow().PackageForms)
+                foreach (PackageForm packageForm in AktualnyPakiet.PackageForms)
                 {
                     IEnumerable<ParentChildPackageFormPair> pary = packageForm.GetAllChildrenWithParent();
                     if (pary == null || !pary.Any())
@@ -69,7 +69,7 @@ namespace BraneTor.Okna
 
                         UstawCzyPierwszy(para.ChildForm, pierwszy);
                         UstawCzyOstatni(para.ChildForm, ostatni);
-                        UstawDaneMenedzera(para.ChildForm, PobierzDaneMenedzera(PobierzMenedzerDrukow()));
+                        UstawDaneMenedzera(para.ChildForm, PobierzDaneMenedzera(AktualnyPakiet));
                     }
                 }
             }
@@ -84,7 +84,7 @@ namespace BraneTor.Okna
             // set stay.
             try
             {
-                foreach (PackageForm packageForm in PobierzMenedzerDrukow().PackageForms)
+                foreach (PackageForm packageForm in AktualnyPakiet.PackageForms)
                 {
                     IEnumerable<ParentChildPackageFormPair> pary = packageForm.GetAllChildrenWithParent();
                     if (pary == null || !pary.Any())
@@ -159,7 +159,7 @@ namespace BraneTor.Okna
         private BraneTorCloseableTabItem UtworzZakladkeDruku(PackageForm packageForm)
         {
             BraneTorCloseableTabItem zakladka = null;
-            string folderDruku = PobierzMenedzerDrukow().GetPathToExtractedFormFolder(packageForm.Id);
+            string folderDruku = AktualnyPakiet.GetPathToExtractedFormFolder(packageForm.Id);
             string sciezkaDruku = Path.Combine(folderDruku, NazwaPlikuDruku());
             // Existence is checked first so the version check only gets a path to an existing
             // file.
@@ -181,7 +181,7 @@ namespace BraneTor.Okna
                 IdentyfikatorDruku = packageForm.Id
             };
             nowaZakladka.SetTypFormularza(RodzajZakladki.DRUK);
-            nowaZakladka.IsMainTab = PobierzMenedzerDrukow() != null && PobierzMenedzerDrukow().IsMainForm(packageForm);
+            nowaZakladka.IsMainTab = AktualnyPakiet != null && AktualnyPakiet.IsMainForm(packageForm);
             zakladka = nowaZakladka;
 
             // The header is bound, not copied, so it follows later changes to NameToDisplay when

@@ -70,8 +70,6 @@ namespace BraneTor.Okna
 
         private readonly IDatabaseUpdater _databaseUpdater;
 
-        private readonly rPOVNBFHrYPYRW7xLB.Vamn4GBXXd8KSEaykZ _aktualizacjaCheckParams;
-
         private readonly IPackageFormsUpdateHelper _packageFormsUpdateHelper;
 
         private readonly BraneTor.DrukowanieWspolne.DrukowanieWspolne _drukowanieWspolne;
@@ -277,7 +275,7 @@ namespace BraneTor.Okna
         internal BraneTorSharedResources.Controls.Slownik.Controls.Slownik Slownik;
         internal SumatorOpenerControl SumatorOpener;
         internal BraneTorSharedResources.Controls.MultipleChoiceListBox.Controls.MultipleChoiceListBox MultipleChoiceListControl;
-        internal Microsoft.Windows.Controls.Calendar Kalendarz;
+        internal System.Windows.Controls.Calendar Kalendarz;
         internal StatusBar statusBar1;
         internal MenuItem MenuPolecaneNordazo;
         internal MenuItem MenuPolecaneSgk;
@@ -479,7 +477,7 @@ namespace BraneTor.Okna
         /// Raised for the bindable flags and info strings above so menus and toolbars bound to this
         /// window update their enabled state and text.
         /// </summary>
-        public event PropertyChangedEventHandler PropertyChanged;
+        private PropertyChangedEventHandler dc;
 
         #endregion
     }

@@ -15,12 +15,12 @@ namespace BraneTor.Okna
 
         public DrukProject.Entities.Package.PackageForm GetOpenedMainForm()
         {
-            if (DruknijVm == null) return null;
+            if (AktualnyDruk == null) return null;
 
             var package = DostawcaDrukow;
             if (package == null) return null;
 
-            return package.GetMainForm(DruknijVm.IdentyfikatorDruku);
+            return package.GetMainForm(AktualnyDruk.IdentyfikatorDruku);
         }
 
         public DrukProject.Entities.Package.PackageForm GetOpenedMainForm(System.Guid formId)
@@ -97,33 +97,10 @@ namespace BraneTor.Okna
         private void ViewFormInformation()
         {
             var formInformationsManager = new FormInformations.FormInformationsManager();
-            var dodanieInformacji = formInformationsManager.ShowWindowWithFormInformations(DostawcaDrukow?.GetMainForm(DruknijVm.IdentyfikatorDruku), this);
+            var dodanieInformacji = formInformationsManager.ShowWindowWithFormInformations(DostawcaDrukow?.GetMainForm(AktualnyDruk.IdentyfikatorDruku), this);
 
             if (dodanieInformacji.Success == false)
                 WPFMessages.Error.Show(dodanieInformacji.Message, dodanieInformacji.Details, this);
-        }
-
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        [System.CodeDom.Compiler.GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
-        [System.Diagnostics.DebuggerNonUserCode()]
-        public void InitializeComponent()
-        {
-            if (J7oY4EYSv2 == true)
-            {
-                return;
-            }
-
-            J7oY4EYSv2 = true;
-            var resourceLocater = new System.Uri(Foy16sUTQ0IfJK7JEug.cPs3oiULo1woflmGR7p.hAK8gy5oSi(51600), System.UriKind.Relative);
-            System.Windows.Application.LoadComponent(this, resourceLocater);
-        }
-
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        [System.Diagnostics.DebuggerNonUserCode()]
-        [System.CodeDom.Compiler.GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
-        internal System.Delegate _CreateDelegate(System.Type delegateType, string handler)
-        {
-            return System.Delegate.CreateDelegate(delegateType, this, handler);
         }
     }
 }

@@ -306,7 +306,7 @@ namespace BraneTor.Okna
             // nothing.
             if (oknoGlowne != null)
             {
-                oknoGlowne.OtworzPaczke();
+                oknoGlowne.OtworzPakietDomyslnie();
             }
         }
 
@@ -315,7 +315,7 @@ namespace BraneTor.Okna
             e.Handled = true;
             if (oknoGlowne != null)
             {
-                oknoGlowne.OtworzLokalnie();
+                oknoGlowne.OtworzPakietDomyslnie();
             }
         }
 

@@ -24,12 +24,12 @@ namespace BraneTor.Okna
             if (NiePokazujWiecejCheckBox.IsChecked != null)
             {
                 if (NiePokazujWiecejCheckBox.IsChecked.Value)
-                    obslugaRejestru.UstawWartosc(ObslugaRejestru.KluczNiePokazujWiecejPrzypomnienParcKosztowego, true);
+                    obslugaRejestru.Flaga1 = true;
                 else
-                    obslugaRejestru.UstawWartosc(ObslugaRejestru.KluczNiePokazujWiecejPrzypomnienParcKosztowego, false);
+                    obslugaRejestru.Flaga1 = false;
             }
             else
-                obslugaRejestru.UstawWartosc(ObslugaRejestru.KluczNiePokazujWiecejPrzypomnienParcKosztowego, false);
+                obslugaRejestru.Flaga1 = false;
         }
     }
 }

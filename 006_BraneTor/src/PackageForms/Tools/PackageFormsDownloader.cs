@@ -4,7 +4,6 @@ using System.Threading.Tasks;
 using DostawcaDrukowProject.Entities;
 using DostawcaDrukowProject.Enums;
 using DostawcaDrukowProject.FormsManager;
-using BraneTor.Context.Configuration;
 using BraneTor.Entities;
 using BraneTor.Okna;
 using StatusOperacji;

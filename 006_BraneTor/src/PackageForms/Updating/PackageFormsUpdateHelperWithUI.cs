@@ -137,7 +137,7 @@ namespace BraneTor.PackageForms.Updating
             Mouse.OverrideCursor = cursor;
 
             // Only an explicit Ok counts as consent; closing the dialog in any other way declines.
-            if (messageWindow.Response.ResponseEnum != ResponseEnum.Ok)
+            if (messageWindow.Response.ResponseEnum != ResponseEnum.OK)
                 return false;
 
             return true;
@@ -236,7 +236,7 @@ namespace BraneTor.PackageForms.Updating
 
             // Anything other than Ok, including a No on the update question, leaves without
             // applying; updateApplied stays false.
-            if (messageWindow.Response.ResponseEnum != ResponseEnum.Ok)
+            if (messageWindow.Response.ResponseEnum != ResponseEnum.OK)
                 return updateApplied;
 
             // Null when the check failed, was cancelled or threw; the window still showed Ok with
@@ -409,9 +409,9 @@ namespace BraneTor.PackageForms.Updating
                     // begins.
                     await TaskEx.Delay(1500);
 
-                    await this.FormsManager.ApplyUpdateInfoToPackageAsync(
-                        package, packageUpdateInfo, calculationsFormsProvider, statusLogger, this.PackageFormReloader,
-                        this.ApplicationHasActiveCommercialLicense);
+                    await this.FormsManager.UpdatePackageFormsAsync(
+                        package: package, packageUpdateInfo: packageUpdateInfo, formsProvider: calculationsFormsProvider, logger: statusLogger, packageFormReloader: this.PackageFormReloader,
+                        licenseIsCommercial: this.ApplicationHasActiveCommercialLicense);
 
                     messageParameters.AllowToClose = true;
                 }

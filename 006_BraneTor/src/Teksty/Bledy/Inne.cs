@@ -11,6 +11,7 @@ namespace BraneTor.Teksty.Bledy
         public static string BladDrukNieZostalZapisany { get { return "Druk nie został zapisany."; } }
         public static string BladOtwieranieDruku { get { return "Wystąpił błąd podczas otwierania druku."; } }
         public static string BladPoleNieMozeBycPuste { get { return "Pole \"{0}\" nie może być puste."; } }
+        public static string BladBrakDrukuWLokalizacji { get { return "Nie znaleziono druku {0} we wskazanej lokalizacji."; } }
         public static string BladPoleNiepoprawnyFormat { get { return "Pole \"{0}\" ma niepoprawny format."; } }
     }
 }
