@@ -158,10 +158,10 @@ namespace BraneTor.Okna
             using (var openFileDialog = new System.Windows.Forms.OpenFileDialog())
             {
                 openFileDialog.Filter = Ustawienia.DrukRozszerzenieOpis + @" (*" + Ustawienia.DrukRozszerzenie + "|*" + Ustawienia.DrukRozszerzenie;
-                if (String.IsNullOrEmpty(DiFYEnegmP))
-                    openFileDialog.InitialDirectory = NukYyCwZij;
+                if (String.IsNullOrEmpty(_ostatnioZapisywanyOtwieranyKatalog))
+                    openFileDialog.InitialDirectory = _domyslnyKatalog;
                 else
-                    openFileDialog.InitialDirectory = DiFYEnegmP;
+                    openFileDialog.InitialDirectory = _ostatnioZapisywanyOtwieranyKatalog;
 
                 if (openFileDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK && !String.IsNullOrEmpty(openFileDialog.FileName))
                     filePath = openFileDialog.FileName;

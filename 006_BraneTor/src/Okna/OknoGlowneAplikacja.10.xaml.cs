@@ -288,7 +288,7 @@ namespace BraneTor.Okna
             // The state window is shown only when the setting flag is on and the call is not
             // marked as running without start, and either the file check passes or the start is
             // forced.
-            var pokaz = (NY3vkZ51uJZOybPp5gH(AktualnyPakiet) || wymuszonyStart) && TCiY5Wbp3V && !bezUruchomienia;
+            var pokaz = (NY3vkZ51uJZOybPp5gH(AktualnyPakiet) || wymuszonyStart) && _plikOtwartyDoZapisu && !bezUruchomienia;
 
             // A cloud package always takes the first path, even when the state window would not
             // otherwise be shown.
@@ -305,7 +305,7 @@ namespace BraneTor.Okna
                 StartPageReloadLastOpened();
 
                 if (YqgIo0IeXbJBa2xoYbf(AwA4y7fWD32rf6xhcE7(AktualnyPakiet)))
-                    DiFYEnegmP = Path.GetDirectoryName(AwA4y7fWD32rf6xhcE7(AktualnyPakiet));
+                    _ostatnioZapisywanyOtwieranyKatalog = Path.GetDirectoryName(AwA4y7fWD32rf6xhcE7(AktualnyPakiet));
 
                 if (wluRBU5Zm3RKycVDLqO())
                     sbq1UKKxqV();

@@ -190,14 +190,14 @@ namespace BraneTor.Okna
         {
             var dlg = new System.Windows.Forms.SaveFileDialog();
 
-            // The last directory picked in this dialog takes precedence over NukYyCwZij.
-            if (string.IsNullOrEmpty(DiFYEnegmP))
+            // The last directory picked in this dialog takes precedence over _domyslnyKatalog.
+            if (string.IsNullOrEmpty(_ostatnioZapisywanyOtwieranyKatalog))
             {
-                dlg.InitialDirectory = NukYyCwZij;
+                dlg.InitialDirectory = _domyslnyKatalog;
             }
             else
             {
-                dlg.InitialDirectory = DiFYEnegmP;
+                dlg.InitialDirectory = _ostatnioZapisywanyOtwieranyKatalog;
             }
 
             // The filter is description|pattern pairs; both entries use the same extension
@@ -224,7 +224,7 @@ namespace BraneTor.Okna
                 if (!string.IsNullOrEmpty(sender2.FileName) &&
                     Path.HasExtension(sender2.FileName))
                 {
-                    DiFYEnegmP = Path.GetDirectoryName(sender2.FileName);
+                    _ostatnioZapisywanyOtwieranyKatalog = Path.GetDirectoryName(sender2.FileName);
                 }
             }
         }
@@ -328,7 +328,7 @@ namespace BraneTor.Okna
 
                         wynik = true;
 
-                        TCiY5Wbp3V = true;
+                        _plikOtwartyDoZapisu = true;
 
                         // The lock moves from the previous file to the newly saved one.
                         FileLocker.Instancja.ReleaseFileLock(poprzedniaSciezka);

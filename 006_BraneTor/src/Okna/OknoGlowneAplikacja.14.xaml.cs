@@ -25,7 +25,7 @@ namespace BraneTor.Okna
         void SetButtonCoordinates(Control button, Control drechtksztaltId)
         {
 
-            var zoom = double.Parse(this.GetDataContext().ConfigurationProperties.ZoomPodgladuForPrinter.ToString());
+            var zoom = double.Parse(this.AktualnyDruk.ConfigurationProperties.ZoomPodgladuForPrinter.ToString());
             // The picker's size is scaled by the configured preview zoom over the slider zoom.
             // With zoom 1.5 and slider 1.0, a 100 px picker counts as 150 px.
             var buttonLeft = (button.ActualWidth * zoom) / zoomSlider.Value;
@@ -59,19 +59,19 @@ namespace BraneTor.Okna
         void MultipleChoiceListShow(Guid kontrolaId, System.Windows.Controls.Control drechtksztaltId)
         {
             // Positioning is left to SetButtonCoordinates, passed in as a callback.
-            MultipleChoiceListMethods.MultipleChoiceListShow(MultipleChoiceListControl, this.GetDataContext(), warstwaKontrolkiDruku, kontrolaId, drechtksztaltId, SetButtonCoordinates);
+            MultipleChoiceListMethods.MultipleChoiceListShow(MultipleChoiceListControl, this.AktualnyDruk, warstwaKontrolkiDruku, kontrolaId, drechtksztaltId, SetButtonCoordinates);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void MultipleChoiceControl_SelectedValuesChanged(object sender, SetControlMultipleListEventArgs e)
         {
-            MultipleChoiceListMethods.MultipleChoiceControl_SelectedValuesChanged(e, this.GetDataContext(), warstwaKontrolkiDruku, MultipleChoiceListControl);
+            MultipleChoiceListMethods.MultipleChoiceControl_SelectedValuesChanged(e, this.AktualnyDruk, warstwaKontrolkiDruku, MultipleChoiceListControl);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         void DataShow(Guid kontrolaId, Control drechtksztaltId)
         {
-            CalendarToolMethods.Show(this.Kalendarz, drechtksztaltId, kontrolaId, this.GetDataContext(), warstwaKontrolkiDruku, double.Parse(this.GetDataContext().ConfigurationProperties.ZoomPodgladuForPrinter.ToString()), zoomSlider.Value, Kalendarz_SelectedDatesChanged);
+            CalendarToolMethods.Show(this.Kalendarz, drechtksztaltId, kontrolaId, this.AktualnyDruk, warstwaKontrolkiDruku, double.Parse(this.AktualnyDruk.ConfigurationProperties.ZoomPodgladuForPrinter.ToString()), zoomSlider.Value, Kalendarz_SelectedDatesChanged);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -83,7 +83,7 @@ namespace BraneTor.Okna
         [MethodImpl(MethodImplOptions.NoInlining)]
         void Kalendarz_SelectedDatesChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
         {
-			CalendarToolMethods.SelectedDateChanged(this.Kalendarz, this.GetDataContext(), warstwaKontrolkiDruku, Kalendarz_SelectedDatesChanged);
+			CalendarToolMethods.SelectedDateChanged(this.Kalendarz, this.AktualnyDruk, warstwaKontrolkiDruku, Kalendarz_SelectedDatesChanged);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -103,7 +103,7 @@ namespace BraneTor.Okna
 
             var textBox = (System.Windows.Controls.TextBox)uiElement;
 
-            entitie = (Kontrolka)this.GetDataContext().ZdarzenieById(id);
+            entitie = (Kontrolka)this.AktualnyDruk.ZdarzenieById(id);
 
             // If no entity is found for the field, nothing changes and the picker stays open.
             if (entitie == null)
@@ -129,11 +129,11 @@ namespace BraneTor.Okna
 
             // Focus is cleared before the picker hides, then moved to the next field in tab order.
             Keyboard.Focus(null);
-            SlownikHide();
+            ZamknijSlownik();
 
-            if (this.GetDataContext() != null)
+            if (this.AktualnyDruk != null)
             {
-                this.GetDataContext().KontrolkaByTabOrder(uiElement, KierunekPrzechodzenia.Dalej, string.Empty);
+                this.AktualnyDruk.KontrolkaByTabOrder(uiElement, KierunekPrzechodzenia.DO_PRZODU, string.Empty);
             }
 
         }
@@ -173,7 +173,7 @@ namespace BraneTor.Okna
 
                 if (contro == null || contro.IsMouseOver == false)
                 {
-                    SlownikHide();
+                    ZamknijSlownik();
                 }
             }
 
@@ -199,12 +199,12 @@ namespace BraneTor.Okna
                 return;
             }
 
-            if (this.GetDataContext().AktywnaKontrolka == null)
+            if (this.AktualnyDruk.AktywnaKontrolka == null)
             {
                 return;
             }
 
-            if (this.GetDataContext().AktywnaKontrolka.IsMouseOver)
+            if (this.AktualnyDruk.AktywnaKontrolka.IsMouseOver)
             {
                 return;
             }
@@ -216,7 +216,7 @@ namespace BraneTor.Okna
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void Kalendarz_PreviewKeyDown(object sender, KeyEventArgs e)
         {
-            CalendarToolMethods.PreviewKeyDown(this.Kalendarz, e, this.GetDataContext(), warstwaKontrolkiDruku);
+            CalendarToolMethods.PreviewKeyDown(this.Kalendarz, e, this.AktualnyDruk, warstwaKontrolkiDruku);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -290,11 +290,11 @@ namespace BraneTor.Okna
             // Holding Shift with Tab or Return moves backwards.
             if ((Keyboard.Modifiers & ModifierKeys.Shift) == ModifierKeys.Shift)
             {
-                this.GetDataContext().KontrolkaByTabOrder(contro, KierunekPrzechodzenia.Wstecznie, string.Empty);
+                this.AktualnyDruk.KontrolkaByTabOrder(contro, KierunekPrzechodzenia.DO_TYTLU, string.Empty);
             }
             else
             {
-                this.GetDataContext().KontrolkaByTabOrder(contro, KierunekPrzechodzenia.Dalej, string.Empty);
+                this.AktualnyDruk.KontrolkaByTabOrder(contro, KierunekPrzechodzenia.DO_PRZODU, string.Empty);
             }
         }
 
@@ -353,12 +353,12 @@ namespace BraneTor.Okna
             {
                 // The first-page button's offset is measured once, before any margin is set below.
                 // Later readings would include that margin.
-                if (PJ1YpmOC8i == 0)
+                if (_przesuniecieStronaPierwsza == 0)
                 {
 
                     var pointPierwsza = this.buttonStronaPierwsza.TranslatePoint(new Point(0, 0), this.toolBarMenuDocument);
 
-                    PJ1YpmOC8i = pointPierwsza.X;
+                    _przesuniecieStronaPierwsza = pointPierwsza.X;
                 }
 
                 Point point = buttonStronaOstatnia.TranslatePoint(new Point(0, 0), this.toolBarMenuDocument);
@@ -373,7 +373,7 @@ namespace BraneTor.Okna
                 // This centres that group. A 1000 px toolbar with offset 200 and a 300 px group
                 // gives a margin of 150, so the group spans 350 to 650. A negative result is
                 // clamped to 0.
-                th.Left = (this.toolBarMenuDocument.ActualWidth / 2) - PJ1YpmOC8i - (calafieldWith / 2);
+                th.Left = (this.toolBarMenuDocument.ActualWidth / 2) - _przesuniecieStronaPierwsza - (calafieldWith / 2);
 
                 if (th.Left < 0)
                 {
@@ -428,7 +428,7 @@ namespace BraneTor.Okna
                 return;
             }
 
-            if (this.GetDataContext() == null)
+            if (this.AktualnyDruk == null)
             {
                 return;
             }
@@ -460,7 +460,7 @@ namespace BraneTor.Okna
                 return;
             }
 
-            if (this.GetDataContext().Druk.LiczbaStron < strona)
+            if (this.AktualnyDruk.Druk.LiczbaStron < strona)
             {
                 PrzywrocNumerStrony();
                 return;

@@ -139,12 +139,12 @@ namespace BraneTor.Okna
         /// </summary>
         public bool SaZmianyPytanieZapiszOrazKontynuacja(string trescPytania, bool nieNiePozwalaKontynuowac)
         {
-            if (!r19YK9UyxK)
+            if (!_zapisDozwolony)
             {
                 return true;
             }
 
-            // Only reached when r19YK9UyxK is true; when false the caller may go on with no prompt
+            // Only reached when _zapisDozwolony is true; when false the caller may go on with no prompt
             // shown.
             Response zapytanieResponse = (Response)WPFMessages.Question.Show(trescPytania, true, this);
             switch (zapytanieResponse.ResponseEnum)
@@ -173,7 +173,7 @@ namespace BraneTor.Okna
             // is closed. Any effect of the answer has to come through the Closing handler or the
             // save button.
             bool rezultat = true;
-            if (r19YK9UyxK)
+            if (_zapisDozwolony)
             {
                 MessageParameters mb = new MessageParameters();
                 MessageWindow w = new MessageWindow(mb);
@@ -233,13 +233,13 @@ namespace BraneTor.Okna
 
                 // The first folder is preferred; the second is the fallback when it is empty or
                 // whitespace.
-                if (string.IsNullOrWhiteSpace(DiFYEnegmP))
+                if (string.IsNullOrWhiteSpace(_ostatnioZapisywanyOtwieranyKatalog))
                 {
-                    plikKwerendaDialog.InitialDirectory = NukYyCwZij;
+                    plikKwerendaDialog.InitialDirectory = _domyslnyKatalog;
                 }
                 else
                 {
-                    plikKwerendaDialog.InitialDirectory = DiFYEnegmP;
+                    plikKwerendaDialog.InitialDirectory = _ostatnioZapisywanyOtwieranyKatalog;
                 }
 
                 plikKwerendaDialog.Filter =

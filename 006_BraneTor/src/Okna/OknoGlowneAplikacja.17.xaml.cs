@@ -269,15 +269,15 @@ namespace BraneTor.Okna
 		{
 			var result = false;
 
-			if (VRNYCu42Na.CzyFunkcjonalnoscDostepna(IdentyfikatorFunkcjonalnosci(), false))
+			if (_aktywacjaAplikacjiInfo != null)
 			{
-				if (LicencjaUzytkownika() != null && LicencjaUzytkownika().JestAktywna)
+				if (_aktywacjaAplikacjiInfo.AplikacjaJestKomercyjnaAktywna)
 					result = true;
 				else if (!bezKomunikatu)
 					Information.Show(DrukProject.Teksty.PobieranieDanychZChmury.FunkcjaDostepnaTylkoKomercyjnie, this);
 			}
 			else if (!bezKomunikatu)
-				VRNYCu42Na.PokazKomunikatFunkcjonalnosci(IdentyfikatorFunkcjonalnosci(), false, this);
+				_rozszerzonyTryb.RozszerzonyTryb_OpenXml_Check_Image(AktualnyPakiet, false, this);
 
 			return result;
 		}

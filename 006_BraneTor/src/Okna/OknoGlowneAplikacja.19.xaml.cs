@@ -196,11 +196,11 @@ namespace BraneTor.Okna
         {
             // When the package cannot be checked at all, the caller is allowed to continue and
             // only gets an optional notice.
-            if (!VRNYCu42Na.MoznaWalidowac(AktualnyPakiet, false))
+            if (!_rozszerzonyTryb.RozszerzonyTryb_UpperText_TextBox_Color_Red(AktualnyPakiet, false))
             {
                 if (e.DisplayGeneralMessages)
                 {
-                    VRNYCu42Na.PokazKomunikatBrakuWalidacji(AktualnyPakiet, false, this);
+                    _rozszerzonyTryb.RozszerzonyTryb_OpenXml_Check_Image(AktualnyPakiet, false, this);
                 }
 
                 return true;
@@ -347,37 +347,37 @@ namespace BraneTor.Okna
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void Formularz_ChcePokazacSlownik(object sender, ChcePokazacSlownikEventArgs e)
         {
-            PokazSlownik(e.FormId, (Control)e.Kontrolka);
+            UstawienieKontrolki(e.FormId, (Control)e.Kontrolka);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void Formularz_ChceUkrycSlownik(object sender, EventArgs e)
         {
-            UkryjSlownik();
+            ZamknijSlownik();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void Formularz_ChcePokazacSumator(object sender, ChcePokazacSumatorEventArgs e)
         {
-            PokazSumator(e.FormId, (Control)e.Kontrolka);
+            UstawienieSumatorOpener(e.FormId, (Control)e.Kontrolka);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void Pakiet_ChcePokazacSumator(object sender, ChcePokazacSumatorEventArgs e)
         {
-            PokazSumatorPakietu(e.FormId, e.Kontrolka);
+            OpenSumatorWithParentValue(e.FormId, e.Kontrolka);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void Pakiet_ChceUkrycSumator(object sender, EventArgs e)
         {
-            UkryjSumatorPakietu();
+            UkryjSumatorOpener();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void Pakiet_ChcePokazacSlownik(object sender, ChcePokazacSlownikEventArgs e)
         {
-            PokazSlownikPakietu(e.FormId, e.Kontrolka);
+            MultipleChoiceListShow(e.FormId, e.Kontrolka);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -389,19 +389,19 @@ namespace BraneTor.Okna
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void Formularz_ChcePokazacKalendarz(object sender, ChcePokazacKalendarzEventArgs e)
         {
-            PokazKalendarz(e.FormId, e.Kontrolka);
+            DataShow(e.FormId, e.Kontrolka);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void Formularz_ChceUkrycKalendarz(object sender, EventArgs e)
         {
-            UkryjKalendarz();
+            DataHide();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void Formularz_ChcePokazacKomunikat(object sender, ChcePokazacKomunikatEventArgs e)
         {
-            PokazKomunikat(e.Komunikat);
+            PokazInformacje(e.Komunikat);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -419,7 +419,7 @@ namespace BraneTor.Okna
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void Formularz_ChceUkrycKomunikat(object sender, EventArgs e)
         {
-            UkryjKomunikat();
+            ZmianaWyczyscTekst();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

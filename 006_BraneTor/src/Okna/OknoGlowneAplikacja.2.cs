@@ -44,9 +44,9 @@ namespace BraneTor.Okna
 		{
 			// A package already opened in another browser is not processed here; the user is only
 			// told where it is open.
-			if(!VRNYCu42Na.CanOpenInThisBrowser(packageForms, false))
+			if(!_rozszerzonyTryb.RozszerzonyTryb_UpperText_TextBox_Color_Red(packageForms, false))
 			{
-				VRNYCu42Na.ShowOpenedInOtherBrowser(packageForms, false, this);
+				_rozszerzonyTryb.RozszerzonyTryb_OpenXml_Check_Image(packageForms, false, this);
 
 				return;
 			}

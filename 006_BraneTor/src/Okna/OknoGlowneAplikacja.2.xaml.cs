@@ -82,31 +82,30 @@ namespace BraneTor.Okna
                     nazwaProduktu = informacje.AssemblyProduct;
                 }
             }
-            return new ApplicationInfo(DrukProject.Enums.AplikacjeWykorzystujaceDruki.BraneTor, nazwaProduktu, wersja);
+            return new ApplicationInfo(DrukProject.Enums.AplikacjeWykorzystujaceDruki.BRANETOR, nazwaProduktu, wersja);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void PokazKomunikatZPrzyciskiem()
         {
-            xwqAb6Ah7qn4cLklOF1 kontekst = new xwqAb6Ah7qn4cLklOF1();
-            kontekst.aEHS8jdmUS = this;
+
             // The busy cursor is cleared so the dialog is not shown under a wait cursor.
             Mouse.OverrideCursor = null;
             string tresc = string.Empty;
             TextBlock blokTekstu = new TextBlock { TextWrapping = TextWrapping.Wrap };
             blokTekstu.Inlines.Add(tresc);
             WPFMessages.Entities.MessageParameters parametry = new WPFMessages.Entities.MessageParameters();
-            parametry.Header = tv1C8oI7qI0IrHX10nq().Title;
-            parametry.WindowType = WPFMessages.Enums.WindowType.OkayCancel;
-            parametry.OkayButtonText = string.Empty;
+            parametry.Title = Application.Current.MainWindow.Title;
+            parametry.WindowType = WPFMessages.Enums.WindowType.Ok;
+            parametry.YesButtonCustomText = string.Empty;
             parametry.MessageContent = blokTekstu;
-            kontekst.OltSPD6nTA = new WPFMessages.Windows.MessageWindow(parametry);
+            WPFMessages.Windows.MessageWindow oknoKomunikatu = new WPFMessages.Windows.MessageWindow(parametry);
             Button przycisk = new Button { Content = string.Empty, Height = 23, Width = 200 };
             // The context object carries this window and the message window to the button's click
             // handler.
-            przycisk.Click += kontekst.XN4SoqYt4S;
-            parametry.ConfigurableButton = przycisk;
-            ((Window)kontekst.OltSPD6nTA).ShowDialog();
+            przycisk.Click += (s, a) => oknoKomunikatu.Close();
+            parametry.AddButton(przycisk);
+            oknoKomunikatu.ShowDialog();
         }
 
         /// <summary>
@@ -118,11 +117,11 @@ namespace BraneTor.Okna
         {
             using (System.Windows.Forms.OpenFileDialog dialog = new System.Windows.Forms.OpenFileDialog())
             {
-                dialog.Filter = String.Concat(GlowneTlumaczenia.Pliki, " (*.", "oxd", " )|*.", WzoryDrukowUstawienia.Ustawienia.DrukRozszerzenie);
-                if (string.IsNullOrEmpty(DiFYEnegmP))
-                    dialog.FileName = NukYyCwZij;
+                dialog.Filter = String.Concat(WzoryDrukowUstawienia.Ustawienia.DrukRozszerzenieOpis, " (*.", "oxd", " )|*.", WzoryDrukowUstawienia.Ustawienia.DrukRozszerzenie);
+                if (string.IsNullOrEmpty(_ostatnioZapisywanyOtwieranyKatalog))
+                    dialog.FileName = _domyslnyKatalog;
                 else
-                    dialog.FileName = DiFYEnegmP;
+                    dialog.FileName = _ostatnioZapisywanyOtwieranyKatalog;
                 if (dialog.ShowDialog() != System.Windows.Forms.DialogResult.OK)
                     return string.Empty;
                 if (string.IsNullOrEmpty(dialog.FileName))
@@ -145,8 +144,8 @@ namespace BraneTor.Okna
                 {
                     // Only UnauthorizedAccessException falls back to a read-only stream. Any other
                     // failure to open propagates to the caller.
-                    FileLockerProject.FileLocker.Instancja.AddFileStream(sciezka, new FileStream(sciezka, FileMode.Open, FileAccess.ReadWrite, FileShare.Read));
-                    TCiY5Wbp3V = true;
+                    FileLockerProject.FileLocker.Instancja.LockFileStream(new FileStream(sciezka, FileMode.Open, FileAccess.ReadWrite, FileShare.Read));
+                    _plikOtwartyDoZapisu = true;
                     // The ReadOnly attribute is cleared only after a read-write stream was
                     // obtained.
                     File.SetAttributes(sciezka, File.GetAttributes(sciezka) & ~FileAttributes.ReadOnly);
@@ -154,8 +153,8 @@ namespace BraneTor.Okna
             }
             catch (UnauthorizedAccessException)
             {
-                FileLockerProject.FileLocker.Instancja.AddFileStream(sciezka, new FileStream(sciezka, FileMode.Open, FileAccess.Read, FileShare.Read));
-                TCiY5Wbp3V = false;
+                FileLockerProject.FileLocker.Instancja.LockFileStream(new FileStream(sciezka, FileMode.Open, FileAccess.Read, FileShare.Read));
+                _plikOtwartyDoZapisu = false;
             }
             // A failure to lock the cloud info file is ignored, so the package stays open with
             // only the package file locked.
@@ -183,16 +182,16 @@ namespace BraneTor.Okna
             if (tylkoInformuj)
             {
                 WPFMessages.Information.Show("Operacja nie może zostać ukończona.\nPlik jest aktualnie używany.\nZapisać jako?", this);
-                udst09vjxt(false, false, false);
+                WyczyscDokument(false, false, false);
                 return false;
             }
             // The cursor is reset before asking, so the question is not shown with a busy cursor.
             Mouse.OverrideCursor = null;
             // Any answer other than Okay, including closing the dialog, counts as a refusal.
-            if (WPFMessages.Question.Show("Czy uniemożliwić mimo to właścicielowi otwartego dokumentu na zapisywanie zmian w tym dokumencie?", this).Response != WPFMessages.Enums.ResponseEnum.Okay)
+            if (WPFMessages.Question.Show("Czy uniemożliwić mimo to właścicielowi otwartego dokumentu na zapisywanie zmian w tym dokumencie?", this).ResponseEnum != WPFMessages.Enums.ResponseEnum.Yes)
             {
-                udst09vjxt(false, true, false);
-                RSrtxIhsLC(sciezka);
+                WyczyscDokument(false, true, false);
+                UsunKatalogTymczasowy(sciezka);
                 return false;
             }
             rEAtYDmsn5(sciezka, nazwa, zapisz);
@@ -208,7 +207,7 @@ namespace BraneTor.Okna
             if (string.Compare(rozszerzenie, ".oxd", true) != 0)
             {
                 string nazwa = Path.GetFileNameWithoutExtension(sciezka);
-                THDtpUSLMO(nazwa, rozszerzenie);
+                KomunikatNieobslugiwanyFormat(nazwa, rozszerzenie);
                 return false;
             }
             return true;
@@ -219,13 +218,13 @@ namespace BraneTor.Okna
         {
             // The package JSON in the given folder is checked against the running version. Only a
             // package that allows this version passes.
-            if (DrukProject.Helpers.MinAppVersionHelper.MinAppVersionCheck<DrukProject.Entities.Package.Package>(Path.Combine(katalog, Niniejsza.Konfiguracja.Pakiet.NazwaPakietuJson), ApplicationUpdateChecker.AktualizacjaAplikacji.AktualnaWersja, DrukProject.Enums.AplikacjeWykorzystujaceDruki.BraneTor))
+            if (DrukProject.Helpers.MinAppVersionHelper.MinAppVersionCheck<DrukProject.Entities.Package.Package>(Path.Combine(katalog, WzoryDrukowUstawienia.Ustawienia.PackageConfigFile), ApplicationUpdateChecker.AktualizacjaAplikacji.AktualnaWersja, DrukProject.Enums.AplikacjeWykorzystujaceDruki.BRANETOR))
                 return true;
-            eIBty8a2EQ();
-            // udst09vjxt is called only when tv1C8oI7qI0IrHX10nq() returns an object.
-            if (tv1C8oI7qI0IrHX10nq() != null)
-                udst09vjxt(false, false, false);
-            RSrtxIhsLC(katalog);
+            PokazKomunikatOKoniecznosciAktualizacji();
+            // WyczyscDokument is called only when the program has a main window.
+            if (Application.Current.MainWindow != null)
+                WyczyscDokument(false, false, false);
+            UsunKatalogTymczasowy(katalog);
             return false;
         }
 
@@ -236,7 +235,7 @@ namespace BraneTor.Okna
             if (_packageCloudInfo != null)
                 BraneTor.OstatnioOtwarte.OstatnioOtwarteDruki.Dodaj(AktualnyPakiet, _packageCloudInfo);
             else
-                BraneTor.OstatnioOtwarte.OstatnioOtwarteDruki.Dodaj(AktualnyPakiet.Id, AktualnyPakiet, null);
+                BraneTor.OstatnioOtwarte.OstatnioOtwarteDruki.Dodaj(AktualnyPakiet.PathToPackageFile, AktualnyPakiet, null);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -248,7 +247,7 @@ namespace BraneTor.Okna
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal void OtworzPakietDomyslnie()
         {
-            nZUthjZ2tN(new PackageOpenParams());
+            OpenPackage(new PackageOpenParams());
         }
     }
 }

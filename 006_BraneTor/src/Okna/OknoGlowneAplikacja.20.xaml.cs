@@ -226,11 +226,11 @@ namespace BraneTor.Okna
             // form.
             if (!AktualnyPakiet.IsReadOnly)
             {
-                VRNYCu42Na.ZapiszDokumentDoWydruku(this, Hyperlink_RequestNavigate, PoZapisaniuDokumentu);
+                _rozszerzonyTryb.RozszerzonyTryb_Create_Infomation(this, Hyperlink_RequestNavigate, PoZapisaniuDokumentu);
             }
             else
             {
-                VRNYCu42Na.ZapiszJakoNowyFormularz(AktualnyPakiet, this);
+                _rozszerzonyTryb.RozszerzonyTryb_Create_InfomationV2(AktualnyPakiet, this);
             }
         }
 
@@ -324,7 +324,7 @@ namespace BraneTor.Okna
         {
             // The flag, the toolbar button and the menu item are set together so they stay in
             // step.
-            r19YK9UyxK = e;
+            _zapisDozwolony = e;
             buttonDrukZapisz.IsEnabled = e;
             MenuZapisz.IsEnabled = e;
         }

@@ -56,9 +56,9 @@ namespace BraneTor.Okna {
                 if (e != TrybyAplikacji.Weryfikacja && e != TrybyAplikacji.Wysylka)
                     return;
 
-                if (!VRNYCu42Na.CzyFormularzePoprawne(AktualnyPakiet, false))
+                if (!_rozszerzonyTryb.RozszerzonyTryb_UpperText_TextBox_Color_Red(AktualnyPakiet, false))
                 {
-                    VRNYCu42Na.PokazBledneFormularze(AktualnyPakiet, false, this);
+                    _rozszerzonyTryb.RozszerzonyTryb_OpenXml_Check_Image(AktualnyPakiet, false, this);
                     return;
                 }
             }

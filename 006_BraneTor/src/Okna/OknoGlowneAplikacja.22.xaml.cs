@@ -252,7 +252,7 @@ namespace BraneTor.Okna
         {
             // When the check fails, the else branch is taken instead of opening the examples
             // window.
-            if (VRNYCu42Na.rh4qdg9ism(AktualnyPakiet, false))
+            if (_rozszerzonyTryb.RozszerzonyTryb_UpperText_TextBox_Color_Red(AktualnyPakiet, false))
             {
                 var exampleFillWindow = new OknoPrzykladyWypelnien(AktualnyPakiet.GetPackageForm(AktualnyDruk.IdentyfikatorDruku));
 
@@ -270,7 +270,7 @@ namespace BraneTor.Okna
             }
             else
             {
-                G04u8RhwncnvuPdgyNm(VRNYCu42Na, AktualnyPakiet, false, this);
+                G04u8RhwncnvuPdgyNm(_rozszerzonyTryb, AktualnyPakiet, false, this);
             }
         }
 

@@ -190,7 +190,7 @@ namespace BraneTor.Okna
                     packageOpenParams.OpeningFromCloud = true;
                     // OpeningFromCloud marks the package as coming from cloud storage for the
                     // common open routine.
-                    nZUthjZ2tN(packageOpenParams);
+                    OpenPackage(packageOpenParams);
 
                     #endregion
                 }
@@ -460,14 +460,14 @@ namespace BraneTor.Okna
 
                 WPFMessages.Information.Show(Helper.Teksty.Informacje.DrukZapisanyWChmurze, this);
 
-                udst09vjxt(false, false, false);
+                WyczyscDokument(false, false, false);
 
                 var packageOpenParams = new PackageOpenParams();
                 packageOpenParams.SetPackageFile(filePath);
                 packageOpenParams.OpeningFromCloud = true;
                 // The saved copy is reopened as a cloud package so the window reflects its new
                 // location.
-                nZUthjZ2tN(packageOpenParams);
+                OpenPackage(packageOpenParams);
             }
             catch (Exception exception)
             {

@@ -66,7 +66,7 @@ namespace BraneTor.Okna
         {
             AccountManager.CurrentUserSet(null);
             Restartuj = true;
-            d34Yk8gT7Z = true;
+            _restartBezKomunikatu = true;
             zok7jAXzXrUhiD4rC8F(this);
         }
 
@@ -131,7 +131,7 @@ namespace BraneTor.Okna
             // information message and no window opens.
             if (!snHa18IgGOXGJwW6u64(_aktywacjaAplikacjiInfo))
             {
-                A7JImXKWeiF8k89Lq7U(DrukProject.Teksty.General.FunkcjonalnoscDostepnaKomercyjnie, this);
+                ShowError(DrukProject.Teksty.General.FunkcjonalnoscDostepnaKomercyjnie, this);
                 return;
             }
             new OknoZestawienieFaktur(this, _applicationInfo){ Owner = this}.ShowDialog();
@@ -146,7 +146,7 @@ namespace BraneTor.Okna
         {
             if (!snHa18IgGOXGJwW6u64(_aktywacjaAplikacjiInfo))
             {
-                A7JImXKWeiF8k89Lq7U(DrukProject.Teksty.General.FunkcjonalnoscDostepnaKomercyjnie, this);
+                ShowError(DrukProject.Teksty.General.FunkcjonalnoscDostepnaKomercyjnie, this);
                 return;
             }
             // Unlike the import paths, this prompt is called with false as its second argument. A
@@ -170,7 +170,7 @@ namespace BraneTor.Okna
         {
             if (!snHa18IgGOXGJwW6u64(_aktywacjaAplikacjiInfo))
             {
-                A7JImXKWeiF8k89Lq7U(mmUBDXGiXyBQoZWZqtR(), this);
+                ShowError(mmUBDXGiXyBQoZWZqtR(), this);
                 return;
             }
             new OknoZestawienieJPKPKPiR(this, _applicationInfo){ Owner = this}.ShowDialog();
@@ -185,7 +185,7 @@ namespace BraneTor.Okna
         {
             if (!snHa18IgGOXGJwW6u64(_aktywacjaAplikacjiInfo))
             {
-                A7JImXKWeiF8k89Lq7U(DrukProject.Teksty.General.FunkcjonalnoscDostepnaKomercyjnie, this);
+                ShowError(DrukProject.Teksty.General.FunkcjonalnoscDostepnaKomercyjnie, this);
                 return;
             }
             new OknoZestawienieJPKEWP(this, _applicationInfo){ Owner = this}.ShowDialog();
@@ -225,7 +225,7 @@ namespace BraneTor.Okna
                     }
                     else if (bAG7MpLtpgh3ukab6BS(wCh54OLimDeyhWxVUmd(dane)))
                     {
-                        A7JImXKWeiF8k89Lq7U(mYA4oyIfZMlACUwWXt8(50198), this);
+                        ShowError(mYA4oyIfZMlACUwWXt8(50198), this);
                     }
                 }
             }
@@ -269,7 +269,7 @@ namespace BraneTor.Okna
             }
             catch (Exception ex)
             {
-                WPFMessages.Error.Show((string)vNbUqLLPQbO9MAV1aiu(), (string)qyak2Gf7u7ncKUSDYg4(ex), this);
+                WPFMessages.Error.Show((string)vNbUqLLPQbO9MAV1aiu(), (string)GetErrorInfo(ex), this);
             }
         }
 
@@ -291,7 +291,7 @@ namespace BraneTor.Okna
             }
             if (wymagaAktualizacji)
             {
-                A7JImXKWeiF8k89Lq7U(BraneTor.Teksty.Informacje.Faktury.PackageNeedsToBeUpdatedBeforeImport, this);
+                ShowError(BraneTor.Teksty.Informacje.Faktury.PackageNeedsToBeUpdatedBeforeImport, this);
                 // The update query itself worked, so its status is reused with Success forced to
                 // false to stop the import.
                 status.Success = false;

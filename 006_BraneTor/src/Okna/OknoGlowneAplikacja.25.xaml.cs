@@ -252,9 +252,9 @@ namespace BraneTor.Okna
             {
                 // If this check fails, the prompt is shown and the import stops before asking the
                 // user anything or opening a file.
-                if (!VRNYCu42Na.RequestLoadDataSave(FinancialStatementKind, false))
+                if (!_rozszerzonyTryb.RozszerzonyTryb_UpperText_TextBox_Color_Red(AktualnyPakiet, false))
                 {
-                    VRNYCu42Na.ShowLoadDataSaveRequest(FinancialStatementKind, false, this);
+                    _rozszerzonyTryb.RozszerzonyTryb_OpenXml_Check_Image(AktualnyPakiet, false, this);
                     return;
                 }
                 canImportFromNordazo2017 = Importer.CanImportFromBilansNordazo2017(DostawcaDrukow, FinancialStatementKind);
@@ -267,10 +267,10 @@ namespace BraneTor.Okna
                     // The file filter follows the same 2017 flag, so the dialog offers only the
                     // formats that the importer choice below can handle.
                     op.Filter = Importer.GetDialogFilter(canImportFromNordazo2017);
-                    op.InitialDirectory = DiFYEnegmP;
+                    op.InitialDirectory = _ostatnioZapisywanyOtwieranyKatalog;
                     // Fall back to the second folder when the first is null or empty.
                     if (String.IsNullOrEmpty(op.InitialDirectory))
-                        op.InitialDirectory = NukYyCwZij;
+                        op.InitialDirectory = _domyslnyKatalog;
                     if (op.ShowDialog() != System.Windows.Forms.DialogResult.OK) return;
                     // A locked file ends the import without a message.
                     if (FileHelper.IsFileLocked(op.FileName)) return;

@@ -55,9 +55,9 @@ namespace BraneTor.Okna
                 if (!SprawdzDostepDoPliku(e.Sciezka))
                     return;
 
-                // DiFYEnegmP is set only for a path that exists on disk.
+                // _ostatnioZapisywanyOtwieranyKatalog is set only for a path that exists on disk.
                 if (File.Exists(e.Sciezka))
-                    DiFYEnegmP = Path.GetDirectoryName(e.Sciezka);
+                    _ostatnioZapisywanyOtwieranyKatalog = Path.GetDirectoryName(e.Sciezka);
 
                 // The current document is closed only after the new path passed every check, so a
                 // cancel keeps it open.
@@ -215,17 +215,17 @@ namespace BraneTor.Okna
             if (!package.ContainsPackageForms)
                 return result;
 
-            if (r19YK9UyxK)
+            if (_zapisDozwolony)
                 return result;
 
-            if (!VRNYCu42Na.CzyMoznaSprawdzicAktualizacje(package, false))
+            if (!_rozszerzonyTryb.RozszerzonyTryb_UpperText_TextBox_Color_Red(package, false))
                 return result;
 
             _packageFormsUpdateHelper.CheckUpdateInBackground(package, dostawcaDrukow, !_konfiguracjaUzytkownika.Ogolne.TurnOffAutoApplyPackageFormsUpdate);
 
             // The flag is read again after the background check is started; IsUpToDate becomes
             // true only if it is set by then.
-            if (!r19YK9UyxK)
+            if (!_zapisDozwolony)
                 return result;
 
             result.IsUpToDate = true;

@@ -67,38 +67,38 @@ namespace BraneTor.Okna
 
                 // Each handler is removed before it is added so that re-opening the same tab never
                 // subscribes it twice; a bare += would fire the handler once per earlier open.
-                AktualnyDruk.ChcePokazacKomunikatEvent -= jg1JcTH7J0;
-                AktualnyDruk.ChcePokazacKomunikatEvent += jg1JcTH7J0;
-                AktualnyDruk.ChceSchowacKomunikatEvent -= vlSJlp6Oii;
-                AktualnyDruk.ChceSchowacKomunikatEvent += vlSJlp6Oii;
-                AktualnyDruk.ChcePokazacKalendarzEvent -= uAfJG8AN43;
-                AktualnyDruk.ChcePokazacKalendarzEvent += uAfJG8AN43;
-                M1GMeIKpDcojVYy3Xag(AktualnyDruk, new EventHandler(XE1Jt7WyYm));
-                i3q8rkKxWdQYuj5qthh(AktualnyDruk, new EventHandler(XE1Jt7WyYm));
-                AktualnyDruk.ChcePokazacSlownikEvent -= Ma4JH1LVgK;
-                AktualnyDruk.ChcePokazacSlownikEvent += Ma4JH1LVgK;
-                AktualnyDruk.ChceSchowacSlownikEvent -= hvEJAvv0fR;
-                AktualnyDruk.ChceSchowacSlownikEvent += hvEJAvv0fR;
-                AktualnyDruk.ChcePokazacSumatorButtonEvent -= OmAJUicNDo;
-                AktualnyDruk.ChcePokazacSumatorButtonEvent += OmAJUicNDo;
-                AktualnyDruk.ChceSchowacSumatorButtonEvent -= voYJOC48pY;
-                AktualnyDruk.ChceSchowacSumatorButtonEvent += voYJOC48pY;
-                AktualnyDruk.ChcePokazacSumatorEvent -= qsJJqAc0xF;
-                AktualnyDruk.ChcePokazacSumatorEvent += qsJJqAc0xF;
-                AktualnyDruk.ChcePokazacListeWielokrotnegoWyboruEvent -= a6AJihuqai;
-                AktualnyDruk.ChcePokazacListeWielokrotnegoWyboruEvent += a6AJihuqai;
-                AktualnyDruk.ChceSchowacListeWielokrotnegoWyboruEvent -= Dp4JhYrT41;
-                AktualnyDruk.ChceSchowacListeWielokrotnegoWyboruEvent += Dp4JhYrT41;
+                AktualnyDruk.ChcePokazacKomunikatEvent -= Formularz_ChcePokazacKomunikat;
+                AktualnyDruk.ChcePokazacKomunikatEvent += Formularz_ChcePokazacKomunikat;
+                AktualnyDruk.ChceSchowacKomunikatEvent -= Formularz_ChceUkrycKomunikat;
+                AktualnyDruk.ChceSchowacKomunikatEvent += Formularz_ChceUkrycKomunikat;
+                AktualnyDruk.ChcePokazacKalendarzEvent -= Formularz_ChcePokazacKalendarz;
+                AktualnyDruk.ChcePokazacKalendarzEvent += Formularz_ChcePokazacKalendarz;
+                RemoveHideCalendarsHandler(AktualnyDruk, new EventHandler(Formularz_ChceUkrycKalendarz));
+                AddHideCalendarsHandler(AktualnyDruk, new EventHandler(Formularz_ChceUkrycKalendarz));
+                AktualnyDruk.ChcePokazacSlownikEvent -= Formularz_ChcePokazacSlownik;
+                AktualnyDruk.ChcePokazacSlownikEvent += Formularz_ChcePokazacSlownik;
+                AktualnyDruk.ChceSchowacSlownikEvent -= Formularz_ChceUkrycSlownik;
+                AktualnyDruk.ChceSchowacSlownikEvent += Formularz_ChceUkrycSlownik;
+                AktualnyDruk.ChcePokazacSumatorButtonEvent -= Formularz_ChcePokazacSumator;
+                AktualnyDruk.ChcePokazacSumatorButtonEvent += Formularz_ChcePokazacSumator;
+                AktualnyDruk.ChceSchowacSumatorButtonEvent -= Pakiet_ChceUkrycSumator;
+                AktualnyDruk.ChceSchowacSumatorButtonEvent += Pakiet_ChceUkrycSumator;
+                AktualnyDruk.ChcePokazacSumatorEvent -= Pakiet_ChcePokazacSumator;
+                AktualnyDruk.ChcePokazacSumatorEvent += Pakiet_ChcePokazacSumator;
+                AktualnyDruk.ChcePokazacListeWielokrotnegoWyboruEvent -= Pakiet_ChcePokazacSlownik;
+                AktualnyDruk.ChcePokazacListeWielokrotnegoWyboruEvent += Pakiet_ChcePokazacSlownik;
+                AktualnyDruk.ChceSchowacListeWielokrotnegoWyboruEvent -= Formularz_ChceUkrycListeWyboru;
+                AktualnyDruk.ChceSchowacListeWielokrotnegoWyboruEvent += Formularz_ChceUkrycListeWyboru;
                 AktualnyDruk.ZmianaStronyEvent -= ulPJ94Wf35;
                 AktualnyDruk.ZmianaStronyEvent += ulPJ94Wf35;
-                AEncEJKsILeoIahAcYW(AktualnyDruk, new EventHandler(PMvJJKJWXY));
-                J7dwOSKJg44iecjrPOX(AktualnyDruk, new EventHandler(PMvJJKJWXY));
+                RemoveFocusScrollViewerHandler(AktualnyDruk, new EventHandler(PMvJJKJWXY));
+                AddFocusScrollViewerHandler(AktualnyDruk, new EventHandler(PMvJJKJWXY));
 
                 InicjalizujListeStron();
 
                 if (AktualnyDruk.CalculationsAreLoaded)
                 {
-                    StatusOperacji.Status status = zUCNbHKA0ypVl9iagpV(AktualnyDruk);
+                    StatusOperacji.Status status = RecalculateForm(AktualnyDruk);
 
                     if (!status.Success)
                     {
@@ -111,7 +111,7 @@ namespace BraneTor.Okna
             }
             catch (Exception e1)
             {
-                Error.Show(Teksty.Bledy.Inne.BladOtwieranieDruku, qyak2Gf7u7ncKUSDYg4(e1), this);
+                Error.Show(Teksty.Bledy.Inne.BladOtwieranieDruku, GetErrorInfo(e1), this);
             }
             finally
             {
@@ -198,7 +198,7 @@ namespace BraneTor.Okna
 
             ((FileLocker)FileLocker.Instancja).UnlockLockedFiles();
 
-            RSrtxIhsLC(nazwaPlikuTymczasowego);
+            UsunKatalogTymczasowy(nazwaPlikuTymczasowego);
             // Remembered temporary files are deleted only during an application update; otherwise
             // the list is kept for later.
             UsunPlikiTymczasowe(aktualizacjaAplikacji);
@@ -289,7 +289,7 @@ namespace BraneTor.Okna
                 return;
             }
 
-            if (TCiY5Wbp3V)
+            if (_plikOtwartyDoZapisu)
             {
                 // The cloud entry is passed only when opening from the cloud; otherwise null is
                 // passed.
@@ -315,11 +315,11 @@ namespace BraneTor.Okna
 
                 // The package is reopened under the old name and marked as a recent conversion, so
                 // it is not converted again.
-                nZUthjZ2tN(new PackageOpenParams { Sciezka = staraNazwaPliku, TryingToOpenRecentlyConvertedFile = true, OpeningFromCloud = openFromCloud });
+                OpenPackage(new PackageOpenParams { Sciezka = staraNazwaPliku, TryingToOpenRecentlyConvertedFile = true, OpeningFromCloud = openFromCloud });
                 return;
             }
 
-            A7JImXKWeiF8k89Lq7U(gIBWR9Kk70yPanNauW9(), this);
+            ShowError(gIBWR9Kk70yPanNauW9(), this);
 
             // Without the branch above, the user picks where to save the converted file;
             // cancelling leaves the application with no document open.
@@ -336,7 +336,7 @@ namespace BraneTor.Okna
                             PackageOpenParams packageOpenParams = new PackageOpenParams();
                             packageOpenParams.Sciezka = dialogZapisu.FileName;
                             packageOpenParams.TryingToOpenRecentlyConvertedFile = true;
-                            nZUthjZ2tN(packageOpenParams);
+                            OpenPackage(packageOpenParams);
                         }
                         else
                         {

@@ -60,10 +60,10 @@ namespace BraneTor.Okna
 
                 if (Keyboard.Modifiers.HasFlag(ModifierKeys.Shift))
                 {
-                    AktualnyDruk.KontrolkaByTabOrder(null, KierunekPrzechodzenia.Poprzedni, string.Empty);
+                    AktualnyDruk.KontrolkaByTabOrder(null, KierunekPrzechodzenia.DO_TYTLU, string.Empty);
                 }
                 else
-                    AktualnyDruk.KontrolkaByTabOrder(null, KierunekPrzechodzenia.Nastepny, string.Empty);
+                    AktualnyDruk.KontrolkaByTabOrder(null, KierunekPrzechodzenia.DO_PRZODU, string.Empty);
             }
         }
 
@@ -111,9 +111,9 @@ namespace BraneTor.Okna
 
                 if (Restartuj)
                 {
-                    // d34Yk8gT7Z is set together with Restartuj only after a licence extension,
+                    // _restartBezKomunikatu is set together with Restartuj only after a licence extension,
                     // and in that case the notice about needing a restart is not shown.
-                    if (!d34Yk8gT7Z)
+                    if (!_restartBezKomunikatu)
                     {
                         MessageTools.ShowInformationMessage(Teksty.Informacje.Inne.InformacjaAplikacjaZmianyWymagajaPonownegoUruchomienia, this);
                     }
@@ -155,9 +155,9 @@ namespace BraneTor.Okna
 
                     // The folder is stored only when it is non-empty and the configuration accepts
                     // it.
-                    if (!string.IsNullOrEmpty(DiFYEnegmP) && KonfiguracjaUzytkownika.CzyZarejestrowacOstatnioZapisanyOtwartyKatalog(DiFYEnegmP))
+                    if (!string.IsNullOrEmpty(_ostatnioZapisywanyOtwieranyKatalog) && KonfiguracjaUzytkownika.CzyZarejestrowacOstatnioZapisanyOtwartyKatalog(_ostatnioZapisywanyOtwieranyKatalog))
                     {
-                        _konfiguracjaUzytkownika.OstatnioZapisywanyOtwieranyKatalog = DiFYEnegmP;
+                        _konfiguracjaUzytkownika.OstatnioZapisywanyOtwieranyKatalog = _ostatnioZapisywanyOtwieranyKatalog;
                     }
 
                     #endregion Katalog
@@ -272,7 +272,7 @@ namespace BraneTor.Okna
                 // Close() raises Window_OnClosing, and because Restartuj is set there, that
                 // handler asks about saving and then starts the program again.
                 Restartuj = true;
-                d34Yk8gT7Z = true;
+                _restartBezKomunikatu = true;
                 Close();
 
                 return true;

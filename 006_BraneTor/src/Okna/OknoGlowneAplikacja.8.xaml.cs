@@ -137,7 +137,7 @@ namespace BraneTor.Okna {
                         {
                             PackageOpenParams parametryOtwierania = new PackageOpenParams();
                             parametryOtwierania.FilePath = plikDoOtwarcia;
-                            nZUthjZ2tN(parametryOtwierania);
+                            OpenPackage(parametryOtwierania);
                         }
 
                         qSa9uO38SG();

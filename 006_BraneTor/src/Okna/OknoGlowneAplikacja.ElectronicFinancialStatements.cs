@@ -38,8 +38,8 @@ namespace BraneTor.Okna {
 			var pliki = new List<string>();
 
 			try {
-				if (!VRNYCu42Na.CzyMoznaKontynuowac(this.OtwartyDruk(), false)) {
-					VRNYCu42Na.PokazKomunikat(this.OtwartyDruk(), false, this);
+				if (!_rozszerzonyTryb.RozszerzonyTryb_UpperText_TextBox_Color_Red(AktualnyPakiet, false)) {
+					_rozszerzonyTryb.RozszerzonyTryb_OpenXml_Check_Image(AktualnyPakiet, false, this);
 					return;
 				}
 

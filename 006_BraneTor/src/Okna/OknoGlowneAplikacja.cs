@@ -67,9 +67,9 @@ namespace BraneTor.Okna
                             ostatni = true;
                         }
 
-                        UstawCzyPierwszy(para.ChildForm, pierwszy);
-                        UstawCzyOstatni(para.ChildForm, ostatni);
-                        UstawDaneMenedzera(para.ChildForm, PobierzDaneMenedzera(AktualnyPakiet));
+                        SetIsFirstInBranch(para.ChildForm, pierwszy);
+                        SetIsLastInBranch(para.ChildForm, ostatni);
+                        SetFormAutosortowanieZalacznikow(para.ChildForm, GetPackageAutosortowanieZalacznikow(AktualnyPakiet));
                     }
                 }
             }
@@ -108,14 +108,14 @@ namespace BraneTor.Okna
                             foreach (ParentChildPackageFormPair element in rodzenstwo)
                             {
                                 numer = numer.HasValue ? numer + 1 : 1;
-                                UstawNumerKolejny(element.ChildForm, numer.ToString());
+                                SetOrdinalNumber(element.ChildForm, numer.ToString());
                             }
                         }
                         else
                         {
                             // A lone sibling has its number cleared to null rather than set to
                             // "1".
-                            UstawNumerKolejny(rodzenstwo.FirstOrDefault().ChildForm, null);
+                            SetOrdinalNumber(rodzenstwo.FirstOrDefault().ChildForm, null);
                         }
                     }
                 }
@@ -139,7 +139,7 @@ namespace BraneTor.Okna
 
             // A form already open in a tab is reused by its Id, so the same form never gets a
             // second tab.
-            BraneTorCloseableTabItem zakladka = (BraneTorCloseableTabItem)ZnajdzZakladke(zakladki, packageForm.Id);
+            BraneTorCloseableTabItem zakladka = (BraneTorCloseableTabItem)GetTabPage(zakladki, packageForm.Id);
             if (zakladka == null)
             {
                 zakladka = UtworzZakladkeDruku(packageForm);
@@ -152,7 +152,7 @@ namespace BraneTor.Okna
             // Selection applies to both a found tab and a newly created one.
             if (zakladka != null & wybierz)
             {
-                WybierzZakladke(zakladki, zakladka);
+                SetSelectedItem(zakladki, zakladka);
             }
         }
 
@@ -160,17 +160,17 @@ namespace BraneTor.Okna
         {
             BraneTorCloseableTabItem zakladka = null;
             string folderDruku = AktualnyPakiet.GetPathToExtractedFormFolder(packageForm.Id);
-            string sciezkaDruku = Path.Combine(folderDruku, NazwaPlikuDruku());
+            string sciezkaDruku = Path.Combine(folderDruku, WzoryDrukowUstawienia.Ustawienia.PlikKonfiguracyjny);
             // Existence is checked first so the version check only gets a path to an existing
             // file.
             if (!File.Exists(sciezkaDruku))
             {
-                WPFMessages.Error.Show(KomunikatBrakPlikuDruku(), this);
+                WPFMessages.Error.Show(Teksty.PackageForms.ErrorMissingPackageFormFiles, this);
                 // Null tells the caller that no tab was created, so nothing is added.
                 return zakladka;
             }
 
-            if (!MinAppVersionHelper.MinAppVersionCheck<Druk>(sciezkaDruku, AktualizacjaAplikacji.AktualnaWersja, AplikacjeWykorzystujaceDruki.NORDAZO_DRUKI))
+            if (!MinAppVersionHelper.MinAppVersionCheck<Druk>(sciezkaDruku, AktualizacjaAplikacji.AktualnaWersja, AplikacjeWykorzystujaceDruki.BRANETOR))
             {
                 PokazKomunikatOKoniecznosciAktualizacji();
                 return zakladka;
@@ -180,7 +180,7 @@ namespace BraneTor.Okna
             {
                 IdentyfikatorDruku = packageForm.Id
             };
-            nowaZakladka.SetTypFormularza(RodzajZakladki.DRUK);
+            nowaZakladka.RodzajZakladki = RodzajZakladki.DRUK;
             nowaZakladka.IsMainTab = AktualnyPakiet != null && AktualnyPakiet.IsMainForm(packageForm);
             zakladka = nowaZakladka;
 
@@ -189,8 +189,16 @@ namespace BraneTor.Okna
             Binding naglowek = new Binding(MembersOf<PackageForm>.GetName<string>(f => f.NameToDisplay));
             naglowek.Source = packageForm;
             zakladka.SetBinding(HeaderedContentControl.HeaderProperty, naglowek);
-            zakladka.CloseTab += new RoutedEventHandler(ZakladkaDruku_CloseTab);
+            zakladka.CloseTab += new RoutedEventHandler(ZamknijZakladkeSubekranow);
             return zakladka;
+        }
+
+        /// <summary>
+        /// Tells the user that the form needs a newer version of the program.
+        /// </summary>
+        private void PokazKomunikatOKoniecznosciAktualizacji()
+        {
+            WPFMessages.Error.Show(DrukProject.Teksty.Bledy.Druk.BladDrukWymaganaNowszaWersjaAplikacji, this);
         }
     }
 }

@@ -141,6 +141,41 @@ namespace BraneTor.Okna
 
         private bool _czyOtwieraPlikPoProcessRestart;
 
+        /// <summary>
+        /// Whether the open package has changes that may be saved (the save button and menu follow it).
+        /// </summary>
+        private bool _zapisDozwolony;
+
+        /// <summary>
+        /// Whether the open package file could be locked for writing (false when it is read-only).
+        /// </summary>
+        private bool _plikOtwartyDoZapisu;
+
+        /// <summary>
+        /// The folder of the last opened or saved package; stored in the user configuration when the window closes.
+        /// </summary>
+        private string _ostatnioZapisywanyOtwieranyKatalog;
+
+        /// <summary>
+        /// The folder the file dialogs start in when no package was opened yet (the user's documents).
+        /// </summary>
+        private string _domyslnyKatalog;
+
+        /// <summary>
+        /// Set with Restartuj when the restart follows a licence change or a logout, so no restart notice is shown.
+        /// </summary>
+        private bool _restartBezKomunikatu;
+
+        /// <summary>
+        /// Offset of the first-page button in the document toolbar, measured once for centring the page buttons.
+        /// </summary>
+        private double _przesuniecieStronaPierwsza;
+
+        /// <summary>
+        /// The licence and read-only checks of the operations on the open package.
+        /// </summary>
+        private readonly Licencjonowanie.RozszerzonyTryb _rozszerzonyTryb;
+
         #endregion
 
         #region Controls
@@ -284,6 +319,44 @@ namespace BraneTor.Okna
         internal MenuItem MenuCentralnaPomoc;
 
         #endregion
+
+        #endregion
+
+        #region Constructor
+
+        /// <summary>
+        /// Builds the window and its helpers once: the application's name and version, the activation read
+        /// from the registry, the user configuration, the forms manager, the package saver and the watcher of
+        /// unsaved changes, the database updater, the forms update helper, the printing and the two
+        /// conversion managers (which start Nordazo.ExternalTasksRunner.exe beside the program). The package
+        /// to open and the checks that need the window shown run in App_Load.
+        /// </summary>
+        public OknoGlowneAplikacja()
+        {
+            InitializeComponent();
+
+            _applicationInfo = PobierzInformacjeOAplikacji();
+            _app = _applicationInfo.AppName;
+            _aktywacjaAplikacji = new Nordazo.AktywacjaAplikacji.AktywacjaAplikacji(Properties.Settings.Default.IdAplikacja);
+            _aktywacjaAplikacjiInfo = _aktywacjaAplikacji.OdczytajAktywacjaInfo(true);
+            _obslugaRejestruAktywacji = new ObslugaRejestruAktywacja();
+            _obslugaRejestru = new ObslugaRejestru();
+            _konfiguracjaUzytkownika = KonfiguracjaUzytkownikaProjekt.KonfiguracjaUzytkownika.Instancja;
+            _formsManager = new FormsManager(new Nordazo.InternetConnection.FileDownloader(), _applicationInfo);
+            _packageSaver = new PackageSaver();
+            _packageNeedsToBeSavedInfoProvider = new PackageNeedsToBeSavedInfoProvider();
+            _packageNeedsToBeSavedInfoProvider.PacakgeNeedsToBeSaved += (sender, e) => obslugaKontrolekDostawcyDrukow_SetIsSaveEnabled(true);
+            _databaseUpdater = new BraneTor.DatabaseUpdater.DatabaseUpdater(_konfiguracjaUzytkownika.KonfiguracjaBazyDanych, this, _aktywacjaAplikacjiInfo);
+            _packageFormsUpdateHelper = new PackageFormsUpdateHelperWithUI(_formsManager, _aktywacjaAplikacjiInfo != null && _aktywacjaAplikacjiInfo.AplikacjaJestKomercyjnaAktywna, this, this);
+            _drukowanieWspolne = new BraneTor.DrukowanieWspolne.DrukowanieWspolne();
+            string runner = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location), "Nordazo.ExternalTasksRunner.exe");
+            _financialStatementConversionManager = new FinancialStatementConversionManager(Properties.Settings.Default.IdAplikacja, _applicationInfo.AppVersion, _app, runner);
+            _jpkConversionManager = new JpkConversionManager(Properties.Settings.Default.IdAplikacja, _applicationInfo.AppVersion, _app, runner);
+            _rozszerzonyTryb = new Licencjonowanie.RozszerzonyTryb(_aktywacjaAplikacjiInfo);
+            _ostatnioZapisywanyOtwieranyKatalog = _konfiguracjaUzytkownika.OstatnioZapisywanyOtwieranyKatalog;
+            _domyslnyKatalog = Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments);
+            AccountManager = AccountManager.Instance;
+        }
 
         #endregion
 

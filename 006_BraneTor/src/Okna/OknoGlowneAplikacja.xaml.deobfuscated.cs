@@ -17,7 +17,7 @@ namespace BraneTor.Okna
         {
             if (AktualnyDruk == null) return null;
 
-            var package = DostawcaDrukow;
+            var package = AktualnyPakiet;
             if (package == null) return null;
 
             return package.GetMainForm(AktualnyDruk.IdentyfikatorDruku);
@@ -25,13 +25,13 @@ namespace BraneTor.Okna
 
         public DrukProject.Entities.Package.PackageForm GetOpenedMainForm(System.Guid formId)
         {
-            var package = DostawcaDrukow;
+            var package = AktualnyPakiet;
             return package == null ? null : package.GetMainForm(formId);
         }
 
         public DrukProject.Entities.Package.PackageForm GetOpenedMainForm(DrukProject.Entities.Package.PackageForm packageForm)
         {
-            var package = DostawcaDrukow;
+            var package = AktualnyPakiet;
             if (package == null) return null;
 
             return package.GetMainForm(packageForm);
@@ -69,14 +69,14 @@ namespace BraneTor.Okna
                             MessageContent = content,
                         };
 
-                        parms.DescriptionContent = Foy16sUTQ0IfJK7JEug.cPs3oiULo1woflmGR7p.hAK8gy5oSi(51462);
+                        parms.AdditionalMessage = new TextBlock(new Run(Foy16sUTQ0IfJK7JEug.cPs3oiULo1woflmGR7p.hAK8gy5oSi(51462))) { TextWrapping = TextWrapping.Wrap };
 
                         {
                             parms.NoButtonCustomText = Foy16sUTQ0IfJK7JEug.cPs3oiULo1woflmGR7p.hAK8gy5oSi(51548);
                             parms.CloseButtonCustomText = Foy16sUTQ0IfJK7JEug.cPs3oiULo1woflmGR7p.hAK8gy5oSi(51584);
                         }
 
-                        parms.MinContentWidth = 640;
+                        parms.WindowWidth = 640;
                         var messageWindow = new WPFMessages.Windows.MessageWindow(parms);
                         messageWindow.ShowDialog();
                         response = messageWindow.Response.ResponseEnum;
@@ -94,10 +94,28 @@ namespace BraneTor.Okna
             return response;
         }
 
+        /// <summary>
+        /// The last write time of the open package's file; false when no package file is open.
+        /// </summary>
+        private bool GetNaszLastSaveTime(out DateTime? lastWriteTime)
+        {
+            lastWriteTime = null;
+            string sciezka = AktualnyPakiet?.PathToPackageFile;
+            if (string.IsNullOrEmpty(sciezka) || !System.IO.File.Exists(sciezka))
+                return false;
+            lastWriteTime = System.IO.File.GetLastWriteTime(sciezka);
+            return true;
+        }
+
+        private string GetCurrentVersionText()
+        {
+            return System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.ToString();
+        }
+
         private void ViewFormInformation()
         {
             var formInformationsManager = new FormInformations.FormInformationsManager();
-            var dodanieInformacji = formInformationsManager.ShowWindowWithFormInformations(DostawcaDrukow?.GetMainForm(AktualnyDruk.IdentyfikatorDruku), this);
+            var dodanieInformacji = formInformationsManager.ShowWindowWithFormInformations(AktualnyPakiet?.GetMainForm(AktualnyDruk.IdentyfikatorDruku), this);
 
             if (dodanieInformacji.Success == false)
                 WPFMessages.Error.Show(dodanieInformacji.Message, dodanieInformacji.Details, this);
