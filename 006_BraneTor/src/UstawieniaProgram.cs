@@ -102,6 +102,46 @@ namespace BraneTor
 
 		public static string LinkForum => "https://forum.nordazo.pl/20,druki-podatkowe.html";
 
+		public static string LinkKontakt => LinkNordazo;
+
+		public static string LinkPomoc => WzoryDrukowUstawienia.Ustawienia.LinkPomocTechniczna;
+
+		public static string LinkWsparcie => WzoryDrukowUstawienia.Ustawienia.LinkPomocTechniczna;
+
+		public static string LinkPomocPakowanie => WzoryDrukowUstawienia.Ustawienia.LinkPomocTechniczna;
+
+		public static string LinkPomocJpkV7 => LinkBraneTorDzialJpkV7;
+
+		public static string LinkPropozycjaDruku => LinkZgloszenieDruku;
+
+		public static string ZwrocLinkCzyszczenieHistoriiPolaczenLicencji() => LinkPomocTechnicznaAktywacjaPrzedluzanie;
+
+		/// <summary>
+		/// The update server's address and the two settings read with it are hidden strings of the program; they
+		/// keep their placeholders.
+		/// </summary>
+		public static string AdresAktualizacji() => "#AdresAktualizacji";
+
+		public static string PobierzPierwszeUstawienie() => "#PobierzPierwszeUstawienie";
+
+		public static string PobierzDrugieUstawienie() => "#PobierzDrugieUstawienie";
+
+		/// <summary>
+		/// The values the error and form reports put in their page's query; hidden strings of the program, kept as
+		/// placeholders.
+		/// </summary>
+		public static string ZgloszenieWyborDotyczyFormularza => "#ZgloszenieWyborDotyczyFormularza";
+
+		public static string ZgloszenieWyborDotyczyProgramu => "#ZgloszenieWyborDotyczyProgramu";
+
+		public static string ZgloszenieParameterFormDescription => "#ZgloszenieParameterFormDescription";
+
+		public static string ZgloszenieParameterAttachmentDefinition => "#ZgloszenieParameterAttachmentDefinition";
+
+		public static string ZgloszenieParameterApplicationName => "#ZgloszenieParameterApplicationName";
+
+		public static string ZgloszenieParameterKeyNumber => "#ZgloszenieParameterKeyNumber";
+
 		/// <summary>
 		/// The string ends in "MSUSR=", so any text appended to it becomes the value of that last
 		/// query parameter. The same holds for the other links ending this way.

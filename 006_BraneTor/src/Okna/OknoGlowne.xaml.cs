@@ -104,7 +104,7 @@ namespace BraneTor.Okna
             // The wait cursor may still be set when this is reached from the connection check, so
             // it is cleared before the modal window opens.
             Mouse.OverrideCursor = null;
-            Y53J3PTYV8(true);
+            obslugaKontrolekDostawcyDrukow_SetIsSaveEnabled(true);
 
             string message = e.Message;
             string details = e.Details;
@@ -140,12 +140,12 @@ namespace BraneTor.Okna
             window.DialogResult = true;
             window.Close();
 
-            b7O1HKQdOY(false, true, false);
+            PokazOkienkoDotyczaceStanu(false, true, false);
         }
 
         private void MainWindow_SizeChanged(object sender, SizeChangedEventArgs e)
         {
-            fx19GxAiNx();
+            OknoGlowneAplikacja_LayoutUpdated();
         }
 
         private void PackageFormsContainer_ImportExistingFormEvent(object sender, ImportExistingPackageToPackageFormEventArgs e)
@@ -283,7 +283,7 @@ namespace BraneTor.Okna
                 if (_status.Success)
                 {
                     _status = DostawcaDrukow.PrzeliczWszystkieDruki();
-                    wTkJovP01A();
+                    UstawWersjeOtwartegoFormularza();
                 }
 
                 if (!_status.Success)
@@ -332,7 +332,7 @@ namespace BraneTor.Okna
             // Forms are recalculated after every reorder request, whether or not the position
             // changed.
             DostawcaDrukow.PrzeliczWszystkieDruki();
-            Y53J3PTYV8(true);
+            obslugaKontrolekDostawcyDrukow_SetIsSaveEnabled(true);
         }
 
         private void ChangeCollectionIndex(PackageForm packageForm, Int32 oldIndex, Int32 newIndex)

@@ -185,7 +185,7 @@ namespace BraneTor.Okna
 
                 // Layout: [state ]file name, then the program data, licence note, further data and
                 // version.
-                tytul = string.Concat(tytul, Path.GetFileName(AwA4y7fWD32rf6xhcE7(AktualnyPakiet)), " ");
+                tytul = string.Concat(tytul, Path.GetFileName(AktualnyPakiet.PathToPackageFile), " ");
             }
 
             var oInfo = new AssemblyInfoProject.AssemblyInfoClass().Info(Assembly.GetExecutingAssembly());
@@ -193,14 +193,14 @@ namespace BraneTor.Okna
             tytul = string.Concat(tytul, aygAlB5LMhchWfU6vOY(oInfo));
 
             // wersja aktywacji
-            if (_aktywacjaAplikacjiInfo != null && _aktywacjaAplikacjiInfo.StanAktualnejAktywacjiAplikacji == StanAktywacji.AplikacjaNieKomercyjnaAktywna)
+            if (_aktywacjaAplikacjiInfo != null && _aktywacjaAplikacjiInfo.AplikacjaJestNiekomercyjnaAktywna)
             {
                 // The licence note is added only for an active non-commercial activation: value 1
                 // adds the non-commercial text, value 2 adds the invalid licence text, and any
                 // other value adds nothing.
-                if (_aktywacjaAplikacjiInfo.LicenceState == 1)
+                if (_aktywacjaAplikacjiInfo.LicencjaJestPrawidlowa)
                     tytul = string.Concat(tytul, " ", Informations.TytulAplikacjaNieKomercyjna);
-                else if (_aktywacjaAplikacjiInfo.LicenceState == 2)
+                else if (_aktywacjaAplikacjiInfo.LicencjaJestUszkodzona)
                     tytul = string.Concat(tytul, " ", Properties.Resources.BlednaLicencja);
             }
 
@@ -224,23 +224,23 @@ namespace BraneTor.Okna
             if (!kontynuuj) return;
 
             // For protected apps the context must pass the print validation before printing.
-            if (_aktywacjaAplikacjiInfo.IsAppProtected && MvcNDJ5BZLvxkYdDLlm(x3nje0Xs5ZwRUMRUtdc(_konfiguracjaUzytkownika)))
-                if (!W8v9I5xtla(ValidationConfigCreator.GetForPrinting()))
+            if (_aktywacjaAplikacjiInfo.AplikacjaJestKomercyjnaAktywna && CzyWeryfikowacDruk(PobierzUstawieniaOgolne(_konfiguracjaUzytkownika)))
+                if (!DisplayValidationResults(ValidationConfigCreator.GetForPrinting()))
                     return;
 
-            var licencjaNieKomercyjna = _aktywacjaAplikacjiInfo.LicenceState == 1;
+            var licencjaNieKomercyjna = _aktywacjaAplikacjiInfo.AplikacjaJestNiekomercyjnaAktywna;
 
             var o = new AssemblyInfoProject.AssemblyInfoClass().Info(Assembly.GetExecutingAssembly());
 
-            _drukowanieWspolne.DrukujInformacje(
+            _drukowanieWspolne.PackagePrint(
                 AktualnyPakiet,
                 AktualnyDruk,
                 DostawcaDrukow,
                 UstawieniaProgram.DrukujInformacjaNordazo,
-                BY4d495bBsRXoPs03Oh(LYLwoV5nyRtP9ZsYQDk(_konfiguracjaUzytkownika)),
+                CzyWylaczoneDrukowanieStopki(PobierzUstawieniaDrukowania(_konfiguracjaUzytkownika)),
                 licencjaNieKomercyjna,
                 _aktywacjaAplikacjiInfo.AplikacjaJestKomercyjnaAktywna,
-                aygAlB5LMhchWfU6vOY(o));
+                (string)PobierzNazweProduktu(o));
         }
 
         #region DRUKOWANIE
@@ -288,11 +288,11 @@ namespace BraneTor.Okna
             // The state window is shown only when the setting flag is on and the call is not
             // marked as running without start, and either the file check passes or the start is
             // forced.
-            var pokaz = (NY3vkZ51uJZOybPp5gH(AktualnyPakiet) || wymuszonyStart) && _plikOtwartyDoZapisu && !bezUruchomienia;
+            var pokaz = (!CzyPaczkaZapisana(AktualnyPakiet) || wymuszonyStart) && _plikOtwartyDoZapisu && !bezUruchomienia;
 
             // A cloud package always takes the first path, even when the state window would not
             // otherwise be shown.
-            wynik = (pokaz || packageCloudExist) ? ogM1qeita3(wymuszonyStart) : vWu1hFN5GM(wymuszonyStart);
+            wynik = (pokaz || packageCloudExist) ? ZapiszDokumentJako(wymuszonyStart) : ZapiszDokumentDoPliku(wymuszonyStart);
 
             // The follow-up steps (recent list, start page, last directory) run only for a start
             // by the user; a forced start skips them.
@@ -300,20 +300,20 @@ namespace BraneTor.Okna
             {
                 // Only local files go into the recently opened list; cloud packages are left out.
                 if (!packageCloudExist)
-                    BraneTor.OstatnioOtwarte.OstatnioOtwarteDruki.Dodaj(AwA4y7fWD32rf6xhcE7(AktualnyPakiet), AktualnyPakiet, null);
+                    BraneTor.OstatnioOtwarte.OstatnioOtwarteDruki.Dodaj(AktualnyPakiet.PathToPackageFile, AktualnyPakiet, null);
 
                 StartPageReloadLastOpened();
 
-                if (YqgIo0IeXbJBa2xoYbf(AwA4y7fWD32rf6xhcE7(AktualnyPakiet)))
-                    _ostatnioZapisywanyOtwieranyKatalog = Path.GetDirectoryName(AwA4y7fWD32rf6xhcE7(AktualnyPakiet));
+                if (CzyZarejestrowacOstatnioZapisanyOtwartyKatalog(AktualnyPakiet.PathToPackageFile))
+                    _ostatnioZapisywanyOtwieranyKatalog = Path.GetDirectoryName(AktualnyPakiet.PathToPackageFile);
 
-                if (wluRBU5Zm3RKycVDLqO())
-                    sbq1UKKxqV();
+                if (GetMaxDziennaLiczbaZapisowWlaczana())
+                    ZapisIloscDopuszczalnejLiczbyZapisowDanegoDniaDoRejestru();
 
                 // For a cloud package the final result comes from the further step, so a failure
                 // there still leads to the restore below.
                 if (packageCloudExist)
-                    wynik = D1IJ4q6Axq();
+                    wynik = PrepareCloudStorage();
                 else
                     _packageCloudInfo = null;
             }
@@ -321,7 +321,7 @@ namespace BraneTor.Okna
             // On any failure, the saved flag read before the operation is handed back together
             // with the file.
             if (!wynik)
-                phYs415VeKMqM0QP4Ju(AktualnyPakiet, zapisany);
+                SetPackageWasSaved(AktualnyPakiet, zapisany);
 
             return wynik;
         }

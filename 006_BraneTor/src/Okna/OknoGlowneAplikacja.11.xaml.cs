@@ -68,7 +68,7 @@ namespace BraneTor.Okna
             }
             catch (Exception e)
             {
-                WPFMessages.Error.Show(Texts.Errors.BladSprawdzanieOgraniczeniaZapisow, e.ErrorInfo(), this);
+                WPFMessages.Error.Show((string)GetBladOgraniczenieZapisu(), e.ErrorInfo(), this);
                 // Any failure while reading the counter refuses the save.
                 return false;
             }
@@ -111,7 +111,7 @@ namespace BraneTor.Okna
             }
             catch (Exception e)
             {
-                WPFMessages.Error.Show(Texts.Errors.BladZapisOgraniczeniaZapisow, e.ErrorInfo(), this);
+                WPFMessages.Error.Show((string)GetBladOgraniczenieZapisu(), e.ErrorInfo(), this);
             }
         }
 
@@ -120,7 +120,7 @@ namespace BraneTor.Okna
         {
             DokumentDoWydrukuWyczysc();
 
-            if (Dokument == null)
+            if (AktualnyPakiet == null)
             {
                 return false;
             }
@@ -130,7 +130,7 @@ namespace BraneTor.Okna
             // History saves never go through the daily limit check.
             if (!zapisDokumentuDoHistorii && !IloscMozliwychZapisowWDziennejWersji())
             {
-                WPFMessages.Information.Show(string.Format(Teksty.Informacje.Inne.OsiagnietoDziennyLimitZapisow, UstawieniaProgram.MaxDziennaLiczbaZapisowWersjaDarmowa.ToString()), this);
+                WPFMessages.Information.Show((string)FormatString(GetBladOgraniczenieZapisu(), UstawieniaProgram.MaxDziennaLiczbaZapisowWersjaDarmowa.ToString()), this);
 
                 return wynik;
             }
@@ -139,11 +139,11 @@ namespace BraneTor.Okna
 
             try
             {
-                LastZoom(scrollViewer);
+                SetLastZoom(_konfiguracjaUzytkownika, zoomSlider.Value);
 
-                if (PathToPackageFile != null)
+                if (AktualnyPakiet.PathToPackageFile != null)
                 {
-                    var statusPliku = SprawdzPlikPakietu(PathToPackageFile);
+                    var statusPliku = SprawdzPlikPakietu(AktualnyPakiet.PathToPackageFile);
 
                     // A failed package-file check only reports the error; the save still goes
                     // ahead.
@@ -155,13 +155,13 @@ namespace BraneTor.Okna
 
                 // Both flags are the inverse of the history flag, so a history save passes false
                 // for both.
-                var operationStatus = _packageSaver.Save(Dokument, PathToPackageFile, !zapisDokumentuDoHistorii, !zapisDokumentuDoHistorii);
+                var operationStatus = _packageSaver.SavePackage(AktualnyPakiet, DostawcaDrukow, !zapisDokumentuDoHistorii, !zapisDokumentuDoHistorii);
 
                 if (operationStatus.Success)
                 {
                     wynik = true;
 
-                    CzyZmodyfikowano = false;
+                    obslugaKontrolekDostawcyDrukow_SetIsSaveEnabled(false);
                 }
                 else
                 {
@@ -172,7 +172,7 @@ namespace BraneTor.Okna
             }
             catch (Exception e)
             {
-                WPFMessages.Error.Show(Texts.Errors.WystapilBladSpowodowciidujacyAwaryprogramu, e.ErrorInfo(), this);
+                WPFMessages.Error.Show((string)GetBladDrukZapis(), e.ErrorInfo(), this);
 
                 wynik = false;
             }
@@ -236,14 +236,14 @@ namespace BraneTor.Okna
 
             DokumentDoWydrukuWyczysc();
 
-            if (Dokument == null)
+            if (AktualnyPakiet == null)
             {
                 return false;
             }
 
             // Kept so the catch block can point the document back at its file, and so its lock can
             // be released after a successful save.
-            var poprzedniaSciezka = Dokument.PathToPackageFile;
+            var poprzedniaSciezka = AktualnyPakiet.PathToPackageFile;
 
             var tempPath = WzoryDrukowUstawienia.Ustawienia.SciezkaTymczasowa;
 
@@ -257,13 +257,13 @@ namespace BraneTor.Okna
 
                 // A name is suggested only for a document never saved; otherwise the dialog starts
                 // with an empty name.
-                if (!Dokument.WasSaved)
+                if (!AktualnyPakiet.WasSaved)
                 {
-                    fileName = Dokument.SuggestedSaveName(TaxPayerData());
+                    fileName = AktualnyPakiet.SuggestedSaveName(SaZmienioneDokumenty());
 
                     if (string.IsNullOrEmpty(fileName))
                     {
-                        fileName = Path.GetFileNameWithoutExtension(Dokument.PathToPackageFile);
+                        fileName = Path.GetFileNameWithoutExtension(AktualnyPakiet.PathToPackageFile);
                     }
                 }
 
@@ -280,18 +280,18 @@ namespace BraneTor.Okna
                         // file and saved there, leaving the existing file untouched until the save
                         // succeeds. string.Compare is case-sensitive, so a path differing only in
                         // case counts as different.
-                        if (string.Compare(packageName, Dokument.PathToPackageFile) != 0)
+                        if (string.Compare(packageName, AktualnyPakiet.PathToPackageFile) != 0)
                         {
                             using (var tempStream = File.Create(tempFile))
                             {
                                 // A stream from FileLocker stays owned by it and is not disposed
                                 // here; only a stream opened in this block is closed.
-                                var zrodlo = FileLocker.Instancja.GetLockedFileStream(Dokument.PathToPackageFile);
+                                var zrodlo = FileLocker.Instancja.GetFileStream(AktualnyPakiet.PathToPackageFile);
                                 var otwartoZrodlo = false;
 
                                 if (zrodlo == null)
                                 {
-                                    zrodlo = File.OpenRead(Dokument.PathToPackageFile);
+                                    zrodlo = File.OpenRead(AktualnyPakiet.PathToPackageFile);
                                     otwartoZrodlo = true;
                                 }
 
@@ -305,38 +305,38 @@ namespace BraneTor.Okna
 
                             FileLocker.Instancja.LockFileStream(tempFile, FileMode.Open, FileAccess.ReadWrite, FileShare.Read);
 
-                            Dokument.PathToPackageFile = tempFile;
+                            AktualnyPakiet.PathToPackageFile = tempFile;
                         }
 
                         // Throwing sends control to the catch block, which restores the previous
                         // path, while the outer finally deletes the temporary file.
                         if (!ZapiszDokumentDoPliku(zapisDokumentuDoHistorii))
                         {
-                            throw new ArgumentException(Teksty.Errors.BladZapisuDokumentu);
+                            throw new ArgumentException(Teksty.Bledy.Inne.BladDrukNieZostalZapisany);
                         }
 
-                        if (string.Compare(packageName, Dokument.PathToPackageFile) != 0)
+                        if (string.Compare(packageName, AktualnyPakiet.PathToPackageFile) != 0)
                         {
                             // Overwrites any existing file at the chosen name.
                             File.Copy(tempFile, packageName, true);
                         }
 
-                        Dokument.PathToPackageFile = packageName;
+                        AktualnyPakiet.PathToPackageFile = packageName;
 
-                        CzyZmodyfikowano = false;
-                        CzyNowyDokument = false;
+                        obslugaKontrolekDostawcyDrukow_SetIsSaveEnabled(false);
+                        AktualnyPakiet.WasSaved = true;
 
                         wynik = true;
 
                         _plikOtwartyDoZapisu = true;
 
                         // The lock moves from the previous file to the newly saved one.
-                        FileLocker.Instancja.ReleaseFileLock(poprzedniaSciezka);
+                        FileLocker.Instancja.UnlockFileStream(poprzedniaSciezka);
 
-                        FileLocker.Instancja.LockFileStream(Dokument.PathToPackageFile, FileMode.Open, FileAccess.ReadWrite, FileShare.Read);
+                        FileLocker.Instancja.LockFileStream(AktualnyPakiet.PathToPackageFile, FileMode.Open, FileAccess.ReadWrite, FileShare.Read);
 
                         // Only the read-only flag is cleared; other attributes are kept.
-                        File.SetAttributes(Dokument.PathToPackageFile, File.GetAttributes(Dokument.PathToPackageFile) & ~FileAttributes.ReadOnly);
+                        File.SetAttributes(AktualnyPakiet.PathToPackageFile, File.GetAttributes(AktualnyPakiet.PathToPackageFile) & ~FileAttributes.ReadOnly);
 
                         WPFMessages.Information.Show(Teksty.Informacje.Inne.InformacjaDrukZostalZapisany, this);
                     }
@@ -353,9 +353,9 @@ namespace BraneTor.Okna
             {
                 wynik = false;
 
-                Dokument.PathToPackageFile = poprzedniaSciezka;
+                AktualnyPakiet.PathToPackageFile = poprzedniaSciezka;
 
-                WPFMessages.Error.Show(Texts.Errors.WystapilBladSpowodowciidujacyAwaryprogramu, e.ErrorInfo(), this);
+                WPFMessages.Error.Show((string)GetBladDrukZapis(), e.ErrorInfo(), this);
             }
             finally
             {
@@ -365,7 +365,7 @@ namespace BraneTor.Okna
                 {
                     if (File.Exists(tempFile))
                     {
-                        FileLocker.Instancja.ReleaseFileLock(tempFile);
+                        FileLocker.Instancja.UnlockFileStream(tempFile);
 
                         File.Delete(tempFile);
                     }
@@ -378,22 +378,73 @@ namespace BraneTor.Okna
             return wynik;
         }
 
+        /// <summary>
+        /// Saves the open package: to its file, under a new name when asked or when it was never saved, or
+        /// back to the cloud when it was opened from there.
+        /// </summary>
+        private bool ZapiszPakiet(bool zapisDokumentuDoHistorii, bool zapiszJako, bool doChmury)
+        {
+            if (AktualnyPakiet == null)
+                return false;
+            if (doChmury)
+            {
+                SaveSendPackageToCloud(false);
+                return !_zapisDozwolony;
+            }
+            return zapiszJako || !AktualnyPakiet.WasSaved ? ZapiszDokumentJako(zapisDokumentuDoHistorii) : ZapiszDokumentDoPliku(zapisDokumentuDoHistorii);
+        }
+
+        /// <summary>
+        /// The package file must still exist where it was opened from.
+        /// </summary>
+        private static StatusOperacji.Status SprawdzPlikPakietu(string sciezka)
+        {
+            return File.Exists(sciezka)
+                ? new StatusOperacji.Status(true)
+                : new StatusOperacji.Status(false, string.Format(Teksty.Bledy.Inne.BladBrakDrukuWLokalizacji, Path.GetFileName(sciezka)));
+        }
+
+        /// <summary>
+        /// Clears the open form's current page, the open form, or every form of the package, after asking
+        /// when <paramref name="pytaj"/> is set.
+        /// </summary>
+        private void cleanDocumentToPrint_Click(WhatToClean coWyczyscic, bool pytaj)
+        {
+            if (AktualnyDruk == null || DostawcaDrukow == null)
+                return;
+            if (pytaj && WPFMessages.Question.Show((string)GetQuestionClearDataCurrentPage(), this).ResponseEnum != WPFMessages.Enums.ResponseEnum.Yes)
+                return;
+            switch (coWyczyscic)
+            {
+                case WhatToClean.CURRENT_PAGE:
+                    DostawcaDrukow.DrukStronaDaneWyczysc(AktualnyDruk.IdentyfikatorDruku, AktualnyDruk.AktualnaStronaNumer);
+                    break;
+                case WhatToClean.CURRENT_FORM:
+                    ClearActiveFormData();
+                    break;
+                case WhatToClean.ALL_FORMS:
+                    ClearAllFormsData();
+                    break;
+            }
+            obslugaKontrolekDostawcyDrukow_SetIsSaveEnabled(true);
+        }
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void Menu_DebugPackageFormAsXml_Click(object sender, MouseButtonEventArgs e)
         {
-            cleanDocumentToPrint_Click(WhatToClean.Unset, true);
+            cleanDocumentToPrint_Click(WhatToClean.CURRENT_PAGE, true);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void Menu_SaveCalculatedPackageFormAsXml_Click(object sender, MouseButtonEventArgs e)
         {
-            cleanDocumentToPrint_Click(WhatToClean.NoticeToPayer, true);
+            cleanDocumentToPrint_Click(WhatToClean.CURRENT_FORM, true);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void Menu_UsuwanieAllDanychInfoOPlatnikach_Click(object sender, MouseButtonEventArgs e)
         {
-            cleanDocumentToPrint_Click(WhatToClean.All, true);
+            cleanDocumentToPrint_Click(WhatToClean.ALL_FORMS, true);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -404,7 +455,7 @@ namespace BraneTor.Okna
             try
             {
                 // Any exception is swallowed and the list is returned as it stands.
-                var kontrolkaParameters = LastOrDefaultPageFromFormFromPrinting.AktualnaStrona.Kontrolki.Where(p => p.EditHandle != null);
+                var kontrolkaParameters = AktualnyDruk.AktualnaStrona.Kontrolki.Where(p => p.EditHandle != null);
 
                 lista.AddRange(kontrolkaParameters.Select(p => p.EditHandle));
             }
@@ -418,7 +469,7 @@ namespace BraneTor.Okna
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void TextBox_GotFocus(object sender, RoutedEventArgs e)
         {
-            TextBoxScroll((TextBox)sender);
+            ((TextBox)sender).BringIntoView();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

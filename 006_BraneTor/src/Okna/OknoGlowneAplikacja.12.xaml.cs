@@ -124,19 +124,19 @@ namespace BraneTor.Okna
         /// <param name="e"></param>
         private void FileOpenClick(object sender, RoutedEventArgs e)
         {
-            WyborFormularzaOpen();
+            OtworzPakietDomyslnie();
         }
 
         private void FileSaveClick(object sender, RoutedEventArgs e)
         {
             // Save passes the third flag only when _packageCloudInfo is set. Save As always passes false
             // there, with the second flag true.
-            this.WyborFormularzaSave(false, false, _packageCloudInfo != null);
+            ZapiszPakiet(false, false, _packageCloudInfo != null);
         }
 
         private void FileSaveAsClick(object sender, RoutedEventArgs e)
         {
-            this.WyborFormularzaSave(false, true, false);
+            ZapiszPakiet(false, true, false);
         }
 
         private void PackageOpenFromCloudButton_OnClick(object sender, RoutedEventArgs e)
@@ -184,25 +184,25 @@ namespace BraneTor.Okna
         private void FirstPreview(object sender, RoutedEventArgs e)
         {
             // Pages are numbered from 1.
-            NavigateVm(1, false);
+            PrzejdzDoStrony(1, false);
         }
 
         private void PreviewLast(object sender, RoutedEventArgs e)
         {
-            NavigateVm(AktualnyDruk.Druk.LiczbaStron, false);
+            PrzejdzDoStrony(AktualnyDruk.Druk.LiczbaStron, false);
         }
 
         private void PreviewPrev(object sender, RoutedEventArgs e)
         {
             // The page number is not bounded here. On page 1 this passes 0, so the range is left
-            // to NavigateVm.
-            NavigateVm(AktualnyDruk.AktualnaStronaNumer - 1, false);
+            // to PrzejdzDoStrony.
+            PrzejdzDoStrony(AktualnyDruk.AktualnaStronaNumer - 1, false);
         }
 
         private void PreviewNext(object sender, RoutedEventArgs e)
         {
             // On the last page this passes LiczbaStron + 1, again unbounded here.
-            NavigateVm(AktualnyDruk.AktualnaStronaNumer + 1, false);
+            PrzejdzDoStrony(AktualnyDruk.AktualnaStronaNumer + 1, false);
         }
 
         #endregion
@@ -265,17 +265,17 @@ namespace BraneTor.Okna
 
         private void CleaningCacheProgram(object sender, RoutedEventArgs e)
         {
-            this.UsuńZawartoscCache(WhatToClean.CacheOnly, true);
+            this.CzyszczenieDanychUstawienUzytkownika();
         }
 
         private void CleaningTemporaryFiles(object sender, RoutedEventArgs e)
         {
-            this.UsuńZawartoscCache(WhatToClean.TemporaryFilesOnly, true);
+            this.CzyszczenieDanychUstawienUzytkownika();
         }
 
         private void CleaningAllFiles(object sender, RoutedEventArgs e)
         {
-            this.UsuńZawartoscCache(WhatToClean.EveryThing, true);
+            this.CzyszczenieDanychUstawienUzytkownika();
         }
 
         #endregion
@@ -284,17 +284,17 @@ namespace BraneTor.Okna
 
         private void Open_OnCommandExcuted(object sender, ExecutedRoutedEventArgs e)
         {
-            this.WyborFormularzaOpen();
+            this.OtworzPakietDomyslnie();
         }
 
         private void Save_OnCommandExcuted(object sender, ExecutedRoutedEventArgs e)
         {
-            this.WyborFormularzaSave(false, false, this._packageCloudInfo != null);
+            ZapiszPakiet(false, false, this._packageCloudInfo != null);
         }
 
         private void Print_OnCommandExcuted(object sender, ExecutedRoutedEventArgs e)
         {
-            this.DrukujWszystkieTeRzeczy();
+            this.DrukujInformacjeOProgramie();
         }
 
         private void Zoom_Command(object sender, ExecutedRoutedEventArgs e)
@@ -312,6 +312,21 @@ namespace BraneTor.Okna
             {
                 this.Pomniejsz();
             }
+        }
+
+        /// <summary>
+        /// Command parameters of the zoom keys (Ctrl with plus and minus).
+        /// </summary>
+        private string PlusCtrl => "Plus";
+
+        private string MinusCtrl => "Minus";
+
+        /// <summary>
+        /// An update cannot be offered while the update server does not answer.
+        /// </summary>
+        private bool AktualizacjaNiedostepna()
+        {
+            return !ConnectionChecker.Instance.CheckConnection(UstawieniaProgram.AdresAktualizacji()).Success;
         }
 
         private void Pomniejsz()

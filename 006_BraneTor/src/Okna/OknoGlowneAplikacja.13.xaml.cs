@@ -41,10 +41,10 @@ namespace BraneTor.Okna
                 return;
             }
 
-            RodzajSlownika rodzajSlownika = TextBoxSlownikService.GetDictionaryType(textBox);
+            RodzajSlownika rodzajSlownika = GetRodzajSlownika(textBox);
 
             // Fields without a dictionary type get no list at all.
-            if (rodzajSlownika == RodzajSlownika.Default) return;
+            if (rodzajSlownika == RodzajSlownika.BRAK_DANYCH) return;
 
             #region Wyświetlenie słownika
 
@@ -87,10 +87,10 @@ namespace BraneTor.Okna
 
                 // Municipalities come from a separate source, but the stored dictionary record is
                 // still required below for its name.
-                if (rodzajSlownika == RodzajSlownika.GminaSiedzibaOws)
-                    dictionaryValues = SlownikHelper.SlownikGminyPobierz(null);
+                if (rodzajSlownika == RodzajSlownika.TKodGminy)
+                    dictionaryValues = SlownikHelper.GminyKolekcjaZeSlownika;
                 else if (slownik != null && slownik.Values != null && slownik.Values.Any())
-                    dictionaryValues = slownik.Values.OrderBy(o => o.Kod).ToList();
+                    dictionaryValues = slownik.Values.OrderBy(o => o.Key).ToList();
 
                 #endregion
 
@@ -108,12 +108,12 @@ namespace BraneTor.Okna
                     tekst.Inlines.Add("");
 
                     var przycisk = new Button { Content = "", Height = 23, Width = 120 };
-                    przycisk.Click += PrzyciskKomunikatuSlownika_Click;
+                    przycisk.Click += ButtonSprawdzSlownikiBazowe_Click;
                     // Each button click runs the handler first and then closes the dialog, in that
                     // order of subscription.
                     przycisk.Click += (sender, args) => okno.Close();
 
-                    parametry.Owner = this;
+                    parametry.OwnerWindow = this;
                     parametry.WindowType = WindowType.Warning;
                     parametry.Title = "";
                     parametry.MessageContent = tekst;
@@ -124,15 +124,15 @@ namespace BraneTor.Okna
                 }
 
                 foreach (var item in dictionaryValues)
-                    dictionaryCollection.Add(new DictionaryValue { Kod = item.Kod, Wartosc = item.Wartosc, WartoscUzytkownika = item.WartoscUzytkownika, DodatkowyOpis = item.DodatkowyOpis });
+                    dictionaryCollection.Add(new DictionaryValue { Kod = item.Key, Wartosc = item.Value, WartoscUzytkownika = item.UserValue, DodatkowyOpis = item.DodatkowyOpis });
 
                 // Search is cleared before the list is replaced so the new list is not filtered by
                 // text from a previous field.
-                Slownik.SearchText = string.Empty;
+                Slownik.SearchedText = string.Empty;
                 // An empty first entry lets the user pick a blank value.
                 dictionaryCollection.Insert(0, new DictionaryValue());
                 Slownik.DictionaryCollection = dictionaryCollection;
-                Slownik.SetHeader(slownik.Nazwa);
+                Slownik.SetHeader(slownik.HeaderName);
 
                 #endregion
 
@@ -156,7 +156,7 @@ namespace BraneTor.Okna
                 }
 
                 // Passing null here leaves the list without a preselected entry.
-                Slownik.SelectItem(searchedDictionaryValue);
+                Slownik.SetItem(searchedDictionaryValue);
 
                 #endregion
 
@@ -223,7 +223,7 @@ namespace BraneTor.Okna
             }
             catch (Exception ex)
             {
-                Error.Show(User.KomunikatOtwarciaSumatoraKontrolki(), ExceptionExtension.ErrorInfo(ex), this);
+                Error.Show((string)GetErrorOpeningSumatorButton(), ExceptionExtension.ErrorInfo(ex), this);
             }
         }
 
@@ -244,26 +244,26 @@ namespace BraneTor.Okna
                 var w = new MessageWindow(o);
 
                 // The field's Name is used as the key to find its form control.
-                var kontrolka = ((Druk)AktualnyDruk.DataContext).KontrolkaByGuid((textBox as TextBox).Name);
+                var kontrolka = AktualnyDruk.Druk.KontrolkaByGuid((textBox as TextBox).Name);
 
-                var parentControlData = new ParentControlData(kontrolka.LiczbaMiejscPoPrzecinku, kontrolka.SumatorMiejscaPoPrzecinku == SumatorRodzajeMiejscPoPrzecinku.SumatorMiejscaPoPrzecinkuStandardowe, w);
+                var parentControlData = new ParentControlData(kontrolka.LiczbaMiejscPoPrzecinku, kontrolka.SumatorMiejscaPoPrzecinku == SumatorRodzajeMiejscPoPrzecinku.TAK_JAK_W_KONTROLCE, w);
 
                 var sumator = new SumatorControl(parentControlData, new DostawcaDrukowProject.Helpers.SerializationTester());
 
-                sumator.SetSumatorData(kontrolka.SumatorResult, kontrolka.Wartosc);
+                sumator.SetSumatorData(kontrolka.SumatorResult, kontrolka.Text);
 
                 var s = string.IsNullOrEmpty(kontrolka.NazwaOpisowa) ? string.Empty : kontrolka.NazwaOpisowa;
 
                 // Thirty is added to the content height to size the whole window.
                 var wysokosc = sumator.RectangleHeight() + 30;//wysokosc calego okna
                 SumatorHelper.CreateParametersForSumatorWindow(o, s, sumator, (int)wysokosc);
-                SumatorHelper.UstawPolozenieOknaSumatora(w, textBox, o, this, wysokosc, sumator);
+                SumatorHelper.SumatorPrepareWindow(w, textBox, o, this, wysokosc, sumator);
 
                 w.ShowDialog();
 
                 // Any of these three outcomes counts as acceptance; anything else keeps the
                 // previous result and only refreshes the read-only state.
-                if (w.Response.ResponseEnum == ResponseEnum.Ok || w.Response.ResponseEnum == ResponseEnum.SumatorOk || (w.DialogResult ?? false))
+                if (w.Response.ResponseEnum == ResponseEnum.OK || w.Response.ResponseEnum == ResponseEnum.SumatorOk || (w.DialogResult ?? false))
                 {
                     // The result is recalculated before it is stored so the field shows an
                     // up-to-date total; a null total leaves the field empty.
@@ -271,14 +271,14 @@ namespace BraneTor.Okna
                     kontrolka.SumatorResult = sumator.SumatorResult;
                     SetReadOnlyByPartialResults((SumatorResult)kontrolka.SumatorResult, textBox);
 
-                    var poleDruku = warstwaKontrolkiDruku.ZnajdzKontrolke(kontrolka.Guid) as UIElement;
+                    var poleDruku = ZnajdzUiElementByGuid(warstwaKontrolkiDruku, kontrolka.Guid) as UIElement;
                     var poleTekstowe = poleDruku as TextBox;
                     poleTekstowe.Text = sumator.SumatorResult.SumaryResult?.ToString() ?? String.Empty;
 
                     // The value is saved before the field is refreshed so the refresh shows the
                     // stored value.
-                    AktualnyDruk.ZapiszWartoscKontrolki(textBox);
-                    OdswiezKontrolke(poleDruku);
+                    AktualnyDruk.UpdateControl(textBox);
+                    GlowneOknoScrollViewerUstawFocus(AktualnyDruk);
                 }
                 else
                 {
@@ -287,19 +287,19 @@ namespace BraneTor.Okna
             }
             catch (Exception e)
             {
-                Error.Show(User.WystapilBladPodczasTworzeniaSumatora(), ExceptionExtension.ErrorInfo(e), this);
+                Error.Show((string)GetErrorOpeningSumator(), ExceptionExtension.ErrorInfo(e), this);
             }
         }
 
         private void SetReadOnlyByPartialResults(SumatorResult sumatorResult, Control textBox)
         {
             (textBox as TextBox).IsReadOnly = sumatorResult != null && sumatorResult.CheckIfThereAreAnyPartialResults();
-            AktualnyDruk.OdswiezDruk();
+            AktualnyDruk.ObliczeniaPrzelicz();
         }
 
         private void checkToCentreSumatorControl(Control sumator, Control textBox)
         {
-            var zoomBazowy = double.Parse(FindResource("").ToString());
+            var zoomBazowy = BraneTorSharedResources.Properties.Settings.Default.Zoom;
             // The button's on-screen width is rescaled from the current zoom back to the base
             // zoom.
             var szerokosc = sumator.ActualWidth * zoomBazowy / zoomSlider.Value;
@@ -316,6 +316,18 @@ namespace BraneTor.Okna
             Canvas.SetBottom(sumator, odDolu);
 
             UstawFokus(sumator);
+        }
+
+        /// <summary>
+        /// Places the dictionary popup under the field it serves, moved left when it would leave the page.
+        /// </summary>
+        private void UstawPolozenieSlownika(Control slownik, Control textBox)
+        {
+            double lewa = Canvas.GetLeft(textBox);
+            if (lewa + slownik.ActualWidth > warstwaKontrolkiDruku.ActualWidth)
+                lewa = Math.Max(0, warstwaKontrolkiDruku.ActualWidth - slownik.ActualWidth);
+            Canvas.SetLeft(slownik, lewa);
+            Canvas.SetTop(slownik, Canvas.GetTop(textBox) + textBox.ActualHeight);
         }
 
         private void UkryjSumatorOpener()

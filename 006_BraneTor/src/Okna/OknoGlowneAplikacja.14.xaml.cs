@@ -25,7 +25,7 @@ namespace BraneTor.Okna
         void SetButtonCoordinates(Control button, Control drechtksztaltId)
         {
 
-            var zoom = double.Parse(this.AktualnyDruk.ConfigurationProperties.ZoomPodgladuForPrinter.ToString());
+            var zoom = double.Parse(BraneTorSharedResources.Properties.Settings.Default.Zoom.ToString());
             // The picker's size is scaled by the configured preview zoom over the slider zoom.
             // With zoom 1.5 and slider 1.0, a 100 px picker counts as 150 px.
             var buttonLeft = (button.ActualWidth * zoom) / zoomSlider.Value;
@@ -71,7 +71,7 @@ namespace BraneTor.Okna
         [MethodImpl(MethodImplOptions.NoInlining)]
         void DataShow(Guid kontrolaId, Control drechtksztaltId)
         {
-            CalendarToolMethods.Show(this.Kalendarz, drechtksztaltId, kontrolaId, this.AktualnyDruk, warstwaKontrolkiDruku, double.Parse(this.AktualnyDruk.ConfigurationProperties.ZoomPodgladuForPrinter.ToString()), zoomSlider.Value, Kalendarz_SelectedDatesChanged);
+            CalendarToolMethods.Show(this.Kalendarz, drechtksztaltId, kontrolaId, this.AktualnyDruk, warstwaKontrolkiDruku, double.Parse(BraneTorSharedResources.Properties.Settings.Default.Zoom.ToString()), zoomSlider.Value, Kalendarz_SelectedDatesChanged);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -91,7 +91,7 @@ namespace BraneTor.Okna
         {
             var id = e.ControlId;
 
-            var uiElement = (UIElement)this.warstwaKontrolkiDruku.ZnajdzKontrolkeById(id);
+            var uiElement = WzoryDrukowMechanizmy.KontrolkaProgramMechanizmy.ZnajdzUiElementByGuid(warstwaKontrolkiDruku, id);
             Kontrolka entitie = null;
 
             // Only text box fields take a dictionary value. For any other field nothing changes
@@ -103,7 +103,7 @@ namespace BraneTor.Okna
 
             var textBox = (System.Windows.Controls.TextBox)uiElement;
 
-            entitie = (Kontrolka)this.AktualnyDruk.ZdarzenieById(id);
+            entitie = this.AktualnyDruk.Druk.KontrolkaByGuid(id);
 
             // If no entity is found for the field, nothing changes and the picker stays open.
             if (entitie == null)
@@ -111,7 +111,7 @@ namespace BraneTor.Okna
                 return;
             }
 
-            ((KontrolkaBase)entitie).KodSlownika = (string)e.WartoscSlownika;
+            ((KontrolkaBase)entitie).KodSlownika = e.KodSlownika;
             textBox.ToolTip = e.WartoscSlownika.ToString();
 
             // Cursor mode replaces only the selected text, or inserts at the caret. Work mode
@@ -119,10 +119,10 @@ namespace BraneTor.Okna
             // and tooltip are already set.
             switch (entitie.SposobWyswietlaniaSlownika)
             {
-                case SposobyWyswietlaniaSlownika.GdyKursorPoleLubDoDokumentu:
-                    textBox.SelectedText = e.WartoscSlownika;
+                case SposobyWyswietlaniaSlownika.KOD:
+                    textBox.Text = e.KodSlownika;
                     break;
-                case SposobyWyswietlaniaSlownika.PodczasPracyZDokumentem:
+                case SposobyWyswietlaniaSlownika.WARTOSC:
                     textBox.Text = (string)e.WartoscSlownika;
                     break;
             }
@@ -153,7 +153,7 @@ namespace BraneTor.Okna
             {
                 if (this.Kalendarz.Tag != null)
                 {
-                    contro = (UIElement)this.warstwaKontrolkiDruku.ZnajdzKontrolkeById(this.Kalendarz.Tag.ToString());
+                    contro = WzoryDrukowMechanizmy.KontrolkaProgramMechanizmy.ZnajdzUiElementByGuid(warstwaKontrolkiDruku, this.Kalendarz.Tag.ToString());
                 }
 
                 if (contro == null || contro.IsMouseOver == false)
@@ -168,7 +168,7 @@ namespace BraneTor.Okna
 
                 if (Slownik.IdKontrolka != null)
                 {
-                    contro = (UIElement)this.warstwaKontrolkiDruku.ZnajdzKontrolkeById(Slownik.IdKontrolka);
+                    contro = WzoryDrukowMechanizmy.KontrolkaProgramMechanizmy.ZnajdzUiElementByGuid(warstwaKontrolkiDruku, Slownik.IdKontrolka);
                 }
 
                 if (contro == null || contro.IsMouseOver == false)
@@ -181,9 +181,9 @@ namespace BraneTor.Okna
             {
                 UIElement mo = null;
 
-                if (MultipleChoiceListControl.KontrolkaGuid != null)
+                if (MultipleChoiceListControl.IdKontrolka != null)
                 {
-                    mo = WzoryDrukowMechanizmy.KontrolkaProgramMechanizmy.ZnajdzUiElementByGuid(warstwaKontrolkiDruku, MultipleChoiceListControl.KontrolkaGuid);
+                    mo = WzoryDrukowMechanizmy.KontrolkaProgramMechanizmy.ZnajdzUiElementByGuid(warstwaKontrolkiDruku, MultipleChoiceListControl.IdKontrolka);
                 }
 
                 if (mo == null || mo.IsMouseOver == false)
@@ -265,9 +265,9 @@ namespace BraneTor.Okna
 
                 UIElement contro = null;
 
-                if (MultipleChoiceListControl.KontrolkaGuid != null)
+                if (MultipleChoiceListControl.IdKontrolka != null)
                 {
-                    contro = (UIElement)this.warstwaKontrolkiDruku.ZnajdzKontrolkeById(MultipleChoiceListControl.KontrolkaGuid);
+                    contro = WzoryDrukowMechanizmy.KontrolkaProgramMechanizmy.ZnajdzUiElementByGuid(warstwaKontrolkiDruku, MultipleChoiceListControl.IdKontrolka);
                 }
 
                 PrzesunFokus(contro);
@@ -326,7 +326,7 @@ namespace BraneTor.Okna
             var tabItem = (BraneTor.Kontrolki.TabPages.BraneTorCloseableTabItem)this.zakladki.SelectedItem;
 
             // Preview tabs keep their own height, while other tabs fill the dock area.
-            if (tabItem.TabPageType != BraneTor.Kontrolki.TabPages.BraneTorCloseableTabItem.ScrolableTabPageType.PodgladDocument)
+            if (tabItem.RodzajZakladki != RodzajZakladki.DRUK)
             {
                 this.zakladki.Height = this.dockContent.ActualHeight;
             }
@@ -412,7 +412,7 @@ namespace BraneTor.Okna
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void zakladki_Selected(object sender, RoutedEventArgs e)
         {
-            OdswiezRozmiarKontrolek();
+            ZmianaKolorutloPodZakladkami();
         }
 
         #region Page functionality
@@ -434,7 +434,7 @@ namespace BraneTor.Okna
             }
 
             MyItemStringDecimal mis = (MyItemStringDecimal)this.comboNumerStrony.SelectedItem;
-            ZmienStrone((int)mis.Id, false);
+            PrzejdzDoStrony((int)mis.Wartosc, false);
 
         }
 
@@ -453,26 +453,26 @@ namespace BraneTor.Okna
             int strona;
 
             // Only a whole number from 1 to the page count is accepted. Anything else, such as
-            // "abc", "0" or 7 of 5 pages, calls PrzywrocNumerStrony instead.
+            // "abc", "0" or 7 of 5 pages, calls ZaaktualizujNumerStrony instead.
             if (!int.TryParse(this.comboNumerStrony.Text, out strona))
             {
-                PrzywrocNumerStrony();
+                ZaaktualizujNumerStrony();
                 return;
             }
 
             if (this.AktualnyDruk.Druk.LiczbaStron < strona)
             {
-                PrzywrocNumerStrony();
+                ZaaktualizujNumerStrony();
                 return;
             }
 
             if (strona <= 0)
             {
-                PrzywrocNumerStrony();
+                ZaaktualizujNumerStrony();
                 return;
             }
 
-            ZmienStrone(strona, false);
+            PrzejdzDoStrony(strona, false);
         }
 
         #endregion

@@ -39,8 +39,8 @@ namespace BraneTor.Okna
         {
             // Shows "current/total". When there is no preview the current page shows as 0, and the
             // total is left empty when the previewed document is not a Druk.
-            comboNumerStrony.Text = (PodgladDokumentu()?.AktualnaStronaNumer ?? 0).ToString() + "/" +
-                                    (PodgladDokumentu()?.DokumentPodgladany as Druk)?.LiczbaStron;
+            comboNumerStrony.Text = (AktualnyDruk?.AktualnaStronaNumer ?? 0).ToString() + "/" +
+                                    AktualnyDruk?.Druk?.LiczbaStron;
         }
 
         private void MenuItemActivationRegisterActivate_Click(object sender, RoutedEventArgs e)
@@ -52,7 +52,7 @@ namespace BraneTor.Okna
         {
             // An offline activation of kind 2 counts as an already active commercial licence, so
             // the user is told this and no activation window opens.
-            if (_aktywacjaAplikacjiInfo.StanAktywacji == StanAktywacji.AKTYWACJA_OFFLINE && _aktywacjaAplikacjiInfo.RodzajAktywacjiInt == 2)
+            if (_aktywacjaAplikacjiInfo.StanAktywacji == StanAktywacji.AKTYWNA && _aktywacjaAplikacjiInfo.RodzajAktywacjiInt == 2)
             {
                 WPFMessages.Information.Show(Nordazo.AktywacjaAplikacji.Texts.Informations.
                     AplikacjaKomercyjnaJestJuzAktywowana, this);
@@ -61,7 +61,7 @@ namespace BraneTor.Okna
 
             // The activation window needs this to succeed. When it fails, the user gets the
             // "already registered" error and nothing is saved or shown.
-            if (!_aktywacjaAplikacji.UruchomWebBrowserOknoAktywacji())
+            if (_aktywacjaAplikacjiInfo.AplikacjaJestKomercyjnaAktywna)
             {
                 WPFMessages.Error.Show(Nordazo.AktywacjaAplikacji.Texts.Errors.KomercyjnaAplikacjaZarejestrowana,
                     this);
@@ -71,7 +71,7 @@ namespace BraneTor.Okna
             // Unsaved changes are settled before activation because a successful activation closes
             // the main window.
             if (!SaZmianyPytanieZapiszOrazKontynuacja(
-                    WPFConfiguration.YesNoActions.PytanieAktywacjaZapiszIKontynuuj, true))
+                    (string)GetPytanieZapisacZmianyPrzedAktywacja(), true))
             {
                 return;
             }
@@ -92,7 +92,7 @@ namespace BraneTor.Okna
 
         private void MenuItemActivationRegister_Click(object sender, RoutedEventArgs e)
         {
-            if (_aktywacjaAplikacji.UruchomWebBrowserOknoAktywacji())
+            if (!_aktywacjaAplikacjiInfo.AplikacjaJestKomercyjnaAktywna)
             {
                 OknoAktywacjaAplikacji oknoAktywacjiAplikacji = new OknoAktywacjaAplikacji(
                     TrybOknoAktywacja.REJESTRACJA,
@@ -113,7 +113,7 @@ namespace BraneTor.Okna
 
         private void MenuItemActivationRegisterActivateOnline_Click(object sender, RoutedEventArgs e)
         {
-            if (!_aktywacjaAplikacji.UruchomWebBrowserOknoAktywacji())
+            if (_aktywacjaAplikacjiInfo.AplikacjaJestKomercyjnaAktywna)
             {
                 WPFMessages.Error.Show(Nordazo.AktywacjaAplikacji.Texts.Errors.KomercyjnaAplikacjaZarejestrowana, this);
                 return;
@@ -149,14 +149,14 @@ namespace BraneTor.Okna
             Response zapytanieResponse = (Response)WPFMessages.Question.Show(trescPytania, true, this);
             switch (zapytanieResponse.ResponseEnum)
             {
-                case ResponseEnum.ANULUJ:
+                case ResponseEnum.Cancel:
                     return false;
-                case ResponseEnum.TAK:
+                case ResponseEnum.Yes:
                     // The save result decides the outcome, so a failed or cancelled save stops the
                     // caller as well. The third argument depends only on whether _packageCloudInfo is
                     // set.
                     return ZapiszPakiet(false, false, _packageCloudInfo != null);
-                case ResponseEnum.NIE:
+                case ResponseEnum.No:
                     // "No" means going on without saving; with nieNiePozwalaKontynuowac set to
                     // true, "No" blocks the action in the same way as Cancel.
                     return !nieNiePozwalaKontynuowac;
@@ -183,21 +183,21 @@ namespace BraneTor.Okna
                 tb.TextWrapping = TextWrapping.Wrap;
 
                 Button przyciskZapisz = new Button()
-                    { Content = EksportDrukow.Texts.Buttons.UstawieniaWydruku_Anuluj, Height = 23, Width = 120 };
+                    { Content = "Zapisz", Height = 23, Width = 120 };
                 // The window closes only after a successful save. On failure the question stays
                 // open so the user can choose again.
                 przyciskZapisz.Click += (sender, e) => ZapiszIZamknijOknoPytania(w);
 
-                mb.Owner = this;
-                mb.WindowType = WindowType.PYTANIE;
+                mb.OwnerWindow = this;
+                mb.WindowType = WindowType.YesNo;
                 mb.ShowCloseButton = false;
-                mb.Title = EksportDrukow.Texts.MessageWindowTitle.MessageWindowTitle_Pytanie;
-                mb.Message = tb;
-                mb.ConfigurableButton = przyciskZapisz;
+                mb.Title = WPFMessages.Helpers.MessageButtons.DefaultTitle(WindowType.YesNo);
+                mb.MessageContent = tb;
+                mb.AddButton(przyciskZapisz);
 
                 // Subscribed before ShowDialog so the handler also runs when the window is closed
                 // by ZapiszIZamknijOknoPytania.
-                w.Closing += OknoPytaniaZamykanie_Closing;
+                w.Closing += (sender, e) => rezultat = w.Response.ResponseEnum == ResponseEnum.Yes || w.Response.ResponseEnum == ResponseEnum.OK;
                 w.ShowDialog();
             }
 
@@ -208,7 +208,7 @@ namespace BraneTor.Okna
         {
             if (ZapiszPakiet(false, true, false))
             {
-                messageWindow.Response.ResponseEnum = ResponseEnum.KONTYNUUJ;
+                messageWindow.Response.ResponseEnum = ResponseEnum.OK;
                 messageWindow.Close();
             }
         }
@@ -243,10 +243,7 @@ namespace BraneTor.Okna
                 }
 
                 plikKwerendaDialog.Filter =
-                    EksportDrukow.Texts.ExportData.PlikiFilterDescription +
-                    Ustawienia.PlikPdfRozszerzenie +
-                    WzoryDrukowUstawienia.Texts.Info.SeparatorNazwPlikowWildCardsTxt +
-                    EksportDrukow.Tools.Tools.GetAllExportPlikiExt();
+                    "PDF (*" + Ustawienia.PlikPdfRozszerzenie + ")|*" + Ustawienia.PlikPdfRozszerzenie;
                 if (plikKwerendaDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK &&
                     !string.IsNullOrWhiteSpace(plikKwerendaDialog.FileName))
                 {
@@ -271,7 +268,7 @@ namespace BraneTor.Okna
             {
                 foreach (PackageForm formularz in AktualnyPakiet.PackageForms)
                 {
-                    OtwartyDruk o = DaneOtwartychPlikow().Dokumenty(formularz.Typ);
+                    OtwartyDruk o = DostawcaDrukow.DrukPobierz(formularz.Id);
                     if (o.Druk.CzyModyfikowany)
                     {
                         return true;
@@ -304,7 +301,7 @@ namespace BraneTor.Okna
                 return false;
             }
 
-            if (!SaZmianyPytanieZapiszOrazKontynuacja(WPFConfiguration.YesNoActions.PytanieExportZapiszIKontynuuj,
+            if (!SaZmianyPytanieZapiszOrazKontynuacja(Teksty.Pytania.Inne.PytanieDrukCzyZapisacZmianyPrzedEksportem,
                     true))
             {
                 return false;
@@ -356,7 +353,7 @@ namespace BraneTor.Okna
                 DrukiEksportTextsProvider dostawcaTekstow = new DrukiEksportTextsProvider();
                 IFormsExporter eksporter = FormsExporterFactory.GetExporter(dostawcaTekstow,
                     (IGeneralFormsContainer)AktualnyPakiet,
-                    (DostawcaDrukowProject.Entities.DostawcaDrukow)DaneOtwartychPlikow(),
+                    (DostawcaDrukowProject.Entities.DostawcaDrukow)DostawcaDrukow,
                     tekstStopki, formatDruku, string.Empty, ExportType.Normal, true, null);
                 if (eksporter == null)
                 {
@@ -364,7 +361,7 @@ namespace BraneTor.Okna
                 }
 
                 OknoEksportDrukow oknoEksportu = new OknoEksportDrukow(sciezkaPliku, eksporter,
-                    dostawcaTekstow.TytulOknaEksportu(formatDruku.ToString()),
+                    dostawcaTekstow.TrwaEksport(formatDruku.ToString()),
                     dostawcaTekstow.EksportTrwaPoczekajNaZakonczenie);
                 oknoEksportu.Owner = this;
                 // A cancelled or failed export window returns false with no message. The finally
@@ -380,12 +377,12 @@ namespace BraneTor.Okna
                 rezultat = true;
                 if (!bezKomunikatu)
                 {
-                    WPFMessages.Information.Show(EksportDrukow.Texts.InformationsText.export_ZakonczonySukcesem, this);
+                    WPFMessages.Information.Show(dostawcaTekstow.EksportZostalZakonczony, this);
                 }
             }
             catch (Exception ex)
             {
-                WPFMessages.Error.Show(EksportDrukow.Texts.ErrorsText.exp_NieUdalosZapisacPliku,
+                WPFMessages.Error.Show(new DrukiEksportTextsProvider().BladOgolny,
                     ExceptionExtension.ErrorInfo(ex),
                     this);
                 rezultat = false;
@@ -398,14 +395,24 @@ namespace BraneTor.Okna
             return rezultat;
         }
 
+        private static string KomunikatNieobslugiwanyFormat(string format)
+        {
+            return new DrukiEksportTextsProvider().NiezdefiniowanyRodzajEksportu(format);
+        }
+
+        private void KomunikatNieobslugiwanyFormat(string nazwa, string rozszerzenie)
+        {
+            WPFMessages.Error.Show(string.Format(Teksty.Bledy.Inne.BladNieobslugiwaneRozszerzenie, nazwa, rozszerzenie), this);
+        }
+
         private void btnPDFExport_Click(object sender, RoutedEventArgs e)
         {
-            Exportuj(FormatDruku.PDF);
+            Eksportuj(FormatDruku.PDF, null, false);
         }
 
         private void btnXMLExport_Click(object sender, RoutedEventArgs e)
         {
-            Exportuj(FormatDruku.XML);
+            Eksportuj(FormatDruku.XML, null, false);
         }
     }
 }

@@ -251,7 +251,7 @@ namespace BraneTor.Okna
             {
                 // The window is shown only if the user answers yes. Any other answer goes down the
                 // no-window path below.
-                pokazOknoWalidacji = WPFMessages.Question.Show(e.UserDecisionMessage, this).ResponseEnum == ResponseEnum.YES;
+                pokazOknoWalidacji = WPFMessages.Question.Show(e.UserDecisionMessage, this).ResponseEnum == ResponseEnum.Yes;
             }
             else
             {
@@ -383,7 +383,7 @@ namespace BraneTor.Okna
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void Formularz_ChceUkrycListeWyboru(object sender, EventArgs e)
         {
-            MultipleChoiceListControl.Ukryj();
+            MultipleChoiceListMethods.MultipleChoiceListHide(MultipleChoiceListControl);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -401,7 +401,7 @@ namespace BraneTor.Okna
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void Formularz_ChcePokazacKomunikat(object sender, ChcePokazacKomunikatEventArgs e)
         {
-            PokazInformacje(e.Komunikat);
+            PokazInformacje(e.Tresc);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -243,13 +243,13 @@ namespace BraneTor.Okna
                     && DostawcaDrukow != null
                     && DostawcaDrukow.JestCoZapisac
                     && DJDYwC3vea
-                    && _aktywacjaAplikacjiInfo.StanAktywacji == StanAktywacji.Aktywna;
+                    && _aktywacjaAplikacjiInfo.StanAktywacji == StanAktywacji.AKTYWNA;
         }
 
         private void DokumentSzablonySaveAsCommandUp(object sender, CanExecuteRoutedEventArgs e)
         {
             e.CanExecute = _aktywacjaAplikacjiInfo != null
-                && _aktywacjaAplikacjiInfo.StanAktywacji == StanAktywacji.Aktywna;
+                && _aktywacjaAplikacjiInfo.StanAktywacji == StanAktywacji.AKTYWNA;
         }
 
         private bool OtwartyDrukMaEDeklaracje()
@@ -300,7 +300,7 @@ namespace BraneTor.Okna
                     // design width. Without a current page design, the slider keeps its value.
                     double p = StronaProgramMechanizmy.SkalaPowiekszeniaPrzelicz(
                         formContainer.ActualWidth,
-                        BraneTorSharedResources.Properties.Settings.Default.TrybPowiekszenia,
+                        BraneTorSharedResources.Properties.Settings.Default.Zoom,
                         AktualnyDruk.AktualnaStrona.Projekt.Szerokosc);
 
                     zoomSlider.Value = p;

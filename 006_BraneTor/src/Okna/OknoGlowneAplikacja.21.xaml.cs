@@ -53,7 +53,7 @@ namespace BraneTor.Okna {
             // verification and sending go through them, and every other mode ends here.
             if (e != TrybyAplikacji.WeryfikacjaPonowna)
             {
-                if (e != TrybyAplikacji.Weryfikacja && e != TrybyAplikacji.Wysylka)
+                if (e != TrybyAplikacji.WERYFIKACJA && e != TrybyAplikacji.WYSYLKA)
                     return;
 
                 if (!_rozszerzonyTryb.RozszerzonyTryb_UpperText_TextBox_Color_Red(AktualnyPakiet, false))
@@ -98,14 +98,14 @@ namespace BraneTor.Okna {
 
             // In send mode the user may choose paper packing instead. Cancel stops, and Yes prints
             // the package and skips electronic sending altogether.
-            if (e == TrybyAplikacji.Wysylka)
+            if (e == TrybyAplikacji.WYSYLKA)
             {
                 ResponseEnum sposobPakowania = ZapytajOSposobPakowania();
                 if (sposobPakowania == ResponseEnum.Cancel)
                     return;
                 if (sposobPakowania == ResponseEnum.Yes)
                 {
-                    WydrukujPakowanieFormularzy(TrybyAplikacji.Wydruk);
+                    WydrukujPakowanieFormularzy(TrybyAplikacji.PODGLAD);
                     return;
                 }
             }
@@ -121,7 +121,7 @@ namespace BraneTor.Okna {
             }
 
             //w trybie wysyłki sprawdzamy formularze, które nie zostaną wysłane elektronicznie
-            if (e == TrybyAplikacji.Wysylka)
+            if (e == TrybyAplikacji.WYSYLKA)
             {
                 var listaGuidow = ((DostawcaDrukow)DostawcaDrukow).GetListFormsWithoutEDeclarations();
                 List<PackageForm> forms = new List<PackageForm>();
@@ -159,12 +159,12 @@ namespace BraneTor.Okna {
             string xsdVersion = PobierzWersjeXsd(dostDrukZaktualizowany);
             // The validator is built with a flag that is true only in send mode, so it is set up
             // differently for verification and for sending.
-            XmlXsdValidator validator = new XmlXsdValidator(e == TrybyAplikacji.Wysylka);
+            XmlXsdValidator validator = new XmlXsdValidator(e == TrybyAplikacji.WYSYLKA);
             if (!validator.Validate(xsdVersion, xdsPath, String.Empty, this))
                 return;
 
             // Verification modes end after schema validation; everything below packs and sends.
-            if (e != TrybyAplikacji.Wysylka)
+            if (e != TrybyAplikacji.WYSYLKA)
                 return;
 
             bool archiwumZablokowane = false;
@@ -251,8 +251,8 @@ namespace BraneTor.Okna {
                         status = JpkEwpHelper.ZestawienieEdycja(jpkEwp);
                     }
 
-                    bool aplikacjaAktywna = _aktywacjaAplikacjiInfo.StatusAktywacji == StatusAktywacji.Aktywna;
-                    AssemblyInfoElement assemblyInfo = new AssemblyInfoClass().GetAssemblyInfo(Ustawienia.CzyWersjaTestowa);
+                    bool aplikacjaAktywna = _aktywacjaAplikacjiInfo.StanAktywacji == StanAktywacji.AKTYWNA;
+                    AssemblyInfoElement assemblyInfo = new AssemblyInfoClass().Info(Ustawienia.CzyWersjaTestowa);
                     string nipPodatnika = AktualnyPakiet.GetNipPodatnika();
 
                     if (!status.Success)

@@ -166,7 +166,7 @@ namespace BraneTor.Okna
 
                 // Runs only after the pair list changed, so the stored mapping includes the new
                 // id.
-                b7O1HKQdOY(true, false, _packageCloudInfo != null);
+                PokazOkienkoDotyczaceStanu(true, false, _packageCloudInfo != null);
             }
             catch
             {
@@ -180,17 +180,17 @@ namespace BraneTor.Okna
         private void StartPrograma(TrybyAplikacji e)
         {
             // Full activation is derived from activation type 1 only; any other type passes false.
-            var czyPelnaAktywacja = _aktywacjaAplikacjiInfo.TypAktywacji == 1;
+            var czyPelnaAktywacja = _aktywacjaAplikacjiInfo.RodzajAktywacjiInt == 1;
 
             var wsHelper = new WsHelper();
 
 
             // The v2 module is opened with the declaration id stored for the open form, while the
             // other modes start without one.
-            if (e != TrybyAplikacji.EDeklaracjeV2)//Zwykly EDeklaracje
+            if (e != TrybyAplikacji.WYSWIETLENIE_DOKUMENTU)//Zwykly EDeklaracje
             {
                 var programPomocniczy = new OknoModulEDeklaracje(e, _aktywacjaAplikacjiInfo.AplikacjaJestKomercyjnaAktywna, _konfiguracjaUzytkownika.UstawieniaEDeklaracje,
-                        _formsManager, new DrukowanieWspolne.DrukowanieWspolne() { UstawieniaPodgladuWydruku = new UstawieniaPodgladuWydruku(_konfiguracjaUzytkownika.UstawieniaDrukowanie, _aktywacjaAplikacjiInfo.AplikacjaJestKomercyjnaAktywna) }, czyPelnaAktywacja, new AssemblyInfoClass().GetAssemblyInfo(Assembly.GetExecutingAssembly()).AssemblyProduct,
+                        _formsManager, new DrukowanieWspolne.DrukowanieWspolne() { UstawieniaPodgladuWydruku = new UstawieniaPodgladuWydruku(_konfiguracjaUzytkownika.UstawieniaDrukowanie, _aktywacjaAplikacjiInfo.AplikacjaJestKomercyjnaAktywna) }, czyPelnaAktywacja, new AssemblyInfoClass().Info(Assembly.GetExecutingAssembly()).AssemblyProduct,
                         UstawieniaProgram.DrukujInformacjaNordazo, _konfiguracjaUzytkownika.UstawieniaDrukowanie.CzyWylaczoneDrukowanieStopki, wsHelper, new DrukiEksportTextsProvider(), new UpoFactory(), this, _applicationInfo);
 
                 try
@@ -205,7 +205,7 @@ namespace BraneTor.Okna
             }
             else//EDeklaracje v2.0
             {
-                var aktywationInfo = new AssemblyInfoClass().GetAssemblyInfo(Assembly.GetExecutingAssembly());
+                var aktywationInfo = new AssemblyInfoClass().Info(Assembly.GetExecutingAssembly());
                 // GetOpenedMainForm() is dereferenced directly, so this mode expects a form to be
                 // open.
                 var programPomocniczy = new OknoModulEDeklaracje(AktualnyPakiet.GetDeclarationDocumentId(GetOpenedMainForm().Id), e,

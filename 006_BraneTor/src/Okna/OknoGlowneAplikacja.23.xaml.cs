@@ -456,7 +456,7 @@ namespace BraneTor.Okna
                     AktualnyPakiet.PathToPackageFile = filePath;
                 }
 
-                b7O1HKQdOY(false, false, true);
+                PokazOkienkoDotyczaceStanu(false, false, true);
 
                 WPFMessages.Information.Show(Helper.Teksty.Informacje.DrukZapisanyWChmurze, this);
 

@@ -307,7 +307,7 @@ namespace BraneTor.Okna
             }
             // The form check runs only after the update and licence conditions pass. It uses the
             // rules built for the step before writing to the database.
-            if (W8v9I5xtla(ValidationConfigCreator.GetForBeforeImportingToDatabase()))
+            if (DisplayValidationResults(ValidationConfigCreator.GetForBeforeImportingToDatabase()))
             {
                 return status;
             }

@@ -435,7 +435,7 @@ namespace BraneTor.Okna
                         // as they are.
                         if (dialogWindowResult == true)
                         {
-                            if (oknoCzyszczeniaDanychUstawienUzytkownika.WymaganyRestart)
+                            if (ApplicationNeedsToBeRestarted(oknoCzyszczeniaDanychUstawienUzytkownika))
                             {
                                 // Restartuj is set before Close so that the closing logic can see
                                 // the restart request.

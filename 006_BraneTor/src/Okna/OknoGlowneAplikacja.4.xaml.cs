@@ -51,7 +51,7 @@ namespace BraneTor.Okna
                     AktualnyDruk.CleanPageView(false);
                 }
 
-                OtwartyDruk otwartyDruk = ((DostawcaDrukow)DostawcaDrukow).DrukPobierz(e.IdentyfikatorDruku);
+                OtwartyDruk otwartyDruk = ((DostawcaDrukow)DostawcaDrukow).DrukPobierz(e.Id);
 
                 // A missing form leaves the id as Guid.Empty rather than the previous form's id,
                 // so later lookups never point at a stale form.
@@ -89,10 +89,10 @@ namespace BraneTor.Okna
                 AktualnyDruk.ChcePokazacListeWielokrotnegoWyboruEvent += Pakiet_ChcePokazacSlownik;
                 AktualnyDruk.ChceSchowacListeWielokrotnegoWyboruEvent -= Formularz_ChceUkrycListeWyboru;
                 AktualnyDruk.ChceSchowacListeWielokrotnegoWyboruEvent += Formularz_ChceUkrycListeWyboru;
-                AktualnyDruk.ZmianaStronyEvent -= ulPJ94Wf35;
-                AktualnyDruk.ZmianaStronyEvent += ulPJ94Wf35;
-                RemoveFocusScrollViewerHandler(AktualnyDruk, new EventHandler(PMvJJKJWXY));
-                AddFocusScrollViewerHandler(AktualnyDruk, new EventHandler(PMvJJKJWXY));
+                AktualnyDruk.ZmianaStronyEvent -= obslugaKontrolekDostawcyDrukow_SetIsEnabled;
+                AktualnyDruk.ZmianaStronyEvent += obslugaKontrolekDostawcyDrukow_SetIsEnabled;
+                RemoveFocusScrollViewerHandler(AktualnyDruk, new EventHandler(OtwartyDruk_ChceFocusNaScrollViewer));
+                AddFocusScrollViewerHandler(AktualnyDruk, new EventHandler(OtwartyDruk_ChceFocusNaScrollViewer));
 
                 InicjalizujListeStron();
 
@@ -106,20 +106,20 @@ namespace BraneTor.Okna
                     }
                 }
 
-                EHnJb6ceEW(cXDnqmKS5rSykSK4jpB(AktualnyDruk), false);
-                wTkJovP01A();
+                PrzejdzDoStrony(GetCurrentPageNumber(AktualnyDruk), false);
+                UstawWersjeOtwartegoFormularza();
             }
             catch (Exception e1)
             {
-                Error.Show(Teksty.Bledy.Inne.BladOtwieranieDruku, GetErrorInfo(e1), this);
+                Error.Show(Teksty.Bledy.Inne.BladOtwieranieDruku, (string)GetErrorInfo(e1), this);
             }
             finally
             {
                 // These steps run in finally so that banners, form processing and the cursor are
                 // reset even after an error or the early return above; the null-conditional call
                 // passes null when no view exists.
-                MessageFormIsReadOnly.SetVisibility(AktualnyDruk);
-                MessageCalculationsError.SetVisibility(AktualnyDruk);
+                MessageFormIsReadOnly.Visibility = AktualnyDruk != null && AktualnyDruk.DisplayAsReadOnly ? Visibility.Visible : Visibility.Collapsed;
+                MessageCalculationsError.Visibility = AktualnyDruk != null && !AktualnyDruk.CalculationsAreLoaded ? Visibility.Visible : Visibility.Collapsed;
 
                 _formsUpToDateOrNonExistentViewModelsRegistry.ProcessForm(AktualnyDruk?.IdentyfikatorDruku);
 
@@ -137,7 +137,7 @@ namespace BraneTor.Okna
         internal void WyczyscDokument(bool nowyDokument, bool odwolanieIZmianaWersji = false, bool aktualizacjaAplikacji = false)
         {
             _packageNeedsToBeSavedInfoProvider.StopMonitor();
-            n61J1T9fUc(scrollViewer);
+            PrzewinDoPoczatku(scrollViewer);
 
             bool potwierdzenieZapisu = true;
 
@@ -145,7 +145,7 @@ namespace BraneTor.Okna
             {
                 // Only a new document asks about unsaved changes; a false answer cancels the whole
                 // reset and leaves the current document untouched.
-                potwierdzenieZapisu = SaZmianyPytanieZapiszOrazKontynuacja((string)kCqVZBKIcC0wFAcIWQm(), false);
+                potwierdzenieZapisu = SaZmianyPytanieZapiszOrazKontynuacja((string)GetSaveBeforeCloseFormQuestion(), false);
             }
 
             if (potwierdzenieZapisu == false)
@@ -165,23 +165,23 @@ namespace BraneTor.Okna
 
             if (DostawcaDrukow != null)
             {
-                CN7LOrKfbc8XRaNTrYN(DostawcaDrukow);
+                CleanUp(DostawcaDrukow);
             }
 
-            Y53J3PTYV8(false);
+            obslugaKontrolekDostawcyDrukow_SetIsSaveEnabled(false);
 
-            tes9XmmTGC(zakladki.GetTabPagesByKind(RodzajZakladki.DRUK));
+            ZamknijWybraneZakladki(zakladki.GetTabPagesByKind(RodzajZakladki.DRUK));
 
             // The file name is dropped from the remembered temporary files here so that the later
             // cleanup does not try to delete it.
             if (odwolanieIZmianaWersji && _packageCloudInfo != null)
             {
-                mcXH4rKKFi36EYjWVSc(_packageCloudInfo);
+                CleanCloudPackage(_packageCloudInfo);
                 _listaPlikow.Remove(_packageCloudInfo.FileName);
             }
 
             _idOtwartegoDruku = Guid.Empty;
-            ldKYOq7nFf(null);
+            OznaczWyswietlanyFormularz(null);
 
             if (_formsUpToDateOrNonExistentViewModelsRegistry != null)
             {
@@ -191,7 +191,7 @@ namespace BraneTor.Okna
             // consistent empty state.
             _formsUpToDateOrNonExistentViewModelsRegistry = null;
 
-            QGnJHWfVJvs8EdSSive(_drukowanieWspolne, null);
+            SetPrintPreviewSettings(_drukowanieWspolne, null);
 
             ToggleExtension.WyczyscWszystko();
             CheckBoxLikeRadioButtonExtensions.WyczyscWszystko();
@@ -206,10 +206,10 @@ namespace BraneTor.Okna
             packageFormsContainer.ClearForms(_konfiguracjaUzytkownika);
             borderMenuDocument.Visibility = Visibility.Collapsed;
 
-            EHnJb6ceEW(0, false);
-            zmD9kxBcia();
-            emptTqlNjY(false);
-            xVItBebNsn();
+            PrzejdzDoStrony(0, false);
+            InicjalizujListeStron();
+            UstawTrybChmury(false);
+            SetInteractiveElementsVisibility();
         }
 
         /// <summary>
@@ -228,7 +228,7 @@ namespace BraneTor.Okna
                     {
                         if (File.Exists(sciezka))
                         {
-                            Qd6Op5KOgolHxxu97Db(sciezka, true);
+                            File.Delete(sciezka);
                         }
                     }
 
@@ -293,7 +293,7 @@ namespace BraneTor.Okna
             {
                 // The cloud entry is passed only when opening from the cloud; otherwise null is
                 // passed.
-                status = CPCvaNKCdVtPKVsHSJG(wynikowaSciezka, staraNazwaPliku, openFromCloud ? _packageCloudInfo : null, ApplicationsUsingCloud.BraneTor);
+                status = MoveAndReplaceConvertedFile(wynikowaSciezka, staraNazwaPliku, openFromCloud ? _packageCloudInfo : null, ApplicationsUsingCloud.BraneTor);
 
                 if (!status.Success)
                 {
@@ -307,8 +307,8 @@ namespace BraneTor.Okna
                     // lock is not reported as an error; deletion failures are ignored.
                     if (File.Exists(sciezkaZrodlowa))
                     {
-                        FileLocker.Instancja.LockingFileWillBeProcessed(sciezkaZrodlowa);
-                        Qd6Op5KOgolHxxu97Db(sciezkaZrodlowa, true);
+                        FileLocker.Instancja.UnlockFileStream(sciezkaZrodlowa);
+                        File.Delete(sciezkaZrodlowa);
                     }
                 }
                 catch { }
@@ -319,17 +319,17 @@ namespace BraneTor.Okna
                 return;
             }
 
-            ShowError(gIBWR9Kk70yPanNauW9(), this);
+            ShowError(GetReadonlyLocationInfoText(), this);
 
             // Without the branch above, the user picks where to save the converted file;
             // cancelling leaves the application with no document open.
-            using (System.Windows.Forms.SaveFileDialog dialogZapisu = Ws31OXyPPy(Path.GetFileNameWithoutExtension(staraNazwaPliku)))
+            using (System.Windows.Forms.SaveFileDialog dialogZapisu = ZaladujDaneDoOknaZapisuPliku(Path.GetFileNameWithoutExtension(staraNazwaPliku)))
             {
                 if (dialogZapisu.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
                     if (!string.IsNullOrEmpty(dialogZapisu.FileName))
                     {
-                        status = TEkhdrKFr0U2aSYjFAE(wynikowaSciezka, dialogZapisu.FileName, false, string.Empty);
+                        status = MoveAndReplaceFile(wynikowaSciezka, dialogZapisu.FileName, false, string.Empty);
 
                         if (status.Success == true)
                         {
@@ -362,6 +362,36 @@ namespace BraneTor.Okna
             {
                 OpenedFormVersionInfo = string.Empty;
             }
+        }
+
+        /// <summary>
+        /// Shows page <paramref name="numerStrony"/> of the open form when it has one, and the page number
+        /// in the page box.
+        /// </summary>
+        private void PrzejdzDoStrony(int numerStrony, bool odswiez)
+        {
+            if (AktualnyDruk != null && AktualnyDruk.Druk != null && AktualnyDruk.Druk.StronaJest(numerStrony))
+                WczytajStrone(numerStrony, odswiez);
+            ZaaktualizujNumerStrony();
+            SetInteractiveElementsVisibility();
+        }
+
+        private static void PrzewinDoPoczatku(ScrollViewer przewijanie)
+        {
+            przewijanie.ScrollToHome();
+        }
+
+        /// <summary>
+        /// Sending a copy to the remote server is offered only for a package opened from the cloud.
+        /// </summary>
+        private void UstawTrybChmury(bool otwartyZChmury)
+        {
+            MenuWyslijKopieNaSerwerZdalny.IsEnabled = otwartyZChmury;
+        }
+
+        private void OtwartyDruk_ChceFocusNaScrollViewer(object sender, EventArgs e)
+        {
+            UstawFokus(scrollViewer);
         }
     }
 }

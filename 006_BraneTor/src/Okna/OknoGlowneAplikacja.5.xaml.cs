@@ -52,19 +52,19 @@ namespace BraneTor.Okna
 
             // Opening forms requires an active licence, while the register buttons below only need
             // a non-zero activation kind, whatever its state.
-            MenuOtworz.IsEnabled = _aktywacjaAplikacjiInfo.StanAktywacji == StanAktywacji.Aktywny;
-            MenuOstatnioOtwarte.IsEnabled = _aktywacjaAplikacjiInfo.StanAktywacji == StanAktywacji.Aktywny;
+            MenuOtworz.IsEnabled = _aktywacjaAplikacjiInfo.StanAktywacji == StanAktywacji.AKTYWNA;
+            MenuOstatnioOtwarte.IsEnabled = _aktywacjaAplikacjiInfo.StanAktywacji == StanAktywacji.AKTYWNA;
             MenuZapisz.IsEnabled = false;
             MenuDrukuj.IsEnabled = false;
             MenuZapiszJako.IsEnabled = false;
             MenuZapiszJakoZdalnie.IsEnabled = false;
             MenuWyslijKopieNaSerwerZdalny.IsEnabled = false;
             MenuWyslijDruk.IsEnabled = false;
-            buttonStronaStartowa.IsEnabled = _aktywacjaAplikacjiInfo.StanAktywacji == StanAktywacji.Aktywny;
+            buttonStronaStartowa.IsEnabled = _aktywacjaAplikacjiInfo.StanAktywacji == StanAktywacji.AKTYWNA;
             buttonStronaDruki.IsEnabled = true;
             buttonSprawdzAktualizacje.IsEnabled = true;
-            buttonDrukOtworz.IsEnabled = _aktywacjaAplikacjiInfo.StanAktywacji == StanAktywacji.Aktywny;
-            buttonDrukOtworzZdalny.IsEnabled = _aktywacjaAplikacjiInfo.StanAktywacji == StanAktywacji.Aktywny;
+            buttonDrukOtworz.IsEnabled = _aktywacjaAplikacjiInfo.StanAktywacji == StanAktywacji.AKTYWNA;
+            buttonDrukOtworzZdalny.IsEnabled = _aktywacjaAplikacjiInfo.StanAktywacji == StanAktywacji.AKTYWNA;
             buttonBazaKontrahentow.IsEnabled = _aktywacjaAplikacjiInfo.RodzajAktywacjiInt != 0;
             buttonCheckVatsStatus.IsEnabled = _aktywacjaAplikacjiInfo.RodzajAktywacjiInt != 0;
             buttonCheckAccounts.IsEnabled = _aktywacjaAplikacjiInfo.RodzajAktywacjiInt != 0;
@@ -144,7 +144,7 @@ namespace BraneTor.Okna
                     MenuLicenseExtend.Visibility = Visibility.Collapsed;
                 }
                 else if (_aktywacjaAplikacjiInfo.RodzajAktywacjiInt == 2 &&
-                         _aktywacjaAplikacjiInfo.StanAktywacji != StanAktywacji.Aktywny)
+                         _aktywacjaAplikacjiInfo.StanAktywacji != StanAktywacji.AKTYWNA)
                 {
                     MenuAktywacjaAplikacjiKomercyjna.Visibility = Visibility.Visible;
                 }

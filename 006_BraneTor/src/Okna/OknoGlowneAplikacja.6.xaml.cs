@@ -79,12 +79,12 @@ namespace BraneTor.Okna
 
             // NO closes without saving, YES closes only when saving succeeds, and CANCEL keeps the
             // window open.
-            if (odpowiedz == ResponseEnum.YES)
+            if (odpowiedz == ResponseEnum.Yes)
             {
                 if (!ZapiszZmiany(false, false, _packageCloudInfo != null))
                     czy_zamknac = false;
             }
-            else if (odpowiedz == ResponseEnum.CANCEL)
+            else if (odpowiedz == ResponseEnum.Cancel)
             {
                 czy_zamknac = false;
             }
@@ -289,7 +289,7 @@ namespace BraneTor.Okna
         {
             // Remaining days are rounded up before the strict comparison, e.g. 2.3 becomes 3 and
             // an expired -4.5 becomes -4.
-            return (int)Math.Ceiling(_aktywacjaAplikacjiInfo.DaysToActivationExpirationDate()) < UstawieniaProgram.DaysToCheckIfLicenseCanBeExtendedAfterItExpiration;
+            return (int)Math.Ceiling(_aktywacjaAplikacjiInfo.DniDoKonca) < UstawieniaProgram.DaysToCheckIfLicenseCanBeExtendedAfterItExpiration;
         }
 
         #endregion CzyLicencjaMozeBycPrzedluzona()
@@ -330,7 +330,7 @@ namespace BraneTor.Okna
 
             var scenariuszAktywacjiLicencjiApiWeb = new LicenseWarning();
 
-            if (_aktywacjaAplikacjiInfo == null || _aktywacjaAplikacjiInfo.TypLicencji != 2)
+            if (_aktywacjaAplikacjiInfo == null || _aktywacjaAplikacjiInfo.RodzajAktywacjiInt != 2)
             {
                 return false;
             }
@@ -366,20 +366,20 @@ namespace BraneTor.Okna
 
             scenariuszAktywacjiLicencjiApiWeb.DaysCount = liczbaDni;
             scenariuszAktywacjiLicencjiApiWeb.LastDay = czyLastDay;
-            scenariuszAktywacjiLicencjiApiWeb.ExpirationDate = _aktywacjaAplikacjiInfo.ActivationEndDate();
+            scenariuszAktywacjiLicencjiApiWeb.ExpirationDate = _aktywacjaAplikacjiInfo.DataDo();
             scenariuszAktywacjiLicencjiApiWeb.WarningOnStartup = inicjunieProgramu;
             scenariuszAktywacjiLicencjiApiWeb.LicenseSoonExpire = liczbaDni <= UstawieniaProgram.PrzypomnieniePierwszeKoniecAbonamentu;
 
             // "Remind me later" brings the warning back at most once per calendar day. Only the
             // date parts are compared.
-            if (_aktywacjaAplikacjiInfo.StanAktywacji == StanAktywacji.AKTYWOWANY && _obslugaRejestruAktywacji.AktywacjaRemindMeLater && _obslugaRejestruAktywacji.AktywacjaDataOstatnieWyswietlenieZblizajacySieKoniec.Date != DateTime.Now.Date)
+            if (_aktywacjaAplikacjiInfo.StanAktywacji == StanAktywacji.AKTYWNA && _obslugaRejestruAktywacji.AktywacjaRemindMeLater && _obslugaRejestruAktywacji.AktywacjaDataOstatnieWyswietlenieZblizajacySieKoniec.Date != DateTime.Now.Date)
             {
                 scenariuszAktywacjiLicencjiApiWeb.LicenseWarningKind = LicenseWarningKind.AUTO_TURN_OFF;
                 scenariuszAktywacjiLicencjiApiWeb.ShowWarning = true;
             }
             else if (!inicjunieProgramu)
             {
-                scenariuszAktywacjiLicencjiApiWeb.LicenseWarningKind = _aktywacjaAplikacjiInfo.StanAktywacji == StanAktywacji.AKTYWOWANY ? LicenseWarningKind.AUTO_TURN_OFF : LicenseWarningKind.AUTO_SCENARIO;
+                scenariuszAktywacjiLicencjiApiWeb.LicenseWarningKind = _aktywacjaAplikacjiInfo.StanAktywacji == StanAktywacji.AKTYWNA ? LicenseWarningKind.AUTO_TURN_OFF : LicenseWarningKind.AUTO_SCENARIO;
                 scenariuszAktywacjiLicencjiApiWeb.ShowWarning = true;
             }
             else if (_aktywacjaAplikacjiInfo.StanAktywacji == StanAktywacji.DEMO && liczbaDni <= 0)

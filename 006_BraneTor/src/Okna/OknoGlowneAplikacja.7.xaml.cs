@@ -40,7 +40,7 @@ namespace BraneTor.Okna
             // Ceiling rounds partial days up, so 0.2 days left counts as 1 and -0.5 counts as 0. A
             // licence that expired earlier the same day therefore still meets the iloscDni <= 0
             // test below.
-            int iloscDni = (int)Math.Ceiling(_aktywacjaAplikacjiInfo.IloscDniJakiPozostajeDoKoncaAktywacjiDouble);
+            int iloscDni = (int)Math.Ceiling(_aktywacjaAplikacjiInfo.DniDoKonca);
             // Nothing is shown while more days remain than IloscDniPrzypomnieniaOKoncuAktywacji.
             if (iloscDni > IloscDniPrzypomnieniaOKoncuAktywacji)
             {
@@ -54,7 +54,7 @@ namespace BraneTor.Okna
             // The reminder appears only while the licence is active, the user has not switched
             // reminders off, and it has not already been shown today. Comparing .Date ignores the
             // time of day.
-            if (_aktywacjaAplikacjiInfo.StanAktywacji == StanAktywacji.Aktywna
+            if (_aktywacjaAplikacjiInfo.StanAktywacji == StanAktywacji.AKTYWNA
                 && _obslugaRejestruAktywacji.AktywacjaPokazPrzypomnienieKoniecAktywacji
                 && _obslugaRejestruAktywacji.AktywacjaDataPokazaniaPrzypomnienia.Date != DateTime.Now.Date)
             {
@@ -77,7 +77,7 @@ namespace BraneTor.Okna
 
             // StanAktywacji cannot match both branches, so at most one message is built. The
             // expired message offers no postponement because przypomnienie stays false.
-            if (_aktywacjaAplikacjiInfo.StanAktywacji == StanAktywacji.Nieaktywna && iloscDni <= 0)
+            if (_aktywacjaAplikacjiInfo.StanAktywacji == StanAktywacji.NIEAKTYWNA && iloscDni <= 0)
             {
                 infoBlock = new TextBlock
                 {

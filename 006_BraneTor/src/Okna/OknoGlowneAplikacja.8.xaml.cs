@@ -57,12 +57,12 @@ namespace BraneTor.Okna {
             // request.
             SetDefaultWebProxyFromProxySettings(_konfiguracjaUzytkownika.KonfiguracjaProxy);
 
-            emptTqlNjY(false);
+            UstawTrybChmury(false);
 
             ShowMovies = PobierzListeFilmowInstruktazowych().Success;
             StanUruchomienia stanUruchomienia = StanUruchomienia.NORMALNY;
 
-            xVItBebNsn();
+            SetInteractiveElementsVisibility();
             // The result decides whether the activation, reminder and update dialogs later in
             // start-up are shown.
             bool pominDialogi = cYCtmbHtXr(true);
@@ -71,7 +71,7 @@ namespace BraneTor.Okna {
             if (Restartuj)
                 return;
 
-            if (_aktywacjaAplikacjiInfo.StanAktywacji == StanAktywacji.NIE_AKTYWOWANA)
+            if (_aktywacjaAplikacjiInfo.StanAktywacji == StanAktywacji.NIEAKTYWNA)
             {
                 stanUruchomienia = StanUruchomienia.BRAK_AKTYWACJI;
                 // Activation cannot be written to the registry without administrator rights, so
@@ -234,7 +234,7 @@ namespace BraneTor.Okna {
             {
                 // Any failure while checking for updates is swallowed so start-up is never
                 // interrupted.
-                if (!Restartuj && !x38YlKlaed() && _obslugaRejestru.FlagaDomyslnieWlaczona)
+                if (!Restartuj && !AktualizacjaNiedostepna() && _obslugaRejestru.FlagaDomyslnieWlaczona)
                 {
                     var aktualizacja = new AktualizacjaAplikacji(this, GetText.BazowyFolderUstawienUzytkownikow(), Rejestr.ObslugaRejestru.Aktualizowanie().SciezkaDoProgramu);
                     aktualizacja.SprawdzAktualizacje();

@@ -55,7 +55,7 @@ namespace BraneTor.Okna {
 					if (odpowiedz == ResponseEnum.Cancel) return;
 
 					if (odpowiedz == ResponseEnum.Yes) {
-						this.ZmianaTrybuAplikacji(TrybyAplikacji.EDokumenty);
+						this.ZmianaTrybuAplikacji(TrybyAplikacji.WYSWIETLENIE_DOKUMENTU);
 						return;
 					}
 				}
@@ -173,14 +173,14 @@ namespace BraneTor.Okna {
 
 				var aktywna = false;
 
-				if (_aktywacjaAplikacjiInfo.StatusAktywacji == 1) {
+				if (_aktywacjaAplikacjiInfo.StanAktywacji == StanAktywacji.AKTYWNA) {
 					aktywna = true;
 				}
 
 				var assemblyInfo = new AssemblyInfoClass().PobierzInformacje(Assembly.GetExecutingAssembly());
 				var sciezkaPaczki = this.OtwartyDruk().PathToPackageFile;
 
-				this.LogujDokument(dokument, TrybyAplikacji.SprawozdaniaFinansowe, xml, sciezkaPaczki, aktywna, assemblyInfo.AssemblyProduct, GetCurrentLoginFromMechanizm(), _konfiguracjaUzytkownika.AktualnyKontekst.BuildShortUniqueVariantText(), string.Empty);
+				this.LogujDokument(dokument, TrybyAplikacji.WYSYLKA, xml, sciezkaPaczki, aktywna, assemblyInfo.AssemblyProduct, GetCurrentLoginFromMechanizm(), _konfiguracjaUzytkownika.AktualnyKontekst.BuildShortUniqueVariantText(), string.Empty);
 			}
 			catch (OutOfMemoryException e) {
 				Error.Show(GOFSettingsProvider.Instance.TablesDictionary.ErrorOutOfMemoryInternetSoftware, ExceptionExtension.ErrorInfo(e), this);

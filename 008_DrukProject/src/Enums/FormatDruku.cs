@@ -5,6 +5,7 @@ namespace DrukProject.Enums {
   public enum FormatDruku {
     BRAK_DANYCH,
     NORDAZO,
-    PDF
+    PDF,
+    XML
   }
 }

@@ -32,6 +32,7 @@ namespace BraneTor.Teksty.Pytania
         /// </summary>
         public static string PytanieElementNaNastepnejStronie => Foy16sUTQ0IfJK7JEug.cPs3oiULo1woflmGR7p.hAK8gy5oSi(15414) + Environment.NewLine + Tekst(15508);
 
+        public static string PytanieDrukCzyZapisacZmianyPrzedEksportem => "Czy zapisać zmiany przed eksportem?";
         public static string PytanieDrukCzyZapisacZmianyPrzedDrukowaniem => string.Concat(Foy16sUTQ0IfJK7JEug.cPs3oiULo1woflmGR7p.hAK8gy5oSi(15596), Environment.NewLine, Tekst(13878));
 
         public static string PytanieDrukCzyZapisacZmianyPrzedZwolnieniemLicencji => string.Concat(Foy16sUTQ0IfJK7JEug.cPs3oiULo1woflmGR7p.hAK8gy5oSi(15712), Environment.NewLine, Tekst(13878));
