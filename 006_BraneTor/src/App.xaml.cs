@@ -113,7 +113,7 @@ namespace BraneTor
                     {
                         //pokazanie okna powitalnego
                         var splashScreen = new BraneTor.Okna.OknoSplashScreen();
-                        splashScreen.PokazOkno();
+                        splashScreen.WyswietlReklame();
 
                         // Blocks the UI thread for three seconds while the splash window is
                         // showing, so nothing else on this thread runs until it returns.

@@ -197,7 +197,7 @@ namespace BraneTor.Okna
 
                 // Subscribed before ShowDialog so the handler also runs when the window is closed
                 // by ZapiszIZamknijOknoPytania.
-                w.Closing += (sender, e) => rezultat = w.Response.ResponseEnum == ResponseEnum.Yes || w.Response.ResponseEnum == ResponseEnum.OK;
+                w.Closing += OknoGlowneAplikacja_OnClosing;
                 w.ShowDialog();
             }
 

@@ -81,7 +81,7 @@ namespace BraneTor.Okna
             // window open.
             if (odpowiedz == ResponseEnum.Yes)
             {
-                if (!ZapiszZmiany(false, false, _packageCloudInfo != null))
+                if (!ZapiszPakiet(false, false, _packageCloudInfo != null))
                     czy_zamknac = false;
             }
             else if (odpowiedz == ResponseEnum.Cancel)

@@ -48,12 +48,12 @@ namespace BraneTor.Okna
                     return;
                 }
 
-                if (this._aktywacjaAplikacjiInfo.Status != 1)
+                if (this._aktywacjaAplikacjiInfo.StanAktywacji != Nordazo.AktywacjaAplikacji.Enums.StanAktywacji.AKTYWNA)
                 {
                     return;
                 }
 
-                if (this._aktywacjaAplikacjiInfo.StanAktywacji != Nordazo.AktywacjaAplikacji.Enums.StanAktywacji.StandardowaZbytData)
+                if (!this._aktywacjaAplikacjiInfo.AplikacjaJestNiekomercyjnaAktywna)
                 {
                     return;
                 }
@@ -103,7 +103,7 @@ namespace BraneTor.Okna
                 // shown for. Errors are swallowed so closing the window never throws.
                 if (this._konfiguracjaUzytkownika != null && this._oknoInformacyjne != null && this._oknoInformacyjne.Komunikat != null)
                 {
-                    if (this._oknoInformacyjne.Komunikat.WyswietloneProgramy().Count() > 0)
+                    if (this._oknoInformacyjne.Komunikat.Id > 0)
                     {
                         ((WyswietloneKomunikaty)this._konfiguracjaUzytkownika.WyswietloneKomunikaty).NiePokazujWiecej(this._oknoInformacyjne.Komunikat, this._oknoInformacyjne.NiePokazujWiecej);
                     }
@@ -121,11 +121,11 @@ namespace BraneTor.Okna
         {
             if (this._konfiguracjaUzytkownika != null && this._oknoInformacyjne != null && this._oknoInformacyjne.Komunikat != null)
             {
-                if (this._oknoInformacyjne.Komunikat.WyswietloneProgramy().Count() > 0)
+                if (this._oknoInformacyjne.Komunikat.Id > 0)
                 {
                     // Stores the display time only if the notice is not already recorded, so
                     // showing it again keeps the first time.
-                    this._konfiguracjaUzytkownika.WyswietloneKomunikaty.DodajGdyNieIstnieje(this._oknoInformacyjne.Komunikat, DateTime.Now);
+                    this._konfiguracjaUzytkownika.WyswietloneKomunikaty.WyswietlenieZarejestruj(this._oknoInformacyjne.Komunikat, DateTime.Now);
                 }
             }
         }
@@ -230,7 +230,7 @@ namespace BraneTor.Okna
                 {
                     // Reloads the open register window so it shows the invalid clients before
                     // converting. The null check allows a call without a window.
-                    oknoBazaKontrahentow?.ReadAll();
+                    oknoBazaKontrahentow?.KontrahentDoPoprawieniaUstaw();
                 }
 
                 wynikKonwersji = this.BazaKontrahentowKonwertuj(wymusKonwersje, zapiszKopie, listaKontrahentowBledow);
@@ -242,7 +242,7 @@ namespace BraneTor.Okna
                 SettingsHelper.ConvertedToNewDictionaryValuesV1Set(1);
                 SettingsHelper.ConvertedToNewDictionaryValuesV1StatusSet(0);
 
-                OdswiezOkno(WPFMessages.Teksty.Podstawowe.Okno_title_bazaKontrahentow, this);
+                OdswiezOknoBazyKontrahentow();
             }
 
             return wynikKonwersji;
@@ -280,7 +280,7 @@ namespace BraneTor.Okna
                 SettingsHelper.ConvertedToNewDictionaryValuesV1Set(1);
                 SettingsHelper.ConvertedToNewDictionaryValuesV1StatusSet(0);
 
-                OdswiezOkno(WPFMessages.Teksty.Podstawowe.Okno_title_bazaKontrahentow, this);
+                OdswiezOknoBazyKontrahentow();
             }
         }
 
@@ -349,6 +349,15 @@ namespace BraneTor.Okna
             }
 
             return wynik;
+        }
+
+        /// <summary>
+        /// Shows the contractors to be corrected in the contractor database window when it is open.
+        /// </summary>
+        private void OdswiezOknoBazyKontrahentow()
+        {
+            foreach (OknoBazaKontrahentow okno in OwnedWindows.OfType<OknoBazaKontrahentow>())
+                okno.KontrahentDoPoprawieniaUstaw();
         }
 
         private void PokazKomunikatKontrahenciZBledami(List<Kontrahent> e)
@@ -432,7 +441,7 @@ namespace BraneTor.Okna
             i.WindowType = WindowType.Warning;
             i.Title = Foy16sUTQ0IfJK7JEug.cPs3oiULo1woflmGR7p.hAK8gy5oSi(47600);
             i.MessageContent = o;
-            i.ConfigurableButton = p;
+            i.AddButton(p);
             messageWindow.ShowDialog();
 
             // A null DialogResult means the window was closed without a choice. False is set by

@@ -358,6 +358,16 @@ namespace BraneTor.Okna
             AccountManager = AccountManager.Instance;
         }
 
+        /// <summary>
+        /// Called by App before the window is shown: true would mean that a scheduled task took over the
+        /// start and the window stays hidden. The program defines no scheduled task (no switch, setting or
+        /// task in its sources), so the window always takes over.
+        /// </summary>
+        internal bool UczynTaskSchedulerAktywnym()
+        {
+            return false;
+        }
+
         #endregion
 
         #region Properties

@@ -19,13 +19,50 @@ namespace BazaKontrahentowProject.Entities.Helpers
         /// </summary>
         public static Status DatabaseVersionUpdate(Version version)
         {
+            return SettingsUpdate(settings => settings.DatabaseVersion = version.ToString());
+        }
+
+        /// <summary>
+        /// Whether the contractors' dictionary values were converted to the new dictionaries (1) or not (0),
+        /// and the status of that conversion, kept in the Settings row.
+        /// </summary>
+        public static int ConvertedToNewDictionaryValuesV1Get()
+        {
+            using (ISession session = NHibernateSessionManager.Instance.GetSession())
+            {
+                Settings settings = Settings.GetSettings(session);
+                return settings == null ? 0 : settings.ConvertedToNewDictionaryValuesV1;
+            }
+        }
+
+        public static int ConvertedToNewDictionaryValuesV1StatusGet()
+        {
+            using (ISession session = NHibernateSessionManager.Instance.GetSession())
+            {
+                Settings settings = Settings.GetSettings(session);
+                return settings == null ? 0 : settings.ConvertedToNewDictionaryValuesV1Status;
+            }
+        }
+
+        public static Status ConvertedToNewDictionaryValuesV1Set(int value)
+        {
+            return SettingsUpdate(settings => settings.ConvertedToNewDictionaryValuesV1 = value);
+        }
+
+        public static Status ConvertedToNewDictionaryValuesV1StatusSet(int value)
+        {
+            return SettingsUpdate(settings => settings.ConvertedToNewDictionaryValuesV1Status = value);
+        }
+
+        private static Status SettingsUpdate(Action<Settings> change)
+        {
             try
             {
                 using (ISession session = NHibernateSessionManager.Instance.GetSession())
                 using (ITransaction transaction = session.BeginTransaction())
                 {
                     Settings settings = Settings.GetSettings(session) ?? new Settings();
-                    settings.DatabaseVersion = version.ToString();
+                    change(settings);
                     session.SaveOrUpdate(settings);
                     transaction.Commit();
                 }
@@ -36,5 +73,5 @@ namespace BazaKontrahentowProject.Entities.Helpers
                 return new Status(false, ex.Message, ex.ErrorInfo());
             }
         }
-    }
+}
 }
