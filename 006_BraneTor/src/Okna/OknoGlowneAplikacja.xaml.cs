@@ -178,148 +178,6 @@ namespace BraneTor.Okna
 
         #endregion
 
-        #region Controls
-
-        internal OknoGlowneAplikacja OknoAplikacja;
-        internal MenuItem MenuOtworz;
-        internal MenuItem MenuOtworzZdalny;
-        internal MenuItem MenuOstatnioOtwarte;
-        internal MenuItem MenuUzupelnijDaneKontrahentow;
-        internal MenuItem MenuZapisz;
-        internal MenuItem MenuZapiszJako;
-        internal MenuItem MenuZapiszJakoZdalnie;
-        internal MenuItem MenuWyslijKopieNaSerwerZdalny;
-        internal MenuItem MenuDrukuj;
-        internal MenuItem MenuWyslijDruk;
-        internal MenuItem menuWyslijFormatNordazo;
-        internal MenuItem menuWyslijFormatPdf;
-        internal MenuItem MenuZamknij;
-        internal MenuItem MenuKontrahenci;
-        internal MenuItem MenuBazaKontrahentow;
-        internal MenuItem kontrahentZapiszKopieBazy;
-        internal MenuItem kontrahentWczytajKopieBazy;
-        internal MenuItem kontrahentDownloadFromServer;
-        internal MenuItem MenuEksportBazaKontrahentowExcel;
-        internal MenuItem MenuWidok;
-        internal MenuItem MenuStrona;
-        internal MenuItem MenuStronaPierwsza;
-        internal MenuItem MenuStronaPoprzednia;
-        internal MenuItem MenuStronaNastepna;
-        internal MenuItem MenuStronaOstatnia;
-        internal MenuItem MenuPowiekszenie;
-        internal MenuItem MenuPowiekszeniePlus;
-        internal MenuItem MenuPowiekszenieMinus;
-        internal MenuItem MenuWyczyscStrone;
-        internal MenuItem MenuWyczyscDruk;
-        internal MenuItem MenuWyczyscWszystkieDruki;
-        internal MenuItem MenuItemOtworzEDeklaracje;
-        internal MenuItem MenuItemWeryfikujEDeklaracje;
-        internal MenuItem MenuItemWysylka;
-        internal MenuItem MenuItemFinancialStatementValidation;
-        internal MenuItem MenuItemFinancialStatementForKAS;
-        internal MenuItem MenuItemFinancialStatementForKRS;
-        internal MenuItem MenuItemJpkWysylka;
-        internal MenuItem MenuAktywacja;
-        internal MenuItem MenuAktywacjaAplikacjiWybor;
-        internal MenuItem MenuAktywacjaAplikacjiDarmowa;
-        internal MenuItem MenuAktywacjaAplikacjiKomercyjna;
-        internal MenuItem MenuInformacjaAktywacja;
-        internal MenuItem MenuDeaktywacjaAplikacji;
-        internal MenuItem MenuLicenseExtend;
-        internal MenuItem MenuLicencja;
-        internal MenuItem MenuUstawienia;
-        internal MenuItem MenuOknoKonfiguracji;
-        internal MenuItem MenuCzyszczenieDanych;
-        internal MenuItem MenuOtworzPomocTechniczna;
-        internal MenuItem MenuOtworzPomocBilans;
-        internal MenuItem MenuOtworzPomocFilmy;
-        internal MenuItem MenuOProgramie;
-        internal MenuItem MenuNowosciWProgramie;
-        internal MenuItem MenuAktualizacja;
-        internal MenuItem MenuZglosDruk;
-        internal MenuItem MenuZglosUwageDoDruku;
-        internal MenuItem MenuZglosUwageDoProgramu;
-        internal ToolBar toolBar1;
-        internal Button buttonStronaStartowa;
-        internal Button buttonStronaDruki;
-        internal Button buttonDrukOtworz;
-        internal Button buttonDrukOtworzZdalny;
-        internal Button buttonDrukZapisz;
-        internal Button buttonBazaKontrahentow;
-        internal Button buttonCheckVatsStatus;
-        internal DropDownButtonNordazo buttonCheckAccounts;
-        internal Button buttonFakturyLista;
-        internal Button buttonZestawienieJPKFA;
-        internal Button buttonPKPIR;
-        internal Button buttonZestawienieJPKKPIR;
-        internal Button buttonEWP;
-        internal Button buttonZestawienieJPKEWP;
-        internal DropDownButtonNordazo mainMenuJpkXml;
-        internal DropDownButtonNordazo mainMenuSprawozdanieFinansowe;
-        internal Button buttonEDeklaracjePodglad;
-        internal Button buttonSprawdzAktualizacje;
-        internal DropDownButtonNordazo buttonPokazFilmy;
-        internal Button buttonNewsletterDruki;
-        internal ToolBar toolBarUsers;
-        internal Button buttonUserAccount;
-        internal Button buttonSettings;
-        internal Button buttonUserLogout;
-        internal DockPanel dockContent;
-        internal BraneTorScrollableTabControl zakladki;
-        internal Border borderMenuDocument;
-        internal ToolBar toolBarMenuDocument;
-        internal DropDownButtonNordazo buttonDrukWyslij;
-        internal Button buttonDrukDrukuj;
-        internal Button buttonDrukCzysc;
-        internal Popup Popup1;
-        internal Label LabelWyczyscStrone;
-        internal Label LabelWyczyscDruk;
-        internal Label LabelWyczyscWszystkieDruki;
-        internal Separator separator;
-        internal Button buttonUzupelnijDaneKontrahentow;
-        internal Button buttonPrzykladyWypelnien;
-        internal Button buttonEDeklaracjeWeryfikacja;
-        internal Button buttonEDeklaracjewysylka;
-        internal Button buttonFinancialStatementValidation;
-        internal Button buttonFinancialStatementForKAS;
-        internal Button buttonFinancialStatementForKRS;
-        internal Button buttonJpkWysylka;
-        internal Separator separatorSendingDocument;
-        internal Button buttonCheckVatsStatusInForm;
-        internal Button buttonFakturaImport;
-        internal Button buttonPKPiRImport;
-        internal Button buttonEWPImport;
-        internal Separator separatorEnd;
-        internal Button buttonStronaPierwsza;
-        internal Button buttonStronaPoprzednia;
-        internal ComboBox comboNumerStrony;
-        internal Button buttonStronaNastepna;
-        internal Button buttonStronaOstatnia;
-        internal Button ButtonSlider;
-        internal Slider zoomSlider;
-        internal TextBlock textBoxZoom;
-        internal PackageFormsExpander packageFormsContainer;
-        internal FormsUpToDateOrNonExistentMessageView messageFormIsOutOfDateOrNonExistent;
-        internal FillInExamplesNotificationMessageControl fillInExamplesMessage;
-        internal Border MessageCalculationsError;
-        internal TextBlock TekstInformacja;
-        internal Button MessageFormIsReadOnly;
-        internal Grid formContainer;
-        internal ScrollViewer scrollViewer;
-        internal DesignerCanvas warstwaKontrolkiDruku;
-        internal BraneTorSharedResources.Controls.Slownik.Controls.Slownik Slownik;
-        internal SumatorOpenerControl SumatorOpener;
-        internal BraneTorSharedResources.Controls.MultipleChoiceListBox.Controls.MultipleChoiceListBox MultipleChoiceListControl;
-        internal System.Windows.Controls.Calendar Kalendarz;
-        internal StatusBar statusBar1;
-        internal MenuItem MenuPolecaneNordazo;
-        internal MenuItem MenuPolecaneSgk;
-        internal MenuItem MenuPolecaneCzasopisma;
-        internal MenuItem MenuPolecaneGazeta;
-        internal MenuItem MenuCentralnaPomoc;
-
-        #endregion
-
         #endregion
 
         #region Constructor
@@ -357,6 +215,67 @@ namespace BraneTor.Okna
             _domyslnyKatalog = Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments);
             AccountManager = AccountManager.Instance;
         }
+
+        #region Handlers of the elements that no piece wires
+
+        private void MenuZapiszJakoZdalnie_Click(object sender, RoutedEventArgs e)
+        {
+            SaveSendPackageToCloud(false);
+        }
+
+        private void MenuWyslijKopieNaSerwerZdalny_Click(object sender, RoutedEventArgs e)
+        {
+            SaveSendPackageToCloud(true);
+        }
+
+        private void WyslijDrukFormatNordazo_Click(object sender, RoutedEventArgs e)
+        {
+            WyslanieDrukuMail(DrukProject.Enums.FormatDruku.NORDAZO);
+        }
+
+        private void WyslijDrukFormatPdf_Click(object sender, RoutedEventArgs e)
+        {
+            WyslanieDrukuMail(DrukProject.Enums.FormatDruku.PDF);
+        }
+
+        /// <summary>
+        /// A copy of the file database is packed into the chosen file; a server database is first
+        /// copied from the server (after a connection test).
+        /// </summary>
+        private void kontrahentZapiszKopieBazy_Click(object sender, RoutedEventArgs e)
+        {
+            if (_konfiguracjaUzytkownika.KonfiguracjaBazyDanych.DatabaseType == KonfiguracjaUzytkownikaProjekt.Enums.DatabaseTypes.REMOTE_SERVER_DB)
+                ObslugaOknaGlownego.EksportPlikBazyKontrahentow(this, _konfiguracjaUzytkownika.KonfiguracjaBazyDanych, false);
+            else
+                ObslugaOknaGlownego.Eksport(this);
+        }
+
+        private void EDeklaracjePodglad_Click(object sender, RoutedEventArgs e)
+        {
+            StartPrograma(BazaKontrahentowProject.Enums.TrybyAplikacji.PODGLAD);
+        }
+
+        private void EDeklaracjeWeryfikacja_Click(object sender, RoutedEventArgs e)
+        {
+            EImportEksport(BazaKontrahentowProject.Enums.TrybyAplikacji.WERYFIKACJA);
+        }
+
+        private void EDeklaracjeWysylka_Click(object sender, RoutedEventArgs e)
+        {
+            EImportEksport(BazaKontrahentowProject.Enums.TrybyAplikacji.WYSYLKA);
+        }
+
+        private void buttonDrukCzysc_Click(object sender, RoutedEventArgs e)
+        {
+            Popup1.IsOpen = true;
+        }
+
+        private void MenuNowosciWProgramie_Click(object sender, RoutedEventArgs e)
+        {
+            SprawdzDateNowosci(false);
+        }
+
+        #endregion
 
         /// <summary>
         /// Called by App before the window is shown: true would mean that a scheduled task took over the
