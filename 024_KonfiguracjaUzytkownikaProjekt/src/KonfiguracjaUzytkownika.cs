@@ -130,6 +130,11 @@ namespace KonfiguracjaUzytkownikaProjekt
         public KonfiguracjaOkna KonfiguracjaOkna { get; set; }
 
         /// <summary>
+        /// The program's version when the configuration was last saved.
+        /// </summary>
+        public string WersjaProgramu { get; set; }
+
+        /// <summary>
         /// Private, so code outside the class obtains settings only through Instancja. Every
         /// section is created here, so a new object holds defaults for all settings.
         /// </summary>

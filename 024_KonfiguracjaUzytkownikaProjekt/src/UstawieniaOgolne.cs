@@ -99,6 +99,12 @@ namespace KonfiguracjaUzytkownikaProjekt
         { get; set; }
 
         /// <summary>
+        /// Określa czy pominąć w dzienniku operacji informację o braku aktualizacji
+        /// </summary>
+        public bool TurnOffLogView
+        { get; set; }
+
+        /// <summary>
         /// Defaults turn every VAT status check on and show the attachment panel.
         /// </summary>
         public UstawieniaOgolne()

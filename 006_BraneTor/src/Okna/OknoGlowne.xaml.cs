@@ -356,6 +356,6 @@ namespace BraneTor.Okna
             window.ShowDialog();
         }
 
-        private void btnRefreshBase_Click(Object sender, RoutedEventArgs e) => XhSt4eao3X(false);
+        private void btnRefreshBase_Click(Object sender, RoutedEventArgs e) => SprawdzDateNowosci(false);
     }
 }

@@ -36,7 +36,7 @@ namespace BraneTor.Okna
                 if (appInfo != null)
                 {
                     var assemblyVersion = appInfo.AssemblyVersion; 
-                    using (var usingObj = TuKGXf5wt0liQ3Ji7Sv(DrukiWebServiceConnectionProxy.Instance))
+                    using (var usingObj = WzoryDrukowWebService.DrukiWebServiceConnectionProxy.Instance.GetClient())
                         changelogHtml = usingObj.GetChangelog(assemblyVersion);
                 }
             }
@@ -82,7 +82,7 @@ namespace BraneTor.Okna
 
                 if (NewFeaturesCanShow)
                 {
-                    var n = new OknoNowosci(changelog.html, changelog.windowHeight, changelog.html, changelog.windowScrollable) { Owner = this};
+                    var n = new OknoNowosci(changelog.windowWidth, changelog.windowHeight, changelog.html, changelog.windowScrollable) { Owner = this};
 
                     n.ShowDialog();
                 }
@@ -97,7 +97,7 @@ namespace BraneTor.Okna
                 Version.TryParse(appVer.AssemblyVersion, out var assemblyVersion);
 
                 if (assemblyVersion != null)
-                    lM9BV85IIxhFQ4lJ0qE(_obslugaRejestru, assemblyVersion);
+                    ZapiszWersjeWRejestrze(_obslugaRejestru, assemblyVersion);
             }
             catch (Exception e)
             {
@@ -157,7 +157,7 @@ namespace BraneTor.Okna
 
         private void UstawRozmiarOkna()
         {
-            if (YyUeEy5XH3t6nKN9LQe(_konfiguracjaUzytkownika.KonfiguracjaOkna))
+            if (_konfiguracjaUzytkownika.KonfiguracjaOkna.WindowIsMaximized)
                 WindowState = WindowState.Maximized;
             else
             {
@@ -190,7 +190,7 @@ namespace BraneTor.Okna
 
             var oInfo = new AssemblyInfoProject.AssemblyInfoClass().Info(Assembly.GetExecutingAssembly());
 
-            tytul = string.Concat(tytul, aygAlB5LMhchWfU6vOY(oInfo));
+            tytul = string.Concat(tytul, PobierzNazweProduktu(oInfo));
 
             // wersja aktywacji
             if (_aktywacjaAplikacjiInfo != null && _aktywacjaAplikacjiInfo.AplikacjaJestNiekomercyjnaAktywna)
@@ -204,7 +204,7 @@ namespace BraneTor.Okna
                     tytul = string.Concat(tytul, " ", Properties.Resources.BlednaLicencja);
             }
 
-            tytul = string.Concat(tytul, " ", qd6veO5iWBMO9mMiiRh(oInfo));
+            tytul = string.Concat(tytul, " ", PobierzNazweFirmy(oInfo));
 
             if (!string.IsNullOrEmpty(oInfo.AssemblyVersion))
                 tytul = string.Concat(tytul, Properties.Resources.WersjaAplikacjiAbout, oInfo.AssemblyVersion);

@@ -326,7 +326,7 @@ namespace BraneTor.Okna
             var tabItem = (BraneTor.Kontrolki.TabPages.BraneTorCloseableTabItem)this.zakladki.SelectedItem;
 
             // Preview tabs keep their own height, while other tabs fill the dock area.
-            if (tabItem.RodzajZakladki != RodzajZakladki.DRUK)
+            if (tabItem.RodzajZakladki != Enums.RodzajZakladki.DRUK)
             {
                 this.zakladki.Height = this.dockContent.ActualHeight;
             }

@@ -185,7 +185,7 @@ namespace BraneTor.Okna
 
 
 
-            odpowiedzTak = this.SaZmianyPytanieZapiszOrazKontynuacja(Teksty.Pytania.Inne.PytanieClose, true);
+            odpowiedzTak = this.SaZmianyPytanieZapiszOrazKontynuacja(Teksty.Pytania.Inne.PytanieDrukCzyZapisacZmianyPrzedZamknieciemAplikacji, true);
 
             if (odpowiedzTak == false)
                 return;

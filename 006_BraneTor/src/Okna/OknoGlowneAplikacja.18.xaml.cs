@@ -40,7 +40,7 @@ namespace BraneTor.Okna
         /// </summary>
         internal void ImportDanychSubjektu()
         {
-            if (!CzyWybranoDruk(false))
+            if (AktualnyDruk == null)
             {
                 return;
             }
@@ -73,7 +73,7 @@ namespace BraneTor.Okna
 
             // Autosave is paused for the whole import so it doesn't run between forms. The finally
             // block resumes it even if an import throws.
-            DostawcaDrukow.WstrzymajAutozapis();
+            DostawcaDrukow.SuspendCalculations();
 
             try
             {
@@ -95,16 +95,16 @@ namespace BraneTor.Okna
 
                 // The log window appears only if at least one form failed. A fully successful
                 // import ends silently.
-                if (statusLogger.HasErrors)
+                if (statusLogger.ThereWasError)
                 {
-                    statusLogger.LogSummaryMessage(false, ImportDataIntoFormTexts.ImportFinishedWithErrors);
+                    statusLogger.LogSummaryMessage(false, ImportDataIntoFormTexts.ImportErrorSummaryMessage);
 
                     var parameters = new MessageParameters();
-                    parameters.SetPowiadomienieMode(true);
-                    parameters.SetMessage(tekstWiadomosci);
+                    parameters.AutoScrollMessageField = true;
+                    parameters.MessageContent = tekstWiadomosci;
                     parameters.OwnerWindow = this;
-                    parameters.SetWindowType(WindowType.LOG);
-                    parameters.SetWindowTitle(ImportDataIntoFormTexts.WindowTitle);
+                    parameters.WindowType = WindowType.Normal;
+                    parameters.Title = ImportDataIntoFormTexts.WindowTitle;
 
                     var okienkoPowiadomien = new MessageWindow(parameters);
 
@@ -113,7 +113,7 @@ namespace BraneTor.Okna
             }
             finally
             {
-                DostawcaDrukow.WznowAutozapis();
+                DostawcaDrukow.ResumeCalculations();
             }
         }
 
@@ -141,14 +141,14 @@ namespace BraneTor.Okna
             // source and target.
             FileLockerProject.FileLocker.Instancja.UnlockLockedFiles(AktualnyPakiet.PathToPackageFile);
 
-            var result = e.DeklaracjaGeneruj(PackingConfigurationManager.PackagingPath,
+            var result = e.DeklaracjaGeneruj(typeof(DostawcaDrukowDruki.Entities.DrukiFormsProviderCreator),
                 AktualnyPakiet.PathToPackageFile,
                 AktualnyPakiet.PathToPackageFile,
                 out statusOperacji);
 
             // The file is locked again, read-only, before the status is checked, so a generation
             // that reports failure still leaves it locked.
-            FileLockerProject.FileLocker.Instancja.LockFile(AktualnyPakiet.PathToPackageFile, FileMode.Open, FileAccess.Read);
+            FileLockerProject.FileLocker.Instancja.LockFileStream(AktualnyPakiet.PathToPackageFile, FileMode.Open, FileAccess.Read);
 
             if (!statusOperacji.Success)
             {
@@ -168,7 +168,7 @@ namespace BraneTor.Okna
         /// <param name="e">Argumenty zdarzenia</param>
         private void ZamknijZakladkeStronyStartowej(object sender, RoutedEventArgs e)
         {
-            ZamknijStroneStartowa();
+            ZamknijZakladke(zakladki.GetStartTabPage(), false);
         }
 
         /// <summary>
@@ -238,12 +238,12 @@ namespace BraneTor.Okna
                 // The confirmation is asked only when more than one form tab is open. A single tab
                 // closes the package without asking.
                 if (formsTabPages.Count() > 1 &&
-                    WPFMessages.Question.Show(Localization.TabTexts.ClosePackageQuestion, this).Response != ResponseEnum.Yes)
+                    WPFMessages.Question.Show(Teksty.PackageForms.QuestionIfUserWantsToClosePackage, this).ResponseEnum != ResponseEnum.Yes)
                 {
                     return;
                 }
 
-                ZamknijPaczke(true, _packageCloudInfo != null, false);
+                WyczyscDokument(true, _packageCloudInfo != null, false);
                 return;
             }
 
@@ -337,7 +337,7 @@ namespace BraneTor.Okna
                 zakladki.SelectionChanged += TabPages_SelectionChanged;
             }
 
-            OtwieranieFormatki_ZakonczonesieSukcesem();
+            ZmianaKolorutloPodZakladkami();
         }
 
         /// <summary>
@@ -352,7 +352,7 @@ namespace BraneTor.Okna
             // always the first tab.
             if (strona == null)
             {
-                strona = new BraneTorCloseableTabItem { Header = Localization.TabTexts.StartPage, RodzajZakladki = RodzajZakladki.STRONA_STARTOWA };
+                strona = new BraneTorCloseableTabItem { Header = "Strona startowa", RodzajZakladki = RodzajZakladki.STRONA_STARTOWA };
                 // Hooked to the same handler as other tabs, so the start page closes through the
                 // same path.
                 strona.CloseTab += ZamknijZakladkeSubekranow;
@@ -364,7 +364,7 @@ namespace BraneTor.Okna
 
                 // Matches the tab control's height to the dock area's current rendered height.
                 zakladki.Height = this.dockContent.ActualHeight;
-                startPage.WersjaBezAktywacji(this, _aktywacjaAplikacjiInfo);
+                startPage.Pokaz(this, _aktywacjaAplikacjiInfo);
             }
 
             zakladki.SelectedItem = strona;
@@ -383,7 +383,7 @@ namespace BraneTor.Okna
                 return;
             }
 
-            spanel.ReloadDownloadedUpdateState();
+            spanel.OdswiezOstatnioOtwarteDruki();
         }
     }
 }

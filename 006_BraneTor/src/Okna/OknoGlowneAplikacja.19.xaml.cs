@@ -302,7 +302,7 @@ namespace BraneTor.Okna
             if (packageFormId != AktualnyDruk.PackageFormId || wybranaZakladka == null || wybranaZakladka.RodzajZakladki != RodzajZakladki.DRUK)
             {
                 PackageForm packageFormSelectTab = (PackageForm)AktualnyPakiet.GetPackageForm(packageFormId);
-                PokazFormularzPakietu(packageFormSelectTab, true);
+                PrzeladujZakladkeDruku(packageFormSelectTab, true);
             }
 
             // Opening the form may not make it current. In that case no field can be looked up, so

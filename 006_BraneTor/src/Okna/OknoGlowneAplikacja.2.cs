@@ -169,50 +169,6 @@ namespace BraneTor.Okna
 			return FakturaHelper.CheckIfInvoiceExist(fakturaProxy.NrVATUEPodatnika, fakturaProxy.NrFaktury, fakturaProxy.NrKSeF, out invoiceExists);
 		}
 
-		/// <summary>
-		/// Returns false rather than throwing when no package, main form, opened form or summary
-		/// data is present; an unlisted kind leaves the data null and also gives false.
-		/// </summary>
-		private bool ZawieraDaneZestawienia(JPKKind rodzaj)
-		{
-			string dane = null;
-
-			if(packageForms == null)
-			{
-				return false;
-			}
-
-			var glownyDruk = packageForms.GetMainForm();
-
-			if(glownyDruk == null)
-			{
-				return false;
-			}
-
-			var otwartyDruk = ((DostawcaDrukow)Dostawca).DrukPobierz(glownyDruk.Id);
-
-			if(otwartyDruk == null || otwartyDruk.DaneJPK == null)
-			{
-				return false;
-			}
-
-			switch(rodzaj)
-			{
-				case JPKKind.FA:
-					// FA and PKPiR data are read from the form itself, EWP from the summary data.
-					dane = otwartyDruk.Druk.DaneFA;
-					break;
-				case JPKKind.PKPiR:
-					dane = otwartyDruk.Druk.DanePKPiR;
-					break;
-				case JPKKind.EWP:
-					dane = otwartyDruk.DaneJPK.DaneEWP;
-					break;
-			}
-
-			return !string.IsNullOrEmpty(dane);
-		}
-
 		private StatusOperacji.Status GetBasicData(out ZestawienieJPKFA zestawFA, out JPK_PKPiR jpkPKPiR, out JPK_EWP jpkEWP)
 		{
 			zestawFA = null;
@@ -240,5 +196,52 @@ namespace BraneTor.Okna
 			return status;
 		}
 		#endregion
+
+		/// <summary>
+		/// Forwards to the parameterless handler, which ignores the event details.
+		/// </summary>
+		private void TrwajaceOperacje_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
+		{
+			trwajaceOperacje_CollectionChanged();
+		}
+
+		/// <summary>
+		/// Column widths are recomputed on every size change so they keep their proportions to the
+		/// list width.
+		/// </summary>
+		private void MyListView_SizeChanged(object sender, EventArgs e)
+		{
+			ProportionalizeListViewDataGridColumns(true);
+		}
+
+		private void Print()
+		{
+			// Captured up front so the later clear removes only these attachment entries, not ones
+			// added while printing.
+			List<string> guids = GetExternalFilesGuids();
+			// The page is printed before the entries are cleared, so printing still sees the
+			// external attachments; the guids are read before printing so the clear acts on the
+			// set that existed when printing began.
+			DrukujAktualnaStrone(DostawcaDrukow, GetPrintSource(AktualnyDruk), AktualnyDruk.AktualnaStronaNumer);
+			((DostawcaDrukow)DostawcaDrukow).ExternalAttachmentsInformationEntriesClear((PackageForm)GetPackageForm(AktualnyDruk), guids);
+		}
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static void UstawKonfiguracjeProxy(object e) { ProxyKonfigurator.UstawProxy((ConfigurableProxy.Entities.ProxyConfig)e); }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static object PobierzWartoscZasobu() { return ZasobyAplikacji.PobierzWartosc(); }
+        /// <summary>
+        /// The session must be open. The check runs against the database the session is connected
+        /// to.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static bool CzySlownikIstnieje(object e, BazaKontrahentowProject.Enums.RodzajSlownika i) { return BazaKontrahentowProject.Entities.Helpers.SlownikHelper.DictionaryExist((NHibernate.ISession)e, i); }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static void RunPackageExtension(object extension, object package, bool flag, object owner)
+        {
+            ((IExtension) extension).Run((DrukProject.Entities.Package.Package) package, flag, (Window) owner);
+        }
 	}
 }

@@ -194,7 +194,7 @@ namespace BraneTor.Okna
                 UsunKatalogTymczasowy(sciezka);
                 return false;
             }
-            rEAtYDmsn5(sciezka, nazwa, zapisz);
+            ZablokujPlik(sciezka, zapisz);
             return false;
         }
 

@@ -54,7 +54,7 @@ namespace BraneTor.Okna
                     {
                         var form = AktualnyPakiet.GetPackageForm(selectedTabPage.IdentyfikatorDruku);
                         OznaczWyswietlanyFormularz(form);
-                        WyswietlPackageForm(form);
+                        UaktualnijPiknoView(form);
                     }
                 }
 
@@ -98,7 +98,7 @@ namespace BraneTor.Okna
         private void PackageFormsContainer_ShowPackageFormEvent(
             object sender, ShowPackageFormEventArgs e)
         {
-            OpenPackageForm(e.PackageForm, true);
+            PrzeladujZakladkeDruku(e.PackageForm, true);
         }
 
         private void PackageFormsContainer_AttachRelatedFormEvent(
@@ -133,7 +133,7 @@ namespace BraneTor.Okna
 
         void IPackageFormReloader.PackageFormShow(PackageForm packageFormToShow, bool setAsActive, int tabIndex)
         {
-            ShowPackageForm(packageFormToShow, setAsActive, tabIndex);
+            PrzeladujZakladkeDruku(packageFormToShow, setAsActive, tabIndex);
         }
 
         bool IPackageFormReloader.PackageFormShouldBeClosed(PackageForm packageForm)

@@ -354,7 +354,7 @@ namespace BraneTor.Okna
                 return;
             }
 
-            fJdl0mX7lHRqNn6H4Te(Vn8k0eXjg5hpRPy3MVA(), message);
+            OtworzAdresLinku(ConnectionChecker.Instance, message);
         }
 
         private void btnWariantPodstawowy_Click(object sender, RoutedEventArgs e)

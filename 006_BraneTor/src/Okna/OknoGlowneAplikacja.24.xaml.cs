@@ -50,7 +50,7 @@ namespace BraneTor.Okna
         {
             // Marking the event handled stops it from bubbling further up the element tree.
             e.Handled = true;
-            fJdl0mX7lHRqNn6H4Te(Vn8k0eXjg5hpRPy3MVA(), e6oUy8Lcje3FWjkwjFX());
+            OtworzAdresLinku(ConnectionChecker.Instance, UstawieniaProgram.LinkPomoc);
         }
 
         private void WylogujUzytkownika_Click(object sender, RoutedEventArgs e)
@@ -112,7 +112,7 @@ namespace BraneTor.Okna
             {
                 zakladka = ZakladkiUstawienia.UZYTKOWNICY;
             }
-            bLw9FuMh0G(zakladka, true);
+            WyswietlOknoKonfiguracjaAplikacji(zakladka, true);
         }
 
         private void OtworzOkno_Click(object sender, RoutedEventArgs e)
@@ -352,7 +352,7 @@ namespace BraneTor.Okna
             {
                 return;
             }
-            cYCtmbHtXr(false);
+            CzyWyswietlicKontrolkePrzypomnieniaOAktywacji(false);
         }
 
         /// <summary>

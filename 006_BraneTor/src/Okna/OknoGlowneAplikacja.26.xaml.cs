@@ -94,7 +94,7 @@ namespace BraneTor.Okna
         {
             // The window is used only if both the status succeeds and a window is returned.
             // Otherwise the status message is shown as an error.
-            var attachmentManageWindow = ManageAdditionalInformationWindowManager.GetWindow(this.PackageFormsContainer, e.PackageForm, this._aktywacjaAplikacjiInfo.AplikacjaJestKomercyjnaAktywna, this.PackageFormsContainer.IsReadOnly, out Nordazo.StatusOperacji.Status status);
+            var attachmentManageWindow = ManageAdditionalInformationWindowManager.GetWindow(this.PackageFormsContainer, e.PackageForm, this._aktywacjaAplikacjiInfo.AplikacjaJestKomercyjnaAktywna, AktualnyPakiet.IsReadOnly, out Nordazo.StatusOperacji.Status status);
             {
                 if (status.Success && attachmentManageWindow != null)
                 {
@@ -102,7 +102,7 @@ namespace BraneTor.Okna
                     attachmentManageWindow.ShowDialog();
                     // In read-only mode the attachments cannot have changed anything, so no
                     // recalculation is done.
-                    if (this.PackageFormsContainer.IsReadOnly)
+                    if (AktualnyPakiet.IsReadOnly)
                     {
                         return;
                     }
@@ -131,7 +131,7 @@ namespace BraneTor.Okna
             e.Handled = true;
             {
                 {
-                    this.UruchomLink(ConnectionChecker.Instance, UstawieniaProgram.LinkPomocSprawozdanieFinansowe);
+                    OtworzAdresLinku(ConnectionChecker.Instance, UstawieniaProgram.LinkPomocSprawozdanieFinansowe);
                 }
             }
         }
@@ -139,14 +139,14 @@ namespace BraneTor.Okna
         private void y1C3mW5GPd(object sender, RoutedEventArgs e)
         {
             e.Handled = true;
-            this.UruchomLink(ConnectionChecker.Instance, UstawieniaProgram.ZwrocLinkCzyszczenieHistoriiPolaczenLicencji());
+            OtworzAdresLinku(ConnectionChecker.Instance, UstawieniaProgram.ZwrocLinkCzyszczenieHistoriiPolaczenLicencji());
         }
 
         private void T6b3VmJtOE(object sender, RoutedEventArgs e)
         {
             {
                 {
-                    this.UruchomLink(ConnectionChecker.Instance, UstawieniaProgram.LinkPomocPakowanie);
+                    OtworzAdresLinku(ConnectionChecker.Instance, UstawieniaProgram.LinkPomocPakowanie);
                 }
             }
         }
@@ -328,7 +328,7 @@ namespace BraneTor.Okna
 
             // The current package is closed before the file is chosen. Cancelling the file
             // selection therefore still leaves no package open.
-            this.ZamknijBiezacyPakiet(false, this._packageCloudInfo != null, false);
+            WyczyscDokument(false, this._packageCloudInfo != null, false);
             var result = this._financialStatementConversionManager.SelectFileToConvert();
             {
                 if (result.Success)
@@ -365,7 +365,7 @@ namespace BraneTor.Okna
                 return;
             }
 
-            this.ZamknijBiezacyPakiet(false, this._packageCloudInfo != null, false);
+            WyczyscDokument(false, this._packageCloudInfo != null, false);
             var fileToConvertInfo = this._jpkConversionManager.SelectFileToConvert();
             {
                 if (fileToConvertInfo.Success)
@@ -384,14 +384,14 @@ namespace BraneTor.Okna
         private void PA13ZiKcPE(object sender, RoutedEventArgs e)
         {
             e.Handled = true;
-            this.UruchomLink(ConnectionChecker.Instance, UstawieniaProgram.LinkPomocJpkV7);
+            OtworzAdresLinku(ConnectionChecker.Instance, UstawieniaProgram.LinkPomocJpkV7);
         }
 
         private void zer3Xi57yU(object sender, RoutedEventArgs e)
         {
             {
                 e.Handled = true;
-                this.UruchomLink(ConnectionChecker.Instance, UstawieniaProgram.LinkBraneTorDzialJpkV7);
+                OtworzAdresLinku(ConnectionChecker.Instance, UstawieniaProgram.LinkBraneTorDzialJpkV7);
             }
         }
 

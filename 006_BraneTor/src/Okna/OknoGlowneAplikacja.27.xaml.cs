@@ -37,43 +37,14 @@ namespace BraneTor.Okna
 		Dispatcher IActivationProcessWatcher.Dispatcher => this.Dispatcher;
 
 		/// <summary>
-		/// Forwards to the parameterless handler, which ignores the event details.
-		/// </summary>
-		private void TrwajaceOperacje_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
-		{
-			trwajaceOperacje_CollectionChanged();
-		}
-
-		/// <summary>
-		/// Column widths are recomputed on every size change so they keep their proportions to the
-		/// list width.
-		/// </summary>
-		private void MyListView_SizeChanged(object sender, EventArgs e)
-		{
-			ProportionalizeListViewDataGridColumns(true);
-		}
-
-		private void Print()
-		{
-			// Captured up front so the later clear removes only these attachment entries, not ones
-			// added while printing.
-			List<string> guids = GetExternalFilesGuids();
-			// The page is printed before the entries are cleared, so printing still sees the
-			// external attachments; the guids are read before printing so the clear acts on the
-			// set that existed when printing began.
-			DrukujAktualnaStrone(DostawcaDrukow, GetPrintSource(AktualnyDruk), AktualnyDruk.AktualnaStronaNumer);
-			((DostawcaDrukow)DostawcaDrukow).ExternalAttachmentsInformationEntriesClear((PackageForm)GetPackageForm(AktualnyDruk), guids);
-		}
-
-		/// <summary>
 		/// Clears the active form's field data, extra information and external attachment entries;
 		/// the package form is looked up again for each call.
 		/// </summary>
 		private void ClearActiveFormData()
 		{
 			((DostawcaDrukow)DostawcaDrukow).DrukDaneWyczysc(AktualnyDruk.IdentyfikatorDruku);
-			((DostawcaDrukow)DostawcaDrukow).AdditionalInformationEntriesClear(new List<PackageForm> { (PackageForm)GetPackageForm(AktualnyDruk) });
-			((DostawcaDrukow)DostawcaDrukow).ExternalAttachmentsInformationEntriesClear(new List<PackageForm> { (PackageForm)GetPackageForm(AktualnyDruk) });
+			((DostawcaDrukow)DostawcaDrukow).AdditionalInformationEntriesClear(new List<PackageForm> { AktualnyPakiet.GetPackageForm(AktualnyDruk.IdentyfikatorDruku) });
+			((DostawcaDrukow)DostawcaDrukow).ExternalAttachmentsInformationEntriesClear(new List<PackageForm> { AktualnyPakiet.GetPackageForm(AktualnyDruk.IdentyfikatorDruku) });
 		}
 
 		/// <summary>
@@ -92,7 +63,7 @@ namespace BraneTor.Okna
 				return;
 			}
 
-			((DostawcaDrukow)DostawcaDrukow).DrukiDaneWyczysc(forms.Select(form => form.IdentyfikatorDruku).ToList());
+			((DostawcaDrukow)DostawcaDrukow).DrukiDaneWyczysc(forms.Select(form => form.Id).ToList());
 			((DostawcaDrukow)DostawcaDrukow).AdditionalInformationEntriesClear(forms.ToList());
 			((DostawcaDrukow)DostawcaDrukow).ExternalAttachmentsInformationEntriesClear(forms.ToList());
 		}

@@ -160,8 +160,6 @@ namespace BraneTor.Okna
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object PobierzWalidacjeCertyfikatu() { return System.Net.ServicePointManager.ServerCertificateValidationCallback; }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void UstawKonfiguracjeProxy(object e) { ProxyKonfigurator.UstawProxy((ConfigurableProxy.Entities.ProxyConfig)e); }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object PobierzNazweWlasciwosciOtwieranegoDruku() { return UstawieniaProgram.OtwieranyDrukPropertyName; }
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object PobierzWlasciwosciAplikacji(object e) { return ((Application)e).Properties; }
@@ -215,14 +213,6 @@ namespace BraneTor.Okna
         internal static object PobierzListeFilmow(object e) { return ((WzoryDrukowWebService.DrukiWebService.ListaFilmowResponse)e).ListaFilmow; }
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void UstawZrodloElementow(object e, object i) { ((ItemsControl)e).ItemsSource = (System.Collections.IEnumerable)i; }
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object PobierzWartoscZasobu() { return ZasobyAplikacji.PobierzWartosc(); }
-        /// <summary>
-        /// The session must be open. The check runs against the database the session is connected
-        /// to.
-        /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static bool CzySlownikIstnieje(object e, BazaKontrahentowProject.Enums.RodzajSlownika i) { return BazaKontrahentowProject.Entities.Helpers.SlownikHelper.DictionaryExist((NHibernate.ISession)e, i); }
         /// <summary>
         /// Same call as ZamknijOkno. Close on a window that is already closing throws
         /// InvalidOperationException.

@@ -42,17 +42,17 @@ namespace BraneTor.Okna
                 Mouse.OverrideCursor = Cursors.Wait;
 
                 if (string.IsNullOrWhiteSpace(e.Sciezka))
-                    e.Sciezka = WybierzPlikDruku();
+                    e.Sciezka = WybierzPlikDoOtwarcia();
 
                 // The file dialog may be cancelled, leaving the path empty, which ends the open
                 // quietly.
                 if (string.IsNullOrEmpty(e.Sciezka))
                     return;
 
-                if (PlikJestJuzOtwarty(e.Sciezka, false, e.OpeningFromCloud, _packageCloudInfo))
+                if (CheckIfFileIsOpenedAndShowWindow(e.Sciezka, false, e.OpeningFromCloud, _packageCloudInfo))
                     return;
 
-                if (!SprawdzDostepDoPliku(e.Sciezka))
+                if (!SprawdzPlik(e.Sciezka, Path.GetFileName(e.Sciezka), false, false))
                     return;
 
                 // _ostatnioZapisywanyOtwieranyKatalog is set only for a path that exists on disk.
@@ -61,7 +61,7 @@ namespace BraneTor.Okna
 
                 // The current document is closed only after the new path passed every check, so a
                 // cancel keeps it open.
-                ZamknijDruk(false, e.WymusZamkniecie, false);
+                WyczyscDokument(false);
 
                 // A new GUID folder per open keeps packages from unpacking into each other's
                 // files.
@@ -70,20 +70,17 @@ namespace BraneTor.Okna
 
                 // Any failure from this point on goes through ClearTempDir, which deletes this
                 // folder.
-                var statusDeserializacji = new Pakowanie(Ustawienia.KluczPakowania).Rozpakuj(e.Sciezka, path);
+                var statusDeserializacji = new Pakowanie(Ustawienia.KluczPakowania).Wypakuj(e.Sciezka, path);
 
                 if (!statusDeserializacji.Success)
                 {
-                    PokazNotyfikacje(statusDeserializacji.Message, statusDeserializacji.Details, this);
+                    WPFMessages.Error.Show(statusDeserializacji.Message, statusDeserializacji.Details, this);
                     return;
                 }
 
-                DodajDoOstatnioOtwieranych(e.Sciezka, e.OpeningFromCloud);
+                ZablokujPlik(e.Sciezka, e.OpeningFromCloud);
 
-                if (!PrzygotujPakiet(path, e.Sciezka, e.OpeningFromCloud, e.CloudInfo))
-                    return;
-
-                if (!SprawdzZawartoscPakietu(path))
+                if (!SprawdzMinimalnaWersjeAplikacji(path))
                     return;
 
                 // The monitor is stopped before AktualnyPakiet is replaced and restarted with the
@@ -97,23 +94,24 @@ namespace BraneTor.Okna
 
                 AktualnyPakiet = Package.ToObject(e.Sciezka, path);
                 AktualnyPakiet.PackageFormsCollectionHasChanged += CurrentPackageOnPackageFormsCollectionHasChanged;
+                if (!e.DontAddToLastOpenedList)
+                    DodajDoOstatnioOtwartych();
 
                 _formsUpToDateOrNonExistentViewModelsRegistry = new FormsUpToDateOrNonExistentViewModelsRegistry(messageFormIsOutOfDateOrNonExistent, AktualnyPakiet, DrukiWebServiceConnectionProxy.Instance);
-                DostawcaDrukow = new DostawcaDrukowDruki.Entities.DostawcaDrukowDruki(AktualnyPakiet, warstwaKontrolkiDruku, _aktywacjaAplikacjiInfo.AplikacjaJestKomercyjnaAktywna, AktualnyPakiet.GrupaDruku, _applicationInfo);
+                DostawcaDrukow = new DostawcaDrukowDruki.Entities.DostawcaDrukowDruki(AktualnyPakiet, warstwaKontrolkiDruku, _aktywacjaAplikacjiInfo.AplikacjaJestKomercyjnaAktywna, AktualnyPakiet.IsReadOnly, _applicationInfo);
                 _packageNeedsToBeSavedInfoProvider.StartMonitor(AktualnyPakiet, DostawcaDrukow);
 
                 var packageFormsUpToDateInfo = GetPackageFormsUpToDateInfo(AktualnyPakiet, DostawcaDrukow);
-                var pierwszyFormularz = AktualnyPakiet.GetFirstForm();
+                var pierwszyFormularz = AktualnyPakiet.GetFirstMainForm();
 
-                if (!e.ZachowajStroneStartowa)
-                    UkryjStroneStartowa();
+                ZamknijZakladke(zakladki.GetStartTabPage(), false);
 
                 // The first form must be opened before attachment auto-sorting is copied to the
                 // package from it.
-                var druk = (OtwartyDruk)DostawcaDrukow.OtworzDokument(pierwszyFormularz.Id);
+                var druk = DostawcaDrukow.DrukPobierz(pierwszyFormularz.Id);
                 AktualnyPakiet.AutosortowanieZalacznikow = druk.Druk.AutosortowanieZalacznikow;
 
-                PackageFormsExpander.ShowPackageForms(packageFormsContainer, AktualnyPakiet, _konfiguracjaUzytkownika);
+                packageFormsContainer.FillForms(AktualnyPakiet, _konfiguracjaUzytkownika);
                 borderMenuDocument.Visibility = Visibility.Visible;
 
                 try
@@ -122,19 +120,19 @@ namespace BraneTor.Okna
                     var package = AktualnyPakiet;
                     if (package != null)
                     {
-                        package.AddInformationAboutOpeningLicence(aktywacjaAplikacjiInfoToAdd?.Serialize());
+                        package.AddInformationAboutOpeningLicence(aktywacjaAplikacjiInfoToAdd?.Klucz);
                     }
 
                     // Saved data is loaded only when a licence key is present.
                     if (AktualnyPakiet != null && _aktywacjaAplikacjiInfo != null && !string.IsNullOrEmpty(_aktywacjaAplikacjiInfo.Klucz) && DostawcaDrukow != null)
                     {
-                        var statusWczytania = DostawcaDrukow.WczytajDane();
+                        var statusWczytania = DostawcaDrukow.PrzeliczWszystkieDruki();
                         // Cleared only after a successful call; the catch below sets it when
                         // loading throws.
                         DostawcaDrukow.PackageFailedToDeserialize = false;
 
                         if (!statusWczytania.Success)
-                            PokazNotyfikacje(statusWczytania.Message, statusWczytania.Details, this);
+                            WPFMessages.Error.Show(statusWczytania.Message, statusWczytania.Details, this);
                     }
                 }
                 catch (Exception ex)
@@ -154,16 +152,15 @@ namespace BraneTor.Okna
                 }
 
                 _drukowanieWspolne.UstawieniaPodgladuWydruku = new UstawieniaPodgladuWydruku(_konfiguracjaUzytkownika.UstawieniaDrukowanie, _aktywacjaAplikacjiInfo.AplikacjaJestKomercyjnaAktywna);
-                AktualizujListeDokumentow();
-                AktualizujPodgladWydruku();
-                AktualizujStanPolecen();
-                OtworzFormularz(pierwszyFormularz, true);
+                DokumentDoWydrukuWyczysc();
+                CommandManager.InvalidateRequerySuggested();
+                PrzeladujZakladkeDruku(pierwszyFormularz, true);
                 // The wait cursor is set again because opening the first form can reset it; the
                 // finally block clears it.
                 Mouse.OverrideCursor = Cursors.Wait;
 
                 if (!packageFormsUpToDateInfo.IsUpToDate || packageFormsUpToDateInfo.ShowMessage)
-                    UstawWidocznoscKomunikatuAktualnosci(false);
+                    messageFormIsOutOfDateOrNonExistent.Visibility = Visibility.Collapsed;
 
                 UstawTrybChmury(e.OpeningFromCloud);
                 PrzewinDoPoczatku(scrollViewer);
@@ -186,7 +183,7 @@ namespace BraneTor.Okna
             }
             catch (Exception ex)
             {
-                PokazNotyfikacje(Teksty.Bledy.Inne.BladOtwieranieDruku, ex.ErrorInfo(), this);
+                WPFMessages.Error.Show(Teksty.Bledy.Inne.BladOtwieranieDruku, ex.ErrorInfo(), this);
 
                 ClearTempDir(path);
             }
@@ -212,7 +209,7 @@ namespace BraneTor.Okna
             if (package == null)
                 return result;
 
-            if (!package.ContainsPackageForms)
+            if (!package.CanCheckPackageFormsUpdate())
                 return result;
 
             if (_zapisDozwolony)
@@ -260,7 +257,7 @@ namespace BraneTor.Okna
                     // Move events still list the moved form in OldItems, but the form stays in the
                     // package, so its tab is left open and only reordered below.
                     if (e.Action != NotifyCollectionChangedAction.Move) //operacji przesuniecia bloku nie chcemy obslugiwac, bo ona nie posiada rzeczywistego odwolania do elementow listy
-                        ZamknijZakladke((BraneTorCloseableTabItem)zakladki.GetTabForPackageForm(packageForm.Id), true);
+                        ZamknijZakladke(zakladki.GetTabPage(packageForm.Id), true);
                 }
             }
 
@@ -268,14 +265,13 @@ namespace BraneTor.Okna
             // commands.
             if (e.OldItems != null || e.NewItems != null)
             {
-                AktualizujListeDokumentow();
+                packageFormsContainer.FillForms(AktualnyPakiet, _konfiguracjaUzytkownika);
 
                 if (e.Action == NotifyCollectionChangedAction.Move)
-                    ZamienDokumentyJedenZDrugim(e.NewItems[0] as PackageForm, e.OldStartingIndex, e.NewStartingIndex);
+                    ChangeCollectionIndex(e.NewItems[0] as PackageForm, e.OldStartingIndex, e.NewStartingIndex);
             }
 
-            AktualizujPodgladWydruku();
-            AktualizujStanPolecen();
+            CommandManager.InvalidateRequerySuggested();
         }
 
         #endregion

@@ -189,11 +189,6 @@ namespace BraneTor.Okna
             ((DostawcaDrukow) dostawcaDrukow).ResumeCalculations();
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void RunPackageExtension(object extension, object package, bool flag, object owner)
-        {
-            ((IExtension) extension).Run((DrukProject.Entities.Package.Package) package, flag, (Window) owner);
-        }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void SelectAllText(object textBox)
         {
             ((TextBoxBase) textBox).SelectAll();
@@ -379,7 +374,7 @@ namespace BraneTor.Okna
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void SetConfigurableButton(object messageParameters, object button)
         {
-            ((MessageParameters) messageParameters).ConfigurableButton = (Button) button;
+            ((MessageParameters) messageParameters).AddButton((Button) button);
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void SetElementWidth(object element, double width)

@@ -31,8 +31,8 @@ namespace BraneTor.Okna
             // below and written to the status logger.
             try
             {
-                await _attachedPackageFormsManager.DetachPackageFormAsync(args.FormToDetach, args.ParentForm, statusLogger);
-                _formsUpToDateOrNonExistentRegistry.Clean();
+                await _formsManager.DetachFormFromPackageAsync(args.ParentForm, args.FormToDetach, statusLogger);
+                _formsUpToDateOrNonExistentViewModelsRegistry.Clean();
                 ((DostawcaDrukow)DostawcaDrukow).PrzeliczWszystkieDruki();
                 messageParameters.AllowToClose = true;
             }

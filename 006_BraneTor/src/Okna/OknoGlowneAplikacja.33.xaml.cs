@@ -21,7 +21,7 @@ namespace BraneTor.Okna
         {
             try
             {
-                await importer.Import(PobierzKontenerFormularzy(), DostawcaDrukow, aktywacjaAplikacji.AplikacjaJestKomercyjnaAktywna, parametryPrzenoszenia, logger);
+                await importer.Import(AktualnyPakiet, DostawcaDrukow, _aktywacjaAplikacjiInfo.AplikacjaJestKomercyjnaAktywna, parametryPrzenoszenia, logger);
                 oknoImportu.AllowToClose = true;
             }
             catch (Exception ex)

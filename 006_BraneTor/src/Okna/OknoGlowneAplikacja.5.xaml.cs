@@ -48,7 +48,7 @@ namespace BraneTor.Okna
                     ((FrameworkElement)element).IsEnabled = false;
             }
 
-            ZmienKolorMenu();
+            ZmianaKolorutloPodZakladkami();
 
             // Opening forms requires an active licence, while the register buttons below only need
             // a non-zero activation kind, whatever its state.
@@ -217,23 +217,23 @@ namespace BraneTor.Okna
             }
 
             MenuUzupelnijDaneKontrahentow.IsEnabled = true;
-            buttonUzupelnijDaneKontrahentow.IsEnabled = SprawdzDostepnoscUzupelnianiaDanych(true);
+            buttonUzupelnijDaneKontrahentow.IsEnabled = DostawcaDrukow.CanRunSubjectDataImport();
 
             // Stored in a field so other handlers can read the result without repeating the check.
-            _mozliwaWysylkaEDeklaracji = CzyMoznaWyslacEDeklaracje();
+            _mozliwaWysylkaEDeklaracji = OtwartyDrukMaEDeklaracje();
 
             // Register import is offered only for activation kind 2 and only when the open form
             // accepts that register type. The result is kept in a property as well as driving the
             // button's visibility.
-            FaktureMoznaImportowac = _aktywacjaAplikacjiInfo.RodzajAktywacjiInt == 2 && CzyMoznaImportowacJpk(JPKKind.FA);
+            FaktureMoznaImportowac = _aktywacjaAplikacjiInfo.RodzajAktywacjiInt == 2 && ZawieraDaneZestawienia(JPKKind.FA);
             buttonFakturaImport.IsEnabled = true;
             buttonFakturaImport.Visibility = FaktureMoznaImportowac ? Visibility.Visible : Visibility.Collapsed;
 
-            PKPiRMoznaImportowac = _aktywacjaAplikacjiInfo.RodzajAktywacjiInt == 2 && CzyMoznaImportowacJpk(JPKKind.PKPiR);
+            PKPiRMoznaImportowac = _aktywacjaAplikacjiInfo.RodzajAktywacjiInt == 2 && ZawieraDaneZestawienia(JPKKind.PKPiR);
             buttonPKPiRImport.IsEnabled = true;
             buttonPKPiRImport.Visibility = PKPiRMoznaImportowac ? Visibility.Visible : Visibility.Collapsed;
 
-            EWPMoznaImportowac = _aktywacjaAplikacjiInfo.RodzajAktywacjiInt == 2 && CzyMoznaImportowacJpk(JPKKind.EWP);
+            EWPMoznaImportowac = _aktywacjaAplikacjiInfo.RodzajAktywacjiInt == 2 && ZawieraDaneZestawienia(JPKKind.EWP);
             buttonEWPImport.IsEnabled = true;
             buttonEWPImport.Visibility = EWPMoznaImportowac ? Visibility.Visible : Visibility.Collapsed; //warunki sa rozbite ze wzgledu na lokalne zmienne przechowujace stan widzialnosci przycisku
 
@@ -258,13 +258,11 @@ namespace BraneTor.Okna
 
                 // Declarations, returns and information forms use the e-declaration send button,
                 // while JPK uses its own button. Any other type shows only validation.
-                if (rodzajDeklaracji == DeclarationType.Deklaracja
-                    || rodzajDeklaracji == DeclarationType.Zeznanie
-                    || rodzajDeklaracji == DeclarationType.Informacja)
+                if (rodzajDeklaracji == DeclarationType.E_DEKLARACJA)
                 {
                     buttonEDeklaracjewysylka.Visibility = Visibility.Visible;
                 }
-                else if (rodzajDeklaracji == DeclarationType.Jpk)
+                else if (rodzajDeklaracji == DeclarationType.JPK)
                 {
                     buttonJpkWysylka.Visibility = Visibility.Visible;
                 }
@@ -273,7 +271,7 @@ namespace BraneTor.Okna
             }
 
             // Financial-statement actions need a form provider that reports them as available.
-            if (DostawcaDrukow == null || !DostawcaDrukow.IsFinancialStatementAvailable())
+            if (DostawcaDrukow == null || !DostawcaDrukow.CanOperateOnFinancialStatement())
                 return;
 
             // If both KRS generation and KAS sending are disabled, the separator and validation
@@ -297,5 +295,49 @@ namespace BraneTor.Okna
         }
 
         #endregion
+
+		/// <summary>
+		/// Returns false rather than throwing when no package, main form, opened form or summary
+		/// data is present; an unlisted kind leaves the data null and also gives false.
+		/// </summary>
+		private bool ZawieraDaneZestawienia(JPKKind rodzaj)
+		{
+			string dane = null;
+
+			if(AktualnyPakiet == null)
+			{
+				return false;
+			}
+
+			var glownyDruk = AktualnyPakiet.GetMainForm();
+
+			if(glownyDruk == null)
+			{
+				return false;
+			}
+
+			var otwartyDruk = DostawcaDrukow.DrukPobierz(glownyDruk.Id);
+
+			if(otwartyDruk == null || otwartyDruk.DaneJPK == null)
+			{
+				return false;
+			}
+
+			switch(rodzaj)
+			{
+				case JPKKind.FA:
+					// FA and PKPiR data are read from the form itself, EWP from the summary data.
+					dane = otwartyDruk.Druk.DaneFA;
+					break;
+				case JPKKind.PKPiR:
+					dane = otwartyDruk.Druk.DanePKPiR;
+					break;
+				case JPKKind.EWP:
+					dane = otwartyDruk.DaneJPK.DaneEWP;
+					break;
+			}
+
+			return !string.IsNullOrEmpty(dane);
+		}
     }
 }

@@ -101,7 +101,7 @@ namespace BraneTor.Okna
             // The closing flag is raised before any question is asked. The finally block lowers it
             // again only when the close is cancelled, so once the window really closes the flag
             // stays set.
-            UstawTrwaZamykanie(true);
+            if (DostawcaDrukow != null) SetTrwaZamykanieOknaProgramu(DostawcaDrukow, true);
 
             bool czy_kontynuowac = true;
 
@@ -115,14 +115,14 @@ namespace BraneTor.Okna
                     // and in that case the notice about needing a restart is not shown.
                     if (!_restartBezKomunikatu)
                     {
-                        MessageTools.ShowInformationMessage(Teksty.Informacje.Inne.InformacjaAplikacjaZmianyWymagajaPonownegoUruchomienia, this);
+                        WPFMessages.Information.Show(Teksty.Informacje.Inne.InformacjaAplikacjaZmianyWymagajaPonownegoUruchomienia, this);
                     }
 
                     czy_kontynuowac = SaZmianyPytanieZapiszOrazKontynuacjaZamykanieProgramu(Teksty.Pytania.Inne.PytanieDrukCzyZapisacZmianyPrzedZamknieciemAplikacji, false);
                 }
                 else
                 {
-                    czy_kontynuowac = SaZmianyPytanieZapiszOrazKontynuacja(Teksty.Pytania.ZamknięcieOkna.ZamknąćProgram, false);
+                    czy_kontynuowac = SaZmianyPytanieZapiszOrazKontynuacja(Teksty.Pytania.Inne.PytanieDrukCzyZapisacZmianyPrzedZamknieciemAplikacji, false);
                 }
 
                 #endregion Restartuj
@@ -135,7 +135,7 @@ namespace BraneTor.Okna
 
                 if (_financialStatementConversionManager != null)
                 {
-                    _financialStatementConversionManager.ClearAllWindows();
+                    _financialStatementConversionManager.CleanTempLocations();
                 }
 
                 if (_jpkConversionManager != null)
@@ -170,9 +170,9 @@ namespace BraneTor.Okna
                     // overwriting them.
                     if (WindowState != WindowState.Minimized)
                     {
-                        _konfiguracjaUzytkownika.KonfiguracjaOkna.IsMaximized = WindowState == WindowState.Maximized;
-                        _konfiguracjaUzytkownika.KonfiguracjaOkna.Height = Height;
-                        _konfiguracjaUzytkownika.KonfiguracjaOkna.Width = Width;
+                        _konfiguracjaUzytkownika.KonfiguracjaOkna.WindowIsMaximized = WindowState == WindowState.Maximized;
+                        _konfiguracjaUzytkownika.KonfiguracjaOkna.WindowHeight = Height;
+                        _konfiguracjaUzytkownika.KonfiguracjaOkna.WindowWidth = Width;
                     }
 
                     #endregion Okno
@@ -180,9 +180,9 @@ namespace BraneTor.Okna
                     _konfiguracjaUzytkownika.Zapisz();
                 }
 
-                ZwolnijZasoby(ZasobyDostawcyDrukow);
+                DokumentDoWydrukuWyczysc();
 
-                WyczyscZasobyOkna(false, _packageCloudInfo != null, true);
+                WyczyscDokument(false, _packageCloudInfo != null, true);
 
                 // The new process starts only after settings are saved and resources released, so
                 // it reads the stored configuration.
@@ -197,7 +197,7 @@ namespace BraneTor.Okna
                 // the flag.
                 if (e.Cancel)
                 {
-                    UstawTrwaZamykanie(false);
+                    if (DostawcaDrukow != null) SetTrwaZamykanieOknaProgramu(DostawcaDrukow, false);
                 }
             }
         }
@@ -254,7 +254,7 @@ namespace BraneTor.Okna
 
             // Extend only when the fetched licence ends strictly later than the current one. An
             // equal or earlier end date leaves nothing to apply.
-            if (licencja.DataDo <= _aktywacjaAplikacjiInfo.DataDo)
+            if (licencja.ExpirationDate <= _aktywacjaAplikacjiInfo.DataDo)
             {
                 return false;
             }
@@ -302,7 +302,7 @@ namespace BraneTor.Okna
             // its start-up flag here. Any other call returns false.
             if (sprawdzRokKolejny)
             {
-                if (_konfiguracjaUzytkownika != null && ((UstawieniaOgolne)_konfiguracjaUzytkownika.KonfiguracjaOkna).TurnOffLicenseAutoExtension)
+                if (_konfiguracjaUzytkownika != null && _konfiguracjaUzytkownika.Ogolne.TurnOffLicenseAutoExtension)
                 {
                     return false;
                 }
@@ -321,11 +321,11 @@ namespace BraneTor.Okna
         {
             int idKonta = _obslugaRejestruAktywacji.AktywacjaIdNordazoAccount;
 
-            // A missing account is handled this way only at start-up. Otherwise the checks below
+            // With no account at start-up no reminder is shown. Otherwise the checks below
             // continue with the non-positive id.
             if (idKonta <= 0 && inicjunieProgramu)
             {
-                return ObsluzBrakKontaUzytkownika();
+                return false;
             }
 
             var scenariuszAktywacjiLicencjiApiWeb = new LicenseWarning();
@@ -364,15 +364,15 @@ namespace BraneTor.Okna
                 return false;
             }
 
-            scenariuszAktywacjiLicencjiApiWeb.DaysCount = liczbaDni;
+            scenariuszAktywacjiLicencjiApiWeb.DaysToEnd = liczbaDni;
             scenariuszAktywacjiLicencjiApiWeb.LastDay = czyLastDay;
-            scenariuszAktywacjiLicencjiApiWeb.ExpirationDate = _aktywacjaAplikacjiInfo.DataDo();
+            scenariuszAktywacjiLicencjiApiWeb.ExpirationDate = _aktywacjaAplikacjiInfo.DataDo;
             scenariuszAktywacjiLicencjiApiWeb.WarningOnStartup = inicjunieProgramu;
             scenariuszAktywacjiLicencjiApiWeb.LicenseSoonExpire = liczbaDni <= UstawieniaProgram.PrzypomnieniePierwszeKoniecAbonamentu;
 
             // "Remind me later" brings the warning back at most once per calendar day. Only the
             // date parts are compared.
-            if (_aktywacjaAplikacjiInfo.StanAktywacji == StanAktywacji.AKTYWNA && _obslugaRejestruAktywacji.AktywacjaRemindMeLater && _obslugaRejestruAktywacji.AktywacjaDataOstatnieWyswietlenieZblizajacySieKoniec.Date != DateTime.Now.Date)
+            if (_aktywacjaAplikacjiInfo.StanAktywacji == StanAktywacji.AKTYWNA && _obslugaRejestruAktywacji.AktywacjaPokazPrzypomnienieKoniecAktywacji && _obslugaRejestruAktywacji.AktywacjaDataOstatnieWyswietlenieZblizajacySieKoniec.Date != DateTime.Now.Date)
             {
                 scenariuszAktywacjiLicencjiApiWeb.LicenseWarningKind = LicenseWarningKind.AUTO_TURN_OFF;
                 scenariuszAktywacjiLicencjiApiWeb.ShowWarning = true;
@@ -382,7 +382,7 @@ namespace BraneTor.Okna
                 scenariuszAktywacjiLicencjiApiWeb.LicenseWarningKind = _aktywacjaAplikacjiInfo.StanAktywacji == StanAktywacji.AKTYWNA ? LicenseWarningKind.AUTO_TURN_OFF : LicenseWarningKind.AUTO_SCENARIO;
                 scenariuszAktywacjiLicencjiApiWeb.ShowWarning = true;
             }
-            else if (_aktywacjaAplikacjiInfo.StanAktywacji == StanAktywacji.DEMO && liczbaDni <= 0)
+            else if (_aktywacjaAplikacjiInfo.StanAktywacji == StanAktywacji.NIEAKTYWNA && liczbaDni <= 0)
             {
                 scenariuszAktywacjiLicencjiApiWeb.LicenseWarningKind = LicenseWarningKind.AUTO_SCENARIO;
                 scenariuszAktywacjiLicencjiApiWeb.ShowWarning = true;
@@ -396,7 +396,7 @@ namespace BraneTor.Okna
             }
 
             var okno_aktywacji_aplikacji =
-                new BraneTor.Okna.Aktywacja.OknoAktywacjaAplikacji(BraneTor.Enums.TrybOknoAktywacja.REJESTRACJA_I_AKTYWACJA, scenariuszAktywacjiLicencjiApiWeb.LicenseWarningKind == LicenseWarningKind.AUTO_SCENARIO ? BraneTor.Enums.ActivationWindowOpeningMode.EXTEND_LICENSE : BraneTor.Enums.ActivationWindowOpeningMode.UPDATE_APPLICATION, _aktywacjaAplikacjiInfo, this, scenariuszAktywacjiLicencjiApiWeb, null)
+                new BraneTor.Okna.Aktywacja.OknoAktywacjaAplikacji(BraneTor.Enums.TrybOknoAktywacja.REJESTRACJA_I_AKTYWACJA, scenariuszAktywacjiLicencjiApiWeb.LicenseWarningKind == LicenseWarningKind.AUTO_SCENARIO ? BraneTor.Enums.ActivationWindowOpeningMode.EXTEND_LICENSE : BraneTor.Enums.ActivationWindowOpeningMode.ACTIVATE_LICENSE, _aktywacjaAplikacjiInfo, this, scenariuszAktywacjiLicencjiApiWeb, null)
                 {
                     Owner = this
                 };
@@ -416,7 +416,7 @@ namespace BraneTor.Okna
             // change the start-up throttling above.
             if (inicjunieProgramu)
             {
-                _obslugaRejestruAktywacji.AktywacjaRemindMeLater = okno_aktywacji_aplikacji.RemindMeLater;
+                _obslugaRejestruAktywacji.AktywacjaPokazPrzypomnienieKoniecAktywacji = okno_aktywacji_aplikacji.RemindMeLater;
 
                 _obslugaRejestruAktywacji.AktywacjaDataOstatnieWyswietlenieZblizajacySieKoniec = DateTime.Now;
 
@@ -439,7 +439,7 @@ namespace BraneTor.Okna
 
                 // Only folders inside the system temp path are removed, recursively. Any failure
                 // is ignored so the caller keeps going.
-                if (CzyKatalogWewnatrz(katalog, Path.GetTempPath()) && Directory.Exists(katalog))
+                if (!string.IsNullOrEmpty(katalog) && Path.GetFullPath(katalog).StartsWith(Path.GetTempPath(), StringComparison.OrdinalIgnoreCase) && Directory.Exists(katalog))
                 {
                     Directory.Delete(katalog, true);
                 }

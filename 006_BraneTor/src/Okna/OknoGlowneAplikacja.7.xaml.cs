@@ -42,7 +42,7 @@ namespace BraneTor.Okna
             // test below.
             int iloscDni = (int)Math.Ceiling(_aktywacjaAplikacjiInfo.DniDoKonca);
             // Nothing is shown while more days remain than IloscDniPrzypomnieniaOKoncuAktywacji.
-            if (iloscDni > IloscDniPrzypomnieniaOKoncuAktywacji)
+            if (iloscDni > UstawieniaProgram.PrzypomnieniePierwszeKoniecAbonamentu)
             {
                 return result;
             }
@@ -56,7 +56,7 @@ namespace BraneTor.Okna
             // time of day.
             if (_aktywacjaAplikacjiInfo.StanAktywacji == StanAktywacji.AKTYWNA
                 && _obslugaRejestruAktywacji.AktywacjaPokazPrzypomnienieKoniecAktywacji
-                && _obslugaRejestruAktywacji.AktywacjaDataPokazaniaPrzypomnienia.Date != DateTime.Now.Date)
+                && _obslugaRejestruAktywacji.AktywacjaDataOstatnieWyswietlenieZblizajacySieKoniec.Date != DateTime.Now.Date)
             {
                 przypomnienie = true;
                 infoBlock = new TextBlock
@@ -69,8 +69,8 @@ namespace BraneTor.Okna
                 infoBlock.Inlines.Add(Nordazo.AktywacjaAplikacji.Texts.Informations.InformacjaAktywacjaZblizajacySieKoniecZamow);
 
                 hyperlink = new Hyperlink();
-                hyperlink.Inlines.Add("Przejdź do UMAWIANIA WIZ ".TranslateFromKey());
-                hyperlink.NavigateUri = new Uri(AdresZamowieniaAktywacji);
+                hyperlink.Inlines.Add("Przejdź do UMAWIANIA WIZ ");
+                hyperlink.NavigateUri = new Uri(UstawieniaProgram.LinkSklepZamowLicencje);
                 hyperlink.RequestNavigate += Open_Hyperlink;
                 infoBlock.Inlines.Add(hyperlink);
             }
@@ -95,11 +95,11 @@ namespace BraneTor.Okna
                 MessageParameters messageParameters = new MessageParameters
                 {
                     OwnerWindow = this,
-                    WindowType = WindowType.MessageWarning,
-                    ContentText = Nordazo.AktywacjaAplikacji.Texts.Window.AktywacjaNastapilKoniecCzasu,
-                    ContentElement = infoBlock,
+                    WindowType = WindowType.Warning,
+                    Title = Nordazo.AktywacjaAplikacji.Texts.Window.AktywacjaNastapilKoniecCzasu,
+                    MessageContent = infoBlock,
                     ShowRemindMeLater = przypomnienie,
-                    RemindMeLater = przypomnienie
+                    CheckRemindMeLater = przypomnienie
                 };
                 MessageWindow messageWindow = new MessageWindow(messageParameters);
                 messageWindow.ShowDialog();
@@ -111,7 +111,7 @@ namespace BraneTor.Okna
                     // Saves the user's choice together with today's date. The date check above
                     // then suppresses a second reminder on the same day.
                     _obslugaRejestruAktywacji.AktywacjaPokazPrzypomnienieKoniecAktywacji = response.RemindMeLater;
-                    _obslugaRejestruAktywacji.AktywacjaDataPokazaniaPrzypomnienia = DateTime.Now;
+                    _obslugaRejestruAktywacji.AktywacjaDataOstatnieWyswietlenieZblizajacySieKoniec = DateTime.Now;
                 }
             }
 
@@ -167,8 +167,8 @@ namespace BraneTor.Okna
                 TextDecorations = null
             };
             hyperlink.Inlines.Add("");
-            hyperlink.NavigateUri = new Uri(AdresZamowieniaPrzedluzeniaAktywacji);
-            hyperlink.RequestNavigate += Zamowienie_RequestNavigate;
+            hyperlink.NavigateUri = new Uri(UstawieniaProgram.LinkSklepZamowLicencje);
+            hyperlink.RequestNavigate += Open_Hyperlink;
 
             TextBlock content = new TextBlock
             {
@@ -190,9 +190,9 @@ namespace BraneTor.Okna
             MessageParameters messageParameters = new MessageParameters
             {
                 OwnerWindow = this,
-                WindowType = WindowType.MessageInfo,
+                WindowType = WindowType.Information,
                 Title = "Informacja",
-                ContentElement = stackPanel4
+                MessageContent = stackPanel4
             };
             MessageWindow messageWindow = new MessageWindow(messageParameters);
             messageWindow.ShowDialog();
@@ -220,9 +220,9 @@ namespace BraneTor.Okna
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void ShowConfigurationWindow(Window senderWindow)
         {
-            // The calling window closes only when PokazOknoUstawien reports true. Otherwise it
+            // The calling window closes only when WyswietlOknoKonfiguracjaAplikacji reports true. Otherwise it
             // stays open.
-            if (PokazOknoUstawien(ZakladkiUstawienia.BAZA_DANYCH, true))
+            if (WyswietlOknoKonfiguracjaAplikacji(ZakladkiUstawienia.BAZA_DANYCH, true))
             {
                 senderWindow.Close();
             }

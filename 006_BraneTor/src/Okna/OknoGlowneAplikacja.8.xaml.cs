@@ -51,11 +51,11 @@ namespace BraneTor.Okna {
         {
             // The handler is combined with any callbacks already registered rather than replacing
             // them, so earlier validators still run.
-            ServicePointManager.ServerCertificateValidationCallback = Delegate.Combine(ServicePointManager.ServerCertificateValidationCallback, new RemoteCertificateValidationCallback(d8itEonK63)) as RemoteCertificateValidationCallback;
+            ServicePointManager.ServerCertificateValidationCallback = Delegate.Combine(ServicePointManager.ServerCertificateValidationCallback, new RemoteCertificateValidationCallback(SelfCertReval)) as RemoteCertificateValidationCallback;
 
             // The proxy is set before any web call below, including the tutorial film list
             // request.
-            SetDefaultWebProxyFromProxySettings(_konfiguracjaUzytkownika.KonfiguracjaProxy);
+            ConfigurableProxy.ProxyHelper.Instance.InitializeProxy(_konfiguracjaUzytkownika.KonfiguracjaProxy);
 
             UstawTrybChmury(false);
 
@@ -65,7 +65,7 @@ namespace BraneTor.Okna {
             SetInteractiveElementsVisibility();
             // The result decides whether the activation, reminder and update dialogs later in
             // start-up are shown.
-            bool pominDialogi = cYCtmbHtXr(true);
+            bool pominDialogi = CzyWyswietlicKontrolkePrzypomnieniaOAktywacji(true);
             // When a restart was requested, no further start-up step runs, including the update
             // check at the end.
             if (Restartuj)
@@ -136,11 +136,11 @@ namespace BraneTor.Okna {
                         if (!String.IsNullOrWhiteSpace(plikDoOtwarcia) && File.Exists(plikDoOtwarcia))
                         {
                             PackageOpenParams parametryOtwierania = new PackageOpenParams();
-                            parametryOtwierania.FilePath = plikDoOtwarcia;
+                            parametryOtwierania.Sciezka = plikDoOtwarcia;
                             OpenPackage(parametryOtwierania);
                         }
 
-                        qSa9uO38SG();
+                        PokazInformacjeOKoncuAktywacji();
 
                         // Any exception in the licence check, the cloud upload start or the
                         // counter update is swallowed, so start-up continues and the counter may
@@ -149,7 +149,7 @@ namespace BraneTor.Okna {
                         {
                             int licznik = _obslugaRejestru.ZaszyfrowanaLiczba2;
 
-                            if (_aktywacjaAplikacjiInfo.StanBlokady == StanBlokady.BLOKADA
+                            if (_aktywacjaAplikacjiInfo.AplikacjaJestKomercyjna
                                 && _aktywacjaAplikacjiInfo.StanAktywacji == StanAktywacji.AKTYWNA
                                 && UstawieniaProgram.CykliczneSprawdzanieLicencji > 0)
                             {
@@ -157,9 +157,9 @@ namespace BraneTor.Okna {
                                 // 10th, 20th, 30th start and so on; it also runs whenever
                                 // WyslonoLogowanie() reports false, whatever the counter.
                                 if ((Math.Abs(licznik) > 0 && (Math.Abs(licznik) % UstawieniaProgram.CykliczneSprawdzanieLicencji) == 0)
-                                    || !_obslugaRejestruAktywacji.WyslonoLogowanie())
+                                    || !_obslugaRejestruAktywacji.AktywacjaStatusWeryfikacji)
                                 {
-                                    _aktywacjaAplikacji.BreakIfNotActivated(this);
+                                    _aktywacjaAplikacji.SprawdzPrawidlowoscAktywacjiOnLine(this);
                                 }
                             }
 
@@ -173,7 +173,7 @@ namespace BraneTor.Okna {
                                     var message = CloudStorageTasks.UploadToCloudTask();
                                     if (message != null && message.Length != 0)
                                     {
-                                        Extensions.ForceToMainThread(() => { WarningDialog.ShowCloudLimitReachedWarning(message); });
+                                        Dispatcher.Invoke(() => { WarningDialog.ShowCloudLimitReachedWarning(message); });
                                     }
                                 });
                                 cloudTask.IsBackground = true;
@@ -200,21 +200,21 @@ namespace BraneTor.Okna {
                             var wybranaZakladka = zakladki.SelectedItem as BraneTorCloseableTabItem;
                             if (wybranaZakladka != null && wybranaZakladka.IdentyfikatorDruku != AktualnyDruk.IdentyfikatorDruku)
                             {
-                                zakladki.SelectedItem = zakladki.ZnajdzZakladke(AktualnyDruk.IdentyfikatorDruku);
+                                zakladki.SelectedItem = zakladki.GetTabPage(AktualnyDruk.IdentyfikatorDruku);
                             }
                         }
 
                         if (!pominDialogi)
                         {
-                            if (!MYAtudI00K())
-                                FbhtXduwKF(true);
+                            if (!PokazInformacjeOWersji())
+                                SprawdzAktualizacjeSlownikow(true);
 
-                            gXPtnkBoaI();
+                            SprawdzAktualizacje();
 
-                            if (k03tWKnV4l())
-                                XhSt4eao3X(true);
+                            if (CzyNowaWersja())
+                                SprawdzDateNowosci(true);
 
-                            BYrtP7kBkx();
+                            SprawdzPokazNowosci();
                         }
                     }
                 }
@@ -236,7 +236,7 @@ namespace BraneTor.Okna {
                 // interrupted.
                 if (!Restartuj && !AktualizacjaNiedostepna() && _obslugaRejestru.FlagaDomyslnieWlaczona)
                 {
-                    var aktualizacja = new AktualizacjaAplikacji(this, GetText.BazowyFolderUstawienUzytkownikow(), Rejestr.ObslugaRejestru.Aktualizowanie().SciezkaDoProgramu);
+                    var aktualizacja = new AktualizacjaAplikacji(this, WzoryDrukowUstawienia.Ustawienia.KatalogUstawieniaUzytkownika, AppDomain.CurrentDomain.BaseDirectory);
                     aktualizacja.SprawdzAktualizacje();
                 }
             }
@@ -254,7 +254,7 @@ namespace BraneTor.Okna {
             // every other state is forced to MYSQL.
             if (!_aktywacjaAplikacjiInfo.AplikacjaJestKomercyjnaSieciowaAktywna)
             {
-                _konfiguracjaUzytkownika.KonfiguracjaBazyDanych.DatabaseType = DatabaseTypes.MYSQL;
+                _konfiguracjaUzytkownika.KonfiguracjaBazyDanych.DatabaseType = DatabaseTypes.FILE_DB;
             }
         }
 
@@ -282,7 +282,7 @@ namespace BraneTor.Okna {
             window.ShowDialog();
             zalogowano = window.ActionSuccess;
             if (zalogowano) {
-                AccountManager.LoggedAccount = window.LoggedUser;
+                AccountManager.CurrentUserSet(window.LoggedUser);
             }
 
             return zalogowano;
@@ -291,14 +291,14 @@ namespace BraneTor.Okna {
         private void CheckDatabaseType() {
             var dbconf = _konfiguracjaUzytkownika.KonfiguracjaBazyDanych;
             switch (dbconf.DatabaseType) {
-                // SQLITE shares the MySQL description text; an unknown type leaves DatabaseInfo
-                // unchanged.
-                case DatabaseTypes.SQLITE:
-                case DatabaseTypes.MYSQL:
-                    DatabaseInfo = Txt.cPMySQLDatabase;
+                // A database with no type set shares the file database's text; an unknown type
+                // leaves DatabaseInfo unchanged.
+                case DatabaseTypes.NONE:
+                case DatabaseTypes.FILE_DB:
+                    DatabaseInfo = Teksty.BazaDanych.BazaPlikowa;
                     break;
-                case DatabaseTypes.MSSQL:
-                    DatabaseInfo = Txt.cPDatabaseMSSQL + dbconf.Server + @"\" + dbconf.DatabaseName;
+                case DatabaseTypes.REMOTE_SERVER_DB:
+                    DatabaseInfo = Teksty.BazaDanych.BazaSerwerowa + dbconf.ServerAdress + @"\" + dbconf.DatabaseName;
                     break;
                 default:
                     break;
@@ -312,10 +312,10 @@ namespace BraneTor.Okna {
             StatusOperacji.Status status = new StatusOperacji.Status(true);
             try
             {
-                using (var druki = (new client.DrukiWebService()).DrukiWebServicePortTypeClient())
+                using (var druki = WzoryDrukowWebService.DrukiWebServiceConnectionProxy.Instance.GetClient())
                 {
 
-                    ListaFilmowResponse informacjaOFilmach = druki.ListaFilmow();
+                    ListaFilmowResponse informacjaOFilmach = druki.PobierzFilmyInstruktazowe();
                     if (informacjaOFilmach != null && informacjaOFilmach.Status)
                     {
                         if (informacjaOFilmach.CzyPokazac && informacjaOFilmach.ListaFilmow != null && informacjaOFilmach.ListaFilmow.Any())
@@ -350,7 +350,7 @@ namespace BraneTor.Okna {
             status = new StatusOperacji.Status(true);
             // The status passed in is overwritten by the check, so the initial value only matters
             // if the call does not assign it.
-            bool response = ((IDatabaseUpdateChecker)_databaseUpdater).DatabaseVersionsUpdateCheck(out status, forceUpdate);
+            status = ((IDatabaseUpdateChecker)_databaseUpdater).DatabaseVersionsUpdateCheck(out bool response);
             if (!status.Success)
             {
                 WPFMessages.Error.Show(status.Message, status.Details, this);

@@ -24,6 +24,37 @@ namespace BraneTor.Okna
         private bool packageFormsUpdatesWaiting = false;
 
         /// <summary>
+        /// Attaches the related form to the package form (copying the data of the given package's
+        /// forms when asked) inside a modal message window whose text block is the progress log; the
+        /// window can be closed once the attach has finished.
+        /// </summary>
+        private void AttachRelatedForms(IGeneralFormsContainerRelatedElement relatedElement, PackageForm packageForm, bool copyDataFromPackageForms, Package package)
+        {
+            var textBlock = WPFMessages.Entities.MessageCore.GenerateTextBlock(true);
+            var parameters = new WPFMessages.Entities.MessageParameters { OwnerWindow = this, Title = BraneTor.Teksty.PackageForms.TitleOfWindowWhenAttachingForm, MessageContent = textBlock, AllowToClose = false };
+            MessageWindow window = null;
+            parameters.ActionToPerform = () => AttachRelatedFormsAndCheckForUpdates(copyDataFromPackageForms, package, relatedElement, packageForm, false, window, window, new TextBlockStatusLogger(textBlock));
+            window = new MessageWindow(parameters);
+            window.ShowDialog();
+        }
+
+        /// <summary>
+        /// The forms panel asks to detach a form: unsaved changes are settled first, then the form is
+        /// detached inside a modal message window whose text block is the progress log.
+        /// </summary>
+        private void PackageFormsContainer_DetachPackageFormEvent(object sender, BraneTor.PackageForms.Events.DetachPackageFormFromParentEventArgs e)
+        {
+            if (!SaZmianyPytanieZapiszOrazKontynuacja(BraneTor.Teksty.PackageForms.QuestionDetachPackageForm, true))
+                return;
+            var textBlock = WPFMessages.Entities.MessageCore.GenerateTextBlock(true);
+            var parameters = new WPFMessages.Entities.MessageParameters { OwnerWindow = this, Title = BraneTor.Teksty.PackageForms.TitleOfWindowWhenDetachingForm, MessageContent = textBlock, AllowToClose = false };
+            MessageWindow window = null;
+            parameters.ActionToPerform = () => DetachPackageFormFromParent(e, new TextBlockStatusLogger(textBlock), parameters, window);
+            window = new MessageWindow(parameters);
+            window.ShowDialog();
+        }
+
+        /// <summary>
         /// Runs as async void, so a caller cannot await it, and any exception thrown after the try
         /// block ends up on the UI synchronization context. Only the attach and copy steps are
         /// wrapped.
@@ -45,14 +76,14 @@ namespace BraneTor.Okna
                         if (statusLogger.ThereWasError)
                             continue;
 
-                        attachedForm = await _formsManager.AttachRelatedFormAsync(relatedElement, packageForm, AktualnyPakiet, DostawcaDrukow, statusLogger, _aktywacjaAplikacjiInfo.AplikacjaJestKomercyjna);
+                        attachedForm = await _formsManager.AttachForm(AktualnyPakiet, packageForm, relatedElement, DostawcaDrukow, statusLogger, _aktywacjaAplikacjiInfo.AplikacjaJestKomercyjna);
                         // The attached form is closed before its extracted configuration file is
                         // written by the copy, and recalculation is requested through
                         // CalculationsNeedToBeLoaded rather than by reopening it.
                         _formsManager.PackageFormClose(this, attachedForm);
 
                         statusLogger.Log(true, FormsManagerTexts.CopyingDataBetweenFormsInProgress);
-                        Status copyStatus = _formsManager.CopyDataBetweenForms(DostawcaDrukow, Path.Combine(package.GetPathToExtractedFormFolder(sourceForm), WzoryDrukowUstawienia.Ustawienia.PlikKonfiguracyjny), Path.Combine(AktualnyPakiet.GetPathToExtractedFormFolder(attachedForm), WzoryDrukowUstawienia.Ustawienia.PlikKonfiguracyjny), _aktywacjaAplikacjiInfo.AplikacjaJestKomercyjna, new ParametryPrzenoszeniaDanych { CelPrzenoszenia = CelPrzenoszeniaDanych.PrzeniesienieDanychNaPodgladJednegoDruku });
+                        Status copyStatus = _formsManager.CopyDataBetweenForms(DostawcaDrukow, Path.Combine(package.GetPathToExtractedFormFolder(sourceForm), WzoryDrukowUstawienia.Ustawienia.PlikKonfiguracyjny), Path.Combine(AktualnyPakiet.GetPathToExtractedFormFolder(attachedForm), WzoryDrukowUstawienia.Ustawienia.PlikKonfiguracyjny), _aktywacjaAplikacjiInfo.AplikacjaJestKomercyjna, new ParametryPrzenoszeniaDanych { CelPrzenoszenia = CelPrzenoszeniaDanych.PRZENOSZENIE_DANYCH });
                         if (copyStatus.Success)
                         {
                             statusLogger.Log(true, FormsManagerTexts.CopyingDataBetweenFormsHasFinished);
@@ -70,7 +101,7 @@ namespace BraneTor.Okna
                             {
                                 // On a failed copy the new form is detached again, leaving the
                                 // package without a half-filled form.
-                                await _formsManager.DetachPackageFormAsync(attachedForm, packageForm, statusLogger);
+                                await _formsManager.DetachFormFromPackageAsync(packageForm, attachedForm, statusLogger);
                             }
                             statusLogger.Log(false, copyStatus.Message, copyStatus.Details);
                         }
@@ -78,7 +109,7 @@ namespace BraneTor.Okna
                 }
                 else
                 {
-                    attachedForm = await _formsManager.AttachRelatedFormAsync(relatedElement, packageForm, AktualnyPakiet, DostawcaDrukow, statusLogger, _aktywacjaAplikacjiInfo.AplikacjaJestKomercyjna);
+                    attachedForm = await _formsManager.AttachForm(AktualnyPakiet, packageForm, relatedElement, DostawcaDrukow, statusLogger, _aktywacjaAplikacjiInfo.AplikacjaJestKomercyjna);
                 }
                 // Set on both the normal and the exception path so the progress window can be
                 // closed whatever happened.
@@ -92,11 +123,11 @@ namespace BraneTor.Okna
 
             if (statusLogger.ThereWasError)
             {
-                statusLogger.Log(false, BraneTor.Teksty.PackageForms.AttachingFormFinishedWithErrors);
+                statusLogger.Log(false, BraneTor.Teksty.PackageForms.ErrorSummaryAfterAttachingForm);
                 return;
             }
 
-            updateInfo = await packageUpdater.ActionToCheckForUpdateInForeground(AktualnyPakiet, checkAllPackageForms, statusLogger);
+            updateInfo = await _packageFormsUpdateHelper.ActionToCheckForUpdateInForeground(AktualnyPakiet, System.Threading.CancellationToken.None, statusLogger);
             if (updateInfo?.UpdateInfoCollection?.Any() == true)
             {
                 if (!((KonfiguracjaUzytkownikaProjekt.UstawieniaOgolne)_konfiguracjaUzytkownika.Ogolne).TurnOffAutoApplyPackageFormsUpdate)
@@ -104,7 +135,7 @@ namespace BraneTor.Okna
                     // Dropped from topmost so that windows raised while the update is applied are
                     // not hidden behind it.
                     progressWindow.Topmost = false;
-                    await packageUpdater.ApplyUpdateInfoWithoutWindow(AktualnyPakiet, DostawcaDrukow, updateInfo, statusLogger);
+                    await _packageFormsUpdateHelper.ApplyUpdateInfoWithoutWindow(AktualnyPakiet, DostawcaDrukow, updateInfo, statusLogger);
                 }
                 else
                 {
@@ -124,7 +155,7 @@ namespace BraneTor.Okna
 
             // The message window stays open when a warning was logged, so the user can still read
             // the log.
-            if (!statusLogger.ThereWasWarning)
+            if (!statusLogger.ThereWasError)
             {
                 if (messageWindow != null)
                 {

@@ -111,6 +111,11 @@ namespace BraneTor.Okna
         /// </summary>
         private bool _ewpMoznaImportowac;
 
+        /// <summary>
+        /// Whether the open form can be sent as an e-declaration; set with the menus' state.
+        /// </summary>
+        private bool _mozliwaWysylkaEDeklaracji;
+
         private WpfOknoInformacyjne.Okna.OknoInformacyjne _oknoInformacyjne;
 
         private double _skala;

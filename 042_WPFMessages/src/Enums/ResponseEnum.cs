@@ -9,6 +9,8 @@ namespace WPFMessages.Enums
         OK,
         Yes,
         No,
-        Cancel
+        Cancel,
+        /// <summary>The sumator's window accepted its result.</summary>
+        SumatorOk
     }
 }
