@@ -63,6 +63,12 @@ namespace BraneTor
 		/// </summary>
 		public static int CykliczneSprawdzanieLicencji => 1;
 
+		/// <summary>
+		/// How many dictionary refreshes the user may run within an hour (the main window's refresh
+		/// limit, whose comment gives 3 as its example).
+		/// </summary>
+		public static int MaksymalnaLiczbaAktualizacjiSlownikow => 3;
+
 		#region Koniguracja Kopii bazy kontrahentow
 		/// <summary>
 		/// 		Rozszerzenie pliku z kopią bazy kontrahentów.

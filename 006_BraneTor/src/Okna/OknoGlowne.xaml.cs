@@ -43,7 +43,7 @@ namespace BraneTor.Okna
             if(!_statusInternetConnection.Success)
             {
                 result = false;
-                _statusInternetConnection.Message = Teksty.InternetConnection.BladPolaczenieInternetowe;
+                _statusInternetConnection.Message = WzoryDrukowMechanizmy.Teksty.InternetConnection.BladPolaczenieInternetowe;
                 ReportFileUpdatingResults(_statusInternetConnection);
                 return result;
             }
@@ -76,7 +76,7 @@ namespace BraneTor.Okna
             catch (Exception exception)
             {
                 _statusCollection.Success = false;
-                _statusCollection.Message = Texts.CloudStorage_UpdateFileError;
+                _statusCollection.Message = Teksty.Bledy.Inne.CloudStorage_UpdateFileError;
                 _statusCollection.Details = exception.ErrorInfo();
                 // The failure is stored on the response so the finally block reports both upload
                 // failures and exceptions through one path.
@@ -115,18 +115,18 @@ namespace BraneTor.Okna
             var messageContent = new TextBlock { TextWrapping = TextWrapping.Wrap };
             messageContent.Inlines.Add(message);
 
-            Button btnOk = new Button { Content = (string) Texts.MessageWindowButtonOk, Height = 23, Width = 150 };
+            Button btnOk = new Button { Content = WPFMessages.Helpers.MessageButtons.Caption(WPFMessages.Enums.ResponseEnum.OK, null, null, null), Height = 23, Width = 150 };
             btnOk.Click += delegate
             {
                 CloseMessageWindow(messageWindow);
             };
 
             parameters.OwnerWindow = Application.Current.MainWindow;
-            parameters.SetWindowType(WPFMessages.Enums.WindowType.ERROR);
-            parameters.SetTitle(Texts.MessageWindowTitleError);
+            parameters.WindowType = WPFMessages.Enums.WindowType.Error;
+            parameters.Title = WPFMessages.Helpers.MessageButtons.DefaultTitle(WPFMessages.Enums.WindowType.Error);
             parameters.MessageContent = messageContent;
 
-            if (!String.IsNullOrEmpty(details)) parameters.SetDetails(WPFMessages.Entities.MessageCore.GenerateTextBlock(details));
+            if (!String.IsNullOrEmpty(details)) parameters.MessageDetails = WPFMessages.Entities.MessageCore.GenerateTextBlock(details);
 
             parameters.AddButton(btnOk);
 
@@ -153,7 +153,7 @@ namespace BraneTor.Okna
             string filePath = null;
             var form = e.PackageForm;
             RelatedForm relatedForm = e.RelatedForm;
-            Int32 relatedFormId = relatedForm.Id;
+            Int32 relatedFormId = relatedForm.IdDrukSerwis;
 
             using (var openFileDialog = new System.Windows.Forms.OpenFileDialog())
             {
@@ -172,7 +172,7 @@ namespace BraneTor.Okna
 
             // If the related form already belongs to one of the package forms, the file is
             // attached to that existing package form instead of being attached as a new one.
-            PackageForm packageForm = form.PackageForms.FirstOrDefault(o => o.RelatedForms.Select(x => x.Id).Contains(relatedFormId));
+            PackageForm packageForm = form.PackageForms.FirstOrDefault(o => o.RelatedForms.Select(x => x.IdDrukSerwis).Contains(relatedFormId));
 
             if (packageForm != null)
             {
@@ -217,19 +217,19 @@ namespace BraneTor.Okna
                 if (!Directory.Exists(_workingDirectory))
                     Directory.CreateDirectory(_workingDirectory);
 
-                Status statusCopyAttachments = new WzoryDrukowPakowanie.Pakowanie(WzoryDrukowUstawienia.Ustawienia.SciezkaTymczasowa).CopyAttachmentsToResources(filePath, _workingDirectory);
+                Status statusCopyAttachments = new WzoryDrukowPakowanie.Pakowanie(WzoryDrukowUstawienia.Ustawienia.SciezkaTymczasowa).Wypakuj(filePath, _workingDirectory);
 
                 if (!statusCopyAttachments.Success)
                 {
                     _status.Success = false;
-                    _status.Message = Texts.OpenPackageFile_exception;
+                    _status.Message = Teksty.Bledy.Inne.BladOtwieranieDruku;
                     _status.Details = String.Join(Environment.NewLine, statusCopyAttachments.Message, statusCopyAttachments.Details);
                     return;
                 }
 
                 // Each check below fails fast: it sets an error status and returns, and the
                 // finally block still deletes the working directory and shows the message.
-                if (!WzoryDrukowPakowanie.Pakowanie.IsNewPackageFormat(_workingDirectory))
+                if (!FileHasNewFormat(filePath))
                 {
                     _status.Success = false;
                     _status.Message = FormsManagerTexts.Error_AttachingPackageFile_ExternalFormMustHaveNewFormat;
@@ -238,25 +238,25 @@ namespace BraneTor.Okna
 
                 // The package declares a minimum application version; attaching is refused when
                 // the running version is older.
-                if (!DrukProject.Helpers.MinAppVersionHelper.MinAppVersionCheck<DrukProject.Entities.Package.Package>(Path.Combine(_workingDirectory, WzoryDrukowPakowanie.Pakowanie.PackageXmlFileName), AktualizacjaAplikacji.AktualnaWersja, DrukProject.Enums.AplikacjeWykorzystujaceDruki.DRUKI))
+                if (!DrukProject.Helpers.MinAppVersionHelper.MinAppVersionCheck<DrukProject.Entities.Package.Package>(Path.Combine(_workingDirectory, WzoryDrukowUstawienia.Ustawienia.PackageConfigFile), AktualizacjaAplikacji.AktualnaWersja, DrukProject.Enums.AplikacjeWykorzystujaceDruki.BRANETOR))
                 {
                     _status.Success = false;
-                    _status.Message = FormsManagerTexts.Error_AttachingPackageFile_NewerApplicationVersionRequired;
+                    _status.Message = DrukProject.Teksty.Bledy.Druk.BladDrukWymaganaNowszaWersjaAplikacji;
                     return;
                 }
 
-                _package = (DrukProject.Entities.Package.Package) WzoryDrukowPakowanie.Pakowanie.OpenPackage(filePath, _workingDirectory);
+                _package = DrukProject.Entities.Package.Package.ToObject(filePath, _workingDirectory);
 
                 // Only a package whose main form has the same IdDrukSerwis as the target package
                 // form can be attached.
-                if (_package.MainForm.IdDrukSerwis != packageForm.IdDrukSerwis)
+                if (_package.GetMainForm().IdDrukSerwis != packageForm.IdDrukSerwis)
                 {
                     _status.Success = false;
-                    _status.Message = FormsManagerTexts.Error_AttachingPackageFile_DifferentForm;
+                    _status.Message = FormsManagerTexts.Error_AttachingPackageFile_MainPackageFormWrongIdSerwis;
                     return;
                 }
 
-                YSXJ03fvMP(relatedForm, packageForm, true, _package);
+                AttachRelatedForms(relatedForm, packageForm, true, _package);
             }
             catch (Exception exception)
             {
@@ -270,7 +270,7 @@ namespace BraneTor.Okna
                 if (Directory.Exists(_workingDirectory))
                     try
                     {
-                        FileLockerProject.FileLocker.Instancja.RemoveAllLocks(_workingDirectory);
+                        FileLockerProject.FileLocker.Instancja.UnlockLockedFiles(_workingDirectory);
                         Directory.Delete(_workingDirectory, true);
                     }
                     catch
@@ -301,7 +301,7 @@ namespace BraneTor.Okna
         private void PackageFormsContainer_ReoderPackageFormEvent(Object sender, ReorderPackageFormEventArgs e)
         {
             var form = e.PackageForm;
-            ReorderDirection direction = e.ReorderDirection;
+            ReorderDirection direction = e.ReoderDirection;
 
             var parentChildPackages = GetOpenedMainForm(form).GetAllChildrenWithParent();
             var relation = parentChildPackages.FirstOrDefault(o => o.ChildForm == form);
@@ -341,11 +341,11 @@ namespace BraneTor.Okna
             // indexes are equal.
             if (oldIndex > newIndex)
             {
-                DostawcaDrukow.OdswiezJedenDruk(packageForm, -1);
+                DostawcaDrukow.ZmienKolejnoscOtwartychDrukow(packageForm, newIndex);
                 return;
             }
 
-            DostawcaDrukow.OdswiezJedenDruk(packageForm, 1);
+            DostawcaDrukow.ZmienKolejnoscOtwartychDrukow(packageForm, newIndex);
         }
 
         private void btnDownloadDatabase_Click(object sender, RoutedEventArgs e)

@@ -188,7 +188,7 @@ namespace BraneTor.Okna
 
                 if (mo == null || mo.IsMouseOver == false)
                 {
-                    MultipleChoiceListMethods.MultipleChoiceListHide(MultipleChoiceListControl);
+                    DostawcaDrukowProject.Tools.MultipleChoiceListMethods.MultipleChoiceListHide(MultipleChoiceListControl);
                 }
             }
 
@@ -278,7 +278,7 @@ namespace BraneTor.Okna
             if (e.Key == Key.Escape)
             {
                 e.Handled = true;
-                MultipleChoiceListMethods.MultipleChoiceListHide(MultipleChoiceListControl);
+                DostawcaDrukowProject.Tools.MultipleChoiceListMethods.MultipleChoiceListHide(MultipleChoiceListControl);
                 return;
             }
 

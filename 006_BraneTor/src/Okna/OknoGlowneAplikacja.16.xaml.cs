@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Shapes;
-using WPFMessages = WPFMessages;
 using ExceptionExtensionProject;
 using System.IO;
 using DostawcaDrukowProject;
@@ -52,7 +51,7 @@ namespace BraneTor.Okna
             string nazwaPliku;
             OknoWiadomoscEmail okno;
 
-            if (this.WczytanyPlik == null)
+            if (AktualnyPakiet == null)
                 return;
 
             try
@@ -69,7 +68,7 @@ namespace BraneTor.Okna
                     return;
 
                 // Without a sending configuration, the settings window opens on the sending tab.
-                if (this._konfiguracjaUzytkownika.KonfigSmtp.SposobWysylaniaDrukow == PocztaSposobWysylaniaDrukow.BRAK_DANYCH)
+                if (this._konfiguracjaUzytkownika.Smtp.SposobWysylaniaDrukow == PocztaSposobWysylaniaDrukow.BRAK_DANYCH)
                 {
                     WPFMessages.Information.Show(Teksty.Informacje.Wysylanie.BrakKonfiguracjiWysylaniaDrukow, this);
                     this.WyswietlOknoKonfiguracjaAplikacji(ZakladkiUstawienia.WYSYLANIE_DRUKOW, true);
@@ -78,24 +77,24 @@ namespace BraneTor.Okna
 
                 if (format == FormatDruku.XML)
                 {
-                    sciezkaPliku = this.WczytanyPlik.PathToPackageFile;
+                    sciezkaPliku = AktualnyPakiet.PathToPackageFile;
                 }
                 else if (format == FormatDruku.PDF)
                 {
                     // The PDF goes to the temp folder under a name built from the package file
                     // name, a fixed suffix and the PDF extension, inserted into the name pattern.
-                    nazwaPliku = System.IO.Path.GetFileNameWithoutExtension(this.WczytanyPlik.PathToPackageFile);
+                    nazwaPliku = System.IO.Path.GetFileNameWithoutExtension(AktualnyPakiet.PathToPackageFile);
                     sciezkaPliku = System.IO.Path.Combine(System.IO.Path.GetTempPath(),
                         String.Format(Ustawienia.NazwaPlikuWysylanegoDruku, String.Concat(nazwaPliku, Ustawienia.PrzyrostekPlikuWysylanegoDruku, Ustawienia.PlikPdfRozszerzenie)));
 
                     // A failed print clears the path, so the check below reports the file as
                     // missing.
-                    if (!this.DrukujDoPliku(format, sciezkaPliku, true))
+                    if (!Eksportuj(format, sciezkaPliku, true))
                         sciezkaPliku = String.Empty;
                 }
                 else
                 {
-                    WPFMessages.Error.Show(Texts.ErrorMessages.FormatUnknown(format), this);
+                    WPFMessages.Error.Show(new BraneTor.Tools.DrukiEksportTextsProvider().NiezdefiniowanyRodzajEksportu(format), this);
                     return;
                 }
 
@@ -103,11 +102,11 @@ namespace BraneTor.Okna
                 // from disk.
                 if (String.IsNullOrEmpty(sciezkaPliku) || !File.Exists(sciezkaPliku))
                 {
-                    WPFMessages.Error.Show(Texts.ErrorMessages.PlikDoWyslaniaNieIstnieje, this);
+                    WPFMessages.Error.Show(Teksty.Bledy.Wysylanie.BladPlikNieIstnieje, this);
                     return;
                 }
 
-                okno = new OknoWiadomoscEmail(sciezkaPliku, format, this._konfiguracjaUzytkownika.KonfigSmtp)
+                okno = new OknoWiadomoscEmail(sciezkaPliku, format, this._konfiguracjaUzytkownika.Smtp)
                 {
                     Owner = this
                 };
@@ -115,7 +114,7 @@ namespace BraneTor.Okna
             }
             catch (Exception ex)
             {
-                WPFMessages.Error.Show(Texts.ErrorMessages.ErrorDuringEmailSending, ExceptionExtension.ErrorInfo(ex), this);
+                WPFMessages.Error.Show(Teksty.Bledy.Wysylanie.BladPrzyWysylaniuEmaila, ExceptionExtension.ErrorInfo(ex), this);
             }
             finally
             {
@@ -148,14 +147,14 @@ namespace BraneTor.Okna
                 return wynik;
 
             // Only the SMTP and proxy settings are copied back from the settings window.
-            this._konfiguracjaUzytkownika.KonfigSmtp = okno.Konfiguracja.KonfigSmtp;
+            this._konfiguracjaUzytkownika.Smtp = okno.Konfiguracja.Smtp;
             this._konfiguracjaUzytkownika.KonfiguracjaProxy = okno.Konfiguracja.KonfiguracjaProxy;
 
             try
             {
                 this._konfiguracjaUzytkownika.Zapisz();
                 // The proxy is applied only after the configuration has been saved.
-                UstawieniaProxy.Ustaw(this._konfiguracjaUzytkownika.KonfiguracjaProxy);
+                ConfigurableProxy.ProxyHelper.Instance.InitializeProxy(this._konfiguracjaUzytkownika.KonfiguracjaProxy);
 
                 // True means a restart is needed. When showDialog is false the window is not
                 // closed, and the caller has to act on the result.
@@ -212,7 +211,7 @@ namespace BraneTor.Okna
         {
             // Deactivating without removing the licence requires administrator rights. Removing it
             // does not.
-            if (removeLicense == false && this._aktywacjaAplikacji.PosiadaUprawnieniaAdministratora == false)
+            if (removeLicense == false && !this._aktywacjaAplikacji.MogeZapisacInformacjeAktywacjaDoRejestru())
             {
                 WPFMessages.Error.Show(Nordazo.AktywacjaAplikacji.Texts.Errors.AktywacjaRejestrBrakUprawnienAdministratora, this);
                 return;
@@ -251,7 +250,7 @@ namespace BraneTor.Okna
             if (komunikat.Status == false)
                 return;
 
-            if (komunikat.AktywacjaAplikacjiInfo.AplikacjaJestAktywna)
+            if (komunikat.AktywacjaAplikacjiInfo.StanAktywacji == Nordazo.AktywacjaAplikacji.Enums.StanAktywacji.AKTYWNA)
                 return;
 
             WPFMessages.Error.Show(String.Concat(Nordazo.AktywacjaAplikacji.Texts.Errors.BladAktywacji,
@@ -285,7 +284,7 @@ namespace BraneTor.Okna
             }
 
             // For an invalid licence, the licence window opens only if the user answers yes.
-            if (WPFMessages.Warning.Show(String.Format(Messages.Warning.BrakLicencji, this._obslugaRejestruAktywacji.LicOperatorLogin), this) == WPFMessages.Enums.ResponseEnum.RESPONSE_YES)
+            if (WPFMessages.Question.Show(String.Format(Nordazo.AktywacjaAplikacji.Texts.Errors.BladAktywacjaWeryfikacjaNieprawidlowaLicencja, this._obslugaRejestruAktywacji.AktywacjaEmail), this).ResponseEnum == WPFMessages.Enums.ResponseEnum.Yes)
             {
                 this.PokazOknoOLicencji();
             }
@@ -324,17 +323,17 @@ namespace BraneTor.Okna
 
             try
             {
-                // Refreshes are limited per hour: VkZYodxCs7 counts successful refreshes and
-                // xbjYMnOSfY holds the time of the first one in the current window. With a limit
+                // Refreshes are limited per hour: _liczbaAktualizacjiSlownikow counts successful refreshes and
+                // _poczatekAktualizacjiSlownikow holds the time of the first one in the current window. With a limit
                 // of 3 and a first success at 10:00, a fourth call before 11:00 is refused; from
                 // 11:00 on, the count is reset and the call is retried.
-                if (this.VkZYodxCs7 >= SettingsData.GetConfiguration().Application.MaksymalnaLiczbaAktualizacjiSlownikow)
+                if (this._liczbaAktualizacjiSlownikow >= UstawieniaProgram.MaksymalnaLiczbaAktualizacjiSlownikow)
                 {
                     DateTime dateToCompare;
                     bool returnValue;
 
-                    dateToCompare = this.xbjYMnOSfY.AddHours(1);
-                    // The window ends exactly one hour after xbjYMnOSfY; a call at that moment is
+                    dateToCompare = this._poczatekAktualizacjiSlownikow.AddHours(1);
+                    // The window ends exactly one hour after _poczatekAktualizacjiSlownikow; a call at that moment is
                     // allowed.
                     returnValue = (DateTime.Compare(dateToCompare, DateTime.Now) <= 0);
 
@@ -346,7 +345,7 @@ namespace BraneTor.Okna
 
                     // Resetting the count before the recursive call starts a new window, and the
                     // next success stamps a fresh start time.
-                    this.VkZYodxCs7 = 0;
+                    this._liczbaAktualizacjiSlownikow = 0;
                     this.SprawdzAktualizacjeSlownikow(forceUpdate);
                     return;
                 }
@@ -356,23 +355,23 @@ namespace BraneTor.Okna
                 // A failed refresh counts neither against the limit nor as the start of a window.
                 if (!pobieranieAktualizacjiSlownikowStatus.Success)
                     return;
-                if (this.VkZYodxCs7 == 0)
-                    this.xbjYMnOSfY = DateTime.Now;
+                if (this._liczbaAktualizacjiSlownikow == 0)
+                    this._poczatekAktualizacjiSlownikow = DateTime.Now;
 
-                this.VkZYodxCs7++;
+                this._liczbaAktualizacjiSlownikow++;
 
                 WPFMessages.Information.Show(Teksty.Informacje.Inne.DictionariesUpdateSuccess, this);
             }
             catch (Exception ex)
             {
-                WPFMessages.Error.Show(Texts.ErrorMessages.MsgProstyOdpowiedz, ExceptionExtension.ErrorInfo(ex), this);
+                WPFMessages.Error.Show(Teksty.Bledy.Inne.DictionariesUpdateError, ExceptionExtension.ErrorInfo(ex), this);
             }
             return;
         }
 
         private void ButtonPropozycjaDruku_Click(object sender, RoutedEventArgs e)
         {
-            this.PokazOknoFormularza(RodzajFormularza.PROPOZYCJA_DRUKU);
+            ZgloszBlad(RodzajFormularza.PROPOZYCJA_DRUKU);
         }
 
         #endregion Programs

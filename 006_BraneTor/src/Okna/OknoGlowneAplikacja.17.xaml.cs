@@ -32,7 +32,7 @@ namespace BraneTor.Okna
 			try
 			{
 				var assemblyInfo =
-				 (AssemblyInfoElement)new AssemblyInfoClass().GetInfoAssembly(System.Reflection.Assembly.GetExecutingAssembly());
+				 (AssemblyInfoElement)new AssemblyInfoClass().Info(System.Reflection.Assembly.GetExecutingAssembly());
 
 				UriBuilder urlBuilder = null;
 				NameValueCollection urlQuery = null;
@@ -47,7 +47,7 @@ namespace BraneTor.Okna
 						urlQuery["formType"] = UstawieniaProgram.ZgloszenieWyborDotyczyFormularza;
 
 						var dodatkoweInformacje = string.Empty;
-						var druk = OtwartyFormularz;
+						var druk = AktualnyDruk;
 						if (druk != null && druk.Druk != null)
 						{
 							var opisDruku = druk.Druk.NazwaSkrocona;
@@ -120,7 +120,7 @@ namespace BraneTor.Okna
 				IV = new UTF8Encoding().GetBytes("<AES_IV_PLACEHOLDER_32_BYTES___>")
 			};
 
-			return Convert.ToBase64String(Encrypt(text, aes));
+			return Convert.ToBase64String(aes.CreateEncryptor().TransformFinalBlock(new UTF8Encoding().GetBytes(text), 0, new UTF8Encoding().GetByteCount(text)));
 		}
 
 		/// <summary>
@@ -152,7 +152,7 @@ namespace BraneTor.Okna
 
 				// Newest first by DataOstatniegoUzycia; entries with equal dates keep their stored
 				// order.
-				var ostatnio = pozycje.Lista.OrderByDescending(o => o.DataOstatniegoUzycia);
+				var ostatnio = pozycje.Lista.OrderByDescending(o => o.DataOtwarcia);
 				foreach (var ot in ostatnio)
 				{
 					var newMenu = new MenuItem
@@ -199,14 +199,14 @@ namespace BraneTor.Okna
 			if (File.Exists(sciezkaPliku))
 			{
 				var packageOpenParams = new PackageOpenParams();
-				packageOpenParams.WczytajUstawienia(sciezkaPliku);
+				packageOpenParams.Sciezka = sciezkaPliku;
 				OpenPackage(packageOpenParams);
 			}
 			else
 			{
 				// A missing local file is dropped from the recent list before the message, and the
 				// start page is then reloaded so it no longer lists it.
-				UsunZOstatnioOtwartych(sciezkaPliku);
+				BraneTor.OstatnioOtwarte.OstatnioOtwarteDruki.Usun(sciezkaPliku);
 
 				Error.Show(string.Format(DrukProject.Teksty.Aplikacja.NieOdnalezionoPlikuTekst,
 					Path.GetFileNameWithoutExtension(sciezkaPliku)), this);
@@ -274,7 +274,7 @@ namespace BraneTor.Okna
 				if (_aktywacjaAplikacjiInfo.AplikacjaJestKomercyjnaAktywna)
 					result = true;
 				else if (!bezKomunikatu)
-					Information.Show(DrukProject.Teksty.PobieranieDanychZChmury.FunkcjaDostepnaTylkoKomercyjnie, this);
+					Information.Show(DrukProject.Teksty.General.FunkcjonalnoscDostepnaKomercyjnie, this);
 			}
 			else if (!bezKomunikatu)
 				_rozszerzonyTryb.RozszerzonyTryb_OpenXml_Check_Image(AktualnyPakiet, false, this);

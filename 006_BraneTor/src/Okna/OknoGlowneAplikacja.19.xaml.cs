@@ -109,14 +109,14 @@ namespace BraneTor.Okna
             // Sprawdź czy klawisz Ctrl jest wciśnięty
             if ((Keyboard.Modifiers & ModifierKeys.Control) == ModifierKeys.Control && e.Delta > 0)
             {
-                PomniejszTekst();
+                Pomniejsz();
                 return;
             }
             
             // Sprawdź czy klawisz Ctrl jest wciśnięty
             if ((Keyboard.Modifiers & ModifierKeys.Control) == ModifierKeys.Control && e.Delta < 0)
             {
-                PowiekszTekst();
+                PowieksjZoom();
             }
         }
         #endregion Shortcuts
@@ -124,13 +124,13 @@ namespace BraneTor.Okna
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void MenuItemUwagaDoDruku_Click(object sender, RoutedEventArgs e)
         {
-            UtworzNowyFormularz(RodzajFormularza.UWAGA_DO_DRUKU);
+            ZgloszBlad(RodzajFormularza.UWAGA_DO_DRUKU);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void MenuItemEksportKontrahentowExcel_Click(object sender, RoutedEventArgs e)
         {
-            BazaKontrahentowMenu.EksportujBaze(BazaPodmiotowFormatEksportu.EXCEL, this);
+            ObslugaOknaGlownego.OtworzOknoEksportuPodmiotow(BazaPodmiotowFormatEksportu.XLS, this);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -138,7 +138,7 @@ namespace BraneTor.Okna
         {
             // With an SQL database, loading a copy from here is hidden. Saving and Excel export
             // then keep the state they have in the markup.
-            if (_konfiguracjaUzytkownika.KonfiguracjaBazyDanych.DatabaseType == DatabaseTypes.SQL_DATABASE)
+            if (_konfiguracjaUzytkownika.KonfiguracjaBazyDanych.DatabaseType == DatabaseTypes.REMOTE_SERVER_DB)
             {
                 kontrahentWczytajKopieBazy.Visibility = System.Windows.Visibility.Collapsed;
                 return;
@@ -155,31 +155,19 @@ namespace BraneTor.Okna
         {
             // An SQL database restores through its configuration, while any other type loads the
             // copy from a file.
-            if (_konfiguracjaUzytkownika.KonfiguracjaBazyDanych.DatabaseType == DatabaseTypes.SQL_DATABASE)
+            if (_konfiguracjaUzytkownika.KonfiguracjaBazyDanych.DatabaseType == DatabaseTypes.REMOTE_SERVER_DB)
             {
-                BazaKontrahentowMenu.WczytajKopieBazy(this, _konfiguracjaUzytkownika.KonfiguracjaBazyDanych, true);
+                ObslugaOknaGlownego.Import(this);
                 return;
             }
 
-            BazaKontrahentowMenu.WczytajKopieBazyZPliku(this);
-        }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        private void MenuItemLogOut_Click_1(object sender, RoutedEventArgs e)
-        {
-            // The window closes only after logout succeeds. Restartuj is set before Close so
-            // closing handlers can see that a restart is wanted.
-            if (SesjaUzytkownika.Wyloguj(this))
-            {
-                Restartuj = true;
-                Close();
-            }
+            ObslugaOknaGlownego.Import(this);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void simpleRun_Click(object sender, EventArgs e)
         {
-            PrzegladarkaInternetowa.Instancja.OtworzAdres(UstawieniaProgram.LinkSklepZamowLicencje);
+            Nordazo.InternetConnection.ConnectionChecker.Instance.OpenLinkAddress(UstawieniaProgram.LinkSklepZamowLicencje);
         }
 
         #region Modul walidacji
@@ -212,7 +200,7 @@ namespace BraneTor.Okna
 
             if (e.ValidationType == ValidationTypes.PACKAGE_VALIDATION)
             {
-                validationResult = ((DostawcaDrukow)DostawcaDrukow).CheckIfPackageCanBeValidated();
+                validationResult = ((DostawcaDrukow)DostawcaDrukow).CheckIfFormsCanBeValidated();
             }
             else if (e.ValidationType == ValidationTypes.VAT_STATUS_VALIDATION)
             {
@@ -299,7 +287,7 @@ namespace BraneTor.Okna
 
             // Switches tabs when the faulty field belongs to another form, or when the selected
             // tab is not a form tab such as the start page.
-            if (packageFormId != AktualnyDruk.PackageFormId || wybranaZakladka == null || wybranaZakladka.RodzajZakladki != RodzajZakladki.DRUK)
+            if (packageFormId != AktualnyDruk.IdentyfikatorDruku || wybranaZakladka == null || wybranaZakladka.RodzajZakladki != RodzajZakladki.DRUK)
             {
                 PackageForm packageFormSelectTab = (PackageForm)AktualnyPakiet.GetPackageForm(packageFormId);
                 PrzeladujZakladkeDruku(packageFormSelectTab, true);
@@ -307,7 +295,7 @@ namespace BraneTor.Okna
 
             // Opening the form may not make it current. In that case no field can be looked up, so
             // the method stops.
-            if (AktualnyDruk.PackageFormId != packageFormId)
+            if (AktualnyDruk.IdentyfikatorDruku != packageFormId)
             {
                 return;
             }
@@ -316,12 +304,12 @@ namespace BraneTor.Okna
 
             // The field lives on one page of the form. That page must be loaded before its control
             // can be found in the drawing layer.
-            if (AktualnyDruk.NumerStrony != packageForm.NumerStrony)
+            if (AktualnyDruk.AktualnaStronaNumer != packageForm.NumerStrony)
             {
                 WczytajStrone(packageForm.NumerStrony, false);
             }
 
-            UIElement kontrolkaDoPokazania = (UIElement)warstwaKontrolkiDruku.FindName(packageForm.Nazwa);
+            UIElement kontrolkaDoPokazania = (UIElement)WzoryDrukowMechanizmy.KontrolkaProgramMechanizmy.ZnajdzUiElementByGuid(warstwaKontrolkiDruku, packageForm.Guid);
             // Focus goes to the scroll viewer first and then to the field, so the keyboard lands
             // on the faulty control.
             UstawFokus(scrollViewer);
@@ -339,7 +327,7 @@ namespace BraneTor.Okna
                 return;
             }
 
-            ZamknijPodgladDokumentu(_drukowanieWspolne.Dokument);
+            CleanupFixedDocument(_drukowanieWspolne.Dokument);
             // Cleared after the preview is closed, so later calls return at once.
             _drukowanieWspolne.Dokument = null;
         }
@@ -383,7 +371,7 @@ namespace BraneTor.Okna
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void Formularz_ChceUkrycListeWyboru(object sender, EventArgs e)
         {
-            MultipleChoiceListMethods.MultipleChoiceListHide(MultipleChoiceListControl);
+            DostawcaDrukowProject.Tools.MultipleChoiceListMethods.MultipleChoiceListHide(MultipleChoiceListControl);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

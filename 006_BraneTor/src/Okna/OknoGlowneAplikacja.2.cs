@@ -243,5 +243,27 @@ namespace BraneTor.Okna
         {
             ((IExtension) extension).Run((DrukProject.Entities.Package.Package) package, flag, (Window) owner);
         }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void MenuItemLogOut_Click_1(object sender, RoutedEventArgs e)
+        {
+            // The window closes only after logout succeeds. Restartuj is set before Close so
+            // closing handlers can see that a restart is wanted.
+            if (SesjaUzytkownika.Wyloguj(this))
+            {
+                Restartuj = true;
+                Close();
+            }
+        }
+
+        private void btnWariantPodstawowy_Click(object sender, RoutedEventArgs e)
+        {
+            g3vJkWDslV(false);
+        }
+
+        private void btnWariantRozszerzony_Click(object sender, RoutedEventArgs e)
+        {
+            g3vJkWDslV(true);
+        }
 	}
 }

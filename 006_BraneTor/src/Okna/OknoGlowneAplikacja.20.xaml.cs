@@ -66,7 +66,7 @@ namespace BraneTor.Okna
                 }
                 else
                 {
-                    UstawOpenedFormVersionInfo();
+                    UstawWersjeOtwartegoFormularza();
                 }
             }
 
@@ -74,10 +74,10 @@ namespace BraneTor.Okna
             // back to the empty view.
             if (zakladki.Items.Count == 0)
             {
-                PokazPustyWidok();
+                ZmianaKolorutloPodZakladkami();
             }
 
-            OtworzSimpleView();
+            SetInteractiveElementsVisibility();
         }
 
         private void OznaczWyswietlanyFormularz(PackageForm form)
@@ -118,7 +118,7 @@ namespace BraneTor.Okna
                 control.Fill(new PackageNotSendEDeclarationControlViewModel(niewyslaneFormularze));
 
                 parameters.OwnerWindow = this;
-                parameters.WindowType = WindowType.DialogOkCancel;
+                parameters.WindowType = WindowType.YesNo;
                 parameters.Title = "";
                 parameters.MessageContent = control;
                 parameters.ShowCloseButton = false;
@@ -174,10 +174,10 @@ namespace BraneTor.Okna
             {
                 // The tab is closed first and the form is then removed from the provider, whether
                 // or not a tab existed.
-                CloseTab(tabPage, false);
+                ZamknijZakladke(tabPage, false);
             }
 
-            DostawcaDrukow.RemovePackageForm(packageFormToClose.Id);
+            DostawcaDrukow.DrukUsun(packageFormToClose.Id);
         }
 
         PackageFormReloadInfo IPackageFormReloader.PackageFormGetReloadInfo(PackageForm packageForm)
@@ -190,7 +190,7 @@ namespace BraneTor.Okna
             {
                 return new PackageFormReloadInfo
                 {
-                    WasSelected = itemToClose.IsSelected,
+                    SetAsActive = itemToClose.IsSelected,
                     TabPageIndex = zakladki.GetTabPageIndex(itemToClose)
                 };
             }
@@ -213,7 +213,7 @@ namespace BraneTor.Okna
 
         private void WalidujDokumentDodrukuUpCommand(object sender, ExecutedRoutedEventArgs e)
         {
-            WalidujDokumentDoWydruku(new ValidationConfig());
+            DisplayValidationResults(new ValidationConfig());
         }
 
         #endregion DostawcaDrukow validation
@@ -226,7 +226,7 @@ namespace BraneTor.Okna
             // form.
             if (!AktualnyPakiet.IsReadOnly)
             {
-                _rozszerzonyTryb.RozszerzonyTryb_Create_Infomation(this, Hyperlink_RequestNavigate, PoZapisaniuDokumentu);
+                _rozszerzonyTryb.RozszerzonyTryb_Create_Infomation(this, Hyperlink_OnRequestNavigate, ButtonOLicencji_Click);
             }
             else
             {
@@ -241,8 +241,8 @@ namespace BraneTor.Okna
             e.CanExecute = _aktywacjaAplikacjiInfo != null
                     && _aktywacjaAplikacjiInfo.AplikacjaJestKomercyjnaAktywna
                     && DostawcaDrukow != null
-                    && DostawcaDrukow.JestCoZapisac
-                    && DJDYwC3vea
+                    && DostawcaDrukow.HasForms
+                    && _plikOtwartyDoZapisu
                     && _aktywacjaAplikacjiInfo.StanAktywacji == StanAktywacji.AKTYWNA;
         }
 
@@ -266,7 +266,7 @@ namespace BraneTor.Okna
                 return false;
             }
 
-            OtwartyDruk otwartyDruk = DostawcaDrukow.GetOtwartyDruk(form.Id);
+            OtwartyDruk otwartyDruk = DostawcaDrukow.DrukPobierz(form.Id);
 
             // A missing opened form, missing form data or a missing e-declaration list all count
             // as having no e-declarations.
@@ -306,8 +306,8 @@ namespace BraneTor.Okna
                     zoomSlider.Value = p;
                 }
 
-                OdswiezKontrolkiStrony();
-                OdswiezStanZapisu();
+                ZaaktualizujNumerStrony();
+                CommandManager.InvalidateRequerySuggested();
             }
             finally
             {

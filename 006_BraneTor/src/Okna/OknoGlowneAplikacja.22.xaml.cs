@@ -63,7 +63,7 @@ namespace BraneTor.Okna
                 {
                     // A null forms list is reported to the user as information and the status
                     // fails without attempting the fill.
-                    if (DostawcaDrukow.GetPackageForms() == null)
+                    if (!DostawcaDrukow.HasForms)
                     {
                         result.Success = false;
                         result.Message = Teksty.Bledy.JPKEWP.OpenedFormsProviderNotFound;
@@ -211,7 +211,7 @@ namespace BraneTor.Okna
                 var programPomocniczy = new OknoModulEDeklaracje(AktualnyPakiet.GetDeclarationDocumentId(GetOpenedMainForm().Id), e,
                     _aktywacjaAplikacjiInfo.AplikacjaJestKomercyjnaAktywna, _konfiguracjaUzytkownika.UstawieniaEDeklaracje, _formsManager,
                     new DrukowanieWspolne.DrukowanieWspolne() { UstawieniaPodgladuWydruku = new UstawieniaPodgladuWydruku((UstawieniaDrukowania)_konfiguracjaUzytkownika.UstawieniaDrukowanie, _aktywacjaAplikacjiInfo.AplikacjaJestKomercyjnaAktywna) },
-                    czyPelnaAktywacja, aktywationInfo.AssemblyProduct, WKX5R0atGKueRcsVhXQ(),
+                    czyPelnaAktywacja, aktywationInfo.AssemblyProduct, UstawieniaProgram.DrukujInformacjaNordazo,
                     _konfiguracjaUzytkownika.UstawieniaDrukowanie.CzyWylaczoneDrukowanieStopki, wsHelper,
                     new DrukiEksportTextsProvider(), new UpoFactory(), _applicationInfo);
 
@@ -270,7 +270,7 @@ namespace BraneTor.Okna
             }
             else
             {
-                G04u8RhwncnvuPdgyNm(_rozszerzonyTryb, AktualnyPakiet, false, this);
+                _rozszerzonyTryb.RozszerzonyTryb_OpenXml_Check_Image(AktualnyPakiet, false, this);
             }
         }
 
@@ -312,7 +312,7 @@ namespace BraneTor.Okna
                 return;
             }
 
-            if (_konfiguracjaUzytkownika.Ogolne.UkryjPrzykladyWypelnien)
+            if (_konfiguracjaUzytkownika.Ogolne.TurnOffFillInExamplesNotification)
             {
                 fillInExamplesMessage.Visibility = Visibility.Collapsed;
                 return;
@@ -354,17 +354,7 @@ namespace BraneTor.Okna
                 return;
             }
 
-            OtworzAdresLinku(ConnectionChecker.Instance, message);
-        }
-
-        private void btnWariantPodstawowy_Click(object sender, RoutedEventArgs e)
-        {
-            g3vJkWDslV(false);
-        }
-
-        private void btnWariantRozszerzony_Click(object sender, RoutedEventArgs e)
-        {
-            g3vJkWDslV(true);
+            OtworzAdresLinku(Nordazo.InternetConnection.ConnectionChecker.Instance, message);
         }
 
         #endregion

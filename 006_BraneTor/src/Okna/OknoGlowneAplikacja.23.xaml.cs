@@ -240,7 +240,7 @@ namespace BraneTor.Okna
             var messageParameters = new MessageParameters
             {
                 OwnerWindow = Application.Current.MainWindow,
-                WindowType = WindowType.NonModal
+                WindowType = WindowType.Modeless
             };
 
             messageParameters.MessageContent = messageContainer;

@@ -121,7 +121,7 @@ namespace BraneTor.Okna
 
         private void adf3gviaiy(object sender, RoutedEventArgs e)
         {
-            UruchomCombo(RodzajFormularza.UWAGA_DO_PROGRAMU);
+            ZgloszBlad(RodzajFormularza.UWAGA_DO_PROGRAMU);
         }
 
         private void TV43vqZSED(object sender, RoutedEventArgs e)

@@ -560,7 +560,7 @@ namespace BraneTor.Okna
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void MultipleChoiceListHide(object listBox)
         {
-            MultipleChoiceListMethods.MultipleChoiceListHide((MultipleChoiceListBox) listBox);
+            DostawcaDrukowProject.Tools.MultipleChoiceListMethods.MultipleChoiceListHide((MultipleChoiceListBox) listBox);
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static RodzajZakladki GetRodzajZakladki(object tabItem)

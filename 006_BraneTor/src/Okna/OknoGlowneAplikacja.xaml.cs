@@ -116,6 +116,13 @@ namespace BraneTor.Okna
         /// </summary>
         private bool _mozliwaWysylkaEDeklaracji;
 
+        /// <summary>
+        /// Successful dictionary refreshes in the current hour and the time the first of them ran.
+        /// </summary>
+        private int _liczbaAktualizacjiSlownikow;
+
+        private DateTime _poczatekAktualizacjiSlownikow;
+
         private WpfOknoInformacyjne.Okna.OknoInformacyjne _oknoInformacyjne;
 
         private double _skala;

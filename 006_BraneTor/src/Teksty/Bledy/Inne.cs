@@ -14,6 +14,7 @@ namespace BraneTor.Teksty.Bledy
         public static string BladBrakDrukuWLokalizacji { get { return "Nie znaleziono druku {0} we wskazanej lokalizacji."; } }
         public static string BladNieobslugiwaneRozszerzenie { get { return "Plik {0} ma nieobsługiwane rozszerzenie {1}."; } }
         public static string BladOtwarciaPlikuPdf { get { return "Nie udało się otworzyć pliku PDF."; } }
+        public static string CloudStorage_UpdateFileError { get { return "Nie udało się zapisać pliku na serwerze zdalnym."; } }
         public static string BladPoleNiepoprawnyFormat { get { return "Pole \"{0}\" ma niepoprawny format."; } }
     }
 }

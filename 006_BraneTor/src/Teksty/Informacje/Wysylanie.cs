@@ -7,6 +7,8 @@ namespace BraneTor.Teksty.Informacje
     {
         public static string InformacjaTrwaWysylanie { get { return Messages.trwaWysylanie; } }
 
+        public static string BrakKonfiguracjiWysylaniaDrukow => "Nie skonfigurowano sposobu wysyłania druków. Wybierz go w ustawieniach.";
+
         public static string SendingMessageCompleted { get { return Messages.wysylanieZakonczono; } }
 
         public static string InformacjaWysylanieNadawcaBedzieUstawionyWProgramiePocztowym
