@@ -94,7 +94,7 @@ namespace BraneTor.Okna
                 }
                 else
                 {
-                    WPFMessages.Error.Show(new BraneTor.Tools.DrukiEksportTextsProvider().NiezdefiniowanyRodzajEksportu(format), this);
+                    WPFMessages.Error.Show(new BraneTor.Tools.DrukiEksportTextsProvider().NiezdefiniowanyRodzajEksportu(format.ToString()), this);
                     return;
                 }
 

@@ -317,7 +317,7 @@ namespace BraneTor.Okna
 
         private void PrzerysujDokument_OnSizeChanged(object e, EventArgs i)
         {
-            UstawPrzerysowanieDocBox(scrollViewer);
+            OknoGlowneAplikacja_LayoutUpdated();
         }
 
         private void obslugaKontrolekDostawcyDrukow_SetIsSaveEnabled(bool e)

@@ -299,6 +299,14 @@ namespace BraneTor.Okna
             return false;
         }
 
+        /// <summary>
+        /// True once the window has begun closing (its closing handler marks the open forms' provider).
+        /// </summary>
+        internal bool IsClosing()
+        {
+            return DostawcaDrukow != null && DostawcaDrukow.TrwaZamykanieOknaProgramu;
+        }
+
         #endregion
 
         #region Properties

@@ -23,7 +23,7 @@ namespace BraneTor.PackingFiles {
         /// <summary>
         /// Tworzy paczkę plików ePD
         /// </summary>
-        private async Task<Status> CreateAttachmentsPackage(IGeneralFormsContainer package, EDeklaracje eDeklaracje, string zipTempPath, CancellationToken cancellationToken) {
+        internal async Task<Status> CreateAttachmentsPackage(IGeneralFormsContainer package, EDeklaracje eDeklaracje, string zipTempPath, CancellationToken cancellationToken) {
 
             if (eDeklaracje != null &&
                  eDeklaracje?.AttachmentGenerationKind != DrukProject.Deklaracje.Enums.AttachmentGenerationKind.NONE) {

@@ -73,5 +73,5 @@ namespace BazaKontrahentowProject.Entities.Helpers
                 return new Status(false, ex.Message, ex.ErrorInfo());
             }
         }
-}
+    }
 }
