@@ -51,17 +51,16 @@ namespace BraneTor.Okna
                 {
                     var result = new WPFMessages.Entities.MessageParameters();
                     {
-                        result.OwningWindow = this;
-                        result.WindowType = WPFMessages.Enums.WindowType.STANDARD;
-                        result.MessageTitle = string.Empty;
+                        result.OwnerWindow = this;
+                        result.WindowType = WPFMessages.Enums.WindowType.Normal;
+                        result.Title = string.Empty;
                         result.MessageContent = textBlock;
-                        result.EnableAutomaticLanguageExamination = true;
                     }
                     var messageWindowParameters = result;
                     var statusLogger = new WzoryDrukowMechanizmy.Loggers.TextBlockStatusLogger(textBlock);
                     // The import starts only once the window has loaded, so the status logger
                     // writes into a text block that is already on screen.
-                    messageWindowParameters.ActionOnWindowLoaded = () =>
+                    messageWindowParameters.ActionToPerform = () =>
                     {
                         importer.PackageForm = this;
                         importer.ProgressIndicator = statusLogger;
@@ -94,7 +93,7 @@ namespace BraneTor.Okna
         {
             // The window is used only if both the status succeeds and a window is returned.
             // Otherwise the status message is shown as an error.
-            var attachmentManageWindow = ManageAdditionalInformationWindowManager.GetWindow(this.PackageFormsContainer, e.PackageForm, this._aktywacjaAplikacjiInfo.AplikacjaJestKomercyjnaAktywna, AktualnyPakiet.IsReadOnly, out Nordazo.StatusOperacji.Status status);
+            var attachmentManageWindow = ManageAdditionalInformationWindowManager.GetWindow(AktualnyPakiet, e.PackageForm, this._aktywacjaAplikacjiInfo.AplikacjaJestKomercyjnaAktywna, AktualnyPakiet.IsReadOnly, out StatusOperacji.Status status);
             {
                 if (status.Success && attachmentManageWindow != null)
                 {
@@ -109,7 +108,7 @@ namespace BraneTor.Okna
 
                     // After attachments change, every form in the package is recalculated. If
                     // there is no provider, this step is skipped.
-                    var package = this.DostawcaDrukowDruki;
+                    var package = DostawcaDrukow;
                     package?.PrzeliczWszystkieDruki();
                 }
                 else
@@ -156,11 +155,11 @@ namespace BraneTor.Okna
             // Enabled only when the form chosen by the selection-changed command exists in the
             // container and already has a view. For example, a loaded package whose selected form
             // has no view yet keeps the command disabled.
-            e.CanExecute = (this.PackageFormsContainer != null && 
+            e.CanExecute = (AktualnyPakiet != null && 
                             this.PackageFormContainer_SelectedPackageFormChangedCommand != null && 
-                            this.PackageFormsContainer.GetPackageForms().Any() && 
-                            this.PackageFormsContainer.GetPackageForm(this.PackageFormContainer_SelectedPackageFormChangedCommand.IdentyfikatorDruku) != null && 
-                            this.PackageFormsContainer.GetPackageForm(this.PackageFormContainer_SelectedPackageFormChangedCommand.IdentyfikatorDruku)?.IsPackageFormViewExist() == true);
+                            AktualnyPakiet.GetPackageForms().Any() && 
+                            AktualnyPakiet.GetPackageForm(this.PackageFormContainer_SelectedPackageFormChangedCommand.IdentyfikatorDruku) != null && 
+                            AktualnyPakiet.GetPackageForm(this.PackageFormContainer_SelectedPackageFormChangedCommand.IdentyfikatorDruku)?.IsPackageFormViewExist() == true);
         }
 
         private void ssn3SHNNEu(object sender, ExecutedRoutedEventArgs e)
@@ -182,7 +181,7 @@ namespace BraneTor.Okna
                 else
                 {
                     BraneTor.WykazPodatnikow.View.WindowCheckVatStatus checkVatStatusWindow = new BraneTor.WykazPodatnikow.View.WindowCheckVatStatus(this);
-                    checkVatStatusWindow.RunWindow(this);
+                    checkVatStatusWindow.Owner = this;
                     checkVatStatusWindow.ShowDialog();
 
                     return;
@@ -194,7 +193,7 @@ namespace BraneTor.Okna
         {
             // Enabled only when forms are loaded and the provider reports that their VAT status
             // can be validated.
-            e.CanExecute = (this.PackageFormsContainer != null && this.DostawcaDrukowDruki != null && (this.DostawcaDrukowDruki.HasForms && this.DostawcaDrukowDruki.CheckIfFormsVatStatusCanBeValidated().Success));
+            e.CanExecute = (AktualnyPakiet != null && DostawcaDrukow != null && (DostawcaDrukow.HasForms && DostawcaDrukow.CheckIfFormsVatStatusCanBeValidated().Success));
         }
 
         private void I703rwcE55(object sender, ExecutedRoutedEventArgs e)
@@ -240,7 +239,7 @@ namespace BraneTor.Okna
                     {
                         var subjectWindow = new BraneTor.Okna.Kontrahenci.OknoKontrahent(subjectId, TrybOknoKontrahent.STANDARDOWY, BazaKontrahentowProject.Enums.RodzajDanychKontrahenta.NIEZNANE, false, this, null, null);
                         {
-                            subjectWindow.RunWindow(this);
+                            subjectWindow.Owner = this;
                             subjectWindow.ShowDialog();
                             return;
                         }
@@ -265,7 +264,7 @@ namespace BraneTor.Okna
                 var flatFileVerificationManagerWindow = FlatFileMainWindowFactory.GetWindow(SubjectOpen);
                 if (flatFileVerificationManagerWindow != null)
                 {
-                    flatFileVerificationManagerWindow.RunWindow(this);
+                    flatFileVerificationManagerWindow.Owner = this;
                     flatFileVerificationManagerWindow.ShowDialog();
                     return;
                 }
@@ -284,7 +283,7 @@ namespace BraneTor.Okna
                     // As with the flat-file window, a null window ends the handler silently.
                     if (accountsStatusWindow != null)
                     {
-                        accountsStatusWindow.RunWindow(this);
+                        accountsStatusWindow.Owner = this;
                         accountsStatusWindow.ShowDialog();
                         return;
                     }
@@ -427,7 +426,7 @@ namespace BraneTor.Okna
             {
                 var oknoCzyszczeniaDanychUstawienUzytkownika = new OknoCzyszczenieDanych();
                 {
-                    oknoCzyszczeniaDanychUstawienUzytkownika.RunWindow(this);
+                    oknoCzyszczeniaDanychUstawienUzytkownika.Owner = this;
                     var dialogWindowResult = oknoCzyszczeniaDanychUstawienUzytkownika.ShowDialog();
                     {
                         // ShowDialog returns bool?, so only an explicit true counts as
@@ -458,7 +457,7 @@ namespace BraneTor.Okna
         private bool PobierzDateDokumentu(out DateTime? datetime)
         {
             datetime = null;
-            string packageFormValue = this.PackageFormsContainer.GetPackageFormValue(this.GetOpenedMainForm().Id);
+            string packageFormValue = AktualnyPakiet.GetPackageFormValue(this.GetOpenedMainForm().Id);
             DostawcaDrukowProject.Entities.DocumentExistInDeclarationsResult documentExistResult = DostawcaDrukowProject.Helpers.DocumentExistInDeclarationsInformationProvider.GetInformationAboutDocumentExistance(packageFormValue);
             {
                 if (documentExistResult == null) return false;
