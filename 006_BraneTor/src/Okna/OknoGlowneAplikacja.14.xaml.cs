@@ -25,7 +25,7 @@ namespace BraneTor.Okna
         void SetButtonCoordinates(Control button, Control drechtksztaltId)
         {
 
-            var zoom = double.Parse(this.GetDataContext().ConfigurationProperties.ZoomPodgladuForPrinter.ToString());
+            var zoom = double.Parse(BraneTorSharedResources.Properties.Settings.Default.Zoom.ToString());
             // The picker's size is scaled by the configured preview zoom over the slider zoom.
             // With zoom 1.5 and slider 1.0, a 100 px picker counts as 150 px.
             var buttonLeft = (button.ActualWidth * zoom) / zoomSlider.Value;
@@ -59,19 +59,19 @@ namespace BraneTor.Okna
         void MultipleChoiceListShow(Guid kontrolaId, System.Windows.Controls.Control drechtksztaltId)
         {
             // Positioning is left to SetButtonCoordinates, passed in as a callback.
-            MultipleChoiceListMethods.MultipleChoiceListShow(MultipleChoiceListControl, this.GetDataContext(), warstwaKontrolkiDruku, kontrolaId, drechtksztaltId, SetButtonCoordinates);
+            MultipleChoiceListMethods.MultipleChoiceListShow(MultipleChoiceListControl, this.AktualnyDruk, warstwaKontrolkiDruku, kontrolaId, drechtksztaltId, SetButtonCoordinates);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void MultipleChoiceControl_SelectedValuesChanged(object sender, SetControlMultipleListEventArgs e)
         {
-            MultipleChoiceListMethods.MultipleChoiceControl_SelectedValuesChanged(e, this.GetDataContext(), warstwaKontrolkiDruku, MultipleChoiceListControl);
+            MultipleChoiceListMethods.MultipleChoiceControl_SelectedValuesChanged(e, this.AktualnyDruk, warstwaKontrolkiDruku, MultipleChoiceListControl);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         void DataShow(Guid kontrolaId, Control drechtksztaltId)
         {
-            CalendarToolMethods.Show(this.Kalendarz, drechtksztaltId, kontrolaId, this.GetDataContext(), warstwaKontrolkiDruku, double.Parse(this.GetDataContext().ConfigurationProperties.ZoomPodgladuForPrinter.ToString()), zoomSlider.Value, Kalendarz_SelectedDatesChanged);
+            CalendarToolMethods.Show(this.Kalendarz, drechtksztaltId, kontrolaId, this.AktualnyDruk, warstwaKontrolkiDruku, double.Parse(BraneTorSharedResources.Properties.Settings.Default.Zoom.ToString()), zoomSlider.Value, Kalendarz_SelectedDatesChanged);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -83,7 +83,7 @@ namespace BraneTor.Okna
         [MethodImpl(MethodImplOptions.NoInlining)]
         void Kalendarz_SelectedDatesChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
         {
-			CalendarToolMethods.SelectedDateChanged(this.Kalendarz, this.GetDataContext(), warstwaKontrolkiDruku, Kalendarz_SelectedDatesChanged);
+			CalendarToolMethods.SelectedDateChanged(this.Kalendarz, this.AktualnyDruk, warstwaKontrolkiDruku, Kalendarz_SelectedDatesChanged);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -91,7 +91,7 @@ namespace BraneTor.Okna
         {
             var id = e.ControlId;
 
-            var uiElement = (UIElement)this.warstwaKontrolkiDruku.ZnajdzKontrolkeById(id);
+            var uiElement = WzoryDrukowMechanizmy.KontrolkaProgramMechanizmy.ZnajdzUiElementByGuid(warstwaKontrolkiDruku, id);
             Kontrolka entitie = null;
 
             // Only text box fields take a dictionary value. For any other field nothing changes
@@ -103,7 +103,7 @@ namespace BraneTor.Okna
 
             var textBox = (System.Windows.Controls.TextBox)uiElement;
 
-            entitie = (Kontrolka)this.GetDataContext().ZdarzenieById(id);
+            entitie = this.AktualnyDruk.Druk.KontrolkaByGuid(id);
 
             // If no entity is found for the field, nothing changes and the picker stays open.
             if (entitie == null)
@@ -111,7 +111,7 @@ namespace BraneTor.Okna
                 return;
             }
 
-            ((KontrolkaBase)entitie).KodSlownika = (string)e.WartoscSlownika;
+            ((KontrolkaBase)entitie).KodSlownika = e.KodSlownika;
             textBox.ToolTip = e.WartoscSlownika.ToString();
 
             // Cursor mode replaces only the selected text, or inserts at the caret. Work mode
@@ -119,21 +119,21 @@ namespace BraneTor.Okna
             // and tooltip are already set.
             switch (entitie.SposobWyswietlaniaSlownika)
             {
-                case SposobyWyswietlaniaSlownika.GdyKursorPoleLubDoDokumentu:
-                    textBox.SelectedText = e.WartoscSlownika;
+                case SposobyWyswietlaniaSlownika.KOD:
+                    textBox.Text = e.KodSlownika;
                     break;
-                case SposobyWyswietlaniaSlownika.PodczasPracyZDokumentem:
+                case SposobyWyswietlaniaSlownika.WARTOSC:
                     textBox.Text = (string)e.WartoscSlownika;
                     break;
             }
 
             // Focus is cleared before the picker hides, then moved to the next field in tab order.
             Keyboard.Focus(null);
-            SlownikHide();
+            ZamknijSlownik();
 
-            if (this.GetDataContext() != null)
+            if (this.AktualnyDruk != null)
             {
-                this.GetDataContext().KontrolkaByTabOrder(uiElement, KierunekPrzechodzenia.Dalej, string.Empty);
+                this.AktualnyDruk.KontrolkaByTabOrder(uiElement, KierunekPrzechodzenia.DO_PRZODU, string.Empty);
             }
 
         }
@@ -153,7 +153,7 @@ namespace BraneTor.Okna
             {
                 if (this.Kalendarz.Tag != null)
                 {
-                    contro = (UIElement)this.warstwaKontrolkiDruku.ZnajdzKontrolkeById(this.Kalendarz.Tag.ToString());
+                    contro = WzoryDrukowMechanizmy.KontrolkaProgramMechanizmy.ZnajdzUiElementByGuid(warstwaKontrolkiDruku, this.Kalendarz.Tag.ToString());
                 }
 
                 if (contro == null || contro.IsMouseOver == false)
@@ -168,12 +168,12 @@ namespace BraneTor.Okna
 
                 if (Slownik.IdKontrolka != null)
                 {
-                    contro = (UIElement)this.warstwaKontrolkiDruku.ZnajdzKontrolkeById(Slownik.IdKontrolka);
+                    contro = WzoryDrukowMechanizmy.KontrolkaProgramMechanizmy.ZnajdzUiElementByGuid(warstwaKontrolkiDruku, Slownik.IdKontrolka);
                 }
 
                 if (contro == null || contro.IsMouseOver == false)
                 {
-                    SlownikHide();
+                    ZamknijSlownik();
                 }
             }
 
@@ -181,14 +181,14 @@ namespace BraneTor.Okna
             {
                 UIElement mo = null;
 
-                if (MultipleChoiceListControl.KontrolkaGuid != null)
+                if (MultipleChoiceListControl.IdKontrolka != null)
                 {
-                    mo = WzoryDrukowMechanizmy.KontrolkaProgramMechanizmy.ZnajdzUiElementByGuid(warstwaKontrolkiDruku, MultipleChoiceListControl.KontrolkaGuid);
+                    mo = WzoryDrukowMechanizmy.KontrolkaProgramMechanizmy.ZnajdzUiElementByGuid(warstwaKontrolkiDruku, MultipleChoiceListControl.IdKontrolka);
                 }
 
                 if (mo == null || mo.IsMouseOver == false)
                 {
-                    MultipleChoiceListMethods.MultipleChoiceListHide(MultipleChoiceListControl);
+                    DostawcaDrukowProject.Tools.MultipleChoiceListMethods.MultipleChoiceListHide(MultipleChoiceListControl);
                 }
             }
 
@@ -199,12 +199,12 @@ namespace BraneTor.Okna
                 return;
             }
 
-            if (this.GetDataContext().AktywnaKontrolka == null)
+            if (this.AktualnyDruk.AktywnaKontrolka == null)
             {
                 return;
             }
 
-            if (this.GetDataContext().AktywnaKontrolka.IsMouseOver)
+            if (this.AktualnyDruk.AktywnaKontrolka.IsMouseOver)
             {
                 return;
             }
@@ -216,7 +216,7 @@ namespace BraneTor.Okna
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void Kalendarz_PreviewKeyDown(object sender, KeyEventArgs e)
         {
-            CalendarToolMethods.PreviewKeyDown(this.Kalendarz, e, this.GetDataContext(), warstwaKontrolkiDruku);
+            CalendarToolMethods.PreviewKeyDown(this.Kalendarz, e, this.AktualnyDruk, warstwaKontrolkiDruku);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -265,9 +265,9 @@ namespace BraneTor.Okna
 
                 UIElement contro = null;
 
-                if (MultipleChoiceListControl.KontrolkaGuid != null)
+                if (MultipleChoiceListControl.IdKontrolka != null)
                 {
-                    contro = (UIElement)this.warstwaKontrolkiDruku.ZnajdzKontrolkeById(MultipleChoiceListControl.KontrolkaGuid);
+                    contro = WzoryDrukowMechanizmy.KontrolkaProgramMechanizmy.ZnajdzUiElementByGuid(warstwaKontrolkiDruku, MultipleChoiceListControl.IdKontrolka);
                 }
 
                 PrzesunFokus(contro);
@@ -278,7 +278,7 @@ namespace BraneTor.Okna
             if (e.Key == Key.Escape)
             {
                 e.Handled = true;
-                MultipleChoiceListMethods.MultipleChoiceListHide(MultipleChoiceListControl);
+                DostawcaDrukowProject.Tools.MultipleChoiceListMethods.MultipleChoiceListHide(MultipleChoiceListControl);
                 return;
             }
 
@@ -290,11 +290,11 @@ namespace BraneTor.Okna
             // Holding Shift with Tab or Return moves backwards.
             if ((Keyboard.Modifiers & ModifierKeys.Shift) == ModifierKeys.Shift)
             {
-                this.GetDataContext().KontrolkaByTabOrder(contro, KierunekPrzechodzenia.Wstecznie, string.Empty);
+                this.AktualnyDruk.KontrolkaByTabOrder(contro, KierunekPrzechodzenia.DO_TYTLU, string.Empty);
             }
             else
             {
-                this.GetDataContext().KontrolkaByTabOrder(contro, KierunekPrzechodzenia.Dalej, string.Empty);
+                this.AktualnyDruk.KontrolkaByTabOrder(contro, KierunekPrzechodzenia.DO_PRZODU, string.Empty);
             }
         }
 
@@ -326,7 +326,7 @@ namespace BraneTor.Okna
             var tabItem = (BraneTor.Kontrolki.TabPages.BraneTorCloseableTabItem)this.zakladki.SelectedItem;
 
             // Preview tabs keep their own height, while other tabs fill the dock area.
-            if (tabItem.TabPageType != BraneTor.Kontrolki.TabPages.BraneTorCloseableTabItem.ScrolableTabPageType.PodgladDocument)
+            if (tabItem.RodzajZakladki != Enums.RodzajZakladki.DRUK)
             {
                 this.zakladki.Height = this.dockContent.ActualHeight;
             }
@@ -353,12 +353,12 @@ namespace BraneTor.Okna
             {
                 // The first-page button's offset is measured once, before any margin is set below.
                 // Later readings would include that margin.
-                if (PJ1YpmOC8i == 0)
+                if (_przesuniecieStronaPierwsza == 0)
                 {
 
                     var pointPierwsza = this.buttonStronaPierwsza.TranslatePoint(new Point(0, 0), this.toolBarMenuDocument);
 
-                    PJ1YpmOC8i = pointPierwsza.X;
+                    _przesuniecieStronaPierwsza = pointPierwsza.X;
                 }
 
                 Point point = buttonStronaOstatnia.TranslatePoint(new Point(0, 0), this.toolBarMenuDocument);
@@ -373,7 +373,7 @@ namespace BraneTor.Okna
                 // This centres that group. A 1000 px toolbar with offset 200 and a 300 px group
                 // gives a margin of 150, so the group spans 350 to 650. A negative result is
                 // clamped to 0.
-                th.Left = (this.toolBarMenuDocument.ActualWidth / 2) - PJ1YpmOC8i - (calafieldWith / 2);
+                th.Left = (this.toolBarMenuDocument.ActualWidth / 2) - _przesuniecieStronaPierwsza - (calafieldWith / 2);
 
                 if (th.Left < 0)
                 {
@@ -412,7 +412,7 @@ namespace BraneTor.Okna
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void zakladki_Selected(object sender, RoutedEventArgs e)
         {
-            OdswiezRozmiarKontrolek();
+            ZmianaKolorutloPodZakladkami();
         }
 
         #region Page functionality
@@ -428,13 +428,13 @@ namespace BraneTor.Okna
                 return;
             }
 
-            if (this.GetDataContext() == null)
+            if (this.AktualnyDruk == null)
             {
                 return;
             }
 
             MyItemStringDecimal mis = (MyItemStringDecimal)this.comboNumerStrony.SelectedItem;
-            ZmienStrone((int)mis.Id, false);
+            PrzejdzDoStrony((int)mis.Wartosc, false);
 
         }
 
@@ -453,26 +453,26 @@ namespace BraneTor.Okna
             int strona;
 
             // Only a whole number from 1 to the page count is accepted. Anything else, such as
-            // "abc", "0" or 7 of 5 pages, calls PrzywrocNumerStrony instead.
+            // "abc", "0" or 7 of 5 pages, calls ZaaktualizujNumerStrony instead.
             if (!int.TryParse(this.comboNumerStrony.Text, out strona))
             {
-                PrzywrocNumerStrony();
+                ZaaktualizujNumerStrony();
                 return;
             }
 
-            if (this.GetDataContext().Druk.LiczbaStron < strona)
+            if (this.AktualnyDruk.Druk.LiczbaStron < strona)
             {
-                PrzywrocNumerStrony();
+                ZaaktualizujNumerStrony();
                 return;
             }
 
             if (strona <= 0)
             {
-                PrzywrocNumerStrony();
+                ZaaktualizujNumerStrony();
                 return;
             }
 
-            ZmienStrone(strona, false);
+            PrzejdzDoStrony(strona, false);
         }
 
         #endregion

@@ -19,7 +19,6 @@ using DrukProject.Enums;
 using DrukProject.Interfejsy;
 using EksportDrukow.Enums;
 using EksportDrukow.Exporters;
-using EksportDrukow.Windows;
 using ExceptionExtensionProject;
 using Nordazo.AktywacjaAplikacji;
 using Nordazo.AktywacjaAplikacji.Enums;
@@ -40,8 +39,8 @@ namespace BraneTor.Okna
         {
             // Shows "current/total". When there is no preview the current page shows as 0, and the
             // total is left empty when the previewed document is not a Druk.
-            comboNumerStrony.Text = (PodgladDokumentu()?.AktualnaStronaNumer ?? 0).ToString() + "/" +
-                                    (PodgladDokumentu()?.DokumentPodgladany as Druk)?.LiczbaStron;
+            comboNumerStrony.Text = (AktualnyDruk?.AktualnaStronaNumer ?? 0).ToString() + "/" +
+                                    AktualnyDruk?.Druk?.LiczbaStron;
         }
 
         private void MenuItemActivationRegisterActivate_Click(object sender, RoutedEventArgs e)
@@ -53,7 +52,7 @@ namespace BraneTor.Okna
         {
             // An offline activation of kind 2 counts as an already active commercial licence, so
             // the user is told this and no activation window opens.
-            if (S2NY0jDuoG.StanAktywacji == StanAktywacji.AKTYWACJA_OFFLINE && S2NY0jDuoG.RodzajAktywacjiInt == 2)
+            if (_aktywacjaAplikacjiInfo.StanAktywacji == StanAktywacji.AKTYWNA && _aktywacjaAplikacjiInfo.RodzajAktywacjiInt == 2)
             {
                 WPFMessages.Information.Show(Nordazo.AktywacjaAplikacji.Texts.Informations.
                     AplikacjaKomercyjnaJestJuzAktywowana, this);
@@ -62,7 +61,7 @@ namespace BraneTor.Okna
 
             // The activation window needs this to succeed. When it fails, the user gets the
             // "already registered" error and nothing is saved or shown.
-            if (!mawYtU5rCs.UruchomWebBrowserOknoAktywacji())
+            if (_aktywacjaAplikacjiInfo.AplikacjaJestKomercyjnaAktywna)
             {
                 WPFMessages.Error.Show(Nordazo.AktywacjaAplikacji.Texts.Errors.KomercyjnaAplikacjaZarejestrowana,
                     this);
@@ -72,7 +71,7 @@ namespace BraneTor.Okna
             // Unsaved changes are settled before activation because a successful activation closes
             // the main window.
             if (!SaZmianyPytanieZapiszOrazKontynuacja(
-                    WPFConfiguration.YesNoActions.PytanieAktywacjaZapiszIKontynuuj, true))
+                    (string)GetPytanieZapisacZmianyPrzedAktywacja(), true))
             {
                 return;
             }
@@ -80,7 +79,7 @@ namespace BraneTor.Okna
             OknoAktywacjaAplikacji oknoAktywacji = new OknoAktywacjaAplikacji(
                 TrybOknoAktywacja.REJESTRACJA_I_AKTYWACJA,
                 ActivationWindowOpeningMode.ACTIVATE_LICENSE,
-                S2NY0jDuoG, this, null, null);
+                _aktywacjaAplikacjiInfo, this, null, null);
             oknoAktywacji.Owner = this;
             if (oknoAktywacji.ShowDialog() == true)
             {
@@ -93,12 +92,12 @@ namespace BraneTor.Okna
 
         private void MenuItemActivationRegister_Click(object sender, RoutedEventArgs e)
         {
-            if (mawYtU5rCs.UruchomWebBrowserOknoAktywacji())
+            if (!_aktywacjaAplikacjiInfo.AplikacjaJestKomercyjnaAktywna)
             {
                 OknoAktywacjaAplikacji oknoAktywacjiAplikacji = new OknoAktywacjaAplikacji(
                     TrybOknoAktywacja.REJESTRACJA,
                     ActivationWindowOpeningMode.ACTIVATE_LICENSE,
-                    S2NY0jDuoG, this, null, null);
+                    _aktywacjaAplikacjiInfo, this, null, null);
                 oknoAktywacjiAplikacji.Owner = this;
                 if (oknoAktywacjiAplikacji.ShowDialog() == true)
                 {
@@ -114,7 +113,7 @@ namespace BraneTor.Okna
 
         private void MenuItemActivationRegisterActivateOnline_Click(object sender, RoutedEventArgs e)
         {
-            if (!mawYtU5rCs.UruchomWebBrowserOknoAktywacji())
+            if (_aktywacjaAplikacjiInfo.AplikacjaJestKomercyjnaAktywna)
             {
                 WPFMessages.Error.Show(Nordazo.AktywacjaAplikacji.Texts.Errors.KomercyjnaAplikacjaZarejestrowana, this);
                 return;
@@ -123,7 +122,7 @@ namespace BraneTor.Okna
             var oknoAktywacji = new OknoAktywacjaAplikacji(
                 TrybOknoAktywacja.REJESTRACJA_I_AKTYWACJA,
                 ActivationWindowOpeningMode.ACTIVATE_LICENSE,
-                S2NY0jDuoG, this, null, null)
+                _aktywacjaAplikacjiInfo, this, null, null)
             {
                 Owner = this
             };
@@ -140,24 +139,24 @@ namespace BraneTor.Okna
         /// </summary>
         public bool SaZmianyPytanieZapiszOrazKontynuacja(string trescPytania, bool nieNiePozwalaKontynuowac)
         {
-            if (!r19YK9UyxK)
+            if (!_zapisDozwolony)
             {
                 return true;
             }
 
-            // Only reached when r19YK9UyxK is true; when false the caller may go on with no prompt
+            // Only reached when _zapisDozwolony is true; when false the caller may go on with no prompt
             // shown.
             Response zapytanieResponse = (Response)WPFMessages.Question.Show(trescPytania, true, this);
             switch (zapytanieResponse.ResponseEnum)
             {
-                case ResponseEnum.ANULUJ:
+                case ResponseEnum.Cancel:
                     return false;
-                case ResponseEnum.TAK:
+                case ResponseEnum.Yes:
                     // The save result decides the outcome, so a failed or cancelled save stops the
-                    // caller as well. The third argument depends only on whether pWMYxDlfjc is
+                    // caller as well. The third argument depends only on whether _packageCloudInfo is
                     // set.
-                    return ZapiszPakiet(false, false, pWMYxDlfjc != null);
-                case ResponseEnum.NIE:
+                    return ZapiszPakiet(false, false, _packageCloudInfo != null);
+                case ResponseEnum.No:
                     // "No" means going on without saving; with nieNiePozwalaKontynuowac set to
                     // true, "No" blocks the action in the same way as Cancel.
                     return !nieNiePozwalaKontynuowac;
@@ -174,7 +173,7 @@ namespace BraneTor.Okna
             // is closed. Any effect of the answer has to come through the Closing handler or the
             // save button.
             bool rezultat = true;
-            if (r19YK9UyxK)
+            if (_zapisDozwolony)
             {
                 MessageParameters mb = new MessageParameters();
                 MessageWindow w = new MessageWindow(mb);
@@ -184,21 +183,21 @@ namespace BraneTor.Okna
                 tb.TextWrapping = TextWrapping.Wrap;
 
                 Button przyciskZapisz = new Button()
-                    { Content = EksportDrukow.Texts.Buttons.UstawieniaWydruku_Anuluj, Height = 23, Width = 120 };
+                    { Content = "Zapisz", Height = 23, Width = 120 };
                 // The window closes only after a successful save. On failure the question stays
                 // open so the user can choose again.
                 przyciskZapisz.Click += (sender, e) => ZapiszIZamknijOknoPytania(w);
 
-                mb.Owner = this;
-                mb.WindowType = WindowType.PYTANIE;
+                mb.OwnerWindow = this;
+                mb.WindowType = WindowType.YesNo;
                 mb.ShowCloseButton = false;
-                mb.Title = EksportDrukow.Texts.MessageWindowTitle.MessageWindowTitle_Pytanie;
-                mb.Message = tb;
-                mb.ConfigurableButton = przyciskZapisz;
+                mb.Title = WPFMessages.Helpers.MessageButtons.DefaultTitle(WindowType.YesNo);
+                mb.MessageContent = tb;
+                mb.AddButton(przyciskZapisz);
 
                 // Subscribed before ShowDialog so the handler also runs when the window is closed
                 // by ZapiszIZamknijOknoPytania.
-                w.Closing += OknoPytaniaZamykanie_Closing;
+                w.Closing += OknoGlowneAplikacja_OnClosing;
                 w.ShowDialog();
             }
 
@@ -209,7 +208,7 @@ namespace BraneTor.Okna
         {
             if (ZapiszPakiet(false, true, false))
             {
-                messageWindow.Response.ResponseEnum = ResponseEnum.KONTYNUUJ;
+                messageWindow.Response.ResponseEnum = ResponseEnum.OK;
                 messageWindow.Close();
             }
         }
@@ -222,32 +221,29 @@ namespace BraneTor.Okna
             {
                 // A package saved before offers its own file name. Otherwise the suggested name is
                 // cleaned of special characters so it can be used as a file name.
-                if (PobierzPakiet().WasSaved)
+                if (AktualnyPakiet.WasSaved)
                 {
-                    plikKwerendaDialog.FileName = Path.GetFileName(PobierzPakiet().PathToPackageFile);
+                    plikKwerendaDialog.FileName = Path.GetFileName(AktualnyPakiet.PathToPackageFile);
                 }
                 else
                 {
                     plikKwerendaDialog.FileName = DrukProgramMechanizmy.RemoveSpecialCharacters(
-                        PobierzPakiet().SuggestedSaveName(SaZmienioneDokumenty()), string.Empty);
+                        AktualnyPakiet.SuggestedSaveName(SaZmienioneDokumenty()), string.Empty);
                 }
 
                 // The first folder is preferred; the second is the fallback when it is empty or
                 // whitespace.
-                if (string.IsNullOrWhiteSpace(DiFYEnegmP))
+                if (string.IsNullOrWhiteSpace(_ostatnioZapisywanyOtwieranyKatalog))
                 {
-                    plikKwerendaDialog.InitialDirectory = NukYyCwZij;
+                    plikKwerendaDialog.InitialDirectory = _domyslnyKatalog;
                 }
                 else
                 {
-                    plikKwerendaDialog.InitialDirectory = DiFYEnegmP;
+                    plikKwerendaDialog.InitialDirectory = _ostatnioZapisywanyOtwieranyKatalog;
                 }
 
                 plikKwerendaDialog.Filter =
-                    EksportDrukow.Texts.ExportData.PlikiFilterDescription +
-                    Ustawienia.PlikPdfRozszerzenie +
-                    WzoryDrukowUstawienia.Texts.Info.SeparatorNazwPlikowWildCardsTxt +
-                    EksportDrukow.Tools.Tools.GetAllExportPlikiExt();
+                    "PDF (*" + Ustawienia.PlikPdfRozszerzenie + ")|*" + Ustawienia.PlikPdfRozszerzenie;
                 if (plikKwerendaDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK &&
                     !string.IsNullOrWhiteSpace(plikKwerendaDialog.FileName))
                 {
@@ -270,9 +266,9 @@ namespace BraneTor.Okna
             // counts as "no changes". It only affects the suggested name.
             try
             {
-                foreach (PackageForm formularz in PobierzPakiet().PackageForms)
+                foreach (PackageForm formularz in AktualnyPakiet.PackageForms)
                 {
-                    OtwartyDruk o = DaneOtwartychPlikow().Dokumenty(formularz.Typ);
+                    OtwartyDruk o = DostawcaDrukow.DrukPobierz(formularz.Id);
                     if (o.Druk.CzyModyfikowany)
                     {
                         return true;
@@ -294,18 +290,18 @@ namespace BraneTor.Okna
         /// </summary>
         private bool Eksportuj(FormatDruku formatDruku, string sciezkaPliku, bool bezKomunikatu)
         {
-            if (PobierzPakiet() == null)
+            if (AktualnyPakiet == null)
             {
                 return false;
             }
 
-            if (!S2NY0jDuoG.AplikacjaJestKomercyjnaAktywna)
+            if (!_aktywacjaAplikacjiInfo.AplikacjaJestKomercyjnaAktywna)
             {
                 WPFMessages.Information.Show(DrukProject.Teksty.General.FunkcjonalnoscDostepnaKomercyjnie, this);
                 return false;
             }
 
-            if (!SaZmianyPytanieZapiszOrazKontynuacja(WPFConfiguration.YesNoActions.PytanieExportZapiszIKontynuuj,
+            if (!SaZmianyPytanieZapiszOrazKontynuacja(Teksty.Pytania.Inne.PytanieDrukCzyZapisacZmianyPrzedEksportem,
                     true))
             {
                 return false;
@@ -344,20 +340,20 @@ namespace BraneTor.Okna
 
                 // The footer text depends on the activation kind: kind 1 is passed as a flag,
                 // together with the footer switch and the commercial state.
-                bool pierwszyRodzajAktywacji = S2NY0jDuoG.RodzajAktywacjiInt == 1;
+                bool pierwszyRodzajAktywacji = _aktywacjaAplikacjiInfo.RodzajAktywacjiInt == 1;
                 AssemblyInfoElement assemblyInformation =
                     new AssemblyInfoClass().Info(Assembly.GetExecutingAssembly());
                 string tekstStopki = DrukowanieStopka.DrukStopkaTresc(
                     UstawieniaProgram.DrukujInformacjaNordazo,
-                    eIPYjQ04uV.UstawieniaDrukowanie.CzyWylaczoneDrukowanieStopki,
+                    _konfiguracjaUzytkownika.UstawieniaDrukowanie.CzyWylaczoneDrukowanieStopki,
                     pierwszyRodzajAktywacji,
-                    S2NY0jDuoG.AplikacjaJestKomercyjnaAktywna,
+                    _aktywacjaAplikacjiInfo.AplikacjaJestKomercyjnaAktywna,
                     assemblyInformation.AssemblyProduct);
 
                 DrukiEksportTextsProvider dostawcaTekstow = new DrukiEksportTextsProvider();
                 IFormsExporter eksporter = FormsExporterFactory.GetExporter(dostawcaTekstow,
-                    (IGeneralFormsContainer)PobierzPakiet(),
-                    (DostawcaDrukowProject.Entities.DostawcaDrukow)DaneOtwartychPlikow(),
+                    (IGeneralFormsContainer)AktualnyPakiet,
+                    (DostawcaDrukowProject.Entities.DostawcaDrukow)DostawcaDrukow,
                     tekstStopki, formatDruku, string.Empty, ExportType.Normal, true, null);
                 if (eksporter == null)
                 {
@@ -365,7 +361,7 @@ namespace BraneTor.Okna
                 }
 
                 OknoEksportDrukow oknoEksportu = new OknoEksportDrukow(sciezkaPliku, eksporter,
-                    dostawcaTekstow.TytulOknaEksportu(formatDruku.ToString()),
+                    dostawcaTekstow.TrwaEksport(formatDruku.ToString()),
                     dostawcaTekstow.EksportTrwaPoczekajNaZakonczenie);
                 oknoEksportu.Owner = this;
                 // A cancelled or failed export window returns false with no message. The finally
@@ -381,12 +377,12 @@ namespace BraneTor.Okna
                 rezultat = true;
                 if (!bezKomunikatu)
                 {
-                    WPFMessages.Information.Show(EksportDrukow.Texts.InformationsText.export_ZakonczonySukcesem, this);
+                    WPFMessages.Information.Show(dostawcaTekstow.EksportZostalZakonczony, this);
                 }
             }
             catch (Exception ex)
             {
-                WPFMessages.Error.Show(EksportDrukow.Texts.ErrorsText.exp_NieUdalosZapisacPliku,
+                WPFMessages.Error.Show(new DrukiEksportTextsProvider().BladOgolny,
                     ExceptionExtension.ErrorInfo(ex),
                     this);
                 rezultat = false;
@@ -399,14 +395,24 @@ namespace BraneTor.Okna
             return rezultat;
         }
 
+        private static string KomunikatNieobslugiwanyFormat(string format)
+        {
+            return new DrukiEksportTextsProvider().NiezdefiniowanyRodzajEksportu(format);
+        }
+
+        private void KomunikatNieobslugiwanyFormat(string nazwa, string rozszerzenie)
+        {
+            WPFMessages.Error.Show(string.Format(Teksty.Bledy.Inne.BladNieobslugiwaneRozszerzenie, nazwa, rozszerzenie), this);
+        }
+
         private void btnPDFExport_Click(object sender, RoutedEventArgs e)
         {
-            Exportuj(FormatDruku.PDF);
+            Eksportuj(FormatDruku.PDF, null, false);
         }
 
         private void btnXMLExport_Click(object sender, RoutedEventArgs e)
         {
-            Exportuj(FormatDruku.XML);
+            Eksportuj(FormatDruku.XML, null, false);
         }
     }
 }

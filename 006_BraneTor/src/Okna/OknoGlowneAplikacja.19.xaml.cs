@@ -109,14 +109,14 @@ namespace BraneTor.Okna
             // Sprawdź czy klawisz Ctrl jest wciśnięty
             if ((Keyboard.Modifiers & ModifierKeys.Control) == ModifierKeys.Control && e.Delta > 0)
             {
-                PomniejszTekst();
+                Pomniejsz();
                 return;
             }
             
             // Sprawdź czy klawisz Ctrl jest wciśnięty
             if ((Keyboard.Modifiers & ModifierKeys.Control) == ModifierKeys.Control && e.Delta < 0)
             {
-                PowiekszTekst();
+                PowieksjZoom();
             }
         }
         #endregion Shortcuts
@@ -124,13 +124,13 @@ namespace BraneTor.Okna
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void MenuItemUwagaDoDruku_Click(object sender, RoutedEventArgs e)
         {
-            UtworzNowyFormularz(RodzajFormularza.UWAGA_DO_DRUKU);
+            ZgloszBlad(RodzajFormularza.UWAGA_DO_DRUKU);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void MenuItemEksportKontrahentowExcel_Click(object sender, RoutedEventArgs e)
         {
-            BazaKontrahentowMenu.EksportujBaze(BazaPodmiotowFormatEksportu.EXCEL, this);
+            ObslugaOknaGlownego.OtworzOknoEksportuPodmiotow(BazaPodmiotowFormatEksportu.XLS, this);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -138,7 +138,7 @@ namespace BraneTor.Okna
         {
             // With an SQL database, loading a copy from here is hidden. Saving and Excel export
             // then keep the state they have in the markup.
-            if (eIPYjQ04uV.KonfiguracjaBazyDanych.DatabaseType == DatabaseTypes.SQL_DATABASE)
+            if (_konfiguracjaUzytkownika.KonfiguracjaBazyDanych.DatabaseType == DatabaseTypes.REMOTE_SERVER_DB)
             {
                 kontrahentWczytajKopieBazy.Visibility = System.Windows.Visibility.Collapsed;
                 return;
@@ -155,31 +155,19 @@ namespace BraneTor.Okna
         {
             // An SQL database restores through its configuration, while any other type loads the
             // copy from a file.
-            if (eIPYjQ04uV.KonfiguracjaBazyDanych.DatabaseType == DatabaseTypes.SQL_DATABASE)
+            if (_konfiguracjaUzytkownika.KonfiguracjaBazyDanych.DatabaseType == DatabaseTypes.REMOTE_SERVER_DB)
             {
-                BazaKontrahentowMenu.WczytajKopieBazy(this, eIPYjQ04uV.KonfiguracjaBazyDanych, true);
+                ObslugaOknaGlownego.Import(this);
                 return;
             }
 
-            BazaKontrahentowMenu.WczytajKopieBazyZPliku(this);
-        }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        private void MenuItemLogOut_Click_1(object sender, RoutedEventArgs e)
-        {
-            // The window closes only after logout succeeds. Restartuj is set before Close so
-            // closing handlers can see that a restart is wanted.
-            if (SesjaUzytkownika.Wyloguj(this))
-            {
-                Restartuj = true;
-                Close();
-            }
+            ObslugaOknaGlownego.Import(this);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void simpleRun_Click(object sender, EventArgs e)
         {
-            PrzegladarkaInternetowa.Instancja.OtworzAdres(UstawieniaProgram.LinkSklepZamowLicencje);
+            Nordazo.InternetConnection.ConnectionChecker.Instance.OpenLinkAddress(UstawieniaProgram.LinkSklepZamowLicencje);
         }
 
         #region Modul walidacji
@@ -196,11 +184,11 @@ namespace BraneTor.Okna
         {
             // When the package cannot be checked at all, the caller is allowed to continue and
             // only gets an optional notice.
-            if (!VRNYCu42Na.MoznaWalidowac(PobierzPakiet(), false))
+            if (!_rozszerzonyTryb.RozszerzonyTryb_UpperText_TextBox_Color_Red(AktualnyPakiet, false))
             {
                 if (e.DisplayGeneralMessages)
                 {
-                    VRNYCu42Na.PokazKomunikatBrakuWalidacji(PobierzPakiet(), false, this);
+                    _rozszerzonyTryb.RozszerzonyTryb_OpenXml_Check_Image(AktualnyPakiet, false, this);
                 }
 
                 return true;
@@ -212,11 +200,11 @@ namespace BraneTor.Okna
 
             if (e.ValidationType == ValidationTypes.PACKAGE_VALIDATION)
             {
-                validationResult = ((DostawcaDrukow)PobierzDostawceDrukow()).CheckIfPackageCanBeValidated();
+                validationResult = ((DostawcaDrukow)DostawcaDrukow).CheckIfFormsCanBeValidated();
             }
             else if (e.ValidationType == ValidationTypes.VAT_STATUS_VALIDATION)
             {
-                validationResult = ((DostawcaDrukow)PobierzDostawceDrukow()).CheckIfFormsVatStatusCanBeValidated();
+                validationResult = ((DostawcaDrukow)DostawcaDrukow).CheckIfFormsVatStatusCanBeValidated();
             }
 
             if (!validationResult.Success)
@@ -229,7 +217,7 @@ namespace BraneTor.Okna
                 return true;
             }
 
-            ValidationViewModel validationViewModel = new ValidationViewModel(PobierzPakiet(), (DostawcaDrukow)PobierzDostawceDrukow(), e);
+            ValidationViewModel validationViewModel = new ValidationViewModel(AktualnyPakiet, (DostawcaDrukow)DostawcaDrukow, e);
 
             bool pokazOknoWalidacji;
 
@@ -251,7 +239,7 @@ namespace BraneTor.Okna
             {
                 // The window is shown only if the user answers yes. Any other answer goes down the
                 // no-window path below.
-                pokazOknoWalidacji = WPFMessages.Question.Show(e.UserDecisionMessage, this).ResponseEnum == ResponseEnum.YES;
+                pokazOknoWalidacji = WPFMessages.Question.Show(e.UserDecisionMessage, this).ResponseEnum == ResponseEnum.Yes;
             }
             else
             {
@@ -299,29 +287,29 @@ namespace BraneTor.Okna
 
             // Switches tabs when the faulty field belongs to another form, or when the selected
             // tab is not a form tab such as the start page.
-            if (packageFormId != AktualnyFormularz().PackageFormId || wybranaZakladka == null || wybranaZakladka.RodzajZakladki != RodzajZakladki.DRUK)
+            if (packageFormId != AktualnyDruk.IdentyfikatorDruku || wybranaZakladka == null || wybranaZakladka.RodzajZakladki != RodzajZakladki.DRUK)
             {
-                PackageForm packageFormSelectTab = (PackageForm)PobierzPakiet().GetPackageForm(packageFormId);
-                PokazFormularzPakietu(packageFormSelectTab, true);
+                PackageForm packageFormSelectTab = (PackageForm)AktualnyPakiet.GetPackageForm(packageFormId);
+                PrzeladujZakladkeDruku(packageFormSelectTab, true);
             }
 
             // Opening the form may not make it current. In that case no field can be looked up, so
             // the method stops.
-            if (AktualnyFormularz().PackageFormId != packageFormId)
+            if (AktualnyDruk.IdentyfikatorDruku != packageFormId)
             {
                 return;
             }
 
-            Kontrolka packageForm = (Kontrolka)AktualnyFormularz().Druk.ZnajdzKontrolke(whereToShow);
+            Kontrolka packageForm = (Kontrolka)AktualnyDruk.Druk.ZnajdzKontrolke(whereToShow);
 
             // The field lives on one page of the form. That page must be loaded before its control
             // can be found in the drawing layer.
-            if (AktualnyFormularz().NumerStrony != packageForm.NumerStrony)
+            if (AktualnyDruk.AktualnaStronaNumer != packageForm.NumerStrony)
             {
                 WczytajStrone(packageForm.NumerStrony, false);
             }
 
-            UIElement kontrolkaDoPokazania = (UIElement)warstwaKontrolkiDruku.FindName(packageForm.Nazwa);
+            UIElement kontrolkaDoPokazania = (UIElement)WzoryDrukowMechanizmy.KontrolkaProgramMechanizmy.ZnajdzUiElementByGuid(warstwaKontrolkiDruku, packageForm.Guid);
             // Focus goes to the scroll viewer first and then to the field, so the keyboard lands
             // on the faulty control.
             UstawFokus(scrollViewer);
@@ -334,92 +322,92 @@ namespace BraneTor.Okna
         public void DokumentDoWydrukuWyczysc()
         {
             // Nothing is printed or previewed, so there is nothing to close.
-            if (hbCYFbHUQn.Dokument == null)
+            if (_drukowanieWspolne.Dokument == null)
             {
                 return;
             }
 
-            ZamknijPodgladDokumentu(hbCYFbHUQn.Dokument);
+            CleanupFixedDocument(_drukowanieWspolne.Dokument);
             // Cleared after the preview is closed, so later calls return at once.
-            hbCYFbHUQn.Dokument = null;
+            _drukowanieWspolne.Dokument = null;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void Formularz_ChcePokazacSlownik(object sender, ChcePokazacSlownikEventArgs e)
         {
-            PokazSlownik(e.FormId, (Control)e.Kontrolka);
+            UstawienieKontrolki(e.FormId, (Control)e.Kontrolka);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void Formularz_ChceUkrycSlownik(object sender, EventArgs e)
         {
-            UkryjSlownik();
+            ZamknijSlownik();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void Formularz_ChcePokazacSumator(object sender, ChcePokazacSumatorEventArgs e)
         {
-            PokazSumator(e.FormId, (Control)e.Kontrolka);
+            UstawienieSumatorOpener(e.FormId, (Control)e.Kontrolka);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void Pakiet_ChcePokazacSumator(object sender, ChcePokazacSumatorEventArgs e)
         {
-            PokazSumatorPakietu(e.FormId, e.Kontrolka);
+            OpenSumatorWithParentValue(e.FormId, e.Kontrolka);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void Pakiet_ChceUkrycSumator(object sender, EventArgs e)
         {
-            UkryjSumatorPakietu();
+            UkryjSumatorOpener();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void Pakiet_ChcePokazacSlownik(object sender, ChcePokazacSlownikEventArgs e)
         {
-            PokazSlownikPakietu(e.FormId, e.Kontrolka);
+            MultipleChoiceListShow(e.FormId, e.Kontrolka);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void Formularz_ChceUkrycListeWyboru(object sender, EventArgs e)
         {
-            MultipleChoiceListControl.Ukryj();
+            DostawcaDrukowProject.Tools.MultipleChoiceListMethods.MultipleChoiceListHide(MultipleChoiceListControl);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void Formularz_ChcePokazacKalendarz(object sender, ChcePokazacKalendarzEventArgs e)
         {
-            PokazKalendarz(e.FormId, e.Kontrolka);
+            DataShow(e.FormId, e.Kontrolka);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void Formularz_ChceUkrycKalendarz(object sender, EventArgs e)
         {
-            UkryjKalendarz();
+            DataHide();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void Formularz_ChcePokazacKomunikat(object sender, ChcePokazacKomunikatEventArgs e)
         {
-            PokazKomunikat(e.Komunikat);
+            PokazInformacje(e.Tresc);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void WczytajStrone(int numerStrony, bool odswiez)
         {
             // No form is open, so there is no page to load.
-            if (AktualnyFormularz() == null)
+            if (AktualnyDruk == null)
             {
                 return;
             }
 
-            AktualnyFormularz().StronaWczytaj(numerStrony, odswiez);
+            AktualnyDruk.StronaWczytaj(numerStrony, odswiez);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void Formularz_ChceUkrycKomunikat(object sender, EventArgs e)
         {
-            UkryjKomunikat();
+            ZmianaWyczyscTekst();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -35,7 +35,7 @@ namespace BraneTor.Okna
 
         private void SelectTabPageHandling()
         {
-            if (GetOpenedPackage() != null)
+            if (AktualnyPakiet != null)
             {
                 BraneTorCloseableTabItem selectedTabPage = (BraneTorCloseableTabItem)zakladki.SelectedItem;
 
@@ -43,7 +43,7 @@ namespace BraneTor.Okna
                 // is loaded for them.
                 if (selectedTabPage != null && selectedTabPage.IdentyfikatorDruku != Guid.Empty)
                 {
-                    var aktualnyDruk = GetAktualnyDruk();
+                    var aktualnyDruk = AktualnyDruk;
 
                     // The form is rebuilt only when nothing is shown yet, the tab points at a
                     // different form, or the display layer is empty. Reselecting the form already
@@ -52,9 +52,9 @@ namespace BraneTor.Okna
                         || selectedTabPage.IdentyfikatorDruku != aktualnyDruk.IdentyfikatorDruku
                         || warstwaKontrolkiDruku.Children.Count == 0)
                     {
-                        var form = GetOpenedPackage().GetPackageForm(selectedTabPage.IdentyfikatorDruku);
+                        var form = AktualnyPakiet.GetPackageForm(selectedTabPage.IdentyfikatorDruku);
                         OznaczWyswietlanyFormularz(form);
-                        WyswietlPackageForm(form);
+                        UaktualnijPiknoView(form);
                     }
                 }
 
@@ -66,7 +66,7 @@ namespace BraneTor.Okna
                 }
                 else
                 {
-                    UstawOpenedFormVersionInfo();
+                    UstawWersjeOtwartegoFormularza();
                 }
             }
 
@@ -74,10 +74,10 @@ namespace BraneTor.Okna
             // back to the empty view.
             if (zakladki.Items.Count == 0)
             {
-                PokazPustyWidok();
+                ZmianaKolorutloPodZakladkami();
             }
 
-            OtworzSimpleView();
+            SetInteractiveElementsVisibility();
         }
 
         private void OznaczWyswietlanyFormularz(PackageForm form)
@@ -91,14 +91,14 @@ namespace BraneTor.Okna
             // flags as they were.
             form.Displayed = true;
 
-            var pozostaleFormularze = GetOpenedPackage().GetPackageForms().Where(f => f != form).ToList();
+            var pozostaleFormularze = AktualnyPakiet.GetPackageForms().Where(f => f != form).ToList();
             pozostaleFormularze.ForEach(f => f.Displayed = false);
         }
 
         private void PackageFormsContainer_ShowPackageFormEvent(
             object sender, ShowPackageFormEventArgs e)
         {
-            OpenPackageForm(e.PackageForm, true);
+            PrzeladujZakladkeDruku(e.PackageForm, true);
         }
 
         private void PackageFormsContainer_AttachRelatedFormEvent(
@@ -118,7 +118,7 @@ namespace BraneTor.Okna
                 control.Fill(new PackageNotSendEDeclarationControlViewModel(niewyslaneFormularze));
 
                 parameters.OwnerWindow = this;
-                parameters.WindowType = WindowType.DialogOkCancel;
+                parameters.WindowType = WindowType.YesNo;
                 parameters.Title = "";
                 parameters.MessageContent = control;
                 parameters.ShowCloseButton = false;
@@ -133,7 +133,7 @@ namespace BraneTor.Okna
 
         void IPackageFormReloader.PackageFormShow(PackageForm packageFormToShow, bool setAsActive, int tabIndex)
         {
-            ShowPackageForm(packageFormToShow, setAsActive, tabIndex);
+            PrzeladujZakladkeDruku(packageFormToShow, setAsActive, tabIndex);
         }
 
         bool IPackageFormReloader.PackageFormShouldBeClosed(PackageForm packageForm)
@@ -149,9 +149,9 @@ namespace BraneTor.Okna
             {
                 return true;
             }
-            else if (GetDostawcaDrukow() != null)
+            else if (DostawcaDrukow != null)
             {
-                return GetDostawcaDrukow().JestDruk(packageForm.Id);
+                return DostawcaDrukow.JestDruk(packageForm.Id);
             }
 
             return false;
@@ -174,10 +174,10 @@ namespace BraneTor.Okna
             {
                 // The tab is closed first and the form is then removed from the provider, whether
                 // or not a tab existed.
-                CloseTab(tabPage, false);
+                ZamknijZakladke(tabPage, false);
             }
 
-            GetDostawcaDrukow().RemovePackageForm(packageFormToClose.Id);
+            DostawcaDrukow.DrukUsun(packageFormToClose.Id);
         }
 
         PackageFormReloadInfo IPackageFormReloader.PackageFormGetReloadInfo(PackageForm packageForm)
@@ -190,7 +190,7 @@ namespace BraneTor.Okna
             {
                 return new PackageFormReloadInfo
                 {
-                    WasSelected = itemToClose.IsSelected,
+                    SetAsActive = itemToClose.IsSelected,
                     TabPageIndex = zakladki.GetTabPageIndex(itemToClose)
                 };
             }
@@ -205,15 +205,15 @@ namespace BraneTor.Okna
         {
             // Validation is offered only when a package is open and the provider has forms that it
             // reports as ready for validation.
-            e.CanExecute = GetOpenedPackage() != null
-                && GetDostawcaDrukow() != null
-                && GetDostawcaDrukow().HasForms
-                && GetDostawcaDrukow().CheckIfFormsCanBeValidated().Success;
+            e.CanExecute = AktualnyPakiet != null
+                && DostawcaDrukow != null
+                && DostawcaDrukow.HasForms
+                && DostawcaDrukow.CheckIfFormsCanBeValidated().Success;
         }
 
         private void WalidujDokumentDodrukuUpCommand(object sender, ExecutedRoutedEventArgs e)
         {
-            WalidujDokumentDoWydruku(new ValidationConfig());
+            DisplayValidationResults(new ValidationConfig());
         }
 
         #endregion DostawcaDrukow validation
@@ -224,13 +224,13 @@ namespace BraneTor.Okna
         {
             // An editable package is saved in place. A read-only one can only be saved as a new
             // form.
-            if (!GetOpenedPackage().IsReadOnly)
+            if (!AktualnyPakiet.IsReadOnly)
             {
-                VRNYCu42Na.ZapiszDokumentDoWydruku(this, Hyperlink_RequestNavigate, PoZapisaniuDokumentu);
+                _rozszerzonyTryb.RozszerzonyTryb_Create_Infomation(this, Hyperlink_OnRequestNavigate, ButtonOLicencji_Click);
             }
             else
             {
-                VRNYCu42Na.ZapiszJakoNowyFormularz(GetOpenedPackage(), this);
+                _rozszerzonyTryb.RozszerzonyTryb_Create_InfomationV2(AktualnyPakiet, this);
             }
         }
 
@@ -238,23 +238,23 @@ namespace BraneTor.Okna
         {
             // Save requires a commercial, activated licence, a provider with something to save,
             // and the flag checked here. Save As only requires the activated state.
-            e.CanExecute = S2NY0jDuoG != null
-                    && S2NY0jDuoG.AplikacjaJestKomercyjnaAktywna
-                    && GetDostawcaDrukow() != null
-                    && GetDostawcaDrukow().JestCoZapisac
-                    && DJDYwC3vea
-                    && S2NY0jDuoG.StanAktywacji == StanAktywacji.Aktywna;
+            e.CanExecute = _aktywacjaAplikacjiInfo != null
+                    && _aktywacjaAplikacjiInfo.AplikacjaJestKomercyjnaAktywna
+                    && DostawcaDrukow != null
+                    && DostawcaDrukow.HasForms
+                    && _plikOtwartyDoZapisu
+                    && _aktywacjaAplikacjiInfo.StanAktywacji == StanAktywacji.AKTYWNA;
         }
 
         private void DokumentSzablonySaveAsCommandUp(object sender, CanExecuteRoutedEventArgs e)
         {
-            e.CanExecute = S2NY0jDuoG != null
-                && S2NY0jDuoG.StanAktywacji == StanAktywacji.Aktywna;
+            e.CanExecute = _aktywacjaAplikacjiInfo != null
+                && _aktywacjaAplikacjiInfo.StanAktywacji == StanAktywacji.AKTYWNA;
         }
 
         private bool OtwartyDrukMaEDeklaracje()
         {
-            if (GetOpenedPackage() == null)
+            if (AktualnyPakiet == null)
             {
                 return false;
             }
@@ -266,7 +266,7 @@ namespace BraneTor.Okna
                 return false;
             }
 
-            OtwartyDruk otwartyDruk = GetDostawcaDrukow().GetOtwartyDruk(form.Id);
+            OtwartyDruk otwartyDruk = DostawcaDrukow.DrukPobierz(form.Id);
 
             // A missing opened form, missing form data or a missing e-declaration list all count
             // as having no e-declarations.
@@ -292,22 +292,22 @@ namespace BraneTor.Okna
             {
                 scrollViewer.ScrollToHome();
 
-                if (GetAktualnyDruk() != null
-                    && GetAktualnyDruk().AktualnaStrona != null
-                    && GetAktualnyDruk().AktualnaStrona.Projekt != null)
+                if (AktualnyDruk != null
+                    && AktualnyDruk.AktualnaStrona != null
+                    && AktualnyDruk.AktualnaStrona.Projekt != null)
                 {
                     // Zoom is derived from the container width, the saved zoom mode and the page
                     // design width. Without a current page design, the slider keeps its value.
                     double p = StronaProgramMechanizmy.SkalaPowiekszeniaPrzelicz(
                         formContainer.ActualWidth,
-                        BraneTorSharedResources.Properties.Settings.Default.TrybPowiekszenia,
-                        GetAktualnyDruk().AktualnaStrona.Projekt.Szerokosc);
+                        BraneTorSharedResources.Properties.Settings.Default.Zoom,
+                        AktualnyDruk.AktualnaStrona.Projekt.Szerokosc);
 
                     zoomSlider.Value = p;
                 }
 
-                OdswiezKontrolkiStrony();
-                OdswiezStanZapisu();
+                ZaaktualizujNumerStrony();
+                CommandManager.InvalidateRequerySuggested();
             }
             finally
             {
@@ -317,14 +317,14 @@ namespace BraneTor.Okna
 
         private void PrzerysujDokument_OnSizeChanged(object e, EventArgs i)
         {
-            UstawPrzerysowanieDocBox(scrollViewer);
+            OknoGlowneAplikacja_LayoutUpdated();
         }
 
         private void obslugaKontrolekDostawcyDrukow_SetIsSaveEnabled(bool e)
         {
             // The flag, the toolbar button and the menu item are set together so they stay in
             // step.
-            r19YK9UyxK = e;
+            _zapisDozwolony = e;
             buttonDrukZapisz.IsEnabled = e;
             MenuZapisz.IsEnabled = e;
         }

@@ -37,43 +37,14 @@ namespace BraneTor.Okna
 		Dispatcher IActivationProcessWatcher.Dispatcher => this.Dispatcher;
 
 		/// <summary>
-		/// Forwards to the parameterless handler, which ignores the event details.
-		/// </summary>
-		private void TrwajaceOperacje_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
-		{
-			trwajaceOperacje_CollectionChanged();
-		}
-
-		/// <summary>
-		/// Column widths are recomputed on every size change so they keep their proportions to the
-		/// list width.
-		/// </summary>
-		private void MyListView_SizeChanged(object sender, EventArgs e)
-		{
-			ProportionalizeListViewDataGridColumns(true);
-		}
-
-		private void Print()
-		{
-			// Captured up front so the later clear removes only these attachment entries, not ones
-			// added while printing.
-			List<string> guids = GetExternalFilesGuids();
-			// The page is printed before the entries are cleared, so printing still sees the
-			// external attachments; the guids are read before printing so the clear acts on the
-			// set that existed when printing began.
-			DrukujAktualnaStrone(GetAppModel(), GetPrintSource(GetAppActiveModule()), GetAppActiveModule().AktualnaStronaNumer);
-			((DostawcaDrukow)GetAppModel()).ExternalAttachmentsInformationEntriesClear((PackageForm)GetPackageForm(GetAppActiveModule()), guids);
-		}
-
-		/// <summary>
 		/// Clears the active form's field data, extra information and external attachment entries;
 		/// the package form is looked up again for each call.
 		/// </summary>
 		private void ClearActiveFormData()
 		{
-			((DostawcaDrukow)GetAppModel()).DrukDaneWyczysc(GetAppActiveModule().IdentyfikatorDruku);
-			((DostawcaDrukow)GetAppModel()).AdditionalInformationEntriesClear(new List<PackageForm> { (PackageForm)GetPackageForm(GetAppActiveModule()) });
-			((DostawcaDrukow)GetAppModel()).ExternalAttachmentsInformationEntriesClear(new List<PackageForm> { (PackageForm)GetPackageForm(GetAppActiveModule()) });
+			((DostawcaDrukow)DostawcaDrukow).DrukDaneWyczysc(AktualnyDruk.IdentyfikatorDruku);
+			((DostawcaDrukow)DostawcaDrukow).AdditionalInformationEntriesClear(new List<PackageForm> { AktualnyPakiet.GetPackageForm(AktualnyDruk.IdentyfikatorDruku) });
+			((DostawcaDrukow)DostawcaDrukow).ExternalAttachmentsInformationEntriesClear(new List<PackageForm> { AktualnyPakiet.GetPackageForm(AktualnyDruk.IdentyfikatorDruku) });
 		}
 
 		/// <summary>
@@ -84,7 +55,7 @@ namespace BraneTor.Okna
 		{
 			// The sequence is enumerated several times below, once per clear call, so each call
 			// gets its own list.
-			IEnumerable<PackageForm> forms = GetAppPackageFormsManager().GetPackageForms();
+			IEnumerable<PackageForm> forms = AktualnyPakiet.GetPackageForms();
 			// A null or empty forms list returns without touching the model, so the clear calls
 			// never get an empty list.
 			if (forms == null || !forms.Any())
@@ -92,9 +63,9 @@ namespace BraneTor.Okna
 				return;
 			}
 
-			((DostawcaDrukow)GetAppModel()).DrukiDaneWyczysc(forms.Select(form => form.IdentyfikatorDruku).ToList());
-			((DostawcaDrukow)GetAppModel()).AdditionalInformationEntriesClear(forms.ToList());
-			((DostawcaDrukow)GetAppModel()).ExternalAttachmentsInformationEntriesClear(forms.ToList());
+			((DostawcaDrukow)DostawcaDrukow).DrukiDaneWyczysc(forms.Select(form => form.Id).ToList());
+			((DostawcaDrukow)DostawcaDrukow).AdditionalInformationEntriesClear(forms.ToList());
+			((DostawcaDrukow)DostawcaDrukow).ExternalAttachmentsInformationEntriesClear(forms.ToList());
 		}
 
 		/// <summary>

@@ -21,7 +21,7 @@ namespace BraneTor.Okna
     {
         #region actions
 
-        private void OpenPackage(PackageOpenParams e)
+        internal void OpenPackage(PackageOpenParams e)
         {
             PrzewinDoPoczatku(scrollViewer);
 
@@ -32,7 +32,7 @@ namespace BraneTor.Okna
 
                 // Only local opening drops the held package here; a cloud open keeps it until the
                 // new package has loaded.
-                pWMYxDlfjc = null;
+                _packageCloudInfo = null;
             }
 
             var path = string.Empty;
@@ -42,26 +42,26 @@ namespace BraneTor.Okna
                 Mouse.OverrideCursor = Cursors.Wait;
 
                 if (string.IsNullOrWhiteSpace(e.Sciezka))
-                    e.Sciezka = WybierzPlikDruku();
+                    e.Sciezka = WybierzPlikDoOtwarcia();
 
                 // The file dialog may be cancelled, leaving the path empty, which ends the open
                 // quietly.
                 if (string.IsNullOrEmpty(e.Sciezka))
                     return;
 
-                if (PlikJestJuzOtwarty(e.Sciezka, false, e.OpeningFromCloud, pWMYxDlfjc))
+                if (CheckIfFileIsOpenedAndShowWindow(e.Sciezka, false, e.OpeningFromCloud, _packageCloudInfo))
                     return;
 
-                if (!SprawdzDostepDoPliku(e.Sciezka))
+                if (!SprawdzPlik(e.Sciezka, Path.GetFileName(e.Sciezka), false, false))
                     return;
 
-                // DiFYEnegmP is set only for a path that exists on disk.
+                // _ostatnioZapisywanyOtwieranyKatalog is set only for a path that exists on disk.
                 if (File.Exists(e.Sciezka))
-                    DiFYEnegmP = Path.GetDirectoryName(e.Sciezka);
+                    _ostatnioZapisywanyOtwieranyKatalog = Path.GetDirectoryName(e.Sciezka);
 
                 // The current document is closed only after the new path passed every check, so a
                 // cancel keeps it open.
-                ZamknijDruk(false, e.WymusZamkniecie, false);
+                WyczyscDokument(false);
 
                 // A new GUID folder per open keeps packages from unpacking into each other's
                 // files.
@@ -70,71 +70,69 @@ namespace BraneTor.Okna
 
                 // Any failure from this point on goes through ClearTempDir, which deletes this
                 // folder.
-                var statusDeserializacji = new Pakowanie(Ustawienia.KluczPakowania).Rozpakuj(e.Sciezka, path);
+                var statusDeserializacji = new Pakowanie(Ustawienia.KluczPakowania).Wypakuj(e.Sciezka, path);
 
                 if (!statusDeserializacji.Success)
                 {
-                    PokazNotyfikacje(statusDeserializacji.Message, statusDeserializacji.Details, this);
+                    WPFMessages.Error.Show(statusDeserializacji.Message, statusDeserializacji.Details, this);
                     return;
                 }
 
-                DodajDoOstatnioOtwieranych(e.Sciezka, e.OpeningFromCloud);
+                ZablokujPlik(e.Sciezka, e.OpeningFromCloud);
 
-                if (!PrzygotujPakiet(path, e.Sciezka, e.OpeningFromCloud, e.CloudInfo))
+                if (!SprawdzMinimalnaWersjeAplikacji(path))
                     return;
 
-                if (!SprawdzZawartoscPakietu(path))
-                    return;
-
-                // The monitor is stopped before CurrentPackage is replaced and restarted with the
+                // The monitor is stopped before AktualnyPakiet is replaced and restarted with the
                 // new package and provider.
-                kFqYYWLHOo.StopMonitor();
+                _packageNeedsToBeSavedInfoProvider.StopMonitor();
 
                 // Detach from the old package so its collection changes no longer reach this
                 // window.
-                if (CurrentPackage != null)
-                    CurrentPackage.PackageFormsCollectionHasChanged -= CurrentPackageOnPackageFormsCollectionHasChanged;
+                if (AktualnyPakiet != null)
+                    AktualnyPakiet.PackageFormsCollectionHasChanged -= CurrentPackageOnPackageFormsCollectionHasChanged;
 
-                CurrentPackage = Package.ToObject(e.Sciezka, path);
-                CurrentPackage.PackageFormsCollectionHasChanged += CurrentPackageOnPackageFormsCollectionHasChanged;
+                AktualnyPakiet = Package.ToObject(e.Sciezka, path);
+                AktualnyPakiet.PackageFormsCollectionHasChanged += CurrentPackageOnPackageFormsCollectionHasChanged;
+                if (!e.DontAddToLastOpenedList)
+                    DodajDoOstatnioOtwartych();
 
-                vagY2cuMxn = new FormsUpToDateOrNonExistentViewModelsRegistry(messageFormIsOutOfDateOrNonExistent, CurrentPackage, DrukiWebServiceConnectionProxy.Instance);
-                DostawcaDrukow = new DostawcaDrukowDruki.Entities.DostawcaDrukowDruki(CurrentPackage, warstwaKontrolkiDruku, S2NY0jDuoG.AplikacjaJestKomercyjnaAktywna, CurrentPackage.GrupaDruku, zoQYuATDHE);
-                kFqYYWLHOo.StartMonitor(CurrentPackage, DostawcaDrukow);
+                _formsUpToDateOrNonExistentViewModelsRegistry = new FormsUpToDateOrNonExistentViewModelsRegistry(messageFormIsOutOfDateOrNonExistent, AktualnyPakiet, DrukiWebServiceConnectionProxy.Instance);
+                DostawcaDrukow = new DostawcaDrukowDruki.Entities.DostawcaDrukowDruki(AktualnyPakiet, warstwaKontrolkiDruku, _aktywacjaAplikacjiInfo.AplikacjaJestKomercyjnaAktywna, AktualnyPakiet.IsReadOnly, _applicationInfo);
+                _packageNeedsToBeSavedInfoProvider.StartMonitor(AktualnyPakiet, DostawcaDrukow);
 
-                var packageFormsUpToDateInfo = GetPackageFormsUpToDateInfo(CurrentPackage, DostawcaDrukow);
-                var pierwszyFormularz = CurrentPackage.GetFirstForm();
+                var packageFormsUpToDateInfo = GetPackageFormsUpToDateInfo(AktualnyPakiet, DostawcaDrukow);
+                var pierwszyFormularz = AktualnyPakiet.GetFirstMainForm();
 
-                if (!e.ZachowajStroneStartowa)
-                    UkryjStroneStartowa();
+                ZamknijZakladke(zakladki.GetStartTabPage(), false);
 
                 // The first form must be opened before attachment auto-sorting is copied to the
                 // package from it.
-                var druk = (OtwartyDruk)DostawcaDrukow.OtworzDokument(pierwszyFormularz.Id);
-                CurrentPackage.AutosortowanieZalacznikow = druk.Druk.AutosortowanieZalacznikow;
+                var druk = DostawcaDrukow.DrukPobierz(pierwszyFormularz.Id);
+                AktualnyPakiet.AutosortowanieZalacznikow = druk.Druk.AutosortowanieZalacznikow;
 
-                PackageFormsExpander.ShowPackageForms(packageFormsContainer, CurrentPackage, eIPYjQ04uV);
+                packageFormsContainer.FillForms(AktualnyPakiet, _konfiguracjaUzytkownika);
                 borderMenuDocument.Visibility = Visibility.Visible;
 
                 try
                 {
-                    var aktywacjaAplikacjiInfoToAdd = S2NY0jDuoG;
-                    var package = CurrentPackage;
+                    var aktywacjaAplikacjiInfoToAdd = _aktywacjaAplikacjiInfo;
+                    var package = AktualnyPakiet;
                     if (package != null)
                     {
-                        package.AddInformationAboutOpeningLicence(aktywacjaAplikacjiInfoToAdd?.Serialize());
+                        package.AddInformationAboutOpeningLicence(aktywacjaAplikacjiInfoToAdd?.Klucz);
                     }
 
                     // Saved data is loaded only when a licence key is present.
-                    if (CurrentPackage != null && S2NY0jDuoG != null && !string.IsNullOrEmpty(S2NY0jDuoG.Klucz) && DostawcaDrukow != null)
+                    if (AktualnyPakiet != null && _aktywacjaAplikacjiInfo != null && !string.IsNullOrEmpty(_aktywacjaAplikacjiInfo.Klucz) && DostawcaDrukow != null)
                     {
-                        var statusWczytania = DostawcaDrukow.WczytajDane();
+                        var statusWczytania = DostawcaDrukow.PrzeliczWszystkieDruki();
                         // Cleared only after a successful call; the catch below sets it when
                         // loading throws.
                         DostawcaDrukow.PackageFailedToDeserialize = false;
 
                         if (!statusWczytania.Success)
-                            PokazNotyfikacje(statusWczytania.Message, statusWczytania.Details, this);
+                            WPFMessages.Error.Show(statusWczytania.Message, statusWczytania.Details, this);
                     }
                 }
                 catch (Exception ex)
@@ -153,27 +151,26 @@ namespace BraneTor.Okna
                     return;
                 }
 
-                hbCYFbHUQn.UstawieniaPodgladuWydruku = new UstawieniaPodgladuWydruku(eIPYjQ04uV.UstawieniaDrukowanie, S2NY0jDuoG.AplikacjaJestKomercyjnaAktywna);
-                AktualizujListeDokumentow();
-                AktualizujPodgladWydruku();
-                AktualizujStanPolecen();
-                OtworzFormularz(pierwszyFormularz, true);
+                _drukowanieWspolne.UstawieniaPodgladuWydruku = new UstawieniaPodgladuWydruku(_konfiguracjaUzytkownika.UstawieniaDrukowanie, _aktywacjaAplikacjiInfo.AplikacjaJestKomercyjnaAktywna);
+                DokumentDoWydrukuWyczysc();
+                CommandManager.InvalidateRequerySuggested();
+                PrzeladujZakladkeDruku(pierwszyFormularz, true);
                 // The wait cursor is set again because opening the first form can reset it; the
                 // finally block clears it.
                 Mouse.OverrideCursor = Cursors.Wait;
 
                 if (!packageFormsUpToDateInfo.IsUpToDate || packageFormsUpToDateInfo.ShowMessage)
-                    UstawWidocznoscKomunikatuAktualnosci(false);
+                    messageFormIsOutOfDateOrNonExistent.Visibility = Visibility.Collapsed;
 
                 UstawTrybChmury(e.OpeningFromCloud);
                 PrzewinDoPoczatku(scrollViewer);
 
                 // The previous package is cleaned only after the new one has opened, so a failed
                 // open leaves it untouched.
-                if (!e.OpeningFromCloud && pWMYxDlfjc != null)
+                if (!e.OpeningFromCloud && _packageCloudInfo != null)
                 {
-                    pWMYxDlfjc.CleanPackage();
-                    pWMYxDlfjc = null;
+                    _packageCloudInfo.CleanPackage();
+                    _packageCloudInfo = null;
                 }
 
                 OdswiezTytulOkna();
@@ -186,7 +183,7 @@ namespace BraneTor.Okna
             }
             catch (Exception ex)
             {
-                PokazNotyfikacje(Teksty.Bledy.Inne.BladOtwieranieDruku, ex.ErrorInfo(), this);
+                WPFMessages.Error.Show(Teksty.Bledy.Inne.BladOtwieranieDruku, ex.ErrorInfo(), this);
 
                 ClearTempDir(path);
             }
@@ -212,20 +209,20 @@ namespace BraneTor.Okna
             if (package == null)
                 return result;
 
-            if (!package.ContainsPackageForms)
+            if (!package.CanCheckPackageFormsUpdate())
                 return result;
 
-            if (r19YK9UyxK)
+            if (_zapisDozwolony)
                 return result;
 
-            if (!VRNYCu42Na.CzyMoznaSprawdzicAktualizacje(package, false))
+            if (!_rozszerzonyTryb.RozszerzonyTryb_UpperText_TextBox_Color_Red(package, false))
                 return result;
 
-            GaHYBwRY61.CheckUpdateInBackground(package, dostawcaDrukow, !eIPYjQ04uV.Ogolne.TurnOffAutoApplyPackageFormsUpdate);
+            _packageFormsUpdateHelper.CheckUpdateInBackground(package, dostawcaDrukow, !_konfiguracjaUzytkownika.Ogolne.TurnOffAutoApplyPackageFormsUpdate);
 
             // The flag is read again after the background check is started; IsUpToDate becomes
             // true only if it is set by then.
-            if (!r19YK9UyxK)
+            if (!_zapisDozwolony)
                 return result;
 
             result.IsUpToDate = true;
@@ -241,8 +238,8 @@ namespace BraneTor.Okna
         {
             UsunKatalogTymczasowy(path);
 
-            if (pWMYxDlfjc != null)
-                pWMYxDlfjc.CleanPackage();
+            if (_packageCloudInfo != null)
+                _packageCloudInfo.CleanPackage();
 
             Close();
         }
@@ -260,7 +257,7 @@ namespace BraneTor.Okna
                     // Move events still list the moved form in OldItems, but the form stays in the
                     // package, so its tab is left open and only reordered below.
                     if (e.Action != NotifyCollectionChangedAction.Move) //operacji przesuniecia bloku nie chcemy obslugiwac, bo ona nie posiada rzeczywistego odwolania do elementow listy
-                        ZamknijZakladke((BraneTorCloseableTabItem)zakladki.GetTabForPackageForm(packageForm.Id), true);
+                        ZamknijZakladke(zakladki.GetTabPage(packageForm.Id), true);
                 }
             }
 
@@ -268,14 +265,13 @@ namespace BraneTor.Okna
             // commands.
             if (e.OldItems != null || e.NewItems != null)
             {
-                AktualizujListeDokumentow();
+                packageFormsContainer.FillForms(AktualnyPakiet, _konfiguracjaUzytkownika);
 
                 if (e.Action == NotifyCollectionChangedAction.Move)
-                    ZamienDokumentyJedenZDrugim(e.NewItems[0] as PackageForm, e.OldStartingIndex, e.NewStartingIndex);
+                    ChangeCollectionIndex(e.NewItems[0] as PackageForm, e.OldStartingIndex, e.NewStartingIndex);
             }
 
-            AktualizujPodgladWydruku();
-            AktualizujStanPolecen();
+            CommandManager.InvalidateRequerySuggested();
         }
 
         #endregion

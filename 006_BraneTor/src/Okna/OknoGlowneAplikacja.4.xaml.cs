@@ -4,7 +4,6 @@ using DrukProject.Kontrolki;
 using DrukProject.Property;
 using BraneTor.Entities;
 using BraneTor.Enums;
-using BraneTorCloudStorage.Enums;
 using DostawcaDrukowProject.Entities;
 using DostawcaDrukowProject.FormsManager.Reload;
 using DostawcaDrukowProject.Interfaces;
@@ -47,20 +46,20 @@ namespace BraneTor.Okna
             {
                 Mouse.OverrideCursor = Cursors.Wait;
 
-                if (Vm7YhECNjC() != null)
+                if (AktualnyDruk != null)
                 {
-                    Vm7YhECNjC().CleanPageView(false);
+                    AktualnyDruk.CleanPageView(false);
                 }
 
-                OtwartyDruk otwartyDruk = ((DostawcaDrukow)FaVYH9t3SX()).DrukPobierz(e.IdentyfikatorDruku);
+                OtwartyDruk otwartyDruk = ((DostawcaDrukow)DostawcaDrukow).DrukPobierz(e.Id);
 
                 // A missing form leaves the id as Guid.Empty rather than the previous form's id,
                 // so later lookups never point at a stale form.
-                ODTYNyTNm3 = otwartyDruk?.IdentyfikatorDruku ?? Guid.Empty;
+                _idOtwartegoDruku = otwartyDruk?.IdentyfikatorDruku ?? Guid.Empty;
 
                 // The view is checked only after the old page view has been cleaned and the id
                 // updated, so a failed open still leaves no earlier form's page on screen.
-                if (Vm7YhECNjC() == null)
+                if (AktualnyDruk == null)
                 {
                     Error.Show(Teksty.Bledy.Inne.BladOtwieranieDruku, (Window)this);
                     return;
@@ -68,38 +67,38 @@ namespace BraneTor.Okna
 
                 // Each handler is removed before it is added so that re-opening the same tab never
                 // subscribes it twice; a bare += would fire the handler once per earlier open.
-                Vm7YhECNjC().ChcePokazacKomunikatEvent -= jg1JcTH7J0;
-                Vm7YhECNjC().ChcePokazacKomunikatEvent += jg1JcTH7J0;
-                Vm7YhECNjC().ChceSchowacKomunikatEvent -= vlSJlp6Oii;
-                Vm7YhECNjC().ChceSchowacKomunikatEvent += vlSJlp6Oii;
-                Vm7YhECNjC().ChcePokazacKalendarzEvent -= uAfJG8AN43;
-                Vm7YhECNjC().ChcePokazacKalendarzEvent += uAfJG8AN43;
-                M1GMeIKpDcojVYy3Xag(Vm7YhECNjC(), new EventHandler(XE1Jt7WyYm));
-                i3q8rkKxWdQYuj5qthh(Vm7YhECNjC(), new EventHandler(XE1Jt7WyYm));
-                Vm7YhECNjC().ChcePokazacSlownikEvent -= Ma4JH1LVgK;
-                Vm7YhECNjC().ChcePokazacSlownikEvent += Ma4JH1LVgK;
-                Vm7YhECNjC().ChceSchowacSlownikEvent -= hvEJAvv0fR;
-                Vm7YhECNjC().ChceSchowacSlownikEvent += hvEJAvv0fR;
-                Vm7YhECNjC().ChcePokazacSumatorButtonEvent -= OmAJUicNDo;
-                Vm7YhECNjC().ChcePokazacSumatorButtonEvent += OmAJUicNDo;
-                Vm7YhECNjC().ChceSchowacSumatorButtonEvent -= voYJOC48pY;
-                Vm7YhECNjC().ChceSchowacSumatorButtonEvent += voYJOC48pY;
-                Vm7YhECNjC().ChcePokazacSumatorEvent -= qsJJqAc0xF;
-                Vm7YhECNjC().ChcePokazacSumatorEvent += qsJJqAc0xF;
-                Vm7YhECNjC().ChcePokazacListeWielokrotnegoWyboruEvent -= a6AJihuqai;
-                Vm7YhECNjC().ChcePokazacListeWielokrotnegoWyboruEvent += a6AJihuqai;
-                Vm7YhECNjC().ChceSchowacListeWielokrotnegoWyboruEvent -= Dp4JhYrT41;
-                Vm7YhECNjC().ChceSchowacListeWielokrotnegoWyboruEvent += Dp4JhYrT41;
-                Vm7YhECNjC().ZmianaStronyEvent -= ulPJ94Wf35;
-                Vm7YhECNjC().ZmianaStronyEvent += ulPJ94Wf35;
-                AEncEJKsILeoIahAcYW(Vm7YhECNjC(), new EventHandler(PMvJJKJWXY));
-                J7dwOSKJg44iecjrPOX(Vm7YhECNjC(), new EventHandler(PMvJJKJWXY));
+                AktualnyDruk.ChcePokazacKomunikatEvent -= Formularz_ChcePokazacKomunikat;
+                AktualnyDruk.ChcePokazacKomunikatEvent += Formularz_ChcePokazacKomunikat;
+                AktualnyDruk.ChceSchowacKomunikatEvent -= Formularz_ChceUkrycKomunikat;
+                AktualnyDruk.ChceSchowacKomunikatEvent += Formularz_ChceUkrycKomunikat;
+                AktualnyDruk.ChcePokazacKalendarzEvent -= Formularz_ChcePokazacKalendarz;
+                AktualnyDruk.ChcePokazacKalendarzEvent += Formularz_ChcePokazacKalendarz;
+                RemoveHideCalendarsHandler(AktualnyDruk, new EventHandler(Formularz_ChceUkrycKalendarz));
+                AddHideCalendarsHandler(AktualnyDruk, new EventHandler(Formularz_ChceUkrycKalendarz));
+                AktualnyDruk.ChcePokazacSlownikEvent -= Formularz_ChcePokazacSlownik;
+                AktualnyDruk.ChcePokazacSlownikEvent += Formularz_ChcePokazacSlownik;
+                AktualnyDruk.ChceSchowacSlownikEvent -= Formularz_ChceUkrycSlownik;
+                AktualnyDruk.ChceSchowacSlownikEvent += Formularz_ChceUkrycSlownik;
+                AktualnyDruk.ChcePokazacSumatorButtonEvent -= Formularz_ChcePokazacSumator;
+                AktualnyDruk.ChcePokazacSumatorButtonEvent += Formularz_ChcePokazacSumator;
+                AktualnyDruk.ChceSchowacSumatorButtonEvent -= Pakiet_ChceUkrycSumator;
+                AktualnyDruk.ChceSchowacSumatorButtonEvent += Pakiet_ChceUkrycSumator;
+                AktualnyDruk.ChcePokazacSumatorEvent -= Pakiet_ChcePokazacSumator;
+                AktualnyDruk.ChcePokazacSumatorEvent += Pakiet_ChcePokazacSumator;
+                AktualnyDruk.ChcePokazacListeWielokrotnegoWyboruEvent -= Pakiet_ChcePokazacSlownik;
+                AktualnyDruk.ChcePokazacListeWielokrotnegoWyboruEvent += Pakiet_ChcePokazacSlownik;
+                AktualnyDruk.ChceSchowacListeWielokrotnegoWyboruEvent -= Formularz_ChceUkrycListeWyboru;
+                AktualnyDruk.ChceSchowacListeWielokrotnegoWyboruEvent += Formularz_ChceUkrycListeWyboru;
+                AktualnyDruk.ZmianaStronyEvent -= obslugaKontrolekDostawcyDrukow_SetIsEnabled;
+                AktualnyDruk.ZmianaStronyEvent += obslugaKontrolekDostawcyDrukow_SetIsEnabled;
+                RemoveFocusScrollViewerHandler(AktualnyDruk, new EventHandler(OtwartyDruk_ChceFocusNaScrollViewer));
+                AddFocusScrollViewerHandler(AktualnyDruk, new EventHandler(OtwartyDruk_ChceFocusNaScrollViewer));
 
                 InicjalizujListeStron();
 
-                if (Vm7YhECNjC().CalculationsAreLoaded)
+                if (AktualnyDruk.CalculationsAreLoaded)
                 {
-                    StatusOperacji.Status status = zUCNbHKA0ypVl9iagpV(Vm7YhECNjC());
+                    StatusOperacji.Status status = RecalculateForm(AktualnyDruk);
 
                     if (!status.Success)
                     {
@@ -107,22 +106,22 @@ namespace BraneTor.Okna
                     }
                 }
 
-                EHnJb6ceEW(cXDnqmKS5rSykSK4jpB(Vm7YhECNjC()), false);
-                wTkJovP01A();
+                PrzejdzDoStrony(GetCurrentPageNumber(AktualnyDruk), false);
+                UstawWersjeOtwartegoFormularza();
             }
             catch (Exception e1)
             {
-                Error.Show(Teksty.Bledy.Inne.BladOtwieranieDruku, qyak2Gf7u7ncKUSDYg4(e1), this);
+                Error.Show(Teksty.Bledy.Inne.BladOtwieranieDruku, (string)GetErrorInfo(e1), this);
             }
             finally
             {
                 // These steps run in finally so that banners, form processing and the cursor are
                 // reset even after an error or the early return above; the null-conditional call
                 // passes null when no view exists.
-                MessageFormIsReadOnly.SetVisibility(Vm7YhECNjC());
-                MessageCalculationsError.SetVisibility(Vm7YhECNjC());
+                MessageFormIsReadOnly.Visibility = AktualnyDruk != null && AktualnyDruk.DisplayAsReadOnly ? Visibility.Visible : Visibility.Collapsed;
+                MessageCalculationsError.Visibility = AktualnyDruk != null && !AktualnyDruk.CalculationsAreLoaded ? Visibility.Visible : Visibility.Collapsed;
 
-                vagY2cuMxn.ProcessForm(Vm7YhECNjC()?.IdentyfikatorDruku);
+                _formsUpToDateOrNonExistentViewModelsRegistry.ProcessForm(AktualnyDruk?.IdentyfikatorDruku);
 
                 // Clearing the override restores the normal cursor; without it the wait cursor set
                 // at the start would stay on after any exit path.
@@ -137,8 +136,8 @@ namespace BraneTor.Okna
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal void WyczyscDokument(bool nowyDokument, bool odwolanieIZmianaWersji = false, bool aktualizacjaAplikacji = false)
         {
-            kFqYYWLHOo.StopMonitor();
-            n61J1T9fUc(scrollViewer);
+            _packageNeedsToBeSavedInfoProvider.StopMonitor();
+            PrzewinDoPoczatku(scrollViewer);
 
             bool potwierdzenieZapisu = true;
 
@@ -146,7 +145,7 @@ namespace BraneTor.Okna
             {
                 // Only a new document asks about unsaved changes; a false answer cancels the whole
                 // reset and leaves the current document untouched.
-                potwierdzenieZapisu = SaZmianyPytanieZapiszOrazKontynuacja((string)kCqVZBKIcC0wFAcIWQm(), false);
+                potwierdzenieZapisu = SaZmianyPytanieZapiszOrazKontynuacja((string)GetSaveBeforeCloseFormQuestion(), false);
             }
 
             if (potwierdzenieZapisu == false)
@@ -157,60 +156,60 @@ namespace BraneTor.Okna
             // The extracted package path is read before the document is cleared, because
             // afterwards the object holding it may no longer be available to remove the folder.
             string nazwaPlikuTymczasowego = string.Empty;
-            if (kv3YqAfmml() != null)
+            if (AktualnyPakiet != null)
             {
-                nazwaPlikuTymczasowego = kv3YqAfmml().PathToExtractedPackage;
+                nazwaPlikuTymczasowego = AktualnyPakiet.PathToExtractedPackage;
             }
 
             DokumentDoWydrukuWyczysc();
 
-            if (FaVYH9t3SX() != null)
+            if (DostawcaDrukow != null)
             {
-                CN7LOrKfbc8XRaNTrYN(FaVYH9t3SX());
+                CleanUp(DostawcaDrukow);
             }
 
-            Y53J3PTYV8(false);
+            obslugaKontrolekDostawcyDrukow_SetIsSaveEnabled(false);
 
-            tes9XmmTGC(zakladki.GetTabPagesByKind(RodzajZakladki.DRUK));
+            ZamknijWybraneZakladki(zakladki.GetTabPagesByKind(RodzajZakladki.DRUK));
 
             // The file name is dropped from the remembered temporary files here so that the later
             // cleanup does not try to delete it.
-            if (odwolanieIZmianaWersji && pWMYxDlfjc != null)
+            if (odwolanieIZmianaWersji && _packageCloudInfo != null)
             {
-                mcXH4rKKFi36EYjWVSc(pWMYxDlfjc);
-                U4XY7KTcAb.Remove(pWMYxDlfjc.FileName);
+                CleanCloudPackage(_packageCloudInfo);
+                _listaPlikow.Remove(_packageCloudInfo.FileName);
             }
 
-            ODTYNyTNm3 = Guid.Empty;
-            ldKYOq7nFf(null);
+            _idOtwartegoDruku = Guid.Empty;
+            OznaczWyswietlanyFormularz(null);
 
-            if (vagY2cuMxn != null)
+            if (_formsUpToDateOrNonExistentViewModelsRegistry != null)
             {
-                vagY2cuMxn.Clean();
+                _formsUpToDateOrNonExistentViewModelsRegistry.Clean();
             }
             // The field is set to null even when it was already null, so later code sees a
             // consistent empty state.
-            vagY2cuMxn = null;
+            _formsUpToDateOrNonExistentViewModelsRegistry = null;
 
-            QGnJHWfVJvs8EdSSive(hbCYFbHUQn, null);
+            SetPrintPreviewSettings(_drukowanieWspolne, null);
 
             ToggleExtension.WyczyscWszystko();
             CheckBoxLikeRadioButtonExtensions.WyczyscWszystko();
 
             ((FileLocker)FileLocker.Instancja).UnlockLockedFiles();
 
-            RSrtxIhsLC(nazwaPlikuTymczasowego);
+            UsunKatalogTymczasowy(nazwaPlikuTymczasowego);
             // Remembered temporary files are deleted only during an application update; otherwise
             // the list is kept for later.
             UsunPlikiTymczasowe(aktualizacjaAplikacji);
 
-            packageFormsContainer.ClearForms(eIPYjQ04uV);
+            packageFormsContainer.ClearForms(_konfiguracjaUzytkownika);
             borderMenuDocument.Visibility = Visibility.Collapsed;
 
-            EHnJb6ceEW(0, false);
-            zmD9kxBcia();
-            emptTqlNjY(false);
-            xVItBebNsn();
+            PrzejdzDoStrony(0, false);
+            InicjalizujListeStron();
+            UstawTrybChmury(false);
+            SetInteractiveElementsVisibility();
         }
 
         /// <summary>
@@ -223,19 +222,19 @@ namespace BraneTor.Okna
             // file that cannot be removed.
             try
             {
-                if (aktualizacjaAplikacji && U4XY7KTcAb != null && U4XY7KTcAb.Any())
+                if (aktualizacjaAplikacji && _listaPlikow != null && _listaPlikow.Any())
                 {
-                    foreach (string sciezka in U4XY7KTcAb)
+                    foreach (string sciezka in _listaPlikow)
                     {
                         if (File.Exists(sciezka))
                         {
-                            Qd6Op5KOgolHxxu97Db(sciezka, true);
+                            File.Delete(sciezka);
                         }
                     }
 
                     // The list is set to null after deletion, so any code that adds to it later
                     // has to handle null.
-                    U4XY7KTcAb = null;
+                    _listaPlikow = null;
                 }
             }
             catch
@@ -254,18 +253,18 @@ namespace BraneTor.Okna
             // form and the list remains empty.
             comboNumerStrony.Text = "WSZYSTKIE";
 
-            if (Vm7YhECNjC() == null)
+            if (AktualnyDruk == null)
             {
                 return;
             }
 
-            Int32 liczbaStron = Vm7YhECNjC().Druk.LiczbaStron;
+            Int32 liczbaStron = AktualnyDruk.Druk.LiczbaStron;
 
             // Entries are numbered from 1, for example "2 z 5" for the second of five pages; with
             // zero pages the list stays empty.
             for (Int32 i = 1; i <= liczbaStron; i++)
             {
-                comboNumerStrony.Items.Add(new MyItemStringDecimal { Wartosc = i, Tekst = i.ToString() + " " + "z" + " " + Vm7YhECNjC().Druk.LiczbaStron.ToString() });
+                comboNumerStrony.Items.Add(new MyItemStringDecimal { Wartosc = i, Tekst = i.ToString() + " " + "z" + " " + AktualnyDruk.Druk.LiczbaStron.ToString() });
             }
         }
 
@@ -290,11 +289,11 @@ namespace BraneTor.Okna
                 return;
             }
 
-            if (TCiY5Wbp3V)
+            if (_plikOtwartyDoZapisu)
             {
                 // The cloud entry is passed only when opening from the cloud; otherwise null is
                 // passed.
-                status = CPCvaNKCdVtPKVsHSJG(wynikowaSciezka, staraNazwaPliku, openFromCloud ? pWMYxDlfjc : null, ApplicationsUsingCloud.BraneTor);
+                status = MoveAndReplaceConvertedFile(wynikowaSciezka, staraNazwaPliku, openFromCloud ? _packageCloudInfo : null, ApplicationsUsingCloud.BraneTor);
 
                 if (!status.Success)
                 {
@@ -308,36 +307,36 @@ namespace BraneTor.Okna
                     // lock is not reported as an error; deletion failures are ignored.
                     if (File.Exists(sciezkaZrodlowa))
                     {
-                        FileLocker.Instancja.LockingFileWillBeProcessed(sciezkaZrodlowa);
-                        Qd6Op5KOgolHxxu97Db(sciezkaZrodlowa, true);
+                        FileLocker.Instancja.UnlockFileStream(sciezkaZrodlowa);
+                        File.Delete(sciezkaZrodlowa);
                     }
                 }
                 catch { }
 
                 // The package is reopened under the old name and marked as a recent conversion, so
                 // it is not converted again.
-                nZUthjZ2tN(new PackageOpenParams { Sciezka = staraNazwaPliku, TryingToOpenRecentlyConvertedFile = true, OpeningFromCloud = openFromCloud });
+                OpenPackage(new PackageOpenParams { Sciezka = staraNazwaPliku, TryingToOpenRecentlyConvertedFile = true, OpeningFromCloud = openFromCloud });
                 return;
             }
 
-            A7JImXKWeiF8k89Lq7U(gIBWR9Kk70yPanNauW9(), this);
+            ShowError(GetReadonlyLocationInfoText(), this);
 
             // Without the branch above, the user picks where to save the converted file;
             // cancelling leaves the application with no document open.
-            using (System.Windows.Forms.SaveFileDialog dialogZapisu = Ws31OXyPPy(Path.GetFileNameWithoutExtension(staraNazwaPliku)))
+            using (System.Windows.Forms.SaveFileDialog dialogZapisu = ZaladujDaneDoOknaZapisuPliku(Path.GetFileNameWithoutExtension(staraNazwaPliku)))
             {
                 if (dialogZapisu.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
                     if (!string.IsNullOrEmpty(dialogZapisu.FileName))
                     {
-                        status = TEkhdrKFr0U2aSYjFAE(wynikowaSciezka, dialogZapisu.FileName, false, string.Empty);
+                        status = MoveAndReplaceFile(wynikowaSciezka, dialogZapisu.FileName, false, string.Empty);
 
                         if (status.Success == true)
                         {
                             PackageOpenParams packageOpenParams = new PackageOpenParams();
                             packageOpenParams.Sciezka = dialogZapisu.FileName;
                             packageOpenParams.TryingToOpenRecentlyConvertedFile = true;
-                            nZUthjZ2tN(packageOpenParams);
+                            OpenPackage(packageOpenParams);
                         }
                         else
                         {
@@ -354,15 +353,45 @@ namespace BraneTor.Okna
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void UstawWersjeOtwartegoFormularza()
         {
-            if (Vm7YhECNjC() != null && Vm7YhECNjC().Druk != null)
+            if (AktualnyDruk != null && AktualnyDruk.Druk != null)
             {
                 // The opening parenthesis is not closed in this string.
-                OpenedFormVersionInfo = "(wersja formularza: " + Vm7YhECNjC().Druk.WersjaPakietuNordazo;
+                OpenedFormVersionInfo = "(wersja formularza: " + AktualnyDruk.Druk.WersjaPakietuNordazo;
             }
             else
             {
                 OpenedFormVersionInfo = string.Empty;
             }
+        }
+
+        /// <summary>
+        /// Shows page <paramref name="numerStrony"/> of the open form when it has one, and the page number
+        /// in the page box.
+        /// </summary>
+        private void PrzejdzDoStrony(int numerStrony, bool odswiez)
+        {
+            if (AktualnyDruk != null && AktualnyDruk.Druk != null && AktualnyDruk.Druk.StronaJest(numerStrony))
+                WczytajStrone(numerStrony, odswiez);
+            ZaaktualizujNumerStrony();
+            SetInteractiveElementsVisibility();
+        }
+
+        private static void PrzewinDoPoczatku(ScrollViewer przewijanie)
+        {
+            przewijanie.ScrollToHome();
+        }
+
+        /// <summary>
+        /// Sending a copy to the remote server is offered only for a package opened from the cloud.
+        /// </summary>
+        private void UstawTrybChmury(bool otwartyZChmury)
+        {
+            MenuWyslijKopieNaSerwerZdalny.IsEnabled = otwartyZChmury;
+        }
+
+        private void OtwartyDruk_ChceFocusNaScrollViewer(object sender, EventArgs e)
+        {
+            UstawFokus(scrollViewer);
         }
     }
 }
