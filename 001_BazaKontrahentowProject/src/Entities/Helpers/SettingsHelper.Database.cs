@@ -8,21 +8,6 @@ namespace BazaKontrahentowProject.Entities.Helpers
     public static partial class SettingsHelper
     {
         /// <summary>
-        /// The version a database gets when it is first created: the layout of the first program version,
-        /// which a new Settings row records (1.0.0.0).
-        /// </summary>
-        public static Version InitialDatabaseVersion { get; } = new Version(1, 0, 0, 0);
-
-        /// <summary>
-        /// Records the database version in the Settings row of the configured database (the row is made
-        /// when there is none).
-        /// </summary>
-        public static Status DatabaseVersionUpdate(Version version)
-        {
-            return SettingsUpdate(settings => settings.DatabaseVersion = version.ToString());
-        }
-
-        /// <summary>
         /// Whether the contractors' dictionary values were converted to the new dictionaries (1) or not (0),
         /// and the status of that conversion, kept in the Settings row.
         /// </summary>
@@ -32,15 +17,6 @@ namespace BazaKontrahentowProject.Entities.Helpers
             {
                 Settings settings = Settings.GetSettings(session);
                 return settings == null ? 0 : settings.ConvertedToNewDictionaryValuesV1;
-            }
-        }
-
-        public static int ConvertedToNewDictionaryValuesV1StatusGet()
-        {
-            using (ISession session = NHibernateSessionManager.Instance.GetSession())
-            {
-                Settings settings = Settings.GetSettings(session);
-                return settings == null ? 0 : settings.ConvertedToNewDictionaryValuesV1Status;
             }
         }
 

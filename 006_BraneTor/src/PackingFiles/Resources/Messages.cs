@@ -1,4 +1,4 @@
-namespace BraneTor.Resources
+namespace BraneTor.PackingFiles.Resources
 {
     /// <summary>
     /// The texts of the attachment packing (their resource class, not in the sources); each text after its name.
