@@ -42,7 +42,7 @@ namespace IxraVo
             Package.PackageForms.Remove(formNode);
             if (formNode.RelatedForms != null && System.Linq.Enumerable.Any<RelatedForm>(formNode.RelatedForms))
             {
-                P30qWdF74apXdWfJWxj(formNode.RelatedForms);
+                ClearRelatedForms(formNode.RelatedForms);
             }
 
             // The removed node keeps its other data, but its file subdirectory is cleared.
@@ -148,7 +148,7 @@ namespace IxraVo
             ZaznaczDokument(gridView);
             // Single throws unless exactly one column has the header Tekst.Zapis. Only string
             // headers can match.
-            sortowanaKolumna = gridView.Columns.Single(w => w.Header as string == Tekst.Zapis);
+            sortowanaKolumna = gridView.Columns.Single(w => w.Header as string == ClassExtensionProject.MembersOf<Dokument>.GetName(o => o.Id));
             // SortDirection.Value throws if that column has no sort direction when the grid loads.
             kierunekSortowania = sortowanaKolumna.SortDirection.Value;
         }
@@ -165,7 +165,7 @@ namespace IxraVo
             // picked either.
             if (se9DX6RV58 > 0)
             {
-                Dokument dokument = System.Linq.Enumerable.FirstOrDefault<Dokument>(gridViewModel.DokumentyKolekcja, w => w.DownloadingId == se9DX6RV58);
+                Dokument dokument = System.Linq.Enumerable.FirstOrDefault<Dokument>(gridViewModel.DokumentyKolekcja, w => w.Id == se9DX6RV58);
                 if (dokument == null)
                 {
                     return;
@@ -193,7 +193,7 @@ namespace IxraVo
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void UstawStan(bool stan)
         {
-            P7wZN6MRoc(stan);
+            czyPakietMusiZostacZapisany = stan;
         }
 
         /// <summary>
@@ -316,7 +316,7 @@ namespace IxraVo
                 return;
             }
 
-            hX4x7viVrc();
+            UstawZawartoscPoleNumeruStrony();
         }
 
         /// <summary>
@@ -337,7 +337,7 @@ namespace IxraVo
             try
             {
                 Mouse.OverrideCursor = Cursors.Wait;
-                xKLxo1rM8k();
+                WyczyscAktywnyPakiet();
 
                 //Create a temporary structure to hold the uncompressed files.
                 katalog = System.IO.Path.Combine((string)Ustawienia.SciezkaTymczasowa, Guid.NewGuid().ToString());
@@ -377,13 +377,13 @@ namespace IxraVo
                 if (!DrukProject.Helpers.MinAppVersionHelper.MinAppVersionCheck<Package>(System.IO.Path.Combine(katalog, Ustawienia.PackageConfigFile), applicationInfo.AppVersion, applicationInfo.AppId))
                 {
                     WPFMessages.Error.Show(
-                        Lang.Localizations.MinAppVersionIsTooLowRequiredDownloadDataAgain + Environment.NewLine + Lang.Localizations.TheCurrentWorkingDirectoryWillBeDeleted,
+                        Properties.Resources.MinAppVersionIsTooLowRequiredDownloadDataAgain + Environment.NewLine + Properties.Resources.TheCurrentWorkingDirectoryWillBeDeleted,
                         this
                     );
 
-                    if (gPrOVfr2d5rrCiWvng6() != null)
+                    if (GetCurrentApplication() != null)
                     {
-                        xKLxo1rM8k();
+                        WyczyscAktywnyPakiet();
                     }
 
                     wynik.Success = false;
@@ -411,12 +411,12 @@ namespace IxraVo
                 {
                     packageFormsTreeView.DataContext = this.Package;
                     PackageForm formularzGlowny = this.pakietDokumentow.GetMainForm();
-                    aJkdGMp90k();
-                    Rk1x6V542d(formularzGlowny);
+                    loadUpoProvider();
+                    UmiescNowaStrone(formularzGlowny);
                     this.additionalDocumentsManager = new AdditionalDocumentsManager();
                 }
 
-                p7xxVLkZ3I();
+                LoadFormsToSend();
                 Mouse.OverrideCursor = Cursors.Wait;
                 UstawStan(false);
                 UstawFocus(scrollViewer);
@@ -425,9 +425,9 @@ namespace IxraVo
             {
                 Mouse.OverrideCursor = null;
                 wynik.Success = false;
-                WPFMessages.Error.Show(ExceptionHelper.GetAllExceptionMessages(exc), this);
+                WPFMessages.Error.Show(exc.ErrorInfo(), this);
                 FileLockerProject.FileLocker.Instancja.UnlockLockedFiles(katalog);
-                md1xeI3C07(katalog);
+                UsunKatalog(katalog);
                 this.Close();
                 return wynik;
             }
@@ -439,7 +439,7 @@ namespace IxraVo
                                     + "z danymi on błędzie, proszę zapisać te dane i podać przy zgłoszeniu błędu", ExceptionExtensionProject.ExceptionExtension.ErrorInfo(ex));
 
                 FileLockerProject.FileLocker.Instancja.UnlockLockedFiles(katalog);
-                md1xeI3C07(katalog);
+                UsunKatalog(katalog);
                 Close();
                 return wynik;
             }

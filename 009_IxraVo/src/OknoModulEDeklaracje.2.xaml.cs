@@ -72,9 +72,9 @@ namespace IxraVo
 
             this.InitializeComponent();
 
-            this.SetImagesInHeaderModule();
+            this.InitializeMonthFilter();
 
-            this.SetTransmitOption();
+            this.InitializeArchiveFilter();
 
             this.textsProvider = formsExportTextProvider;
             this.upoFactory = upoFactory;
@@ -101,11 +101,11 @@ namespace IxraVo
 
             // Runs after every dependency field is assigned, since loading the package relies on
             // them.
-            this.LoadPackageFromArchive(archiveToSendFilePath);
+            this.AddRelatedFile(archiveToSendFilePath);
 
             this.ListaDokumentowTabItem.DataContext = this.gridViewModel;
 
-            this.UpdateDataOptions();
+            this.UpdateView();
 
             this.LoadFilters();
         }
@@ -136,9 +136,9 @@ namespace IxraVo
 
             this.InitializeComponent();
 
-            this.SetImagesInHeaderModule();
+            this.InitializeMonthFilter();
 
-            this.SetTransmitOption();
+            this.InitializeArchiveFilter();
 
             this.textsProvider = formsExportTextProvider;
             this.upoFactory = upoFactory;
@@ -157,7 +157,7 @@ namespace IxraVo
 
             this.ListaDokumentowTabItem.DataContext = this.gridViewModel;
 
-            this.UpdateDataOptions();
+            this.UpdateView();
 
             this.LoadFilters();
         }
@@ -176,7 +176,7 @@ namespace IxraVo
             if (!string.IsNullOrEmpty(this.csEDsUTQcb))
             {
                 var document = DocumentExistInDeclarationsInformationProvider.GetDocumentFromDatabase(this.csEDsUTQcb);
-                this.gridViewModel.AddIfNotExists(document);
+                this.gridViewModel.LoadExistingDocument(document);
             }
         }
 
@@ -359,7 +359,7 @@ namespace IxraVo
                 // the UI in agreement.
                 this.gridViewModel.SetArchiveFilter(1);
 
-                this.gridViewModel.LoadActualMonth();
+                this.gridViewModel.RefreshDokuments();
 
                 // Each selection is set with its handler detached, so the initial values do not
                 // trigger filtering or reloading a second time.
@@ -382,7 +382,7 @@ namespace IxraVo
             {
                 // The current month is still loaded after a failure, so the list is not left
                 // empty.
-                this.gridViewModel.LoadActualMonth();
+                this.gridViewModel.RefreshDokuments();
 
                 WPFMessages.Error.Show("Wystąpił błąd podczas wczytywania numerów lat i miesięcy do filtrów.", ExceptionExtension.ErrorInfo(ex), this);
             }

@@ -148,7 +148,7 @@ namespace IxraVo
 
                     // Forms without an open print, and prints that are not e-declarations, are
                     // skipped and do not count as failures.
-                    if (druk != null && druk.CzyEDeklaracja)
+                    if (druk != null && druk.ShouldFillEdeklaracjeReferenceNumber)
                     {
                         // status holds the result of the last form filled; when every form
                         // succeeded, that result is what gets returned.
@@ -211,7 +211,7 @@ namespace IxraVo
                 // these values are not written back by that call.
                 if (DokumentZarzadzanie.DokumentEdycja(DokumentZaznaczony))
                 {
-                    DokumentZaznaczony.DataWyslania = upo.Data;
+                    DokumentZaznaczony.DataWyslania = upo.DataWplyniecia;
                     DokumentZaznaczony.UzupelnionoUpo = true;
                 }
                 else
@@ -262,9 +262,9 @@ namespace IxraVo
                 // success with blad false.
                 if (upo != null)
                 {
-                    blad = upo.Blad;
+                    blad = upo.Blad != null && upo.Blad.Length > 0;
 
-                    DokumentZaznaczony.DataWyslania = upo.Data;
+                    DokumentZaznaczony.DataWyslania = upo.DataWplyniecia;
                     DokumentZaznaczony.UzupelnionoUpo = true;
 
                     if (!DokumentZarzadzanie.DokumentEdycja(DokumentZaznaczony))
@@ -348,7 +348,7 @@ namespace IxraVo
             {
                 // The scroll viewer is passed to cwXxs1Djgi before recalculation and writing; the
                 // order of these steps is kept as shown.
-                cwXxs1Djgi(scrollViewer);
+                UstawFocus(scrollViewer);
 
                 if (printingProvider != null)
                 {
@@ -377,7 +377,7 @@ namespace IxraVo
                 // configuration carries the current values.
                 MinAppVersionHelper.UpdateMinimalAppVersions(pakietDokumentow);
 
-                if (!pakietDokumentow.ToXML(Path.Combine(pakietDokumentow.ExtractedPath, Ustawienia.PackageConfigFile)).Success)
+                if (!pakietDokumentow.ToXML(Path.Combine(pakietDokumentow.PathToExtractedPackage, Ustawienia.PackageConfigFile)).Success)
                 {
                     Error.Show("Wystąpił błąd podczas zapisywania pakietu!", this);
                     return false;
@@ -395,7 +395,7 @@ namespace IxraVo
 
                 // The archive at FilePath is updated in place from the extracted folder; a failure
                 // here returns false before any change flag is reset.
-                var status = new Pakowanie(Ustawienia.SciezkaTymczasowa).UpdateZip(pakietDokumentow.FilePath, plikiDoZapisu, plikiDoUsuniecia, pakietDokumentow.ExtractedPath);
+                var status = new Pakowanie(Ustawienia.SciezkaTymczasowa).UpdateZip(pakietDokumentow.PathToPackageFile, plikiDoZapisu, plikiDoUsuniecia, pakietDokumentow.PathToExtractedPackage);
 
                 if (!status.Success)
                 {
@@ -406,14 +406,14 @@ namespace IxraVo
                 // Change flags on forms and on their additional-information entries are reset only
                 // after the archive update succeeds, so a failed save keeps them marked as
                 // changed.
-                Package.GetPackageForms().Where(f => f.IsChanged).ToList().ForEach(f => f.IsChanged = false);
+                Package.GetPackageForms().Where(f => f.DrukBylModyfikowany).ToList().ForEach(f => f.DrukBylModyfikowany = false);
 
                 Package.GetPackageForms()
-                    .Where(f => f.AdditionalInformation != null)
-                    .SelectMany(f => f.AdditionalInformation.Entries)
-                    .Where(e => e.IsChanged)
+                    .Where(f => f.FinancialStatementAdditionalInformation != null)
+                    .SelectMany(f => f.FinancialStatementAdditionalInformation.Entries)
+                    .Where(e => e.File != null && e.File.FileHasChanged)
                     .ToList()
-                    .ForEach(e => e.IsChanged = false);
+                    .ForEach(e => e.File.FileHasChanged = false);
 
                 // The removed and added form lists are cleared only after a successful save;
                 // either list may be null.
@@ -431,7 +431,7 @@ namespace IxraVo
                     dodaneFormularze.Clear();
                 }
 
-                KURxrfQwHP(false);
+                UstawStan(false);
 
                 return true;
             }
@@ -465,7 +465,7 @@ namespace IxraVo
                 if (formularz != null && pakietDokumentow != null)
                 {
                     var formularzPakietu = pakietDokumentow.GetPackageForm(formularz.Id);
-                    Rk1x6V542d(formularzPakietu);
+                    UmiescNowaStrone(formularzPakietu);
                 }
             }
         }

@@ -36,7 +36,7 @@ namespace IxraVo
                         var idFormy = QTYD07ALY8;
                         QTYD07ALY8 = Guid.Empty;
                         var wybranaForma = pakietDokumentow.GetMainForm().PackageForms.First(x => x.Id == idFormy);
-                        wybranaForma.IsSelected = true;
+                        wybranaForma.Displayed = true;
                         return;
                     }
 
@@ -68,9 +68,9 @@ namespace IxraVo
 
                 if (currentPage?.CanvasObrazek != null)
                 {
-                    // The minimum zoom depends on the container width, the margins and the image
-                    // borders. Without a canvas image, the previous minimum stays.
-                    zoomSlider.Minimum = ZoomHelper.ZoomSliderControllingWidth(formContainer.ActualWidth, ZoomHelper.Instance.Marginesy, ZoomHelper.GetBorderThicknessFromAllImages(currentPage.CanvasObrazek));
+                    // The minimum zoom fits the page image to the container width. Without a
+                    // canvas image, the previous minimum stays.
+                    zoomSlider.Minimum = WzoryDrukowMechanizmy.StronaProgramMechanizmy.SkalaPowiekszeniaPrzelicz(formContainer.ActualWidth, 0, currentPage.CanvasObrazek.Width);
                 }
 
                 UstawZawartoscPoleNumeruStrony();
@@ -172,7 +172,7 @@ namespace IxraVo
 
         private void FormaOnChceFocusNaScrollViewer(object sender, EventArgs e)
         {
-            UstawFocusNaScrollViewer(scrollViewer);
+            UstawFocus(scrollViewer);
         }
 
         #region  Odświeżanie
@@ -180,7 +180,7 @@ namespace IxraVo
         private void WyczyscAktywnyPakiet()
         {
             packageNeedsToBeSavedInfoProvider.StopMonitor();
-            UstawFocusNaScrollViewer(scrollViewer);
+            UstawFocus(scrollViewer);
 
             // The path is read before anything is cleared, so it is still available for unlocking
             // and deletion at the end.
@@ -197,7 +197,7 @@ namespace IxraVo
                 ((DostawcaDrukow)printingProvider).Posprzataj();
             }
 
-            UstawisienieMyszki(false);
+            UstawStan(false);
             aplikacjeId = Guid.Empty;
 
             if (Package != null)

@@ -115,7 +115,7 @@ namespace IxraVo
                     }
                     else if (DokumentZaznaczony.DocumentIsFinancialStatement)
                     {
-                        uri = ((Uri)inmov0rw947tTRO1xvl()).AbsoluteUri;
+                        uri = Ustawienia.AdresSerwisuSprawozdan.AbsoluteUri;
                     }
 
                     //ustawia przyciski w zależności od rodzaju dokumentu
@@ -130,7 +130,7 @@ namespace IxraVo
                         ustawPrzyciskiDlaNumeruReferencyjnego();
                     }
 
-                    JNZdOqyK19();
+                    loadUpoProvider();
                 }
             }
             else
@@ -173,7 +173,7 @@ namespace IxraVo
             UpoXmlTabItem.Visibility = Visibility.Hidden;
             DeklaracjaXmlTabItem.Visibility = Visibility.Hidden;
 
-            xbdxxlGMGl();
+            UpdateArchiveButtons();
         }
 
         /// <summary>
@@ -192,14 +192,14 @@ namespace IxraVo
             }
 
             //Udostępnia podgląd deklaracji dla wybranego dokumentu, dla którego można ją wyświetlić
-            if (hSjLOBruSY6il7ivE9R(DokumentZaznaczony) && !dokumentZaznaczony.KodStatusuSukces)
+            if (DokumentZaznaczony.Podpisano && !dokumentZaznaczony.KodStatusuSukces)
             {
                 textBoxPrzygodujDokumentDoWysylki.Text = AHLDuGUgf7;
             }
 
             // The receipt tab is shown only for the one code compared here; for every other code
             // the buttons are first enabled and then blocked again as the checks below require.
-            if (dokumentZaznaczony.KodStatusu == HPkRcHrTJi5DYObKYvc())
+            if (dokumentZaznaczony.KodStatusu == Ustawienia.StatusPoprawnegoPrzetworzeniaDokumentu)
             {
                 UpoXmlTabItem.Visibility = Visibility.Visible;
             }
@@ -229,13 +229,13 @@ namespace IxraVo
                     }
                 }
 
-                if (VmEG8irg4H8hQkOrQ2q(dokumentZaznaczony))
+                if (dokumentZaznaczony.UzupelnionoUpo)
                 {
                     textBoxPrzygodujDokumentDoWysylki.Text = usSDvr7cdp;
                     btnUsun.IsEnabled = false;
                     btnEksportujDokument.IsEnabled = false;
                 }
-                else if (iSuS9Qr5uo6pLKc46lS(dokumentZaznaczony))
+                else if (dokumentZaznaczony.Archiwalny)
                 {
                     textBoxPrzygodujDokumentDoWysylki.Text = usSDvr7cdp;
                     this.btnPrzygodujDokukmentDoWysylki.IsEnabled = false;
@@ -244,7 +244,7 @@ namespace IxraVo
                 }
             }
 
-            xbdxxlGMGl();
+            UpdateArchiveButtons();
         }
 
         void WybierzStronaPrzegladarki(object sender, SelectionChangedEventArgs e)
@@ -263,9 +263,9 @@ namespace IxraVo
             // declaration tab cannot stay open without a valid package.
             if (tabItem.Name == DeklaracjaTabItem.Name)
             {
-                if (v6kxZE67P5().Success)
+                if (SaveDeclarationFile().Success)
                 {
-                    wS4xPoPSUr(packageFormsTreeView);
+                    UstawTreeView(packageFormsTreeView);
                 }
                 else
                 {
@@ -359,7 +359,7 @@ namespace IxraVo
             }
 
             bool zapisano;
-            StatusOperacji.Status status = guoZhDxpRF((String)FrL0yKfkiXIJNK1IGFM(filesManager, FileKind.Xml),
+            StatusOperacji.Status status = SaveSingleFile(filesManager.GetPathToTheFinancialStatementFile(FileKind.FINANCIAL_STATEMENT_XML_FILE),
                                                       ElectronicFinancialStatementApiFileNames.ElectronicFinancialStatementApiXmlFileName, out zapisano);
 
             if (!status.Success)

@@ -97,8 +97,8 @@ namespace IxraVo
                 {
                     string sourceFileString =
                         Path.Combine(
-                            ustawieniaEDeklaracje.GetTempFileLocalization(),
-                            dokumentZaznaczony.Katalog,
+                            ustawieniaEDeklaracje.GetDeclarationsPath(),
+                            dokumentZaznaczony.Uid,
                             string.Concat(Ustawienia.PrefiksPlikuDokumentu, dokumentZaznaczony.Uid, @".xml"));
 
                     // The temp file must already exist. Without this check File.Copy would throw
@@ -186,19 +186,19 @@ namespace IxraVo
                     return;
                 }
 
-                // The files manager stays null for declaration types other than VAT_7 and its
-                // correction. In that case the check below passes and the export goes ahead with a
+                // The files manager stays null for declaration types other than the KAS and KRS
+                // statements. In that case the check below passes and the export goes ahead with a
                 // null manager.
                 FilesManager filesManager = null;
 
-                if (DokumentZaznaczony.GetAssignedDeclaration() == DeclarationType.VAT_7)
-                    filesManager = (FilesManager)Package.FilesManager;
-                else if (DokumentZaznaczony.GetAssignedDeclaration() == DeclarationType.Correction_VAT_7)
-                    filesManager = (FilesManager)Package.CorrectionFilesManager;
+                if (DokumentZaznaczony.RodzajDokumentuDeklaracjiEnum == DeclarationType.SPRAWOZDANIE_KAS)
+                    filesManager = (FilesManager)Package.KasFilesManager;
+                else if (DokumentZaznaczony.RodzajDokumentuDeklaracjiEnum == DeclarationType.SPRAWOZDANIE_KRS)
+                    filesManager = (FilesManager)Package.KrsFilesManager;
 
                 // With a files manager, the export needs the document file it points to to exist
                 // on disk.
-                bool correctDocumentFormat = filesManager == null || File.Exists(filesManager.GetFilePath(FileKind.DOCUMENT));
+                bool correctDocumentFormat = filesManager == null || File.Exists(filesManager.GetPathToTheFinancialStatementFile(FileKind.FINANCIAL_STATEMENT_XML_FILE));
 
                 if (!correctDocumentFormat)
                 {
@@ -206,7 +206,7 @@ namespace IxraVo
                     return;
                 }
 
-                ExportFinancialStatementFiles(filesManager);
+                zapiszPlikXmlSprawozdania(filesManager);
             }
             catch (Exception ex)
             {
@@ -234,7 +234,7 @@ namespace IxraVo
         /// </summary>
         private void SwitchDocumentView(WindowUpoMode mode)
         {
-            if (!PrepareWindowUpoStatus().Success)
+            if (!SaveDeclarationFile().Success)
                 return;
 
             if (Package == null)
@@ -293,11 +293,11 @@ namespace IxraVo
 
         private void RefreshDocumentSigningState()
         {
-            if (!PrepareWindowUpoStatus().Success)
+            if (!SaveDeclarationFile().Success)
                 return;
 
-            ReportSigningForDocument(true);
-            ReloadPackageFormNode();
+            SendAgainButton_OnClick(true);
+            UstawTreeView(packageFormsTreeView);
         }
 
         /// <summary>
@@ -314,11 +314,11 @@ namespace IxraVo
             }
 
             // An empty address skips the connection check, which then counts as successful. This
-            // happens for types not listed, and for VAT_7 when no statements service address is
-            // set.
+            // happens for types not listed, and for a KAS statement when no statements service
+            // address is set.
             string serviceAddress = string.Empty;
 
-            switch (dokumentZaznaczony.GetAssignedDeclaration())
+            switch (dokumentZaznaczony.RodzajDokumentuDeklaracjiEnum)
             {
                 case DeclarationType.VAT_UE:
                     serviceAddress = new GateService().Url;
@@ -328,7 +328,7 @@ namespace IxraVo
                 case DeclarationType.VAT_Z:
                     serviceAddress = Ustawienia.AdresBramkiJpk.AbsoluteUri;
                     break;
-                case DeclarationType.VAT_7:
+                case DeclarationType.SPRAWOZDANIE_KAS:
                     Uri financialStatementsAddress = Ustawienia.AdresSerwisuSprawozdan;
                     if (financialStatementsAddress != null)
                         serviceAddress = financialStatementsAddress.GetLeftPart(UriPartial.Authority);
@@ -338,7 +338,7 @@ namespace IxraVo
             var connectionStatus = new StatusOperacji.Status(true);
 
             if (!string.IsNullOrEmpty(serviceAddress))
-                connectionStatus = ConnectionManager.Instance.CheckConnection(serviceAddress);
+                connectionStatus = ConnectionChecker.Instance.CheckConnection(serviceAddress);
 
             if (!connectionStatus.Success)
             {
@@ -348,7 +348,7 @@ namespace IxraVo
 
             // UPO status preparation runs only after the connection check has passed, and it can
             // still stop the flow.
-            if (!PrepareWindowUpoStatus().Success)
+            if (!SaveDeclarationFile().Success)
                 return;
 
             if (DocumentIsFinancialStatement())
@@ -359,8 +359,8 @@ namespace IxraVo
                                   && !string.IsNullOrEmpty(DokumentZaznaczony.NrReferencyjny)
                                   && !DokumentZaznaczony.UzupelnionoUpo;
 
-                ReportSigningForDocument(upoMissing);
-                ReloadPackageFormNode();
+                SendAgainButton_OnClick(upoMissing);
+                UstawTreeView(packageFormsTreeView);
                 return;
             }
 
@@ -374,9 +374,9 @@ namespace IxraVo
 
                 // The form node is reloaded even when signing did not finish, so the tree shows
                 // the document's current state.
-                ReloadPackageFormNode();
+                UstawTreeView(packageFormsTreeView);
 
-                if (okno.Dokument.StatusPrzetworzenia != Ustawienia.StatusPoprawnegoPrzetworzeniaDokumentu)
+                if (okno.Dokument.KodStatusu != Ustawienia.StatusPoprawnegoPrzetworzeniaDokumentu)
                     return;
 
                 if (!okno.Dokument.UzupelnionoUpo)
@@ -385,7 +385,7 @@ namespace IxraVo
                 // The view switches to the declaration tab only after a successful processing with
                 // the UPO filled in.
                 eDeklaracjeTabControl.SelectedItem = DeklaracjaTabItem;
-                RefreshTreeView(packageFormsTreeView);
+                UstawTreeView(packageFormsTreeView);
             }
         }
     }

@@ -51,32 +51,32 @@ namespace IxraVo
 		{
 			FinancialStatementKind setFinancialStatementKind = FinancialStatementKind.None;
 
-			if (dokumentZaznaczony.RodzajDokumentuDeklaracjiEnum == DeclarationType.SprawozdanieFinansoweJednostkiMikro)
+			if (dokumentZaznaczony.RodzajDokumentuDeklaracjiEnum == DeclarationType.SPRAWOZDANIE_KRS)
 			{
 				setFinancialStatementKind =
-					FinancialStatementKind.MicroEntity;
+					FinancialStatementKind.KRS;
 			}
-			else if (dokumentZaznaczony.RodzajDokumentuDeklaracjiEnum == DeclarationType.SprawozdanieFinansoweJednostkiInnej)
+			else if (dokumentZaznaczony.RodzajDokumentuDeklaracjiEnum == DeclarationType.SPRAWOZDANIE_KAS)
 			{
 				setFinancialStatementKind =
-					FinancialStatementKind.OtherEntity;
+					FinancialStatementKind.KAS;
 			}
-			else if (dokumentZaznaczony.RodzajDokumentuDeklaracjiEnum == DeclarationType.SprawozdanieFinansoweJednostkiMalej)
+			else if (dokumentZaznaczony.RodzajDokumentuDeklaracjiEnum == DeclarationType.SPRAWOZDANIE_US)
 			{
 				setFinancialStatementKind =
-					FinancialStatementKind.SmallEntity;
+					FinancialStatementKind.US;
 			}
-			else if (dokumentZaznaczony.RodzajDokumentuDeklaracjiEnum == DeclarationType.SprawozdanieFinansoweOrganizacjiPozarzadowej)
+			else if (dokumentZaznaczony.RodzajDokumentuDeklaracjiEnum == DeclarationType.SPRAWOZDANIE_US_SAMORZ_ZAKL_BUDZETOWY)
 			{
 				setFinancialStatementKind =
-					FinancialStatementKind.NonProfitOrganization;
+					FinancialStatementKind.SAMORZ_ZAKL_BUDZETOWY;
 			}
 
 			FinancialStatementManagerWindow managerWindow = new(
 				setFinancialStatementKind,
 				Package,
 				printingProvider,
-				new XmlXsdValidator(true),
+				new XmlXsdValidator { CloseTheWindowWhenThereAreNoErrors = true },
 				this,
 				this,
 				this,
@@ -102,7 +102,7 @@ namespace IxraVo
 			}
 
 			eDeklaracjeTabControl.SelectedItem = DeklaracjaTabItem;
-			TreeViewRefresh(packageFormsTreeView);
+			UstawTreeView(packageFormsTreeView);
 		}
 
 		/// <summary>
@@ -136,26 +136,38 @@ namespace IxraVo
 			var upoFolderPath = string.Empty;
 			if (!string.IsNullOrEmpty(dokumentZaznaczony.Uid))
 			{
-				upoFolderPath = Path.Combine(ustawieniaEDeklaracje.FolderUpo, dokumentZaznaczony.Uid);
+				upoFolderPath = Path.Combine(ustawieniaEDeklaracje.GetDeclarationsPath(), dokumentZaznaczony.Uid);
 			}
 
-			WyczyscPodglad();
+			WyczyscAktywnyPakiet();
 			DokumentZaznaczony = null;
 			// Paging is reset to zero so the refilled grid starts from its first page.
 			se9DX6RV58 = 0;
-			DataGridFill(gridViewModel);
-			DataGridRefresh(EDeklaracjeGrid);
+			gridViewModel.RefreshDokuments();
+			ZaznaczDokument(EDeklaracjeGrid);
 
 			// An empty path means the document had no Uid, so no folder is removed.
 			if (!string.IsNullOrWhiteSpace(upoFolderPath))
 			{
 				if (Directory.Exists(upoFolderPath))
 				{
-					UsunFolderUpo(upoFolderPath);
+					UsunKatalog(upoFolderPath);
 				}
 			}
 
 			UstawSciezkeFolderuUpo();
+		}
+
+		/// <summary>
+		/// Folder UPO to folder deklaracji z ustawień; zakłada go, gdy go brak.
+		/// </summary>
+		private void UstawSciezkeFolderuUpo()
+		{
+			string folderUpo = ustawieniaEDeklaracje.GetDeclarationsPath();
+			if (!string.IsNullOrEmpty(folderUpo) && !Directory.Exists(folderUpo))
+			{
+				Directory.CreateDirectory(folderUpo);
+			}
 		}
 
 		/// <summary>
@@ -179,8 +191,8 @@ namespace IxraVo
 
 			if (ustawieniaEDeklaracje != null)
 			{
-				ustawieniaEDeklaracje.FolderWygenerowanychDokumentow =
-					Ustawienia.Default.SciezkaWygenerowanychDokumentow;
+				ustawieniaEDeklaracje.OstatniaSkalaPowiekszeniaEDeklaracje =
+					Properties.Settings.Default.Zoom;
 
 				if (comboBoxYearFilter.SelectedItem != null)
 				{
@@ -201,13 +213,13 @@ namespace IxraVo
 				ustawieniaEDeklaracje.ShowAdditionalFiltersOnStart = useAdditionalFilters.Value;
 			}
 
-			WyczyscPodglad();
+			WyczyscAktywnyPakiet();
 
 			// The temporary directory is cleared last, after the preview that may use its files
 			// has been wiped.
 			if (additionalDocumentsManager != null)
 			{
-				additionalDocumentsManager.ClearTemporaryDecDirectory();
+				additionalDocumentsManager.RemoveTemporaryDocumentsFiles();
 			}
 		}
 
@@ -225,11 +237,11 @@ namespace IxraVo
 		/// <param name="sender"></param>
 		/// <param name="e"></param>
 		private void commandBindingWyslijIXMLPonownie_OnExecute(object sender, ExecutedRoutedEventArgs e) =>
-			ExportowanieWykonaj(
+			ExportPackageFormToPdf(
 				string.Empty,
 				Package,
 				printingProvider,
-				ExportType.Pdf,
+				ExportType.ExportPdf,
 				true,
 				false);
 
@@ -255,7 +267,7 @@ namespace IxraVo
 
 				default:
 					e.CanExecute = DokumentZaznaczony != null && DokumentZaznaczony.NrReferencyjny != null && DokumentZaznaczony.NrReferencyjny != string.Empty && sulDDVHhyr &&
-						DokumentZaznaczony.KodStatusu == ValidationTools.TagsConstants.PomyslnieZarejstrowanoWKsiegachPodatkowych;
+						DokumentZaznaczony.KodStatusu == Ustawienia.StatusPoprawnegoPrzetworzeniaDokumentu;
 					break;
 			}
 		}
@@ -271,11 +283,11 @@ namespace IxraVo
 			// connection check and UPO window below.
 			if (DocumentIsFinancialStatement())
 			{
-				ExportowanieWykonaj(
+				ExportPackageFormToPdf(
 					string.Empty,
 					Package,
 					printingProvider,
-					ExportType.Acrobat,
+					ExportType.ExportUpoPdf,
 					false,
 					false);
 				return;
@@ -331,19 +343,19 @@ namespace IxraVo
 		{
 			if (DocumentIsFinancialStatement())
 			{
-				SetUpoDownloaded();
+				RefreshDocumentSigningState();
 				return;
 			}
 
 			// A document already registered in the tax books is offered the send-again form
 			// instead of toggling its UPO state.
-			if (DokumentZaznaczony.KodStatusu == ValidationTools.TagsConstants.PomyslnieZarejstrowanoWKsiegachPodatkowych)
+			if (DokumentZaznaczony.KodStatusu == Ustawienia.StatusPoprawnegoPrzetworzeniaDokumentu)
 			{
-				ShowSendAgainForm();
+				ShowReceiptOrSigningWindow();
 			}
 			else
 			{
-				ZmienStanPobraniaUpo();
+				DownloadAndDisplayForm();
 			}
 		}
 
@@ -363,7 +375,7 @@ namespace IxraVo
 			}
 
 			var sciezkaUpo = Narzedzia.TworzSciezke(
-				ustawieniaEDeklaracje.FolderUpo,
+				ustawieniaEDeklaracje.GetDeclarationsPath(),
 				dokumentZaznaczony.Uid,
 				string.Concat(Ustawienia.PrefiksUpo, dokumentZaznaczony.Uid, ".xml"));
 

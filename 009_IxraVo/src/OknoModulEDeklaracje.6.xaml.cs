@@ -158,7 +158,7 @@ namespace IxraVo
                     null, exportType, exportAdditionalInformation, frmSignatures);
 
                 EksportDrukow.Windows.OknoEksportDrukow oknoEksportDrukow = new EksportDrukow.Windows.OknoEksportDrukow(
-                    destinationFilePath, exporter, (exportTextsProvider != null) ? exportTextsProvider.TrwaEksport(exportFormat.ToString()) : null, (exportTextsProvider != null ? exportTextsProvider.PokazWLogu() : null));
+                    destinationFilePath, exporter, (exportTextsProvider != null) ? exportTextsProvider.TrwaEksport(exportFormat.ToString()) : null, (exportTextsProvider != null ? exportTextsProvider.EksportTrwaPoczekajNaZakonczenie : null));
                 oknoEksportDrukow.Owner = this;
                 bool? czyEksportPrzebieglPoprawnie = oknoEksportDrukow.ShowDialog();
 
@@ -172,12 +172,12 @@ namespace IxraVo
                 if (czyEksportPrzebiegLPoprawnie && quietMode == false && exportTextsProvider != null)
                 {
                     // pokazanie komunikatu informującego o wykonaniu procedury
-                    FileOperationFinisher.AddToQueueOperationResult(exportTextsProvider.EksportZostalZakonczony, this);
+                    WPFMessages.Information.Show(exportTextsProvider.EksportZostalZakonczony, this);
                 }                
             }
             catch (Exception error)
             {
-                WPFMessages.Error.Show(EDeklaracje.ExportMessages.eksportNieUdalo, ExceptionExtension.ErrorInfo(error), this);
+                WPFMessages.Error.Show(Properties.Resources.EksportNieUdalo, ExceptionExtension.ErrorInfo(error), this);
 
                 czyEksportPrzebiegLPoprawnie = false;
             }
@@ -203,20 +203,20 @@ namespace IxraVo
             // check.
             switch (DokumentZaznaczony.RodzajDokumentuDeklaracjiEnum)
             {
-                case DeclarationType.RozliczeniePodatkow:
+                case DeclarationType.SPRAWOZDANIE_KRS:
                     filesManager = Package.KrsFilesManager;
                     break;
-                case DeclarationType.InneSprawozdanie1:
+                case DeclarationType.SPRAWOZDANIE_KAS:
                     filesManager = Package.KasFilesManager;
                     break;
             }
             if (filesManager != null)
             {
-                string finstatFilePath = filesManager.GetPathToTheFinancialStatementFile(FileKind.PackageForm);
+                string finstatFilePath = filesManager.GetPathToTheFinancialStatementFile(FileKind.FINANCIAL_STATEMENT_XML_FILE);
                 DocumentSignatures finstatXmlDocSignatures = SignaturesFromSignedXMLFile(DocumentKind.Finstat, finstatFilePath);
                 if(finstatXmlDocSignatures != null) tmpSignaturesList.Add(finstatXmlDocSignatures);
 
-                string manageAdditionalInfFilePath = filesManager.GetPathToTheFinancialStatementFile(FileKind.ManageAdditionalInformation);
+                string manageAdditionalInfFilePath = filesManager.GetPathToTheFinancialStatementFile(FileKind.INIT_REQUEST_XML_FILE);
                 DocumentSignatures manageAdditionalInfXmlDocSignatures = SignaturesFromSignedXMLFile(DocumentKind.LastDeclaration, manageAdditionalInfFilePath);
                 if (manageAdditionalInfXmlDocSignatures != null) tmpSignaturesList.Add(manageAdditionalInfXmlDocSignatures);
             }
@@ -263,15 +263,15 @@ namespace IxraVo
             }
             gridViewModel.SetYearFilter(cdfItem);
 
-            NordazoDataRequirements.NordazoDataRequirementsForDokumenty.RefreshDokuments(gridViewModel);
+            RefreshDokuments(gridViewModel);
             gridViewModel.RefreshDokuments();
-            eDokListRefreshiDropAdd();
+            odswiezZaznaczonyDokument();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void ZapiszDoPlikuXMLZgodnosciowegoCommand_Executed(object sender, ExecutedRoutedEventArgs e)
         {
-            GenerateAutomaticXmlFile();
+            EksportujDokument();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -282,7 +282,20 @@ namespace IxraVo
             if (DokumentZaznaczony == null || string.IsNullOrEmpty(DokumentZaznaczony.NrReferencyjny))
                 return;
 
-           SaveCoverDialog(KalkulatorEDekDoXmlZgodnosciowego.GetFilePathFromDocument(DokumentZaznaczony));
+           SaveCoverDialog(Narzedzia.TworzSciezke(ustawieniaEDeklaracje.GetDeclarationsPath(), DokumentZaznaczony.Uid, string.Concat(Ustawienia.PrefiksXml, DokumentZaznaczony.Uid, Ustawienia.XmlExtension)));
+        }
+
+        /// <summary>
+        /// Lets the user save a copy of the given file (the document's declaration XML) where they choose.
+        /// </summary>
+        private void SaveCoverDialog(string filePath)
+        {
+            bool zapisano;
+            StatusOperacji.Status status = SaveSingleFile(filePath, Path.GetFileNameWithoutExtension(filePath), out zapisano);
+            if (!status.Success)
+            {
+                WPFMessages.Error.Show(status.Message, status.Details, this);
+            }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -335,7 +348,7 @@ namespace IxraVo
         {
             var selectedFormInPackage = GetSelectedFormInPackage();
             e.CanExecute = (selectedFormInPackage != null && selectedFormInPackage.FinancialStatementAdditionalInformation != null &&
-                FinancialStatementsManager.GetFinancialStatementFileToken(selectedFormInPackage) != null);
+                Package.KasFilesManager?.GetFinancialStatementFile(FileKind.FINANCIAL_STATEMENT_XML_FILE) != null);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -374,7 +387,7 @@ namespace IxraVo
             // window will open once the declaration has been generated.
             if (selectedFormInPackage == null)
             {
-                Prompts.WarningOk("Po wygenerowaniu deklaracji załącznik 'Informacje dodatkowe' zostanie automatycznie wyświetlony.", this);
+                WPFMessages.Warning.Show("Po wygenerowaniu deklaracji załącznik 'Informacje dodatkowe' zostanie automatycznie wyświetlony.", this);
                 return;
             }
             var manageAdditionalInformationWindow = ManageAdditionalInformationWindowManager.GetWindow(Package, selectedFormInPackage,
@@ -417,14 +430,14 @@ namespace IxraVo
                         var status = additionalDocumentsManager.ViewAdditionalDocument(document, Package.KasFilesManager);
                         if (!status.Success)
                         {
-                            FileOperationFinisher.AddToQueueOperationResult(status.Message, status.Details, this);
+                            WPFMessages.Error.Show(status.Message, status.Details, this);
                         }
                     }
                 }
             }
             catch (Exception error)
             {
-                FileOperationFinisher.AddToQueueOperationResult("Nie udało się otworzyć załącznika.", ExceptionExtension.ErrorInfo(error), this);
+                WPFMessages.Error.Show("Nie udało się otworzyć załącznika.", ExceptionExtension.ErrorInfo(error), this);
             }
         }
 
@@ -443,21 +456,21 @@ namespace IxraVo
             if (DocumentIsFinancialStatement())
             {
                 e.CanExecute = (DokumentZaznaczony != null && sulDDVHhyr &&
-                    (DokumentZaznaczony.RodzajDokumentuDeklaracjiEnum == DeclarationType.InneSprawozdanie1 ||
-                     DokumentZaznaczony.RodzajDokumentuDeklaracjiEnum == DeclarationType.RozliczeniePodatkow));
+                    (DokumentZaznaczony.RodzajDokumentuDeklaracjiEnum == DeclarationType.SPRAWOZDANIE_KAS ||
+                     DokumentZaznaczony.RodzajDokumentuDeklaracjiEnum == DeclarationType.SPRAWOZDANIE_KRS));
             }
             else
             {
                 // IsStatusPaczki returns a nullable result, so an unknown status (null) counts as
                 // not accepted and leaves the command enabled.
-                e.CanExecute = (DokumentZaznaczony != null && StatusPaczkiManager.IsStatusPaczki(DokumentZaznaczony, StatusPaczki.zaakceptowany) != true && sulDDVHhyr);
+                e.CanExecute = (DokumentZaznaczony != null && DokumentZaznaczony.KodStatusuSukces != true && sulDDVHhyr);
             }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void GenerujRaportZWeryfikacjiCommand_Executed(object sender, ExecutedRoutedEventArgs e)
         {
-            GenerateAutomaticXmlFile();
+            EksportujDokument();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

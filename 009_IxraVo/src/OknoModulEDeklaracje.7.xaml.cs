@@ -35,13 +35,13 @@ namespace IxraVo
             Status statusPreview;
             if (DokumentZaznaczony != null && !string.IsNullOrEmpty(DokumentZaznaczony.NrReferencyjny))
             {
-                TrybManagerDok trybManager = new TrybManagerDok(applicationInfo);
-                statusPreview = trybManager.Odkryj(DokumentZaznaczony, Package, sulDDVHhyr);
+                Eksport trybManager = new Eksport(applicationInfo);
+                statusPreview = trybManager.UzupelnijNumerReferencyjny(DokumentZaznaczony, Package, sulDDVHhyr);
                 if (!statusPreview.Success)
                 {
 					Error.Show(statusPreview.Message, statusPreview.Details, this);
                 }
-                else if (CheckDocumentStatus().Success)
+                else if (SaveDeclarationFile().Success)
                 {
                     Warning.Show("You must select document!", this);
                 }
@@ -61,7 +61,7 @@ namespace IxraVo
                 gridViewModel.SetMonthFilter(filterValue);
 				gridViewModel.StartReset();
                 gridViewModel.RefreshDokuments();
-				ReloadSelectedDokument();
+				odswiezZaznaczonyDokument();
             }
         }
 
@@ -97,7 +97,7 @@ namespace IxraVo
             gridViewModel.SetAdditionalDocumentFilter(additionalDocumentFilter);
             gridViewModel.StartReset();
             gridViewModel.RefreshDokuments();
-            ReloadSelectedDokument();
+            odswiezZaznaczonyDokument();
         }
 
 
@@ -140,13 +140,13 @@ namespace IxraVo
 
                     if (DokumentZarzadzanie.DokumentEdycja(DokumentZaznaczony))
                     {
-                        ClearDocumentDetails();
+                        WyczyscAktywnyPakiet();
                         DokumentZaznaczony = null;
                         se9DX6RV58 = 0;
                         gridViewModel.RefreshDokuments();
-                        RefreshResetDataGrid(EDeklaracjeGrid);
-                        ReloadSelectedDokument();
-                        RefreshControls();
+                        ZaznaczDokument(EDeklaracjeGrid);
+                        odswiezZaznaczonyDokument();
+                        UpdateView();
                     }
                 }
                 else
@@ -181,9 +181,9 @@ namespace IxraVo
                 gridViewModel.SetArchiveFilter(filterValue);
                 gridViewModel.StartReset();
                 gridViewModel.RefreshDokuments();
-                RefreshControls();
-                RefreshResetDataGrid(EDeklaracjeGrid);
-				ReloadSelectedDokument();
+                UpdateView();
+                ZaznaczDokument(EDeklaracjeGrid);
+				odswiezZaznaczonyDokument();
             }
         }
     }

@@ -29,22 +29,21 @@ namespace IxraVo
 	public partial class OknoModulEDeklaracje : Window, IPackageSaver, IManageFinancialStatementStatus, IGettingUpo, INotifyPropertyChanged, IDisposable, IFormsPdfExporter
 	{
 		/// <summary>
-		/// True when the filter item's id, as returned by PobierzIdFiltra, equals the creation-date
+		/// True when the filter item's id equals the creation-date
 		/// default id held in ustawieniaEDeklaracje, so the check follows whatever default those
 		/// settings hold.
 		/// </summary>
 		private bool IsDefaultCreationDateFilter(CreationDateFilterItem c)
 		{
-			return (PobierzIdFiltra(c) == ustawieniaEDeklaracje.CreationDateDefaultFilterId);
+			return (c.Id == ustawieniaEDeklaracje.CreationDateDefaultFilterId);
 		}
 
 		/// <summary>
-		/// Both arguments are ignored; every refresh request reloads the list through OdswiezListe
-		/// with true.
+		/// Both arguments are ignored; every refresh request reloads the list.
 		/// </summary>
 		private void OnRefreshRequested(object c, EventArgs d)
 		{
-			OdswiezListe(true);
+			gridViewModel.RefreshDokuments();
 		}
 
 		/// <summary>

@@ -16,7 +16,7 @@ namespace IxraVo
 		{
 			Icon = Owner.Icon;
 			CheckApplicationMode();
-			Title = string.Concat(Ustawienia.NazwaProgramuEDeklaracje, "", GetTitleSuffix());
+			Title = string.Concat(Ustawienia.NazwaProgramuEDeklaracje, "", ActiveDocumentNumber);
 			// The saved zoom is used only when it lies within the slider's range inclusive;
 			// anything else, including NaN, falls back to 1.0.
 			if (ustawieniaEDeklaracje.OstatniaSkalaPowiekszeniaEDeklaracje >= zoomSlider.Minimum && !(ustawieniaEDeklaracje.OstatniaSkalaPowiekszeniaEDeklaracje > zoomSlider.Maximum))
@@ -77,7 +77,7 @@ namespace IxraVo
 
 		private void UpdateView()
 		{
-			if (gridViewModel.Count > 0)
+			if (gridViewModel.CalkowitaIlosc > 0)
 			{
 				EDeklaracjeGrid.Visibility = Visibility.Visible;
 				GridNawigacjaDokumenty.Visibility = Visibility.Visible;
@@ -144,10 +144,10 @@ namespace IxraVo
 			// is dropped.
 			if (File.Exists(path))
 			{
-				ReleaseFileLock();
-				return SavePackage(path, false);
+				WyczyscAktywnyPakiet();
+				return OtworzPakiet(path, false);
 			}
-			ReleaseFileLock();
+			WyczyscAktywnyPakiet();
 			WPFMessages.Error.Show(string.Concat("", path), this);
 			return status;
 		}
@@ -166,7 +166,7 @@ namespace IxraVo
 			// The id is read before Refresh, so the related file is still tied to the document
 			// that was selected when the call began.
 			int documentId = DokumentZaznaczony.Id;
-			gridViewModel.Refresh();
+			gridViewModel.RefreshDokuments();
 			bool success = true;
 			// Financial statements have no XML file written, so success stays true and the step is
 			// skipped.
@@ -187,7 +187,7 @@ namespace IxraVo
 				WPFMessages.Error.Show(string.Concat("", Ustawienia.NazwaProgramuEDeklaracje), this);
 				return;
 			}
-			storeId.SetDeclarationId(dokumentZaznaczony.Uid);
+			storeId.SaveDeclarationDocumentId(dokumentZaznaczony.Uid);
 			// A failed save shows an error but does not stop the copy of the related file below.
 			if (!SaveDocument().Success)
 			{
@@ -224,7 +224,7 @@ namespace IxraVo
 				}
 				if (Package != null)
 				{
-					Package.Serialize(justNonySerializable: true);
+					Package.ToXML(Path.Combine(Package.PathToExtractedPackage, Ustawienia.PackageConfigFile));
 					if (!printingProvider.CanOperateOnFinancialStatement())
 					{
 						foreach (Guid formId in printingProvider.GetListFormsWithoutEDeclarations())
@@ -253,8 +253,8 @@ namespace IxraVo
 					// id PWBDeM8HJj once there are two or more.
 					RemoveOtherPackageForms();
 				}
-				ReloadDocument(true, true);
-				ReleaseFileLock();
+				ZapiszPakiet(true, true);
+				WyczyscAktywnyPakiet();
 				// Success is set only when every step above finished without an exception; an
 				// exception returns its message with Success false.
 				status.Success = true;
@@ -282,8 +282,20 @@ namespace IxraVo
 				DrukProject.Entities.Package.PackageForm packageForm = Package.PackageForms[i];
 				if (packageForm.Id != PWBDeM8HJj)
 				{
-					RemovePackageForm(packageForm);
+					UsunFormularz(packageForm);
 				}
+			}
+		}
+
+		/// <summary>
+		/// Puts the form under its parent form (on the package's top level when it has none), unless it is there already.
+		/// </summary>
+		private void AttachPackageForm(DrukProject.Entities.Package.PackageForm packageForm, DrukProject.Entities.Package.PackageForm parentForm)
+		{
+			var forms = parentForm == null ? Package.PackageForms : parentForm.PackageForms;
+			if (!forms.Contains(packageForm))
+			{
+				forms.Add(packageForm);
 			}
 		}
 	}

@@ -182,6 +182,15 @@ namespace IxraVo
         private string csEDsUTQcb;
         private int se9DX6RV58;
         private int wybranyDokumentId;
+        // Texts the pieces show on the send button and its tooltip under these names, with no readable twin and no
+        // text in the sources: placeholders made of their names.
+        private readonly string iOxDtPkYin = "#iOxDtPkYin";
+        private readonly string OKtDKGNFx7 = "#OKtDKGNFx7";
+        private readonly string xjwDYnDDrm = "#xjwDYnDDrm";
+        private readonly string AHLDuGUgf7 = "#AHLDuGUgf7";
+        private readonly string Ls5DnZp245 = "#Ls5DnZp245";
+        private readonly string usSDvr7cdp = "#usSDvr7cdp";
+        private readonly string LZ4D4sIKa2 = "#LZ4D4sIKa2";
 
         /// <summary>The hidden-string getter the pieces call: decodes nothing, gives a placeholder made of the id.</summary>
         private static string lxgjpP2vjT5BRkx4e0t(int id)
@@ -332,10 +341,18 @@ namespace IxraVo
             packageNeedsToBeSavedInfoProvider = new PackageNeedsToBeSavedInfoProvider();
             // Subscribed here, once per instance, so save-state changes reported by the provider
             // reach this window from the start.
-            packageNeedsToBeSavedInfoProvider.PropertyChanged += PackageNeedsToBeSavedInfoProvider_PropertyChanged;
+            packageNeedsToBeSavedInfoProvider.PacakgeNeedsToBeSaved += PackageNeedsToBeSavedInfoProvider_PropertyChanged;
 
             // Created eagerly so XML signing is available for the whole lifetime of the window.
             xmlSignaturesManager = new XmlSignaturesManager();
+        }
+
+        /// <summary>
+        /// The package reports a change that has to be saved.
+        /// </summary>
+        private void PackageNeedsToBeSavedInfoProvider_PropertyChanged(object sender, EventArgs e)
+        {
+            UstawStan(true);
         }
     }
 }

@@ -27,6 +27,12 @@ namespace BazaKontrahentowProject.Enums
         /// The value jumps from 7 to 9, so code must not assume consecutive values.
         /// </summary>
         [Description("ALK")]
-        ALK = 9
+        ALK = 9,
+        [Description("VAT-UE")]
+        VAT_UE = 10,
+        [Description("VAT-R")]
+        VAT_R = 11,
+        [Description("VAT-Z")]
+        VAT_Z = 12
     }
 }

@@ -21,6 +21,18 @@ namespace BazaKontrahentowProject.Enums
         JPK_EWP,
 
         [Description("JPK_V7")]
-        JPK_V7
+        JPK_V7,
+
+        [Description("JPK_MAG")]
+        JPK_MAG,
+
+        [Description("JPK_MAG_WZ")]
+        JPK_MAG_WZ,
+
+        [Description("JPK_WB")]
+        JPK_WB,
+
+        [Description("JPK_KR_PD")]
+        JPK_KR_PD
     }
 }

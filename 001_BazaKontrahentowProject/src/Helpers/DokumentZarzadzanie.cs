@@ -28,5 +28,47 @@ namespace BazaKontrahentowProject.Helpers
                 return false;
             }
         }
+
+        /// <summary>
+        /// Saves a new document; its id, or 0 when the database refuses it.
+        /// </summary>
+        public static int DokumentNowy(Dokument dokument)
+        {
+            try
+            {
+                using (var session = NHibernateSessionManager.Instance.GetSession())
+                using (var transaction = session.BeginTransaction())
+                {
+                    session.Save(dokument);
+                    transaction.Commit();
+                    return dokument.Id;
+                }
+            }
+            catch (Exception)
+            {
+                return 0;
+            }
+        }
+
+        /// <summary>
+        /// Deletes the document from the database; false when the database refuses it.
+        /// </summary>
+        public static bool DokumentUsun(Dokument dokument)
+        {
+            try
+            {
+                using (var session = NHibernateSessionManager.Instance.GetSession())
+                using (var transaction = session.BeginTransaction())
+                {
+                    session.Delete(session.Merge(dokument));
+                    transaction.Commit();
+                    return true;
+                }
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
     }
 }

@@ -252,6 +252,23 @@ namespace DostawcaDrukowProject.Entities
         }
 
         /// <summary>
+        /// Same contract as FillEdeklaracjeReferenceNumber, for the data of a UPO receipt.
+        /// </summary>
+        public StatusOperacji.Status FillEdeklaracjeUpoDocument(IEdeklaracjeUpo upo)
+        {
+            var status = new StatusOperacji.Status(true);
+            if (!CalculationsAreLoaded)
+            {
+                status.Success = false;
+                status.Message = _formularzeNadrzedneContainerElement.NameToDisplay + Environment.NewLine + Texts.Errors.ErrorCantContinueCalculations;
+                return status;
+            }
+
+            status = _kalkulacjeFormularza.FillEdeklaracjeUpoDocument(upo);
+            return status;
+        }
+
+        /// <summary>
         /// Returns null instead of a failure status when no calculations are loaded; callers must
         /// treat null as unavailable.
         /// </summary>

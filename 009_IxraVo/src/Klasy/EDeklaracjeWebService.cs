@@ -50,6 +50,26 @@ namespace IxraVo.Klasy
 			return returnvalue;
 		}
 
+		/// <summary>
+		/// Sends a signed declaration; with a file linked to the document (its attachments) through
+		/// sendDocumentWithAttachment. A failure is thrown to the caller; null means the gateway gave no response.
+		/// </summary>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public static SendDocumentResponse ServiceSignDocumentSend(Dokument dokument, string zalacznikSciezka, string deklaracjaSciezka)
+		{
+			System.Net.ServicePointManager.ServerCertificateValidationCallback = IgnoreCertificateErrorHandler;
+
+			GateService service = new GateService();
+			SendDocumentResponse returnvalue = File.Exists(zalacznikSciezka)
+				? ServiceSendDocumentWithAttachment(service, deklaracjaSciezka, zalacznikSciezka)
+				: ServiceSendDocument(service, deklaracjaSciezka);
+
+			if (returnvalue != null)
+				Narzedzia.ZapiszLog(dokument.IdentyfikatorPodatnika, returnvalue.RefId);
+
+			return returnvalue;
+		}
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private static SendDocumentResponse ServiceSendDocument(GateService service, string deklaracjaSciezka)
         {

@@ -39,7 +39,7 @@
                 var statusPolaczenia = ConnectionChecker.Instance.CheckConnection(new GateService().Url);
                 if (!statusPolaczenia.Success)
                 {
-                    this.PokazBrakPolaczenia(statusPolaczenia.Details);
+                    Narzedzia.ShowEDeclarationsConnectionError(this, statusPolaczenia.Details);
                     return;
                 }
 
@@ -48,10 +48,10 @@
                 this.CzyPokazacPrzyciskWysylki = false;
                 this.CzyPokazacPrzyciskZamknij = false;
                 this.StatusOdpowiedzi = string.Empty;
-                this.StatusOdpowiedzi = string.Concat(new string[] { Environment.NewLine, "", new GateService().Url, Environment.NewLine, "", this.Dokument.RodzajPodpisu.ToString() });
+                this.StatusOdpowiedzi = string.Concat(new string[] { Environment.NewLine, "", new GateService().Url, Environment.NewLine, "", this.Dokument.TypPodpisu.ToString() });
 
-                string katalog = this._konfiguracja.KatalogEDeklaracji;
-                string sciezkaUpo = Narzedzia.TworzSciezke(katalog, dokument.Uid, string.Concat(Ustawienia.PrefiksUpo, dokument.Uid, ""));
+                string katalog = this._ustawieniaEDeklaracje.GetDeclarationsPath();
+                string sciezkaUpo = Narzedzia.TworzSciezke(katalog, dokument.Uid, string.Concat(Ustawienia.PrefiksUpo, dokument.Uid, ".xml"));
                 int numerProby = 1;
                 int kodStatusu = 0;
                 string opisStatusu = string.Empty;
@@ -62,17 +62,17 @@
                 // polling decision.
                 if (this.Dokument.NrReferencyjny != null && this.Dokument.NrReferencyjny != string.Empty)
                 {
-                    kodStatusu = this._dokumentDruku.KodStatusu;
+                    kodStatusu = this.Dokument.KodStatusu;
                 }
                 else
                 {
-                    switch (dokument.RodzajPodpisu)
+                    switch (dokument.TypPodpisu)
                     {
                         case 1:
                             try
                             {
-                                string sciezkaDanychAutoryzujacych = Narzedzia.TworzSciezke(katalog, dokument.Uid, string.Concat(Ustawienia.PrefiksXmlPodpisanyDaneAutoryzujace, dokument.Uid, ""));
-                                sendUnsignDocumentResponse odpowiedz = await TaskEx.Run(() => this.WyslijDokumentNiepodpisany(dokument, sciezkaDanychAutoryzujacych));
+                                string sciezkaDanychAutoryzujacych = Narzedzia.TworzSciezke(katalog, dokument.Uid, string.Concat(Ustawienia.PrefiksXmlPodpisanyDaneAutoryzujace, dokument.Uid, ".xml"));
+                                sendUnsignDocumentResponse odpowiedz = await TaskEx.Run(() => EDeklaracjeWebService.ServiceUnsignDocumentSend(dokument, sciezkaDanychAutoryzujacych));
                                 if (odpowiedz != null)
                                 {
                                     kodStatusu = odpowiedz.status;
@@ -84,14 +84,14 @@
 
                                     // Both results are only reported. A failure here does not stop
                                     // the receipt polling below.
-                                    Eksport xd = new Eksport(this._zrodloDanych);
-                                    var result = xd.ItuAL70SJL(this._dokumentDruku, this._druk, this._wzorDruku);
+                                    Eksport xd = new Eksport(this._applicationInfo);
+                                    var result = xd.UzupelnijNumerReferencyjny(this.Dokument, this._package, this._aplikacjaJestKomercyjna);
                                     if (!result.Success)
                                     {
                                         Error.Show("", result.Message, this);
                                     }
 
-                                    var zapisano = xd.Uc9AUb3hK2(this._dokumentDruku, this._druk, this._wzorDruku);
+                                    var zapisano = xd.UzupelnijDateUtworzenia(this.Dokument, this._package, this._aplikacjaJestKomercyjna);
                                     if (!zapisano.Success)
                                     {
                                         Error.Show("", zapisano.Message, this);
@@ -107,7 +107,7 @@
                         case 4:
                             try
                             {
-                                string sciezkaPodpisanego = Narzedzia.TworzSciezke(katalog, dokument.Uid, string.Concat(Ustawienia.PrefiksXmlPodpisany, dokument.Uid, ""));
+                                string sciezkaPodpisanego = Narzedzia.TworzSciezke(katalog, dokument.Uid, string.Concat(Ustawienia.PrefiksXmlPodpisany, dokument.Uid, ".xml"));
                                 string sciezkaPliku = string.Empty;
                                 using (ISession sesja = NHibernateSessionManager.Instance.GetSession())
                                 {
@@ -117,12 +117,12 @@
                                 // The path may name a directory or a file, and either is accepted.
                                 // Anything else becomes an exception that the catch below turns
                                 // into a message.
-                                if (!Directory.Exists(sciezkaPliku) && !File.Exists(sciezkaPliku))
+                                if (sciezkaPliku != string.Empty && !Directory.Exists(sciezkaPliku) && !File.Exists(sciezkaPliku))
                                 {
                                     throw new FileNotFoundException("");
                                 }
 
-                                SendDocumentResponse odpowiedz = await TaskEx.Run(() => this.WyslijDokumentPodpisany(dokument, sciezkaPliku, sciezkaPodpisanego));
+                                SendDocumentResponse odpowiedz = await TaskEx.Run(() => EDeklaracjeWebService.ServiceSignDocumentSend(dokument, sciezkaPliku, sciezkaPodpisanego));
                                 if (odpowiedz != null)
                                 {
                                     kodStatusu = odpowiedz.Status;
@@ -132,14 +132,14 @@
                                     this.Dokument.StatusPrzetworzenia = opisStatusu;
                                     DokumentZarzadzanie.DokumentEdycja(this.Dokument);
 
-                                    Eksport xd = new Eksport(this._zrodloDanych);
-                                    var result = xd.ItuAL70SJL(this._dokumentDruku, this._druk, this._wzorDruku);
+                                    Eksport xd = new Eksport(this._applicationInfo);
+                                    var result = xd.UzupelnijNumerReferencyjny(this.Dokument, this._package, this._aplikacjaJestKomercyjna);
                                     if (!result.Success)
                                     {
                                         Error.Show("", result.Message, this);
                                     }
 
-                                    var zapisano = xd.Uc9AUb3hK2(this._dokumentDruku, this._druk, this._wzorDruku);
+                                    var zapisano = xd.UzupelnijDateUtworzenia(this.Dokument, this._package, this._aplikacjaJestKomercyjna);
                                     if (!zapisano.Success)
                                     {
                                         Error.Show("", zapisano.Message, this);
@@ -155,7 +155,7 @@
                             break;
                     }
 
-                    // Any RodzajPodpisu other than 1, 2 or 4 sends nothing, and kodStatusu stays
+                    // Any TypPodpisu other than 1, 2 or 4 sends nothing, and kodStatusu stays
                     // 0.
                     this.StatusOdpowiedzi = string.Concat(this.StatusOdpowiedzi, Environment.NewLine, "");
                 }
@@ -168,7 +168,7 @@
                 string komunikat = string.Empty;
                 // Codes outside 200–399, other than 102, skip polling entirely but still set
                 // sprawdzajStatus. The outcome block below then reports them as a warning (below
-                // KodStatusuPrzyjeto) or as a rejection (400 and above). For example, a failed
+                // the success code) or as a rejection (400 and above). For example, a failed
                 // send leaves kodStatusu 0, which produces a warning with no polling.
                 if ((kodStatusu <= 199 || kodStatusu >= 400) && kodStatusu != 102)
                 {
@@ -179,7 +179,7 @@
                     // On a first send with OdbierajUpoPozniej set, polling is deferred.
                     // sprawdzajStatus stays false, and the user is told to collect the receipt
                     // later.
-                    if (!firstTimeSending || !this._konfiguracja.OdbierajUpoPozniej)
+                    if (!firstTimeSending || !this._ustawieniaEDeklaracje.DisableGettingUpoAfterSending)
                     {
                         sprawdzajStatus = true;
                     }
@@ -189,10 +189,10 @@
                         // Tries are counted from 1 up to NumberOfTriesSendingToEDeclarations
                         // inclusive. With 5 tries, a document still in processing (for example
                         // 301) is queried at most 5 times.
-                        while (numerProby <= this._konfiguracja.NumberOfTriesSendingToEDeclarations)
+                        while (numerProby <= this._ustawieniaEDeklaracje.NumberOfTriesSendingToEDeclarations)
                         {
-                            this.StatusOdpowiedzi = string.Concat(new string[] { this.StatusOdpowiedzi, Environment.NewLine, "", numerProby.ToString(), "", this._konfiguracja.NumberOfTriesSendingToEDeclarations.ToString(), "" });
-                            requestUPOResponse odpowiedzUpo = await TaskEx.Run(() => this.PobierzUpo(dokument));
+                            this.StatusOdpowiedzi = string.Concat(new string[] { this.StatusOdpowiedzi, Environment.NewLine, "", numerProby.ToString(), "", this._ustawieniaEDeklaracje.NumberOfTriesSendingToEDeclarations.ToString(), "" });
+                            requestUPOResponse odpowiedzUpo = await TaskEx.Run(() => EDeklaracjeWebService.ServiceGetUPO(dokument));
                             kodStatusu = odpowiedzUpo.status;
                             if (odpowiedzUpo.upo != null)
                             {
@@ -204,6 +204,8 @@
                             if (kodStatusu > 0)
                             {
                                 opisOdpowiedzi = string.Concat("", kodStatusu.ToString(), "", odpowiedzUpo.statusOpis);
+                                dokument.KodStatusu = kodStatusu;
+                                dokument.StatusPrzetworzenia = odpowiedzUpo.statusOpis;
                                 DokumentZarzadzanie.DokumentEdycja(dokument);
                                 this.StatusOdpowiedzi = string.Concat(this.StatusOdpowiedzi, Environment.NewLine, opisOdpowiedzi);
                             }
@@ -213,15 +215,15 @@
                             // past the limit is the only exit, because the loop has no break.
                             if (kodStatusu < 200 || kodStatusu > 400)
                             {
-                                numerProby = this._konfiguracja.NumberOfTriesSendingToEDeclarations + 1;
+                                numerProby = this._ustawieniaEDeklaracje.NumberOfTriesSendingToEDeclarations + 1;
                             }
 
                             // Acceptance also ends the loop. DataWyslania is provisional here and
                             // is overwritten by the receipt's acceptance date when the receipt
                             // parses.
-                            if (kodStatusu == KodStatusuPrzyjeto)
+                            if (kodStatusu == Ustawienia.StatusPoprawnegoPrzetworzeniaDokumentu)
                             {
-                                numerProby = this._konfiguracja.NumberOfTriesSendingToEDeclarations + 1;
+                                numerProby = this._ustawieniaEDeklaracje.NumberOfTriesSendingToEDeclarations + 1;
                                 this.Dokument.DataWyslania = DateTime.Now;
                             }
 
@@ -230,13 +232,13 @@
                             // the receipt is parsed.
                             if (odpowiedzUpo.upo != null)
                             {
-                                string sciezkaPlikuUpo = Narzedzia.TworzSciezke(this._konfiguracja.KatalogEDeklaracji, this._dokumentDruku.Uid, string.Concat(Ustawienia.PrefiksUpo, dokument.Uid, ""));
+                                string sciezkaPlikuUpo = Narzedzia.TworzSciezke(katalog, this.Dokument.Uid, string.Concat(Ustawienia.PrefiksUpo, dokument.Uid, ".xml"));
                                 if (Narzedzia.ZapiszPlikXml(odpowiedzUpo.upo, sciezkaPlikuUpo))
                                 {
-                                    IEdeklaracjeUpo upo = this._dostawcaDrukow.UrzedowePotwierdzenieOdbioru(sciezkaPlikuUpo, NHibernateSessionManager.Instance);
+                                    IEdeklaracjeUpo upo = this._upoProvider.UrzedowePotwierdzenieOdbioru(sciezkaPlikuUpo, NHibernateSessionManager.Instance);
                                     if (upo != null)
                                     {
-                                        if (upo.Poprawne)
+                                        if (upo.Przyjeto)
                                         {
                                             this.Dokument.StatusPrzetworzenia = "";
                                         }
@@ -253,7 +255,7 @@
                                     this.Dokument.KodStatusu = kodStatusu;
                                     if (upo != null)
                                     {
-                                        this.Dokument.DataWyslania = upo.DataPrzyjecia;
+                                        this.Dokument.DataWyslania = upo.DataWplyniecia;
                                     }
 
                                     DokumentZarzadzanie.DokumentEdycja(this.Dokument);
@@ -283,7 +285,7 @@
                     this.TextBlockStatusOdpowiedzi.UpdateLayout();
                     this.ButtonWyslijTekst = "";
                 }
-                else if (kodStatusu == KodStatusuPrzyjeto)
+                else if (kodStatusu == Ustawienia.StatusPoprawnegoPrzetworzeniaDokumentu)
                 {
                     // On acceptance, the reference number is placed on the clipboard for the user.
                     Clipboard.Clear();
@@ -296,11 +298,11 @@
                     // A non-empty Guid moves the wizard to the next step. An empty Guid closes the
                     // window, and the history and button-restore lines below still run after
                     // Close.
-                    this._idPodpisu = await new Eksport(this._zrodloDanych).ExportAndImportUPOToInternalPackage(
-                        this._konfiguracja, this._dostawcaDrukow,
-                        this._druk, this._dokumentDruku, this._wzorDruku, this._ustawieniaPodpisu);
+                    this.GuidUpo = await new Eksport(this._applicationInfo).ExportAndImportUPOToInternalPackage(
+                        this._ustawieniaEDeklaracje, this._upoProvider,
+                        this._package, this.Dokument, this._aplikacjaJestKomercyjna, this._packageFormsManipulator);
 
-                    if (this._idPodpisu != Guid.Empty)
+                    if (this.GuidUpo != Guid.Empty)
                     {
                         this.TabControlKrokiWysylki.SelectedItem = this.TabKrok7;
                     }
@@ -312,9 +314,9 @@
                 else
                 {
                     this.StatusOdpowiedzi = string.Concat(this.StatusOdpowiedzi, Environment.NewLine, "");
-                    // This covers codes below KodStatusuPrzyjeto, including 102 and failed sends
+                    // This covers codes below the success code, including 102 and failed sends
                     // with code 0.
-                    if (kodStatusu < KodStatusuPrzyjeto)
+                    if (kodStatusu < Ustawienia.StatusPoprawnegoPrzetworzeniaDokumentu)
                     {
                         if (kodStatusu == 102)
                         {
@@ -366,15 +368,24 @@
                     }
                 }
 
-                // Only the last receipt status description is recorded. It stays empty when
-                // polling was skipped or never returned a positive code. This entry is not
-                // persisted here, since DokumentEdycja calls happen earlier.
-                dokument.HistoriaWysylki.Add(opisOdpowiedzi);
+                // Only the last receipt status description is logged. It stays empty when
+                // polling was skipped or never returned a positive code.
+                Narzedzia.ZapiszLog(dokument.IdentyfikatorPodatnika, opisOdpowiedzi);
                 // The UI is restored on every path except the early connection-failure return. An
                 // exception escaping from the polling loop would leave the buttons hidden.
                 this.Cursor = Cursors.Arrow;
                 this.CzyPokazacPrzyciskWysylki = true;
                 this.CzyPokazacPrzyciskZamknij = true;
+            }
+
+            /// <summary>
+            /// The gateway refused the document (a code of 400 or above, kept in the document): it is marked unsigned,
+            /// so that it is corrected, signed and sent again, and saved.
+            /// </summary>
+            private void ObsluzOdrzucenieDokumentu()
+            {
+                this.Dokument.Podpisano = false;
+                DokumentZarzadzanie.DokumentEdycja(this.Dokument);
             }
         }
     }

@@ -170,13 +170,13 @@ namespace IxraVo.Okna
         {
             // The manual and automatic paths both lead to step 4. They differ only in the argument
             // passed to GetDanePodstawoweKrocz.
-            Dokument.GetDanePodstawoweKrocz(1);
+            Dokument.TypPodpisu = 1;
             TabControlKrokiWysylki.SelectedItem = TabKrok4DaneAutoryzacyjne;
         }
 
         private void btnPrzejdzDoPodpisu_Click_PodaneAutomatycznie(object sender, RoutedEventArgs e)
         {
-            Dokument.GetDanePodstawoweKrocz(8);
+            Dokument.TypPodpisu = 8;
             TabControlKrokiWysylki.SelectedItem = TabKrok4DaneAutoryzacyjne;
         }
 
@@ -234,7 +234,7 @@ namespace IxraVo.Okna
 
                 datenbirthday = textBoxBirthdayDate.Text;
 
-                if (!IxraVo.Klasy.Narzedzia.CzyPoprawnaData(datenbirthday))
+                if (!DrukProject.Druk.DataParsujTest(datenbirthday))
                 {
                     WPFMessages.Warning.Show(HCIh0Qq1KDH3is9iXO.vyPh0gH6FgDb4NWGEa.pdnSL4pt58(10164), this);
                     return;
@@ -282,7 +282,7 @@ namespace IxraVo.Okna
                 // to the init-upload file, then sign with St8. Every other type is signed as XAdES
                 // from the declaration XML. If the markers fail, podpisanie stays false and the
                 // method returns; PrzygotujZnacznikiJPK has already shown the error.
-                if (Dokument.GetDeklaracjaRodzaj() != DeclarationType.NIP8ChangeVAT_R)
+                if (Dokument.RodzajDokumentuDeklaracjiEnum != DeclarationType.JPK)
                 {
                     podpisanie = podpis.PodpiszDeklaracjeDanymiAutoryzujacymi(Dokument, daneAutoryzacyjne, income, pathlogik, pathauth, pathauthunsigned, datenbirthday, SignType.PODPIS_DANE_AUTORYZUJACE, null);
                 }
@@ -306,7 +306,7 @@ namespace IxraVo.Okna
 
                 // The signed file has its own prefix, separate from the unsigned and authorisation
                 // files, and is shown before moving to step 5.
-                PokazPlikWPrzegladarce(webBrowserPodpisanyXml, sciezkaPodpisanego);
+                Navigate(webBrowserPodpisanyXml, sciezkaPodpisanego);
                 TabControlKrokiWysylki.SelectedItem = TabKrok5;
             }
             catch (Exception ex)
@@ -319,11 +319,11 @@ namespace IxraVo.Okna
         private bool PrzygotujZnacznikiJPK(string sciezka)
         {
             bool wynik = true;
-            string skrotCertyfikatu = _ustawieniaEDeklaracje.PodpisSkrot;
+            string skrotCertyfikatu = _ustawieniaEDeklaracje.GetDeclarationsPath();
 
             // The created object is returned through the out parameter _jpkDocumentTools. It is saved
             // only when creation succeeded.
-            StatusOperacji.Status statusZnacznikow = TZwbdr0a2O(sciezka,
+            StatusOperacji.Status statusZnacznikow = GenerateXmlJpk(sciezka,
                 string.Concat(WzoryDrukowUstawienia.Ustawienia.PrefiksZnacznikiJPK, _dokument.Uid, ".xml"),
                 skrotCertyfikatu, out _jpkDocumentTools);
             if (!statusZnacznikow.Success)

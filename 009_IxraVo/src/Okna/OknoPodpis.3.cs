@@ -6,6 +6,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Xml;
+using System.Threading.Tasks;
 using IxraVo.Klasy;
 using IxraVo.JPK.Entities;
 using IxraVo.JPK.Entities.DocumentStatus;
@@ -27,11 +28,11 @@ namespace IxraVo.Okna
         /// </summary>
         /// <param name="plikUpo"></param>
         /// <param name="firstTimeSending"></param>
-        private async void SprawdzStatus(string plikUpo, bool firstTimeSending)
+        private async Task SprawdzStatus(string plikUpo, bool firstTimeSending)
         {
-            // Runs on the UI thread as async void; the only awaits are the status request and the
-            // archiving, and every other step, including the pause between attempts, blocks the
-            // window while it runs.
+            // Runs on the UI thread; the only awaits are the status request and the UPO import,
+            // and every other step, including the pause between attempts, blocks the window while
+            // it runs.
             try
             {
                 bool ponawiaj = true;
@@ -47,7 +48,7 @@ namespace IxraVo.Okna
                 // branch runs.
                 if (firstTimeSending)
                 {
-                    if (!this.ustawieniaWysylki.CzyPominacSprawdzanieStatusu)
+                    if (!this._ustawieniaEDeklaracje.DisableGettingUpoAfterSending)
                     {
                         sprawdzacStatus = true;
                     }
@@ -59,10 +60,10 @@ namespace IxraVo.Okna
 
                 if (sprawdzacStatus)
                 {
-                    KlientUslugi klient;
+                    IxraVo.JPK.Classes.JpkDocumentToolsForSending klient;
                     // A failed status or a null client ends the method at once, before the log is
                     // written and without restoring the cursor or the buttons.
-                    Status status = this.UtworzKlienta(this.ustawieniaWysylki.AdresUslugi, out klient);
+                    Status status = this.WczytajZnacznikiWysylki(this._ustawieniaEDeklaracje.GetDeclarationsPath(), out klient);
                     if (!status.Success)
                     {
                         WPFMessages.Error.Show("", status.Message, this);
@@ -77,7 +78,7 @@ namespace IxraVo.Okna
                     // proba counts attempts from 1, so with NumberOfTriesSendingToEDeclarations =
                     // 5 at most five requests are made; a value of 0 or less skips the loop and
                     // leaves kodStatusu at 0.
-                    while (proba <= this.ustawieniaWysylki.NumberOfTriesSendingToEDeclarations)
+                    while (proba <= this._ustawieniaEDeklaracje.NumberOfTriesSendingToEDeclarations)
                     {
                         this.StatusOdpowiedzi = string.Concat(new string[]
                         {
@@ -86,20 +87,20 @@ namespace IxraVo.Okna
                             "",
                             proba.ToString(),
                             "",
-                            this.ustawieniaWysylki.NumberOfTriesSendingToEDeclarations.ToString(),
+                            this._ustawieniaEDeklaracje.NumberOfTriesSendingToEDeclarations.ToString(),
                             ""
                         });
 
                         // Only the network call runs on a worker thread; the client's response
                         // parsing and everything after it run back on the UI thread.
-                        string odpowiedz = await TaskEx.Run<string>(() => this.PobierzStatusDokumentu(klient));
-                        ProcessedResponse wynik = klient.PrzetworzOdpowiedz(odpowiedz);
+                        string odpowiedz = await TaskEx.Run<string>(() => klient.SendDocumentGetStatus(this.Dokument.NrReferencyjny));
+                        ProcessedResponse wynik = klient.StatusProcessResponse(odpowiedz);
 
                         if (wynik == null || wynik.Response == null)
                         {
                             // A missing or empty response is recorded with code -1 and stops the
                             // loop, like a 400 or 500 reply.
-                            this.ZapiszWynikZapytania(RequestType.STATUS, -1, "", null);
+                            this.ObsluzOdpowiedz(RequestType.STATUS, -1, "", null);
                             ponawiaj = false;
                         }
                         else if (wynik.Response is StatusResponseBadRequest)
@@ -115,12 +116,12 @@ namespace IxraVo.Okna
                                 }
                             }
                             ponawiaj = false;
-                            this.ZapiszWynikZapytania(RequestType.STATUS, 400, bladZapytania.Message, bledy.ToString());
+                            this.ObsluzOdpowiedz(RequestType.STATUS, 400, bladZapytania.Message, bledy.ToString());
                         }
                         else if (wynik.Response is InternalServerError)
                         {
                             InternalServerError bladSerwera = wynik.Response as InternalServerError;
-                            this.ZapiszWynikZapytania(RequestType.STATUS, 500, bladSerwera.Message, null);
+                            this.ObsluzOdpowiedz(RequestType.STATUS, 500, bladSerwera.Message, null);
                             ponawiaj = false;
                         }
 
@@ -128,7 +129,7 @@ namespace IxraVo.Okna
                         {
                             // Pushing proba past the limit is how every terminal case leaves the
                             // while loop; there is no break.
-                            proba = this.ustawieniaWysylki.NumberOfTriesSendingToEDeclarations + 1;
+                            proba = this._ustawieniaEDeklaracje.NumberOfTriesSendingToEDeclarations + 1;
                         }
 
                         if (ponawiaj)
@@ -138,17 +139,17 @@ namespace IxraVo.Okna
                             odpowiedzOk = wynik.Response as StatusResponseOK;
                             if (odpowiedzOk == null)
                             {
-                                this.ZapiszWynikZapytania(RequestType.STATUS, -1, "", null);
+                                this.ObsluzOdpowiedz(RequestType.STATUS, -1, "", null);
                                 ponawiaj = false;
                             }
                             else
                             {
-                                kodStatusu = odpowiedzOk.Code;
+                                kodStatusu = odpowiedzOk.GetCode();
                                 opisStatusu = odpowiedzOk.Description;
-                                // The code is copied to obslugaDeklaracji before any check, so
+                                // The code is copied to the document before any check, so
                                 // even a 0 or negative code reaches it, while the stored document
                                 // and the log line change only for codes above 0.
-                                this.obslugaDeklaracji.KodStatusu = kodStatusu;
+                                this.Dokument.KodStatusu = kodStatusu;
 
                                 // The receipt is written to plikUpo with an XmlResolver of null,
                                 // so no external resources are fetched while parsing. Malformed
@@ -166,7 +167,7 @@ namespace IxraVo.Okna
                                     wpisLogu = string.Concat("", kodStatusu.ToString(), "", opisStatusu);
                                     this.Dokument.KodStatusu = kodStatusu;
                                     this.Dokument.StatusPrzetworzenia = opisStatusu;
-                                    DokumentZarzadzanie.DokumentEdycja(this.obslugaDeklaracji);
+                                    DokumentZarzadzanie.DokumentEdycja(this.Dokument);
                                     this.StatusOdpowiedzi = string.Concat(this.StatusOdpowiedzi, Environment.NewLine, wpisLogu);
                                 }
 
@@ -175,11 +176,11 @@ namespace IxraVo.Okna
                                 proba++;
                                 if (kodStatusu > 399)
                                 {
-                                    proba = this.ustawieniaWysylki.NumberOfTriesSendingToEDeclarations + 1;
+                                    proba = this._ustawieniaEDeklaracje.NumberOfTriesSendingToEDeclarations + 1;
                                 }
                                 if (kodStatusu == WzoryDrukowUstawienia.Ustawienia.StatusPoprawnegoPrzetworzeniaDokumentu)
                                 {
-                                    proba = this.ustawieniaWysylki.NumberOfTriesSendingToEDeclarations + 1;
+                                    proba = this._ustawieniaEDeklaracje.NumberOfTriesSendingToEDeclarations + 1;
                                     // This sending time is provisional; when a receipt is read
                                     // below, DataWyslania is replaced by its DataWplywu.
                                     this.Dokument.DataWyslania = new DateTime?(DateTime.Now);
@@ -194,24 +195,23 @@ namespace IxraVo.Okna
                                 }
                                 else
                                 {
-                                    // The receipt path is DeclarationsPath / taxpayer id /
-                                    // PrefiksPlikuUpo + taxpayer id, so repeated receipts for the
-                                    // same taxpayer go to the same file name.
+                                    // The receipt path is DeclarationsPath / document Uid /
+                                    // PrefiksPlikuUpo + Uid, where the UPO import reads it.
                                     string sciezkaUpo = Path.Combine(
-                                        this.ustawieniaWysylki.DeclarationsPath,
-                                        this.obslugaDeklaracji.IdentyfikatorPodatnika,
-                                        string.Concat(WzoryDrukowUstawienia.Ustawienia.PrefiksPlikuUpo, this.obslugaDeklaracji.IdentyfikatorPodatnika, ""));
+                                        this._ustawieniaEDeklaracje.GetDeclarationsPath(),
+                                        this.Dokument.Uid,
+                                        string.Concat(WzoryDrukowUstawienia.Ustawienia.PrefiksPlikuUpo, this.Dokument.Uid, ".xml"));
 
-                                    if (IxraVo.Klasy.Narzedzia.ZapiszUpo(odpowiedzOk.Upo, sciezkaUpo))
+                                    if (IxraVo.Klasy.Narzedzia.ZapiszPlikXml(odpowiedzOk.Upo, sciezkaUpo))
                                     {
                                         // The saved file is read back to decide whether the
                                         // receipt is official and to take its date of receipt; a
                                         // null result only shows a notice, and the document is
                                         // still saved with the current code.
-                                        IEdeklaracjeUpo upo = this.dostawcaUpo.UrzedowePotwierdzenieOdbioru(sciezkaUpo, NHibernateSessionManager.Instance);
+                                        IEdeklaracjeUpo upo = this._upoProvider.UrzedowePotwierdzenieOdbioru(sciezkaUpo, NHibernateSessionManager.Instance);
                                         if (upo != null)
                                         {
-                                            if (upo.CzyUrzedowe)
+                                            if (upo.Przyjeto)
                                             {
                                                 this.Dokument.StatusPrzetworzenia = "";
                                             }
@@ -228,9 +228,9 @@ namespace IxraVo.Okna
                                         this.Dokument.KodStatusu = kodStatusu;
                                         if (upo != null)
                                         {
-                                            this.Dokument.DataWyslania = upo.DataWplywu;
+                                            this.Dokument.DataWyslania = upo.DataWplyniecia;
                                         }
-                                        DokumentZarzadzanie.ZapiszDokument(this.Dokument);
+                                        DokumentZarzadzanie.DokumentEdycja(this.Dokument);
                                     }
                                     else
                                     {
@@ -247,26 +247,26 @@ namespace IxraVo.Okna
                 // status explanation branch.
                 if (kodStatusu == WzoryDrukowUstawienia.Ustawienia.StatusPoprawnegoPrzetworzeniaDokumentu && odpowiedzOk != null && !string.IsNullOrEmpty(odpowiedzOk.Upo))
                 {
-                    // The reference number goes to the clipboard before archiving, so it is
-                    // available even if archiving fails or the window closes.
-                    this.ZakonczPobieranieUpo();
+                    // The reference number goes to the clipboard before the UPO import, so it is
+                    // available even if the import fails or the window closes.
+                    this.Dokument.OdebranoDokument = true;
                     Clipboard.SetDataObject(this.Dokument.NrReferencyjny);
                     this.StatusOdpowiedzi = string.Concat(this.StatusOdpowiedzi, Environment.NewLine, "");
                     this.StatusOdpowiedzi = string.Concat(this.StatusOdpowiedzi, Environment.NewLine, "");
                     this.StatusOdpowiedzi = string.Concat(this.StatusOdpowiedzi, Environment.NewLine, "");
                     this.TextBlockStatusOdpowiedzi.UpdateLayout();
 
-                    // An empty Guid from archiving closes the window; any other value moves to
+                    // An empty Guid from the UPO import closes the window; any other value moves to
                     // step 7.
-                    this.identyfikatorKopii = await new ArchiwizatorDeklaracji(this.polaczenieMagazynu).ArchiwizujAsync(
-                        this.ustawieniaWysylki,
-                        this.dostawcaUpo,
-                        this.ustawieniaFormularza,
-                        this.obslugaDeklaracji,
-                        this.ustawieniaPodpisu,
-                        this.ustawieniaWydruku);
+                    this.GuidUpo = await new Eksport(this._applicationInfo).ExportAndImportUPOToInternalPackage(
+                        this._ustawieniaEDeklaracje,
+                        this._upoProvider,
+                        this._package,
+                        this.Dokument,
+                        this._aplikacjaJestKomercyjna,
+                        this._packageFormsManipulator);
 
-                    if (this.identyfikatorKopii != Guid.Empty)
+                    if (this.GuidUpo != Guid.Empty)
                     {
                         this.TabControlKrokiWysylki.SelectedItem = this.TabKrok7;
                     }
@@ -332,11 +332,11 @@ namespace IxraVo.Okna
                         WPFMessages.Information.Show(komunikat, this);
                     }
 
-                    // Codes above 399 are handed to ObsluzBladPrzetwarzania; they also ended the
+                    // Codes above 399 are handed to ObsluzOdrzucenieDokumentu; they also ended the
                     // loop early above.
                     if (kodStatusu > 399)
                     {
-                        this.ObsluzBladPrzetwarzania();
+                        this.ObsluzOdrzucenieDokumentu();
                     }
                 }
                 else
@@ -349,14 +349,14 @@ namespace IxraVo.Okna
 
                 // wpisLogu holds only the last positive code and its description, so an empty
                 // entry is logged when no such code arrived.
-                IxraVo.Klasy.Narzedzia.ZapiszLog(this.obslugaDeklaracji.IdentyfikatorPodatnika, wpisLogu);
+                IxraVo.Klasy.Narzedzia.ZapiszLog(this.Dokument.IdentyfikatorPodatnika, wpisLogu);
                 this.Cursor = Cursors.Arrow;
                 this.CzyPokazacPrzyciskWysylki = true;
                 this.CzyPokazacPrzyciskZamknij = true;
             }
             catch (Exception ex)
             {
-                // Any failure, including in archiving or saving the receipt, resets the cursor and
+                // Any failure, including in the UPO import or saving the receipt, resets the cursor and
                 // shows Close but does not show the send button again. The error is shown over the
                 // main window.
                 this.Cursor = Cursors.Arrow;

@@ -45,7 +45,7 @@ namespace IxraVo.Okna
 
 				czyKontynuuj = true;
 				podpis = new IxraVo.Klasy.Podpis();
-				pathDirectory = _ustawieniaEDeklaracje.KatalogDocelowy;
+				pathDirectory = _ustawieniaEDeklaracje.GetDeclarationsPath();
 
 				// fileName is the signed output and xmlName the unsigned input; both live in a
 				// subfolder named by Uid under the target directory.
@@ -62,16 +62,16 @@ namespace IxraVo.Okna
 					if (wynikXml.Success == false)
 					{
 						czyKontynuuj = false;
-						Klasy.Narzedzia.WyswietlOknoInformacji(wynikXml.Message, wynikXml.Details, this);
+						WPFMessages.Information.Show(wynikXml.Message, wynikXml.Details, this);
 					}
 					else
 					{
-						wynikInitUpload = _jpkDocumentTools.GenerateInitUploadXml(_dokument.Uid);
+						wynikInitUpload = _jpkDocumentTools.GenerateInitUpload(_dokument.Uid);
 
 						if (wynikInitUpload.Success == false)
 						{
 							czyKontynuuj = false;
-							Klasy.Narzedzia.WyswietlOknoInformacji(wynikInitUpload.Message, wynikInitUpload.Details, this);
+							WPFMessages.Information.Show(wynikInitUpload.Message, wynikInitUpload.Details, this);
 						}
 						else
 						{
@@ -89,14 +89,14 @@ namespace IxraVo.Okna
 				if (podpis.PodpiszDeklaracjaKluczemPrywatnym(Dokument, certificate, xmlName, fileName) == false)
 					return;
 
-				PokazPlikWPrzegladarce(webBrowserPodpisanyXml, fileName);
-				Klasy.Narzedzia.ZapiszDokument(_dokument);
+				Navigate(webBrowserPodpisanyXml, fileName);
+				BazaKontrahentowProject.Helpers.DokumentZarzadzanie.DokumentEdycja(_dokument);
 
 				TabControlKrokiWysylki.SelectedItem = TabKrok5;
 			}
 			catch (Exception ex)
 			{
-				Klasy.Narzedzia.WyswietlOknoInformacji(Language.Instance.GetLangInfo(11723), ExceptionExtension.ErrorInfo(ex), this);
+				WPFMessages.Information.Show(HCIh0Qq1KDH3is9iXO.vyPh0gH6FgDb4NWGEa.pdnSL4pt58(11723), ExceptionExtension.ErrorInfo(ex), this);
 			}
 		}
 
@@ -116,7 +116,7 @@ namespace IxraVo.Okna
 
 			if (certificate == null)
 			{
-				WPFMessages.Error.Show(Language.Instance.GetLangInfo(11796), this);
+				WPFMessages.Error.Show(HCIh0Qq1KDH3is9iXO.vyPh0gH6FgDb4NWGEa.pdnSL4pt58(11796), this);
 			}
 
 			return certificate;
@@ -140,7 +140,7 @@ namespace IxraVo.Okna
 				DostawcaDrukowDruki.Entities.DostawcaDrukowDruki dostawcaDrukow = new DostawcaDrukowDruki.Entities.DostawcaDrukowDruki(_package, null, _aplikacjaJestKomercyjna, true, _applicationInfo);
 
 				// The main form's CzyWalidowac flag controls validation for the whole package.
-				if (((OtwartyDruk)dostawcaDrukow.DrukPobierz(glownyFormularz.Id)).Druk.CzyWalidowac == false)
+				if (((OtwartyDruk)dostawcaDrukow.DrukPobierz(glownyFormularz.Id)).Druk.DrukWalidacja.DrukWalidowalny == false)
 					return status;
 
 				IEnumerable<PackageForm> packageForms = _package.GetPackageFormsSorted();
@@ -150,25 +150,25 @@ namespace IxraVo.Okna
 					foreach (PackageForm packageForm in packageForms)
 					{
 						OtwartyDruk otwartyDruk = (OtwartyDruk)dostawcaDrukow.DrukPobierz(packageForm.Id);
-						otwartyDruk.Waliduj();
+						otwartyDruk.RunValidationStatusVat();
 
 						druk = otwartyDruk.Druk;
 						druk.DrukWalidacja.ValidationErrors.ToList().ForEach(x => bledy.Add(x));
 					}
 
-					if (bledy != null && bledy.Any(x => x.Status == 1) == true)
+					if (bledy != null && bledy.Any(x => x.IsCheckingVatStatus) == true)
 					{
 						OknoBladStatusVat oknoBladStatusVat = new OknoBladStatusVat(bledy) { Owner = this };
 						oknoBladStatusVat.ShowDialog();
 
-						czyKontynuowac = oknoBladStatusVat.CzyKontynuowac;
+						czyKontynuowac = oknoBladStatusVat.SendDocumentDespiteErrors;
 					}
 				}
 			}
 			catch (Exception ex)
 			{
 				status.Success = false;
-				status.Message = Language.Instance.GetLangInfo(11749);
+				status.Message = HCIh0Qq1KDH3is9iXO.vyPh0gH6FgDb4NWGEa.pdnSL4pt58(11749);
 				status.Details = ExceptionExtensionProject.ExceptionExtension.ErrorInfo(ex);
 			}
 
@@ -255,11 +255,11 @@ namespace IxraVo.Okna
 				// rejected, jpkTools stays null and the returned status is a failure.
 				if (lengthEncryptFile < IxraVo.JPK.Classes.JpkDocumentTools.MaxFileSize)
 				{
-					string aesKeyBase64 = _encryption.EncryptKeyBase64(_encryption.Aes.Key);
+					string aesKeyBase64 = _encryption.Encrypt(_encryption.Aes.Key);
 					// Concatenating an empty string leaves the name unchanged, so the encrypted
 					// file name equals gzipName.
 					string encryptedFileName = string.Concat(gzipName, "");
-					string encryptedHashBase64 = _encryption.GenerateHashBase64(xmlGZipEncrypt);
+					string encryptedHashBase64 = _encryption.GetHashFromBytes(xmlGZipEncrypt);
 
 					jpkTools = new IxraVo.JPK.Classes.JpkDocumentTools(
 									Path.Combine(pathDirectory, _dokument.Uid),
@@ -272,7 +272,7 @@ namespace IxraVo.Okna
 									lengthFile,
 									lengthEncryptFile,
 									xmlGZipEncrypt,
-									(string)BreakLetter.PrettyFileName(this.Dokument),
+									this.Dokument.KodFormularza,
 									this.Dokument.KodSystemowy,
 									this.Dokument.WersjaSchemy,
 									this.Dokument.RodzajDokumentuJPK
@@ -299,7 +299,7 @@ namespace IxraVo.Okna
 		#region button Close
 		private void Close_Click(object sender, RoutedEventArgs e)
 		{
-			WindowManager.CloseWindow(this);
+			Close();
 		}
 		#endregion
 	}

@@ -9,7 +9,6 @@ using IxraVo.Klasy;
 using BazaKontrahentowProject.Helpers;
 using WPFMessages;
 using StatusOperacji;
-using WzoryDrukowDrukowanie.Klasy;
 using WzoryDrukowUstawienia;
 using WzoryDrukowMechanizmy;
 using BazaKontrahentowProject.Enums;
@@ -18,6 +17,7 @@ using ClassExtensionProject;
 using System.Runtime.CompilerServices;
 using KonfiguracjaUzytkownikaProjekt;
 using IxraVo.JPK.Classes;
+using Nordazo.InternetConnection;
 
 namespace IxraVo.Okna {
     /// <summary>
@@ -69,7 +69,7 @@ namespace IxraVo.Okna {
             savePath = Path.Combine(dirsave, _dokument.Uid, string.Concat(WzoryDrukowUstawienia.Ustawienia.PrefiksXml, _dokument.Uid, HCIh0Qq1KDH3is9iXO.vyPh0gH6FgDb4NWGEa.pdnSL4pt58(1432)));
 
             // GenerateInitUpload is called only when _jpkDocumentTools was obtained successfully.
-            status = TZwbdr0a2O(savePath, string.Concat(WzoryDrukowUstawienia.Ustawienia.PrefiksInitUpload, _dokument.Uid, HCIh0Qq1KDH3is9iXO.vyPh0gH6FgDb4NWGEa.pdnSL4pt58(1432)), dirsave, out _jpkDocumentTools);
+            status = GenerateXmlJpk(savePath, string.Concat(WzoryDrukowUstawienia.Ustawienia.PrefiksInitUpload, _dokument.Uid, HCIh0Qq1KDH3is9iXO.vyPh0gH6FgDb4NWGEa.pdnSL4pt58(1432)), dirsave, out _jpkDocumentTools);
             if (status.Success == false) {
                 return status;
             }
@@ -143,10 +143,10 @@ namespace IxraVo.Okna {
                 // The entity is updated in memory first, then its status is changed and logged,
                 // and only then is it saved. An exception partway through leaves the in-memory
                 // changes in place.
-                _dokument.Podpisany = true;
-                _dokument.SposobPodpisu = sposobPodpisu;
-                DokumentZarzadzanie.ZmianaStatusuPodstawowy(_dokument, DokumentyStatusyEnum.Signed);
-                LogDokument.CreateLog(_dokument, sposobPodpisu);
+                _dokument.Podpisano = true;
+                _dokument.KodPodpisu = sposobPodpisu;
+                _dokument.StatusPrzetworzenia = sposobPodpisu;
+                Narzedzia.ZapiszLog(_dokument.IdentyfikatorPodatnika, sposobPodpisu);
                 DokumentZarzadzanie.DokumentEdycja(_dokument);
             } catch (Exception e) {
                 status.Success = false;
@@ -265,9 +265,9 @@ namespace IxraVo.Okna {
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         void OpenPageProfilZaufany(string pageEuslugi) {
-            // The page opens only through the Firefox path. A failed status is shown together with
+            // The page opens in the default browser. A failed status is shown together with
             // the address, so the user can open it manually.
-            StatusOperacji.Status status = FirefoxPomoc.OpenUrlFirefoxIfExsist(FirefoxPomoc.FirefoxPath, pageEuslugi);
+            StatusOperacji.Status status = ((ConnectionChecker)ConnectionChecker.Instance).OpenLinkAddress(pageEuslugi);
 
             if (!status.Success) {
                 WPFMessages.Error.Show(string.Concat(HCIh0Qq1KDH3is9iXO.vyPh0gH6FgDb4NWGEa.pdnSL4pt58(12446), pageEuslugi, HCIh0Qq1KDH3is9iXO.vyPh0gH6FgDb4NWGEa.pdnSL4pt58(12504)), status.Message, this);
@@ -309,7 +309,7 @@ namespace IxraVo.Okna {
 
             // The preview is loaded before the step changes, so step 5 opens with the signed file
             // shown.
-            PokazPlikWPrzegladarce(webBrowserPodpisanyXml, pathToNewFile);
+            Navigate(webBrowserPodpisanyXml, pathToNewFile);
             TabControlKrokiWysylki.SelectedItem = TabKrok5;
         }
 

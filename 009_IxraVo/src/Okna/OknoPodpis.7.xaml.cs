@@ -32,7 +32,7 @@ namespace IxraVo.Okna
         {
             try
             {
-                JPK_Request request = null;
+                IxraVo.JPK.Classes.JpkDocumentToolsForSending request = null;
 
                 ConnectionChecker checker = new ConnectionChecker();
                 Status status = checker.CheckConnection(AdresProxyJPK.GetApiAdres().AbsoluteUri);
@@ -49,8 +49,8 @@ namespace IxraVo.Okna
                 }
 
                 bool wyslano = false;
-                string katalog = this.katalogRoboczy.FullName;
-                Status statusPrzygotowania = this.PrzygotujZadanie(katalog, out request);
+                string katalog = this._ustawieniaEDeklaracje.GetDeclarationsPath();
+                Status statusPrzygotowania = this.WczytajZnacznikiWysylki(katalog, out request);
 
                 // These early returns come before the cursor and buttons change, so the window
                 // stays in its previous state.
@@ -75,13 +75,13 @@ namespace IxraVo.Okna
                 InitUploadResponseOK initResponse = null;
                 this.StatusOdpowiedzi = Environment.NewLine + "Rozpoczęto wysyłanie: " + DateTime.Now.ToString() + Environment.NewLine + "Typ podpisu: " + IxraVo.Klasy.TypPodpisu.InformacjaTypPodpisu(this.Dokument.TypPodpisu);
 
-                string sciezkaStatusu = Narzedzia.TworzSciezke(katalog, dokument.Uid, WzoryDrukowUstawienia.Ustawienia.PrefiksXml + dokument.Uid + ".xml");
+                string sciezkaStatusu = Narzedzia.TworzSciezke(katalog, dokument.Uid, WzoryDrukowUstawienia.Ustawienia.PrefiksUpo + dokument.Uid + ".xml");
                 string statusDokumentu = string.Empty;
 
                 // The reference number is saved right after a successful init upload, so a
                 // repeated call for the same document never starts a second upload session; it
                 // only reports the number and, if the document is marked sent, checks its status.
-                if (string.IsNullOrEmpty(this.Dokument.NumerReferencyjny))
+                if (string.IsNullOrEmpty(this.Dokument.NrReferencyjny))
                 {
                     string prefiks = string.Empty;
 
@@ -98,7 +98,7 @@ namespace IxraVo.Okna
 
                     string ExportPath = Narzedzia.TworzSciezke(katalog, dokument.Uid, prefiks + dokument.Uid + ".xml");
 
-                    string xml = await TaskEx.Run(() => request.InitUpload(ExportPath));
+                    string xml = await TaskEx.Run(() => request.SendDocumentInitUpload(ExportPath));
 
                     ProcessedResponse response = request.InitUploadProcessResponse(xml);
 
@@ -111,12 +111,12 @@ namespace IxraVo.Okna
                         else if (response.Response is InitUploadResponseBadRequest)
                         {
                             InitUploadResponseBadRequest error = response.Response as InitUploadResponseBadRequest;
-                            this.AddEvent(JPK.Enums.RequestType.INIT_UPLOAD, error.ReturnCode, error.Message, null);
+                            this.ObsluzOdpowiedz(JPK.Enums.RequestType.INIT_UPLOAD, error.GetCode(), error.Message, null);
                         }
                         else if (response.Response is InternalServerError)
                         {
                             InternalServerError internalServerE = response.Response as InternalServerError;
-                            this.AddEvent(JPK.Enums.RequestType.INIT_UPLOAD, 500, internalServerE.Message, null);
+                            this.ObsluzOdpowiedz(JPK.Enums.RequestType.INIT_UPLOAD, 500, internalServerE.Message, null);
                         }
                     }
 
@@ -129,7 +129,7 @@ namespace IxraVo.Okna
                             statusDokumentu = "Zainicjowano wysyłanie dokumentu";
                             // The reference number is persisted before signing and the blob
                             // upload, so it stays on the document even if a later step fails.
-                            this.Dokument.NumerReferencyjny = initResponse.ReferenceNumber;
+                            this.Dokument.NrReferencyjny = initResponse.ReferenceNumber;
                             this.Dokument.StatusPrzetworzenia = statusDokumentu;
                             DokumentZarzadzanie.DokumentEdycja(this.Dokument);
 
@@ -159,7 +159,7 @@ namespace IxraVo.Okna
                         this.StatusOdpowiedzi += Environment.NewLine + "AZURE";
                         this.StatusOdpowiedzi += Environment.NewLine + "Wysyłanie dokumentu do AZURE BLOB";
 
-                        Status status2 = await TaskEx.Run(() => request.PipsSendDocumentToAzure(initResponse));
+                        Status status2 = await TaskEx.Run(() => request.SendToAzureServer(initResponse, request.EncryptedAES));
                         wyslano = status2.Success;
 
                         if (status2.Success)
@@ -174,22 +174,22 @@ namespace IxraVo.Okna
                             // Any blob upload failure is recorded with code 400, whatever the
                             // cause, and the finish step is skipped.
                             wyslano = false;
-                            this.AddEvent(JPK.Enums.RequestType.AZURE, 400, status2.Message, status2.Details);
+                            this.ObsluzOdpowiedz(JPK.Enums.RequestType.AZURE, 400, status2.Message, status2.Details);
                         }
 
                         if (wyslano)
                         {
-                            string xmlFinish = await TaskEx.Run(() => request.FinishUpload(initResponse));
+                            string xmlFinish = await TaskEx.Run(() => request.SendDocumentFinishUpload(initResponse));
 
                             ProcessedResponse pipsUpload = request.FinishUploadProcessResponse(xmlFinish);
 
-                            // Wyslany is set only when the finish response reports success; it is
+                            // OdebranoDokument is set only when the finish response reports success; it is
                             // the sole condition that leads to the status check below.
                             if (pipsUpload != null && pipsUpload.Status.Success)
                             {
                                 statusDokumentu = "Zakończono wysyłanie dokumentu";
                                 this.Dokument.StatusPrzetworzenia = statusDokumentu;
-                                this.Dokument.Wyslany = true;
+                                this.Dokument.OdebranoDokument = true;
                                 DokumentZarzadzanie.DokumentEdycja(this.Dokument);
                                 this.StatusOdpowiedzi += Environment.NewLine + "Wynik FINISH_UPLOAD: " + statusDokumentu;
                             }
@@ -209,12 +209,12 @@ namespace IxraVo.Okna
                                     }
                                 }
 
-                                this.AddEvent(JPK.Enums.RequestType.FINISH_UPLOAD, 400, errorFinish.Message, builder.ToString());
+                                this.ObsluzOdpowiedz(JPK.Enums.RequestType.FINISH_UPLOAD, 400, errorFinish.Message, builder.ToString());
                             }
                             else if (pipsUpload != null && pipsUpload.Response is InternalServerError)
                             {
                                 InternalServerError internalServerError = pipsUpload.Response as InternalServerError;
-                                this.AddEvent(JPK.Enums.RequestType.FINISH_UPLOAD, 500, internalServerError.Message, null);
+                                this.ObsluzOdpowiedz(JPK.Enums.RequestType.FINISH_UPLOAD, 500, internalServerError.Message, null);
                             }
                         }
                     }
@@ -222,17 +222,17 @@ namespace IxraVo.Okna
 
                 // The reference number is shown only for a document already marked as received
                 // with either a positive status code or a stored reference number.
-                if (this.Dokument.OdebranoDokument && (this.Dokument.KodStatusu > 0 || !string.IsNullOrEmpty(this.Dokument.NumerReferencyjny)))
+                if (this.Dokument.OdebranoDokument && (this.Dokument.KodStatusu > 0 || !string.IsNullOrEmpty(this.Dokument.NrReferencyjny)))
                 {
-                    this.StatusOdpowiedzi += Environment.NewLine + "Numer referencyjny: " + dokument.NumerReferencyjny;
+                    this.StatusOdpowiedzi += Environment.NewLine + "Numer referencyjny: " + dokument.NrReferencyjny;
                 }
 
-                // SprawdzStatusDokumentu is awaited without restoring the cursor or the close
+                // SprawdzStatus is awaited without restoring the cursor or the close
                 // button here, so on this path that call is left to bring the window back to its
                 // normal state.
-                if (this.Dokument.Wyslany)
+                if (this.Dokument.OdebranoDokument)
                 {
-                    await this.SprawdzStatusDokumentu(sciezkaStatusu, firstTimeSending);
+                    await this.SprawdzStatus(sciezkaStatusu, firstTimeSending);
                 }
                 else
                 {

@@ -74,7 +74,7 @@ namespace IxraVo.Okna
                 KonfiguracjaUzytkownika.Instancja.Ogolne.CzySprawdzacStatusVat)
             {
                 bool moznaWyslac;
-                var status = i3obx6qtmS(out moznaWyslac);
+                var status = SprawdzPoleNiewypelnione(out moznaWyslac);
                 // If the check itself fails, the error is shown and the user may still choose to
                 // continue. Even then, moznaWyslac decides whether sending goes ahead.
                 if (!status.Success)
@@ -99,7 +99,7 @@ namespace IxraVo.Okna
             var typDeklaracji = Dokument.RodzajDokumentuDeklaracjiEnum;
             if (typDeklaracji == DeclarationType.E_DEKLARACJA)
             {
-                await WyslijDoEDeklaracji(_dokument, pierwszeWyslanie);
+                await WyslijEDokumentStep2(_dokument, pierwszeWyslanie);
             }
             else if (typDeklaracji == DeclarationType.JPK)
             {

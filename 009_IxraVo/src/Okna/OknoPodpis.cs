@@ -256,5 +256,40 @@ namespace IxraVo.Okna
         private bool t1jbEx8ads;
         private bool DrRbOX1IPH;
         #endregion
+
+        #region Certyfikat w pliku
+
+        /// <summary>
+        /// A certificate kept in a file with which the JPK send (.7) signs the XML at SciezkaXml, and its passwords; empty
+        /// unless a caller sets them, since this window signs with the certificate chosen from the list in step 4.
+        /// </summary>
+        public string CertificatePath { get; set; }
+        public string SciezkaXml { get; set; }
+        public string FilePasswordCertyficate { get; set; }
+        public string CertificatePassword { get; set; }
+
+        #endregion
+
+        #region Teksty
+
+        // The step headers and send texts the window shows, under the names it uses (their resource is not in the sources;
+        // texts after their names), and the path of the authorising-data information page it downloads.
+        private static string Strona1Naglowek => "Krok 1: dane podatnika";
+        private static string Strona2Naglowek => "Krok 2: deklaracja XML";
+        private static string Strona3Naglowek => "Krok 3: sposób podpisu";
+        private static string Strona4Naglowek => "Krok 4: podpis";
+        private static string Strona5Naglowek => "Krok 5: dokument podpisany";
+        private static string Strona7Naglowek => "Wysyłka dokumentu";
+        private static string Strona7Xsd2Naglowek => "Dokument odrzucony";
+        private static string Strona7OdpowiedzWyslij2 => "Dokument został odrzucony. Popraw go, podpisz i wyślij ponownie.";
+        private static string Strona7SprawdzenieNaglowek => "Sprawdzenie statusu dokumentu";
+        private static string Strona7SprawdzenieWyslij1 => "Dokument został wysłany. Sprawdź jego status i pobierz UPO.";
+        private static string Strona7Wyslij1 => "Wyślij dokument do bramki e-Deklaracji.";
+        private static string ButtonPodpiszWyslij1 => "Wyślij";
+        private static string ButtonPodpiszWyslij2 => "Sprawdź status";
+        private static string ButtonPodpiszWyslij3 => "Wyślij ponownie";
+        private static string Strona5InfoPath => System.IO.Path.Combine(WzoryDrukowUstawienia.Ustawienia.KatalogEDeklaracjeHtml, Klasy.PrefiksyXML.GeneratePrefix(null, Klasy.DeclarationServicePrefix.Info));
+
+        #endregion
     }
 }

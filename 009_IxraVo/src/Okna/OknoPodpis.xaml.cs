@@ -79,7 +79,7 @@ namespace IxraVo.Okna
                 textBoxBirthdayDate.Text = date.ToString("dd-MM-yyyy");
                 textBoxBirthdayDate.IsEnabled = false;
             }
-            textBoxImiePierwsze1.Text = Dokument.ImiePierwsze1FromSource();
+            textBoxImiePierwsze1.Text = Dokument.ImiePierwsze1;
             // The surname box stays editable only when the document has no surname; an empty or
             // whitespace-only value counts as none.
             textBoxNazwisko1.IsEnabled = string.IsNullOrWhiteSpace(Dokument.Nazwisko1);
@@ -132,7 +132,7 @@ namespace IxraVo.Okna
                     // Only the first form of the package is read, so the declaration's
                     // authorization method comes from that form alone. If the package is empty,
                     // First throws.
-                    var form = (PackageForm)package.First();
+                    var form = package.GetMainForm();
 
                     // The file is opened through a new DostawcaDrukowDruki built for this package,
                     // only to copy the declaration's authorization method flags.
@@ -207,7 +207,7 @@ namespace IxraVo.Okna
                 KrokNaglowek = Strona2Naglowek;
                 // The path of the declaration XML is built from the declarations folder, the
                 // document file name and a prefix derived from the document Uid.
-                var sciezkaDoPlikuXml = Narzedzia.TworzSciezke(_ustawieniaEDeklaracje.GetDeclarationsPath(), Dokument.NazwaPliku, PrefiksyXML.GeneratePrefix(Dokument.Uid, DeclarationServicePrefix.ExtensionXml));
+                var sciezkaDoPlikuXml = Narzedzia.TworzSciezke(_ustawieniaEDeklaracje.GetDeclarationsPath(), Dokument.Uid, PrefiksyXML.GeneratePrefix(Dokument.Uid, DeclarationServicePrefix.ExtensionXml));
                 Navigate(webBrowserDeklaracjaXml, sciezkaDoPlikuXml);
             }
             else if (sel.Name == TabKrok3.Name)
@@ -251,12 +251,12 @@ namespace IxraVo.Okna
         /// </summary>
         private void SchowajPrzycisk()
         {
-            if (Dokument.Wyslano)
+            if (!string.IsNullOrWhiteSpace(Dokument.NrReferencyjny))
             {
-                var httpStatusCode = Dokument.GetHttpStatusCode();
+                var httpStatusCode = (HttpStatusCode)Dokument.KodStatusu;
                 // Any status other than OK or Processing is treated as a rejected send. In that
                 // case the texts offer to send again instead of checking the status.
-                if (!(httpStatusCode == HttpStatusCode.OK || httpStatusCode == HttpStatusCode.Processing))
+                if (!(httpStatusCode == HttpStatusCode.OK || httpStatusCode == (HttpStatusCode)102))
                 {
                     KrokNaglowek = Strona7Xsd2Naglowek;
                     TextBlockWyslijTekst = Strona7OdpowiedzWyslij2;
@@ -285,7 +285,7 @@ namespace IxraVo.Okna
             string sciezka;
             // When the update server can be reached, the help pages are refreshed first, and the
             // info and table pages are then read from the e-Deklaracje HTML folder.
-            if (ConnectionChecker.Instance.CheckConnection(HttpAddresses.UpdateOpHelps).Success)
+            if (ConnectionChecker.Instance.CheckConnection(Ustawienia.LinkPomocTechniczna).Success)
             {
                 AktualizujInfoDaneAutoryzujace();
                 sciezka = Path.Combine(Ustawienia.KatalogEDeklaracjeHtml, PrefiksyXML.GeneratePrefix(null, DeclarationServicePrefix.Info));
@@ -296,7 +296,7 @@ namespace IxraVo.Okna
 
             // When offline, the help file installed with the application is shown in both
             // browsers, because no separate table page is available.
-            sciezka = Narzedzia.TworzSciezkeWLinux(System.Windows.Forms.Application.StartupPath, "Help", PrefiksyXML.GeneratePrefix(null, DeclarationServicePrefix.Info, FileExtension.Html));
+            sciezka = Path.Combine(System.Windows.Forms.Application.StartupPath, "Help", PrefiksyXML.GeneratePrefix(null, DeclarationServicePrefix.Info, FileExtension.Html));
             NavigateToFormat(WebBrowerDaneAutoryzujaceInfo, sciezka);
             NavigateToFormat(WebBrowerDaneAutoryzujaceTabelka, sciezka);
         }
@@ -309,7 +309,7 @@ namespace IxraVo.Okna
             _wsHelper.AktualizujInfoDaneAutoryzujace();
             // Each early return leaves the stored update date as it is, so the help pages already
             // on disk stay in use.
-            if (!_wsHelper.CzyAktualizacjaDostepna)
+            if (!_wsHelper.Status)
                 return;
 
             if (_wsHelper.AdresyPlików == null)
@@ -352,9 +352,9 @@ namespace IxraVo.Okna
         {
             try
             {
-                // The Uri is created only when UtworzUriZAdresu accepts the address. Any exception
+                // The Uri is created only for an absolute address. Any exception
                 // from building the Uri or navigating is shown as an error and not passed on.
-                if (UtworzUriZAdresu(adres))
+                if (Uri.TryCreate(adres, UriKind.Absolute, out _))
                 {
                     var uriPodgladu = new Uri(adres);
                     browserPodgladu.Navigate(uriPodgladu);
@@ -362,7 +362,7 @@ namespace IxraVo.Okna
             }
             catch (Exception ex)
             {
-                Error.Show(AppResources.ErrorNavigatePageInConnection, ex.ErrorInfo(), this);
+                Error.Show(IxraVo.Properties.Resources.ErrorNavigatePageInConnection, ex.ErrorInfo(), this);
             }
         }
 
@@ -375,7 +375,7 @@ namespace IxraVo.Okna
         {
             try
             {
-                if (UtworzUriZAdresu(adres))
+                if (Uri.TryCreate(adres, UriKind.Absolute, out _))
                 {
                     var uriPodgladu = new Uri(adres);
                     browserPodgladu.Navigate(uriPodgladu);
@@ -383,7 +383,7 @@ namespace IxraVo.Okna
             }
             catch (Exception ex)
             {
-                Error.Show($"{AppResources.Error} {AppResources.UnableToStartBrowserWithPath} {adres}", ex.ErrorInfo(), this);
+                Error.Show($"{IxraVo.Properties.Resources.Error} {IxraVo.Properties.Resources.UnableToStartBrowserWithPath} {adres}", ex.ErrorInfo(), this);
             }
         }
 
@@ -396,7 +396,7 @@ namespace IxraVo.Okna
         {
             try
             {
-                if (UtworzUriZAdresu(adres))
+                if (Uri.TryCreate(adres, UriKind.Absolute, out _))
                 {
                     var uriPodgladu = new Uri(adres);
                     browserPodgladu.Navigate(uriPodgladu);
@@ -404,7 +404,7 @@ namespace IxraVo.Okna
             }
             catch (Exception ex)
             {
-                Error.Show(AppResources.ErrorNavigatePageInConnection, ex.ErrorInfo(), this);
+                Error.Show(IxraVo.Properties.Resources.ErrorNavigatePageInConnection, ex.ErrorInfo(), this);
             }
         }
         #endregion

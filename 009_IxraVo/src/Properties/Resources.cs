@@ -1,7 +1,7 @@
 namespace IxraVo.Properties
 {
     /// <summary>
-    /// The module's texts for the UPO export and the UPO import (Klasy/Eksport).
+    /// The module's texts for the UPO export and the UPO import (Klasy/Eksport), the package opening, the export and the signing window.
     /// </summary>
     internal class Resources
     {
@@ -19,5 +19,11 @@ namespace IxraVo.Properties
         internal static string APSD_ErrorInUpoDocument => "Błąd w dokumencie UPO.";
         internal static string APSD_NoUpoInUpoPath => "Brak pliku UPO we wskazanej lokalizacji.";
         internal static string APSD_NoUpoPattern => "Brak wzoru UPO dla tej wersji schematu.";
+        internal static string MinAppVersionIsTooLowRequiredDownloadDataAgain => "Wersja programu jest zbyt niska dla tych danych, pobierz dane ponownie.";
+        internal static string TheCurrentWorkingDirectoryWillBeDeleted => "Bieżący katalog roboczy zostanie usunięty.";
+        internal static string EksportNieUdalo => "Eksport nie powiódł się.";
+        internal static string Error => "Błąd.";
+        internal static string ErrorNavigatePageInConnection => "Nie udało się wyświetlić strony.";
+        internal static string UnableToStartBrowserWithPath => "Nie udało się otworzyć przeglądarki ze ścieżką";
     }
 }

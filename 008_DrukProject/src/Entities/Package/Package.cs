@@ -83,6 +83,15 @@ namespace DrukProject.Entities.Package
 		public List<DeclarationDocumentIdPackageFormIdPair> DeclarationDocumentIdPackageFormIdPairs { get => declarationDocumentIdPackageFormIdPairs; set => declarationDocumentIdPackageFormIdPairs = value; }
 
 		/// <summary>
+		/// Forms removed from and added to the package since it was saved; the e-declarations window clears them once it
+		/// has saved the package (null until something keeps them).
+		/// </summary>
+		[XmlIgnore]
+		public List<PackageForm> RemovedForms { get; set; }
+		[XmlIgnore]
+		public List<PackageForm> AddedForms { get; set; }
+
+		/// <summary>
 		/// With no pairs at all, the package-wide id serves every form. Once pairs exist, a form
 		/// without a matching pair gets null, not the package-wide id.
 		/// </summary>

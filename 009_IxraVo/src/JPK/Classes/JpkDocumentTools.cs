@@ -29,8 +29,37 @@ namespace IxraVo.JPK.Classes
         private readonly string documentType;
         private NORDAZO.JPK.InitUploadType initUploadType;
 
+        /// <summary>
+        /// Largest encrypted JPK file that one upload takes (60 MB).
+        /// </summary>
+        public const int MaxFileSize = 60 * 1024 * 1024;
+
         public JpkDocumentTools()
         {
+        }
+
+        /// <summary>
+        /// The data of one prepared JPK file: its folder, names, encryption key and IV, hashes, lengths, encrypted
+        /// content and form code, from which GenerateInitUpload writes the InitUpload request.
+        /// </summary>
+        public JpkDocumentTools(string documentPath, string fileName, string fileSignature, string encryptionKey, string ivValue,
+            string fileSignatureHashValue, string hashValue, long uploadFileLength, long fileSignatureContentLength, byte[] encryptedAes,
+            string formCode, string systemCode, string schemaVersion, string documentType)
+        {
+            this.DocumentPath = documentPath;
+            this.fileName = fileName;
+            this.fileSignature = fileSignature;
+            this.encryptionKey = encryptionKey;
+            this.IVValue = ivValue;
+            this.fileSignatureHashValue = fileSignatureHashValue;
+            this.hashValueValue = hashValue;
+            this.uploadFileLength = uploadFileLength;
+            this.fileSignatureContentLength = fileSignatureContentLength;
+            this.EncryptedAES = encryptedAes;
+            this.formCode = formCode;
+            this.systemCode = systemCode;
+            this.schemaVersion = schemaVersion;
+            this.documentType = documentType;
         }
 
         /// <summary>
