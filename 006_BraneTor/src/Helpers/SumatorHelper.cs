@@ -19,7 +19,7 @@ namespace BraneTor.Helpers
         public static void CreateParametersForSumatorWindow(MessageParameters messageParameters, string windowTitle, SumatorControl sumator, int windowWidth)
         {
             messageParameters.OwnerWindow = Application.Current.MainWindow;
-            messageParameters.WindowType = WindowType.WpfMessageWindow;
+            messageParameters.WindowType = WindowType.YesNo;
             messageParameters.Title = windowTitle;
             messageParameters.MessageContent = sumator;
             messageParameters.IsDraggable = true;
