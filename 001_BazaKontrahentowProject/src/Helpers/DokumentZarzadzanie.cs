@@ -9,7 +9,8 @@ namespace BazaKontrahentowProject.Helpers
     public static class DokumentZarzadzanie
     {
         /// <summary>
-        /// Saves the changed document in its own session; false when the database refuses it.
+        /// Saves the changed document in its own session; false when the database refuses it. The saved row's version
+        /// is given back to the document, so that the same object can be saved again.
         /// </summary>
         public static bool DokumentEdycja(Dokument dokument)
         {
@@ -18,8 +19,9 @@ namespace BazaKontrahentowProject.Helpers
                 using (var session = NHibernateSessionManager.Instance.GetSession())
                 using (var transaction = session.BeginTransaction())
                 {
-                    session.Merge(dokument);
+                    var zapisany = session.Merge(dokument);
                     transaction.Commit();
+                    dokument.Version = zapisany.Version;
                     return true;
                 }
             }

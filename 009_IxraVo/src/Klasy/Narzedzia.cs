@@ -175,7 +175,7 @@ namespace IxraVo.Klasy
             }
             catch(Exception e)
             {
-                WPFMessages.Error.Show("8550", e.ErrorInfo(), Application.Current.MainWindow);
+                PokazBlad("8550", e.ErrorInfo());
             }
 
             return status;
@@ -215,7 +215,7 @@ namespace IxraVo.Klasy
             {
                 // The source path is appended to the message key, so the shown text carries the
                 // file name.
-                WPFMessages.Error.Show("8551" + plikZrodlo, e.ErrorInfo(), Application.Current.MainWindow);
+                PokazBlad("8551" + plikZrodlo, e.ErrorInfo());
             }
 
             return wynik;
@@ -280,7 +280,7 @@ namespace IxraVo.Klasy
             }
             catch (Exception e)
             {
-                WPFMessages.Error.Show("8552" + plikZrodlo, e.ErrorInfo(), Application.Current.MainWindow);
+                PokazBlad("8552" + plikZrodlo, e.ErrorInfo());
             }
 
             return wynik;
@@ -313,7 +313,7 @@ namespace IxraVo.Klasy
             }
             catch (Exception e)
             {
-                WPFMessages.Error.Show("8553", e.ErrorInfo(), Application.Current.MainWindow);
+                PokazBlad("8553", e.ErrorInfo());
             }
 
             // The existence check is repeated so that null is returned when creation failed.
@@ -368,6 +368,16 @@ namespace IxraVo.Klasy
         }
 
         #endregion
+
+        /// <summary>
+        /// Shows an error over the main window. The file and signing helpers route their messages through here, so
+        /// their own work runs where WPF is not loaded too.
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static void PokazBlad(string komunikat, string szczegoly)
+        {
+            WPFMessages.Error.Show(komunikat, szczegoly, Application.Current.MainWindow);
+        }
 
         #region public static void ShowEDeclarationsConnectionError(Window owner, string details)
 

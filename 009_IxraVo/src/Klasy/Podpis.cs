@@ -78,7 +78,7 @@ namespace IxraVo.Klasy
                 if (!poprawnyWczytaniePlikDeklaracji)
                     komunikat += plikDeklaracji + "\n" + "Nie znaleziono pliku deklaracji";
 
-                WPFMessages.Error.Show(komunikat, Application.Current.MainWindow);
+                Narzedzia.PokazBlad(komunikat, string.Empty);
                 return false;
             }
 

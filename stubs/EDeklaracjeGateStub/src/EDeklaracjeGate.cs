@@ -147,7 +147,7 @@ namespace EDeklaracjeGateStub
                 new XElement(Upo + "SkrotDokumentu", skrot),
                 new XElement(Upo + "KodFormularza", kod == null ? string.Empty : kod.Value,
                     kod?.Attribute("kodSystemowy") == null ? null : new XAttribute("kodSystemowy", (string)kod.Attribute("kodSystemowy"))),
-                new XElement(Upo + "DataWplyniecia", z.DataWplyniecia.ToString("yyyy-MM-ddTHH:mm:ss")),
+                new XElement(Upo + "DataWplywu", z.DataWplyniecia.ToString("yyyy-MM-ddTHH:mm:ss")),
                 new XElement(Upo + "StempelCzasu", DateTime.Now.ToString("yyyy-MM-ddTHH:mm:ss")));
             return Upoodp(upo.ToString(), 200, "Przetwarzanie dokumentu zakończone poprawnie, pobierz UPO");
         }
