@@ -162,6 +162,31 @@ namespace IxraVo
             this.LoadFilters();
         }
 
+        /// <summary>
+        /// Opens the window on the declaration document that the package keeps for its main form (the main window's
+        /// e-declarations v2 mode): the list holds that document.
+        /// </summary>
+        public OknoModulEDeklaracje(string declarationDocumentId,
+            TrybyAplikacji trybProgramu,
+            bool aplikacjaJestKomercyjna,
+            UstawieniaEDeklaracje ustawieniaEDeklaracje,
+            IPackageFormsManipulator packageFormsManipulator,
+            IDrukowanieWspolne drukowanieWspolne,
+            bool rodzajAktywacjiDarmowy,
+            string assemblyProdukt,
+            bool drukujInformacjaNordazo,
+            bool czyWylaczoneDrukowanieStopki,
+            IWsHelper wsHelper,
+            EksportDrukow.Interfaces.ITextsProvider formsExportTextProvider,
+            IUpoFactory upoFactory,
+            ApplicationInfo applicationInfo)
+            : this(trybProgramu, aplikacjaJestKomercyjna, ustawieniaEDeklaracje, packageFormsManipulator, drukowanieWspolne, rodzajAktywacjiDarmowy,
+                assemblyProdukt, drukujInformacjaNordazo, czyWylaczoneDrukowanieStopki, wsHelper, formsExportTextProvider, upoFactory, null, applicationInfo)
+        {
+            this.csEDsUTQcb = declarationDocumentId;
+            this.loadListaDokumentowZKancelari();
+        }
+
         #endregion
 
         #region private methods

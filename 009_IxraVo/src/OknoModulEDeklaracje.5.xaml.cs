@@ -72,7 +72,7 @@ namespace IxraVo
 					FinancialStatementKind.SAMORZ_ZAKL_BUDZETOWY;
 			}
 
-			FinancialStatementManagerWindow managerWindow = new(
+			FinancialStatementManagerWindow managerWindow = FinancialStatementMainWindowFactory.GetWindow(
 				setFinancialStatementKind,
 				Package,
 				printingProvider,
@@ -88,7 +88,7 @@ namespace IxraVo
 			managerWindow.ShowDialog();
 
 			// A cancelled or failed send leaves the current tab and tree untouched.
-			if (!managerWindow.WasSent)
+			if (!managerWindow.ShowUpo)
 			{
 				return;
 			}

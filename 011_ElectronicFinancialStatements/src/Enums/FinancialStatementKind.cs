@@ -9,6 +9,8 @@ namespace ElectronicFinancialStatements.Enums
         KRS,
         KAS,
         US,
-        SAMORZ_ZAKL_BUDZETOWY
+        SAMORZ_ZAKL_BUDZETOWY,
+        /// <summary>No statement (a document of another kind).</summary>
+        None
     }
 }
