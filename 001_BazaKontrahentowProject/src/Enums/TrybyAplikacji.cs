@@ -10,6 +10,15 @@ namespace BazaKontrahentowProject.Enums
         /// Numbering starts at 1, so a default of zero is not a defined mode.
         /// </summary>
         WERYFIKACJA = 1, PODGLAD = 2, WYSYLKA = 3, WYSWIETLENIE_DOKUMENTU = 4,
-        UslugaWeb = 5
+
+        /// <summary>
+        /// A declaration verified again: the main window's send path skips the mode and form checks.
+        /// </summary>
+        WeryfikacjaPonowna = 5,
+
+        /// <summary>
+        /// The module run as a web service: the e-declarations window opens there without a commercial licence.
+        /// </summary>
+        UslugaWeb = 6
     };
 }

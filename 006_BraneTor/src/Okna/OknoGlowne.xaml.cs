@@ -17,8 +17,6 @@ using DostawcaDrukowProject.Tools;
 using BraneTor.PackageForms.Enums;
 using BraneTor.PackageForms.Events;
 using BraneTorCloudStorage.Entities;
-using BraneTorCloudStorage.Enums;
-using BraneTorCloudStorage.GoogleDrive.Entities;
 using BraneTorSharedResources.Properties;
 using DrukProject.Entities.Package;
 using ExceptionExtensionProject;
@@ -38,14 +36,14 @@ namespace BraneTor.Okna
 
             #region Sprawdzanie połączenia internetowego
             Status _statusInternetConnection = new ConnectionChecker()
-                .CheckConnection(pWMYxDlfjc.Id);
+                .CheckConnection(_packageCloudInfo.Id);
 
             // Without a connection the upload is not attempted; the user sees the connection
             // message instead of the checker's own text.
             if(!_statusInternetConnection.Success)
             {
                 result = false;
-                _statusInternetConnection.Message = Teksty.InternetConnection.BladPolaczenieInternetowe;
+                _statusInternetConnection.Message = WzoryDrukowMechanizmy.Teksty.InternetConnection.BladPolaczenieInternetowe;
                 ReportFileUpdatingResults(_statusInternetConnection);
                 return result;
             }
@@ -59,11 +57,11 @@ namespace BraneTor.Okna
             {
                 Mouse.OverrideCursor = Cursors.Wait;
 
-                _fileStream = FileLockerProject.FileLocker.Instancja.GetFileStream(pWMYxDlfjc.DownloadedPath);
+                _fileStream = FileLockerProject.FileLocker.Instancja.GetFileStream(_packageCloudInfo.DownloadedPath);
 
                 if (_fileStream == null)
                 {
-                    _fileStream = File.Open(pWMYxDlfjc.DownloadedPath, FileMode.Open,
+                    _fileStream = File.Open(_packageCloudInfo.DownloadedPath, FileMode.Open,
                                                           FileAccess.Read,
                                                           FileShare.ReadWrite);
                     FileLockerProject.FileLocker.Instancja.LockFileStream(_fileStream);
@@ -72,13 +70,13 @@ namespace BraneTor.Okna
                 // Result blocks the calling thread until the upload task finishes; an exception
                 // from the task surfaces here and is turned into a failed status by the catch.
                 _previousResponse =
-                    CloudStorageActions.UpdateFile(pWMYxDlfjc, _fileStream,
+                    CloudStorageActions.UpdateFile(_packageCloudInfo, _fileStream,
                                                    ApplicationsUsingCloud.BraneTor).Result;
             }
             catch (Exception exception)
             {
                 _statusCollection.Success = false;
-                _statusCollection.Message = Texts.CloudStorage_UpdateFileError;
+                _statusCollection.Message = Teksty.Bledy.Inne.CloudStorage_UpdateFileError;
                 _statusCollection.Details = exception.ErrorInfo();
                 // The failure is stored on the response so the finally block reports both upload
                 // failures and exceptions through one path.
@@ -106,7 +104,7 @@ namespace BraneTor.Okna
             // The wait cursor may still be set when this is reached from the connection check, so
             // it is cleared before the modal window opens.
             Mouse.OverrideCursor = null;
-            Y53J3PTYV8(true);
+            obslugaKontrolekDostawcyDrukow_SetIsSaveEnabled(true);
 
             string message = e.Message;
             string details = e.Details;
@@ -117,18 +115,18 @@ namespace BraneTor.Okna
             var messageContent = new TextBlock { TextWrapping = TextWrapping.Wrap };
             messageContent.Inlines.Add(message);
 
-            Button btnOk = new Button { Content = (string) Texts.MessageWindowButtonOk, Height = 23, Width = 150 };
+            Button btnOk = new Button { Content = WPFMessages.Helpers.MessageButtons.Caption(WPFMessages.Enums.ResponseEnum.OK, null, null, null), Height = 23, Width = 150 };
             btnOk.Click += delegate
             {
                 CloseMessageWindow(messageWindow);
             };
 
             parameters.OwnerWindow = Application.Current.MainWindow;
-            parameters.SetWindowType(WPFMessages.Enums.WindowType.ERROR);
-            parameters.SetTitle(Texts.MessageWindowTitleError);
+            parameters.WindowType = WPFMessages.Enums.WindowType.Error;
+            parameters.Title = WPFMessages.Helpers.MessageButtons.DefaultTitle(WPFMessages.Enums.WindowType.Error);
             parameters.MessageContent = messageContent;
 
-            if (!String.IsNullOrEmpty(details)) parameters.SetDetails(WPFMessages.Entities.MessageCore.GenerateTextBlock(details));
+            if (!String.IsNullOrEmpty(details)) parameters.MessageDetails = WPFMessages.Entities.MessageCore.GenerateTextBlock(details);
 
             parameters.AddButton(btnOk);
 
@@ -142,12 +140,12 @@ namespace BraneTor.Okna
             window.DialogResult = true;
             window.Close();
 
-            b7O1HKQdOY(false, true, false);
+            PokazOkienkoDotyczaceStanu(false, true, false);
         }
 
         private void MainWindow_SizeChanged(object sender, SizeChangedEventArgs e)
         {
-            fx19GxAiNx();
+            OknoGlowneAplikacja_LayoutUpdated();
         }
 
         private void PackageFormsContainer_ImportExistingFormEvent(object sender, ImportExistingPackageToPackageFormEventArgs e)
@@ -155,15 +153,15 @@ namespace BraneTor.Okna
             string filePath = null;
             var form = e.PackageForm;
             RelatedForm relatedForm = e.RelatedForm;
-            Int32 relatedFormId = relatedForm.Id;
+            Int32 relatedFormId = relatedForm.IdDrukSerwis;
 
             using (var openFileDialog = new System.Windows.Forms.OpenFileDialog())
             {
                 openFileDialog.Filter = Ustawienia.DrukRozszerzenieOpis + @" (*" + Ustawienia.DrukRozszerzenie + "|*" + Ustawienia.DrukRozszerzenie;
-                if (String.IsNullOrEmpty(DiFYEnegmP))
-                    openFileDialog.InitialDirectory = NukYyCwZij;
+                if (String.IsNullOrEmpty(_ostatnioZapisywanyOtwieranyKatalog))
+                    openFileDialog.InitialDirectory = _domyslnyKatalog;
                 else
-                    openFileDialog.InitialDirectory = DiFYEnegmP;
+                    openFileDialog.InitialDirectory = _ostatnioZapisywanyOtwieranyKatalog;
 
                 if (openFileDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK && !String.IsNullOrEmpty(openFileDialog.FileName))
                     filePath = openFileDialog.FileName;
@@ -174,7 +172,7 @@ namespace BraneTor.Okna
 
             // If the related form already belongs to one of the package forms, the file is
             // attached to that existing package form instead of being attached as a new one.
-            PackageForm packageForm = form.PackageForms.FirstOrDefault(o => o.RelatedForms.Select(x => x.Id).Contains(relatedFormId));
+            PackageForm packageForm = form.PackageForms.FirstOrDefault(o => o.RelatedForms.Select(x => x.IdDrukSerwis).Contains(relatedFormId));
 
             if (packageForm != null)
             {
@@ -189,7 +187,7 @@ namespace BraneTor.Okna
                 Guid guid;
                 // The returned guid is not used here; only the status decides whether an error is
                 // shown.
-                Status statusOperacji = WIUYJeYPBO.AttachPackageFileWithCheckingIdSerwis(kv3YqAfmml(), form, filePath, relatedFormId, out guid);
+                Status statusOperacji = _formsManager.AttachPackageFileWithCheckingIdSerwis(AktualnyPakiet, form, filePath, relatedFormId, out guid);
 
                 if (!statusOperacji.Success)
                 {
@@ -219,19 +217,19 @@ namespace BraneTor.Okna
                 if (!Directory.Exists(_workingDirectory))
                     Directory.CreateDirectory(_workingDirectory);
 
-                Status statusCopyAttachments = new WzoryDrukowPakowanie.Pakowanie(WzoryDrukowUstawienia.Ustawienia.SciezkaTymczasowa).CopyAttachmentsToResources(filePath, _workingDirectory);
+                Status statusCopyAttachments = new WzoryDrukowPakowanie.Pakowanie(WzoryDrukowUstawienia.Ustawienia.SciezkaTymczasowa).Wypakuj(filePath, _workingDirectory);
 
                 if (!statusCopyAttachments.Success)
                 {
                     _status.Success = false;
-                    _status.Message = Texts.OpenPackageFile_exception;
+                    _status.Message = Teksty.Bledy.Inne.BladOtwieranieDruku;
                     _status.Details = String.Join(Environment.NewLine, statusCopyAttachments.Message, statusCopyAttachments.Details);
                     return;
                 }
 
                 // Each check below fails fast: it sets an error status and returns, and the
                 // finally block still deletes the working directory and shows the message.
-                if (!WzoryDrukowPakowanie.Pakowanie.IsNewPackageFormat(_workingDirectory))
+                if (!FileHasNewFormat(filePath))
                 {
                     _status.Success = false;
                     _status.Message = FormsManagerTexts.Error_AttachingPackageFile_ExternalFormMustHaveNewFormat;
@@ -240,25 +238,25 @@ namespace BraneTor.Okna
 
                 // The package declares a minimum application version; attaching is refused when
                 // the running version is older.
-                if (!DrukProject.Helpers.MinAppVersionHelper.MinAppVersionCheck<DrukProject.Entities.Package.Package>(Path.Combine(_workingDirectory, WzoryDrukowPakowanie.Pakowanie.PackageXmlFileName), AktualizacjaAplikacji.AktualnaWersja, DrukProject.Enums.AplikacjeWykorzystujaceDruki.DRUKI))
+                if (!DrukProject.Helpers.MinAppVersionHelper.MinAppVersionCheck<DrukProject.Entities.Package.Package>(Path.Combine(_workingDirectory, WzoryDrukowUstawienia.Ustawienia.PackageConfigFile), AktualizacjaAplikacji.AktualnaWersja, DrukProject.Enums.AplikacjeWykorzystujaceDruki.BRANETOR))
                 {
                     _status.Success = false;
-                    _status.Message = FormsManagerTexts.Error_AttachingPackageFile_NewerApplicationVersionRequired;
+                    _status.Message = DrukProject.Teksty.Bledy.Druk.BladDrukWymaganaNowszaWersjaAplikacji;
                     return;
                 }
 
-                _package = (DrukProject.Entities.Package.Package) WzoryDrukowPakowanie.Pakowanie.OpenPackage(filePath, _workingDirectory);
+                _package = DrukProject.Entities.Package.Package.ToObject(filePath, _workingDirectory);
 
                 // Only a package whose main form has the same IdDrukSerwis as the target package
                 // form can be attached.
-                if (_package.MainForm.IdDrukSerwis != packageForm.IdDrukSerwis)
+                if (_package.GetMainForm().IdDrukSerwis != packageForm.IdDrukSerwis)
                 {
                     _status.Success = false;
-                    _status.Message = FormsManagerTexts.Error_AttachingPackageFile_DifferentForm;
+                    _status.Message = FormsManagerTexts.Error_AttachingPackageFile_MainPackageFormWrongIdSerwis;
                     return;
                 }
 
-                YSXJ03fvMP(relatedForm, packageForm, true, _package);
+                AttachRelatedForms(relatedForm, packageForm, true, _package);
             }
             catch (Exception exception)
             {
@@ -272,7 +270,7 @@ namespace BraneTor.Okna
                 if (Directory.Exists(_workingDirectory))
                     try
                     {
-                        FileLockerProject.FileLocker.Instancja.RemoveAllLocks(_workingDirectory);
+                        FileLockerProject.FileLocker.Instancja.UnlockLockedFiles(_workingDirectory);
                         Directory.Delete(_workingDirectory, true);
                     }
                     catch
@@ -284,8 +282,8 @@ namespace BraneTor.Okna
                 // the attach status, so a recalculation failure is reported too.
                 if (_status.Success)
                 {
-                    _status = FaVYH9t3SX().PrzeliczWszystkieDruki();
-                    wTkJovP01A();
+                    _status = DostawcaDrukow.PrzeliczWszystkieDruki();
+                    UstawWersjeOtwartegoFormularza();
                 }
 
                 if (!_status.Success)
@@ -303,7 +301,7 @@ namespace BraneTor.Okna
         private void PackageFormsContainer_ReoderPackageFormEvent(Object sender, ReorderPackageFormEventArgs e)
         {
             var form = e.PackageForm;
-            ReorderDirection direction = e.ReorderDirection;
+            ReorderDirection direction = e.ReoderDirection;
 
             var parentChildPackages = GetOpenedMainForm(form).GetAllChildrenWithParent();
             var relation = parentChildPackages.FirstOrDefault(o => o.ChildForm == form);
@@ -333,8 +331,8 @@ namespace BraneTor.Okna
 
             // Forms are recalculated after every reorder request, whether or not the position
             // changed.
-            FaVYH9t3SX().PrzeliczWszystkieDruki();
-            Y53J3PTYV8(true);
+            DostawcaDrukow.PrzeliczWszystkieDruki();
+            obslugaKontrolekDostawcyDrukow_SetIsSaveEnabled(true);
         }
 
         private void ChangeCollectionIndex(PackageForm packageForm, Int32 oldIndex, Int32 newIndex)
@@ -343,11 +341,11 @@ namespace BraneTor.Okna
             // indexes are equal.
             if (oldIndex > newIndex)
             {
-                FaVYH9t3SX().OdswiezJedenDruk(packageForm, -1);
+                DostawcaDrukow.ZmienKolejnoscOtwartychDrukow(packageForm, newIndex);
                 return;
             }
 
-            FaVYH9t3SX().OdswiezJedenDruk(packageForm, 1);
+            DostawcaDrukow.ZmienKolejnoscOtwartychDrukow(packageForm, newIndex);
         }
 
         private void btnDownloadDatabase_Click(object sender, RoutedEventArgs e)
@@ -358,6 +356,6 @@ namespace BraneTor.Okna
             window.ShowDialog();
         }
 
-        private void btnRefreshBase_Click(Object sender, RoutedEventArgs e) => XhSt4eao3X(false);
+        private void btnRefreshBase_Click(Object sender, RoutedEventArgs e) => SprawdzDateNowosci(false);
     }
 }

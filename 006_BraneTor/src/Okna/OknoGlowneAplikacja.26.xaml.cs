@@ -1,45 +1,26 @@
 using ApplicationUpdateChecker;
 using ApplicationUpdateChecker.Interfaces;
 using PelraVia.FinancialStatement.Tools.ConversionManager;
-using PelraVia.FinancialStatement.Tools.Exceptions;
-using PelraVia.FinancialStatement.Tools.TagConvertersManager;
 using PelraVia.General;
 using PelraVia.Jpk.Tools.ConversionManager;
-using PelraVia.Jpk.Tools.TagConvertersManager;
 using DostawcaDrukowDruki;
 using DostawcaDrukowProject.Entities;
 using DostawcaDrukowProject.Enums;
 using DostawcaDrukowProject.FormsManager.Reload;
 using DostawcaDrukowProject.Interfaces;
-using BraneTor.Config;
 using BraneTor.ContextValidation.Config;
-using BraneTor.ContextValidation.Validators;
 using BraneTor.Enums;
-using BraneTor.Extensions;
 using BraneTor.FinancialStatements.Import;
-using BraneTor.FinancialStatements.Import.Views;
 using BraneTor.Okna.Konfiguracja;
 using BraneTor.Okna.Kontrahenci;
 using BraneTor.PackageForms.Events;
-using BraneTor.PackageForms.ManageAttachments.Windows;
-using BraneTor.PackageForms.Views;
-using BraneTor.WindowsManagement;
-using BraneTor.WykazPodatnikow.Windows;
 using DrukProject.Enums;
 using DrukProject.Import;
-using DrukProject.MainWindowStatistics;
-using DrukProject.MainWindowStatistics.DatabaseQuerier;
-using DrukProject.SerwisLogoff;
-using IxraVo.XSD;
-using EksportDrukow.Export.Eksportery;
 using ElectronicFinancialStatementsManageAdditionalInformation.Views;
-using FileLocker;
 using Nordazo.AktywacjaAplikacji;
 using Nordazo.AktywacjaAplikacji.AktywacjaWebService;
 using Nordazo.ExternalTasksRunner;
 using Nordazo.InternetConnection;
-using Nordazo.StatusOperacji;
-using Nordazo.WindowsRegistryHandler.RegistryDataReceiver.Services;
 using System;
 using System.ComponentModel;
 using System.Linq;
@@ -48,10 +29,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using WPFMessages;
 using CheckingVatStatus.FlatFileVerification.Views;
-using DostawcaDrukowProject.FormsSubjects.VatStatus;
 using GUSApiManager;
-using PackageConverter.MainPackageConverter;
-using PackageConverter.MainPackageConverter.Views;
 
 namespace BraneTor.Okna
 {
@@ -73,17 +51,16 @@ namespace BraneTor.Okna
                 {
                     var result = new WPFMessages.Entities.MessageParameters();
                     {
-                        result.OwningWindow = this;
-                        result.WindowType = WPFMessages.Enums.WindowType.STANDARD;
-                        result.MessageTitle = string.Empty;
+                        result.OwnerWindow = this;
+                        result.WindowType = WPFMessages.Enums.WindowType.Normal;
+                        result.Title = string.Empty;
                         result.MessageContent = textBlock;
-                        result.EnableAutomaticLanguageExamination = true;
                     }
                     var messageWindowParameters = result;
                     var statusLogger = new WzoryDrukowMechanizmy.Loggers.TextBlockStatusLogger(textBlock);
                     // The import starts only once the window has loaded, so the status logger
                     // writes into a text block that is already on screen.
-                    messageWindowParameters.ActionOnWindowLoaded = () =>
+                    messageWindowParameters.ActionToPerform = () =>
                     {
                         importer.PackageForm = this;
                         importer.ProgressIndicator = statusLogger;
@@ -116,7 +93,7 @@ namespace BraneTor.Okna
         {
             // The window is used only if both the status succeeds and a window is returned.
             // Otherwise the status message is shown as an error.
-            var attachmentManageWindow = ManageAdditionalInformationWindowManager.GetWindow(this.PackageFormsContainer, e.PackageForm, this.S2NY0jDuoG.AplikacjaJestKomercyjnaAktywna, this.PackageFormsContainer.IsReadOnly, out Nordazo.StatusOperacji.Status status);
+            var attachmentManageWindow = ManageAdditionalInformationWindowManager.GetWindow(AktualnyPakiet, e.PackageForm, this._aktywacjaAplikacjiInfo.AplikacjaJestKomercyjnaAktywna, AktualnyPakiet.IsReadOnly, out StatusOperacji.Status status);
             {
                 if (status.Success && attachmentManageWindow != null)
                 {
@@ -124,14 +101,14 @@ namespace BraneTor.Okna
                     attachmentManageWindow.ShowDialog();
                     // In read-only mode the attachments cannot have changed anything, so no
                     // recalculation is done.
-                    if (this.PackageFormsContainer.IsReadOnly)
+                    if (AktualnyPakiet.IsReadOnly)
                     {
                         return;
                     }
 
                     // After attachments change, every form in the package is recalculated. If
                     // there is no provider, this step is skipped.
-                    var package = this.DostawcaDrukowDruki;
+                    var package = DostawcaDrukow;
                     package?.PrzeliczWszystkieDruki();
                 }
                 else
@@ -143,7 +120,7 @@ namespace BraneTor.Okna
 
         private void adf3gviaiy(object sender, RoutedEventArgs e)
         {
-            UruchomCombo(RodzajFormularza.UWAGA_DO_PROGRAMU);
+            ZgloszBlad(RodzajFormularza.UWAGA_DO_PROGRAMU);
         }
 
         private void TV43vqZSED(object sender, RoutedEventArgs e)
@@ -153,7 +130,7 @@ namespace BraneTor.Okna
             e.Handled = true;
             {
                 {
-                    this.UruchomLink(ConnectionChecker.Instance, UstawieniaProgram.LinkPomocSprawozdanieFinansowe);
+                    OtworzAdresLinku(ConnectionChecker.Instance, UstawieniaProgram.LinkPomocSprawozdanieFinansowe);
                 }
             }
         }
@@ -161,14 +138,14 @@ namespace BraneTor.Okna
         private void y1C3mW5GPd(object sender, RoutedEventArgs e)
         {
             e.Handled = true;
-            this.UruchomLink(ConnectionChecker.Instance, UstawieniaProgram.ZwrocLinkCzyszczenieHistoriiPolaczenLicencji());
+            OtworzAdresLinku(ConnectionChecker.Instance, UstawieniaProgram.ZwrocLinkCzyszczenieHistoriiPolaczenLicencji());
         }
 
         private void T6b3VmJtOE(object sender, RoutedEventArgs e)
         {
             {
                 {
-                    this.UruchomLink(ConnectionChecker.Instance, UstawieniaProgram.LinkPomocPakowanie);
+                    OtworzAdresLinku(ConnectionChecker.Instance, UstawieniaProgram.LinkPomocPakowanie);
                 }
             }
         }
@@ -178,11 +155,11 @@ namespace BraneTor.Okna
             // Enabled only when the form chosen by the selection-changed command exists in the
             // container and already has a view. For example, a loaded package whose selected form
             // has no view yet keeps the command disabled.
-            e.CanExecute = (this.PackageFormsContainer != null && 
+            e.CanExecute = (AktualnyPakiet != null && 
                             this.PackageFormContainer_SelectedPackageFormChangedCommand != null && 
-                            this.PackageFormsContainer.GetPackageForms().Any() && 
-                            this.PackageFormsContainer.GetPackageForm(this.PackageFormContainer_SelectedPackageFormChangedCommand.IdentyfikatorDruku) != null && 
-                            this.PackageFormsContainer.GetPackageForm(this.PackageFormContainer_SelectedPackageFormChangedCommand.IdentyfikatorDruku)?.IsPackageFormViewExist() == true);
+                            AktualnyPakiet.GetPackageForms().Any() && 
+                            AktualnyPakiet.GetPackageForm(this.PackageFormContainer_SelectedPackageFormChangedCommand.IdentyfikatorDruku) != null && 
+                            AktualnyPakiet.GetPackageForm(this.PackageFormContainer_SelectedPackageFormChangedCommand.IdentyfikatorDruku)?.IsPackageFormViewExist() == true);
         }
 
         private void ssn3SHNNEu(object sender, ExecutedRoutedEventArgs e)
@@ -197,14 +174,14 @@ namespace BraneTor.Okna
             {
                 // Non-commercial installations get an information message instead of the
                 // VAT-status window.
-                if (this.S2NY0jDuoG.AplikacjaJestKomercyjnaAktywna == false)
+                if (this._aktywacjaAplikacjiInfo.AplikacjaJestKomercyjnaAktywna == false)
                 {
                     WPFMessages.Information.Show(DrukProject.Teksty.General.FunkcjonalnoscDostepnaKomercyjnie, this);
                 }
                 else
                 {
                     BraneTor.WykazPodatnikow.View.WindowCheckVatStatus checkVatStatusWindow = new BraneTor.WykazPodatnikow.View.WindowCheckVatStatus(this);
-                    checkVatStatusWindow.RunWindow(this);
+                    checkVatStatusWindow.Owner = this;
                     checkVatStatusWindow.ShowDialog();
 
                     return;
@@ -216,13 +193,13 @@ namespace BraneTor.Okna
         {
             // Enabled only when forms are loaded and the provider reports that their VAT status
             // can be validated.
-            e.CanExecute = (this.PackageFormsContainer != null && this.DostawcaDrukowDruki != null && (this.DostawcaDrukowDruki.HasForms && this.DostawcaDrukowDruki.CheckIfFormsVatStatusCanBeValidated().Success));
+            e.CanExecute = (AktualnyPakiet != null && DostawcaDrukow != null && (DostawcaDrukow.HasForms && DostawcaDrukow.CheckIfFormsVatStatusCanBeValidated().Success));
         }
 
         private void I703rwcE55(object sender, ExecutedRoutedEventArgs e)
         {
             {
-                if (this.S2NY0jDuoG.AplikacjaJestKomercyjnaAktywna)
+                if (this._aktywacjaAplikacjiInfo.AplikacjaJestKomercyjnaAktywna)
                 {
                     // The licence is checked again here because CanExecute only checks the forms,
                     // not the commercial status.
@@ -262,7 +239,7 @@ namespace BraneTor.Okna
                     {
                         var subjectWindow = new BraneTor.Okna.Kontrahenci.OknoKontrahent(subjectId, TrybOknoKontrahent.STANDARDOWY, BazaKontrahentowProject.Enums.RodzajDanychKontrahenta.NIEZNANE, false, this, null, null);
                         {
-                            subjectWindow.RunWindow(this);
+                            subjectWindow.Owner = this;
                             subjectWindow.ShowDialog();
                             return;
                         }
@@ -281,13 +258,13 @@ namespace BraneTor.Okna
 
         private void WJm3KM6pTv(object sender, RoutedEventArgs e)
         {
-            if (this.S2NY0jDuoG.AplikacjaJestKomercyjnaAktywna)
+            if (this._aktywacjaAplikacjiInfo.AplikacjaJestKomercyjnaAktywna)
             {
                 // A null window means nothing is shown and no message is given.
                 var flatFileVerificationManagerWindow = FlatFileMainWindowFactory.GetWindow(SubjectOpen);
                 if (flatFileVerificationManagerWindow != null)
                 {
-                    flatFileVerificationManagerWindow.RunWindow(this);
+                    flatFileVerificationManagerWindow.Owner = this;
                     flatFileVerificationManagerWindow.ShowDialog();
                     return;
                 }
@@ -300,13 +277,13 @@ namespace BraneTor.Okna
         private void mRF35R8MtR(object sender, RoutedEventArgs e)
         {
             {
-                if (this.S2NY0jDuoG.AplikacjaJestKomercyjnaAktywna)
+                if (this._aktywacjaAplikacjiInfo.AplikacjaJestKomercyjnaAktywna)
                 {
                     var accountsStatusWindow = CheckingVatStatus.AccountsStatus.AccountsStatusWindowFactory.GetWindow(SubjectOpen);
                     // As with the flat-file window, a null window ends the handler silently.
                     if (accountsStatusWindow != null)
                     {
-                        accountsStatusWindow.RunWindow(this);
+                        accountsStatusWindow.Owner = this;
                         accountsStatusWindow.ShowDialog();
                         return;
                     }
@@ -328,7 +305,7 @@ namespace BraneTor.Okna
 
         private void zI43oyDGAy(object sender, ExecutedRoutedEventArgs e)
         {
-            if (this.S2NY0jDuoG.AplikacjaJestKomercyjnaAktywna == false)
+            if (this._aktywacjaAplikacjiInfo.AplikacjaJestKomercyjnaAktywna == false)
             {
                 WPFMessages.Information.Show(DrukProject.Teksty.General.FunkcjonalnoscDostepnaKomercyjnie, this);
                 return;
@@ -343,15 +320,15 @@ namespace BraneTor.Okna
 
             // Prerequisites are checked before the package is closed, so a failed check leaves the
             // user's package untouched.
-            if (this.g7XYZZm6QX.CheckPrerequisites(this) == false)
+            if (this._financialStatementConversionManager.CheckPrerequisites(this) == false)
             {
                 return;
             }
 
             // The current package is closed before the file is chosen. Cancelling the file
             // selection therefore still leaves no package open.
-            this.ZamknijBiezacyPakiet(false, this.pWMYxDlfjc != null, false);
-            var result = this.g7XYZZm6QX.SelectFileToConvert();
+            WyczyscDokument(false, this._packageCloudInfo != null, false);
+            var result = this._financialStatementConversionManager.SelectFileToConvert();
             {
                 if (result.Success)
                 {
@@ -359,7 +336,7 @@ namespace BraneTor.Okna
                     // without conversion and without a message.
                     if (string.IsNullOrWhiteSpace(result.FilePath) == false)
                     {
-                        this.UruchomKonwersjePliku(result.FilePath, this.g7XYZZm6QX);
+                        this.UruchomKonwersjePliku(result.FilePath, this._financialStatementConversionManager);
                     }
                     return;
                 }
@@ -376,7 +353,7 @@ namespace BraneTor.Okna
 
         private void h8S3P2YPH9(object sender, ExecutedRoutedEventArgs e)
         {
-            if (this.S2NY0jDuoG.AplikacjaJestKomercyjnaAktywna == false)
+            if (this._aktywacjaAplikacjiInfo.AplikacjaJestKomercyjnaAktywna == false)
             {
                 WPFMessages.Information.Show(DrukProject.Teksty.General.FunkcjonalnoscDostepnaKomercyjnie, this);
                 return;
@@ -387,14 +364,14 @@ namespace BraneTor.Okna
                 return;
             }
 
-            this.ZamknijBiezacyPakiet(false, this.pWMYxDlfjc != null, false);
-            var fileToConvertInfo = this.UHgYX76Ihc.SelectFileToConvert();
+            WyczyscDokument(false, this._packageCloudInfo != null, false);
+            var fileToConvertInfo = this._jpkConversionManager.SelectFileToConvert();
             {
                 if (fileToConvertInfo.Success)
                 {
                     if (string.IsNullOrWhiteSpace(fileToConvertInfo.FilePath) == false)
                     {
-                        this.UruchomKonwersjePliku(fileToConvertInfo.FilePath, this.UHgYX76Ihc);
+                        this.UruchomKonwersjePliku(fileToConvertInfo.FilePath, this._jpkConversionManager);
                     }
                     return;
                 }
@@ -406,14 +383,14 @@ namespace BraneTor.Okna
         private void PA13ZiKcPE(object sender, RoutedEventArgs e)
         {
             e.Handled = true;
-            this.UruchomLink(ConnectionChecker.Instance, UstawieniaProgram.LinkPomocJpkV7);
+            OtworzAdresLinku(ConnectionChecker.Instance, UstawieniaProgram.LinkPomocJpkV7);
         }
 
         private void zer3Xi57yU(object sender, RoutedEventArgs e)
         {
             {
                 e.Handled = true;
-                this.UruchomLink(ConnectionChecker.Instance, UstawieniaProgram.LinkBraneTorDzialJpkV7);
+                OtworzAdresLinku(ConnectionChecker.Instance, UstawieniaProgram.LinkBraneTorDzialJpkV7);
             }
         }
 
@@ -449,7 +426,7 @@ namespace BraneTor.Okna
             {
                 var oknoCzyszczeniaDanychUstawienUzytkownika = new OknoCzyszczenieDanych();
                 {
-                    oknoCzyszczeniaDanychUstawienUzytkownika.RunWindow(this);
+                    oknoCzyszczeniaDanychUstawienUzytkownika.Owner = this;
                     var dialogWindowResult = oknoCzyszczeniaDanychUstawienUzytkownika.ShowDialog();
                     {
                         // ShowDialog returns bool?, so only an explicit true counts as
@@ -457,7 +434,7 @@ namespace BraneTor.Okna
                         // as they are.
                         if (dialogWindowResult == true)
                         {
-                            if (oknoCzyszczeniaDanychUstawienUzytkownika.WymaganyRestart)
+                            if (ApplicationNeedsToBeRestarted(oknoCzyszczeniaDanychUstawienUzytkownika))
                             {
                                 // Restartuj is set before Close so that the closing logic can see
                                 // the restart request.
@@ -480,7 +457,7 @@ namespace BraneTor.Okna
         private bool PobierzDateDokumentu(out DateTime? datetime)
         {
             datetime = null;
-            string packageFormValue = this.PackageFormsContainer.GetPackageFormValue(this.GetOpenedMainForm().Id);
+            string packageFormValue = AktualnyPakiet.GetPackageFormValue(this.GetOpenedMainForm().Id);
             DostawcaDrukowProject.Entities.DocumentExistInDeclarationsResult documentExistResult = DostawcaDrukowProject.Helpers.DocumentExistInDeclarationsInformationProvider.GetInformationAboutDocumentExistance(packageFormValue);
             {
                 if (documentExistResult == null) return false;

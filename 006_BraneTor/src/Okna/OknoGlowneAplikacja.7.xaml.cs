@@ -1,7 +1,5 @@
 using ApplicationUpdateChecker.Interfaces;
-using ClassExtensionProject.Extensions;
 using BraneTor.Enums;
-using BraneTor.Extensions;
 using Nordazo.AktywacjaAplikacji;
 using Nordazo.AktywacjaAplikacji.Enums;
 using DostawcaDrukowProject.FormsManager.Reload;
@@ -32,9 +30,9 @@ namespace BraneTor.Okna
         private bool PokazInformacjeOKoncuAktywacji()
         {
             bool result = false;
-            // Returns false, meaning no dialog was shown, unless S2NY0jDuoG is set and
+            // Returns false, meaning no dialog was shown, unless _aktywacjaAplikacjiInfo is set and
             // RodzajAktywacjiInt equals 2.
-            if (S2NY0jDuoG == null || S2NY0jDuoG.RodzajAktywacjiInt != 2)
+            if (_aktywacjaAplikacjiInfo == null || _aktywacjaAplikacjiInfo.RodzajAktywacjiInt != 2)
             {
                 return result;
             }
@@ -42,9 +40,9 @@ namespace BraneTor.Okna
             // Ceiling rounds partial days up, so 0.2 days left counts as 1 and -0.5 counts as 0. A
             // licence that expired earlier the same day therefore still meets the iloscDni <= 0
             // test below.
-            int iloscDni = (int)Math.Ceiling(S2NY0jDuoG.IloscDniJakiPozostajeDoKoncaAktywacjiDouble);
+            int iloscDni = (int)Math.Ceiling(_aktywacjaAplikacjiInfo.DniDoKonca);
             // Nothing is shown while more days remain than IloscDniPrzypomnieniaOKoncuAktywacji.
-            if (iloscDni > IloscDniPrzypomnieniaOKoncuAktywacji)
+            if (iloscDni > UstawieniaProgram.PrzypomnieniePierwszeKoniecAbonamentu)
             {
                 return result;
             }
@@ -56,9 +54,9 @@ namespace BraneTor.Okna
             // The reminder appears only while the licence is active, the user has not switched
             // reminders off, and it has not already been shown today. Comparing .Date ignores the
             // time of day.
-            if (S2NY0jDuoG.StanAktywacji == StanAktywacji.Aktywna
-                && WnVY15whUF.AktywacjaPokazPrzypomnienieKoniecAktywacji
-                && WnVY15whUF.AktywacjaDataPokazaniaPrzypomnienia.Date != DateTime.Now.Date)
+            if (_aktywacjaAplikacjiInfo.StanAktywacji == StanAktywacji.AKTYWNA
+                && _obslugaRejestruAktywacji.AktywacjaPokazPrzypomnienieKoniecAktywacji
+                && _obslugaRejestruAktywacji.AktywacjaDataOstatnieWyswietlenieZblizajacySieKoniec.Date != DateTime.Now.Date)
             {
                 przypomnienie = true;
                 infoBlock = new TextBlock
@@ -71,15 +69,15 @@ namespace BraneTor.Okna
                 infoBlock.Inlines.Add(Nordazo.AktywacjaAplikacji.Texts.Informations.InformacjaAktywacjaZblizajacySieKoniecZamow);
 
                 hyperlink = new Hyperlink();
-                hyperlink.Inlines.Add("Przejdź do UMAWIANIA WIZ ".TranslateFromKey());
-                hyperlink.NavigateUri = new Uri(AdresZamowieniaAktywacji);
+                hyperlink.Inlines.Add("Przejdź do UMAWIANIA WIZ ");
+                hyperlink.NavigateUri = new Uri(UstawieniaProgram.LinkSklepZamowLicencje);
                 hyperlink.RequestNavigate += Open_Hyperlink;
                 infoBlock.Inlines.Add(hyperlink);
             }
 
             // StanAktywacji cannot match both branches, so at most one message is built. The
             // expired message offers no postponement because przypomnienie stays false.
-            if (S2NY0jDuoG.StanAktywacji == StanAktywacji.Nieaktywna && iloscDni <= 0)
+            if (_aktywacjaAplikacjiInfo.StanAktywacji == StanAktywacji.NIEAKTYWNA && iloscDni <= 0)
             {
                 infoBlock = new TextBlock
                 {
@@ -88,7 +86,7 @@ namespace BraneTor.Okna
                 // The displayed end date is the day after DataDo. For example, a DataDo of
                 // 31.03.2024 shows as 01.04.2024. It is formatted in Polish culture whatever the
                 // user's culture is.
-                DateTime dataDo = S2NY0jDuoG.DataDo.AddDays(1.0);
+                DateTime dataDo = _aktywacjaAplikacjiInfo.DataDo.AddDays(1.0);
                 infoBlock.Inlines.Add(string.Format(Nordazo.AktywacjaAplikacji.Texts.Informations.InformacjaAktywacjaKoniec, dataDo.ToString("dd.MM.yyyy", CultureInfo.GetCultureInfo("pl-PL"))));
             }
 
@@ -97,11 +95,11 @@ namespace BraneTor.Okna
                 MessageParameters messageParameters = new MessageParameters
                 {
                     OwnerWindow = this,
-                    WindowType = WindowType.MessageWarning,
-                    ContentText = Nordazo.AktywacjaAplikacji.Texts.Window.AktywacjaNastapilKoniecCzasu,
-                    ContentElement = infoBlock,
+                    WindowType = WindowType.Warning,
+                    Title = Nordazo.AktywacjaAplikacji.Texts.Window.AktywacjaNastapilKoniecCzasu,
+                    MessageContent = infoBlock,
                     ShowRemindMeLater = przypomnienie,
-                    RemindMeLater = przypomnienie
+                    CheckRemindMeLater = przypomnienie
                 };
                 MessageWindow messageWindow = new MessageWindow(messageParameters);
                 messageWindow.ShowDialog();
@@ -112,8 +110,8 @@ namespace BraneTor.Okna
                 {
                     // Saves the user's choice together with today's date. The date check above
                     // then suppresses a second reminder on the same day.
-                    WnVY15whUF.AktywacjaPokazPrzypomnienieKoniecAktywacji = response.RemindMeLater;
-                    WnVY15whUF.AktywacjaDataPokazaniaPrzypomnienia = DateTime.Now;
+                    _obslugaRejestruAktywacji.AktywacjaPokazPrzypomnienieKoniecAktywacji = response.RemindMeLater;
+                    _obslugaRejestruAktywacji.AktywacjaDataOstatnieWyswietlenieZblizajacySieKoniec = DateTime.Now;
                 }
             }
 
@@ -169,8 +167,8 @@ namespace BraneTor.Okna
                 TextDecorations = null
             };
             hyperlink.Inlines.Add("");
-            hyperlink.NavigateUri = new Uri(AdresZamowieniaPrzedluzeniaAktywacji);
-            hyperlink.RequestNavigate += Zamowienie_RequestNavigate;
+            hyperlink.NavigateUri = new Uri(UstawieniaProgram.LinkSklepZamowLicencje);
+            hyperlink.RequestNavigate += Open_Hyperlink;
 
             TextBlock content = new TextBlock
             {
@@ -192,9 +190,9 @@ namespace BraneTor.Okna
             MessageParameters messageParameters = new MessageParameters
             {
                 OwnerWindow = this,
-                WindowType = WindowType.MessageInfo,
+                WindowType = WindowType.Information,
                 Title = "Informacja",
-                ContentElement = stackPanel4
+                MessageContent = stackPanel4
             };
             MessageWindow messageWindow = new MessageWindow(messageParameters);
             messageWindow.ShowDialog();
@@ -222,9 +220,9 @@ namespace BraneTor.Okna
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void ShowConfigurationWindow(Window senderWindow)
         {
-            // The calling window closes only when PokazOknoUstawien reports true. Otherwise it
+            // The calling window closes only when WyswietlOknoKonfiguracjaAplikacji reports true. Otherwise it
             // stays open.
-            if (PokazOknoUstawien(ZakladkiUstawienia.BAZA_DANYCH, true))
+            if (WyswietlOknoKonfiguracjaAplikacji(ZakladkiUstawienia.BAZA_DANYCH, true))
             {
                 senderWindow.Close();
             }

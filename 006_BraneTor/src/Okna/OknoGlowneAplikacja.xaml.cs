@@ -70,8 +70,6 @@ namespace BraneTor.Okna
 
         private readonly IDatabaseUpdater _databaseUpdater;
 
-        private readonly rPOVNBFHrYPYRW7xLB.Vamn4GBXXd8KSEaykZ _aktualizacjaCheckParams;
-
         private readonly IPackageFormsUpdateHelper _packageFormsUpdateHelper;
 
         private readonly BraneTor.DrukowanieWspolne.DrukowanieWspolne _drukowanieWspolne;
@@ -113,6 +111,18 @@ namespace BraneTor.Okna
         /// </summary>
         private bool _ewpMoznaImportowac;
 
+        /// <summary>
+        /// Whether the open form can be sent as an e-declaration; set with the menus' state.
+        /// </summary>
+        private bool _mozliwaWysylkaEDeklaracji;
+
+        /// <summary>
+        /// Successful dictionary refreshes in the current hour and the time the first of them ran.
+        /// </summary>
+        private int _liczbaAktualizacjiSlownikow;
+
+        private DateTime _poczatekAktualizacjiSlownikow;
+
         private WpfOknoInformacyjne.Okna.OknoInformacyjne _oknoInformacyjne;
 
         private double _skala;
@@ -143,149 +153,159 @@ namespace BraneTor.Okna
 
         private bool _czyOtwieraPlikPoProcessRestart;
 
-        #endregion
+        /// <summary>
+        /// Whether the open package has changes that may be saved (the save button and menu follow it).
+        /// </summary>
+        private bool _zapisDozwolony;
 
-        #region Controls
+        /// <summary>
+        /// Whether the open package file could be locked for writing (false when it is read-only).
+        /// </summary>
+        private bool _plikOtwartyDoZapisu;
 
-        internal OknoGlowneAplikacja OknoAplikacja;
-        internal MenuItem MenuOtworz;
-        internal MenuItem MenuOtworzZdalny;
-        internal MenuItem MenuOstatnioOtwarte;
-        internal MenuItem MenuUzupelnijDaneKontrahentow;
-        internal MenuItem MenuZapisz;
-        internal MenuItem MenuZapiszJako;
-        internal MenuItem MenuZapiszJakoZdalnie;
-        internal MenuItem MenuWyslijKopieNaSerwerZdalny;
-        internal MenuItem MenuDrukuj;
-        internal MenuItem MenuWyslijDruk;
-        internal MenuItem menuWyslijFormatNordazo;
-        internal MenuItem menuWyslijFormatPdf;
-        internal MenuItem MenuZamknij;
-        internal MenuItem MenuKontrahenci;
-        internal MenuItem MenuBazaKontrahentow;
-        internal MenuItem kontrahentZapiszKopieBazy;
-        internal MenuItem kontrahentWczytajKopieBazy;
-        internal MenuItem kontrahentDownloadFromServer;
-        internal MenuItem MenuEksportBazaKontrahentowExcel;
-        internal MenuItem MenuWidok;
-        internal MenuItem MenuStrona;
-        internal MenuItem MenuStronaPierwsza;
-        internal MenuItem MenuStronaPoprzednia;
-        internal MenuItem MenuStronaNastepna;
-        internal MenuItem MenuStronaOstatnia;
-        internal MenuItem MenuPowiekszenie;
-        internal MenuItem MenuPowiekszeniePlus;
-        internal MenuItem MenuPowiekszenieMinus;
-        internal MenuItem MenuWyczyscStrone;
-        internal MenuItem MenuWyczyscDruk;
-        internal MenuItem MenuWyczyscWszystkieDruki;
-        internal MenuItem MenuItemOtworzEDeklaracje;
-        internal MenuItem MenuItemWeryfikujEDeklaracje;
-        internal MenuItem MenuItemWysylka;
-        internal MenuItem MenuItemFinancialStatementValidation;
-        internal MenuItem MenuItemFinancialStatementForKAS;
-        internal MenuItem MenuItemFinancialStatementForKRS;
-        internal MenuItem MenuItemJpkWysylka;
-        internal MenuItem MenuAktywacja;
-        internal MenuItem MenuAktywacjaAplikacjiWybor;
-        internal MenuItem MenuAktywacjaAplikacjiDarmowa;
-        internal MenuItem MenuAktywacjaAplikacjiKomercyjna;
-        internal MenuItem MenuInformacjaAktywacja;
-        internal MenuItem MenuDeaktywacjaAplikacji;
-        internal MenuItem MenuLicenseExtend;
-        internal MenuItem MenuLicencja;
-        internal MenuItem MenuUstawienia;
-        internal MenuItem MenuOknoKonfiguracji;
-        internal MenuItem MenuCzyszczenieDanych;
-        internal MenuItem MenuOtworzPomocTechniczna;
-        internal MenuItem MenuOtworzPomocBilans;
-        internal MenuItem MenuOtworzPomocFilmy;
-        internal MenuItem MenuOProgramie;
-        internal MenuItem MenuNowosciWProgramie;
-        internal MenuItem MenuAktualizacja;
-        internal MenuItem MenuZglosDruk;
-        internal MenuItem MenuZglosUwageDoDruku;
-        internal MenuItem MenuZglosUwageDoProgramu;
-        internal ToolBar toolBar1;
-        internal Button buttonStronaStartowa;
-        internal Button buttonStronaDruki;
-        internal Button buttonDrukOtworz;
-        internal Button buttonDrukOtworzZdalny;
-        internal Button buttonDrukZapisz;
-        internal Button buttonBazaKontrahentow;
-        internal Button buttonCheckVatsStatus;
-        internal DropDownButtonNordazo buttonCheckAccounts;
-        internal Button buttonFakturyLista;
-        internal Button buttonZestawienieJPKFA;
-        internal Button buttonPKPIR;
-        internal Button buttonZestawienieJPKKPIR;
-        internal Button buttonEWP;
-        internal Button buttonZestawienieJPKEWP;
-        internal DropDownButtonNordazo mainMenuJpkXml;
-        internal DropDownButtonNordazo mainMenuSprawozdanieFinansowe;
-        internal Button buttonEDeklaracjePodglad;
-        internal Button buttonSprawdzAktualizacje;
-        internal DropDownButtonNordazo buttonPokazFilmy;
-        internal Button buttonNewsletterDruki;
-        internal ToolBar toolBarUsers;
-        internal Button buttonUserAccount;
-        internal Button buttonSettings;
-        internal Button buttonUserLogout;
-        internal DockPanel dockContent;
-        internal BraneTorScrollableTabControl zakladki;
-        internal Border borderMenuDocument;
-        internal ToolBar toolBarMenuDocument;
-        internal DropDownButtonNordazo buttonDrukWyslij;
-        internal Button buttonDrukDrukuj;
-        internal Button buttonDrukCzysc;
-        internal Popup Popup1;
-        internal Label LabelWyczyscStrone;
-        internal Label LabelWyczyscDruk;
-        internal Label LabelWyczyscWszystkieDruki;
-        internal Separator separator;
-        internal Button buttonUzupelnijDaneKontrahentow;
-        internal Button buttonPrzykladyWypelnien;
-        internal Button buttonEDeklaracjeWeryfikacja;
-        internal Button buttonEDeklaracjewysylka;
-        internal Button buttonFinancialStatementValidation;
-        internal Button buttonFinancialStatementForKAS;
-        internal Button buttonFinancialStatementForKRS;
-        internal Button buttonJpkWysylka;
-        internal Separator separatorSendingDocument;
-        internal Button buttonCheckVatsStatusInForm;
-        internal Button buttonFakturaImport;
-        internal Button buttonPKPiRImport;
-        internal Button buttonEWPImport;
-        internal Separator separatorEnd;
-        internal Button buttonStronaPierwsza;
-        internal Button buttonStronaPoprzednia;
-        internal ComboBox comboNumerStrony;
-        internal Button buttonStronaNastepna;
-        internal Button buttonStronaOstatnia;
-        internal Button ButtonSlider;
-        internal Slider zoomSlider;
-        internal TextBlock textBoxZoom;
-        internal PackageFormsExpander packageFormsContainer;
-        internal FormsUpToDateOrNonExistentMessageView messageFormIsOutOfDateOrNonExistent;
-        internal FillInExamplesNotificationMessageControl fillInExamplesMessage;
-        internal Border MessageCalculationsError;
-        internal TextBlock TekstInformacja;
-        internal Button MessageFormIsReadOnly;
-        internal Grid formContainer;
-        internal ScrollViewer scrollViewer;
-        internal DesignerCanvas warstwaKontrolkiDruku;
-        internal BraneTorSharedResources.Controls.Slownik.Controls.Slownik Slownik;
-        internal SumatorOpenerControl SumatorOpener;
-        internal BraneTorSharedResources.Controls.MultipleChoiceListBox.Controls.MultipleChoiceListBox MultipleChoiceListControl;
-        internal Microsoft.Windows.Controls.Calendar Kalendarz;
-        internal StatusBar statusBar1;
-        internal MenuItem MenuPolecaneNordazo;
-        internal MenuItem MenuPolecaneSgk;
-        internal MenuItem MenuPolecaneCzasopisma;
-        internal MenuItem MenuPolecaneGazeta;
-        internal MenuItem MenuCentralnaPomoc;
+        /// <summary>
+        /// The folder of the last opened or saved package; stored in the user configuration when the window closes.
+        /// </summary>
+        private string _ostatnioZapisywanyOtwieranyKatalog;
+
+        /// <summary>
+        /// The folder the file dialogs start in when no package was opened yet (the user's documents).
+        /// </summary>
+        private string _domyslnyKatalog;
+
+        /// <summary>
+        /// Set with Restartuj when the restart follows a licence change or a logout, so no restart notice is shown.
+        /// </summary>
+        private bool _restartBezKomunikatu;
+
+        /// <summary>
+        /// Offset of the first-page button in the document toolbar, measured once for centring the page buttons.
+        /// </summary>
+        private double _przesuniecieStronaPierwsza;
+
+        /// <summary>
+        /// The licence and read-only checks of the operations on the open package.
+        /// </summary>
+        private readonly Licencjonowanie.RozszerzonyTryb _rozszerzonyTryb;
 
         #endregion
+
+        #endregion
+
+        #region Constructor
+
+        /// <summary>
+        /// Builds the window and its helpers once: the application's name and version, the activation read
+        /// from the registry, the user configuration, the forms manager, the package saver and the watcher of
+        /// unsaved changes, the database updater, the forms update helper, the printing and the two
+        /// conversion managers (which start Nordazo.ExternalTasksRunner.exe beside the program). The package
+        /// to open and the checks that need the window shown run in App_Load.
+        /// </summary>
+        public OknoGlowneAplikacja()
+        {
+            InitializeComponent();
+
+            _applicationInfo = PobierzInformacjeOAplikacji();
+            _app = _applicationInfo.AppName;
+            _aktywacjaAplikacji = new Nordazo.AktywacjaAplikacji.AktywacjaAplikacji(Properties.Settings.Default.IdAplikacja);
+            _aktywacjaAplikacjiInfo = _aktywacjaAplikacji.OdczytajAktywacjaInfo(true);
+            _obslugaRejestruAktywacji = new ObslugaRejestruAktywacja();
+            _obslugaRejestru = new ObslugaRejestru();
+            _konfiguracjaUzytkownika = KonfiguracjaUzytkownikaProjekt.KonfiguracjaUzytkownika.Instancja;
+            _formsManager = new FormsManager(new Nordazo.InternetConnection.FileDownloader(), _applicationInfo);
+            _packageSaver = new PackageSaver();
+            _packageNeedsToBeSavedInfoProvider = new PackageNeedsToBeSavedInfoProvider();
+            _packageNeedsToBeSavedInfoProvider.PacakgeNeedsToBeSaved += (sender, e) => obslugaKontrolekDostawcyDrukow_SetIsSaveEnabled(true);
+            _databaseUpdater = new BraneTor.DatabaseUpdater.DatabaseUpdater(_konfiguracjaUzytkownika.KonfiguracjaBazyDanych, this, _aktywacjaAplikacjiInfo);
+            _packageFormsUpdateHelper = new PackageFormsUpdateHelperWithUI(_formsManager, _aktywacjaAplikacjiInfo != null && _aktywacjaAplikacjiInfo.AplikacjaJestKomercyjnaAktywna, this, this);
+            _drukowanieWspolne = new BraneTor.DrukowanieWspolne.DrukowanieWspolne();
+            string runner = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location), "Nordazo.ExternalTasksRunner.exe");
+            _financialStatementConversionManager = new FinancialStatementConversionManager(Properties.Settings.Default.IdAplikacja, _applicationInfo.AppVersion, _app, runner);
+            _jpkConversionManager = new JpkConversionManager(Properties.Settings.Default.IdAplikacja, _applicationInfo.AppVersion, _app, runner);
+            _rozszerzonyTryb = new Licencjonowanie.RozszerzonyTryb(_aktywacjaAplikacjiInfo);
+            _ostatnioZapisywanyOtwieranyKatalog = _konfiguracjaUzytkownika.OstatnioZapisywanyOtwieranyKatalog;
+            _domyslnyKatalog = Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments);
+            AccountManager = AccountManager.Instance;
+        }
+
+        #region Handlers of the elements that no piece wires
+
+        private void MenuZapiszJakoZdalnie_Click(object sender, RoutedEventArgs e)
+        {
+            SaveSendPackageToCloud(false);
+        }
+
+        private void MenuWyslijKopieNaSerwerZdalny_Click(object sender, RoutedEventArgs e)
+        {
+            SaveSendPackageToCloud(true);
+        }
+
+        private void WyslijDrukFormatNordazo_Click(object sender, RoutedEventArgs e)
+        {
+            WyslanieDrukuMail(DrukProject.Enums.FormatDruku.NORDAZO);
+        }
+
+        private void WyslijDrukFormatPdf_Click(object sender, RoutedEventArgs e)
+        {
+            WyslanieDrukuMail(DrukProject.Enums.FormatDruku.PDF);
+        }
+
+        /// <summary>
+        /// A copy of the file database is packed into the chosen file; a server database is first
+        /// copied from the server (after a connection test).
+        /// </summary>
+        private void kontrahentZapiszKopieBazy_Click(object sender, RoutedEventArgs e)
+        {
+            if (_konfiguracjaUzytkownika.KonfiguracjaBazyDanych.DatabaseType == KonfiguracjaUzytkownikaProjekt.Enums.DatabaseTypes.REMOTE_SERVER_DB)
+                ObslugaOknaGlownego.EksportPlikBazyKontrahentow(this, _konfiguracjaUzytkownika.KonfiguracjaBazyDanych, false);
+            else
+                ObslugaOknaGlownego.Eksport(this);
+        }
+
+        private void EDeklaracjePodglad_Click(object sender, RoutedEventArgs e)
+        {
+            StartPrograma(BazaKontrahentowProject.Enums.TrybyAplikacji.PODGLAD);
+        }
+
+        private void EDeklaracjeWeryfikacja_Click(object sender, RoutedEventArgs e)
+        {
+            EImportEksport(BazaKontrahentowProject.Enums.TrybyAplikacji.WERYFIKACJA);
+        }
+
+        private void EDeklaracjeWysylka_Click(object sender, RoutedEventArgs e)
+        {
+            EImportEksport(BazaKontrahentowProject.Enums.TrybyAplikacji.WYSYLKA);
+        }
+
+        private void buttonDrukCzysc_Click(object sender, RoutedEventArgs e)
+        {
+            Popup1.IsOpen = true;
+        }
+
+        private void MenuNowosciWProgramie_Click(object sender, RoutedEventArgs e)
+        {
+            SprawdzDateNowosci(false);
+        }
+
+        #endregion
+
+        /// <summary>
+        /// Called by App before the window is shown: true would mean that a scheduled task took over the
+        /// start and the window stays hidden. The program defines no scheduled task (no switch, setting or
+        /// task in its sources), so the window always takes over.
+        /// </summary>
+        internal bool UczynTaskSchedulerAktywnym()
+        {
+            return false;
+        }
+
+        /// <summary>
+        /// True once the window has begun closing (its closing handler marks the open forms' provider).
+        /// </summary>
+        internal bool IsClosing()
+        {
+            return DostawcaDrukow != null && DostawcaDrukow.TrwaZamykanieOknaProgramu;
+        }
 
         #endregion
 
@@ -479,7 +499,7 @@ namespace BraneTor.Okna
         /// Raised for the bindable flags and info strings above so menus and toolbars bound to this
         /// window update their enabled state and text.
         /// </summary>
-        public event PropertyChangedEventHandler PropertyChanged;
+        private PropertyChangedEventHandler dc;
 
         #endregion
     }
