@@ -17,7 +17,7 @@ namespace BazaKontrahentowProject.Enums
         WeryfikacjaPonowna = 5,
 
         /// <summary>
-        /// The module run as a web service: the e-declarations window opens there without a commercial licence.
+        /// The web-service mode that the e-declarations window checks for; no start sets it.
         /// </summary>
         UslugaWeb = 6
     };
