@@ -72,9 +72,9 @@ namespace IxraVo
 
             this.InitializeComponent();
 
-            this.SetImagesInHeaderModule();
+            this.InitializeMonthFilter();
 
-            this.SetTransmitOption();
+            this.InitializeArchiveFilter();
 
             this.textsProvider = formsExportTextProvider;
             this.upoFactory = upoFactory;
@@ -101,11 +101,11 @@ namespace IxraVo
 
             // Runs after every dependency field is assigned, since loading the package relies on
             // them.
-            this.LoadPackageFromArchive(archiveToSendFilePath);
+            this.AddRelatedFile(archiveToSendFilePath);
 
             this.ListaDokumentowTabItem.DataContext = this.gridViewModel;
 
-            this.UpdateDataOptions();
+            this.UpdateView();
 
             this.LoadFilters();
         }
@@ -136,9 +136,9 @@ namespace IxraVo
 
             this.InitializeComponent();
 
-            this.SetImagesInHeaderModule();
+            this.InitializeMonthFilter();
 
-            this.SetTransmitOption();
+            this.InitializeArchiveFilter();
 
             this.textsProvider = formsExportTextProvider;
             this.upoFactory = upoFactory;
@@ -157,9 +157,34 @@ namespace IxraVo
 
             this.ListaDokumentowTabItem.DataContext = this.gridViewModel;
 
-            this.UpdateDataOptions();
+            this.UpdateView();
 
             this.LoadFilters();
+        }
+
+        /// <summary>
+        /// Opens the window on the declaration document that the package keeps for its main form (the main window's
+        /// e-declarations v2 mode): the list holds that document.
+        /// </summary>
+        public OknoModulEDeklaracje(string declarationDocumentId,
+            TrybyAplikacji trybProgramu,
+            bool aplikacjaJestKomercyjna,
+            UstawieniaEDeklaracje ustawieniaEDeklaracje,
+            IPackageFormsManipulator packageFormsManipulator,
+            IDrukowanieWspolne drukowanieWspolne,
+            bool rodzajAktywacjiDarmowy,
+            string assemblyProdukt,
+            bool drukujInformacjaNordazo,
+            bool czyWylaczoneDrukowanieStopki,
+            IWsHelper wsHelper,
+            EksportDrukow.Interfaces.ITextsProvider formsExportTextProvider,
+            IUpoFactory upoFactory,
+            ApplicationInfo applicationInfo)
+            : this(trybProgramu, aplikacjaJestKomercyjna, ustawieniaEDeklaracje, packageFormsManipulator, drukowanieWspolne, rodzajAktywacjiDarmowy,
+                assemblyProdukt, drukujInformacjaNordazo, czyWylaczoneDrukowanieStopki, wsHelper, formsExportTextProvider, upoFactory, null, applicationInfo)
+        {
+            this.csEDsUTQcb = declarationDocumentId;
+            this.loadListaDokumentowZKancelari();
         }
 
         #endregion
@@ -176,7 +201,7 @@ namespace IxraVo
             if (!string.IsNullOrEmpty(this.csEDsUTQcb))
             {
                 var document = DocumentExistInDeclarationsInformationProvider.GetDocumentFromDatabase(this.csEDsUTQcb);
-                this.gridViewModel.AddIfNotExists(document);
+                this.gridViewModel.LoadExistingDocument(document);
             }
         }
 
@@ -359,7 +384,7 @@ namespace IxraVo
                 // the UI in agreement.
                 this.gridViewModel.SetArchiveFilter(1);
 
-                this.gridViewModel.LoadActualMonth();
+                this.gridViewModel.RefreshDokuments();
 
                 // Each selection is set with its handler detached, so the initial values do not
                 // trigger filtering or reloading a second time.
@@ -382,7 +407,7 @@ namespace IxraVo
             {
                 // The current month is still loaded after a failure, so the list is not left
                 // empty.
-                this.gridViewModel.LoadActualMonth();
+                this.gridViewModel.RefreshDokuments();
 
                 WPFMessages.Error.Show("Wystąpił błąd podczas wczytywania numerów lat i miesięcy do filtrów.", ExceptionExtension.ErrorInfo(ex), this);
             }

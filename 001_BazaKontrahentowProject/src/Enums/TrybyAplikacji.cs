@@ -14,6 +14,11 @@ namespace BazaKontrahentowProject.Enums
         /// <summary>
         /// A declaration verified again: the main window's send path skips the mode and form checks.
         /// </summary>
-        WeryfikacjaPonowna = 5
+        WeryfikacjaPonowna = 5,
+
+        /// <summary>
+        /// The web-service mode that the e-declarations window checks for; no start sets it.
+        /// </summary>
+        UslugaWeb = 6
     };
 }
