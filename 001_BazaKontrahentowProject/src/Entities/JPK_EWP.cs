@@ -28,6 +28,16 @@ namespace BazaKontrahentowProject.Entities
             DomyslnyKodWaluty = "PLN";
         }
 
+        /// <summary>
+        /// Checks the statement against the database's validation rules; a failed status carries the rules' messages,
+        /// one a line.
+        /// </summary>
+        public virtual StatusOperacji.Status Validate()
+        {
+            List<string> bledy = SessionHelper.Validate(this).Select(b => b.Message).ToList();
+            return bledy.Any() ? new StatusOperacji.Status(false, string.Join(Environment.NewLine, bledy)) : new StatusOperacji.Status(true);
+        }
+
         #region INotifyPropertyChanged Members
 
         public virtual event PropertyChangedEventHandler PropertyChanged;

@@ -44,5 +44,8 @@ namespace BazaKontrahentowProject.Enums
 		[Description("Kody krajów UE (v3-0E)")] TKodKrajuUE_v3_0E = 23,
 		[Description("Kody gmin (v10-0E)")] TKodGminy_v10_0E = 24,
 		[Description("Kody krajów (v9-0E)")] TKodKraju_v9_0E = 25,
+		[Description("Kategorie zakupu")] KategoriaZakupu = 26,
+		[Description("Usługi")] Usluga = 27,
+		[Description("Kategorie sprzedaży")] KategoriaSprzedazy = 28,
 	}
 }

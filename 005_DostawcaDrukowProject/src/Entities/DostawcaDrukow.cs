@@ -870,6 +870,18 @@ namespace DostawcaDrukowProject.Entities
         }
 
         /// <summary>
+        /// The open forms into which contractor data can be imported, all the package's forms opened first; none
+        /// when there is no container or a form fails to open.
+        /// </summary>
+        public List<OtwartyDruk> GetFormsForSubjectDataImport()
+        {
+            if (GeneralFormsContainer == null || !LoadAllPackageForms().Success)
+                return new List<OtwartyDruk>();
+
+            return OpenedForms.Where(CanImportSubjectDataToForm).ToList();
+        }
+
+        /// <summary>
         /// A main form qualifies if any contractor-data group may run on a main form. Any other
         /// form must be of kind Koncowy and have a group that may run on an attachment.
         /// </summary>

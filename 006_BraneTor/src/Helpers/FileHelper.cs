@@ -7,6 +7,22 @@ namespace BraneTor.Helpers
 {
     public abstract class FileHelper
     {
+        /// <summary>
+        /// Another program holds the file so that it cannot be read.
+        /// </summary>
+        public static bool IsFileLocked(string pathToFile)
+        {
+            try
+            {
+                using (new System.IO.FileStream(pathToFile, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.ReadWrite))
+                    return false;
+            }
+            catch (System.IO.IOException)
+            {
+                return true;
+            }
+        }
+
         public static Status OpenFileDialogForCertificate(out string pathToFile)
         {
             string mySpecialFolder;

@@ -17,6 +17,8 @@ using DostawcaDrukowProject.Tools;
 using BraneTor.PackageForms.Enums;
 using BraneTor.PackageForms.Events;
 using BraneTorCloudStorage.Entities;
+using BraneTorCloudStorage.Enums;
+using BraneTorCloudStorage.GoogleDrive.Entities;
 using BraneTorSharedResources.Properties;
 using DrukProject.Entities.Package;
 using ExceptionExtensionProject;
@@ -36,7 +38,7 @@ namespace BraneTor.Okna
 
             #region Sprawdzanie połączenia internetowego
             Status _statusInternetConnection = new ConnectionChecker()
-                .CheckConnection(_packageCloudInfo.Id);
+                .CheckConnection(_packageCloudInfo.FileId);
 
             // Without a connection the upload is not attempted; the user sees the connection
             // message instead of the checker's own text.
@@ -57,11 +59,11 @@ namespace BraneTor.Okna
             {
                 Mouse.OverrideCursor = Cursors.Wait;
 
-                _fileStream = FileLockerProject.FileLocker.Instancja.GetFileStream(_packageCloudInfo.DownloadedPath);
+                _fileStream = FileLockerProject.FileLocker.Instancja.GetFileStream(_packageCloudInfo.CurrentPath);
 
                 if (_fileStream == null)
                 {
-                    _fileStream = File.Open(_packageCloudInfo.DownloadedPath, FileMode.Open,
+                    _fileStream = File.Open(_packageCloudInfo.CurrentPath, FileMode.Open,
                                                           FileAccess.Read,
                                                           FileShare.ReadWrite);
                     FileLockerProject.FileLocker.Instancja.LockFileStream(_fileStream);

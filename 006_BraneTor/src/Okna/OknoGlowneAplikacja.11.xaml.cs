@@ -448,25 +448,6 @@ namespace BraneTor.Okna
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private List<string> GetDataCells()
-        {
-            var lista = new List<string>();
-
-            try
-            {
-                // Any exception is swallowed and the list is returned as it stands.
-                var kontrolkaParameters = AktualnyDruk.AktualnaStrona.Kontrolki.Where(p => p.EditHandle != null);
-
-                lista.AddRange(kontrolkaParameters.Select(p => p.EditHandle));
-            }
-            catch
-            {
-            }
-
-            return lista;
-        }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void TextBox_GotFocus(object sender, RoutedEventArgs e)
         {
             ((TextBox)sender).BringIntoView();

@@ -9,6 +9,7 @@ using System.Windows.Input;
 using System.Windows.Navigation;
 using ApplicationUpdateChecker;
 using ApplicationUpdateChecker.Interfaces;
+using ApplicationUpdateChecker.Entities;
 using ConfigurableProxy;
 using DostawcaDrukowProject.FormsManager.Reload;
 using DostawcaDrukowProject.Interfaces;
@@ -45,7 +46,7 @@ namespace BraneTor.Okna
             if (versionInfo == null || versionInfo.JestBlad)
                 return;
 
-            var adresPliku = HttpHelper.UrlPlikuVersionInfoExeUpdater(versionInfo);
+            var adresPliku = versionInfo.Sciezka;
             // Without an updater file address there is nothing to download, so the version is not
             // even compared.
             if (adresPliku == null || string.IsNullOrEmpty(adresPliku.ToString()))
@@ -87,7 +88,7 @@ namespace BraneTor.Okna
             {
                 // Dispose runs in finally, so the window is released even if ShowDialog throws.
                 if (aktualnyStan != null)
-                    aktualnyStan.Dispose();
+                    ((IDisposable)aktualnyStan).Dispose();
             }
         }
 

@@ -19,6 +19,7 @@ using DrukProject.Enums;
 using DrukProject.Interfejsy;
 using EksportDrukow.Enums;
 using EksportDrukow.Exporters;
+using EksportDrukow.Windows;
 using ExceptionExtensionProject;
 using Nordazo.AktywacjaAplikacji;
 using Nordazo.AktywacjaAplikacji.Enums;
@@ -269,7 +270,7 @@ namespace BraneTor.Okna
                 foreach (PackageForm formularz in AktualnyPakiet.PackageForms)
                 {
                     OtwartyDruk o = DostawcaDrukow.DrukPobierz(formularz.Id);
-                    if (o.Druk.CzyModyfikowany)
+                    if (formularz.DrukBylModyfikowany)
                     {
                         return true;
                     }
@@ -354,7 +355,7 @@ namespace BraneTor.Okna
                 IFormsExporter eksporter = FormsExporterFactory.GetExporter(dostawcaTekstow,
                     (IGeneralFormsContainer)AktualnyPakiet,
                     (DostawcaDrukowProject.Entities.DostawcaDrukow)DostawcaDrukow,
-                    tekstStopki, formatDruku, string.Empty, ExportType.Normal, true, null);
+                    tekstStopki, formatDruku, string.Empty, ExportType.ExportPdf, true, null);
                 if (eksporter == null)
                 {
                     return rezultat;

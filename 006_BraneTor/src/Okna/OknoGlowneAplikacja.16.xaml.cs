@@ -26,7 +26,6 @@ using Window = System.Windows.Window;
 using BraneTor.Teksty.Pytania;
 using ApplicationUpdateChecker;
 using Nordazo.AktywacjaAplikacji.Registry;
-using GUSApiManager.WebServiceObjects.YourData;
 using GUSApiManager;
 using DrukProject.Enums;
 using WzoryDrukowDrukowanie;
@@ -147,8 +146,8 @@ namespace BraneTor.Okna
                 return wynik;
 
             // Only the SMTP and proxy settings are copied back from the settings window.
-            this._konfiguracjaUzytkownika.Smtp = okno.Konfiguracja.Smtp;
-            this._konfiguracjaUzytkownika.KonfiguracjaProxy = okno.Konfiguracja.KonfiguracjaProxy;
+            this._konfiguracjaUzytkownika.Smtp = okno.KonfiguracjaUzytkownika.Smtp;
+            this._konfiguracjaUzytkownika.KonfiguracjaProxy = okno.KonfiguracjaUzytkownika.KonfiguracjaProxy;
 
             try
             {

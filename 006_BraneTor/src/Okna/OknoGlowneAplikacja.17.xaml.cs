@@ -256,11 +256,6 @@ namespace BraneTor.Okna
 				Information.Show(DrukProject.Teksty.General.FunkcjonalnoscDostepnaKomercyjnie, this);
 		}
 
-		private void MenuHelpSprawdzUciazeniaPodatkowe_OnClick(object sender, RoutedEventArgs e)
-		{
-			SprawdzenieUciazeniPodatkowych_OnClick();
-		}
-
 		/// <summary>
 		/// Returns true only when the feature is available and the user's licence is active; with
 		/// bezKomunikatu set, a refusal shows no message.

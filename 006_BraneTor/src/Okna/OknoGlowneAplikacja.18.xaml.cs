@@ -88,7 +88,7 @@ namespace BraneTor.Okna
                     // Only address groups with a contractor assigned are passed in. Groups without
                     // one are skipped, not cleared.
                     var status =
-                        rozwiazanie.PackageForm.ImportSubjectData(rozwiazanie.AddressGroupWithSubjectCollection
+                        rozwiazanie.OpenedForm.ImportSubjectData(rozwiazanie.AddressGroupWithSubjectCollection
                             .Where(para => para.Kontrahent != null));
                     statusLogger.LogSummaryMessage(status.Success, status.Message);
                 }
@@ -224,7 +224,7 @@ namespace BraneTor.Okna
 
                     if (otwartyDruk != null)
                     {
-                        otwartyDruk.RegisterNewPackNumber(true);
+                        otwartyDruk.CleanPageView(true);
                     }
 
                     ZamknijWybraneZakladki(new List<BraneTorCloseableTabItem>

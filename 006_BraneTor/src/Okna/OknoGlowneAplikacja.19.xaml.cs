@@ -145,7 +145,7 @@ namespace BraneTor.Okna
             }
 
             // Saving a copy and exporting to Excel need a logged-in contractor database session.
-            bool stanPrzyciskuZapisz = SesjaBazyKontrahentow.Instance.ZalogowanyWBazieKontrahentow;
+            bool stanPrzyciskuZapisz = AccountManager.CurrentUser != null;
             MenuEksportBazaKontrahentowExcel.IsEnabled = stanPrzyciskuZapisz;
             kontrahentZapiszKopieBazy.IsEnabled = stanPrzyciskuZapisz;
         }
@@ -239,7 +239,7 @@ namespace BraneTor.Okna
             {
                 // The window is shown only if the user answers yes. Any other answer goes down the
                 // no-window path below.
-                pokazOknoWalidacji = WPFMessages.Question.Show(e.UserDecisionMessage, this).ResponseEnum == ResponseEnum.Yes;
+                pokazOknoWalidacji = WPFMessages.Question.Show(e.QuestionWhenErrors, this).ResponseEnum == ResponseEnum.Yes;
             }
             else
             {
@@ -255,7 +255,7 @@ namespace BraneTor.Okna
                     return true;
                 }
 
-                return e.ContinueDespiteErrors;
+                return e.ValidateWindowParams.AllowToContinueInPresenceOfErrors;
             }
 
             OknoWalidacja oknoWalidacja = new OknoWalidacja(validationViewModel, e);
@@ -264,9 +264,9 @@ namespace BraneTor.Okna
 
             // A field was picked in the result window. The jump happens after the dialog closes,
             // and the caller must stop so the user can fix that field.
-            if (!string.IsNullOrWhiteSpace(oknoWalidacja.ControlNameToShow) && oknoWalidacja.PackageFormIdToShow != Guid.Empty)
+            if (!string.IsNullOrWhiteSpace(oknoWalidacja.FormControlIdToShow) && oknoWalidacja.PackageFormIdToShow != Guid.Empty)
             {
-                PokazKontrolkeZBledem(oknoWalidacja.ControlNameToShow, oknoWalidacja.PackageFormIdToShow);
+                PokazKontrolkeZBledem(oknoWalidacja.FormControlIdToShow, oknoWalidacja.PackageFormIdToShow);
                 return false;
             }
 
@@ -300,7 +300,7 @@ namespace BraneTor.Okna
                 return;
             }
 
-            Kontrolka packageForm = (Kontrolka)AktualnyDruk.Druk.ZnajdzKontrolke(whereToShow);
+            Kontrolka packageForm = (Kontrolka)AktualnyDruk.Druk.KontrolkaById(whereToShow);
 
             // The field lives on one page of the form. That page must be loaded before its control
             // can be found in the drawing layer.

@@ -265,5 +265,96 @@ namespace BraneTor.Okna
         {
             g3vJkWDslV(true);
         }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private List<string> GetDataCells()
+        {
+            var lista = new List<string>();
+
+            try
+            {
+                // Any exception is swallowed and the list is returned as it stands.
+                var kontrolkaParameters = AktualnyDruk.AktualnaStrona.Kontrolki.Where(p => p.EditHandle != null);
+
+                lista.AddRange(kontrolkaParameters.Select(p => p.EditHandle));
+            }
+            catch
+            {
+            }
+
+            return lista;
+        }
+
+		private void MenuHelpSprawdzUciazeniaPodatkowe_OnClick(object sender, RoutedEventArgs e)
+		{
+			SprawdzenieUciazeniPodatkowych_OnClick();
+		}
+
+        /// <summary>
+        /// Besides storing the flag, the setter pushes it into the provider's
+        /// _zabezpieczenieMozeNastapicPrzeladowaniaFormatki field. The copy is made only on a
+        /// change, so a provider assigned after the flag was set keeps its own value until the flag
+        /// changes again.
+        /// </summary>
+        internal bool StatusUzytkownika_CzyBlokowacNaStronieGlownej
+        {
+            get
+            {
+                return _aplikacjaStartupActivated;
+            }
+            private set
+            {
+                // Skipping equal values keeps the provider field from being rewritten when the
+                // same status is applied repeatedly.
+                if (_aplikacjaStartupActivated != value)
+                {
+                    _aplikacjaStartupActivated = value;
+
+                    // With no provider yet, only the local field changes; nothing re-syncs the
+                    // provider later from this setter.
+                    if (DostawcaDrukow != null)
+                        DostawcaDrukow._zabezpieczenieMozeNastapicPrzeladowaniaFormatki = value;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Pokazuje okno startowe, jeżeli nie zostało pominięte i ustawienie w rejestrze na to pozwala
+        /// </summary>
+        /// <param name="pominOkno">Pomija pokazanie okna startowego</param>
+        private void PokazOknoStartowe(bool pominOkno)
+        {
+            // Shown modally, so start-up waits until the user closes it.
+            if (!pominOkno && !this._obslugaRejestru.Flaga2)
+            {
+                OknoStartoweOprogramie o = new OknoStartoweOprogramie(this._obslugaRejestru);
+                o.Owner = this;
+                o.ShowDialog();
+            }
+        }
+
+        private void OtworzOkno_Click(object sender, RoutedEventArgs e)
+        {
+            YVRJvaEnRw();
+        }
+
+        private void Lw33pQwYNW(object sender, CanExecuteRoutedEventArgs e)
+        {
+            // Enabled only when the form chosen by the selection-changed command exists in the
+            // container and already has a view. For example, a loaded package whose selected form
+            // has no view yet keeps the command disabled.
+            e.CanExecute = (AktualnyPakiet != null && 
+                            this.PackageFormContainer_SelectedPackageFormChangedCommand != null && 
+                            AktualnyPakiet.GetPackageForms().Any() && 
+                            AktualnyPakiet.GetPackageForm(this.PackageFormContainer_SelectedPackageFormChangedCommand.IdentyfikatorDruku) != null && 
+                            AktualnyPakiet.GetPackageForm(this.PackageFormContainer_SelectedPackageFormChangedCommand.IdentyfikatorDruku)?.IsPackageFormViewExist() == true);
+        }
+
+        private void ssn3SHNNEu(object sender, ExecutedRoutedEventArgs e)
+        {
+            {
+                this.ShowSettlementComparisonWindowCommand();
+            }
+        }
 	}
 }

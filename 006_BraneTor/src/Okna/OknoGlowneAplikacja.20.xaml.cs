@@ -226,11 +226,11 @@ namespace BraneTor.Okna
             // form.
             if (!AktualnyPakiet.IsReadOnly)
             {
-                _rozszerzonyTryb.RozszerzonyTryb_Create_Infomation(this, Hyperlink_OnRequestNavigate, ButtonOLicencji_Click);
+                PokazOkienkoDotyczaceStanu(false, false, _packageCloudInfo != null);
             }
             else
             {
-                _rozszerzonyTryb.RozszerzonyTryb_Create_InfomationV2(AktualnyPakiet, this);
+                ZapiszPakiet(false, true, false);
             }
         }
 
@@ -275,7 +275,7 @@ namespace BraneTor.Okna
                 return false;
             }
 
-            return otwartyDruk.Druk.EDeklaracje.Any();
+            return otwartyDruk.Druk.EDeklaracje.Formulas.Any();
         }
 
         #endregion DostawcaDrukow zapisz
@@ -294,14 +294,14 @@ namespace BraneTor.Okna
 
                 if (AktualnyDruk != null
                     && AktualnyDruk.AktualnaStrona != null
-                    && AktualnyDruk.AktualnaStrona.Projekt != null)
+                    && AktualnyDruk.AktualnaStrona.CanvasObrazek != null)
                 {
                     // Zoom is derived from the container width, the saved zoom mode and the page
                     // design width. Without a current page design, the slider keeps its value.
                     double p = StronaProgramMechanizmy.SkalaPowiekszeniaPrzelicz(
                         formContainer.ActualWidth,
                         BraneTorSharedResources.Properties.Settings.Default.Zoom,
-                        AktualnyDruk.AktualnaStrona.Projekt.Szerokosc);
+                        AktualnyDruk.AktualnaStrona.CanvasObrazek.Width);
 
                     zoomSlider.Value = p;
                 }

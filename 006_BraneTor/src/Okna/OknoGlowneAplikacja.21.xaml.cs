@@ -17,6 +17,7 @@ using IxraVo.Validation;
 using ExceptionExtensionProject;
 using FileLockerProject;
 using Nordazo.AktywacjaAplikacji;
+using Nordazo.AktywacjaAplikacji.Enums;
 using Nordazo.AktywacjaAplikacji.AktywacjaWebService;
 using Nordazo.InternetConnection;
 using StatusOperacji;
@@ -70,12 +71,11 @@ namespace BraneTor.Okna {
             // The server address depends on the declaration type: the gate service URL for
             // e-declarations, the JPK proxy for the three JPK kinds. Any other type leaves it
             // empty, and the connection is still checked against that empty address.
-            if (declarationType == DeclarationType.EDeklaracja)
+            if (declarationType == DeclarationType.E_DEKLARACJA)
             {
                 edeclarationsServerAddress = new IxraVo.eDeklaracjeWebService.GateService().Url;
             }
-            else if (declarationType == DeclarationType.JPK_FA || declarationType == DeclarationType.JPK_PKPiR ||
-                     declarationType == DeclarationType.JPK_EWP)
+            else if (declarationType == DeclarationType.JPK)
             {
                 edeclarationsServerAddress = AdresProxyJPK.GetApiAdres().AbsoluteUri;
             }
@@ -87,13 +87,13 @@ namespace BraneTor.Okna {
                 return;
             }
 
-            ValidationConfig validationConfig = ValidationConfig.Load(declarationType, _konfiguracjaUzytkownika.Ogolne.KontrolaKontekstowa);
-            if (!SprawdzPolaKontekstowe(validationConfig))
+            ValidationConfig validationConfig = ValidationConfigCreator.GetForDeclarations(declarationType, _konfiguracjaUzytkownika.Ogolne.GetCzySprawdzacStatusVatPrzedWysylka());
+            if (!DisplayValidationResults(validationConfig))
                 return;
 
             // Unsaved changes must be saved, or the user must agree to continue, before anything
             // is sent.
-            if (!SaZmianyPytanieZapiszOrazKontynuacja(Teksty.Pytania.ZapiszZmianyPrzedWyslaniem, true))
+            if (!SaZmianyPytanieZapiszOrazKontynuacja(Teksty.Pytania.Inne.PytanieDrukCzyZapisacZmianyPrzedWysyłkaDoEDokumentow, true))
                 return;
 
             // In send mode the user may choose paper packing instead. Cancel stops, and Yes prints
@@ -105,7 +105,7 @@ namespace BraneTor.Okna {
                     return;
                 if (sposobPakowania == ResponseEnum.Yes)
                 {
-                    WydrukujPakowanieFormularzy(TrybyAplikacji.PODGLAD);
+                    DrukujInformacjeOProgramie();
                     return;
                 }
             }
@@ -113,8 +113,8 @@ namespace BraneTor.Okna {
             var metodaAutoryzacji = dostDrukZaktualizowany.Druk.EDeklaracje.MetodaAutoryzacji;
             // At least one of the two authorization flags, qualified signature or authorizing
             // data, must be set, otherwise the declaration cannot be signed.
-            if ((metodaAutoryzacji & DeklaracjaAutoryzacja.PodpisKwalifikowany) != DeklaracjaAutoryzacja.PodpisKwalifikowany &&
-                (metodaAutoryzacji & DeklaracjaAutoryzacja.DaneAutoryzujace) != DeklaracjaAutoryzacja.DaneAutoryzujace)
+            if ((metodaAutoryzacji & SignType.PODPIS_CERTYFIKATEM_KWALIFIKOWANYM) != SignType.PODPIS_CERTYFIKATEM_KWALIFIKOWANYM &&
+                (metodaAutoryzacji & SignType.PODPIS_DANE_AUTORYZUJACE) != SignType.PODPIS_DANE_AUTORYZUJACE)
             {
                 Error.Show("[tekst niedostępny]", this);
                 return;
@@ -140,7 +140,7 @@ namespace BraneTor.Okna {
 
                     var window = new MessageWindow(parameters);
                     window.ShowDialog();
-                    if (window.Response != ResponseEnum.Yes)
+                    if (window.Response.ResponseEnum != ResponseEnum.Yes)
                         return;
                 }
             }
@@ -155,11 +155,11 @@ namespace BraneTor.Okna {
                 return;
 
             string xdsPath = ((DeklaracjeInfoBase)dostDrukZaktualizowany.Druk.EDeklaracje.GetMainFormFormula())
-                .GetPathToXdsFile(dostDrukZaktualizowany.TemporaryHtmlFileDirectory());
-            string xsdVersion = PobierzWersjeXsd(dostDrukZaktualizowany);
+                .GetPathToXdsFile(AktualnyPakiet.GetPathToExtractedFormFolder(mainOpenedForm));
+            string xsdVersion = DeklaracjaInteraktywnaGeneruj(dostDrukZaktualizowany);
             // The validator is built with a flag that is true only in send mode, so it is set up
             // differently for verification and for sending.
-            XmlXsdValidator validator = new XmlXsdValidator(e == TrybyAplikacji.WYSYLKA);
+            XmlXsdValidator validator = new XmlXsdValidator { CloseTheWindowWhenThereAreNoErrors = e == TrybyAplikacji.WYSYLKA };
             if (!validator.Validate(xsdVersion, xdsPath, String.Empty, this))
                 return;
 
@@ -173,11 +173,11 @@ namespace BraneTor.Okna {
 
             //pakowanie zewnętrznych załączników do archiwum w katalogu tymczasowym
             if (dostDrukZaktualizowany.Druk.EDeklaracje != null &&
-                dostDrukZaktualizowany.Druk.EDeklaracje.LiczbaZalacznikowZewnetrznych != 0)
+                AktualnyPakiet.GetExternalAttachmentsToPack().Count != 0)
             {
                 // Each send gets its own GUID-named subfolder, so temp files from separate sends
                 // never collide and the whole folder can be deleted recursively afterwards.
-                tempDir = Path.Combine(FilesExtension.TemporaryFilesDirectory(), "ZewnetrzneZalaczniki",
+                tempDir = Path.Combine(Ustawienia.SciezkaTymczasowa, "ZewnetrzneZalaczniki",
                     Guid.NewGuid().ToString());
                 if (!Directory.Exists(tempDir))
                     Directory.CreateDirectory(tempDir);
@@ -215,7 +215,7 @@ namespace BraneTor.Okna {
             }
 
             PodsumowanieDokumentu podsumowanieDokumentu =
-                (PodsumowanieDokumentu)dostDrukZaktualizowany.FillSummaryDocumentFormula(declarationType);
+                (PodsumowanieDokumentu)dostDrukZaktualizowany.GetDocumentSummary(declarationType);
             // A missing summary only shows an error, with no return, so the temp directory is
             // still cleaned up below.
             if (podsumowanieDokumentu == null)
@@ -225,7 +225,7 @@ namespace BraneTor.Okna {
             else
             {
                 Dokument dokument;
-                status = PrzygotujDokumentDoWysylki(dostDrukZaktualizowany, podsumowanieDokumentu, xdsPath, out dokument);
+                status = PrzerzucDaneDoBazyKontrahentow(dostDrukZaktualizowany, podsumowanieDokumentu, xdsPath, ElectronicFinancialStatements.Enums.FinancialStatementKind.None, out dokument);
                 if (!status.Success)
                 {
                     Error.Show(status.Message, status.Details, this);
@@ -252,8 +252,8 @@ namespace BraneTor.Okna {
                     }
 
                     bool aplikacjaAktywna = _aktywacjaAplikacjiInfo.StanAktywacji == StanAktywacji.AKTYWNA;
-                    AssemblyInfoElement assemblyInfo = new AssemblyInfoClass().Info(Ustawienia.CzyWersjaTestowa);
-                    string nipPodatnika = AktualnyPakiet.GetNipPodatnika();
+                    AssemblyInfoElement assemblyInfo = new AssemblyInfoClass().Info(System.Reflection.Assembly.GetExecutingAssembly());
+                    string nipPodatnika = dokument.NumerNipPodatnika;
 
                     if (!status.Success)
                     {
@@ -261,9 +261,9 @@ namespace BraneTor.Okna {
                     }
                     else
                     {
-                        WyslijDeklaracje(dokument, e, xsdVersion, nipPodatnika, aplikacjaAktywna,
-                            assemblyInfo.Assembly4Version, Ustawienia.IdentyfikatorStanowiska,
-                            _konfiguracjaUzytkownika.UstawieniaDrukowania.CzyWylaczoneDrukowanieStopki,
+                        StartPrograma(dokument, e, xsdVersion, AktualnyPakiet.PathToPackageFile, aplikacjaAktywna,
+                            assemblyInfo.Assembly4Version, UstawieniaProgram.DrukujInformacjaNordazo,
+                            _konfiguracjaUzytkownika.UstawieniaDrukowanie.CzyWylaczoneDrukowanieStopki,
                             archiwumZablokowane ? archivePath : String.Empty);
                     }
                 }
@@ -284,6 +284,50 @@ namespace BraneTor.Okna {
         }
 
         /// <summary>
+        /// The open package's main form.
+        /// </summary>
+        private OtwartyDruk PobierzGlownyDruk()
+        {
+            return DostawcaDrukow.DrukPobierz(GetOpenedMainForm().Id);
+        }
+
+        /// <summary>
+        /// Asks whether the package goes on paper (Yes: it is printed instead of being sent), electronically (No), or
+        /// not at all (Cancel).
+        /// </summary>
+        private ResponseEnum ZapytajOSposobPakowania()
+        {
+            return Question.Show(Teksty.Pytania.Wysylanie.PytanieCzyWydrukowacZamiastWyslac, true, this).ResponseEnum;
+        }
+
+        /// <summary>
+        /// A question listing the forms of the package that are not sent electronically, whether to send the rest.
+        /// </summary>
+        private void UzupelnijParametryKomunikatu(MessageParameters parametry, List<PackageForm> formularze)
+        {
+            parametry.OwnerWindow = this;
+            parametry.WindowType = WindowType.YesNo;
+            parametry.MessageContent = MessageCore.GenerateTextBlock(Teksty.Pytania.Wysylanie.PytanieFormularzeBezWysylkiElektronicznej
+                + Environment.NewLine + string.Join(Environment.NewLine, formularze.Select(f => f.NameToDisplay)));
+        }
+
+        /// <summary>
+        /// Fills the JPK_FA, JPK_PKPiR and JPK_EWP documents of the main form, in that order; each stays null when the
+        /// form has no such document. The first failure stops the rest (its message was shown).
+        /// </summary>
+        private Status WypelnijDokumentyJpk(out ZestawienieJPKFA zestawienieJpkFa, out JPK_PKPiR jpkPkpir, out JPK_EWP jpkEwp)
+        {
+            jpkPkpir = null;
+            jpkEwp = null;
+            Status status = WypelnijJPKFA(out zestawienieJpkFa);
+            if (status.Success)
+                status = WypelnijJPKPKPiR(out jpkPkpir);
+            if (status.Success)
+                status = FillJPKEwp(out jpkEwp);
+            return status;
+        }
+
+        /// <summary>
         /// wypełnia dokument JPK_FA na podstawie formularza głównego i zapisuje zestawienie
         /// </summary>
         /// <param name="zestawienie">wypełnione zestawienie JPK_FA</param>
@@ -300,7 +344,7 @@ namespace BraneTor.Okna {
                 {
                     // The JPK_FA form must already be generated; if not, the user is informed and
                     // the failed status stops the send.
-                    if (DostawcaDrukow.FormularzJPKFA == null)
+                    if (DostawcaDrukow.ZestawienieJPKFAProxy == null)
                     {
                         status.Success = false;
                         status.Message = Teksty.Informacje.JPKFA.InformationAboutNeedToGenerateDocumentBeforeSending;
@@ -342,7 +386,7 @@ namespace BraneTor.Okna {
                 {
                     // A JPK_PKPiR form that has not been generated blocks sending with an
                     // information message rather than an error.
-                    if (DostawcaDrukow.FormularzJPKPKPiR == null)
+                    if (DostawcaDrukow.JPK_PKPiRProxy == null)
                     {
                         status.Success = false;
                         status.Message = Teksty.Informacje.JPKPKPiR.InformationAboutNeedToGenerateDocumentBeforeSending;

@@ -240,7 +240,7 @@ namespace BraneTor.Okna
             var packageForm = AktualnyPakiet != null && AktualnyDruk != null && AktualnyPakiet.GetPackageForms().Any() ? AktualnyPakiet.GetPackageForm(AktualnyDruk.IdentyfikatorDruku) : null;
 
             e.CanExecute = packageForm != null
-                && packageForm.ShowFillInExamplesNotification;
+                && packageForm.HasFillInExamples;
         }
 
         private void WykonajPrzykladyWypelnien(object sender, ExecutedRoutedEventArgs e)
@@ -289,7 +289,7 @@ namespace BraneTor.Okna
 
             if (package != null)
             {
-                package.FillInExamplesNotificationClosed = true;
+                package.DontShowFillInExamplesNotification = true;
             }
         }
 
@@ -321,8 +321,8 @@ namespace BraneTor.Okna
             var opakowanie = AktualnyPakiet.GetPackageForm(AktualnyDruk.IdentyfikatorDruku);
 
             if (opakowanie == null
-                || opakowanie.ShowFillInExamplesNotification == false
-                || opakowanie.FillInExamplesNotificationClosed)
+                || opakowanie.HasFillInExamples == false
+                || opakowanie.DontShowFillInExamplesNotification)
             {
                 fillInExamplesMessage.Visibility = Visibility.Collapsed;
                 return;

@@ -18,6 +18,8 @@ using BraneTor.Enums;
 using BraneTor.OstatnioOtwarte;
 using BraneTorCloudStorage;
 using BraneTorCloudStorage.Entities;
+using BraneTorCloudStorage.Enums;
+using BraneTorCloudStorage.Windows;
 using ExceptionExtensionProject;
 using FileLockerProject;
 using Nordazo.AktywacjaAplikacji;
@@ -186,7 +188,7 @@ namespace BraneTor.Okna
                     }
 
                     var packageOpenParams = new PackageOpenParams();
-                    packageOpenParams.SetPackageFile(downloadedFilePath);
+                    packageOpenParams.Sciezka = downloadedFilePath;
                     packageOpenParams.OpeningFromCloud = true;
                     // OpeningFromCloud marks the package as coming from cloud storage for the
                     // common open routine.
@@ -248,7 +250,7 @@ namespace BraneTor.Okna
             if (!string.IsNullOrEmpty(connectionTestDetail))
             {
                 // Details are shown only when the status carries them.
-                messageParameters.DetailsContent = WPFMessages.Entities.MessageCore.GenerateTextBlock(connectionTestDetail);
+                messageParameters.MessageDetails = WPFMessages.Entities.MessageCore.GenerateTextBlock(connectionTestDetail);
             }
 
             var messageConnectionError = new MessageWindow(messageParameters);
@@ -312,11 +314,11 @@ namespace BraneTor.Okna
 
                 // The connection is tested before asking about unsaved changes, so an offline user
                 // is not asked to save first.
-                statusOperacji = ConnectionChecker.Instance.TestConnection(BraneTorCloudStorage.Settings.TestServer(cloudService).AbsoluteUri);
+                statusOperacji = ConnectionChecker.Instance.CheckConnection(BraneTorCloudStorage.Settings.TestServer(cloudService).AbsoluteUri);
 
                 if (!statusOperacji.Success)
                 {
-                    WPFMessages.Error.Show(Teksty.Informacje.PrzegladarkaOffline, statusOperacji.Details, this);
+                    WPFMessages.Error.Show(WzoryDrukowMechanizmy.Teksty.InternetConnection.BladPolaczenieInternetowe, statusOperacji.Details, this);
                     return;
                 }
 
@@ -344,13 +346,13 @@ namespace BraneTor.Okna
 
                 // A saved package suggests its file name; otherwise the generated name is used,
                 // falling back to the package file name when that is empty.
-                if (AktualnyPakiet.IsSaved)
+                if (AktualnyPakiet.WasSaved)
                 {
                     fileName = Path.GetFileNameWithoutExtension(AktualnyPakiet.PathToPackageFile);
                 }
                 else
                 {
-                    fileName = AktualnyPakiet.GetFileName(tQg9ysCh1O());
+                    fileName = AktualnyPakiet.SuggestedSaveName(SaZmienioneDokumenty());
 
                     if (string.IsNullOrEmpty(fileName))
                     {
@@ -398,7 +400,7 @@ namespace BraneTor.Okna
                 // cloud info unchanged; a failed upload shows no success message here.
                 if (sendOnly)
                 {
-                    if (ckcJuI9vem(cloudFile, AktualnyPakiet.PathToPackageFile).Success)
+                    if (WyslijKopieDoChmury(cloudFile, AktualnyPakiet.PathToPackageFile).Success)
                     {
                         WPFMessages.Information.Show(Helper.Teksty.Informacje.DrukZapisanyWChmurze, this);
                     }
@@ -408,7 +410,7 @@ namespace BraneTor.Okna
 
                 // Saving moves the working copy to a fresh temp folder named after the cloud
                 // title, and the open package is switched to that cloud file.
-                string tempPath = I531ylaA6X(WzoryDrukowUstawienia.Ustawienia.SciezkaTymczasowa);
+                string tempPath = UtworzKatalogTymczasowy(WzoryDrukowUstawienia.Ustawienia.SciezkaTymczasowa);
                 var filePath = Path.Combine(tempPath, cloudFile.Title);
 
                 _packageCloudInfo = new PackageCloudInfo(
@@ -463,7 +465,7 @@ namespace BraneTor.Okna
                 WyczyscDokument(false, false, false);
 
                 var packageOpenParams = new PackageOpenParams();
-                packageOpenParams.SetPackageFile(filePath);
+                packageOpenParams.Sciezka = filePath;
                 packageOpenParams.OpeningFromCloud = true;
                 // The saved copy is reopened as a cloud package so the window reflects its new
                 // location.
@@ -477,6 +479,29 @@ namespace BraneTor.Okna
             {
                 Mouse.OverrideCursor = null;
             }
+        }
+
+        /// <summary>
+        /// Sends a copy of the package file to the cloud file chosen in the explorer; a failure is shown here.
+        /// </summary>
+        private StatusOperacji.Status WyslijKopieDoChmury(CloudFile cloudFile, string sciezkaPakietu)
+        {
+            var cloudInfo = new PackageCloudInfo(cloudFile.CloudService, cloudFile.Id, cloudFile.Title, sciezkaPakietu, cloudFile.TempPath,
+                cloudFile.FolderId, WzoryDrukowUstawienia.Ustawienia.DrukRozszerzenie);
+            StatusOperacji.Status status;
+            using (var stream = File.Open(sciezkaPakietu, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+                status = CloudStorageActions.UploadNewFile(cloudInfo, cloudFile.Title, stream, ApplicationsUsingCloud.BraneTor).Result.StatusOperacji;
+            if (!status.Success)
+                WPFMessages.Error.Show(status.Message, status.Details, this);
+            return status;
+        }
+
+        /// <summary>
+        /// A new empty folder under the given temporary folder.
+        /// </summary>
+        private static string UtworzKatalogTymczasowy(string katalogTymczasowy)
+        {
+            return Directory.CreateDirectory(Path.Combine(katalogTymczasowy, Guid.NewGuid().ToString())).FullName;
         }
         #endregion
     }

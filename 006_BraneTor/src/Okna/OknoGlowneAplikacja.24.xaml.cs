@@ -1,5 +1,4 @@
 using ApplicationUpdateChecker.Interfaces;
-using ApplicationUpdateChecker.Windows;
 using BazaKontrahentowProject.Entities.Helpers;
 using BazaKontrahentowProject.Proxy;
 using DostawcaDrukowProject;
@@ -39,6 +38,7 @@ using BraneTor.JPK.PKPiRZarzadzanie.WIndows;
 using BraneTor.JPK.JPKEWPZarzadzanie.Windows;
 using BazaKontrahentowProject.Entities;
 using DrukProject.Entities.Package;
+using Nordazo.InternetConnection;
 using BraneTor.JPK.JPKPKPiRZarzadzanie.Windows;
 using ApplicationUpdateChecker;
 
@@ -67,7 +67,7 @@ namespace BraneTor.Okna
             AccountManager.CurrentUserSet(null);
             Restartuj = true;
             _restartBezKomunikatu = true;
-            zok7jAXzXrUhiD4rC8F(this);
+            ZamknijOkno(this);
         }
 
         private void EdytujUzytkownika_Click(object sender, RoutedEventArgs e)
@@ -78,7 +78,7 @@ namespace BraneTor.Okna
             StatusOperacji.Status status = UsersHelper.UserGetById(AccountManager.CurrentUser.Id, out BazaKontrahentowProject.Entities.User uzytkownik);
             if (!status.Success)
             {
-                WPFMessages.Error.Show(Nordazo.StatusOperacji.Strings.StatusOperacji.UserEditFailed, status.Message, this);
+                WPFMessages.Error.Show(BraneTor.ApplicationLogin.Texts.LoginTextsErrors.UserEditFailed, status.Message, this);
                 return;
             }
             if (uzytkownik == null)
@@ -87,11 +87,11 @@ namespace BraneTor.Okna
                 // The name falls back to null when the manager or its current user is missing, so
                 // building the message never throws.
                 string nazwaUzytkownika = konta != null && konta.CurrentUser != null ? konta.CurrentUser.UserName : null;
-                A7m0FRIHIdpVfRjVDud(NKGjXwKcrvQ9GxLvqKm(mYA4oyIfZMlACUwWXt8(50006), nazwaUzytkownika, mYA4oyIfZMlACUwWXt8(50032)), this);
+                ShowError(ConcatStrings(Foy16sUTQ0IfJK7JEug.cPs3oiULo1woflmGR7p.hAK8gy5oSi(50006), nazwaUzytkownika, Foy16sUTQ0IfJK7JEug.cPs3oiULo1woflmGR7p.hAK8gy5oSi(50032)), this);
                 return;
             }
             WindowLogin oknoEdycji = new WindowLogin(WindowMode.EDIT_USER, uzytkownik);
-            YnX4saXxr0PcMRKgbN9(oknoEdycji, this);
+            SetOwner(oknoEdycji, this);
             okno = oknoEdycji;
             okno.ShowDialog();
             // Only a confirmed edit refreshes the cached current user; closing or cancelling the
@@ -108,16 +108,11 @@ namespace BraneTor.Okna
             // The default tab is BRAK_DANYCH; the users tab is chosen only when the check on
             // AccountManager passes.
             ZakladkiUstawienia zakladka = ZakladkiUstawienia.BRAK_DANYCH;
-            if (OCnHlpLa1EtgcXEmbY7(AccountManager))
+            if (UserIsAdmin(AccountManager))
             {
                 zakladka = ZakladkiUstawienia.UZYTKOWNICY;
             }
             WyswietlOknoKonfiguracjaAplikacji(zakladka, true);
-        }
-
-        private void OtworzOkno_Click(object sender, RoutedEventArgs e)
-        {
-            YVRJvaEnRw();
         }
 
         private void ZestawienieFaktur_Click(object sender, RoutedEventArgs e)
@@ -129,7 +124,7 @@ namespace BraneTor.Okna
         {
             // Invoice, JPK and ledger lists are for paying customers only; others get an
             // information message and no window opens.
-            if (!snHa18IgGOXGJwW6u64(_aktywacjaAplikacjiInfo))
+            if (!CzyAplikacjaJestKomercyjnaAktywna(_aktywacjaAplikacjiInfo))
             {
                 ShowError(DrukProject.Teksty.General.FunkcjonalnoscDostepnaKomercyjnie, this);
                 return;
@@ -144,20 +139,20 @@ namespace BraneTor.Okna
         
         private void OtworzZestawienieJPKFA()
         {
-            if (!snHa18IgGOXGJwW6u64(_aktywacjaAplikacjiInfo))
+            if (!CzyAplikacjaJestKomercyjnaAktywna(_aktywacjaAplikacjiInfo))
             {
                 ShowError(DrukProject.Teksty.General.FunkcjonalnoscDostepnaKomercyjnie, this);
                 return;
             }
             // Unlike the import paths, this prompt is called with false as its second argument. A
             // false result means the user chose not to go on, so the window is not opened.
-            bool kontynuuj = SaZmianyPytanieZapiszOrazKontynuacja((string)mVoc1wLLAhPilgh6XUG(), false);
+            bool kontynuuj = SaZmianyPytanieZapiszOrazKontynuacja((string)GetPytanieZapisPrzedWygenerowaniemJPKFA(), false);
             if (!kontynuuj)
             {
                 return;
             }
             OknoZestawienieJPKFA okno = new OknoZestawienieJPKFA(this, _applicationInfo);
-            YnX4saXxr0PcMRKgbN9(okno, this);
+            SetOwner(okno, this);
             okno.ShowDialog();
         }
 
@@ -168,9 +163,9 @@ namespace BraneTor.Okna
 
         private void OtworzZestawienieJPKPKPiR()
         {
-            if (!snHa18IgGOXGJwW6u64(_aktywacjaAplikacjiInfo))
+            if (!CzyAplikacjaJestKomercyjnaAktywna(_aktywacjaAplikacjiInfo))
             {
-                ShowError(mmUBDXGiXyBQoZWZqtR(), this);
+                ShowError(DrukProject.Teksty.General.FunkcjonalnoscDostepnaKomercyjnie, this);
                 return;
             }
             new OknoZestawienieJPKPKPiR(this, _applicationInfo){ Owner = this}.ShowDialog();
@@ -183,7 +178,7 @@ namespace BraneTor.Okna
 
         private void OtworzZestawienieJPKEWP()
         {
-            if (!snHa18IgGOXGJwW6u64(_aktywacjaAplikacjiInfo))
+            if (!CzyAplikacjaJestKomercyjnaAktywna(_aktywacjaAplikacjiInfo))
             {
                 ShowError(DrukProject.Teksty.General.FunkcjonalnoscDostepnaKomercyjnie, this);
                 return;
@@ -215,23 +210,23 @@ namespace BraneTor.Okna
                     }
                     DostawcaDrukowProject.Entities.OtwartyDruk druk;
                     DrukProject.Entities.Package.PackageForm formularz = AktualnyPakiet.GetMainForm();
-                    druk = (DostawcaDrukowProject.Entities.OtwartyDruk)clx4ZefnEq2nnaKENtM(DostawcaDrukow, formularz.Id);
-                    PKPiRProxy dane = (PKPiRProxy)nTEFBtLl7GAtkaV5gep(druk);
+                    druk = (DostawcaDrukowProject.Entities.OtwartyDruk)GetDruk(DostawcaDrukow, formularz.Id);
+                    PKPiRProxy dane = (PKPiRProxy)GetPKPiRDocumentData(druk);
                     // A null proxy means no ledger data could be taken from the open form, so
                     // nothing is imported.
                     if (dane == null)
                     {
                         WPFMessages.Error.Show(BraneTor.Teksty.Bledy.PKPiR.ImportFailed, this);
                     }
-                    else if (bAG7MpLtpgh3ukab6BS(wCh54OLimDeyhWxVUmd(dane)))
+                    else if (!IsPKPiRNowe((BazaKontrahentowProject.Entities.PKPiR)GetPKPiR(dane)))
                     {
-                        ShowError(mYA4oyIfZMlACUwWXt8(50198), this);
+                        ShowError(Foy16sUTQ0IfJK7JEug.cPs3oiULo1woflmGR7p.hAK8gy5oSi(50198), this);
                     }
                 }
             }
             catch (Exception ex)
             {
-                WPFMessages.Error.Show((string)pWZo4nLHsoTnKZQjlvZ(), ExceptionExtensionProject.ExceptionExtension.ErrorInfo(ex), this);
+                WPFMessages.Error.Show((string)GetPKPiRImportError(), ExceptionExtensionProject.ExceptionExtension.ErrorInfo(ex), this);
             }
         }
 
@@ -243,7 +238,7 @@ namespace BraneTor.Okna
         {
             try
             {
-                bool kontynuuj = SaZmianyPytanieZapiszOrazKontynuacja((string)Rpj1JrLBkKvqOy5yjGg(), true);
+                bool kontynuuj = SaZmianyPytanieZapiszOrazKontynuacja((string)GetPytanieZapisPrzedImportemEWP(), true);
                 if (!kontynuuj)
                 {
                     return;
@@ -253,23 +248,23 @@ namespace BraneTor.Okna
                 {
                     return;
                 }
-                DrukProject.Entities.Package.PackageForm formularz = (DrukProject.Entities.Package.PackageForm)xU3tRALqKgnaVJCFsK2(AktualnyPakiet);
+                DrukProject.Entities.Package.PackageForm formularz = (DrukProject.Entities.Package.PackageForm)GetFirstMainForm(AktualnyPakiet);
                 DostawcaDrukowProject.Entities.OtwartyDruk druk = ((DostawcaDrukowProject.Entities.DostawcaDrukow)DostawcaDrukow).DrukPobierz(formularz.Id);
                 BazaKontrahentowProject.Proxy.EWPProxy dane = druk.GetEWPDocumentData();
                 if (dane == null)
                 {
-                    A7m0FRIHIdpVfRjVDud(QvmL8oLeurcpwYRmtdS(), this);
+                    ShowError(GetEWPImportFailed(), this);
                     return;
                 }
-                if (!IFKTbdLb326cmhygxtp(Ju8XIlLnLOxQIVDleH6(dane)))
+                if (!IsEWPNowe((BazaKontrahentowProject.Entities.EWP)GetEWP(dane)))
                 {
                     return;
                 }
-                WPFMessages.Information.Show((string)mYA4oyIfZMlACUwWXt8(50280), this);
+                WPFMessages.Information.Show(Foy16sUTQ0IfJK7JEug.cPs3oiULo1woflmGR7p.hAK8gy5oSi(50280), this);
             }
             catch (Exception ex)
             {
-                WPFMessages.Error.Show((string)vNbUqLLPQbO9MAV1aiu(), (string)GetErrorInfo(ex), this);
+                WPFMessages.Error.Show((string)GetEWPImportError(), (string)GetErrorInfo(ex), this);
             }
         }
 
@@ -286,7 +281,7 @@ namespace BraneTor.Okna
             StatusOperacji.Status status = _formsManager.CheckIfThereIsPackageUpdate(AktualnyPakiet, new StatusOperacji.EmptyStatusLoggerWithSummary(), out bool wymagaAktualizacji);
             if (!status.Success)
             {
-                A7m0FRIHIdpVfRjVDud(BraneTor.Teksty.Bledy.Faktury.PackageUpdatedFailes, this);
+                ShowError(BraneTor.Teksty.Bledy.Faktury.PackageUpdatedFailes, this);
                 return status;
             }
             if (wymagaAktualizacji)
@@ -317,7 +312,7 @@ namespace BraneTor.Okna
 
         private void ZestawieniePKPiR_Click(object sender, RoutedEventArgs e)
         {
-            if (!snHa18IgGOXGJwW6u64(_aktywacjaAplikacjiInfo))
+            if (!CzyAplikacjaJestKomercyjnaAktywna(_aktywacjaAplikacjiInfo))
             {
                 WPFMessages.Information.Show(DrukProject.Teksty.General.FunkcjonalnoscDostepnaKomercyjnie, this);
                 return;
@@ -333,13 +328,13 @@ namespace BraneTor.Okna
 
         private void ZestawienieEWP_Click(object sender, RoutedEventArgs e)
         {
-            if (!snHa18IgGOXGJwW6u64(_aktywacjaAplikacjiInfo))
+            if (!CzyAplikacjaJestKomercyjnaAktywna(_aktywacjaAplikacjiInfo))
             {
                 WPFMessages.Information.Show(DrukProject.Teksty.General.FunkcjonalnoscDostepnaKomercyjnie, this);
                 return;
             }
             OknoZestawienieEWP okno = new OknoZestawienieEWP(this, _applicationInfo);
-            YnX4saXxr0PcMRKgbN9(okno, this);
+            SetOwner(okno, this);
             okno.ShowDialog();
         }
 
@@ -347,7 +342,7 @@ namespace BraneTor.Okna
         {
             // Open changes must be settled before the statement is generated; declining stops
             // here.
-            bool kontynuuj = SaZmianyPytanieZapiszOrazKontynuacja((string)WDvWqnL1cXhPxZihxWZ(), true);
+            bool kontynuuj = SaZmianyPytanieZapiszOrazKontynuacja(BraneTor.Teksty.Pytania.Inne.PytanieDrukCzyZapisacZmianyPrzedWysyłkaDoEDokumentowSprawozdanie, true);
             if (kontynuuj == false)
             {
                 return;
@@ -374,7 +369,7 @@ namespace BraneTor.Okna
         {
             // The command always generates the balance sheet together with the profit and loss
             // account.
-            tsK3B0Tv4C(FinancialStatementKind.BILANZ_I_RZIS, false, true);
+            SprawozdaniaFinansoweKliknieto(FinancialStatementKind.KRS, false, true);
         }
     }
 }

@@ -27,7 +27,7 @@ namespace BraneTor.Okna
             Status x = new Status(true);
             dokument = null;
 
-            string deklaracjaNazwa = GetOpenedMainForm().Nazwa;
+            string deklaracjaNazwa = GetOpenedMainForm().NameToDisplay;
             string identyfikator = string.Empty;
             string numerKrs = string.Empty;
             string numerPesel = string.Empty;
@@ -126,7 +126,7 @@ namespace BraneTor.Okna
             bool? osobaFizyczna = podsumowanie.OsobaFizyczna;
             int idAplikacji = Properties.Settings.Default.IdAplikacja;
 
-            DrukProject.Deklaracje.EDeklaracje deklaracja = (DrukProject.Deklaracje.EDeklaracje)otwartyDruk.Druk.Deklaracja;
+            DrukProject.Deklaracje.EDeklaracje deklaracja = (DrukProject.Deklaracje.EDeklaracje)otwartyDruk.Druk.EDeklaracje;
 
             int typDokumentu = 0;
             // With no statement kind, the document type comes from the open declaration's own
@@ -137,20 +137,20 @@ namespace BraneTor.Okna
             }
             else
             {
-                // Statement kinds 1 to 4 map to document types 3 to 6, so each is its kind plus
-                // two: kind 2 gives type 4. Any other kind leaves typDokumentu at 0.
-                switch ((int)rodzajSprawozdania)
+                // The statement kinds KRS, KAS, US and the budget establishment's map to document
+                // types 3 to 6. Any other kind leaves typDokumentu at 0.
+                switch (rodzajSprawozdania)
                 {
-                    case 1:
+                    case FinancialStatementKind.KRS:
                         typDokumentu = 3;
                         break;
-                    case 2:
+                    case FinancialStatementKind.KAS:
                         typDokumentu = 4;
                         break;
-                    case 3:
+                    case FinancialStatementKind.US:
                         typDokumentu = 5;
                         break;
-                    case 4:
+                    case FinancialStatementKind.SAMORZ_ZAKL_BUDZETOWY:
                         typDokumentu = 6;
                         break;
                 }
@@ -180,7 +180,7 @@ namespace BraneTor.Okna
                 NumerNipPodatnika1 = numerNip1,
                 NumerPeselPodatnika1 = numerPesel1,
                 NumerRegonPodatnika1 = numerRegon1,
-                Imie1 = imie1,
+                ImiePierwsze1 = imie1,
                 Nazwisko1 = nazwisko1,
                 DataUrodzenia1 = dataUrodzenia1,
                 Rola2 = rola2,
@@ -189,21 +189,21 @@ namespace BraneTor.Okna
                 NumerNipPodatnika2 = numerNip2,
                 NumerPeselPodatnika2 = numerPesel2,
                 NumerRegonPodatnika2 = numerRegon2,
-                Imie2 = imie2,
+                ImiePierwsze2 = imie2,
                 Nazwisko2 = nazwisko2,
                 DataUrodzenia2 = dataUrodzenia2,
                 KodUrzedu = kodUrzedu,
                 NazwaUrzeduSkarbowego = nazwaUrzedu,
                 OsobaFizyczna = osobaFizyczna,
-                IdAplikacji = idAplikacji,
+                IdAplikacja = idAplikacji,
                 NazwaPliku = nazwaPliku,
-                TypDokumentu = typDokumentu,
+                RodzajDokumentuDeklaracji = typDokumentu,
                 TypDokumentuJPK = typDokumentuJpk,
                 TypUpo = typUpo,
                 KodFormularza = podsumowanie.KodFormularza,
                 KodSystemowy = podsumowanie.KodSystemowy,
                 WersjaSchemy = podsumowanie.WersjaSchemy,
-                WariantFormularza = podsumowanie.WariantFormularza,
+                RodzajDokumentuJPK = podsumowanie.RodzajDokumentuJPK,
                 AliasPodatnika1 = podsumowanie.AliasPodatnika1,
                 AliasPodatnika2 = podsumowanie.AliasPodatnika2
             };
@@ -220,7 +220,7 @@ namespace BraneTor.Okna
         }
         private void ZweryfikujDownloadPackage(object sender, ExecutedRoutedEventArgs e)
         {
-            GenerujPodsumowanieDokumentu(FinancialStatementKind.UPO, false, true);
+            SprawozdaniaFinansoweKliknieto(FinancialStatementKind.KAS, false, true);
         }
         private void DrukujNaglowki(object sender, CanExecuteRoutedEventArgs e)
         {
@@ -234,7 +234,7 @@ namespace BraneTor.Okna
         }
         private void DrukujNaglowki(object sender, ExecutedRoutedEventArgs e)
         {
-            GenerujPodsumowanieDokumentu(FinancialStatementKind.None, true, true);
+            SprawozdaniaFinansoweKliknieto(FinancialStatementKind.None, true, true);
         }
         private void ImportFinancialStatement(object sender, CanExecuteRoutedEventArgs e)
         {
@@ -242,7 +242,7 @@ namespace BraneTor.Okna
             // kind.
             e.CanExecute = DostawcaDrukow != null &&
                            ((DostawcaDrukow)DostawcaDrukow).CanOperateOnFinancialStatement() &&
-                           FormsManager.ZmianaDanychMozliwa(DostawcaDrukow, FinancialStatementKind);
+                           !AktualnyPakiet.IsReadOnly;
         }
         private void ImportFinancialStatement(object sender, ExecutedRoutedEventArgs e)
         {
@@ -257,26 +257,26 @@ namespace BraneTor.Okna
                     _rozszerzonyTryb.RozszerzonyTryb_OpenXml_Check_Image(AktualnyPakiet, false, this);
                     return;
                 }
-                canImportFromNordazo2017 = Importer.CanImportFromBilansNordazo2017(DostawcaDrukow, FinancialStatementKind);
+                canImportFromNordazo2017 = Importer.CanImportFromBilansNordazo2017(DostawcaDrukow, AktualnyPakiet);
                 // Both texts ask for confirmation, because the import overwrites the form's
                 // current data. The wording depends on whether the 2017 balance import applies.
-                questionText = canImportFromNordazo2017 ? ElectronicFinancialStatements.Texts.ElectronicFinancialStatements.ImportZBilansNordazo2017ZastapiDaneFormularzaCzyKontynuowac : ElectronicFinancialStatements.Texts.ElectronicFinancialStatements.WszelkieDaneFormularzaWraziePozniejszeZmianyPodczasPracyZZewnetrznymiAplikacjamiZostanaUtrataneCzyJestesPewienChceszKontynowac;
-                if (WPFMessages.Question.Show(questionText, this).Response != ResponseEnum.Yes) return;
+                questionText = canImportFromNordazo2017 ? ElectronicFinancialStatements.Texts.ElectronicFinancialStatements.MessageBeforeImportingDataBilansAndNordazo : ElectronicFinancialStatements.Texts.ElectronicFinancialStatements.MessageBeforeImportingDataOnlyNordazo;
+                if (WPFMessages.Question.Show(questionText, this).ResponseEnum != ResponseEnum.Yes) return;
                 using (var op = new System.Windows.Forms.OpenFileDialog())
                 {
                     // The file filter follows the same 2017 flag, so the dialog offers only the
                     // formats that the importer choice below can handle.
-                    op.Filter = Importer.GetDialogFilter(canImportFromNordazo2017);
+                    op.Filter = Importer.GenerateImportWindowFilesFilter(canImportFromNordazo2017);
                     op.InitialDirectory = _ostatnioZapisywanyOtwieranyKatalog;
                     // Fall back to the second folder when the first is null or empty.
                     if (String.IsNullOrEmpty(op.InitialDirectory))
                         op.InitialDirectory = _domyslnyKatalog;
                     if (op.ShowDialog() != System.Windows.Forms.DialogResult.OK) return;
                     // A locked file ends the import without a message.
-                    if (FileHelper.IsFileLocked(op.FileName)) return;
+                    if (Helpers.FileHelper.IsFileLocked(op.FileName)) return;
                     // Null means no importer matches the file. The error names only the file's
                     // extension.
-                    Importer importer = Importer.Create(op.FileName, _applicationInfo);
+                    Importer importer = ImporterFactory.GetImporter(op.FileName, _applicationInfo);
                     if (importer == null)
                     {
                         WPFMessages.Error.Show(ElectronicFinancialStatements.Texts.ElectronicFinancialStatements.MissingImporterForGivenFile(new FileInfo(op.FileName).Extension), this);
@@ -287,7 +287,7 @@ namespace BraneTor.Okna
                     BilansImportOpcja wybranyRodzajImportu = default(BilansImportOpcja);
                     if (importer.AskBilansImportOption)
                     {
-                        wybranyRodzajImportu = Importer.UruchomOknoWyboruRodzajuImportu();
+                        wybranyRodzajImportu = BraneTor.Import.ImportTools.BilansImportOpcjePytanie();
                         // The default comes back when the user leaves the choice window without
                         // picking, and the import stops.
                         if (wybranyRodzajImportu == default(BilansImportOpcja)) return;
@@ -299,7 +299,7 @@ namespace BraneTor.Okna
                         BilansImportOpcja = wybranyRodzajImportu
                     };
 
-                    ImportujDoDostawcyDrukow(importer, parametrySilnika);
+                    _UstawienieDokumentuZDRF(importer, parametrySilnika);
                 }
             }
             catch (Exception ex)

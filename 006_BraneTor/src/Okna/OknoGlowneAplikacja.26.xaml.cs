@@ -62,11 +62,9 @@ namespace BraneTor.Okna
                     // writes into a text block that is already on screen.
                     messageWindowParameters.ActionToPerform = () =>
                     {
-                        importer.PackageForm = this;
-                        importer.ProgressIndicator = statusLogger;
-                        // The completion callback is the only normal path that lets the window
-                        // close. If the importer never calls it, the dialog stays open.
-                        importer.StartImport(parametry, () => { messageWindowParameters.AllowToClose = true; });
+                        // The window may close once the import has ended, whatever its outcome.
+                        importer.Import(AktualnyPakiet, DostawcaDrukow, _aktywacjaAplikacjiInfo.AplikacjaJestKomercyjnaAktywna, parametry, statusLogger)
+                            .ContinueWith(t => Dispatcher.Invoke(() => { messageWindowParameters.AllowToClose = true; }));
                     };
                     messageWindow = new WPFMessages.Windows.MessageWindow(messageWindowParameters);
                     // Closing is blocked until the import finishes. This runs before ShowDialog,
@@ -150,25 +148,6 @@ namespace BraneTor.Okna
             }
         }
 
-        private void Lw33pQwYNW(object sender, CanExecuteRoutedEventArgs e)
-        {
-            // Enabled only when the form chosen by the selection-changed command exists in the
-            // container and already has a view. For example, a loaded package whose selected form
-            // has no view yet keeps the command disabled.
-            e.CanExecute = (AktualnyPakiet != null && 
-                            this.PackageFormContainer_SelectedPackageFormChangedCommand != null && 
-                            AktualnyPakiet.GetPackageForms().Any() && 
-                            AktualnyPakiet.GetPackageForm(this.PackageFormContainer_SelectedPackageFormChangedCommand.IdentyfikatorDruku) != null && 
-                            AktualnyPakiet.GetPackageForm(this.PackageFormContainer_SelectedPackageFormChangedCommand.IdentyfikatorDruku)?.IsPackageFormViewExist() == true);
-        }
-
-        private void ssn3SHNNEu(object sender, ExecutedRoutedEventArgs e)
-        {
-            {
-                this.ShowSettlementComparisonWindowCommand();
-            }
-        }
-
         private void WIN3E1L31Z(object sender, RoutedEventArgs e)
         {
             {
@@ -203,7 +182,7 @@ namespace BraneTor.Okna
                 {
                     // The licence is checked again here because CanExecute only checks the forms,
                     // not the commercial status.
-                    this.UruchomWalidacje(ValidationConfigCreator.GetForCheckingVatStatus(true));
+                    this.DisplayValidationResults(ValidationConfigCreator.GetForCheckingVatStatus(true));
                     return;
                 }
 
@@ -237,7 +216,7 @@ namespace BraneTor.Okna
 
                     if (canOpenSubjectWindow)
                     {
-                        var subjectWindow = new BraneTor.Okna.Kontrahenci.OknoKontrahent(subjectId, TrybOknoKontrahent.STANDARDOWY, BazaKontrahentowProject.Enums.RodzajDanychKontrahenta.NIEZNANE, false, this, null, null);
+                        var subjectWindow = new BraneTor.Okna.Kontrahenci.OknoKontrahent(subjectId, TrybOknoKontrahent.STANDARDOWY, BazaKontrahentowProject.Enums.RodzajDanychKontrahenta.BRAK_INFORMACJI, false, this, null, null);
                         {
                             subjectWindow.Owner = this;
                             subjectWindow.ShowDialog();
@@ -245,7 +224,7 @@ namespace BraneTor.Okna
                         }
                     }
 
-                    WPFMessages.Error.Show(DrukProject.Teksty.Kontrahenci.KONTAKT_NIE_ISTNIEJE, this);
+                    WPFMessages.Error.Show((string)GetKontrahentNieIstnieje(), this);
                 }
                 finally
                 {
@@ -320,7 +299,7 @@ namespace BraneTor.Okna
 
             // Prerequisites are checked before the package is closed, so a failed check leaves the
             // user's package untouched.
-            if (this._financialStatementConversionManager.CheckPrerequisites(this) == false)
+            if (this._financialStatementConversionManager.DisplayQuestionWithInformationThatNotEveryDataCanBeImported(this) == false)
             {
                 return;
             }
@@ -346,6 +325,29 @@ namespace BraneTor.Okna
             }
         }
         
+        /// <summary>
+        /// Converts the chosen XML file into a forms package in a temporary folder (through the runner, which fills the
+        /// template downloaded from the forms service) and opens the result; the folder goes when the window closes.
+        /// </summary>
+        private void UruchomKonwersjePliku(string sciezkaPliku, PelraVia.General.Tools.ConversionManager.ConversionManager conversionManager)
+        {
+            try
+            {
+                Mouse.OverrideCursor = Cursors.Wait;
+                string sciezkaPakietu = conversionManager.CreateNewTempFileLocation(System.IO.Path.GetFileName(sciezkaPliku));
+                var status = conversionManager.RunConversion(sciezkaPliku, sciezkaPakietu, WzoryDrukowWebService.DrukiWebServiceConnectionProxy.Instance.GetClient(), this);
+                Mouse.OverrideCursor = null;
+                if (status.Success)
+                    OpenPackage(new BraneTor.Entities.PackageOpenParams { Sciezka = sciezkaPakietu });
+                else if (status.DisplayErrorMessage)
+                    WPFMessages.Error.Show((string)GetErrorSummaryAfterConvertingXmlFile(), status.ErrorDetails, this);
+            }
+            finally
+            {
+                Mouse.OverrideCursor = null;
+            }
+        }
+
         private void ncN384wUV5(object sender, CanExecuteRoutedEventArgs e)
         {
             e.CanExecute = true;
@@ -457,7 +459,7 @@ namespace BraneTor.Okna
         private bool PobierzDateDokumentu(out DateTime? datetime)
         {
             datetime = null;
-            string packageFormValue = AktualnyPakiet.GetPackageFormValue(this.GetOpenedMainForm().Id);
+            string packageFormValue = AktualnyPakiet.GetDeclarationDocumentId(this.GetOpenedMainForm().Id);
             DostawcaDrukowProject.Entities.DocumentExistInDeclarationsResult documentExistResult = DostawcaDrukowProject.Helpers.DocumentExistInDeclarationsInformationProvider.GetInformationAboutDocumentExistance(packageFormValue);
             {
                 if (documentExistResult == null) return false;

@@ -15,6 +15,7 @@ using BraneTor.Entities;
 using BraneTor.Kontrolki.TabPages;
 using BraneTor.PackageForms.Controls;
 using BraneTorCloudStorage.Entities;
+using BraneTorCloudStorage.Enums;
 using Nordazo.AktywacjaAplikacji;
 using Nordazo.AktywacjaAplikacji.AktywacjaWebService;
 using License = Nordazo.AktywacjaAplikacji.AktywacjaWebService.License;

@@ -9,6 +9,7 @@ using System.Windows.Input;
 using System.Windows.Media;
 using ApplicationUpdateChecker;
 using ApplicationUpdateChecker.Interfaces;
+using ApplicationUpdateChecker.Entities;
 using BazaKontrahentowProject;
 using BazaKontrahentowProject.Enums;
 using DostawcaDrukowProject.Calculations.Interfaces;

@@ -27,7 +27,6 @@ using System.ServiceModel;
 using System.Windows.Controls.Primitives;
 using System.Windows.Interop;
 using System.Windows.Threading;
-using ApplicationUpdateChecker.Enums;
 using ApplicationUpdateChecker.Interfaces;
 using BazaKontrahentowProject.Proxy;
 using DostawcaDrukowProject.Enums;

@@ -20,6 +20,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using Teksty = BraneTor.Teksty;
 using WPFMessages;
+using BraneTorCloudStorage.Enums;
 
 namespace BraneTor.Okna
 {
@@ -356,7 +357,7 @@ namespace BraneTor.Okna
             if (AktualnyDruk != null && AktualnyDruk.Druk != null)
             {
                 // The opening parenthesis is not closed in this string.
-                OpenedFormVersionInfo = "(wersja formularza: " + AktualnyDruk.Druk.WersjaPakietuNordazo;
+                OpenedFormVersionInfo = "(wersja formularza: " + GetFormVersion(AktualnyDruk.Druk);
             }
             else
             {

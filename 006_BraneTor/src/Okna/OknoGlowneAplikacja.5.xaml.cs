@@ -318,7 +318,7 @@ namespace BraneTor.Okna
 
 			var otwartyDruk = DostawcaDrukow.DrukPobierz(glownyDruk.Id);
 
-			if(otwartyDruk == null || otwartyDruk.DaneJPK == null)
+			if(otwartyDruk == null || otwartyDruk.Druk == null)
 			{
 				return false;
 			}
@@ -326,14 +326,14 @@ namespace BraneTor.Okna
 			switch(rodzaj)
 			{
 				case JPKKind.FA:
-					// FA and PKPiR data are read from the form itself, EWP from the summary data.
-					dane = otwartyDruk.Druk.DaneFA;
+					// The form holds the register's data when it has the formula that reads them.
+					dane = otwartyDruk.Druk.GetIncomeDocumentDataFormula;
 					break;
 				case JPKKind.PKPiR:
-					dane = otwartyDruk.Druk.DanePKPiR;
+					dane = otwartyDruk.Druk.GetPKPiRDocumentDataFormula;
 					break;
 				case JPKKind.EWP:
-					dane = otwartyDruk.DaneJPK.DaneEWP;
+					dane = otwartyDruk.Druk.GetEWPDocumentDataFormula;
 					break;
 			}
 

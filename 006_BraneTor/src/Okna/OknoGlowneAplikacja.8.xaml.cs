@@ -15,6 +15,7 @@ using BraneTor.Okna.Aktywacja;
 using BraneTor.Properties;
 using BraneTor.Rejestr;
 using BraneTorCloudStorage;
+using BraneTorCloudStorage.Windows;
 using Nordazo.AktywacjaAplikacji;
 using Nordazo.AktywacjaAplikacji.AktywacjaWebService;
 using Nordazo.AktywacjaAplikacji.Enums;
@@ -236,8 +237,8 @@ namespace BraneTor.Okna {
                 // interrupted.
                 if (!Restartuj && !AktualizacjaNiedostepna() && _obslugaRejestru.FlagaDomyslnieWlaczona)
                 {
-                    var aktualizacja = new AktualizacjaAplikacji(this, WzoryDrukowUstawienia.Ustawienia.KatalogUstawieniaUzytkownika, AppDomain.CurrentDomain.BaseDirectory);
-                    aktualizacja.SprawdzAktualizacje();
+                    var aktualizacja = new AktualizacjaAplikacji(this, UstawieniaProgram.GetApplicationAddress(), UstawieniaProgram.GetVersionInfoAddress());
+                    aktualizacja.SprawdzDostepnaWersje();
                 }
             }
             catch

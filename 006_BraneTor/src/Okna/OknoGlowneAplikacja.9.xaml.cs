@@ -162,20 +162,6 @@ namespace BraneTor.Okna
             return toReturn;
         }
 
-        /// <summary>
-        /// Pokazuje okno startowe, jeżeli nie zostało pominięte i ustawienie w rejestrze na to pozwala
-        /// </summary>
-        /// <param name="pominOkno">Pomija pokazanie okna startowego</param>
-        private void PokazOknoStartowe(bool pominOkno)
-        {
-            // Shown modally, so start-up waits until the user closes it.
-            if (!pominOkno && !this._obslugaRejestru.Flaga2)
-            {
-                OknoStartoweOprogramie o = new OknoStartoweOprogramie(this._obslugaRejestru);
-                o.Owner = this;
-                o.ShowDialog();
-            }
-        }
         #endregion
 
         #region Metody.Konwersje Slownika
@@ -358,6 +344,33 @@ namespace BraneTor.Okna
         {
             foreach (OknoBazaKontrahentow okno in OwnedWindows.OfType<OknoBazaKontrahentow>())
                 okno.KontrahentDoPoprawieniaUstaw();
+        }
+
+        /// <summary>
+        /// Writes the contractors that fail validation, each with its messages, to a PDF file in the temporary folder.
+        /// </summary>
+        private void ZapiszKontrahentowDoPdf(ZapiszDoPdfEntity plik, List<Kontrahent> kontrahenci)
+        {
+            plik.sciezkaPlik = System.IO.Path.Combine(WzoryDrukowUstawienia.Ustawienia.SciezkaTymczasowa, Guid.NewGuid() + ".pdf");
+            plik.Dokument = new Aspose.Pdf.Document();
+            var strona = plik.Dokument.Pages.Add();
+            foreach (Kontrahent kontrahent in kontrahenci)
+            {
+                strona.Paragraphs.Add(new Aspose.Pdf.Text.TextFragment(string.Join(" ", new[] { kontrahent.Nazwa, kontrahent.Imie1, kontrahent.Nazwisko, kontrahent.Nip }.Where(t => !string.IsNullOrWhiteSpace(t)))));
+                foreach (string blad in SessionHelper.Validate(kontrahent).Select(b => b.Message))
+                    strona.Paragraphs.Add(new Aspose.Pdf.Text.TextFragment("  - " + blad));
+            }
+            plik.Dokument.Save(plik.sciezkaPlik);
+        }
+
+        /// <summary>
+        /// A process that runs the operation elevated: "openWithProcess" is the system's "Open with" choice for the file
+        /// given in the arguments.
+        /// </summary>
+        private static Process CreateElevatedProcessWithProvidedArguments(string operacja, string argumenty)
+        {
+            var startInfo = new ProcessStartInfo("rundll32.exe", "shell32.dll,OpenAs_RunDLL " + argumenty) { UseShellExecute = true, Verb = "runas" };
+            return new Process { StartInfo = startInfo };
         }
 
         private void PokazKomunikatKontrahenciZBledami(List<Kontrahent> e)

@@ -413,34 +413,6 @@ namespace BraneTor.Okna
             }
         }
 
-        /// <summary>
-        /// Besides storing the flag, the setter pushes it into the provider's
-        /// _zabezpieczenieMozeNastapicPrzeladowaniaFormatki field. The copy is made only on a
-        /// change, so a provider assigned after the flag was set keeps its own value until the flag
-        /// changes again.
-        /// </summary>
-        internal bool StatusUzytkownika_CzyBlokowacNaStronieGlownej
-        {
-            get
-            {
-                return _aplikacjaStartupActivated;
-            }
-            private set
-            {
-                // Skipping equal values keeps the provider field from being rewritten when the
-                // same status is applied repeatedly.
-                if (_aplikacjaStartupActivated != value)
-                {
-                    _aplikacjaStartupActivated = value;
-
-                    // With no provider yet, only the local field changes; nothing re-syncs the
-                    // provider later from this setter.
-                    if (DostawcaDrukow != null)
-                        DostawcaDrukow._zabezpieczenieMozeNastapicPrzeladowaniaFormatki = value;
-                }
-            }
-        }
-
         public string DatabaseInfo
         {
             get

@@ -1,5 +1,6 @@
 using System.IO;
 using System.Xml.Serialization;
+using BraneTorCloudStorage.Enums;
 using KonfiguracjaUzytkownikaProjekt.Enums;
 
 namespace BraneTorCloudStorage.Entities
@@ -38,6 +39,27 @@ namespace BraneTorCloudStorage.Entities
         public string FolderId { get; set; }
 
         public string Extension { get; set; }
+
+        [XmlIgnore]
+        public PackageCloudState State { get; set; }
+
+        /// <summary>
+        /// Deletes the package's local working copy, the temporary folder it was downloaded or saved into.
+        /// </summary>
+        public void CleanPackage()
+        {
+            try
+            {
+                if (!string.IsNullOrEmpty(TempPath) && Directory.Exists(TempPath))
+                    Directory.Delete(TempPath, true);
+            }
+            catch (IOException)
+            {
+            }
+            catch (System.UnauthorizedAccessException)
+            {
+            }
+        }
 
         /// <summary>
         /// The name of the file, beside a package opened from the cloud, that holds its PackageCloudInfo.

@@ -38,6 +38,15 @@ namespace BazaKontrahentowProject.Entities.Helpers
         }
 
         /// <summary>
+        /// Whether the database holds a dictionary of the given kind.
+        /// </summary>
+        public static bool DictionaryExist(NHibernate.ISession session, RodzajSlownika rodzajSlownika)
+        {
+            string type = rodzajSlownika.ToString();
+            return session.Query<Slownik>().Any(x => x.Type == type);
+        }
+
+        /// <summary>
         /// The values of the dictionary of the given kind; an empty list when there is none.
         /// </summary>
         public static List<DictionaryValue> KolekcjaZeSlownika(RodzajSlownika rodzajSlownika)

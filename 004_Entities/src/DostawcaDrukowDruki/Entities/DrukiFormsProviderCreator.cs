@@ -200,6 +200,22 @@ namespace DostawcaDrukowDruki.Entities
                 result = druk.Druk.ElectronicFinancialStatements.DisableGeneratingFinancialStatementForKRS;
             return result;
         }
+        /// <summary>
+        /// Czy otwarty pakiet jest sprawozdaniem finansowym: jego formularz główny ma ustawienia sprawozdania
+        /// </summary>
+        public bool IsFinancialStatementOpened()
+        {
+            var druk = GetMainPackageForm();
+            return druk != null && druk.Druk != null && druk.Druk.ElectronicFinancialStatements != null;
+        }
+        /// <summary>
+        /// Czy sprawozdanie ma dane: któreś pole formularza głównego jest wypełnione
+        /// </summary>
+        public bool FinancialStatementHaveData()
+        {
+            var druk = GetMainPackageForm();
+            return druk != null && druk.Druk != null && druk.Druk.KontrolkiWszystkie().Any(k => !string.IsNullOrEmpty(k.Text));
+        }
         public override IGeneralFormsContainer GetFormsContainer()
         {
             return GeneralFormsContainer;

@@ -8,6 +8,7 @@ namespace BraneTor.ApplicationLogin.Texts
     {
         public static string UserNameEmpty { get { return "Nazwa użytkownika jest pusta."; } }
         public static string UserNotFound{ get { return "Użytkownik nie został odnaleziony."; } }
+        public static string UserEditFailed => "Nie udało się odczytać konta użytkownika do edycji.";
         public static string EmailEmpty { get { return "Adres e-mail jest pusty."; } }
         public static string EmailRepeatEmpty { get { return "Powtórzony adres e-mail jest pusty."; } }
         public static string PasswordEmpty { get { return "Hasło jest puste."; } }

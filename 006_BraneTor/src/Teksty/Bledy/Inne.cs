@@ -6,6 +6,7 @@ namespace BraneTor.Teksty.Bledy
     public static class Inne
     {
         public static string BladAplikacji { get { return "Wystąpił nieoczekiwany błąd aplikacji."; } }
+        public static string BladBrakPodsumowaniaDokumentu => "Nie udało się odczytać danych dokumentu z formularza.";
         public static string BladKonwertowanieSlownika { get { return "Wystąpił błąd podczas konwertowania danych słownikowych kontrahenta."; } }
         public static string DictionariesUpdateError { get { return "Wystąpił błąd podczas aktualizacji słowników."; } }
         public static string BladDrukNieZostalZapisany { get { return "Druk nie został zapisany."; } }

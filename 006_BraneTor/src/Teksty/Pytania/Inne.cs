@@ -47,6 +47,7 @@ namespace BraneTor.Teksty.Pytania
 
         public static string PytanieDrukCzyZapisacZmianyPrzedWysyłkaDoEDokumentow => string.Concat(Foy16sUTQ0IfJK7JEug.cPs3oiULo1woflmGR7p.hAK8gy5oSi(16218), Environment.NewLine, Tekst(13878));
         public static string PytanieDrukCzyZapisacZmianyPrzedWysyłkaDoEDokumentowSprawozdanie => string.Concat(Tekst(16416), Environment.NewLine, Tekst(13878));
+        public static string PytanieCzyPrzejscDoEDokumentow => "Sprawozdanie zostało już przekazane do e-Dokumentów. Czy przejść do przekazanego dokumentu? (Nie: przekaż sprawozdanie ponownie)";
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object Tekst(int id) => Foy16sUTQ0IfJK7JEug.cPs3oiULo1woflmGR7p.hAK8gy5oSi(id);

@@ -11,6 +11,10 @@ namespace BraneTor.Teksty.Pytania
         /// </summary>
         public static string PytanieDrukCzyZapisacZmianyPrzedWysylaniem => Foy16sUTQ0IfJK7JEug.cPs3oiULo1woflmGR7p.hAK8gy5oSi(17820) + Environment.NewLine + Foy16sUTQ0IfJK7JEug.cPs3oiULo1woflmGR7p.hAK8gy5oSi(13878);
 
+        public static string PytanieCzyWydrukowacZamiastWyslac => "Czy wydrukować dokumenty do złożenia w formie papierowej zamiast wysłać je elektronicznie?";
+
+        public static string PytanieFormularzeBezWysylkiElektronicznej => "Tych formularzy pakietu nie można wysłać elektronicznie. Czy wysłać pozostałe?";
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object Tekst(int id) => Foy16sUTQ0IfJK7JEug.cPs3oiULo1woflmGR7p.hAK8gy5oSi(id);
 

@@ -6,5 +6,15 @@ namespace BraneTorCloudStorage.GoogleDrive.Entities
     public class FileResponse
     {
         public StatusOperacji.Status StatusOperacji { get; set; } = new StatusOperacji.Status(true);
+
+        /// <summary>
+        /// The file opened, with its local copy; null when the action failed.
+        /// </summary>
+        public BraneTorCloudStorage.Entities.CloudFile CloudFile { get; set; }
+
+        /// <summary>
+        /// The action failed because the file is no longer in the cloud.
+        /// </summary>
+        public bool FileNotFound { get; set; }
     }
 }
