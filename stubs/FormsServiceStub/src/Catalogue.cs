@@ -129,6 +129,12 @@ namespace FormsServiceStub
             return parent != null && parent.Versions.Any(v => v.Powiazane.Any(r => r.IdDruk == idDruk));
         }
 
+        /// <summary>The file of a version's fill-in example.</summary>
+        public static string PrzykladPlik(FormVersion version)
+        {
+            return System.IO.Path.GetFileNameWithoutExtension(version.FileName) + "_przyklad.pdf";
+        }
+
         /// <summary>Every file the catalogue serves for download.</summary>
         public IEnumerable<string> FileNames
         {
@@ -136,7 +142,8 @@ namespace FormsServiceStub
             {
                 return Forms.SelectMany(f => f.Versions).Select(v => v.FileName)
                     .Concat(JpkFiles.Select(f => f.FileName)).Concat(FinancialStatementFiles.Select(f => f.FileName))
-                    .Concat(DaneAutoryzujacePliki).Concat(Films.Select(f => f.Value.Substring("films/".Length)));
+                    .Concat(DaneAutoryzujacePliki).Concat(Films.Select(f => f.Value.Substring("films/".Length)))
+                    .Concat(Forms.SelectMany(f => f.Versions).Where(v => v.PrzykladyWypelnien).Select(PrzykladPlik));
             }
         }
 

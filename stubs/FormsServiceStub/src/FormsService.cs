@@ -245,6 +245,16 @@ namespace FormsServiceStub
                         return Obj("InformacjeODruku", "InformacjeODruku", Val("Status", version != null),
                             Val("Komunikat", version == null ? NotFound(id) : null), Val("InformacjeODrukuHTML", version == null ? null : version.InformacjeHtml ?? ""));
                     }
+                case "PobierzPrzykladyWypelnien":
+                    {
+                        var id = Child(op, "IdDrukIdWersja");
+                        var form = Catalogue.Find(Int(id, "IdDruk") ?? 0);
+                        var version = Catalogue.Find(Int(id, "IdDruk") ?? 0, Int(id, "IdWersja") ?? 0);
+                        var examples = version != null && version.PrzykladyWypelnien ? new[] { form.NazwaSkrocona } : new string[0];
+                        return Obj("PrzykladyWypelnien", "PrzykladyWypelnien", Val("Status", version != null), Val("Komunikat", version == null ? NotFound(id) : null),
+                            Arr("Przyklady", "PrzykladWypelnienia", examples.Select(n => Item("PrzykladWypelnienia", Val("Nazwa", "Przykład wypełnienia " + n),
+                                Val("Adres", FileLink(Catalogue.PrzykladPlik(version)))))));
+                    }
                 case "PobierzDaneDruku":
                     {
                         var id = Child(op, "IdDrukIdWersja");
