@@ -64,10 +64,19 @@ namespace OpenedFilesDetector
 
             if (closeApplication)
             {
-                Application.Current?.Shutdown();
+                ZamknijAplikacje();
             }
 
             return true;
+        }
+
+        /// <summary>
+        /// Shuts this instance down; WPF's part of the check, kept apart so that the check runs without WPF.
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private static void ZamknijAplikacje()
+        {
+            Application.Current?.Shutdown();
         }
 
         private static List<Process> ProcessesUsingFileFromProc(string filePath)

@@ -70,7 +70,7 @@ namespace BraneTor.Okna
 
                 // Any failure from this point on goes through ClearTempDir, which deletes this
                 // folder.
-                var statusDeserializacji = new Pakowanie(Ustawienia.KluczPakowania).Wypakuj(e.Sciezka, path);
+                var statusDeserializacji = new Pakowanie(Ustawienia.SciezkaTymczasowa).Wypakuj(e.Sciezka, path);
 
                 if (!statusDeserializacji.Success)
                 {

@@ -93,7 +93,7 @@ namespace BraneTor.OstatnioOtwarte
 			        ostatnioOtwartyDruk.Nazwa = packageForm.NazwaPelna;
 			        // Nazwa skrócona jest inna
 			        ostatnioOtwartyDruk.NazwaSkrocona =
-			            !packageForm.NazwaPelna.Equals(packageForm.NazwaSkrocona, StringComparison.InvariantCultureIgnoreCase)
+			            !string.Equals(packageForm.NazwaPelna, packageForm.NazwaSkrocona, StringComparison.InvariantCultureIgnoreCase)
 			                ? packageForm.NazwaSkrocona
 			                : string.Empty;
 			    }
@@ -114,7 +114,7 @@ namespace BraneTor.OstatnioOtwarte
 			            drukGlownyWPaczce.NazwaSkrocona = string.Empty;
 			        }
 			        // Nazwa skrócona jest inna
-			        else if (!packageFormDod.NazwaPelna.Equals(packageFormDod.NazwaSkrocona, StringComparison.InvariantCultureIgnoreCase))
+			        else if (!string.Equals(packageFormDod.NazwaPelna, packageFormDod.NazwaSkrocona, StringComparison.InvariantCultureIgnoreCase))
 			        {
 			            drukGlownyWPaczce.NazwaSkrocona = packageFormDod.NazwaSkrocona;
 			        }
