@@ -126,7 +126,7 @@ namespace BraneTor.Okna
             // information message and no window opens.
             if (!CzyAplikacjaJestKomercyjnaAktywna(_aktywacjaAplikacjiInfo))
             {
-                ShowError(DrukProject.Teksty.General.FunkcjonalnoscDostepnaKomercyjnie, this);
+                ShowInformation(DrukProject.Teksty.General.FunkcjonalnoscDostepnaKomercyjnie, this);
                 return;
             }
             new OknoZestawienieFaktur(this, _applicationInfo){ Owner = this}.ShowDialog();
@@ -141,7 +141,7 @@ namespace BraneTor.Okna
         {
             if (!CzyAplikacjaJestKomercyjnaAktywna(_aktywacjaAplikacjiInfo))
             {
-                ShowError(DrukProject.Teksty.General.FunkcjonalnoscDostepnaKomercyjnie, this);
+                ShowInformation(DrukProject.Teksty.General.FunkcjonalnoscDostepnaKomercyjnie, this);
                 return;
             }
             // Unlike the import paths, this prompt is called with false as its second argument. A
@@ -165,7 +165,7 @@ namespace BraneTor.Okna
         {
             if (!CzyAplikacjaJestKomercyjnaAktywna(_aktywacjaAplikacjiInfo))
             {
-                ShowError(DrukProject.Teksty.General.FunkcjonalnoscDostepnaKomercyjnie, this);
+                ShowInformation(DrukProject.Teksty.General.FunkcjonalnoscDostepnaKomercyjnie, this);
                 return;
             }
             new OknoZestawienieJPKPKPiR(this, _applicationInfo){ Owner = this}.ShowDialog();
@@ -180,7 +180,7 @@ namespace BraneTor.Okna
         {
             if (!CzyAplikacjaJestKomercyjnaAktywna(_aktywacjaAplikacjiInfo))
             {
-                ShowError(DrukProject.Teksty.General.FunkcjonalnoscDostepnaKomercyjnie, this);
+                ShowInformation(DrukProject.Teksty.General.FunkcjonalnoscDostepnaKomercyjnie, this);
                 return;
             }
             new OknoZestawienieJPKEWP(this, _applicationInfo){ Owner = this}.ShowDialog();
@@ -218,9 +218,9 @@ namespace BraneTor.Okna
                     {
                         WPFMessages.Error.Show(BraneTor.Teksty.Bledy.PKPiR.ImportFailed, this);
                     }
-                    else if (!IsPKPiRNowe((BazaKontrahentowProject.Entities.PKPiR)GetPKPiR(dane)))
+                    else if (IsPKPiRNowe((BazaKontrahentowProject.Entities.PKPiR)GetPKPiR(dane)))
                     {
-                        ShowError(Foy16sUTQ0IfJK7JEug.cPs3oiULo1woflmGR7p.hAK8gy5oSi(50198), this);
+                        ShowInformation(Foy16sUTQ0IfJK7JEug.cPs3oiULo1woflmGR7p.hAK8gy5oSi(50198), this);
                     }
                 }
             }
@@ -286,7 +286,7 @@ namespace BraneTor.Okna
             }
             if (wymagaAktualizacji)
             {
-                ShowError(BraneTor.Teksty.Informacje.Faktury.PackageNeedsToBeUpdatedBeforeImport, this);
+                ShowInformation(BraneTor.Teksty.Informacje.Faktury.PackageNeedsToBeUpdatedBeforeImport, this);
                 // The update query itself worked, so its status is reused with Success forced to
                 // false to stop the import.
                 status.Success = false;

@@ -320,7 +320,7 @@ namespace BraneTor.Okna
                 return;
             }
 
-            ShowError(GetReadonlyLocationInfoText(), this);
+            ShowInformation((string)GetReadonlyLocationInfoText(), this);
 
             // Without the branch above, the user picks where to save the converted file;
             // cancelling leaves the application with no document open.
