@@ -1,9 +1,5 @@
 using System;
-using System.Diagnostics;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
 using BraneTor.Poczta;
 using KonfiguracjaUzytkownikaProjekt;
 using KonfiguracjaUzytkownikaProjekt.Enums;
@@ -18,29 +14,17 @@ namespace BraneTor.Tests.Program
     public class MailServiceTests : IDisposable
     {
         private readonly string _katalog = Path.Combine(Path.GetTempPath(), "MailServiceTests_" + Guid.NewGuid().ToString("N"));
-        private readonly int _port;
-        private readonly Process _serwer;
+        private readonly SmtpTestServer _serwer;
 
         public MailServiceTests()
         {
             Directory.CreateDirectory(_katalog);
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            _port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            _serwer = Process.Start(new ProcessStartInfo("/usr/bin/python3",
-                $"-m aiosmtpd -n -l 127.0.0.1:{_port} -c aiosmtpd.handlers.Mailbox {Path.Combine(_katalog, "mbox")}")
-            { UseShellExecute = false });
-            for (int i = 0; i < 100; i++)
-            {
-                try { using (new TcpClient("127.0.0.1", _port)) break; }
-                catch (SocketException) { Thread.Sleep(100); }
-            }
+            _serwer = new SmtpTestServer(_katalog);
         }
 
         public void Dispose()
         {
-            try { _serwer.Kill(); } catch { }
+            _serwer.Dispose();
             Directory.Delete(_katalog, true);
         }
 
@@ -48,7 +32,7 @@ namespace BraneTor.Tests.Program
         {
             AdresEmail = "nadawca@example.org",
             AdresSerwera = "127.0.0.1",
-            Port = _port,
+            Port = _serwer.Port,
             Timeout = 30,
             TrybSzyfrowania = PocztaTrybySzyfrowania.BEZ_SZYFROWANIA,
             TrybUwierzytelniania = uwierzytelnianie
@@ -62,7 +46,7 @@ namespace BraneTor.Tests.Program
 
             poczta.Send("Deklaracja VAT-7", "w załączeniu druk", PocztaRodzajeKopiiWiadomosci.SMTP);
 
-            string mbox = Directory.GetFiles(Path.Combine(_katalog, "mbox"), "*", SearchOption.AllDirectories)[0];
+            string mbox = _serwer.Wiadomosci()[0];
             string wiadomosc = File.ReadAllText(mbox);
             Assert.Contains("To: odbiorca@example.org", wiadomosc);
             Assert.Contains("From: nadawca@example.org", wiadomosc);
@@ -77,7 +61,7 @@ namespace BraneTor.Tests.Program
             poczta.AddRecipient("odbiorca@example.org");
 
             Assert.Throws<ArgumentException>(() => poczta.Send("temat", "treść", PocztaRodzajeKopiiWiadomosci.BRAK_KOPII));
-            Assert.Empty(Directory.GetFiles(Path.Combine(_katalog, "mbox"), "*", SearchOption.AllDirectories));
+            Assert.Empty(_serwer.Wiadomosci());
         }
     }
 }

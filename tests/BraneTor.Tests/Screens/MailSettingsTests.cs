@@ -1,12 +1,9 @@
 using System;
-using System.Diagnostics;
 using System.IO;
-using System.Net;
 using System.Net.Mail;
-using System.Net.Sockets;
 using System.Reflection;
-using System.Threading;
 using BraneTor.Poczta;
+using BraneTor.Tests.Program;
 using KonfiguracjaUzytkownikaProjekt;
 using KonfiguracjaUzytkownikaProjekt.Enums;
 using WzoryDrukowUstawienia;
@@ -24,40 +21,23 @@ namespace BraneTor.Tests.Screens
         private readonly string _katalog = Path.Combine(Path.GetTempPath(), "MailSettingsTests_" + Guid.NewGuid().ToString("N"));
         private readonly string _poprzedniKatalog = Ustawienia.KatalogUstawieniaUzytkownika;
         private readonly string _poprzedniTymczasowy = Ustawienia.SciezkaTymczasowa;
-        private readonly int _port = WolnyPort();
-        private readonly Process _serwer;
+        private readonly SmtpTestServer _serwer;
 
         public MailSettingsTests()
         {
             Directory.CreateDirectory(_katalog);
             Ustawienia.KatalogUstawieniaUzytkownika = _katalog;
             Ustawienia.SciezkaTymczasowa = _katalog;
-            _serwer = Process.Start(new ProcessStartInfo("/usr/bin/python3",
-                $"-m aiosmtpd -n -l 127.0.0.1:{_port} -c aiosmtpd.handlers.Mailbox {Path.Combine(_katalog, "mbox")}")
-            { UseShellExecute = false });
-            for (int i = 0; i < 100; i++)
-            {
-                try { using (new TcpClient("127.0.0.1", _port)) break; }
-                catch (SocketException) { Thread.Sleep(100); }
-            }
+            _serwer = new SmtpTestServer(_katalog);
         }
 
         public void Dispose()
         {
-            try { _serwer.Kill(); } catch { }
+            _serwer.Dispose();
             Ustawienia.KatalogUstawieniaUzytkownika = _poprzedniKatalog;
             Ustawienia.SciezkaTymczasowa = _poprzedniTymczasowy;
             Wczytaj();
             Directory.Delete(_katalog, true);
-        }
-
-        private static int WolnyPort()
-        {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            return port;
         }
 
         private static KonfiguracjaUzytkownika Wczytaj()
@@ -89,13 +69,13 @@ namespace BraneTor.Tests.Screens
         [Fact]
         public void SavedSettingsSendTestMessageReceivedByServer()
         {
-            var smtp = ZapiszIWczytaj(_port);
+            var smtp = ZapiszIWczytaj(_serwer.Port);
             var poczta = new MailService(smtp);
             poczta.AddRecipient("ksiegowa@firma.example");
 
             poczta.Send("Wiadomość testowa", "test ustawień poczty", smtp.RodzajKopiiWiadomosci);
 
-            string wiadomosc = File.ReadAllText(Directory.GetFiles(Path.Combine(_katalog, "mbox"), "*", SearchOption.AllDirectories)[0]);
+            string wiadomosc = File.ReadAllText(_serwer.Wiadomosci()[0]);
             Assert.Contains("From: biuro@firma.example", wiadomosc);
             Assert.Contains("X-RcptTo: ksiegowa@firma.example, biuro@firma.example", wiadomosc);
         }
@@ -103,14 +83,14 @@ namespace BraneTor.Tests.Screens
         [Fact]
         public void SavedSettingsWithWrongPortAreReported()
         {
-            var smtp = ZapiszIWczytaj(WolnyPort());
+            var smtp = ZapiszIWczytaj(SmtpTestServer.WolnyPort());
             var poczta = new MailService(smtp);
             poczta.AddRecipient("ksiegowa@firma.example");
 
             // OknoWiadomoscEmail logs the exception's message as the sending error.
             var blad = Assert.Throws<SmtpException>(() => poczta.Send("Wiadomość testowa", "test", smtp.RodzajKopiiWiadomosci));
             Assert.False(string.IsNullOrEmpty(blad.Message));
-            Assert.False(Directory.Exists(Path.Combine(_katalog, "mbox")) && Directory.GetFiles(Path.Combine(_katalog, "mbox"), "*", SearchOption.AllDirectories).Length > 0);
+            Assert.Empty(_serwer.Wiadomosci());
         }
     }
 }
