@@ -108,9 +108,8 @@ namespace BazaKontrahentowProject.Entities.Helpers
                         // this filter kind.
                         return session.Query<JPK_PKPiR>().Where(zestawienie => zestawienie.DataWytworzeniaJPK.Value.Date == zestawienieFiltr.DateStart.Value.Date);
                     case DataRodzajFiltra.OBECNY_MIESIAC:
-                        // Only the month number is compared, so a statement from the same month of
-                        // any earlier year also matches.
-                        return session.Query<JPK_PKPiR>().Where(zestawienie => zestawienie.DataWytworzeniaJPK.Value.Date.Month == DateTime.Now.Month);
+                        // The year and the month are compared, as for JPK_EWP.
+                        return session.Query<JPK_PKPiR>().Where(zestawienie => zestawienie.DataWytworzeniaJPK.Value.Date.Year == DateTime.Now.Year && zestawienie.DataWytworzeniaJPK.Value.Date.Month == DateTime.Now.Month);
                     case DataRodzajFiltra.POPRZEDNI_MIESIAC:
                         DateTime nowDate = DateTime.Today;
                         // For 17 May this subtracts 16 days, giving 1 May at midnight.

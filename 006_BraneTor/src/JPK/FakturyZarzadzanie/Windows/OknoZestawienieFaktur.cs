@@ -92,7 +92,8 @@ namespace BraneTor.JPK.FakturyZarzadzanie.Windows {
             this.ConfigureWindow();
             this.ConfigureFilters();
             this.SetFilter(fakturaFiltr);
-            this.DocumentsFill();
+            // As the refresh button: the invoices are read and the filter (NIPs, kind, currency) applied to the grid.
+            this.FilterCollection(true);
         }
         /// <summary>
         /// Opens the list mode with no preset filter and no minimum version.
