@@ -14,22 +14,30 @@ namespace UsApiManager
     /// </summary>
     public class UsApiManager
     {
+        private readonly string officeKey;
+
         public UsApiManager(string restServicesAddress, string officeKey)
         {
-            FullAddress = restServicesAddress.TrimEnd('/') + "/" + Uri.EscapeDataString(officeKey);
+            FullAddress = restServicesAddress;
+            this.officeKey = officeKey;
         }
 
+        /// <summary>
+        /// The service's address, which the caller's connection check opens; the office's data is
+        /// asked at this address followed by the office key.
+        /// </summary>
         public string FullAddress { get; }
 
         /// <summary>
         /// A successful status once the service answered; the response carries its code as the
-        /// StatusCode name ("_200", "_204" when the office has no data) and, on 200, the office's
-        /// data. A failed status when the service could not be reached.
+        /// StatusCode name ("_200", "_204" when the office has no data, "_404" with the service's
+        /// message for an office it does not know) and, on 200, the office's data. A failed status
+        /// when the service could not be reached.
         /// </summary>
         public Status GetDataFromUS(out Response response)
         {
             response = null;
-            var request = (HttpWebRequest)WebRequest.Create(FullAddress);
+            var request = (HttpWebRequest)WebRequest.Create(FullAddress.TrimEnd('/') + "/" + Uri.EscapeDataString(officeKey));
             request.Method = "GET";
             request.Accept = "application/json";
             HttpWebResponse httpResponse;

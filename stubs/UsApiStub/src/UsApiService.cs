@@ -12,6 +12,7 @@ namespace UsApiStub
     /// <summary>
     /// GET /{officeKey}: 200 with {"EspLink":...} for an office in the register, 204 for a known
     /// dictionary key the register holds no data for (an empty link), 404 for any other key.
+    /// GET / (the service's own address, the caller's connection check): 200 with the register's keys.
     /// </summary>
     public sealed class UsApiService : IDisposable
     {
@@ -57,6 +58,11 @@ namespace UsApiStub
                 if (context.Request.HttpMethod != "GET")
                 {
                     context.Response.StatusCode = 405;
+                }
+                else if (key.Length == 0)
+                {
+                    context.Response.ContentType = "application/json";
+                    body = JsonConvert.SerializeObject(Offices.Keys);
                 }
                 else if (!Offices.TryGetValue(key, out string link))
                 {
