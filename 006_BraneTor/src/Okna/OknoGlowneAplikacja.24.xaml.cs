@@ -12,6 +12,7 @@ using KonfiguracjaUzytkownikaProjekt;
 using System;
 using System.Windows;
 using WPFMessages;
+using WPFMessages.Enums;
 using DostawcaDrukowProject.Interfaces;
 using ExceptionExtensionProject;
 using WzoryDrukowMechanizmy;
@@ -266,6 +267,89 @@ namespace BraneTor.Okna
             {
                 WPFMessages.Error.Show((string)GetEWPImportError(), (string)GetErrorInfo(ex), this);
             }
+        }
+
+        private void ImportFaktura_Click(object sender, RoutedEventArgs e)
+        {
+            ImportujFakture();
+        }
+
+        /// <summary>
+        /// Import stops silently when the user declines to save or continue, or when the form check
+        /// fails; only a missing invoice, a failed existence check or an exception shows an error.
+        /// </summary>
+        private void ImportujFakture()
+        {
+            try
+            {
+                var result = SaZmianyPytanieZapiszOrazKontynuacja(BraneTor.Teksty.Pytania.Inne.PytanieDrukCzyZapisacZmianyPrzedImportemFaktury, true);
+
+                if(!result)
+                {
+                    return;
+                }
+
+                var status = SprawdzDrukPrzedImportem();
+
+                if(!status.Success)
+                {
+                    return;
+                }
+
+                var glownyDruk = AktualnyPakiet.GetMainForm();
+                var otwartyDruk = ((DostawcaDrukow)DostawcaDrukow).DrukPobierz(glownyDruk.Id);
+                var fakturaProxy = otwartyDruk.GetIncomeDocumentData();
+
+                if(fakturaProxy == null)
+                {
+                    WPFMessages.Error.Show(Teksty.Bledy.Faktury.ImportFailed, this);
+
+                    return;
+                }
+
+                // The duplicate lookup uses the taxpayer's EU VAT number, the invoice number and
+                // the JPK_FA version of the document together.
+                status = SprawdzCzyFakturaIstnieje(fakturaProxy, out var invoiceExists);
+
+                if(!status.Success)
+                {
+                    WPFMessages.Error.Show(status.Message, status.Details, this);
+
+                    return;
+                }
+
+                var dodaj = true;
+
+                // Cancel is treated like No, so closing the question never adds a duplicate
+                // invoice.
+                if(invoiceExists)
+                {
+                    var question = Question.Show(Teksty.Pytania.Faktury.CzyDodacFaktureJuzIstniejaca, this).ResponseEnum;
+
+                    if(question == ResponseEnum.No || question == ResponseEnum.Cancel)
+                    {
+                        dodaj = false;
+                    }
+                }
+
+                // The import is reported only for an invoice that FakturaHelper saved, also after
+                // the user agreed to add a duplicate.
+                if(dodaj && FakturaHelper.FakturaNowa(fakturaProxy.Faktura))
+                {
+                    ShowInformation(Teksty.Informacje.Faktury.ImportSuccess, this);
+                }
+            }
+            catch(Exception ex)
+            {
+                WPFMessages.Error.Show(Teksty.Bledy.Faktury.ImportError, ex.ErrorInfo(), this);
+            }
+        }
+
+        private StatusOperacji.Status SprawdzCzyFakturaIstnieje(FakturaProxy fakturaProxy, out bool invoiceExists)
+        {
+            invoiceExists = false;
+
+            return FakturaHelper.CheckIfInvoiceExist(fakturaProxy.NrVATUEPodatnika, fakturaProxy.NrFaktury, fakturaProxy.FaWersjaJpkFa, out invoiceExists);
         }
 
         /// <summary>
