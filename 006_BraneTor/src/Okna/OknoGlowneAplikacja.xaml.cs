@@ -282,11 +282,6 @@ namespace BraneTor.Okna
             Popup1.IsOpen = true;
         }
 
-        private void MenuNowosciWProgramie_Click(object sender, RoutedEventArgs e)
-        {
-            SprawdzDateNowosci(false);
-        }
-
         #endregion
 
         /// <summary>
