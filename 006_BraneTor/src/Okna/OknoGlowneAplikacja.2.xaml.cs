@@ -117,7 +117,7 @@ namespace BraneTor.Okna
         {
             using (System.Windows.Forms.OpenFileDialog dialog = new System.Windows.Forms.OpenFileDialog())
             {
-                dialog.Filter = String.Concat(WzoryDrukowUstawienia.Ustawienia.DrukRozszerzenieOpis, " (*.", "oxd", " )|*.", WzoryDrukowUstawienia.Ustawienia.DrukRozszerzenie);
+                dialog.Filter = String.Concat(WzoryDrukowUstawienia.Ustawienia.DrukRozszerzenieOpis, " (*.", "oxd", " )|*", WzoryDrukowUstawienia.Ustawienia.DrukRozszerzenie);
                 if (string.IsNullOrEmpty(_ostatnioZapisywanyOtwieranyKatalog))
                     dialog.FileName = _domyslnyKatalog;
                 else
