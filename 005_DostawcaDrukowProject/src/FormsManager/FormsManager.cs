@@ -93,9 +93,9 @@ namespace DostawcaDrukowProject.FormsManager
             // null.
             if (!token.IsCancellationRequested && package != null && package.PackageForms != null && package.PackageForms.Any())
             {
-                // Only additional forms (not Podstawowy) decide whether the server is asked at
-                // all; with none, no client is created and null is returned.
-                additionalFormsCollection = package.GetPackageForms().Where(x => !package.IsMainForm(x));
+                // Every form of the package, the main one too, is checked; with none, no client is
+                // created and null is returned.
+                additionalFormsCollection = package.GetPackageForms();
             }
 
             if (additionalFormsCollection != null && additionalFormsCollection.Any())
@@ -116,8 +116,7 @@ namespace DostawcaDrukowProject.FormsManager
                         // Utworzenie listy drukow do sprawdzenia
                         var formsInfoToSend = FillDocumentsArrayToSend(package);
 
-                        // The request holds every top-level form, including the Podstawowy one,
-                        // even though only additional forms trigger the query.
+                        // The request holds every top-level form, with its attachments beneath it.
                         if (formsInfoToSend != null)
                         {
                             result = client.DrukiNajnowszaWersjaPliku(formsInfoToSend.ToArray());
@@ -140,7 +139,7 @@ namespace DostawcaDrukowProject.FormsManager
 
             if (package != null && package.PackageForms != null && package.PackageForms.Any())
             {
-                additionalFormsCollection = package.GetPackageForms().Where(x => !package.IsMainForm(x));
+                additionalFormsCollection = package.GetPackageForms();
             }
 
             if (additionalFormsCollection != null && additionalFormsCollection.Any())
