@@ -1,6 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
+using BraneTor.ApplicationLogin.ViewModel;
 
 namespace BraneTor.ApplicationLogin.View
 {
@@ -19,6 +20,17 @@ namespace BraneTor.ApplicationLogin.View
 			// requests made before Loaded do not take effect.
 			Loaded += delegate { Keyboard.Focus(this); };
 			Focusable = true;
+			Loaded += delegate { ((EditUserViewModel)DataContext).ControlLoadedCommand.Execute(null); };
+		}
+
+		private void TextBoxUserName_TextChanged(object sender, TextChangedEventArgs e)
+		{
+			((EditUserViewModel)DataContext).TextBoxUserNameTextChangedCommand.Execute(null);
+		}
+
+		private void ComboBoxUserType_SelectionChanged(object sender, SelectionChangedEventArgs e)
+		{
+			((EditUserViewModel)DataContext).CombobBoxUserTypeSelectionChangedCommand.Execute(null);
 		}
 
 		private void PreviewExecutedEventHandler(object sender, ExecutedRoutedEventArgs e)

@@ -1,6 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
+using BraneTor.ApplicationLogin.ViewModel;
 
 namespace BraneTor.ApplicationLogin.View
 {
@@ -45,10 +46,24 @@ namespace BraneTor.ApplicationLogin.View
 				e.Handled = true;
 		}
 
+		/// <summary>
+		/// PasswordBox.Password is no dependency property, so the typed password is handed to the
+		/// model here.
+		/// </summary>
+		private void PasswordBox_PasswordChanged(object sender, RoutedEventArgs e)
+		{
+			((LoginViewModel)DataContext).Password = passwordBox.Password;
+		}
+
 		private void UserControl_Loaded(object sender, RoutedEventArgs e)
 		{
 			try
 			{
+				// The saved login data are read into the model first, and its password (saved, or
+				// cleared when the view was shown again) is put into the box, which cannot bind.
+				LoginViewModel model = (LoginViewModel)DataContext;
+				model.LoginControlLoadedCommand.Execute(null);
+				passwordBox.Password = model.Password ?? string.Empty;
 				// An empty user name gets the caret in the text box; a prefilled name leaves focus
 				// on the control.
 				if (string.IsNullOrEmpty(textBoxUserName.Text))

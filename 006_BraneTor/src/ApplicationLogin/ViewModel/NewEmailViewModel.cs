@@ -20,6 +20,7 @@ namespace BraneTor.ApplicationLogin.ViewModel
         {
             _users = user;
             _owner = owner;
+            SetEmailRequiredInfo();
         }
 
         public bool ThereWasError

@@ -22,6 +22,7 @@ namespace BraneTor.ApplicationLogin.Windows
             // the window's XAML.
             NewEmailViewModel viewModelToDisplay = new NewEmailViewModel(user, this);
             this.DataContext = viewModelToDisplay;
+            Loaded += (sender, e) => viewModelToDisplay.NewEmailLoadedCommand.Execute(null);
         }
     }
 }

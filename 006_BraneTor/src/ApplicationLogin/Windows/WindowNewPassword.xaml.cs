@@ -23,5 +23,15 @@ namespace BraneTor.ApplicationLogin.Windows
             NewPasswordViewModel viewModelToDisplay = new NewPasswordViewModel(user, this, saveToDatabase);
             this.DataContext = viewModelToDisplay;
         }
+
+        /// <summary>
+        /// PasswordBox.Password is no dependency property, so both boxes are handed to the model here.
+        /// </summary>
+        private void PasswordBox_PasswordChanged(object sender, RoutedEventArgs e)
+        {
+            NewPasswordViewModel model = (NewPasswordViewModel)DataContext;
+            model.Password = passwordBox.Password;
+            model.PasswordRepeated = passwordBoxRepeated.Password;
+        }
     }
 }
