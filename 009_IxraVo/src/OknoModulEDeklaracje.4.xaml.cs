@@ -266,6 +266,11 @@ namespace IxraVo
             e.CanExecute = DokumentZaznaczony == null || (!DokumentZaznaczony.KodStatusuSukces && sulDDVHhyr);
         }
 
+        private void EksportBtn_Executed(object sender, ExecutedRoutedEventArgs e)
+        {
+            EksportujDokument();
+        }
+
         /// <summary>
         /// Saving to file is never offered for financial statements. They go through the export
         /// path instead.
@@ -284,6 +289,14 @@ namespace IxraVo
         private void ZapisDoXml_CanExecute(object sender, CanExecuteRoutedEventArgs e)
         {
             e.CanExecute = DokumentZaznaczony == null || (!DokumentZaznaczony.KodStatusuSukces && sulDDVHhyr);
+        }
+
+        /// <summary>
+        /// The document's XML saved where the user picks: the declaration's XML, or a financial statement's XML file.
+        /// </summary>
+        private void ZapisDoXml_Executed(object sender, ExecutedRoutedEventArgs e)
+        {
+            EksportujDokument();
         }
 
         private void btnSingOrReceipt_Click(object sender, RoutedEventArgs e)

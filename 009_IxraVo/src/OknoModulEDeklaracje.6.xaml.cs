@@ -480,5 +480,20 @@ namespace IxraVo
             // number.
             e.CanExecute = (DokumentZaznaczony != null && !string.IsNullOrWhiteSpace(DokumentZaznaczony.NrReferencyjny));
         }
+
+        /// <summary>
+        /// The declaration tab opens the document's package (back to the list when it cannot); the UPO saved beside the
+        /// declaration (the default path, for a null one) is attached to it as its UPO form, unsaved, and shown.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private async void SprawdzUpoCommand_Executed(object sender, ExecutedRoutedEventArgs e)
+        {
+            eDeklaracjeTabControl.SelectedItem = DeklaracjaTabItem;
+            if (Package == null)
+                return;
+
+            if ((await DownloadUpo(null)).Success)
+                UstawTreeView(packageFormsTreeView);
+        }
     }
 }

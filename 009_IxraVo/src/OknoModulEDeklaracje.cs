@@ -129,6 +129,40 @@ namespace IxraVo
 			}
 		}
 
+		private void btnArchiwizuj_Click(object sender, RoutedEventArgs e)
+		{
+			UstawArchiwalny(true);
+		}
+
+		private void btnPrzywrocZArchiwum_Click(object sender, RoutedEventArgs e)
+		{
+			UstawArchiwalny(false);
+		}
+
+		/// <summary>
+		/// Saves the chosen document's archive flag (001's document save) and refills the list under the archive filter,
+		/// as Delete does with its flag.
+		/// </summary>
+		private void UstawArchiwalny(bool archiwalny)
+		{
+			if (DokumentZaznaczony == null)
+			{
+				WPFMessages.Error.Show("Nie wybrano dokumentu", this);
+				return;
+			}
+			DokumentZaznaczony.Archiwalny = archiwalny;
+			if (BazaKontrahentowProject.Helpers.DokumentZarzadzanie.DokumentEdycja(DokumentZaznaczony))
+			{
+				WyczyscAktywnyPakiet();
+				DokumentZaznaczony = null;
+				se9DX6RV58 = 0;
+				gridViewModel.RefreshDokuments();
+				ZaznaczDokument(EDeklaracjeGrid);
+				odswiezZaznaczonyDokument();
+				UpdateView();
+			}
+		}
+
 		private StatusOperacji.Status SaveDeclarationFile()
 		{
 			StatusOperacji.Status status = new StatusOperacji.Status(false);
