@@ -180,7 +180,8 @@ namespace BazaKontrahentowProject
                     connection = OpenConnection(ConnectionConfigurationGet(konfiguracjaBazyDanych), true);
                 else
                 {
-                    connection = new SqliteConnection("Data Source=" + WzoryDrukowUstawienia.Ustawienia.PlikBazaKontrahenciPelnaSciezka);
+                    // Read-only, so that reading the version of a missing file makes no file.
+                    connection = new SqliteConnection("Data Source=" + WzoryDrukowUstawienia.Ustawienia.PlikBazaKontrahenciPelnaSciezka + ";Mode=ReadOnly");
                     connection.Open();
                 }
                 using (connection)

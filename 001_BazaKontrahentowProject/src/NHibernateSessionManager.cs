@@ -37,7 +37,13 @@ namespace BazaKontrahentowProject
                 if (konfiguracjaBazyDanych != null && konfiguracjaBazyDanych.DatabaseType == DatabaseTypes.REMOTE_SERVER_DB)
                     sessionFactory = SessionHelper.CreateSessionFactoryServerDatabase(DatabaseHelper.ConnectionConfigurationGet(konfiguracjaBazyDanych));
                 else
+                {
+                    // Plik bazy, którego jeszcze nie ma, fabryka tworzy; nowa baza dostaje wersję nowej bazy.
+                    bool nowaBaza = !System.IO.File.Exists(WzoryDrukowUstawienia.Ustawienia.PlikBazaKontrahenciPelnaSciezka);
                     sessionFactory = SessionHelper.CreateFileSessionFactory(WzoryDrukowUstawienia.Ustawienia.PlikBazaKontrahenciPelnaSciezka);
+                    if (nowaBaza)
+                        SessionHelper.InitialSettingsSave(sessionFactory);
+                }
             }
         }
 

@@ -73,6 +73,7 @@ namespace BazaKontrahentowProject
                                .Mappings(BazaKontrahentowProject.Mappings.MappingHelper.GetMappings)
                                .ExposeConfiguration(BuildSchemaServer)
                                .BuildSessionFactory();
+                            InitialSettingsSave(config);
 
                             // The returned factory uses the import mappings and only the guid
                             // listener, so records written through it by EntityReplicate do not
@@ -401,6 +402,8 @@ namespace BazaKontrahentowProject
                     {
                         // Settings is read as a single record. If there is none, result stays null
                         // and no Settings row is copied.
+                        // The copied record replaces the settings row that a new target database was given.
+                        replicationMode = ReplicationMode.Overwrite;
                         if (BazaKontrahentowProject.Entities.Settings.GetSettings(session) != null)
                             result = new List<BazaKontrahentowProject.Entities.Settings> { BazaKontrahentowProject.Entities.Settings.GetSettings(session) } as IEnumerable<T>;
                     }
@@ -774,6 +777,20 @@ namespace BazaKontrahentowProject
             BazaKontrahentowProject.Entities.Connection.ConnectionConfiguration connectionConfiguration, out ISessionFactory targetSessionFactory, out bool databaseWasCreated)
         {
             return CreateSessionFactoryTargetImport(konfiguracjaDocelowejBazyDanych, connectionConfiguration, out targetSessionFactory, out databaseWasCreated);
+        }
+
+        /// <summary>
+        /// Zapisuje w nowo utworzonej bazie wiersz ustawień z wersją nowej bazy (SettingsHelper.InitialDatabaseVersion),
+        /// którą aktualizator bazy przy starcie uznaje za tę samą wersję.
+        /// </summary>
+        public static void InitialSettingsSave(ISessionFactory sessionFactory)
+        {
+            using (ISession session = sessionFactory.OpenSession())
+            using (ITransaction transaction = session.BeginTransaction())
+            {
+                session.Save(new Entities.Settings { DatabaseVersion = Entities.Helpers.SettingsHelper.InitialDatabaseVersion.ToString() });
+                transaction.Commit();
+            }
         }
 
         public static StatusOperacji.Status BuildNewFileDatabase(string filePath, out ISessionFactory targetSessionFactory)

@@ -52,6 +52,14 @@ namespace BazaKontrahentowProject.DatabaseUpdater
             // is "1".
             version = null;
 
+            // A local database file that does not exist yet is a new database: it has the initial version,
+            // which the updater records (and so makes the file) without upgrading.
+            if (DatabaseIsInLocalFile() && !DatabaseLocalFileExists())
+            {
+                version = Entities.Helpers.SettingsHelper.InitialDatabaseVersion;
+                return new Status(true);
+            }
+
             //Odczyt wersji bazy danych.
             var operationStatus = DatabaseHelper.GetDatabaseVersion(out var appDatabaseVersion, this.databaseConfiguration);
             // A stored value of "1" is not parsed, so it leaves version null with Success still

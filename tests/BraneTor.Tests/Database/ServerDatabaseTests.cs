@@ -101,12 +101,7 @@ namespace BraneTor.Tests.Database
             var status = SessionHelper.CreateSessionFactoryTargetImport(konfiguracja, polaczenie, out docelowa, out utworzona);
             Assert.True(status.Success, status.Message + " " + status.Details);
             docelowa.Dispose();
-            using (var session = NHibernateSessionManager.Instance.GetSession())
-            using (var transaction = session.BeginTransaction())
-            {
-                session.Save(new Settings { DatabaseVersion = "2.5.0.0" });
-                transaction.Commit();
-            }
+            Assert.True(SettingsHelper.DatabaseVersionUpdate(new Version(2, 5, 0, 0)).Success);
             var getter = new DatabaseVersionFromDatabaseGetter(konfiguracja);
             Assert.False(getter.DatabaseIsInLocalFile());
             Version wersja;
