@@ -57,6 +57,8 @@ namespace BraneTor
                 {
                     Directory.CreateDirectory(WzoryDrukowUstawienia.Ustawienia.KatalogUstawieniaUzytkownika);
                 }
+                //tworzę katalog tymczasowy programu, do którego zapisują m.in. konfiguracja użytkownika i pakiety
+                Directory.CreateDirectory(WzoryDrukowUstawienia.Ustawienia.SciezkaTymczasowa);
 
             }
             catch { }

@@ -23,7 +23,7 @@ namespace WzoryDrukowUstawienia
             Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "BraneTor");
 
         /// <summary>
-        /// The temporary folder of the program; callers make their own subfolders in it.
+        /// The temporary folder of the program (BraneTor's App.OnStartup makes it); callers make their own subfolders in it.
         /// </summary>
         public static string SciezkaTymczasowa { get; set; } = Path.Combine(Path.GetTempPath(), "BraneTor");
 

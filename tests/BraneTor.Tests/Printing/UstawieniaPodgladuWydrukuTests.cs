@@ -19,16 +19,19 @@ namespace BraneTor.Tests.Printing
     {
         private readonly string _katalog = Path.Combine(Path.GetTempPath(), "UstawieniaPodgladuWydrukuTests_" + Guid.NewGuid().ToString("N"));
         private readonly string _poprzedniKatalog = Ustawienia.KatalogUstawieniaUzytkownika;
+        private readonly string _poprzedniTymczasowy = Ustawienia.SciezkaTymczasowa;
 
         public UstawieniaPodgladuWydrukuTests()
         {
             Ustawienia.KatalogUstawieniaUzytkownika = _katalog;
+            Ustawienia.SciezkaTymczasowa = _katalog;
             Directory.CreateDirectory(_katalog);
         }
 
         public void Dispose()
         {
             Ustawienia.KatalogUstawieniaUzytkownika = _poprzedniKatalog;
+            Ustawienia.SciezkaTymczasowa = _poprzedniTymczasowy;
             Wczytaj(false);
             Directory.Delete(_katalog, true);
         }
