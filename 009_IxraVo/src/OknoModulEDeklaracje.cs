@@ -206,7 +206,7 @@ namespace IxraVo
 			// skipped.
 			if (!DocumentIsFinancialStatement())
 			{
-				string xmlPath = IxraVo.Klasy.Narzedzia.TworzSciezke(ustawieniaEDeklaracje.GetDeclarationsPath(), dokumentZaznaczony.Uid, string.Concat(Ustawienia.PrefiksXml, dokumentZaznaczony.Uid, ""));
+				string xmlPath = IxraVo.Klasy.Narzedzia.TworzSciezke(ustawieniaEDeklaracje.GetDeclarationsPath(), dokumentZaznaczony.Uid, string.Concat(Ustawienia.PrefiksXml, dokumentZaznaczony.Uid, Ustawienia.XmlExtension));
 				success = IxraVo.Klasy.Narzedzia.ZapiszPlikXml(aFoD59UvZW, xmlPath);
 			}
 			if (!success)

@@ -130,7 +130,7 @@ namespace WzoryDrukowUstawienia
 
         public const string PrefiksNordazo = "Nordazo_";
         public const string PrefiksPlikNordazo = "Nordazo_";
-        public const string PrefiksPlikuDokumentu = "Dokument_";
+        public const string PrefiksPlikuDokumentu = "Xml_";
         public const string PrefiksUpo = "UPO_";
         public const string PrefiksPlikuUpo = "UPO_";
         public const string PrefiksXml = "Xml_";

@@ -91,10 +91,10 @@ namespace BraneTor.ApplicationLogin.ViewModel
                 case WindowMode.NONE: break;
                 case WindowMode.ADD_USER: ShowNewUser(); break;
                 case WindowMode.DELETE_USER: ShowDeleteUser(selectedUser); break;
-                // Needs selectedUser and AccountManager.Instance.CurrentUser to be non-null; the
-                // flag is true when a user edits their own account.
-                case WindowMode.EDIT_USER: setNextView(selectedUser, windowMode, selectedUser.Id == AccountManager.Instance.CurrentUser.Id); break;
-                case WindowMode.EDIT_USER_AS_ADMIN: setNextView(selectedUser, windowMode, selectedUser.Id == AccountManager.Instance.CurrentUser.Id); break;
+                // Needs selectedUser to be non-null; the flag is true when a user edits their own
+                // account (false when nobody has logged in, as after the first account is added).
+                case WindowMode.EDIT_USER: setNextView(selectedUser, windowMode, selectedUser.Id == AccountManager.Instance.CurrentUser?.Id); break;
+                case WindowMode.EDIT_USER_AS_ADMIN: setNextView(selectedUser, windowMode, selectedUser.Id == AccountManager.Instance.CurrentUser?.Id); break;
                 case WindowMode.LOGIN: ShowLogin(); break;
                 default: break;
             }
