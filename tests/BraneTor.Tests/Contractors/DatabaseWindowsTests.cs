@@ -59,15 +59,7 @@ namespace BraneTor.Tests.Contractors
         public void DatabaseIsDownloadedFromTheServerIntoABackupFileThatTheImportReads()
         {
             // The download window's fields, as its bindings fill KonfiguracjaBazyDanychTemp.
-            var konfiguracja = new KonfiguracjaBazyDanych
-            {
-                DatabaseType = DatabaseTypes.REMOTE_SERVER_DB,
-                ServerAdress = Environment.GetEnvironmentVariable("BRANETOR_TEST_MARIADB_HOST") ?? "127.0.0.1",
-                Port = int.Parse(Environment.GetEnvironmentVariable("BRANETOR_TEST_MARIADB_PORT") ?? "3306"),
-                UserName = Environment.GetEnvironmentVariable("BRANETOR_TEST_MARIADB_USER") ?? "branetor_test",
-                PasswordEncrypted = Environment.GetEnvironmentVariable("BRANETOR_TEST_MARIADB_PASSWORD") ?? "branetor_test",
-                DatabaseName = "branetor_test_" + Guid.NewGuid().ToString("N").Substring(0, 12)
-            };
+            var konfiguracja = NewTestServerConfiguration();
             var polaczenie = new ConnectionConfiguration(konfiguracja.ServerAdress, konfiguracja.UserName, konfiguracja.Port.ToString(),
                 konfiguracja.PasswordEncrypted, false, konfiguracja.DatabaseName, null);
             try

@@ -31,6 +31,22 @@ namespace BraneTor.Tests.Database
             NHibernateSessionManager.Instance.CloseSessionFactory();
         }
 
+        /// <summary>
+        /// A server database of its own on the MariaDB that .ci/run starts (BRANETOR_TEST_MARIADB_HOST, _PORT, _USER, _PASSWORD).
+        /// </summary>
+        protected static KonfiguracjaBazyDanych NewTestServerConfiguration()
+        {
+            return new KonfiguracjaBazyDanych
+            {
+                DatabaseType = DatabaseTypes.REMOTE_SERVER_DB,
+                ServerAdress = Environment.GetEnvironmentVariable("BRANETOR_TEST_MARIADB_HOST") ?? "127.0.0.1",
+                Port = int.Parse(Environment.GetEnvironmentVariable("BRANETOR_TEST_MARIADB_PORT") ?? "3306"),
+                UserName = Environment.GetEnvironmentVariable("BRANETOR_TEST_MARIADB_USER") ?? "branetor_test",
+                PasswordEncrypted = Environment.GetEnvironmentVariable("BRANETOR_TEST_MARIADB_PASSWORD") ?? "branetor_test",
+                DatabaseName = "branetor_test_" + Guid.NewGuid().ToString("N").Substring(0, 12)
+            };
+        }
+
         public virtual void Dispose()
         {
             NHibernateSessionManager.Instance.CloseSessionFactory();

@@ -81,15 +81,7 @@ namespace BraneTor.Tests.Database
         [Fact]
         public void NewServerDatabaseHasTheNewDatabasesVersionOrTheCopiedSettings()
         {
-            var serwer = new KonfiguracjaBazyDanych
-            {
-                DatabaseType = DatabaseTypes.REMOTE_SERVER_DB,
-                ServerAdress = Environment.GetEnvironmentVariable("BRANETOR_TEST_MARIADB_HOST") ?? "127.0.0.1",
-                Port = int.Parse(Environment.GetEnvironmentVariable("BRANETOR_TEST_MARIADB_PORT") ?? "3306"),
-                UserName = Environment.GetEnvironmentVariable("BRANETOR_TEST_MARIADB_USER") ?? "branetor_test",
-                PasswordEncrypted = Environment.GetEnvironmentVariable("BRANETOR_TEST_MARIADB_PASSWORD") ?? "branetor_test",
-                DatabaseName = "branetor_test_" + Guid.NewGuid().ToString("N").Substring(0, 12)
-            };
+            var serwer = NewTestServerConfiguration();
             var polaczenie = DatabaseHelper.ConnectionConfigurationGet(serwer);
             ISessionFactory docelowa;
             bool utworzona;

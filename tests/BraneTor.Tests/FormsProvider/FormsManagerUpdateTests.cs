@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
 using BraneTor.Tests.FormsWebService;
 using DostawcaDrukowProject.Calculations.Helpers;
@@ -53,6 +54,39 @@ namespace BraneTor.Tests.FormsProvider
             Assert.Equal(new[] { 102, 103 }, main.RelatedForms.Select(r => r.IdDrukSerwis));
             Assert.True(manager.CheckIfThereIsPackageUpdate(package, logger, out needsToBeUpdated).Success);
             Assert.False(needsToBeUpdated);
+        }
+
+        /// <summary>
+        /// A package of one form (no attachment) is asked about through both overloads (the import check and the
+        /// cancellable one of the update helpers), and the answer is read.
+        /// </summary>
+        [Fact]
+        public void AOneFormPackageIsAskedAboutAndTheNewerFileOfItsFormIsFound()
+        {
+            var pit36 = Form(201, 28, "PIT-36", "Zeznanie o wysokości osiągniętego dochodu", 3);
+            var package = new Package();
+            package.PackageForms.Add(pit36);
+            var manager = new FormsManager(new FileDownloader(), new ApplicationInfo(AplikacjeWykorzystujaceDruki.BRANETOR, "BraneTor", new Version(3, 0, 11, 0)));
+            var logger = new StatusLoggerWithCollectionOfEntries();
+
+            var status = manager.CheckIfThereIsPackageUpdate(package, logger, out bool needsToBeUpdated);
+            Assert.True(status.Success, status.Message);
+            Assert.True(needsToBeUpdated);
+
+            var info = manager.GetFormsInfoFromServer(package, CancellationToken.None, logger);
+            Assert.NotNull(info);
+            var update = new PackageUpdateInfo();
+            update.GeneratePackageUpdateInfo(package, info);
+            PackageFormUpdateInfo change = Assert.Single(update.UpdateInfoCollection);
+            Assert.Same(pit36, change.PackageForm);
+            Assert.Equal(4, change.DrukPaczkaInfo.DrukPaczka.IdWersjaPlik);
+            Assert.True(change.FormFileHasChanged);
+
+            pit36.WersjaPliku = 4;
+            update = new PackageUpdateInfo();
+            update.GeneratePackageUpdateInfo(package, manager.GetFormsInfoFromServer(package, CancellationToken.None, logger));
+            Assert.False(Assert.Single(update.UpdateInfoCollection).FormFileHasChanged);
+            Assert.False(logger.ThereWasError);
         }
     }
 }
