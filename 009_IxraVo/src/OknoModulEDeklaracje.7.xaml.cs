@@ -138,21 +138,29 @@ namespace IxraVo
                 {
                     DokumentZaznaczony.Usuniety = !DokumentZaznaczony.Usuniety;
 
-                    if (DokumentZarzadzanie.DokumentEdycja(DokumentZaznaczony))
-                    {
-                        WyczyscAktywnyPakiet();
-                        DokumentZaznaczony = null;
-                        se9DX6RV58 = 0;
-                        gridViewModel.RefreshDokuments();
-                        ZaznaczDokument(EDeklaracjeGrid);
-                        odswiezZaznaczonyDokument();
-                        UpdateView();
-                    }
+                    ZapiszZaznaczonyIOdswiezListe();
                 }
                 else
                 {
                     Error.Show("You must select document!", this);
                 }
+            }
+        }
+
+        /// <summary>
+        /// Saves the chosen document's flags (001's document save) and, when saved, refills the list from its first page.
+        /// </summary>
+        private void ZapiszZaznaczonyIOdswiezListe()
+        {
+            if (DokumentZarzadzanie.DokumentEdycja(DokumentZaznaczony))
+            {
+                WyczyscAktywnyPakiet();
+                DokumentZaznaczony = null;
+                se9DX6RV58 = 0;
+                gridViewModel.RefreshDokuments();
+                ZaznaczDokument(EDeklaracjeGrid);
+                odswiezZaznaczonyDokument();
+                UpdateView();
             }
         }
 

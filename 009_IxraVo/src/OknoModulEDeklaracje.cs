@@ -151,16 +151,7 @@ namespace IxraVo
 				return;
 			}
 			DokumentZaznaczony.Archiwalny = archiwalny;
-			if (BazaKontrahentowProject.Helpers.DokumentZarzadzanie.DokumentEdycja(DokumentZaznaczony))
-			{
-				WyczyscAktywnyPakiet();
-				DokumentZaznaczony = null;
-				se9DX6RV58 = 0;
-				gridViewModel.RefreshDokuments();
-				ZaznaczDokument(EDeklaracjeGrid);
-				odswiezZaznaczonyDokument();
-				UpdateView();
-			}
+			ZapiszZaznaczonyIOdswiezListe();
 		}
 
 		private StatusOperacji.Status SaveDeclarationFile()
