@@ -1142,11 +1142,10 @@ namespace BazaKontrahentowProject.Entities
 
         public Dokument()
         {
-            // This assigns the field and bypasses the RelatedFiles setter, so the set gets none of
-            // the handlers the setter attaches. Until the setter runs, changes to this set raise
-            // no RelatedFiles notification. ObservableSet is used because the setter casts the set
+            // This assigns the set through the RelatedFiles setter, so it gets the handlers the
+            // setter attaches. ObservableSet is used because the setter casts the set
             // to INotifyCollectionChanged.
-            relatedFiles = new ObservableSet<DocumentRelatedFile>();
+            RelatedFiles = new ObservableSet<DocumentRelatedFile>();
         }
 
 
@@ -1345,9 +1344,8 @@ namespace BazaKontrahentowProject.Entities
 
         public static string GetFilePathToSendToDeclarationsService(Dokument document, string declarationsDocumentsFolderPath, ISession session)
         {
-            // SingleOrDefault throws InvalidOperationException when more than one file is linked
-            // to the document. That exception is not caught here and reaches the caller.
-            var documentRelatedFile = session.Query<DocumentRelatedFile>().Where(file => file.Document.Id == document.Id).SingleOrDefault();
+            // Only files marked for sending are considered, and the one linked last is taken.
+            var documentRelatedFile = session.Query<DocumentRelatedFile>().Where(file => file.Document.Id == document.Id && file.ShouldSendToDeclarationsService == true).OrderByDescending(file => file.Id).FirstOrDefault();
 
             if (documentRelatedFile == null)
             {
