@@ -15,13 +15,12 @@ namespace BazaKontrahentowProject.Entities
 	public class Faktura : MarshalByRefObject, INotifyPropertyChanged, IFaktura, IAddRowGuid
 	{
 		/// <summary>
-		/// Both sets start empty, not null. The lines set is assigned to the field, so the
-		/// collection handlers in the FakturaWiersze setter are attached only once that setter
-		/// runs.
+		/// Both sets start empty, not null. The lines set is assigned through the FakturaWiersze
+		/// setter, so its collection handlers are attached from the start.
 		/// </summary>
 		public Faktura()
 		{
-			fakturaWiersze = new Iesi.Collections.Generic.ObservableSet<FakturaWiersz>();
+			FakturaWiersze = new Iesi.Collections.Generic.ObservableSet<FakturaWiersz>();
 			ZestawieniaJPKFA = new Iesi.Collections.Generic.ObservableSet<ZestawienieJPKFA>();
 		}
 
