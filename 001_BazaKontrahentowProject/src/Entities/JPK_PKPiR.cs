@@ -172,9 +172,9 @@ namespace BazaKontrahentowProject.Entities
         {
 
             // The three sets start empty, never null, so callers can add rows to a new record
-            // straight away. They are stored in the fields directly, so the handlers that the
-            // PKPiRSpisyZNatury setter attaches are not attached to these instances.
-            this.pkpirSpisyZNatury = new ObservableSet<PKPiRSpisZNatury>();
+            // straight away. The natural-inventory set is assigned through its property, so the
+            // PKPiRSpisyZNatury setter attaches its handlers; the other two are stored in the fields directly.
+            this.PKPiRSpisyZNatury = new ObservableSet<PKPiRSpisZNatury>();
 
             this.pkpirLista = new ObservableSet<PKPiR>();
 
