@@ -317,7 +317,7 @@ namespace BazaKontrahentowProject.Entities
         //metoda zwraca użytkownika o podanym adresie e-mail
         public static User GetUserByEmail(string email, ISession session)
         {
-            return (from user in session.Query<User>()
+            return (from user in session.Query<User>().AsEnumerable()
                     where user.EmailEncrypted == email
                     select user).FirstOrDefault();
         }
