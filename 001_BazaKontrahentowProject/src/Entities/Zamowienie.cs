@@ -25,11 +25,9 @@ namespace BazaKontrahentowProject.Entities
 
         public Zamowienie()
         {
-            // The set is stored in the field, not through the property, so the back-link and
-            // forwarding handlers from the setter are not attached to it. Lines added to this set
-            // keep their own Zamowienie, and their changes are not forwarded until the setter
-            // runs.
-            zamowienieWiersze = new ObservableSet<ZamowienieWiersz>();
+            // The set is assigned through the property, so the back-link and forwarding handlers
+            // from the setter are attached to it from the start.
+            ZamowienieWiersze = new ObservableSet<ZamowienieWiersz>();
         }
 
         /// <summary>
