@@ -42,14 +42,14 @@ Id(x => x.Id);
 
 
                 // This side is Inverse, so the link table rows are written from the JPK_PKPiR
-                // side. Adding to this set alone stores no link. Cascade.All still saves and
-                // deletes the linked JPK_PKPiR entities with this row.
+                // side. Adding to this set alone stores no link. Cascade.SaveUpdate still saves
+                // the linked JPK_PKPiR entities with this row but never deletes them.
                 HasManyToMany(x => x.JPK_PKPiRLista)
                     .Table("PKPiRWierszToJPK_PKPIR")
                     .ParentKeyColumn("PKPiRWiersz_id")
                     .ChildKeyColumn("JPK_PKPiR_id")
                     .CollectionType<NHibernate.Collection.Observable.ObservableSetType<JPK_PKPiR>>()
-                    .Cascade.All()
+                    .Cascade.SaveUpdate()
                     .Inverse()
                     .Not
                     .LazyLoad();
