@@ -29,9 +29,9 @@ namespace BazaKontrahentowProject.Mappings
                 // ledger.
                 HasMany(x => x.PKPiRWiersze).Inverse().Not.LazyLoad().CollectionType<NHibernate.Collection.Observable.ObservableSetType<PKPiRWiersz>>().Cascade.All();
                 // Inverse here, so link rows are written only from the JPK_PKPiR side; adding a
-                // file only to this collection stores no link. Cascade.All also deletes linked
-                // export files when a ledger is deleted.
-                HasManyToMany(x => x.JPK_PKPiRLista).Inverse().Not.LazyLoad().CollectionType<NHibernate.Collection.Observable.ObservableSetType<JPK_PKPiR>>().Cascade.All().Table("PKPiRToJPK_PKPiR").ParentKeyColumn("PKPiR_id").ChildKeyColumn("JPK_PKPiR_id");
+                // file only to this collection stores no link. Cascade.SaveUpdate saves linked
+                // export files with the ledger but does not delete them when a ledger is deleted.
+                HasManyToMany(x => x.JPK_PKPiRLista).Inverse().Not.LazyLoad().CollectionType<NHibernate.Collection.Observable.ObservableSetType<JPK_PKPiR>>().Cascade.SaveUpdate().Table("PKPiRToJPK_PKPiR").ParentKeyColumn("PKPiR_id").ChildKeyColumn("JPK_PKPiR_id");
 
                 Version(x => x.Version).Default("0").CustomSqlType("INT").UnsavedValue("0");
             }
