@@ -910,6 +910,8 @@ namespace BazaKontrahentowProject.Proxy
                 }
                 return retVal;
             }
+            // The serializer writes only properties it can also set; a value read back is not applied.
+            set { }
         }
 
         public string FaWaluta
