@@ -442,6 +442,7 @@ namespace BazaKontrahentowProject.Proxy
         /// it here does not rebuild the proxy list, so the two can differ until a new proxy is
         /// created.
         /// </summary>
+        [XmlIgnore]
         public ISet<PKPiRSpisZNatury> PKPiRSpisyZNatury
         {
             get
