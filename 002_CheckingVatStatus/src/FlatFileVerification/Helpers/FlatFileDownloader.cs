@@ -37,6 +37,7 @@ namespace CheckingVatStatus.FlatFileVerification.Helpers
             {
                 return;
             }
+            FileStream fstr = null;
             try
             {
                 WebRequest webRequest = WebRequest.Create(new Uri(addressToDownloadFlatFile));
@@ -93,7 +94,7 @@ namespace CheckingVatStatus.FlatFileVerification.Helpers
 
                 byte[] downloadBuffer = new byte[8192];
 
-                FileStream fstr = new FileStream(filePath, FileMode.CreateNew);
+                fstr = new FileStream(filePath, FileMode.CreateNew);
 
                 while (length == 0 || dataDownloaded < length)
                 {
@@ -142,6 +143,10 @@ namespace CheckingVatStatus.FlatFileVerification.Helpers
                 {
                     try
                     {
+                        if (fstr != null)
+                        {
+                            fstr.Close();
+                        }
                         File.Delete(filePath);
                     }
                     catch
