@@ -45,6 +45,7 @@ namespace PelraVia.FinancialStatement.Tools.XmlConverter
 			PackageForm mainForm;
 			OtwartyDruk openPrint;
 			Formula formula;
+			ResolveEventHandler formulasResolver = null;
 
 			try
 			{
@@ -76,8 +77,8 @@ namespace PelraVia.FinancialStatement.Tools.XmlConverter
 
 				// Loads the formulas assembly from the form files directory when the runtime asks
 				// for it by simple name; any other name returns null so other handlers can try.
-				// The handler is added on every call and never removed.
-				AppDomain.CurrentDomain.AssemblyResolve += (sender, args) =>
+				// The handler is removed in the finally block once the conversion ends.
+				formulasResolver = (sender, args) =>
 				{
 					if (args.Name.Split(',')[0] == ElectronicFinancialStatementSettings
 						.ElectronicFinancialStatementFormulasFileName)
@@ -89,6 +90,7 @@ namespace PelraVia.FinancialStatement.Tools.XmlConverter
 
 					return null;
 				};
+				AppDomain.CurrentDomain.AssemblyResolve += formulasResolver;
 
 				var result = await openPrint.ConvertFinancialStatementXmlFileIntoNordazoPackage(xmlFilePath, new DeklaracjeObjectCreator(),
 						new XmlIntoNordazoFormsManager(package, FormsManager, formsProvider,
@@ -104,6 +106,11 @@ namespace PelraVia.FinancialStatement.Tools.XmlConverter
 			finally
 			{
 				formsProvider.ResumeCalculations();
+
+				if (formulasResolver != null)
+				{
+					AppDomain.CurrentDomain.AssemblyResolve -= formulasResolver;
+				}
 			}
 		}
 	}
