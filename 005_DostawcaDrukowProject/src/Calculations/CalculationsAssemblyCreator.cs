@@ -121,7 +121,7 @@ namespace DostawcaDrukowProject.Calculations
                             "if (doZaokrąglenia % dzielnik == 0) {" +
                                 "return doZaokrąglenia;" +
                             "}else {" +
-                                "Decimal dec = (doZaokrąglenia / dzielnik);" +
+                                "Decimal dec = Math.Floor(doZaokrąglenia / dzielnik);" +
                                 "return (dec + 1) * dzielnik;" +
                             "}" +
                         "}" +
