@@ -146,10 +146,10 @@ namespace DostawcaDrukowProject.Calculations
 
 			switch (wynik.ResponseEnum)
 			{
-				// Cancel is mapped to true, the same as Yes. Any other response leaves the result
-				// null.
-				case ResponseEnum.Yes:
-				case ResponseEnum.Cancel: odpowiedz = true; break;
+				// Cancel leaves the result null, the same as any other response that is not Yes
+				// or No.
+				case ResponseEnum.Yes: odpowiedz = true; break;
+				case ResponseEnum.Cancel: odpowiedz = null; break;
 				case ResponseEnum.No: odpowiedz = false; break;
 			}
 
