@@ -110,6 +110,7 @@ namespace DostawcaDrukowProject.Calculations
                                     if (!status.Success)
                                     {
                                         status.Message = Errors.Error_CalculatingForms_Exception;
+                                        Error.Show(status.Message, status.Details, Application.Current.MainWindow);
                                     }
                                 }
                             }
