@@ -41,12 +41,12 @@ namespace DostawcaDrukowProject.Calculations.Helpers
 
     #region [.date.]
     /// <summary>
-    /// Rejects year 0 and below, months outside 1..12 and days outside 1..31 before DaysInMonth,
+    /// Rejects years outside 1..9999, months outside 1..12 and days outside 1..31 before DaysInMonth,
     /// which would throw on an out-of-range year or month.
     /// </summary>
     public bool DateIsValid(int year, int month, int day)
     {
-      if (year <= 0)
+      if (year <= 0 || year > 9999)
       {
         return false;
       }
