@@ -368,7 +368,7 @@ namespace DostawcaDrukowProject.Entities
 
                 int oldIndex = this.OpenedForms.IndexOf(formToMove);
                 
-                if (oldIndex + newIndex >= this.OpenedForms.Count - 1)
+                if (oldIndex + newIndex >= this.OpenedForms.Count - 1 || oldIndex + newIndex < 0)
                     return value;
 
                 // Removing first and then inserting at oldIndex + newIndex places the form at that
