@@ -135,6 +135,7 @@ namespace DostawcaDrukowProject.Entities
             
                 try
                 {
+                    returnResult = Status.Blad;
                     // Each entry of PackageConfig.XmlDestinationFilePaths gets its own conversion
                     // from the same source file, and one failure aborts the loop by rethrowing.
                     await new PackageConversion(Entities.Konfiguracja.PackageConverterSettings,
@@ -159,7 +160,8 @@ namespace DostawcaDrukowProject.Entities
                 finally
                 {
                     // Usuwa plik z folderu, z którego program miał czytać
-                    File.Delete(financialStatementXmlFilePath);
+                    if (returnResult != Status.Zakoczono)
+                        File.Delete(financialStatementXmlFilePath);
                 
                     // remember is true only when the form had no parent id at entry; the id is
                     // then destroyed and the form refreshed after each pass, so the form is not
@@ -172,8 +174,14 @@ namespace DostawcaDrukowProject.Entities
                 // With more than one destination path, every successful pass targets the same
                 // temporary file.
                 if (returnResult == Status.Zakoczono && !string.IsNullOrWhiteSpace(PackageConfig.TemporaryDestinationFilePath))
+                {
+                    File.Delete(PackageConfig.TemporaryDestinationFilePath);
                     File.Move(xmlFilePath, PackageConfig.TemporaryDestinationFilePath);
+                }
             }
+
+            if (returnResult == Status.Zakoczono)
+                File.Delete(financialStatementXmlFilePath);
 
             // The serialisable conversion's status takes priority: if it did not finish, the XML
             // conversion status is discarded and no package is loaded, even though the source file
