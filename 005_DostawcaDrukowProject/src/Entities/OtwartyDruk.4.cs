@@ -361,13 +361,13 @@ namespace DostawcaDrukowProject.Entities
 		}
 
 		/// <summary>
-		/// Assigns the new value back to IsEnabled. The value is already set, so this does not
-		/// change the state.
+		/// Re-runs coercion of IsEnabled. No local value is stored, so the state still follows
+		/// the parent and any binding stays in place.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void KontrolkaProgram_IsEnabledChanged(object sender, DependencyPropertyChangedEventArgs e)
 		{
-			(sender as UIElement).IsEnabled = (bool)e.NewValue;
+			(sender as UIElement).CoerceValue(UIElement.IsEnabledProperty);
 		}
 
 		/// <summary>
