@@ -144,7 +144,7 @@ namespace DostawcaDrukowProject.Entities
 
         /// <summary>
         /// Does nothing for a page number the form does not have. The current page is reused rather
-        /// than fetched again, and only then is the title refreshed.
+        /// than fetched again; another page is loaded and shown first. The title is refreshed in both cases.
         /// </summary>
         internal void GoToPageWithKontrolkaError(int numerStrony)
         {
@@ -158,6 +158,7 @@ namespace DostawcaDrukowProject.Entities
             Strona strona;
             if ((AktualnaStrona == null) || (AktualnaStrona.Numer != numerStrony))
             {
+                this.StronaWczytaj(numerStrony, false);
                 strona = this.Druk.StronaPobierz(numerStrony);
             }
             else
