@@ -91,7 +91,9 @@ namespace DostawcaDrukowProject.FormsManager
                     // so a name containing dots keeps them.
                     string destinationFileName = !string.IsNullOrEmpty(result.DownloadedDocumentShortFileName) ? result.DownloadedDocumentShortFileName + Ustawienia.RozszerzeniePlikNordazo : Path.ChangeExtension(Path.GetFileName(result.DownloadedDocumentTempFilePath), Ustawienia.RozszerzeniePlikNordazo);
                     string destinationFile = Path.Combine(destinationDir, destinationFileName);
-                    gm.MoveAndReplaceFile(result.DownloadedDocumentTempFilePath, destinationFile, false, string.Empty);
+                    StatusOperacji.Status moveStatus = gm.MoveAndReplaceFile(result.DownloadedDocumentTempFilePath, destinationFile, false, string.Empty);
+                    if (!moveStatus.Success)
+                        throw new IOException(moveStatus.Details);
                     // The caller gets the moved file's path, not the original temp path, which no
                     // longer holds the file.
                     result.DownloadedDocumentTempFilePath = destinationFile;                  
