@@ -32,7 +32,7 @@ namespace DostawcaDrukowProject.Tools
                 string formatWartosci = FormatWartosciExtension.GetFormatWartosci((Control)textBox);
                 if (string.IsNullOrEmpty(formatWartosci))
                 {
-                    ((TextBox)textBox).Text = calendar.SelectedDate.Value.ToShortDateString();
+                    ((TextBox)textBox).Text = calendar.SelectedDate.HasValue ? calendar.SelectedDate.Value.ToShortDateString() : string.Empty;
                 }
                 else
                     {
