@@ -72,8 +72,9 @@ namespace BraneTor
 
                 str = e.Args[0];
 
-                var uri = new Uri(str);
-                str = uri.LocalPath; //usuwam protokół
+                Uri uri;
+                if (Uri.TryCreate(str, UriKind.Absolute, out uri))
+                    str = uri.LocalPath; //usuwam protokół
                
 
                 if (!string.IsNullOrEmpty(str))
