@@ -105,11 +105,9 @@ namespace BraneTor.DatabaseUpdater
 							}
 							else if (databaseVersionFromMuncipleDll.CompareTo(SettingsHelper.InitialDatabaseVersion) > 0)
 							{
-								// Non-silent upgrades always stop the current start, whatever the
-								// upgrade window returned, so canContinue is forced to false after
-								// the call.
-								databaseVersionUpdateStatus = DatabaseVersionUpdate(SettingsHelper.InitialDatabaseVersion, databaseVersionFromMuncipleDll, false, out canContinue);
-								canContinue = false;
+								// The database is already at the assembly version, so only the
+								// configuration is brought in line and the start goes on.
+								_databaseConfiguration.DatabaseVersion = databaseVersionFromMuncipleDll;
 							}
 							break;
 						case DatabaseVersionDifference.DB_VERSION_IS_HIGHER:
