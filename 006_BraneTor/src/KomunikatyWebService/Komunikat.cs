@@ -136,7 +136,7 @@ namespace BraneTor.KomunikatyWebService {
 
                                     dataWyswietlenia = dataWyswietlenia.AddDays(1);
 
-                                    if (dataWyswietlenia.Date < System.DateTime.Now.Date)
+                                    if (dataWyswietlenia.Date <= System.DateTime.Now.Date)
                                     {
                                         wybierz = true;
                                     }
@@ -209,7 +209,7 @@ namespace BraneTor.KomunikatyWebService {
 
                                     dataWyswietlenia = dataWyswietlenia.AddDays(6);
 
-                                    if (dataWyswietlenia.Date < System.DateTime.Now.Date)
+                                    if (dataWyswietlenia.Date <= System.DateTime.Now.Date)
                                     {
                                         wybierz = true;
                                     }
@@ -228,7 +228,7 @@ namespace BraneTor.KomunikatyWebService {
 
                                     dataWyswietlenia = dataWyswietlenia.AddDays(5);
 
-                                    if (dataWyswietlenia.Date < System.DateTime.Now.Date)
+                                    if (dataWyswietlenia.Date <= System.DateTime.Now.Date)
                                     {
                                         wybierz = true;
                                     }
@@ -247,7 +247,7 @@ namespace BraneTor.KomunikatyWebService {
 
                                     dataWyswietlenia = dataWyswietlenia.AddDays(4);
 
-                                    if (dataWyswietlenia.Date < System.DateTime.Now.Date)
+                                    if (dataWyswietlenia.Date <= System.DateTime.Now.Date)
                                     {
                                         wybierz = true;
                                     }
@@ -266,7 +266,7 @@ namespace BraneTor.KomunikatyWebService {
 
                                     dataWyswietlenia = dataWyswietlenia.AddDays(3);
 
-                                    if (dataWyswietlenia.Date < System.DateTime.Now.Date)
+                                    if (dataWyswietlenia.Date <= System.DateTime.Now.Date)
                                     {
                                         wybierz = true;
                                     }
@@ -285,7 +285,7 @@ namespace BraneTor.KomunikatyWebService {
 
                                     dataWyswietlenia = dataWyswietlenia.AddDays(2);
 
-                                    if (dataWyswietlenia.Date < System.DateTime.Now.Date)
+                                    if (dataWyswietlenia.Date <= System.DateTime.Now.Date)
                                     {
                                         wybierz = true;
                                     }
