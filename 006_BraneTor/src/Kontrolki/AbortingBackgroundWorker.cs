@@ -20,16 +20,20 @@ namespace BraneTor.Kontrolki
                 e.Cancel = true; //We must set Cancel property to true!
                 Thread.ResetAbort(); //Prevents ThreadAbortException propagation
             }
+            finally
+            {
+                _thread = null;
+            }
         }
 
 
         public void Abort()
         {
             // Does nothing if no work has started.
-            if (_thread != null)
+            Thread thread = Interlocked.Exchange(ref _thread, null);
+            if (thread != null)
             {
-                _thread.Abort();
-                _thread = null;
+                thread.Abort();
             }
         }
 
