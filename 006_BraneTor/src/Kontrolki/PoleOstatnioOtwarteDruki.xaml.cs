@@ -153,7 +153,7 @@ namespace BraneTor.Kontrolki
                 // Separators go only between forms. Three forms get two separators and none after
                 // the last.
                 if (i < druk.DrukiGlowneWPaczce.Count - 1) //wstaw separator
-                    textBlock.Inlines.Add("&#XF2C0;");
+                    textBlock.Inlines.Add("\uF2C0");
             }
 
             string tekst = DrukProgramMechanizmy.GetTextFromInlines(textBlock.Inlines);
