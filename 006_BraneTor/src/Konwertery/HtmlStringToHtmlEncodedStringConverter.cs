@@ -20,9 +20,9 @@ namespace BraneTor.Konwertery
                     if (!String.IsNullOrEmpty(value.ToString()))
                     {
                         string s = value.ToString();
-                        // Matches "&#" plus up to two more characters other than $, <, # or space;
-                        // for "&#33;" the match is "&#33".
-                        MatchCollection matches = new Regex("&#[^$<# ]?[^<$# ]?").Matches(s);
+                        // Captures a whole numeric character reference, semicolon included;
+                        // for "&#33;" the match is "&#33;".
+                        MatchCollection matches = new Regex("(&#x?[0-9a-fA-F]+;)").Matches(s);
                         string res = s;
                         // repl, markers and toRepl are parallel: entry j of each belongs together,
                         // so all three must keep the same length and order.
@@ -97,7 +97,7 @@ namespace BraneTor.Konwertery
                                 {
                                     firstGroupValue = firstGroupValue.Replace(markers[k], toRepl[k]);
                                 }
-                                res = s.Replace(match.Value, firstGroupValue);
+                                res = res.Replace(match.Value, firstGroupValue);
                             }
                         }
                         // Escaped forms survive decoding as literal text: "&amp;#33;" decodes to
