@@ -27,12 +27,13 @@ namespace BraneTor.Messages.FormsUpToDateOrNonExistent
         public void ProcessForm(Guid? openFormId)
         {
             FormIsNotUpToDateOrNonExistentMessageViewModel viewModel;
+            Guid? key = openFormId ?? Guid.Empty;
             // The service check runs only when a form is first seen; revisiting a form reuses the
             // cached result without refreshing.
-            if (!_viewModels.TryGetValue(openFormId, out viewModel))
+            if (!_viewModels.TryGetValue(key, out viewModel))
             {
                 viewModel = new FormIsNotUpToDateOrNonExistentMessageViewModel(_package, openFormId, _webServiceConnectionProxy);
-                _viewModels.Add(openFormId, viewModel);
+                _viewModels.Add(key, viewModel);
                 RefreshViewModel(viewModel);
             }
 
@@ -52,7 +53,8 @@ namespace BraneTor.Messages.FormsUpToDateOrNonExistent
         public void Clean(Guid? openFormId)
         {
             FormIsNotUpToDateOrNonExistentMessageViewModel viewModel;
-            if (_viewModels.TryGetValue(openFormId, out viewModel))
+            Guid? key = openFormId ?? Guid.Empty;
+            if (_viewModels.TryGetValue(key, out viewModel))
             {
                 // The view is hidden only when it is showing the notice of the form being removed;
                 // another form's notice stays visible.
@@ -60,8 +62,8 @@ namespace BraneTor.Messages.FormsUpToDateOrNonExistent
                     _view.SetCurrentValue(FrameworkElement.VisibilityProperty, Visibility.Collapsed);
             }
 
-            if (_viewModels.ContainsKey(openFormId))
-                _viewModels.Remove(openFormId);
+            if (_viewModels.ContainsKey(key))
+                _viewModels.Remove(key);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
