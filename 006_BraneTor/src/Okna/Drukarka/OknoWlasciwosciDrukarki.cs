@@ -31,6 +31,9 @@ namespace BraneTor.Okna.Drukarka
         [DllImport("kernel32.dll", ExactSpelling = true)]
         public static extern IntPtr GlobalUnlock(IntPtr handle);
 
+        [DllImport("kernel32.dll", ExactSpelling = true)]
+        private static extern UIntPtr GlobalSize(IntPtr handle);
+
         /// <summary>
         /// Otwarcie, wywołanie kopii ustawień drukarki
         /// </summary>
@@ -175,9 +178,9 @@ namespace BraneTor.Okna.Drukarka
                 if (structureLength > 0)
                 {
                     int i = 0;
-                    // The array is created only when none exists, so its length is fixed by the
-                    // first successful read or by a value set through DevModeArray.
-                    if (DevModeArray == null)
+                    // The array is created when none exists or when its length differs from the
+                    // size reported for the current settings.
+                    if (DevModeArray == null || DevModeArray.Length != structureLength)
                     {
                         DevModeArray = new byte[structureLength];
                     }
@@ -231,9 +234,10 @@ namespace BraneTor.Okna.Drukarka
                 IntPtr DevModePtr = GlobalLock(mem);
 
                 int i = 0;
-                // Overwrites the start of the fresh handle's block with the saved bytes. The block
-                // must be at least DevModeArray.Length bytes long.
-                while (i < DevModeArray.Length)
+                ulong blockSize = GlobalSize(mem).ToUInt64();
+                // Overwrites the start of the fresh handle's block with the saved bytes. Only as
+                // many bytes as the block holds are written.
+                while (i < DevModeArray.Length && (ulong)i < blockSize)
                 {
                     Marshal.WriteByte(DevModePtr, i, DevModeArray[i]);
                     i++;
