@@ -153,8 +153,11 @@ namespace BraneTor.Okna.Konfiguracja
                 // Multiplying before dividing keeps small fractions from truncating to 0. With 3
                 // entries, the second reports 100*2/3 = 66. plikowRazem is nonzero whenever a loop
                 // runs.
-                this.backgroundworker.ReportProgress(100 * plikowWykonano / plikowRazem);
-                if (this.backgroundworker.CancellationPending)
+                if (e != null)
+                {
+                    this.backgroundworker.ReportProgress(100 * plikowWykonano / plikowRazem);
+                }
+                if (e != null && this.backgroundworker.CancellationPending)
                 {
                     e.Cancel = true;
                     return;
@@ -177,8 +180,11 @@ namespace BraneTor.Okna.Konfiguracja
                     CreatedFiles.Add(targetFileName);
                 }
                 plikowWykonano++;
-                this.backgroundworker.ReportProgress(100 * plikowWykonano / plikowRazem);
-                if (this.backgroundworker.CancellationPending)
+                if (e != null)
+                {
+                    this.backgroundworker.ReportProgress(100 * plikowWykonano / plikowRazem);
+                }
+                if (e != null && this.backgroundworker.CancellationPending)
                 {
                     e.Cancel = true;
                     return;
@@ -309,6 +315,8 @@ namespace BraneTor.Okna.Konfiguracja
             if (this.backgroundworker.IsBusy == true)
             {
                 this.backgroundworker.CancelAsync();
+                e.Cancel = true;
+                return;
             }
             DeleteTempFolder();
         }
