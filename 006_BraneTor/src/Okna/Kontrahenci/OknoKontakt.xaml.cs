@@ -36,7 +36,7 @@ namespace BraneTor.Okna.Kontrahenci
             this.Kontakt.Nazwa = kontrahent.Nazwa;
             // Joins both first names with "i", e.g. Imie1 "Jan" and Imie2 "Anna" give "Jan i
             // Anna".
-            this.Kontakt.Imie = (kontrahent.Imie1 + " " + "i" + " " + kontrahent.Imie2).Trim();
+            this.Kontakt.Imie = string.Join(" i ", new[] { kontrahent.Imie1, kontrahent.Imie2 }.Where(s => !string.IsNullOrWhiteSpace(s)).Select(s => s.Trim()).ToArray());
             this.Kontakt.Nazwisko = kontrahent.Nazwisko;
         }
 
