@@ -526,14 +526,7 @@ namespace BraneTor.Okna.Kontrahenci
 
             var intNip = Convert.ToInt64(nip);
 
-            var result = intNip % 11;
-
             var liczby = nip.ConvertToArrayInt();
-
-            if (result == 10)
-            {
-                return false;
-            }
 
             long sum = 0;
 
