@@ -180,7 +180,7 @@ namespace BraneTor.Okna.Kontrahenci
                     result.Success = false;
                     result.Message = BKTeksty.AktualizacjaWersji;
                 }
-                else if (ReloadEntity().Success)
+                else if ((result = ReloadEntity()).Success)
                 {
                     isConflicted = true;
                     RefreshWindow(Kontrahent);
