@@ -88,7 +88,7 @@ namespace BraneTor.Okna.Kontrahenci
                         GUSApiManager.Entities.Powiat powiat = e.SiedzibaAdres.Powiat as GUSApiManager.Entities.Powiat;
                         if (powiat != null)
                         {
-                            Kontrahent.PowiatKorespondencja = e.SiedzibaAdres?.Powiat?.Nazwa ?? string.Empty;
+                            Kontrahent.Powiat = e.SiedzibaAdres?.Powiat?.Nazwa ?? string.Empty;
                             powiatKod = powiat.Kod;
                         }
 
