@@ -283,11 +283,10 @@ namespace BraneTor.Okna.Kontrahenci
             }
             else
             {
-                // The pattern deletes every run of four characters that is neither the first
-                // character nor reaches the end, so only the first character and the final stretch
-                // survive. Example: "1234567890" keeps "1" and "890" and becomes "1890". Setting
+                // The pattern removes whitespace only, so all digits of the account number are
+                // kept. Example: "12 3456 7890" becomes "1234567890". Setting
                 // Text here raises this handler again, so the value must settle after one pass.
-                textBoxAccountNumber.Text = System.Text.RegularExpressions.Regex.Replace(wartoscNumeryRachunku, @"(?<!^)(?:.{4})(?!$)", string.Empty);
+                textBoxAccountNumber.Text = System.Text.RegularExpressions.Regex.Replace(wartoscNumeryRachunku, @"\s", string.Empty);
             }
 
             // Only typing by the user clears the stored account check; text set from code or by
@@ -316,6 +315,14 @@ namespace BraneTor.Okna.Kontrahenci
                         // A changed NIP makes both the payer status and the account status stale,
                         // because the account check is tied to the NIP.
                         ResetujStatusPodatnikaVat();
+                        ResetujStatusRachunkuBankowego();
+                    }
+                }
+
+                if (this.Kontrahent.KontrahentStatusKonta != null)
+                {
+                    if (this.Kontrahent.KontrahentStatusKonta.StatusKontaPodatnikaVat != BazaKontrahentowProject.Enums.AccountStatusKind.BRAK_DANYCH)
+                    {
                         ResetujStatusRachunkuBankowego();
                     }
                 }
