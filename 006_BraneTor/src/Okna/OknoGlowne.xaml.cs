@@ -178,7 +178,7 @@ namespace BraneTor.Okna
 
             if (packageForm != null)
             {
-                AttachExistingPackageFile(filePath, packageForm.RelatedForms.FirstOrDefault(), packageForm);
+                AttachExistingPackageFile(filePath, packageForm.RelatedForms.FirstOrDefault(x => x.IdDrukSerwis == relatedFormId), packageForm);
                 return;
             }
 
