@@ -37,7 +37,7 @@ namespace BraneTor.Okna
 
 		private void Druki_CanExecute(object sender, CanExecuteRoutedEventArgs e)
 		{
-			e.CanExecute = packageForms != null && IsModified(packageForms);
+			e.CanExecute = packageForms != null && packageForms.PackageForms != null && packageForms.PackageForms.Any();
 		}
 
 		private void Druki_Executed(object sender, ExecutedRoutedEventArgs e)
