@@ -172,12 +172,12 @@ namespace BraneTor.Okna
         }
 
         /// <summary>
-        /// Returns true only when the file exists. Every other path returns false.
+        /// Returns true only when the file is not held open by another process. Every other path returns false.
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private bool SprawdzPlik(string sciezka, string nazwa, bool zapisz, bool tylkoInformuj)
         {
-            if (File.Exists(sciezka))
+            if (!CzyPlikUzywany(sciezka))
                 return true;
             if (tylkoInformuj)
             {
@@ -196,6 +196,27 @@ namespace BraneTor.Okna
             }
             ZablokujPlik(sciezka, zapisz);
             return false;
+        }
+
+        private static bool CzyPlikUzywany(string sciezka)
+        {
+            if (FileLockerProject.FileLocker.Instancja.GetFileStream(sciezka) != null)
+                return false;
+            try
+            {
+                using (new FileStream(sciezka, FileMode.Open, FileAccess.ReadWrite, FileShare.None))
+                {
+                }
+                return false;
+            }
+            catch (UnauthorizedAccessException)
+            {
+                return false;
+            }
+            catch (IOException)
+            {
+                return File.Exists(sciezka);
+            }
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
