@@ -147,7 +147,7 @@ namespace BraneTor.Okna
 
             if (!((KonfiguracjaUzytkownikaProjekt.UstawieniaOgolne)_konfiguracjaUzytkownika.Ogolne).TurnOffLogView)
             {
-                if (updateInfo.UpdateInfoCollection == null || !updateInfo.UpdateInfoCollection.Any())
+                if (updateInfo != null && (updateInfo.UpdateInfoCollection == null || !updateInfo.UpdateInfoCollection.Any()))
                 {
                     statusLogger.Log(true, BraneTor.Teksty.PackageForms.UpdateInfoNoUpdatesAvailable);
                 }
