@@ -142,7 +142,7 @@ namespace BraneTor.Okna
         {
             if (obj.srcElement.tagName != null)
             {
-                if (obj.srcElement.tagName == "a")
+                if (String.Equals(obj.srcElement.tagName, "a", StringComparison.OrdinalIgnoreCase))
                 {
                     var linkTarget = obj.srcElement.getAttribute("target", 0).ToString().ToLowerInvariant();
 
