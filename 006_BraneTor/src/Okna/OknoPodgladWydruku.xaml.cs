@@ -319,12 +319,16 @@ namespace BraneTor.Okna
                 {
                     Error.Show(BraneTor.Teksty.Bledy.Drukowanie.BladBrakZainstalowanejDrukarki, this);
                     Close();
+                    Mouse.OverrideCursor = null;
+                    return;
                 }
             }
             catch(Exception ex)
             {
                 Error.Show(BraneTor.Teksty.Bledy.Drukowanie.BladLadowanieDrukarek, ExceptionExtension.ErrorInfo(ex), this);
                 this.Close();
+                Mouse.OverrideCursor = null;
+                return;
             }
 
             // The printer must be selected before the document is generated. Generation and page
