@@ -32,7 +32,8 @@ namespace BraneTor.Okna.Poczta
         foreach (var k in sciezkiCacheKatalogi)
         {
           File.SetAttributes(k, FileAttributes.Normal);
-          UsunFolder(k);
+          UsunFolder(k, true);
+          System.Windows.Input.Mouse.OverrideCursor = Cursors.Wait;
         }
         var di = new DirectoryInfo(katalogCacheGlowny);
         bool czypusty = false;
