@@ -96,6 +96,7 @@ namespace BraneTor.Okna.Poczta
         {
             try
             {
+                ListaOdbiorcow = OdczytajOdbiorcow();
                 if (WalidacjaDoPolWprowadzenia() == true)
                 {
                     switch (Konfiguracja.SposobWysylaniaDrukow)
@@ -114,9 +115,8 @@ namespace BraneTor.Okna.Poczta
             }
             finally
             {
-                // The recipient list is emptied after every click, whatever the outcome, so a
-                // later click only finds recipients again after the Do field loses focus or
-                // contacts are picked anew.
+                // The recipient list is emptied after every click, whatever the outcome. A
+                // later click reads the recipients again from the Do field.
                 ListaOdbiorcow.Clear();
             }
         }
@@ -266,10 +266,19 @@ namespace BraneTor.Okna.Poczta
         {
             if (String.IsNullOrEmpty(PoleDoTextBox.Text) == false)
             {
-                ListaOdbiorcow = (PoleDoTextBox.Text.Replace(BazaKontrahentowProject.Teksty.Bledy.Wspolne.LiniaPionowaWSrodku, String.Empty)).Trim().Split(';').ToList();
+                ListaOdbiorcow = OdczytajOdbiorcow();
 
                 ProceedWithEmailsValidation();
             }
+        }
+
+        private List<String> OdczytajOdbiorcow()
+        {
+            return PoleDoTextBox.Text
+                .Split(new[] { ";", BazaKontrahentowProject.Teksty.Bledy.Wspolne.LiniaPionowaWSrodku }, StringSplitOptions.RemoveEmptyEntries)
+                .Select(x => x.Trim())
+                .Where(x => x.Length > 0)
+                .ToList();
         }
 
         private Boolean ProceedWithEmailsValidation()
