@@ -16,7 +16,7 @@ namespace BraneTor.PackageForms.Controls
     /// <summary>
     /// Interaction logic for PackageNotSendEDeclarationControl.xaml
     /// </summary>
-    public partial class PackageNotSendEDeclarationControl : UserControl,IComponentConnector
+    public partial class PackageNotSendEDeclarationControl : UserControl,IComponentConnector, INotifyPropertyChanged
     {
         private string _tekstFormularz;
         private string _tekstOpis;
