@@ -44,7 +44,7 @@ namespace BraneTor.Podmioty.Windows
         private bool errorConnection;
         private KonfiguracjaBazyDanych konfiguracjaBazyDanychTemp;
         private BackgroundWorker backgroundWorker;
-        private Status connectionStatus;
+        private Status connectionStatus = new Status(false);
         private StepsConnectionCreator currentStep;
         private string targetImportText;
         
