@@ -373,8 +373,8 @@ namespace BraneTor.Podmioty.Windows
         }
 
         /// <summary>
-        /// Runs every script whose Version is at or below targetVersion, in list order. There is no
-        /// lower bound from the current version, so scripts already applied earlier run again too.
+        /// Runs every script whose Version is above the current version and at or below
+        /// targetVersion, in list order. Scripts already applied earlier are skipped.
         /// A null or empty script list counts as success with nothing done.
         /// </summary>
         public StatusOperacji.Status DatabaseUpdateRun(Version targetVersion)
@@ -428,7 +428,7 @@ namespace BraneTor.Podmioty.Windows
 
                 foreach (var updateScript in updateScripts)
                 {
-                    if (updateScript.Version > targetVersion)
+                    if (updateScript.Version > targetVersion || updateScript.Version <= _currentVersion)
                     {
                         continue;
                     }
