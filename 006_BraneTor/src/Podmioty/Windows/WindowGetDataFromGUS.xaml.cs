@@ -128,7 +128,12 @@ namespace BraneTor.Podmioty.Windows
             _backgroundWorker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(delegate(object s, RunWorkerCompletedEventArgs args)
             {
                 // The window closes itself whether the work finished, failed or was cancelled; the
-                // caller tells these apart through Status and OperationCanceled.
+                // caller tells these apart through Status and OperationCanceled, and a run that
+                // threw gets a failed Status with the error's message.
+                if (args.Error != null)
+                {
+                    Status = new Status(false, args.Error.Message);
+                }
                 this.Close();
             });
 
