@@ -173,7 +173,7 @@ namespace BraneTor
 		
 		public static string LinkSklep => @"https://www.branetor.pl/";
 
-		public static string LinkZmianaHasla => @"http://nordazo.pl/aktywacja/change_password.php";
+		public static string LinkZmianaHasla => @"https://nordazo.pl/aktywacja/change_password.php";
 		
 		public static string LinkFormularz => @"https://www.nordazo.pl/pomoc/branetor/zgloszenie-zalacznikow-przesylkowych?test=";		
 
