@@ -111,7 +111,7 @@ namespace BraneTor.WykazPodatnikow.ViewModel
             // "1234567890". Null, empty and whitespace-only values are stored as given. The
             // comparison uses the incoming raw value, so any value containing whitespace counts as
             // a change, even if its stripped form equals the stored number.
-            set { if (accountNumber != value) { accountNumber = string.IsNullOrWhiteSpace(value) ? value : Regex.Replace(value, @"[\s]", string.Empty); NotifyPropertyChanged("SubjectAccountNumber"); } }
+            set { if (accountNumber != value) { accountNumber = string.IsNullOrWhiteSpace(value) ? value : Regex.Replace(value, @"[\s]", string.Empty); NotifyPropertyChanged("AccountNumber"); } }
         }
 
         /// <summary> Czy podmiot można dodać do bazy?</summary>
