@@ -77,8 +77,8 @@ namespace DrukProject
                 {
                     MinAppMajor = value.Major;
                     MinAppMinor = value.Minor;
-                    MinAppBuild = value.Build;
-                    MinAppRevision = value.Revision;
+                    MinAppBuild = Math.Max(0, value.Build);
+                    MinAppRevision = Math.Max(0, value.Revision);
                 }
                 else
                 {
