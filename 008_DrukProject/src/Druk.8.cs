@@ -91,6 +91,7 @@ namespace DrukProject
                 oknoKonwertowanieDruku.Close();
             }
             doc.Save(stream);
+            stream.SetLength(stream.Position);
             stream.Seek(0, SeekOrigin.Begin);
         }
 
