@@ -108,7 +108,7 @@ namespace DrukProject
             DateTime dataPoKonwersji = DateTime.Now;
 
             // Polish is tried first, with English as the fallback, only when no regional culture
-            // is set. When one is set, only the "en-EN" name is used.
+            // is set. When one is set, only that configured culture is used.
             if (WzoryDrukowUstawienia.UstawieniaRegionalne.Instance.CultureInfo == null)
             {
                 // The order matters for ambiguous text. "03.04.2020" is read as 3 April under
@@ -124,7 +124,7 @@ namespace DrukProject
             }
             else
             {
-                dataPoKonwersji = DataParsuj(tekst, "en-EN");
+                dataPoKonwersji = DataParsuj(tekst, WzoryDrukowUstawienia.UstawieniaRegionalne.Instance.CultureInfo.ToString());
             }
 
             return dataPoKonwersji;
