@@ -39,9 +39,9 @@ namespace DrukProject.Edytory.Helpers
 
             try
             {
-                // The list is cleared before parsing, so a bad line leaves it holding only the
-                // lines read before it, not the old contents.
-                ClearCollection(_otherItemsCollection);
+                // Lines are parsed into a separate list first, so a bad line leaves the old
+                // contents untouched.
+                var parsedItems = new List<MyItemMultipleChoice>();
 
 //rozdzielenie wierszy
                 string[] arrayOfTextLines;
@@ -82,7 +82,7 @@ namespace DrukProject.Edytory.Helpers
                     var grupa = temp.Length == 4 ? temp[3] : null;
 
 //opcja
-                    _otherItemsCollection.Add(new MyItemMultipleChoice
+                    parsedItems.Add(new MyItemMultipleChoice
                                               {
                                                   Id = Id,
                                                   Kod = Nazwa,
@@ -93,6 +93,9 @@ namespace DrukProject.Edytory.Helpers
                     // lines.
                     j++;
                 }
+
+                ClearCollection(_otherItemsCollection);
+                _otherItemsCollection.AddRange(parsedItems);
             }
             catch (Exception ex)
             {
