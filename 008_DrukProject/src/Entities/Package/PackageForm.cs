@@ -702,6 +702,7 @@ namespace DrukProject.Entities.Package
                 foreach (PackageForm form in args.OldItems)
                 {
                     form.PropertyChanged -= FormyWDokumenkiePropertyChanged;
+                    form.PackageFormsCollectionHasChanged -= FormWDokumenkieCollectionChanged;
                 }
             }
 
