@@ -415,7 +415,7 @@ namespace DrukProject.Entities.Parametry {
 
                 // A null value never overwrites the field, so properties the control lacks or
                 // reports as null keep their defaults.
-                if (value != null)
+                if (value != null && propertyInfo.PropertyType.IsInstanceOfType(value))
                 {
                     // Assignment goes through the setters, so Width, Height, Visibility,
                     // Focusable, IsChecked, Text and SelectedValue raise CalculationsValueChanged
