@@ -32,7 +32,7 @@ namespace DrukProject.ExternalAttachments.AttachmentsPacker
 
             try
             {
-                using (ZipFile zip = new ZipFile(zipOutputPath))
+                using (ZipFile zip = new ZipFile())
                 {
                     foreach (var fileToPack in filesToPack)
                     {
@@ -52,7 +52,7 @@ namespace DrukProject.ExternalAttachments.AttachmentsPacker
 
                     // Files are read and compressed during Save, so a file removed after
                     // CheckFiles surfaces here and ends in the catch below.
-                    zip.Save();
+                    zip.Save(zipOutputPath);
                 }
 
                 return new Status(true);
