@@ -468,10 +468,10 @@ namespace DrukProject.ExternalAttachments.Entities
             // description or an extension.
             if (!string.IsNullOrWhiteSpace(extensions) && !string.IsNullOrWhiteSpace(fileNameFilter))
             {
-                // The description is followed directly by the extension list in parentheses. For
-                // example, PDF gives "Pliki PDF(PDF)(*.pdf)" and JPG gives "Pliki graficzne
-                // (JPG)(*.jpg;*.jpeg)".
-                result = string.Format("{0}({1})", fileNameFilter, extensions);
+                // The description is followed by the extension list in parentheses, then "|" and
+                // the same list as the pattern. For example, PDF gives "Pliki PDF(PDF)(*.pdf)|*.pdf"
+                // and JPG gives "Pliki graficzne (JPG)(*.jpg;*.jpeg)|*.jpg;*.jpeg".
+                result = string.Format("{0}({1})|{1}", fileNameFilter, extensions);
             }
 
             return result;
@@ -500,7 +500,8 @@ namespace DrukProject.ExternalAttachments.Entities
                     // each prefixed with "*". Duplicates are kept, so two JPG formats contribute
                     // "*.jpg;*.jpeg" twice. A trailing "|" separates this entry from the
                     // per-format entries joined below.
-                    fileNameFilter += $"Pliki ({string.Join(";", availableFormats.SelectMany(x => x.FileNameExtensions).Select(x => $"*{x}"))}|";
+                    var allExtensions = string.Join(";", availableFormats.SelectMany(x => x.FileNameExtensions).Select(x => $"*{x}"));
+                    fileNameFilter += $"Pliki ({allExtensions})|{allExtensions}|";
                 }
 
                 // Each format adds its own entry, joined with "|" in input order. A format whose
