@@ -200,6 +200,7 @@ namespace DrukProject.Import.Subjects
         }
 
 
+        [field: NonSerialized]
         public event PropertyChangedEventHandler PropertyChanged;
 
         [MethodImpl (MethodImplOptions.NoInlining)]
