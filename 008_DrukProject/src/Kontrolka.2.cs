@@ -122,8 +122,8 @@ namespace DrukProject
                     if (value != Text)
                     {
                         // A null value passes the comparison when the stored text is non-empty and
-                        // then fails on ToString.
-                        KontrolkaProxy.SetValue(KontrolkaProxyProperty, "Text", value.ToString());
+                        // is stored as an empty string.
+                        KontrolkaProxy.SetValue(KontrolkaProxyProperty, "Text", value ?? string.Empty);
                         // Two notifications are raised, first without a name and then for "Text".
                         SpecifiedUstaw();
                         SpecifiedUstaw("Text");
