@@ -318,8 +318,8 @@ namespace DrukProject
                     // ItemsSource is set once Items holds its copied entries. A direct Items
                     // collection and an ItemsSource cannot be used together in WPF.
                     withBlock.ItemsSource = items;
-                    withBlock.SelectedValuePath = "Brak wyboru";
-                    withBlock.DisplayMemberPath = string.Empty;
+                    withBlock.SelectedValuePath = "Wartosc";
+                    withBlock.DisplayMemberPath = "Tekst";
 
                     // The text is read after the swap; only text that equals the Tekst of a copied
                     // item is kept.
@@ -369,8 +369,8 @@ namespace DrukProject
                     withBlock2.IsSynchronizedWithCurrentItem = false;
                     withBlock2.IsTextSearchEnabled = false;
                     withBlock2.ItemsSource = items;
-                    withBlock2.SelectedValuePath = "Brak wyboru";
-                    withBlock2.DisplayMemberPath = string.Empty;
+                    withBlock2.SelectedValuePath = "Wartosc";
+                    withBlock2.DisplayMemberPath = "Tekst";
                 }
 
                 return;
