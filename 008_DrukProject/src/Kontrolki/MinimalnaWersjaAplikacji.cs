@@ -51,8 +51,8 @@ namespace DrukProject.Kontrolki
                 {
                     this.MinAppMajor = value.Major;
                     this.MinAppMinor = value.Minor;
-                    this.MinAppBuild = value.Build;
-                    this.MinAppRevision = value.Revision;
+                    this.MinAppBuild = Math.Max(0, value.Build);
+                    this.MinAppRevision = Math.Max(0, value.Revision);
                 }
                 else
                 {
