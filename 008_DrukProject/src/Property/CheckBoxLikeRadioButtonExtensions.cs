@@ -103,8 +103,8 @@ namespace DrukProject.Property
 
             foreach (var group in checkBoxes)
             {
-                // Boxes are told apart here by Name, not by reference.
-                if (group.Key.Name != checkBox.Name)
+                // Boxes are told apart here by reference, not by Name.
+                if (group.Key != checkBox)
                 {
                     if (group.Value == groupName)
                     {
