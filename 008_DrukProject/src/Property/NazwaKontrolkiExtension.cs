@@ -7,7 +7,7 @@ namespace DrukProject.Property
     {
         //Register the Attached Proprty
         public static readonly DependencyProperty NazwaProperty =
-            DependencyProperty.RegisterAttached("NazwaOpisowa", typeof(NazwaKontrolkiExtension),
+            DependencyProperty.RegisterAttached("NazwaOpisowa", typeof(string),
             typeof(NazwaKontrolkiExtension), new PropertyMetadata());
 
         public NazwaKontrolkiExtension()
@@ -19,7 +19,7 @@ namespace DrukProject.Property
         /// </summary>
         public string NazwaOpisowa
         {
-            get { return GetValue(NazwaProperty).ToString(); }
+            get { return (string)GetValue(NazwaProperty); }
 
             set { SetValue(NazwaProperty, value); }
         }
@@ -27,16 +27,15 @@ namespace DrukProject.Property
         //Set Attached property
         public static void SetNazwa(UIElement element, string value)
         {
-            // Accepts any string, although the property is registered with this class as its type.
+            // Accepts any string; the property is registered with string as its type.
             element.SetValue(NazwaProperty, value);
         }
 
         //Get Attached Property
         public static string GetNazwa(UIElement element)
         {
-            // Returns the description of the property itself and not the value stored on the
-            // element.
-            return NazwaProperty.ToString();
+            // Returns the value stored on the element.
+            return (string)element.GetValue(NazwaProperty);
         }
     }
 }
