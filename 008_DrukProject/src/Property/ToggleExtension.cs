@@ -66,9 +66,9 @@ namespace DrukProject.Property
                 // both sides compare the same joined string.
                 if (keyValuePair.Value == GetGroupName(source))
                 {
-                    // Buttons are told apart by Name, so two buttons in a group that share a Name
-                    // never uncheck each other.
-                    if (keyValuePair.Key.Name == source.Name) continue;
+                    // Buttons are told apart by reference, so only the checked button itself
+                    // is skipped.
+                    if (ReferenceEquals(keyValuePair.Key, source)) continue;
                     
                     keyValuePair.Key.IsChecked = false;
                 }
