@@ -86,8 +86,8 @@ namespace DrukProject.Tools
                 fileNameValid = fileNameValidBeforNormalize;
 
             // From here on the checks run against the normalized name. This FileInfo is built from
-            // the bare name, so its directory is resolved against the process working directory.
-            fileInfo = new FileInfo(fileNameNormalized);
+            // the normalized name in the original file's folder.
+            fileInfo = new FileInfo(Path.Combine(fileInfo.Directory.FullName, fileNameNormalized));
             bool existUnaccetebleFileInDirectory = false;
             //Sprawdzenie czy plik podany w pliku xml istnieje juz na dysku
             StatusOperacji.Status disExist = filesManager.CheckAdditionalDocumentUniquenessOfFileName(fileInfo); 
