@@ -72,7 +72,7 @@ namespace IxraVo.Converters
 				if (!string.IsNullOrWhiteSpace(deklaracja.NumerPeselPodatnika))
                 {
 					// The label text here is printed as it is written, before the PESEL number.
-					result.AppendLine("NIP: " + deklaracja.NumerPeselPodatnika);
+					result.AppendLine("PESEL: " + deklaracja.NumerPeselPodatnika);
                 }
                 // Trim drops the newline after the last line, e.g. "NIP: 1\nREGON: 2" with no
                 // trailing break.
