@@ -2,7 +2,7 @@ using System;
 using System.Xml;
 using System.Security.Cryptography.X509Certificates;
 using System.Numerics;
-using Digest = System.Security.Cryptography.SHA1CryptoServiceProvider;
+using Digest = System.Security.Cryptography.SHA256CryptoServiceProvider;
 
 namespace IxraVo.Klasy
 {
@@ -157,7 +157,7 @@ namespace IxraVo.Klasy
 
             Digest sha1 = new Digest();
 
-            // The certificate bytes are hashed with SHA-1, which gives a 20-byte hash and 28
+            // The certificate bytes are hashed with SHA-256, which gives a 32-byte hash and 44
             // Base64 characters.
             byte[] hash = sha1.ComputeHash(rawData);
 
