@@ -147,7 +147,7 @@ namespace IxraVo.Okna
                                     var resp = noweEDeclaration.PostSendDocumentStatus(ustawienia, dokument);
                                     if (resp.Status != 0)
                                         {
-                                            Error.Show(resp.StatusOpis, this);
+                                            Dispatcher.Invoke(new Action(() => Error.Show(resp.StatusOpis, this)));
                                             isDone = true;   
                                         } 
                                         string powodBledu = String.Empty;
@@ -191,7 +191,7 @@ namespace IxraVo.Okna
                                 }
                                             else
                                             {
-                                    Error.Show("Zwracana tablica dokumentów ma zerową długość", this);
+                                    Dispatcher.Invoke(new Action(() => Error.Show("Zwracana tablica dokumentów ma zerową długość", this)));
                                 }
                                         }
 
@@ -209,7 +209,7 @@ namespace IxraVo.Okna
                                             }
                                             catch (Exception exception)
                                             {
-                                                Error.Show(exception.Message, this);
+                                                Dispatcher.Invoke(new Action(() => Error.Show(exception.Message, this)));
                                             }
 
                         var UPOresponse = noweEDeclaration.GetUpo(ustawienia, dokument);
@@ -218,7 +218,7 @@ namespace IxraVo.Okna
                     {
                         dokument.KodStatusu = UPOresponse.status;
                         dokument.StatusPrzetworzenia = UPOresponse.statusOpis;
-                        Error.Show(UPOresponse.statusOpis, this);
+                        Dispatcher.Invoke(new Action(() => Error.Show(UPOresponse.statusOpis, this)));
                         // Leaves only the worker lambda, which ends polling. The outer method then
                         // completes normally.
                         return;
@@ -239,12 +239,12 @@ namespace IxraVo.Okna
                     // resets it to null.
                     dokument.Odebrano = DateTime.Now;
                     dokument.Upo = UPOresponse.upo;
-                    Information.Show("Dokument przyjęty do BF\n" + dokument.Nazwa, this);
+                    Dispatcher.Invoke(new Action(() => Information.Show("Dokument przyjęty do BF\n" + dokument.Nazwa, this)));
                                                 }
                                                 catch (Exception ex)
                                                 {
                                                     dokument.Odebrano = null;
-                                                    Error.Show("Nie można zdekodować UPO:\n" + ex.Message, StatusOperacji.Component.BLAD, this);
+                                                    Dispatcher.Invoke(new Action(() => Error.Show("Nie można zdekodować UPO:\n" + ex.Message, StatusOperacji.Component.BLAD, this)));
                                                 }
                                             }
                                             else
@@ -253,7 +253,7 @@ namespace IxraVo.Okna
                                                     dokument.PowodBledu = powodBledu;
                                                 // Shows the numeric status code followed by the
                                                 // collected gateway messages.
-                                                Error.Show(dokument.KodStatusu + Environment.NewLine + powodBledu, this);
+                                                Dispatcher.Invoke(new Action(() => Error.Show(dokument.KodStatusu + Environment.NewLine + powodBledu, this)));
                                             }
                                 }
                                 catch (Exception ex)
