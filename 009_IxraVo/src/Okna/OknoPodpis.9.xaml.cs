@@ -43,6 +43,7 @@ namespace IxraVo.Okna
                 return;
             }
             var upo = string.Empty;
+            var upoXml = string.Empty;
             // Runs NumberOfTriesSendingToEDeclarations + 1 times unless the configured minimum is
             // larger; with 3 tries and a minimum of 2 the loop makes 4 requests.
             for (var i = 1; i <= Math.Max(Ustawienia.PrawidloweInformacjeOWysylce.Item2, ustawienia.NumberOfTriesSendingToEDeclarations + 1); i++)
@@ -61,6 +62,7 @@ namespace IxraVo.Okna
                     case ProcessedResponse processed:
                         {
                             var response = Helper.GetUpo(processed.Response);
+                            upoXml = response;
                             // Throws if Process is shorter than 9 characters; characters 7 and 8
                             // equal to "_1" select a key-value text built from the status instead
                             // of the receipt itself.
@@ -76,8 +78,8 @@ namespace IxraVo.Okna
                             {
                                 upo = response;
                             }
-                            // Saving depends on the extracted receipt, not on upo, so the "_1"
-                            // branch can end the loop without storing anything here.
+                            // Saving depends on the extracted receipt, not on upo; the loop ends
+                            // only once that receipt is present.
                             if (response.Length > 0)
                             {
                                 dokument.Upo = upo;
@@ -107,12 +109,13 @@ namespace IxraVo.Okna
                     case StatusResponseOK acceptResponse:
                         {
                             upo = acceptResponse.Upo;
+                            upoXml = upo;
                             break;
                         }
                     // Any response type not listed here is unexpected and escapes to the caller.
                     default: throw new InvalidOperationException(statusResponse.GetType().ToString());
                 }
-                if (!string.IsNullOrWhiteSpace(upo))
+                if (!string.IsNullOrWhiteSpace(upoXml))
                 {
                     break;
                 }
@@ -121,19 +124,19 @@ namespace IxraVo.Okna
                 System.Threading.Thread.Sleep(Ustawienia.ZwlokaPomiedzyProbami);
             }
             pobraneUpo.Visibility = System.Windows.Visibility.Hidden;
-            if (!string.IsNullOrWhiteSpace(upo))
+            if (!string.IsNullOrWhiteSpace(upoXml))
             {
                 utwierdzeniePrzyjecia.Visibility = System.Windows.Visibility.Visible;
                 var documentToSignData = new JpkDocumentToolsForSending().StatusProcessResponse(upo);
                 var doc = new XmlDocument();
-                // LoadXml throws if the text is not XML, which includes the key-value text built
-                // for "_1" processes.
-                doc.LoadXml(upo);
+                // LoadXml is given the receipt XML, not the key-value text built for "_1"
+                // processes.
+                doc.LoadXml(upoXml);
                 // Both files are named from signer NIP and reference number, so a repeated receipt
                 // for the same reference overwrites the earlier file.
                 doc.Save(System.IO.Path.Combine(ustawienia.DeclarationsPath, $"{documentToSignData.SignerNip}_{documentToSignData.ReferenceNumber}.xml"));
                 var path = Narzedzia.TworzSciezke(Ustawienia.PrefiksUpo, $"{documentToSignData.SignerNip}_{documentToSignData.ReferenceNumber}", ".podpisany");
-                if (Narzedzia.ZapiszPlikXml(path, upo))
+                if (Narzedzia.ZapiszPlikXml(path, upoXml))
                 {
                     dokument.PodpisanyPrzezEdeklaracje = true;
                     // Status and processing code are set only after the edit succeeds; any earlier
