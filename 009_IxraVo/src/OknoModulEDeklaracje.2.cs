@@ -77,12 +77,12 @@ namespace IxraVo
             {
                 // The selected child is always the first pair, so it is detached before any pair
                 // from GetAllChildrenWithParent.
-                List<ParentChildPackageFormPair> formNodes = new List<ParentChildPackageFormPair> { new ParentChildPackageFormPair(parentForm, childForm) };
-                if (parentForm.PackageForms != null)
+                List<ParentChildPackageFormPair> formNodes = new List<ParentChildPackageFormPair> { new ParentChildPackageFormPair(childForm, parentForm) };
+                if (childForm.PackageForms != null)
                 {
-                    if (System.Linq.Enumerable.Any<PackageForm>(parentForm.PackageForms))
+                    if (System.Linq.Enumerable.Any<PackageForm>(childForm.PackageForms))
                     {
-                        formNodes.AddRange(parentForm.GetAllChildrenWithParent());
+                        formNodes.AddRange(childForm.GetAllChildrenWithParent());
                     }
                 }
 
