@@ -226,7 +226,15 @@ namespace IxraVo
 			string directory = Path.Combine(ustawieniaEDeklaracje.GetDeclarationsPath(), dokumentZaznaczony.Uid);
 			// File.Copy without overwrite throws if a file with that name is already in the Uid
 			// folder.
-			File.Copy(filePath, Path.Combine(directory, fileName));
+			try
+			{
+				File.Copy(filePath, Path.Combine(directory, fileName));
+			}
+			catch (IOException ex)
+			{
+				WPFMessages.Error.Show(ex.Message, this);
+				return;
+			}
 			using (ISession session = BazaKontrahentowProject.NHibernateSessionManager.Instance.OpenSession())
 			{
 				StatusOperacji.Status status = BazaKontrahentowProject.Entities.Dokument.AddRelatedFileToTheDocument(documentId, fileName, true, session);
