@@ -24,7 +24,7 @@ namespace ElectronicFinancialStatements
         {
             // Compared case-insensitively with every transform algorithm of every signature
             // reference.
-            XmlDsigFilter2ReferenceAlgorithm = "http://www.w3.org/2002/07/decrypt#XML";
+            XmlDsigFilter2ReferenceAlgorithm = "http://www.w3.org/2002/06/xmldsig-filter2";
             KrsSignaturesConfigurationChecker = krsSignaturesConfigurationChecker;
         }
 
