@@ -34,6 +34,7 @@ namespace ElectronicFinancialStatements.Signing.Converters
             var dane = signature.DaneZP?.DaneZPOsobyFizycznej;
             if (!(dane is null))
             {
+                firstName = dane.Imie;
                 lastName = dane.Nazwisko?.Value;
                 middleName = dane.ImieDrugie;
             }

@@ -13,10 +13,18 @@ namespace Nordazo.XmlTools.Signatures.TrustedProfile
     [XmlType(Namespace = "http://crd.gov.pl/xml/schematy/ppzp/")]
     public class DaneZPOsobyFizycznejTyp
     {
+        private string imieField;
+
         private string imieDrugieField;
 
         private NazwiskoTyp nazwiskoField;
-        
+
+        public string Imie
+        {
+            get { return imieField; }
+            set { imieField = value; }
+        }
+
         public string ImieDrugie
         {
             get { return imieDrugieField; }
