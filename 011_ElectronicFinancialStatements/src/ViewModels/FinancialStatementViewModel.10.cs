@@ -1127,6 +1127,7 @@ namespace ElectronicFinancialStatements.ViewModels
 				{
 					ErrorHandlingProgramm.ErrorFunctionStandart(statusResponseXml.Status.messageStatus.ToString());
 					SendingStatus = "Nie ma... lub dopiero za moment - ponów próbę za minutę lub dwie.";
+					QNYhfeS2Yh.UnLockFilesAndDirectory();
 					QNYhfeS2Yh.FilesLocked = false;
 					QNYhfeS2Yh.ShowWaitWindow = false;
 					return;
