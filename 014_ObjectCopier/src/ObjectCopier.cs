@@ -61,6 +61,9 @@ namespace ObjectCopier
                             changesDetected = true;
                     }
 
+                    if (!pi.CanWrite)
+                        continue;
+
                     if (pi.PropertyType.GetInterface("ICloneable", true) != null)
                     {
                         var cl = (ICloneable)pi.GetValue(source, null);
@@ -85,7 +88,7 @@ namespace ObjectCopier
                         pi.SetValue(destination, pi.GetValue(source, null), null);
                     }
 
-                    if (pi.PropertyType.GetInterface("IEnumerable", true) != null)
+                    if (pi.PropertyType.GetInterface("ICloneable", true) == null && pi.PropertyType.GetInterface("IEnumerable", true) != null)
                     {
                         var l = (IEnumerable)pi.GetValue(source, null);
 
@@ -101,9 +104,11 @@ namespace ObjectCopier
 
                                 foreach (var v in l)
                                 {
-                                    // A null item or dictionary value throws here, because GetType
-                                    // is called on it.
-                                    if (v.GetType().GetInterface("ICloneable", true) != null)
+                                    if (v == null)
+                                    {
+                                        m.Add(null);
+                                    }
+                                    else if (v.GetType().GetInterface("ICloneable", true) != null)
                                     {
                                         ICloneable cl = (ICloneable)v;
                                         m.Add(cl.Clone());
@@ -124,7 +129,11 @@ namespace ObjectCopier
 
                                 foreach (var k in n.Keys)
                                 {
-                                    if (n[k].GetType().GetInterface("ICloneable", true) != null)
+                                    if (n[k] == null)
+                                    {
+                                        m.Add(k, null);
+                                    }
+                                    else if (n[k].GetType().GetInterface("ICloneable", true) != null)
                                     {
                                         ICloneable cl = (ICloneable)n[k];
                                         // Keys are reused as they stand; only values are cloned.
@@ -180,8 +189,8 @@ namespace ObjectCopier
                     }
 
                     // A collection that is also ICloneable was already replaced by its own Clone
-                    // above, so its items are added again on top of that copy.
-                    if (fi.FieldType.GetInterface("IEnumerable", true) != null)
+                    // above, so its items are not added again.
+                    if (fi.FieldType.GetInterface("ICloneable", true) == null && fi.FieldType.GetInterface("IEnumerable", true) != null)
                     {
                         var l = (IEnumerable)fi.GetValue(source);
 
@@ -196,7 +205,11 @@ namespace ObjectCopier
 
                                 foreach (var v in l)
                                 {
-                                    if (v.GetType().GetInterface("ICloneable", true) != null)
+                                    if (v == null)
+                                    {
+                                        m.Add(null);
+                                    }
+                                    else if (v.GetType().GetInterface("ICloneable", true) != null)
                                     {
                                         ICloneable cl = (ICloneable)v;
                                         m.Add(cl.Clone());
@@ -214,7 +227,11 @@ namespace ObjectCopier
 
                                 foreach (var k in n.Keys)
                                 {
-                                    if (n[k].GetType().GetInterface("ICloneable", true) != null)
+                                    if (n[k] == null)
+                                    {
+                                        m.Add(k, null);
+                                    }
+                                    else if (n[k].GetType().GetInterface("ICloneable", true) != null)
                                     {
                                         ICloneable cl = (ICloneable)n[k];
                                         m.Add(k, cl.Clone());
