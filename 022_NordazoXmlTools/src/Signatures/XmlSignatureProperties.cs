@@ -78,6 +78,11 @@ namespace Nordazo.XmlTools.Signatures
                     // is assigned again.
                     signatureReferences.CollectionChanged -= new NotifyCollectionChangedEventHandler(SignatureReferences_CollectionChanged);
                     signatureReferences.CollectionChanged += new NotifyCollectionChangedEventHandler(SignatureReferences_CollectionChanged);
+                    foreach (XmlSignatureReference item in signatureReferences)
+                    {
+                        item.PropertyChanged -= new PropertyChangedEventHandler(XmlSignatureReference_PropertyChanged);
+                        item.PropertyChanged += new PropertyChangedEventHandler(XmlSignatureReference_PropertyChanged);
+                    }
                 }
             }
         }
