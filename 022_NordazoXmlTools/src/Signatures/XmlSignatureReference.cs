@@ -74,6 +74,11 @@ namespace Nordazo.XmlTools.Signatures
                     // assigned again.
                     transforms.CollectionChanged -= new NotifyCollectionChangedEventHandler(Transforms_CollectionChanged);
                     transforms.CollectionChanged += new NotifyCollectionChangedEventHandler(Transforms_CollectionChanged);
+                    foreach (XmlSignatureReferenceTransform item in transforms)
+                    {
+                        item.PropertyChanged -= new PropertyChangedEventHandler(Transform_PropertyChanged);
+                        item.PropertyChanged += new PropertyChangedEventHandler(Transform_PropertyChanged);
+                    }
                 }
             }
         }
