@@ -64,12 +64,13 @@ namespace KonwerteryProject
             double scale;
 
             // Returning UnsetValue lets the binding use its FallbackValue.
-            if(values==null)
+            if(values==null || values[0]==null || values[1]==null)
                 return System.Windows.DependencyProperty.UnsetValue;
                 
             double.TryParse(values[0].ToString(), out val);
 
-            double.TryParse(values[1].ToString(), out scale);
+            if(!double.TryParse(values[1].ToString(), out scale) || scale==0)
+                return System.Windows.DependencyProperty.UnsetValue;
 
             return(val/scale);
         }
@@ -103,7 +104,7 @@ namespace KonwerteryProject
             string checkValue = parameter as string;
 
             if (checkValue != null)
-                return Enum.Parse(targetType, checkValue);
+                return (value is bool && (bool)value) ? Enum.Parse(targetType, checkValue) : Binding.DoNothing;
             return DependencyProperty.UnsetValue;
         }
     }
