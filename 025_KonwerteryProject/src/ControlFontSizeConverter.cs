@@ -73,8 +73,8 @@ namespace KonwerteryProject
                 padding = control.Padding;
             }
 
-            totalControlWidth = control.Width;
-            totalControlHeight = control.Height;
+            totalControlWidth = double.IsNaN(control.Width) ? control.ActualWidth : control.Width;
+            totalControlHeight = double.IsNaN(control.Height) ? control.ActualHeight : control.Height;
 
             // Only a wrapping TextBox gets a wrap width. Zero makes TextSize check width directly
             // instead.
