@@ -133,20 +133,27 @@ namespace KonwerteryProject
 
     public class FlagsEnumValueConverter : IValueConverter
     {
+        private Enum _current;
+
         #region Implementation of IValueConverter
 
         public object Convert(object value, Type targetType, object parameter,
             System.Globalization.CultureInfo culture)
         {
             // Gives a bool, so it can drive a checked state for one flag.
-            return (value as Enum).HasFlag(parameter as Enum);
+            _current = value as Enum;
+            return _current.HasFlag(parameter as Enum);
         }
 
         public object ConvertBack(object value, Type targetType, object parameter,
             System.Globalization.CultureInfo culture)
         {
-            // Returns the parameter flag whatever the incoming value is.
-            return parameter as Enum;
+            // Sets or clears the parameter flag in the last converted value, keeping other flags.
+            long current = System.Convert.ToInt64(_current);
+            long flag = System.Convert.ToInt64(parameter);
+            long combined = (value is bool && (bool)value) ? (current | flag) : (current & ~flag);
+            _current = (Enum)Enum.ToObject(_current.GetType(), combined);
+            return _current;
         }
 
         #endregion
