@@ -170,7 +170,7 @@ namespace KwotaZapisSlownyProject
         caleWaluty = -caleWaluty;
       // The fraction is truncated, not rounded, to whole grosze, e.g. 12.349 gives 34.
       var ulamkiWaluty = (int) ((Math.Abs(liczbaDoKonwersji) - Math.Abs(caleWaluty))*100);
-      item.GlownaCzescWaluty = LiczbaSlownie(caleWaluty);
+      item.GlownaCzescWaluty = (isMinus && caleWaluty == 0 && ulamkiWaluty > 0 ? "minus " : string.Empty) + LiczbaSlownie(caleWaluty);
       item.NazwaWalutyGlownaCzesc = WalutaSlownie(Math.Abs(caleWaluty), true);
       item.UlamkowaCzescWaluty = LiczbaSlownie(ulamkiWaluty);
       // Zero grosze still yields "00/100" so the slip always shows a fraction.
