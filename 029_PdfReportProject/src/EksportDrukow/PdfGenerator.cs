@@ -51,6 +51,9 @@ namespace EksportDrukow
                     // Ustalenie orientacji strony
                     if (reportWhiteList.LandscapeMode)
                     {
+                        // Overflow pages take the document's page info, so it is turned to landscape too.
+                        document.PageInfo.Width = PageSize.A4.Height;
+                        document.PageInfo.Height = PageSize.A4.Width;
                         // Swapping the A4 width and height turns this first page to landscape; the
                         // margins are set again because a fresh PageInfo replaces the page's own.
                         page.PageInfo = new PageInfo
