@@ -220,7 +220,9 @@ namespace WzoryDrukowMechanizmy
                     continue;
 
                 //Jeśli wymieniona właściwość znajduje się na czarnej liście to kontynuujemy do kolejnej iteracji
-                if (slowaZablokowane.Contains(item.Name))
+                if (slowaZablokowane.Contains(item.Name)
+                    && !((elementZrodlowy is ComboBox || elementZrodlowy is ListBox)
+                        && item.Name == DrukProject.Enums.UIElementParametry.ItemsSource.ToString()))
                     continue;
 
                 //itemsSource
