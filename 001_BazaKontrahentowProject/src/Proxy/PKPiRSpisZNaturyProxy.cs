@@ -20,6 +20,7 @@ namespace BazaKontrahentowProject.Proxy
             this.PKPiRSpisZNatury = pkpirSpisZNatury;
         }
 
+        [System.Xml.Serialization.XmlIgnore]
         public PKPiRSpisZNatury PKPiRSpisZNatury { get; private set; }
         public DateTime? DataSpisuZNatWCiaguRokuPod { get => ((IPKPiRSpisZNatury)PKPiRSpisZNatury).DataSpisuZNatWCiaguRokuPod; set => ((IPKPiRSpisZNatury)PKPiRSpisZNatury).DataSpisuZNatWCiaguRokuPod = value; }
         public int Id { get => ((IPKPiRSpisZNatury)PKPiRSpisZNatury).Id; set => ((IPKPiRSpisZNatury)PKPiRSpisZNatury).Id = value; }
