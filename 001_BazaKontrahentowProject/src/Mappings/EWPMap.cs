@@ -45,7 +45,7 @@ namespace BazaKontrahentowProject.Mappings
                     .Not.LazyLoad()
                     .Inverse()
                     .CollectionType<ObservableSetType<JPK_EWP>>()
-                    .Cascade.All()
+                    .Cascade.SaveUpdate()
                     .Table("EWPToJPK_EWP")
                     .ParentKeyColumn("EWP_id")
                     .ChildKeyColumn("JPK_EWP_id");
