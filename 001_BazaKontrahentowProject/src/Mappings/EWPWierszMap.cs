@@ -34,7 +34,7 @@ namespace BazaKontrahentowProject.Mappings
                     .Not.LazyLoad()
                     .Inverse()
                     .CollectionType<ObservableSetType<JPK_EWP>>()
-                    .Cascade.All()
+                    .Cascade.SaveUpdate()
                     .Table("EWPWierszToJPK_EWP")
                     .ParentKeyColumn("EWPWiersz_id")
                     .ChildKeyColumn("JPK_EWP_id");
