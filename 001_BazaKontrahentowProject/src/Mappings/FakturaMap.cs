@@ -46,7 +46,7 @@ namespace BazaKontrahentowProject.Mappings
                     .Table("FakturaToZestawienieJPKFA")
                     .ParentKeyColumn("Faktura_id")
                     .ChildKeyColumn("ZestawienieJPKFA_id")
-                    .Cascade.All()
+                    .Cascade.SaveUpdate()
                     .CollectionType<ObservableSetType<ZestawienieJPKFA>>()
                     .Inverse();
 
