@@ -32,6 +32,7 @@ namespace PelraVia.Jpk.Tools.XmlConverter
 
     protected override async Task CallConversionFormulasAsync(string xmlFilePath, DrukProject.Entities.Package.Package package, DostawcaDrukowDruki.Entities.DostawcaDrukowDruki formsProvider, TypeOfCalculationsUnit typeOfCalculationsUnit, IStatusLoggerWithSummary logger)
     {
+      ResolveEventHandler declarationResolver = null;
       try
       {
         logger.Log(true, ConvertXmlIntoNordazoTexts.ConversionProcessIsRunning);
@@ -51,10 +52,10 @@ namespace PelraVia.Jpk.Tools.XmlConverter
           return;
         }
 
-        // The handler is added on every call and never removed, so repeated conversions stack
-        // handlers. Any request whose simple name differs from the configured declaration name
-        // gets null, which leaves resolution to other handlers.
-        AppDomain.CurrentDomain.AssemblyResolve += new ResolveEventHandler((sender, args) =>
+        // The handler is removed in the finally block once the conversion ends. Any request whose
+        // simple name differs from the configured declaration name gets null, which leaves
+        // resolution to other handlers.
+        declarationResolver = new ResolveEventHandler((sender, args) =>
         {
           Assembly result = null;
           if(args.Name.Split(',')[0] == WzoryDrukowUstawienia.Ustawienia.NazwaDeklaracji)
@@ -65,6 +66,7 @@ namespace PelraVia.Jpk.Tools.XmlConverter
           }
           return result;
         });
+        AppDomain.CurrentDomain.AssemblyResolve += declarationResolver;
 
         var statusOperacji = await znalezionaDeklaracjaKonwersjiDoGofina.ConvertDeklaracjeXmlFileIntoNordazoPackage(xmlFilePath, new DeklaracjeObjectCreator(), new XmlIntoNordazoFormsManager(package, FormsManager, formsProvider, DrukiWebServiceConnectionProxy.Instance, ApplicationHasActiveCommercialLicence));
 
@@ -75,6 +77,8 @@ namespace PelraVia.Jpk.Tools.XmlConverter
       finally
       {
         formsProvider.ResumeCalculations();
+        if(declarationResolver != null)
+          AppDomain.CurrentDomain.AssemblyResolve -= declarationResolver;
       }
     }
     #endregion
