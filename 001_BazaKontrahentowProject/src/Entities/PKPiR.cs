@@ -44,13 +44,12 @@ namespace BazaKontrahentowProject.Entities
         private ISet<PKPiRWiersz> pkpirWiersze;
 
         /// <summary>
-        /// The fields are assigned directly, so the PKPiRWiersze setter's handlers are not attached
-        /// to this initial set. Only a set assigned through the property gets row syncing and
-        /// change forwarding. JPK_PKPiRLista never gets handlers.
+        /// The rows set is assigned through the PKPiRWiersze setter, so its row syncing and change
+        /// forwarding are attached from the start. JPK_PKPiRLista never gets handlers.
         /// </summary>
         public PKPiR()
         {
-			this.pkpirWiersze = new ObservableSet<PKPiRWiersz>();
+			this.PKPiRWiersze = new ObservableSet<PKPiRWiersz>();
             JPK_PKPiRLista = new ObservableSet<JPK_PKPiR>();
         }
 
