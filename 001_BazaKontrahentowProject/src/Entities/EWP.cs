@@ -15,12 +15,12 @@ namespace BazaKontrahentowProject.Entities
     public class EWP : MarshalByRefObject, BazaKontrahentowProject.Interfaces.IEWP, System.ComponentModel.INotifyPropertyChanged, BazaKontrahentowProject.Interfaces.IAddRowGuid
     {
         /// <summary>
-        /// Assigns the field directly, not through EWPWiersze. The collection handlers are attached
-        /// only once that setter runs.
+        /// Assigns the rows set through EWPWiersze, so the setter's collection handlers are
+        /// attached from the start.
         /// </summary>
         public EWP()
         {
-            this.ewpWiersze = new Iesi.Collections.Generic.ObservableSet<EWPWiersz>();
+            this.EWPWiersze = new Iesi.Collections.Generic.ObservableSet<EWPWiersz>();
             this.JPK_EWPLista = new Iesi.Collections.Generic.ObservableSet<JPK_EWP>();
         }
 
