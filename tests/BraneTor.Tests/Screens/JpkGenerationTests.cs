@@ -81,6 +81,38 @@ namespace BraneTor.Tests.Screens
         }
 
         [Fact]
+        public void JpkPkpirIsSavedWithTheStockTakesAddedToItsNewSet()
+        {
+            var jpk = new JPK_PKPiR { DataWytworzeniaJPK = DateTime.Now, DataOd = Marzec, DataDo = new DateTime(2024, 3, 31) };
+            jpk.PKPiRSpisyZNatury.Add(new PKPiRSpisZNatury { LP = "1", DataSpisuZNatWCiaguRokuPod = Marzec });
+            var status = JpkPkpirHelper.JPK_PKPiRNowe(jpk);
+            Assert.True(status.Success, status.Details);
+
+            using (var session = NHibernateSessionManager.Instance.GetSession())
+                Assert.Equal("1", session.Get<JPK_PKPiR>(jpk.Id).PKPiRSpisyZNatury.Single().LP);
+        }
+
+        [Fact]
+        public void JpkPkpirIsWrittenAsXmlWithItsStockTakes()
+        {
+            var jpk = new JPK_PKPiR { KodFormularza = "JPK_PKPIR" };
+            jpk.PKPiRSpisyZNatury.Add(new PKPiRSpisZNatury { LP = "7" });
+            var xml = new System.IO.StringWriter();
+            new System.Xml.Serialization.XmlSerializer(typeof(JPK_PKPiRProxy)).Serialize(xml, new JPK_PKPiRProxy(jpk));
+            Assert.Contains("<LP>7</LP>", xml.ToString());
+        }
+
+        [Fact]
+        public void InvoiceIsWrittenAsXmlWithItsOrder()
+        {
+            var faktura = new Faktura { NrFaktury = "FV/1" };
+            faktura.Zamowienie = new Zamowienie(faktura) { ZamNrFaktury = "ZAM/1" };
+            var xml = new System.IO.StringWriter();
+            new System.Xml.Serialization.XmlSerializer(typeof(FakturaProxy)).Serialize(xml, new FakturaProxy(faktura));
+            Assert.Contains("<ZamNrFaktury>ZAM/1</ZamNrFaktury>", xml.ToString());
+        }
+
+        [Fact]
         public void JpkEwpTakesTheRecordsWithEntriesInTheMonth()
         {
             foreach (var dzien in new[] { new DateTime(2024, 3, 1), new DateTime(2024, 3, 31), new DateTime(2024, 2, 29) })
