@@ -184,6 +184,25 @@ namespace BraneTor.Tests.Database
         }
 
         [Fact]
+        public void DeclarationDocumentSendsItsFileMarkedForSendingLinkedLast()
+        {
+            var dokument = new Dokument { Uid = "uid-7", DeklaracjaNazwa = "VAT-7", DataUtworzenia = DateTime.Now };
+            using (var session = NHibernateSessionManager.Instance.GetSession())
+            using (var transaction = session.BeginTransaction())
+            {
+                session.Save(dokument);
+                transaction.Commit();
+            }
+            using (var session = NHibernateSessionManager.Instance.GetSession())
+            {
+                Assert.True(Dokument.AddRelatedFileToTheDocument(dokument.Id, "pierwszy.zip", true, session).Success);
+                Assert.True(Dokument.AddRelatedFileToTheDocument(dokument.Id, "drugi.zip", true, session).Success);
+                Assert.True(Dokument.AddRelatedFileToTheDocument(dokument.Id, "podglad.pdf", false, session).Success);
+                Assert.Equal(System.IO.Path.Combine("folder", "uid-7", "drugi.zip"), Dokument.GetFilePathToSendToDeclarationsService(dokument, "folder", session));
+            }
+        }
+
+        [Fact]
         public void DictionaryValuesAreRead()
         {
             var slownik = new Slownik { IdSerwis = 6, Name = "Województwa" };
