@@ -192,9 +192,7 @@ namespace DostawcaDrukowProject.Helpers
 							{
 								// Overwrites the receipt at SourceDocumentPath with the downloaded
 								// file.
-								FileSystemTool.MoveAndReplaceFile(tempDocument, SourceDocumentPath, false, StatusOperacji.Teksty.Directories.DirDoesNotExists);
-								status.Success = true;
-								status.Message = string.Empty;
+								status = FileSystemTool.MoveAndReplaceFile(tempDocument, SourceDocumentPath, false, StatusOperacji.Teksty.Directories.DirDoesNotExists);
 							}
 							catch (Exception e)
 							{
