@@ -251,7 +251,10 @@ namespace DostawcaDrukowProject.Entities
 
                 if (returnResult == Status.Zakoczono &&
                     !string.IsNullOrWhiteSpace(PackageConfig.TemporaryDestinationFilePath))
+                {
+                    File.Delete(PackageConfig.TemporaryDestinationFilePath);
                     File.Move(xmlDestinationFilePath, PackageConfig.TemporaryDestinationFilePath);
+                }
             }
             
             // The serialisable conversion's status takes priority: if it did not finish, the XML
