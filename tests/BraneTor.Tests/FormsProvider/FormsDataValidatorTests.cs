@@ -20,5 +20,14 @@ namespace BraneTor.Tests.FormsProvider
             Assert.True(validator.NipIsValid(string.Empty));
             Assert.False(validator.NipIsValid(string.Empty, false));
         }
+
+        [Fact]
+        public void AFiveDigitYearIsAnInvalidDate()
+        {
+            IFormsDataValidator validator = new FormsDataValidator();
+
+            Assert.False(validator.DateIsValid("20245", "2", "29"));
+            Assert.True(validator.DateIsValid("2024", "2", "29"));
+        }
     }
 }
