@@ -242,6 +242,7 @@ namespace DrukProject.Entities.Package
 				foreach (PackageForm packageForm in e.OldItems)
 				{
 					packageForm.PropertyChanged -= new PropertyChangedEventHandler(Package_OnPropertyChanged);
+					packageForm.PackageFormsCollectionHasChanged -= new NotifyCollectionChangedEventHandler(OnPackageFormsCollectionHasChanged);
 				}
 			}
 			RaisePropertyChanged(this, MembersOf<Package>.GetName(x => x.PackageForms));
