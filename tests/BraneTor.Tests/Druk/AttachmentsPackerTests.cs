@@ -50,6 +50,20 @@ namespace BraneTor.Tests.Druk
         }
 
         [Fact]
+        public void PackingAgainToTheSameArchiveKeepsOnlyTheNewFiles()
+        {
+            string zip = Path.Combine(folder, "wynik.zip");
+            var packer = new PackerDotNetZip();
+            Assert.True(packer.Pack(new[] { new FileToPack("faktura.pdf", Plik("faktura.pdf", "pierwszy")) }, zip, CancellationToken.None).Success);
+
+            var status = packer.Pack(new[] { new FileToPack("umowa.txt", Plik("umowa.txt", "drugi")) }, zip, CancellationToken.None);
+
+            Assert.True(status.Success, status.Message);
+            using (var archiwum = Ionic.Zip.ZipFile.Read(zip))
+                Assert.Equal(new[] { "umowa.txt" }, archiwum.Entries.Select(e => e.FileName));
+        }
+
+        [Fact]
         public void DuplicateForbiddenOrMissingFilesAreRefusedWithoutArchive()
         {
             string zip = Path.Combine(folder, "wynik.zip");

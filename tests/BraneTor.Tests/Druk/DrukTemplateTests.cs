@@ -29,5 +29,11 @@ namespace BraneTor.Tests.Druk
             File.WriteAllText(path, "<?xml version=\"1.0\"?><Druk><Nazwa>CIT-8</Nazwa></Druk>");
             Assert.False(DrukProject.Druk.GetDrukCommercialValue(folder));
         }
+
+        [Fact]
+        public void DateTextIsReadInTheConfiguredCulture()
+        {
+            Assert.Equal(new DateTime(2020, 4, 3), DrukProject.Druk.DataParsuj("03.04.2020"));
+        }
     }
 }

@@ -36,6 +36,13 @@ namespace BraneTor.Tests.Druk
         }
 
         [Fact]
+        public void DialogFilterPairsEachDescriptionWithItsPattern()
+        {
+            Assert.Equal("Pliki (*.pdf;*.jpg;*.jpeg)|*.pdf;*.jpg;*.jpeg|Pliki PDF(PDF)(*.pdf)|*.pdf|Pliki graficzne (JPG)(*.jpg;*.jpeg)|*.jpg;*.jpeg",
+                AvailableFormat.GenerateFileNameFilter(Formaty, true));
+        }
+
+        [Fact]
         public void InvalidAttachmentNameGetsANormalizedProposal()
         {
             var formaty = new[] { new AvailableFormat(AvailableFormats.PDF, "[A-Za-z0-9_ .]{1,60}") };
