@@ -112,8 +112,8 @@ namespace IxraVo.Klasy
             docCanonilized.AppendChild(canonicalizedElement);
             XmlDsigC14NTransform tr = new XmlDsigC14NTransform();
             tr.LoadInput(docCanonilized);
-            // Returns the 20-byte SHA-1 digest of the inclusive C14N form, without comments.
-            return tr.GetDigestedOutput(new SHA1CryptoServiceProvider());
+            // Returns the 32-byte SHA-256 digest of the inclusive C14N form, without comments.
+            return tr.GetDigestedOutput(new SHA256CryptoServiceProvider());
         }
 
         /// <summary>
@@ -131,7 +131,7 @@ namespace IxraVo.Klasy
             docCanonilized = RemoveNS(docCanonilized);
             XmlDsigC14NTransform tr = new XmlDsigC14NTransform();
             tr.LoadInput(docCanonilized);
-            return (byte[])tr.GetDigestedOutput(new SHA1CryptoServiceProvider());
+            return (byte[])tr.GetDigestedOutput(new SHA256CryptoServiceProvider());
 
         }
 
