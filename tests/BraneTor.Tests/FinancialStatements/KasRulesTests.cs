@@ -1,7 +1,9 @@
 using System;
 using System.IO;
 using BraneTor.Tests.FormsWebService;
+using ElectronicFinancialStatements;
 using ElectronicFinancialStatements.Helpers;
+using Nordazo.XmlTools.Signatures;
 using WzoryDrukowUstawienia;
 using Xunit;
 
@@ -37,6 +39,24 @@ namespace BraneTor.Tests.FinancialStatements
             try
             {
                 Assert.False(new KrsSignaturesConfigurationChecker().AllowSignaturesWithXmlDsigFilter2);
+            }
+            finally
+            {
+                catalogue.AllowXmlDsigFilter2ForKrs = true;
+            }
+        }
+
+        [Fact]
+        public void KrsRefusesSignaturesWithXPathFilter2_WhenTheFormsServiceForbidsThem()
+        {
+            const string signature = "<ds:Signature xmlns:ds=\"http://www.w3.org/2000/09/xmldsig#\"><ds:SignedInfo><ds:Reference URI=\"\"><ds:Transforms><ds:Transform Algorithm=\"{0}\"/></ds:Transforms></ds:Reference></ds:SignedInfo></ds:Signature>";
+            var catalogue = FormsServiceStandIn.Service.Catalogue;
+            catalogue.AllowXmlDsigFilter2ForKrs = false;
+            try
+            {
+                var krs = new FinancialStatementAdvancedGeneratorForKrs(null, null, null, new XmlSignaturesManager(), new KrsSignaturesConfigurationChecker());
+                Assert.False(krs.CheckIfSignaturesContainsReferenceTransformWithUnhandledAlgorithm(new[] { string.Format(signature, "http://www.w3.org/2002/06/xmldsig-filter2") }).Success);
+                Assert.True(krs.CheckIfSignaturesContainsReferenceTransformWithUnhandledAlgorithm(new[] { string.Format(signature, "http://www.w3.org/2002/07/decrypt#XML") }).Success);
             }
             finally
             {
