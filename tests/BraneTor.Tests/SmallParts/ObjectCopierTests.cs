@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Collections.Generic;
 using ObjectCopier;
 using Xunit;
@@ -17,6 +18,12 @@ namespace BraneTor.Tests.SmallParts
             public string Numer;
             public List<Pozycja> Pozycje = new List<Pozycja>();
             public Dictionary<string, Pozycja> Slownik = new Dictionary<string, Pozycja>();
+        }
+
+        public class Tablice
+        {
+            public int[] Liczby;
+            public ArrayList Lista;
         }
 
         public class Zrodlo
@@ -55,6 +62,28 @@ namespace BraneTor.Tests.SmallParts
             Assert.Equal(1.5m, kopia.Pozycje[0].Kwota);
             Assert.NotSame(zrodlo.Slownik["k"], kopia.Slownik["k"]);
             Assert.Equal("b", kopia.Slownik["k"].Nazwa);
+        }
+
+        [Fact]
+        public void ArrayAndArrayListFieldsAreCopiedOnce()
+        {
+            var kopia = new Tablice { Liczby = new[] { 1, 2 }, Lista = new ArrayList { "a" } }.Clone();
+
+            Assert.Equal(new[] { 1, 2 }, kopia.Liczby);
+            Assert.Equal(new object[] { "a" }, kopia.Lista.ToArray());
+        }
+
+        [Fact]
+        public void NullListItemAndDictionaryValueAreCopiedAsNull()
+        {
+            var zrodlo = NowyDokument();
+            zrodlo.Pozycje.Add(null);
+            zrodlo.Slownik.Add("n", null);
+
+            var kopia = zrodlo.Clone();
+
+            Assert.Null(kopia.Pozycje[1]);
+            Assert.Null(kopia.Slownik["n"]);
         }
 
         [Fact]
