@@ -35,5 +35,11 @@ namespace BraneTor.Tests.SmallParts
             Assert.Equal("50/100", elementy.UlamkowaCzescWalutySkrot);
             Assert.Equal("groszy", elementy.NazwaWalutyUlamkowaCzesc);
         }
+
+        [Fact]
+        public void NegativeGroszeOnlyKeepsMinus()
+        {
+            Assert.Equal("minus zero złotych 50/100", new KwotaZapisSlowny().SlowniezWaluta(-0.5m));
+        }
     }
 }
