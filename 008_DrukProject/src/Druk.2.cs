@@ -8,21 +8,21 @@ namespace DrukProject {
     using DrukProject.Import.Interfaces;
     using DrukProject.Interfejsy;
     public partial class Druk : MarshalByRefObject, INotifyPropertyChanged, IMinAppVersionsBackwardCompatible, IMinAppVersions, IImportDruk {
-        private string DIu8fQP38;
-        private string bNZJi0nif;
-        private string fVheE2cpo;
-        private string zs4vXETlx;
-        private bool DiFNlUEUm;
-        private string xV2z1HxL6;
-        private string KM6VQ20PIb;
-        private string EUAVVvPsGJ;
-        private string UmBVCGue9V;
-        private string dHyV6dQpfW;
-        private string JmpVXs9Vnl;
-        private string HZ4Vs4lfdb;
-        private bool gfSyrfqm8;
+        private string _FillEdeklaracjeReferenceNumberFormula;
+        private string _FillEdeklaracjeCreationDateFormula;
+        private string _GetDocumentSummaryFormula;
+        private string _FillJPKFASummaryFormula;
+        private bool _PokazSumatorWDruku;
+        private string _FillJPK_PKPiRSummaryFormula;
+        private string _FillJPK_EWPSummaryFormula;
+        private string _FillJPK_PKPiRDocumentFormula;
+        private string _FillJPK_EWPDocumentFormula;
+        private string _FillJPKFADocumentFormula;
+        private string _GetIncomeDocumentDataFormula;
+        private string _GetPKPiRDocumentDataFormula;
+        private bool _SendingDisabledOnWrongVatStatus;
         private bool Pklg8R2Qs;
-        private bool KtkGmWKVO;
+        private bool _AddCurrentDateToFilename;
         /// <summary>
         /// Controls whether the summing tool is shown for this form; the setter skips notification
         /// when the value is unchanged, so bound views refresh only on a real change.
@@ -30,13 +30,13 @@ namespace DrukProject {
         public bool PokazSumatorWDruku {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get {
-                return this.DiFNlUEUm;
+                return this._PokazSumatorWDruku;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set {
-                if (this.DiFNlUEUm == value)
+                if (this._PokazSumatorWDruku == value)
                     return;
-                this.DiFNlUEUm = value;
+                this._PokazSumatorWDruku = value;
                 // The name is taken from a lambda rather than a literal, so renaming the property
                 // keeps the notified name in step with it.
                 this.OnPropertyChanged(this, MembersOf<Druk>.GetName<bool>((Expression<Func<Druk, bool>>)(x => x.PokazSumatorWDruku)));
@@ -46,13 +46,13 @@ namespace DrukProject {
         public bool SendingDisabledOnWrongVatStatus {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get {
-                return this.gfSyrfqm8;
+                return this._SendingDisabledOnWrongVatStatus;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set {
-                if (this.gfSyrfqm8 == value)
+                if (this._SendingDisabledOnWrongVatStatus == value)
                     return;
-                this.gfSyrfqm8 = value;
+                this._SendingDisabledOnWrongVatStatus = value;
                 // This notification uses a string literal, unlike its neighbours, so the literal
                 // has to be edited by hand if the property is ever renamed, or bindings stop
                 // updating.
@@ -84,13 +84,13 @@ namespace DrukProject {
         public bool AddCurrentDateToFilename {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get {
-                return this.KtkGmWKVO;
+                return this._AddCurrentDateToFilename;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set {
-                if (this.KtkGmWKVO == value)
+                if (this._AddCurrentDateToFilename == value)
                     return;
-                this.KtkGmWKVO = value;
+                this._AddCurrentDateToFilename = value;
                 this.OnPropertyChanged(this, MembersOf<Druk>.GetName<bool>((Expression<Func<Druk, bool>>)(x => x.AddCurrentDateToFilename)));
             }
         }
@@ -134,16 +134,16 @@ namespace DrukProject {
         public string FillEdeklaracjeReferenceNumberFormula {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get {
-                return this.DIu8fQP38;
+                return this._FillEdeklaracjeReferenceNumberFormula;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set {
                 // The comparison is culture-sensitive, not ordinal, so two strings that differ
                 // only in ways the current culture treats as equal are taken as unchanged and no
                 // notification is raised.
-                if (string.Compare(this.DIu8fQP38, value) == 0)
+                if (string.Compare(this._FillEdeklaracjeReferenceNumberFormula, value) == 0)
                     return;
-                this.DIu8fQP38 = value;
+                this._FillEdeklaracjeReferenceNumberFormula = value;
                 this.OnPropertyChanged(this, MembersOf<Druk>.GetName<string>((Expression<Func<Druk, string>>)(x => x.FillEdeklaracjeReferenceNumberFormula)));
             }
         }
@@ -151,13 +151,13 @@ namespace DrukProject {
         public string FillEdeklaracjeCreationDateFormula {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get {
-                return this.bNZJi0nif;
+                return this._FillEdeklaracjeCreationDateFormula;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set {
-                if (string.Compare(this.bNZJi0nif, value) == 0)
+                if (string.Compare(this._FillEdeklaracjeCreationDateFormula, value) == 0)
                     return;
-                this.bNZJi0nif = value;
+                this._FillEdeklaracjeCreationDateFormula = value;
                 this.OnPropertyChanged(this, MembersOf<Druk>.GetName<string>((Expression<Func<Druk, string>>)(x => x.FillEdeklaracjeCreationDateFormula)));
             }
         }
@@ -169,13 +169,13 @@ namespace DrukProject {
         public string GetDocumentSummaryFormula {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get {
-                return this.fVheE2cpo;
+                return this._GetDocumentSummaryFormula;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set {
-                if (string.Compare(this.fVheE2cpo, value) == 0)
+                if (string.Compare(this._GetDocumentSummaryFormula, value) == 0)
                     return;
-                this.fVheE2cpo = value;
+                this._GetDocumentSummaryFormula = value;
                 this.OnPropertyChanged(this, MembersOf<Druk>.GetName<string>((Expression<Func<Druk, string>>)(x => x.GetDocumentSummaryFormula)));
             }
         }
@@ -187,13 +187,13 @@ namespace DrukProject {
         public string FillJPKFASummaryFormula {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get {
-                return this.zs4vXETlx;
+                return this._FillJPKFASummaryFormula;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set {
-                if (string.Compare(this.zs4vXETlx, value) == 0)
+                if (string.Compare(this._FillJPKFASummaryFormula, value) == 0)
                     return;
-                this.zs4vXETlx = value;
+                this._FillJPKFASummaryFormula = value;
                 this.OnPropertyChanged(this, MembersOf<Druk>.GetName<string>((Expression<Func<Druk, string>>)(x => x.FillJPKFASummaryFormula)));
             }
         }
@@ -201,13 +201,13 @@ namespace DrukProject {
         public string FillJPK_PKPiRSummaryFormula {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get {
-                return this.xV2z1HxL6;
+                return this._FillJPK_PKPiRSummaryFormula;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set {
-                if (string.Compare(this.xV2z1HxL6, value) == 0)
+                if (string.Compare(this._FillJPK_PKPiRSummaryFormula, value) == 0)
                     return;
-                this.xV2z1HxL6 = value;
+                this._FillJPK_PKPiRSummaryFormula = value;
                 this.OnPropertyChanged(this, MembersOf<Druk>.GetName<string>((Expression<Func<Druk, string>>)(x => x.FillJPK_PKPiRSummaryFormula)));
             }
         }
@@ -215,13 +215,13 @@ namespace DrukProject {
         public string FillJPK_EWPSummaryFormula {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get {
-                return this.KM6VQ20PIb;
+                return this._FillJPK_EWPSummaryFormula;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set {
-                if (string.Compare(this.KM6VQ20PIb, value) == 0)
+                if (string.Compare(this._FillJPK_EWPSummaryFormula, value) == 0)
                     return;
-                this.KM6VQ20PIb = value;
+                this._FillJPK_EWPSummaryFormula = value;
                 this.OnPropertyChanged(this, MembersOf<Druk>.GetName<string>((Expression<Func<Druk, string>>)(x => x.FillJPK_EWPSummaryFormula)));
             }
         }
@@ -233,13 +233,13 @@ namespace DrukProject {
         public string FillJPK_PKPiRDocumentFormula {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get {
-                return this.EUAVVvPsGJ;
+                return this._FillJPK_PKPiRDocumentFormula;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set {
-                if (string.Compare(this.EUAVVvPsGJ, value) == 0)
+                if (string.Compare(this._FillJPK_PKPiRDocumentFormula, value) == 0)
                     return;
-                this.EUAVVvPsGJ = value;
+                this._FillJPK_PKPiRDocumentFormula = value;
                 this.OnPropertyChanged(this, MembersOf<Druk>.GetName<string>((Expression<Func<Druk, string>>)(x => x.FillJPK_PKPiRDocumentFormula)));
             }
         }
@@ -247,13 +247,13 @@ namespace DrukProject {
         public string FillJPK_EWPDocumentFormula {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get {
-                return this.UmBVCGue9V;
+                return this._FillJPK_EWPDocumentFormula;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set {
-                if (string.Compare(this.UmBVCGue9V, value) == 0)
+                if (string.Compare(this._FillJPK_EWPDocumentFormula, value) == 0)
                     return;
-                this.UmBVCGue9V = value;
+                this._FillJPK_EWPDocumentFormula = value;
                 this.OnPropertyChanged(this, MembersOf<Druk>.GetName<string>((Expression<Func<Druk, string>>)(x => x.FillJPK_EWPDocumentFormula)));
             }
         }
@@ -261,13 +261,13 @@ namespace DrukProject {
         public string FillJPKFADocumentFormula {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get {
-                return this.dHyV6dQpfW;
+                return this._FillJPKFADocumentFormula;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set {
-                if (string.Compare(this.dHyV6dQpfW, value) == 0)
+                if (string.Compare(this._FillJPKFADocumentFormula, value) == 0)
                     return;
-                this.dHyV6dQpfW = value;
+                this._FillJPKFADocumentFormula = value;
                 this.OnPropertyChanged(this, MembersOf<Druk>.GetName<string>((Expression<Func<Druk, string>>)(x => x.FillJPKFADocumentFormula)));
             }
         }
@@ -279,13 +279,13 @@ namespace DrukProject {
         public string GetIncomeDocumentDataFormula {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get {
-                return this.JmpVXs9Vnl;
+                return this._GetIncomeDocumentDataFormula;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set {
-                if (string.Compare(this.JmpVXs9Vnl, value) == 0)
+                if (string.Compare(this._GetIncomeDocumentDataFormula, value) == 0)
                     return;
-                this.JmpVXs9Vnl = value;
+                this._GetIncomeDocumentDataFormula = value;
                 this.OnPropertyChanged(this, MembersOf<Druk>.GetName<string>((Expression<Func<Druk, string>>)(x => x.GetIncomeDocumentDataFormula)));
             }
         }
@@ -293,13 +293,13 @@ namespace DrukProject {
         public string GetPKPiRDocumentDataFormula {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get {
-                return this.HZ4Vs4lfdb;
+                return this._GetPKPiRDocumentDataFormula;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set {
-                if (string.Compare(this.HZ4Vs4lfdb, value) == 0)
+                if (string.Compare(this._GetPKPiRDocumentDataFormula, value) == 0)
                     return;
-                this.HZ4Vs4lfdb = value;
+                this._GetPKPiRDocumentDataFormula = value;
                 this.OnPropertyChanged(this, MembersOf<Druk>.GetName<string>((Expression<Func<Druk, string>>)(x => x.GetPKPiRDocumentDataFormula)));
             }
         }

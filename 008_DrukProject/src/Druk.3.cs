@@ -15,30 +15,30 @@ namespace DrukProject
 {
     public partial class Druk : MarshalByRefObject, INotifyPropertyChanged, IMinAppVersionsBackwardCompatible, IMinAppVersions, IImportDruk
     {
-        private int LAZVBFYOyk;
-        private int V5VVkSBnO1;
-        private int CTdVjSBtOr;
-        private int cWRVZWsjHP;
-        private int WRrV2xs0Sb;
-        private int zi5VAHdnGE;
-        private int UMeV1C96kj;
-        private string NcpVo7ylVj;
-        private string a1cVOksh08;
-        private int t6sV7YJy7b;
+        private int _MinAppMinor;
+        private int _MinAppBuild;
+        private int _MinAppRevision;
+        private int _IdWzorSerwis;
+        private int _IdWzorWersjaSerwis;
+        private int _Wersja;
+        private int _WersjaPliku;
+        private string _GetEWPDocumentDataFormula;
+        private string _FillEdeklaracjeUpoFormula;
+        private int _MinAppMajor;
         
         public string GetEWPDocumentDataFormula
         {
             get
             {
-                return NcpVo7ylVj;
+                return _GetEWPDocumentDataFormula;
             }
             set
             {
                 // String.Compare is ordinal-insensitive to nothing here and treats null as equal
                 // to null, so assigning null over null raises no notification.
-                if (String.Compare(NcpVo7ylVj, value) != 0)
+                if (String.Compare(_GetEWPDocumentDataFormula, value) != 0)
                 {
-                    NcpVo7ylVj = value;
+                    _GetEWPDocumentDataFormula = value;
                     OnPropertyChanged(this, MembersOf<Druk>.GetName(x => x.GetEWPDocumentDataFormula));
                 }
             }
@@ -48,18 +48,18 @@ namespace DrukProject
         {
             get
             {
-                return a1cVOksh08;
+                return _FillEdeklaracjeUpoFormula;
             }
             set
             {
                 // Same early exit as the other formula: unchanged text, including null over null,
                 // raises nothing.
-                if(String.Compare(a1cVOksh08, value) == 0)
+                if(String.Compare(_FillEdeklaracjeUpoFormula, value) == 0)
                 {
                     return;
                 }
 
-                a1cVOksh08 = value;
+                _FillEdeklaracjeUpoFormula = value;
                 OnPropertyChanged(this, MembersOf<Druk>.GetName(x => x.FillEdeklaracjeUpoFormula));
             }
         }
@@ -95,102 +95,102 @@ namespace DrukProject
         /// </summary>
         public int MinAppMajor
         {
-            get { return t6sV7YJy7b; }
+            get { return _MinAppMajor; }
             set
             {
-                if (t6sV7YJy7b == value)
+                if (_MinAppMajor == value)
                     return;
 
-                t6sV7YJy7b = value;
+                _MinAppMajor = value;
                 OnPropertyChanged(this, MembersOf<Druk>.GetName(x => x.MinAppMajor));
             }
         }
 
         public int MinAppMinor
         {
-            get { return LAZVBFYOyk; }
+            get { return _MinAppMinor; }
             set
             {
-                if (LAZVBFYOyk == value)
+                if (_MinAppMinor == value)
                     return;
 
-                LAZVBFYOyk = value;
+                _MinAppMinor = value;
                 OnPropertyChanged(this, MembersOf<Druk>.GetName(x => x.MinAppMinor));
             }
         }
         public int MinAppBuild
         {
-            get { return V5VVkSBnO1; }
+            get { return _MinAppBuild; }
             set
             {
-                if (V5VVkSBnO1 == value)
+                if (_MinAppBuild == value)
                     return;
 
-                V5VVkSBnO1 = value;
+                _MinAppBuild = value;
                 OnPropertyChanged(this, MembersOf<Druk>.GetName(x => x.MinAppBuild));
             }
         }
 
         public int MinAppRevision
         {
-            get { return CTdVjSBtOr; }
+            get { return _MinAppRevision; }
             set
             {
-                if (CTdVjSBtOr == value)
+                if (_MinAppRevision == value)
                     return;
 
-                CTdVjSBtOr = value;
+                _MinAppRevision = value;
                 OnPropertyChanged(this, MembersOf<Druk>.GetName(x => x.MinAppRevision));
             }
         }
 
         public int IdWzorSerwis
         {
-            get { return cWRVZWsjHP; }
+            get { return _IdWzorSerwis; }
             set
             {
-                if (cWRVZWsjHP == value)
+                if (_IdWzorSerwis == value)
                     return;
 
-                cWRVZWsjHP = value;
+                _IdWzorSerwis = value;
                 OnPropertyChanged(this, MembersOf<Druk>.GetName(x => x.IdWzorSerwis));
             }
         }
 
         public int IdWzorWersjaSerwis
         {
-            get { return WRrV2xs0Sb; }
+            get { return _IdWzorWersjaSerwis; }
             set
             {
-                if (WRrV2xs0Sb == value)
+                if (_IdWzorWersjaSerwis == value)
                     return;
-                WRrV2xs0Sb = value;
+                _IdWzorWersjaSerwis = value;
                 OnPropertyChanged(this, MembersOf<Druk>.GetName(x => x.IdWzorWersjaSerwis));
             }
         }
 
         public int Wersja
         {
-            get { return zi5VAHdnGE; }
+            get { return _Wersja; }
             set
             {
-                if (zi5VAHdnGE == value)
+                if (_Wersja == value)
                     return;
 
-                zi5VAHdnGE = value;
+                _Wersja = value;
                 OnPropertyChanged(this, MembersOf<Druk>.GetName(x => x.Wersja));
             }
         }
 
         public int WersjaPliku
         {
-            get { return UMeV1C96kj; }
+            get { return _WersjaPliku; }
             set
             {
-                if (UMeV1C96kj == value)
+                if (_WersjaPliku == value)
                     return;
 
-                UMeV1C96kj = value;
+                _WersjaPliku = value;
                 OnPropertyChanged(this, MembersOf<Druk>.GetName(x => x.WersjaPliku));
             }
         }

@@ -19,28 +19,28 @@ namespace DrukProject
 	[XmlInclude(typeof(DrukNarzedziowy))]
 	public partial class Druk : MarshalByRefObject, IImportDruk, INotifyPropertyChanged, IMinAppVersionsBackwardCompatible
 	{
-		private int zYkV4jNxte;
-		private string aD2VEAmmGP;
-		private string M7NVxnQ15u;
-		private int p34V3Dl6Ge;
-		private bool TsHVq8mPe7;
-		private DateTime iLnVh6VK7Q;
-		private DateTime h9NV9w75aV;
-		private Guid iKOVYa0KPY;
-		private string D0BVfQITJj;
-		private string u1lVSTLW5j;
-		private string P2lVbmDlTi;
-		private string of5VUrQugA;
+		private int _Szerokosc;
+		private string _UpoSchemaVersion;
+		private string _UpoFinancialStatementSchemaVersion;
+		private int _Wysokosc;
+		private bool _CanAppendFinancialStatementAdditionalInfo;
+		private DateTime _DataUtworzenia;
+		private DateTime _DataModyfikacji;
+		private Guid _Id;
+		private string _Nazwa;
+		private string _NazwaSkrocona;
+		private string _Uwaga;
+		private string _Zrodlo;
 		#region Data utworzenia
 		public DateTime DataUtworzenia
 		{
-			get { return iLnVh6VK7Q; }
+			get { return _DataUtworzenia; }
 			set
 			{
 				// Notifies only on an actual change, avoiding redundant refreshes of bound views.
-				if (iLnVh6VK7Q != value)
+				if (_DataUtworzenia != value)
 				{
-					iLnVh6VK7Q = value;
+					_DataUtworzenia = value;
 					OnPropertyChanged(this, MembersOf<Druk>.GetName(x => x.DataUtworzenia));
 				}
 			}
@@ -50,12 +50,12 @@ namespace DrukProject
 		#region Data modyfikacji
 		public DateTime DataModyfikacji
 		{
-			get { return h9NV9w75aV; }
+			get { return _DataModyfikacji; }
 			set
 			{
-				if (h9NV9w75aV != value)
+				if (_DataModyfikacji != value)
 				{
-					h9NV9w75aV = value;
+					_DataModyfikacji = value;
 					OnPropertyChanged(this, MembersOf<Druk>.GetName(x => x.DataModyfikacji));
 				}
 			}
@@ -63,26 +63,26 @@ namespace DrukProject
 		#endregion
 		public Guid Id
 		{
-			get { return iKOVYa0KPY; }
-			set { if (iKOVYa0KPY != value) { iKOVYa0KPY = value; OnPropertyChanged(this, MembersOf<Druk>.GetName(x => x.Id)); } }
+			get { return _Id; }
+			set { if (_Id != value) { _Id = value; OnPropertyChanged(this, MembersOf<Druk>.GetName(x => x.Id)); } }
 		}
 		#region Nazwa
 		public string Nazwa
 		{
 			// Never returns null; a missing name reads as an empty string, while the stored field
 			// may still be null.
-			get { return D0BVfQITJj ?? string.Empty; }
+			get { return _Nazwa ?? string.Empty; }
 			// string.Compare treats null as less than any string, so null to empty counts as a
 			// change and notifies.
-			set { if (string.Compare(D0BVfQITJj, value) != 0) { D0BVfQITJj = value; OnPropertyChanged(this, MembersOf<Druk>.GetName(x => x.Nazwa)); } }
+			set { if (string.Compare(_Nazwa, value) != 0) { _Nazwa = value; OnPropertyChanged(this, MembersOf<Druk>.GetName(x => x.Nazwa)); } }
 		}
 		#endregion
 
 
 		public string NazwaSkrocona
 		{
-			get { return u1lVSTLW5j; }
-			set { if (string.Compare(u1lVSTLW5j, value) != 0) { u1lVSTLW5j = value; OnPropertyChanged(this, MembersOf<Druk>.GetName(x => x.NazwaSkrocona)); } }
+			get { return _NazwaSkrocona; }
+			set { if (string.Compare(_NazwaSkrocona, value) != 0) { _NazwaSkrocona = value; OnPropertyChanged(this, MembersOf<Druk>.GetName(x => x.NazwaSkrocona)); } }
 		}
 
 		public List<Strona> Strony
@@ -97,44 +97,44 @@ namespace DrukProject
 		#region Uwaga
 		public string Uwaga
 		{
-			get { return P2lVbmDlTi; }
-			set { if (string.Compare(P2lVbmDlTi, value) != 0) { P2lVbmDlTi = value; OnPropertyChanged(this, MembersOf<Druk>.GetName(x => x.Uwaga)); } }
+			get { return _Uwaga; }
+			set { if (string.Compare(_Uwaga, value) != 0) { _Uwaga = value; OnPropertyChanged(this, MembersOf<Druk>.GetName(x => x.Uwaga)); } }
 		}
 		#endregion
 
 		#region Zrodlo
 		public string Zrodlo
 		{
-			get { return of5VUrQugA; }
-			set { if (string.Compare(of5VUrQugA, value) != 0) { of5VUrQugA = value; OnPropertyChanged(this, MembersOf<Druk>.GetName(x => x.Zrodlo)); } }
+			get { return _Zrodlo; }
+			set { if (string.Compare(_Zrodlo, value) != 0) { _Zrodlo = value; OnPropertyChanged(this, MembersOf<Druk>.GetName(x => x.Zrodlo)); } }
 		}
 		#endregion
 
 		#region Szerokosc
 		public int Szerokosc
 		{
-			get { return zYkV4jNxte; }
-			set { if (zYkV4jNxte != value) { zYkV4jNxte = value; OnPropertyChanged(this, MembersOf<Druk>.GetName(x => x.Szerokosc)); } }
+			get { return _Szerokosc; }
+			set { if (_Szerokosc != value) { _Szerokosc = value; OnPropertyChanged(this, MembersOf<Druk>.GetName(x => x.Szerokosc)); } }
 		}
 		#endregion
 
 		public string UpoSchemaVersion
 		{
-			get { return aD2VEAmmGP; }
-			set { if (string.Compare(aD2VEAmmGP, value) != 0) { aD2VEAmmGP = value; OnPropertyChanged(this, MembersOf<Druk>.GetName(x => x.UpoSchemaVersion)); } }
+			get { return _UpoSchemaVersion; }
+			set { if (string.Compare(_UpoSchemaVersion, value) != 0) { _UpoSchemaVersion = value; OnPropertyChanged(this, MembersOf<Druk>.GetName(x => x.UpoSchemaVersion)); } }
 		}
 
 		public string UpoFinancialStatementSchemaVersion
 		{
-			get { return M7NVxnQ15u; }
-			set { if (string.Compare(M7NVxnQ15u, value) != 0) { M7NVxnQ15u = value; OnPropertyChanged(this, MembersOf<Druk>.GetName(x => x.UpoFinancialStatementSchemaVersion)); } }
+			get { return _UpoFinancialStatementSchemaVersion; }
+			set { if (string.Compare(_UpoFinancialStatementSchemaVersion, value) != 0) { _UpoFinancialStatementSchemaVersion = value; OnPropertyChanged(this, MembersOf<Druk>.GetName(x => x.UpoFinancialStatementSchemaVersion)); } }
 		}
 
 		#region Wysokosc
 		public int Wysokosc
 		{
-			get { return p34V3Dl6Ge; }
-			set { if (p34V3Dl6Ge != value) { p34V3Dl6Ge = value; OnPropertyChanged(this, MembersOf<Druk>.GetName(x => x.Wysokosc)); } }
+			get { return _Wysokosc; }
+			set { if (_Wysokosc != value) { _Wysokosc = value; OnPropertyChanged(this, MembersOf<Druk>.GetName(x => x.Wysokosc)); } }
 		}
 		#endregion
 
@@ -147,12 +147,12 @@ namespace DrukProject
 
 		public bool CanAppendFinancialStatementAdditionalInfo
 		{
-			get => TsHVq8mPe7;
+			get => _CanAppendFinancialStatementAdditionalInfo;
 			set
 			{
-				if (TsHVq8mPe7 != value)
+				if (_CanAppendFinancialStatementAdditionalInfo != value)
 				{
-					TsHVq8mPe7 = value;
+					_CanAppendFinancialStatementAdditionalInfo = value;
 					OnPropertyChanged(this, nameof(CanAppendFinancialStatementAdditionalInfo));
 				}
 			}
