@@ -24,10 +24,10 @@ namespace DrukProject
 {
     public partial class Kontrolka : KontrolkaBase, INotifyPropertyChanged, IKontrolkaProxy
     {
-        private int E4EVNIEEQJ;
-        private object OFOCiwYQH0;
-        private bool PZwCpXqAlG;
-        private string f1lC9rsrH6;
+        private int evalIndex;
+        private object wybranaWartosc;
+        private bool wyswietlajJakoPrzyciskInformacyjny;
+        private string promptText;
         #region GetSet
 
         /// <summary>
@@ -44,13 +44,13 @@ namespace DrukProject
         {
             get
             {
-                return PZwCpXqAlG;
+                return wyswietlajJakoPrzyciskInformacyjny;
             }
             set
             {
-                if (PZwCpXqAlG != value)
+                if (wyswietlajJakoPrzyciskInformacyjny != value)
                 {
-                    PZwCpXqAlG = value;
+                    wyswietlajJakoPrzyciskInformacyjny = value;
                     SpecifiedUstaw("WyswietlajJakoPrzyciskInformacyjny");
                 }
 
@@ -144,13 +144,13 @@ namespace DrukProject
         {
             get
             {
-                return f1lC9rsrH6;
+                return promptText;
             }
             set
             {
-                if (value != f1lC9rsrH6)
+                if (value != promptText)
                 {
-                    f1lC9rsrH6 = value;
+                    promptText = value;
                     SpecifiedUstaw();
                 }
             }
@@ -433,12 +433,12 @@ namespace DrukProject
         {
             get
             {
-                return OFOCiwYQH0;
+                return wybranaWartosc;
             }
             set
             {
                 // No notification; the value is kept only for calculations and display.
-                OFOCiwYQH0 = value;
+                wybranaWartosc = value;
             }
         }
 
@@ -455,14 +455,14 @@ namespace DrukProject
         {
             get
             {
-                return E4EVNIEEQJ;
+                return evalIndex;
             }
             set
             {
                 // The change is reported only when the index actually differs.
-                if (value != E4EVNIEEQJ)
+                if (value != evalIndex)
                 {
-                    E4EVNIEEQJ = value;
+                    evalIndex = value;
                     SpecifiedUstaw("EvalIndex");
                 }
             }

@@ -15,15 +15,15 @@ namespace DrukProject
 {
     public partial class Kontrolka : KontrolkaBase, INotifyPropertyChanged, IKontrolkaProxy
     {
-        private bool BTNCEIwIds;
-        private string TjrVGT6D62;
-        private bool VD3CbpyZ1D;
-        private int cNgCslmFPa;
-        private bool dwhCUrji0X;
-        private int iqKCov6NpM;
-        private string ppBVdLjoAF;
-        private bool xRWCxrcccx;
-        private bool yR0C4ZSNC8;
+        private bool pokazKalendarz;
+        private string guid;
+        private bool poleNieMozeBycPuste;
+        private int wysokoscOknaListyWielokrotnegoWyboru;
+        private bool vatStatusCheck;
+        private int szerokoscOknaListyWielokrotnegoWyboru;
+        private string id;
+        private bool pokazListeWielokrotnegoWyboru;
+        private bool obslugujJakRadioButton;
         [BaseProperty()]
         [DisplayName("Formuła")]
         [PropertyOrder(3)]
@@ -41,15 +41,15 @@ namespace DrukProject
         {
             get
             {
-                return VD3CbpyZ1D;
+                return poleNieMozeBycPuste;
             }
 
             set
             {
-                if (VD3CbpyZ1D == value)
+                if (poleNieMozeBycPuste == value)
                     return;
 
-                VD3CbpyZ1D = value;
+                poleNieMozeBycPuste = value;
 
                 // The field is stored before the notification is raised, so handlers reading the
                 // property see the new value.
@@ -71,13 +71,13 @@ namespace DrukProject
         [PropertyOrder(5)]
         public bool VatStatusCheck
         {
-            get { return dwhCUrji0X; }
+            get { return vatStatusCheck; }
             set
             {
-                if (dwhCUrji0X == value)
+                if (vatStatusCheck == value)
                     return;
 
-                dwhCUrji0X = value;
+                vatStatusCheck = value;
 
                 // Unlike the other setters, the name expression is built only when someone is
                 // subscribed; the stored value changes either way.
@@ -129,14 +129,14 @@ namespace DrukProject
         {
             get
             {
-                return yR0C4ZSNC8;
+                return obslugujJakRadioButton;
             }
             set
             {
                 if (ObslugujJakRadioButton == value)
                     return;
 
-                yR0C4ZSNC8 = value;
+                obslugujJakRadioButton = value;
 
                 OnPropertyChanged(MembersOf<Kontrolka>.GetName(() => ObslugujJakRadioButton));
             }
@@ -152,7 +152,7 @@ namespace DrukProject
         {
             get
             {
-                return BTNCEIwIds;
+                return pokazKalendarz;
             }
 
             set
@@ -160,7 +160,7 @@ namespace DrukProject
                 if (PokazKalendarz == value)
                     return;
 
-                BTNCEIwIds = value;
+                pokazKalendarz = value;
 
                 OnPropertyChanged(MembersOf<Kontrolka>.GetName(() => PokazKalendarz));
             }
@@ -176,15 +176,15 @@ namespace DrukProject
         {
             get
             {
-                return xRWCxrcccx;
+                return pokazListeWielokrotnegoWyboru;
             }
 
             set
             {
-                if (xRWCxrcccx == value)
+                if (pokazListeWielokrotnegoWyboru == value)
                     return;
 
-                xRWCxrcccx = value;
+                pokazListeWielokrotnegoWyboru = value;
 
                 OnPropertyChanged(MembersOf<Kontrolka>.GetName(() => PokazListeWielokrotnegoWyboru));
             }
@@ -244,14 +244,14 @@ namespace DrukProject
         {
             get
             {
-                return cNgCslmFPa;
+                return wysokoscOknaListyWielokrotnegoWyboru;
             }
             set
             {
-                if (cNgCslmFPa == value)
+                if (wysokoscOknaListyWielokrotnegoWyboru == value)
                     return;
 
-                cNgCslmFPa = value;
+                wysokoscOknaListyWielokrotnegoWyboru = value;
 
                 OnPropertyChanged(MembersOf<Kontrolka>.GetName(() => WysokoscOknaListyWielokrotnegoWyboru));
             }
@@ -267,14 +267,14 @@ namespace DrukProject
         {
             get
             {
-                return iqKCov6NpM;
+                return szerokoscOknaListyWielokrotnegoWyboru;
             }
             set
             {
-                if (iqKCov6NpM == value)
+                if (szerokoscOknaListyWielokrotnegoWyboru == value)
                     return;
 
-                iqKCov6NpM = value;
+                szerokoscOknaListyWielokrotnegoWyboru = value;
 
                 OnPropertyChanged(MembersOf<Kontrolka>.GetName(() => SzerokoscOknaListyWielokrotnegoWyboru));
             }
@@ -340,14 +340,14 @@ namespace DrukProject
         {
             get
             {
-                return TjrVGT6D62;
+                return guid;
             }
 
             // No equality check here: every assignment raises a notification, even when the value
             // is the same.
             set
             {
-                TjrVGT6D62 = value;
+                guid = value;
 
                 OnPropertyChanged(MembersOf<Kontrolka>.GetName(() => Guid));
             }
@@ -402,13 +402,13 @@ namespace DrukProject
         {
             get
             {
-                return ppBVdLjoAF;
+                return id;
             }
 
             // Like Guid, every assignment notifies, even when the value is unchanged.
             set
             {
-                ppBVdLjoAF = value;
+                id = value;
 
                 OnPropertyChanged(MembersOf<Kontrolka>.GetName(() => Id));
             }

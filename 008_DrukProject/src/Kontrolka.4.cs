@@ -21,10 +21,10 @@ namespace DrukProject
 {
     public partial class Kontrolka : KontrolkaBase, INotifyPropertyChanged, IKontrolkaProxy
     {
-        private int R5nVvv2lKL;
-        private int aclVeaXFwT;
-        private bool AJTC5Jc1TR;
-        private bool CbWCmQAiiM;
+        private int numerStrony;
+        private int liczbaMiejscPoPrzecinku;
+        private bool pokazSumatorWDruku;
+        private bool isSpecified;
         [DisplayName("Inne")]
         [Category("1. Ogólne")]
         [BaseProperty(false)]
@@ -63,10 +63,10 @@ namespace DrukProject
         [PropertyOrder(6)]
         public int LiczbaMiejscPoPrzecinku
         {
-            get { return this.aclVeaXFwT; }
+            get { return this.liczbaMiejscPoPrzecinku; }
             // The notification is raised under the Left property name, not under
             // LiczbaMiejscPoPrzecinku.
-            set { if (this.aclVeaXFwT != value) { this.aclVeaXFwT = value; OnPropertyChanged(nameof(Left)); } }
+            set { if (this.liczbaMiejscPoPrzecinku != value) { this.liczbaMiejscPoPrzecinku = value; OnPropertyChanged(nameof(Left)); } }
         }
         #endregion
 
@@ -77,8 +77,8 @@ namespace DrukProject
         [XmlIgnore]
         public int NumerStrony
         {
-            get { return this.R5nVvv2lKL; }
-            set { this.R5nVvv2lKL = value; }
+            get { return this.numerStrony; }
+            set { this.numerStrony = value; }
         }
         #endregion | Numer strony |    
 
@@ -89,10 +89,10 @@ namespace DrukProject
         [NotifyParentProperty(false)]
         public override bool PokazSumatorWDruku
         {
-            get { return AJTC5Jc1TR; }
+            get { return pokazSumatorWDruku; }
             set
             {
-                AJTC5Jc1TR = value;
+                pokazSumatorWDruku = value;
             }
         }
         #endregion | Sumator w druku | 
@@ -135,7 +135,7 @@ namespace DrukProject
         #region | Dodatkowe odpowiedzi kontrolki (IsSpecified, UtowrzUI record) |
         [Browsable(false)]
         [BaseProperty(false)]
-        public Boolean IsSpecified { get { return CbWCmQAiiM; } set { CbWCmQAiiM = value; } }
+        public Boolean IsSpecified { get { return isSpecified; } set { isSpecified = value; } }
 
         /// <summary>
         /// Recomputes IsSpecified after the named property has changed and reports that change.

@@ -21,11 +21,11 @@ namespace DrukProject
 {
     public partial class Kontrolka : KontrolkaBase, INotifyPropertyChanged, IKontrolkaProxy
     {
-        private string JblCOiAsgy;
-        private bool LiuC7H5wEI;
-        private string alYCB6tpBB;
-        private bool cCeCQc8MW8;
-        private int PinCjnd9Qj;
+        private string domyslnyKodSlownika;
+        private bool identyfikatorPliku;
+        private string kodSlownika;
+        private bool printable;
+        private int rozstrzal;
         [PropertyOrder(4)]
         [ReadOnly(true)]
         [Category("1. Ogólne")]
@@ -47,7 +47,7 @@ namespace DrukProject
         [PropertyOrder(4)]
         public int Rozstrzal
         {
-            get { return PinCjnd9Qj; }
+            get { return rozstrzal; }
             set
             {
                 // Setting the same value again raises no change notification. Rodzaj, TypWartosci
@@ -55,7 +55,7 @@ namespace DrukProject
                 if (Rozstrzal == value)
                     return;
 
-                PinCjnd9Qj = value;
+                rozstrzal = value;
                 OnPropertyChanged("Rozstrzal");
             }
         }
@@ -138,16 +138,16 @@ namespace DrukProject
         {
             get
             {
-                return this.alYCB6tpBB;
+                return this.kodSlownika;
             }
 
             set
             {
-                if (this.alYCB6tpBB == value)
+                if (this.kodSlownika == value)
                 {
                     return;
                 }
-                this.alYCB6tpBB = value;
+                this.kodSlownika = value;
                 this.OnPropertyChanged("KodSlownika");
             }
         }
@@ -181,10 +181,10 @@ namespace DrukProject
         [NotifyParentProperty(true)]
         public bool Printable
         {
-            get { return this.cCeCQc8MW8; }
+            get { return this.printable; }
             set
             {
-                this.cCeCQc8MW8 = value;
+                this.printable = value;
                 this.OnPropertyChanged("Printable");
             }
         }
@@ -249,12 +249,12 @@ namespace DrukProject
         [NotifyParentProperty(true)]
         public string DomyslnyKodSlownika
         {
-            get { return this.JblCOiAsgy; }
+            get { return this.domyslnyKodSlownika; }
             set
             {
-                if (this.JblCOiAsgy == value)
+                if (this.domyslnyKodSlownika == value)
                     return;
-                this.JblCOiAsgy = value;
+                this.domyslnyKodSlownika = value;
                 this.OnPropertyChanged("DomyslnyKodSlownika");
             }
         }
@@ -266,12 +266,12 @@ namespace DrukProject
         [NotifyParentProperty(true)]
         public bool IdentyfikatorPliku
         {
-            get { return this.LiuC7H5wEI; }
+            get { return this.identyfikatorPliku; }
             set
             {
-                if (this.LiuC7H5wEI == value)
+                if (this.identyfikatorPliku == value)
                     return;
-                this.LiuC7H5wEI = value;
+                this.identyfikatorPliku = value;
                 this.OnPropertyChanged("IdentyfikatorPliku");
             }
         }
