@@ -1,7 +1,6 @@
 namespace DrukProject {
     using System;
     using System.ComponentModel;
-    using System.Linq.Expressions;
     using System.Runtime.CompilerServices;
     using ClassExtensionProject;
     using DrukProject.Import;
@@ -39,7 +38,7 @@ namespace DrukProject {
                 this._PokazSumatorWDruku = value;
                 // The name is taken from a lambda rather than a literal, so renaming the property
                 // keeps the notified name in step with it.
-                this.OnPropertyChanged(this, MembersOf<Druk>.GetName<bool>((Expression<Func<Druk, bool>>)(x => x.PokazSumatorWDruku)));
+                this.OnPropertyChanged(this, MembersOf<Druk>.GetName(x => x.PokazSumatorWDruku));
             }
         }
 
@@ -74,7 +73,7 @@ namespace DrukProject {
                 if (this.Pklg8R2Qs == value)
                     return;
                 this.Pklg8R2Qs = value;
-                this.OnPropertyChanged(this, MembersOf<Druk>.GetName<bool>((Expression<Func<Druk, bool>>)(x => x.DrukTylkoWWersjiKomercyjnej)));
+                this.OnPropertyChanged(this, MembersOf<Druk>.GetName(x => x.DrukTylkoWWersjiKomercyjnej));
             }
         }
 
@@ -91,7 +90,7 @@ namespace DrukProject {
                 if (this._AddCurrentDateToFilename == value)
                     return;
                 this._AddCurrentDateToFilename = value;
-                this.OnPropertyChanged(this, MembersOf<Druk>.GetName<bool>((Expression<Func<Druk, bool>>)(x => x.AddCurrentDateToFilename)));
+                this.OnPropertyChanged(this, MembersOf<Druk>.GetName(x => x.AddCurrentDateToFilename));
             }
         }
 
@@ -107,7 +106,7 @@ namespace DrukProject {
             [MethodImpl(MethodImplOptions.NoInlining)]
             set {
                 this._Walidacja = value;
-                this.OnPropertyChanged(this, MembersOf<Druk>.GetName<DrukWalidacja>((Expression<Func<Druk, DrukWalidacja>>)(x => x.DrukWalidacja)));
+                this.OnPropertyChanged(this, MembersOf<Druk>.GetName(x => x.DrukWalidacja));
             }
         }
 
@@ -123,7 +122,7 @@ namespace DrukProject {
             [MethodImpl(MethodImplOptions.NoInlining)]
             set {
                 this._StatusVat = value;
-                this.OnPropertyChanged(this, MembersOf<Druk>.GetName<DrukStatusVat>((Expression<Func<Druk, DrukStatusVat>>)(x => x.DrukStatusVat)));
+                this.OnPropertyChanged(this, MembersOf<Druk>.GetName(x => x.DrukStatusVat));
             }
         }
 
@@ -144,7 +143,7 @@ namespace DrukProject {
                 if (string.Compare(this._FillEdeklaracjeReferenceNumberFormula, value) == 0)
                     return;
                 this._FillEdeklaracjeReferenceNumberFormula = value;
-                this.OnPropertyChanged(this, MembersOf<Druk>.GetName<string>((Expression<Func<Druk, string>>)(x => x.FillEdeklaracjeReferenceNumberFormula)));
+                this.OnPropertyChanged(this, MembersOf<Druk>.GetName(x => x.FillEdeklaracjeReferenceNumberFormula));
             }
         }
 
@@ -158,7 +157,7 @@ namespace DrukProject {
                 if (string.Compare(this._FillEdeklaracjeCreationDateFormula, value) == 0)
                     return;
                 this._FillEdeklaracjeCreationDateFormula = value;
-                this.OnPropertyChanged(this, MembersOf<Druk>.GetName<string>((Expression<Func<Druk, string>>)(x => x.FillEdeklaracjeCreationDateFormula)));
+                this.OnPropertyChanged(this, MembersOf<Druk>.GetName(x => x.FillEdeklaracjeCreationDateFormula));
             }
         }
 
@@ -176,7 +175,7 @@ namespace DrukProject {
                 if (string.Compare(this._GetDocumentSummaryFormula, value) == 0)
                     return;
                 this._GetDocumentSummaryFormula = value;
-                this.OnPropertyChanged(this, MembersOf<Druk>.GetName<string>((Expression<Func<Druk, string>>)(x => x.GetDocumentSummaryFormula)));
+                this.OnPropertyChanged(this, MembersOf<Druk>.GetName(x => x.GetDocumentSummaryFormula));
             }
         }
 
@@ -194,7 +193,7 @@ namespace DrukProject {
                 if (string.Compare(this._FillJPKFASummaryFormula, value) == 0)
                     return;
                 this._FillJPKFASummaryFormula = value;
-                this.OnPropertyChanged(this, MembersOf<Druk>.GetName<string>((Expression<Func<Druk, string>>)(x => x.FillJPKFASummaryFormula)));
+                this.OnPropertyChanged(this, MembersOf<Druk>.GetName(x => x.FillJPKFASummaryFormula));
             }
         }
 
@@ -208,7 +207,7 @@ namespace DrukProject {
                 if (string.Compare(this._FillJPK_PKPiRSummaryFormula, value) == 0)
                     return;
                 this._FillJPK_PKPiRSummaryFormula = value;
-                this.OnPropertyChanged(this, MembersOf<Druk>.GetName<string>((Expression<Func<Druk, string>>)(x => x.FillJPK_PKPiRSummaryFormula)));
+                this.OnPropertyChanged(this, MembersOf<Druk>.GetName(x => x.FillJPK_PKPiRSummaryFormula));
             }
         }
 
@@ -222,7 +221,7 @@ namespace DrukProject {
                 if (string.Compare(this._FillJPK_EWPSummaryFormula, value) == 0)
                     return;
                 this._FillJPK_EWPSummaryFormula = value;
-                this.OnPropertyChanged(this, MembersOf<Druk>.GetName<string>((Expression<Func<Druk, string>>)(x => x.FillJPK_EWPSummaryFormula)));
+                this.OnPropertyChanged(this, MembersOf<Druk>.GetName(x => x.FillJPK_EWPSummaryFormula));
             }
         }
 
@@ -240,7 +239,7 @@ namespace DrukProject {
                 if (string.Compare(this._FillJPK_PKPiRDocumentFormula, value) == 0)
                     return;
                 this._FillJPK_PKPiRDocumentFormula = value;
-                this.OnPropertyChanged(this, MembersOf<Druk>.GetName<string>((Expression<Func<Druk, string>>)(x => x.FillJPK_PKPiRDocumentFormula)));
+                this.OnPropertyChanged(this, MembersOf<Druk>.GetName(x => x.FillJPK_PKPiRDocumentFormula));
             }
         }
 
@@ -254,7 +253,7 @@ namespace DrukProject {
                 if (string.Compare(this._FillJPK_EWPDocumentFormula, value) == 0)
                     return;
                 this._FillJPK_EWPDocumentFormula = value;
-                this.OnPropertyChanged(this, MembersOf<Druk>.GetName<string>((Expression<Func<Druk, string>>)(x => x.FillJPK_EWPDocumentFormula)));
+                this.OnPropertyChanged(this, MembersOf<Druk>.GetName(x => x.FillJPK_EWPDocumentFormula));
             }
         }
 
@@ -268,7 +267,7 @@ namespace DrukProject {
                 if (string.Compare(this._FillJPKFADocumentFormula, value) == 0)
                     return;
                 this._FillJPKFADocumentFormula = value;
-                this.OnPropertyChanged(this, MembersOf<Druk>.GetName<string>((Expression<Func<Druk, string>>)(x => x.FillJPKFADocumentFormula)));
+                this.OnPropertyChanged(this, MembersOf<Druk>.GetName(x => x.FillJPKFADocumentFormula));
             }
         }
 
@@ -286,7 +285,7 @@ namespace DrukProject {
                 if (string.Compare(this._GetIncomeDocumentDataFormula, value) == 0)
                     return;
                 this._GetIncomeDocumentDataFormula = value;
-                this.OnPropertyChanged(this, MembersOf<Druk>.GetName<string>((Expression<Func<Druk, string>>)(x => x.GetIncomeDocumentDataFormula)));
+                this.OnPropertyChanged(this, MembersOf<Druk>.GetName(x => x.GetIncomeDocumentDataFormula));
             }
         }
 
@@ -300,7 +299,7 @@ namespace DrukProject {
                 if (string.Compare(this._GetPKPiRDocumentDataFormula, value) == 0)
                     return;
                 this._GetPKPiRDocumentDataFormula = value;
-                this.OnPropertyChanged(this, MembersOf<Druk>.GetName<string>((Expression<Func<Druk, string>>)(x => x.GetPKPiRDocumentDataFormula)));
+                this.OnPropertyChanged(this, MembersOf<Druk>.GetName(x => x.GetPKPiRDocumentDataFormula));
             }
         }
     }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
-using System.Linq.Expressions;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -63,7 +62,7 @@ namespace BraneTorSharedResources.Controls.Slownik.Controls
                 if (searchedText != value)
                 {
                     searchedText = value;
-                    NotifyPropertyChanged(this, MembersOf<Slownik>.GetName((Expression<Func<Slownik, string>>) ((x) => x.SearchedText)));
+                    NotifyPropertyChanged(this, MembersOf<Slownik>.GetName(x => x.SearchedText));
                 }
             }
         }
@@ -87,7 +86,7 @@ namespace BraneTorSharedResources.Controls.Slownik.Controls
             set
             {
                 headerName = value;
-                NotifyPropertyChanged(this, MembersOf<Slownik>.GetName((Expression<Func<Slownik, string>>) ((x) => x.HeaderName)));
+                NotifyPropertyChanged(this, MembersOf<Slownik>.GetName(x => x.HeaderName));
             }
         }
 
@@ -105,7 +104,7 @@ namespace BraneTorSharedResources.Controls.Slownik.Controls
             set
             {
                 selectedItem = value;
-                NotifyPropertyChanged(this, MembersOf<Slownik>.GetName((Expression<Func<Slownik, DictionaryValue>>) ((x) => x.SelectedItem)));
+                NotifyPropertyChanged(this, MembersOf<Slownik>.GetName(x => x.SelectedItem));
             }
         }
 
@@ -123,7 +122,7 @@ namespace BraneTorSharedResources.Controls.Slownik.Controls
             set
             {
                 dictionaryCollection = value;
-                NotifyPropertyChanged(this, MembersOf<Slownik>.GetName((Expression<Func<Slownik, ObservableCollection<DictionaryValue>>>)((x) => x.DictionaryCollection)));
+                NotifyPropertyChanged(this, MembersOf<Slownik>.GetName(x => x.DictionaryCollection));
             }
         }
 
