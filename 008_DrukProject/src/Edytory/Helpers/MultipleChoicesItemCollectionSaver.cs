@@ -94,7 +94,7 @@ namespace DrukProject.Edytory.Helpers
                     j++;
                 }
 
-                ClearCollection(_otherItemsCollection);
+                _otherItemsCollection.Clear();
                 _otherItemsCollection.AddRange(parsedItems);
             }
             catch (Exception ex)
@@ -105,11 +105,6 @@ namespace DrukProject.Edytory.Helpers
             }
 
             return returnStatus;
-        }
-
-        static void ClearCollection(object e)
-        {
-            ((List<MyItemMultipleChoice>)e).Clear();
         }
     }
 }

@@ -36,7 +36,7 @@ namespace DrukProject.ElectronicFinancialStatements.AdditionalInformation
                 do
                 {
                     joinVariableForCompare = joinVariable2;
-                    PropertyChangedEventHandler remaining = (PropertyChangedEventHandler)RemoveDelegate(joinVariableForCompare, value);
+                    PropertyChangedEventHandler remaining = (PropertyChangedEventHandler)Delegate.Remove(joinVariableForCompare, value);
                     joinVariable2 = System.Threading.Interlocked.CompareExchange(ref propertyChangedHandler, remaining, joinVariableForCompare);
                 }
                 while (joinVariable2 != joinVariableForCompare);
@@ -85,7 +85,7 @@ namespace DrukProject.ElectronicFinancialStatements.AdditionalInformation
                     // same file object is assigned again; without it one file change would raise
                     // every notification twice.
                     file.PropertyChanged -= new PropertyChangedEventHandler(OnFilePropertyChanged);
-                    AddFileHandler(file, new PropertyChangedEventHandler(OnFilePropertyChanged));
+                    file.PropertyChanged += new PropertyChangedEventHandler(OnFilePropertyChanged);
                 }
             }
         }
@@ -98,7 +98,7 @@ namespace DrukProject.ElectronicFinancialStatements.AdditionalInformation
             OnPropertyChanged(this, vMJAEHVrG3IHZow8UYh.xN5KUjVaD4JR4uT79Fi.NZqnvtYrQg(13420));
             // The file's own event is passed on with the file as sender, so listeners must check
             // the sender to tell it apart from the entry's own notifications.
-            OnPropertyChanged(sender, (string)GetPropertyName(e));
+            OnPropertyChanged(sender, e.PropertyName);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -132,27 +132,9 @@ namespace DrukProject.ElectronicFinancialStatements.AdditionalInformation
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object RemoveDelegate(object source, object value)
-        {
-            return Delegate.Remove((Delegate)source, (Delegate)value);
-        }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object GetString(int id)
         {
             return vMJAEHVrG3IHZow8UYh.xN5KUjVaD4JR4uT79Fi.NZqnvtYrQg(id);
-        }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void AddFileHandler(object obj, object eventHandler)
-        {
-            ((PackageFile)obj).PropertyChanged += (PropertyChangedEventHandler)eventHandler;
-        }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetPropertyName(object e)
-        {
-            return ((PropertyChangedEventArgs)e).PropertyName;
         }
     }
 }
