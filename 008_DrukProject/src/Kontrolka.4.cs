@@ -228,30 +228,30 @@ namespace DrukProject
                 // The element's Name comes from Guid, while its Uid comes from Id.
                 ParametrUstaw(ControlElement, UIElementParametry.Name, Guid);
 
-                ParametrUstaw(ControlElement, UIElementParametry.Width, (object)ParametryKontrolki.Width);
+                ParametrUstaw(ControlElement, UIElementParametry.Width, ParametryKontrolki.Width);
 
-                ParametrUstaw(ControlElement, UIElementParametry.Height, (object)ParametryKontrolki.Height);
+                ParametrUstaw(ControlElement, UIElementParametry.Height, ParametryKontrolki.Height);
 
                 ParametrUstaw(ControlElement, UIElementParametry.Uid, Id);
 
-                ParametrUstaw(ControlElement, UIElementParametry.Visibility, (object)ParametryKontrolki.Visibility);
+                ParametrUstaw(ControlElement, UIElementParametry.Visibility, ParametryKontrolki.Visibility);
 
-                ParametrUstaw(ControlElement, UIElementParametry.TabIndex, (object)ParametryKontrolki.TabIndex);
+                ParametrUstaw(ControlElement, UIElementParametry.TabIndex, ParametryKontrolki.TabIndex);
 
-                ParametrUstaw(ControlElement, UIElementParametry.HorizontalContentAlignment, (object)this.ParametryKontrolki.HorizontalContentAlignment);
+                ParametrUstaw(ControlElement, UIElementParametry.HorizontalContentAlignment, this.ParametryKontrolki.HorizontalContentAlignment);
 
-                ParametrUstaw(ControlElement, UIElementParametry.VerticalContentAlignment, (object)this.ParametryKontrolki.VerticalContentAlignment);
+                ParametrUstaw(ControlElement, UIElementParametry.VerticalContentAlignment, this.ParametryKontrolki.VerticalContentAlignment);
 
                 ParametrUstaw(ControlElement, UIElementParametry.ToolTip, ParametryKontrolki.ToolTip);
 
-                ParametrUstaw(ControlElement, UIElementParametry.Focusable, (object)ParametryKontrolki.Focusable);
+                ParametrUstaw(ControlElement, UIElementParametry.Focusable, ParametryKontrolki.Focusable);
 
                 // Every parameter is passed whatever the element kind, so ParametrUstaw is
                 // expected to skip ones the element does not support, such as IsChecked on a
                 // TextBox.
-                ParametrUstaw(ControlElement, UIElementParametry.IsChecked, (object)ParametryKontrolki.IsChecked);
+                ParametrUstaw(ControlElement, UIElementParametry.IsChecked, ParametryKontrolki.IsChecked);
 
-                ParametrUstaw(ControlElement, UIElementParametry.MaxLength, (object)ParametryKontrolki.MaxLength);
+                ParametrUstaw(ControlElement, UIElementParametry.MaxLength, ParametryKontrolki.MaxLength);
 
                 ParametrUstaw(ControlElement, UIElementParametry.Content, ParametryKontrolki.Content);
 
@@ -265,9 +265,9 @@ namespace DrukProject
 
                 ParametrUstaw(ControlElement, UIElementParametry.Text, ParametryKontrolki.Text);
 
-                ParametrUstaw(ControlElement, UIElementParametry.TextWrapping, (object)this.ParametryKontrolki.TextWrapping);
+                ParametrUstaw(ControlElement, UIElementParametry.TextWrapping, this.ParametryKontrolki.TextWrapping);
 
-                ParametrUstaw(ControlElement, UIElementParametry.TextAlignment, (object)this.ParametryKontrolki.TextAlignment);
+                ParametrUstaw(ControlElement, UIElementParametry.TextAlignment, this.ParametryKontrolki.TextAlignment);
 
                 // Canvas position is taken from the parameters, not from the proxy's Left.
                 Canvas.SetLeft(ControlElement, ParametryKontrolki.Left);

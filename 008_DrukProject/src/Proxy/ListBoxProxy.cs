@@ -163,7 +163,7 @@ namespace DrukProject.Proxy
         [NotifyParentProperty(true)]
         public object SelectedValue
         {
-            get { return (object)this.control.GetValue(Selector.SelectedValueProperty); }
+            get { return this.control.GetValue(Selector.SelectedValueProperty); }
             set
             {
                 // Null on either side is treated as an empty string and the two sides are compared
