@@ -119,17 +119,17 @@ namespace DrukProject
                 // Unsubscribe from the previous parameters first, so that replaced parameter
                 // objects no longer trigger this field.
                 if (this.parametry != null)
-                    this.parametry.CalculationsValueChanged -= this.PropertyChangedEventHandler;
+                    this.parametry.CalculationsValueChanged -= this.Parametry_CalculationsValueChanged;
                 this.parametry = value;
                 if (this.parametry != null)
-                    this.parametry.CalculationsValueChanged += this.PropertyChangedEventHandler;
+                    this.parametry.CalculationsValueChanged += this.Parametry_CalculationsValueChanged;
             }
         }
 
         /// <summary>
         /// Any ZmianaParametrow event from the current parameters is forwarded to OnZmiana.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)] private void PropertyChangedEventHandler(object sender, EventArgs e) { this.OnZmiana(); }
+        [MethodImpl(MethodImplOptions.NoInlining)] private void Parametry_CalculationsValueChanged(object sender, EventArgs e) { this.OnZmiana(); }
         #endregion | Parametry | 
 
         #region | Dodatkowe odpowiedzi kontrolki (IsSpecified, UtowrzUI record) |
