@@ -238,12 +238,12 @@ namespace DrukProject
             {
                 if (_Imports != null)
                 {
-                    _Imports.CollectionChanged -= OnWorkshopChanged;
+                    _Imports.CollectionChanged -= ImportInfo_CollectionChanged;
                 }
                 _Imports = value;
                 if (_Imports != null)
                 {
-                    _Imports.CollectionChanged += OnWorkshopChanged;
+                    _Imports.CollectionChanged += ImportInfo_CollectionChanged;
                 }
                 OnPropertyChanged(this, MembersOf<Druk>.GetName(x => x.ImportInfo));
             }
@@ -253,23 +253,23 @@ namespace DrukProject
         /// Keeps each ImportInfo item's PropertyChanged subscription in step with the collection,
         /// so item edits are reported as changes of this object.
         /// </summary>
-        private void OnWorkshopChanged(object sender, NotifyCollectionChangedEventArgs e)
+        private void ImportInfo_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
             if (e.NewItems != null)
             {
-                foreach (ImportInfo worker in e.NewItems)
+                foreach (ImportInfo importInfo in e.NewItems)
                 {
                     // Detaching before attaching leaves one handler even when an item already
                     // subscribed is added again.
-                    worker.PropertyChanged -= WorkerPropertyChanged;
-                    worker.PropertyChanged += WorkerPropertyChanged;
+                    importInfo.PropertyChanged -= OnImportInfoPropertyChanged;
+                    importInfo.PropertyChanged += OnImportInfoPropertyChanged;
                 }
             }
             if (e.OldItems != null)
             {
-                foreach (ImportInfo worker in e.OldItems)
+                foreach (ImportInfo importInfo in e.OldItems)
                 {
-                    worker.PropertyChanged -= WorkerPropertyChanged;
+                    importInfo.PropertyChanged -= OnImportInfoPropertyChanged;
                 }
             }
         }
@@ -278,7 +278,7 @@ namespace DrukProject
         /// Re-raises the item's property name on this object and then ImportInfo, so views bound to
         /// either refresh.
         /// </summary>
-        private void WorkerPropertyChanged(object sender, PropertyChangedEventArgs e)
+        private void OnImportInfoPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
             {
                 OnPropertyChanged(this, e.PropertyName);
