@@ -21,10 +21,10 @@ namespace DrukProject
 {
     public partial class Kontrolka : KontrolkaBase, INotifyPropertyChanged, IKontrolkaProxy
     {
-        private int R5nVvv2lKL;
-        private int aclVeaXFwT;
-        private bool AJTC5Jc1TR;
-        private bool CbWCmQAiiM;
+        private int numerStrony;
+        private int liczbaMiejscPoPrzecinku;
+        private bool pokazSumatorWDruku;
+        private bool isSpecified;
         [DisplayName("Inne")]
         [Category("1. Ogólne")]
         [BaseProperty(false)]
@@ -63,10 +63,10 @@ namespace DrukProject
         [PropertyOrder(6)]
         public int LiczbaMiejscPoPrzecinku
         {
-            get { return this.aclVeaXFwT; }
+            get { return this.liczbaMiejscPoPrzecinku; }
             // The notification is raised under the Left property name, not under
             // LiczbaMiejscPoPrzecinku.
-            set { if (this.aclVeaXFwT != value) { this.aclVeaXFwT = value; OnPropertyChanged(nameof(Left)); } }
+            set { if (this.liczbaMiejscPoPrzecinku != value) { this.liczbaMiejscPoPrzecinku = value; OnPropertyChanged(nameof(Left)); } }
         }
         #endregion
 
@@ -77,8 +77,8 @@ namespace DrukProject
         [XmlIgnore]
         public int NumerStrony
         {
-            get { return this.R5nVvv2lKL; }
-            set { this.R5nVvv2lKL = value; }
+            get { return this.numerStrony; }
+            set { this.numerStrony = value; }
         }
         #endregion | Numer strony |    
 
@@ -89,10 +89,10 @@ namespace DrukProject
         [NotifyParentProperty(false)]
         public override bool PokazSumatorWDruku
         {
-            get { return AJTC5Jc1TR; }
+            get { return pokazSumatorWDruku; }
             set
             {
-                AJTC5Jc1TR = value;
+                pokazSumatorWDruku = value;
             }
         }
         #endregion | Sumator w druku | 
@@ -119,23 +119,23 @@ namespace DrukProject
                 // Unsubscribe from the previous parameters first, so that replaced parameter
                 // objects no longer trigger this field.
                 if (this.parametry != null)
-                    this.parametry.CalculationsValueChanged -= this.PropertyChangedEventHandler;
+                    this.parametry.CalculationsValueChanged -= this.Parametry_CalculationsValueChanged;
                 this.parametry = value;
                 if (this.parametry != null)
-                    this.parametry.CalculationsValueChanged += this.PropertyChangedEventHandler;
+                    this.parametry.CalculationsValueChanged += this.Parametry_CalculationsValueChanged;
             }
         }
 
         /// <summary>
         /// Any ZmianaParametrow event from the current parameters is forwarded to OnZmiana.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)] private void PropertyChangedEventHandler(object sender, EventArgs e) { this.OnZmiana(); }
+        [MethodImpl(MethodImplOptions.NoInlining)] private void Parametry_CalculationsValueChanged(object sender, EventArgs e) { this.OnZmiana(); }
         #endregion | Parametry | 
 
         #region | Dodatkowe odpowiedzi kontrolki (IsSpecified, UtowrzUI record) |
         [Browsable(false)]
         [BaseProperty(false)]
-        public Boolean IsSpecified { get { return CbWCmQAiiM; } set { CbWCmQAiiM = value; } }
+        public Boolean IsSpecified { get { return isSpecified; } set { isSpecified = value; } }
 
         /// <summary>
         /// Recomputes IsSpecified after the named property has changed and reports that change.
@@ -228,30 +228,30 @@ namespace DrukProject
                 // The element's Name comes from Guid, while its Uid comes from Id.
                 ParametrUstaw(ControlElement, UIElementParametry.Name, Guid);
 
-                ParametrUstaw(ControlElement, UIElementParametry.Width, (object)ParametryKontrolki.Width);
+                ParametrUstaw(ControlElement, UIElementParametry.Width, ParametryKontrolki.Width);
 
-                ParametrUstaw(ControlElement, UIElementParametry.Height, (object)ParametryKontrolki.Height);
+                ParametrUstaw(ControlElement, UIElementParametry.Height, ParametryKontrolki.Height);
 
                 ParametrUstaw(ControlElement, UIElementParametry.Uid, Id);
 
-                ParametrUstaw(ControlElement, UIElementParametry.Visibility, (object)ParametryKontrolki.Visibility);
+                ParametrUstaw(ControlElement, UIElementParametry.Visibility, ParametryKontrolki.Visibility);
 
-                ParametrUstaw(ControlElement, UIElementParametry.TabIndex, (object)ParametryKontrolki.TabIndex);
+                ParametrUstaw(ControlElement, UIElementParametry.TabIndex, ParametryKontrolki.TabIndex);
 
-                ParametrUstaw(ControlElement, UIElementParametry.HorizontalContentAlignment, (object)this.ParametryKontrolki.HorizontalContentAlignment);
+                ParametrUstaw(ControlElement, UIElementParametry.HorizontalContentAlignment, this.ParametryKontrolki.HorizontalContentAlignment);
 
-                ParametrUstaw(ControlElement, UIElementParametry.VerticalContentAlignment, (object)this.ParametryKontrolki.VerticalContentAlignment);
+                ParametrUstaw(ControlElement, UIElementParametry.VerticalContentAlignment, this.ParametryKontrolki.VerticalContentAlignment);
 
                 ParametrUstaw(ControlElement, UIElementParametry.ToolTip, ParametryKontrolki.ToolTip);
 
-                ParametrUstaw(ControlElement, UIElementParametry.Focusable, (object)ParametryKontrolki.Focusable);
+                ParametrUstaw(ControlElement, UIElementParametry.Focusable, ParametryKontrolki.Focusable);
 
                 // Every parameter is passed whatever the element kind, so ParametrUstaw is
                 // expected to skip ones the element does not support, such as IsChecked on a
                 // TextBox.
-                ParametrUstaw(ControlElement, UIElementParametry.IsChecked, (object)ParametryKontrolki.IsChecked);
+                ParametrUstaw(ControlElement, UIElementParametry.IsChecked, ParametryKontrolki.IsChecked);
 
-                ParametrUstaw(ControlElement, UIElementParametry.MaxLength, (object)ParametryKontrolki.MaxLength);
+                ParametrUstaw(ControlElement, UIElementParametry.MaxLength, ParametryKontrolki.MaxLength);
 
                 ParametrUstaw(ControlElement, UIElementParametry.Content, ParametryKontrolki.Content);
 
@@ -265,9 +265,9 @@ namespace DrukProject
 
                 ParametrUstaw(ControlElement, UIElementParametry.Text, ParametryKontrolki.Text);
 
-                ParametrUstaw(ControlElement, UIElementParametry.TextWrapping, (object)this.ParametryKontrolki.TextWrapping);
+                ParametrUstaw(ControlElement, UIElementParametry.TextWrapping, this.ParametryKontrolki.TextWrapping);
 
-                ParametrUstaw(ControlElement, UIElementParametry.TextAlignment, (object)this.ParametryKontrolki.TextAlignment);
+                ParametrUstaw(ControlElement, UIElementParametry.TextAlignment, this.ParametryKontrolki.TextAlignment);
 
                 // Canvas position is taken from the parameters, not from the proxy's Left.
                 Canvas.SetLeft(ControlElement, ParametryKontrolki.Left);

@@ -1,28 +1,27 @@
 namespace DrukProject {
     using System;
     using System.ComponentModel;
-    using System.Linq.Expressions;
     using System.Runtime.CompilerServices;
     using ClassExtensionProject;
     using DrukProject.Import;
     using DrukProject.Import.Interfaces;
     using DrukProject.Interfejsy;
     public partial class Druk : MarshalByRefObject, INotifyPropertyChanged, IMinAppVersionsBackwardCompatible, IMinAppVersions, IImportDruk {
-        private string DIu8fQP38;
-        private string bNZJi0nif;
-        private string fVheE2cpo;
-        private string zs4vXETlx;
-        private bool DiFNlUEUm;
-        private string xV2z1HxL6;
-        private string KM6VQ20PIb;
-        private string EUAVVvPsGJ;
-        private string UmBVCGue9V;
-        private string dHyV6dQpfW;
-        private string JmpVXs9Vnl;
-        private string HZ4Vs4lfdb;
-        private bool gfSyrfqm8;
+        private string _FillEdeklaracjeReferenceNumberFormula;
+        private string _FillEdeklaracjeCreationDateFormula;
+        private string _GetDocumentSummaryFormula;
+        private string _FillJPKFASummaryFormula;
+        private bool _PokazSumatorWDruku;
+        private string _FillJPK_PKPiRSummaryFormula;
+        private string _FillJPK_EWPSummaryFormula;
+        private string _FillJPK_PKPiRDocumentFormula;
+        private string _FillJPK_EWPDocumentFormula;
+        private string _FillJPKFADocumentFormula;
+        private string _GetIncomeDocumentDataFormula;
+        private string _GetPKPiRDocumentDataFormula;
+        private bool _SendingDisabledOnWrongVatStatus;
         private bool Pklg8R2Qs;
-        private bool KtkGmWKVO;
+        private bool _AddCurrentDateToFilename;
         /// <summary>
         /// Controls whether the summing tool is shown for this form; the setter skips notification
         /// when the value is unchanged, so bound views refresh only on a real change.
@@ -30,29 +29,29 @@ namespace DrukProject {
         public bool PokazSumatorWDruku {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get {
-                return this.DiFNlUEUm;
+                return this._PokazSumatorWDruku;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set {
-                if (this.DiFNlUEUm == value)
+                if (this._PokazSumatorWDruku == value)
                     return;
-                this.DiFNlUEUm = value;
+                this._PokazSumatorWDruku = value;
                 // The name is taken from a lambda rather than a literal, so renaming the property
                 // keeps the notified name in step with it.
-                this.OnPropertyChanged(this, MembersOf<Druk>.GetName<bool>((Expression<Func<Druk, bool>>)(x => x.PokazSumatorWDruku)));
+                this.OnPropertyChanged(this, MembersOf<Druk>.GetName(x => x.PokazSumatorWDruku));
             }
         }
 
         public bool SendingDisabledOnWrongVatStatus {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get {
-                return this.gfSyrfqm8;
+                return this._SendingDisabledOnWrongVatStatus;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set {
-                if (this.gfSyrfqm8 == value)
+                if (this._SendingDisabledOnWrongVatStatus == value)
                     return;
-                this.gfSyrfqm8 = value;
+                this._SendingDisabledOnWrongVatStatus = value;
                 // This notification uses a string literal, unlike its neighbours, so the literal
                 // has to be edited by hand if the property is ever renamed, or bindings stop
                 // updating.
@@ -74,7 +73,7 @@ namespace DrukProject {
                 if (this.Pklg8R2Qs == value)
                     return;
                 this.Pklg8R2Qs = value;
-                this.OnPropertyChanged(this, MembersOf<Druk>.GetName<bool>((Expression<Func<Druk, bool>>)(x => x.DrukTylkoWWersjiKomercyjnej)));
+                this.OnPropertyChanged(this, MembersOf<Druk>.GetName(x => x.DrukTylkoWWersjiKomercyjnej));
             }
         }
 
@@ -84,14 +83,14 @@ namespace DrukProject {
         public bool AddCurrentDateToFilename {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get {
-                return this.KtkGmWKVO;
+                return this._AddCurrentDateToFilename;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set {
-                if (this.KtkGmWKVO == value)
+                if (this._AddCurrentDateToFilename == value)
                     return;
-                this.KtkGmWKVO = value;
-                this.OnPropertyChanged(this, MembersOf<Druk>.GetName<bool>((Expression<Func<Druk, bool>>)(x => x.AddCurrentDateToFilename)));
+                this._AddCurrentDateToFilename = value;
+                this.OnPropertyChanged(this, MembersOf<Druk>.GetName(x => x.AddCurrentDateToFilename));
             }
         }
 
@@ -107,7 +106,7 @@ namespace DrukProject {
             [MethodImpl(MethodImplOptions.NoInlining)]
             set {
                 this._Walidacja = value;
-                this.OnPropertyChanged(this, MembersOf<Druk>.GetName<DrukWalidacja>((Expression<Func<Druk, DrukWalidacja>>)(x => x.DrukWalidacja)));
+                this.OnPropertyChanged(this, MembersOf<Druk>.GetName(x => x.DrukWalidacja));
             }
         }
 
@@ -123,7 +122,7 @@ namespace DrukProject {
             [MethodImpl(MethodImplOptions.NoInlining)]
             set {
                 this._StatusVat = value;
-                this.OnPropertyChanged(this, MembersOf<Druk>.GetName<DrukStatusVat>((Expression<Func<Druk, DrukStatusVat>>)(x => x.DrukStatusVat)));
+                this.OnPropertyChanged(this, MembersOf<Druk>.GetName(x => x.DrukStatusVat));
             }
         }
 
@@ -134,31 +133,31 @@ namespace DrukProject {
         public string FillEdeklaracjeReferenceNumberFormula {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get {
-                return this.DIu8fQP38;
+                return this._FillEdeklaracjeReferenceNumberFormula;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set {
                 // The comparison is culture-sensitive, not ordinal, so two strings that differ
                 // only in ways the current culture treats as equal are taken as unchanged and no
                 // notification is raised.
-                if (string.Compare(this.DIu8fQP38, value) == 0)
+                if (string.Compare(this._FillEdeklaracjeReferenceNumberFormula, value) == 0)
                     return;
-                this.DIu8fQP38 = value;
-                this.OnPropertyChanged(this, MembersOf<Druk>.GetName<string>((Expression<Func<Druk, string>>)(x => x.FillEdeklaracjeReferenceNumberFormula)));
+                this._FillEdeklaracjeReferenceNumberFormula = value;
+                this.OnPropertyChanged(this, MembersOf<Druk>.GetName(x => x.FillEdeklaracjeReferenceNumberFormula));
             }
         }
 
         public string FillEdeklaracjeCreationDateFormula {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get {
-                return this.bNZJi0nif;
+                return this._FillEdeklaracjeCreationDateFormula;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set {
-                if (string.Compare(this.bNZJi0nif, value) == 0)
+                if (string.Compare(this._FillEdeklaracjeCreationDateFormula, value) == 0)
                     return;
-                this.bNZJi0nif = value;
-                this.OnPropertyChanged(this, MembersOf<Druk>.GetName<string>((Expression<Func<Druk, string>>)(x => x.FillEdeklaracjeCreationDateFormula)));
+                this._FillEdeklaracjeCreationDateFormula = value;
+                this.OnPropertyChanged(this, MembersOf<Druk>.GetName(x => x.FillEdeklaracjeCreationDateFormula));
             }
         }
 
@@ -169,14 +168,14 @@ namespace DrukProject {
         public string GetDocumentSummaryFormula {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get {
-                return this.fVheE2cpo;
+                return this._GetDocumentSummaryFormula;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set {
-                if (string.Compare(this.fVheE2cpo, value) == 0)
+                if (string.Compare(this._GetDocumentSummaryFormula, value) == 0)
                     return;
-                this.fVheE2cpo = value;
-                this.OnPropertyChanged(this, MembersOf<Druk>.GetName<string>((Expression<Func<Druk, string>>)(x => x.GetDocumentSummaryFormula)));
+                this._GetDocumentSummaryFormula = value;
+                this.OnPropertyChanged(this, MembersOf<Druk>.GetName(x => x.GetDocumentSummaryFormula));
             }
         }
 
@@ -187,42 +186,42 @@ namespace DrukProject {
         public string FillJPKFASummaryFormula {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get {
-                return this.zs4vXETlx;
+                return this._FillJPKFASummaryFormula;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set {
-                if (string.Compare(this.zs4vXETlx, value) == 0)
+                if (string.Compare(this._FillJPKFASummaryFormula, value) == 0)
                     return;
-                this.zs4vXETlx = value;
-                this.OnPropertyChanged(this, MembersOf<Druk>.GetName<string>((Expression<Func<Druk, string>>)(x => x.FillJPKFASummaryFormula)));
+                this._FillJPKFASummaryFormula = value;
+                this.OnPropertyChanged(this, MembersOf<Druk>.GetName(x => x.FillJPKFASummaryFormula));
             }
         }
 
         public string FillJPK_PKPiRSummaryFormula {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get {
-                return this.xV2z1HxL6;
+                return this._FillJPK_PKPiRSummaryFormula;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set {
-                if (string.Compare(this.xV2z1HxL6, value) == 0)
+                if (string.Compare(this._FillJPK_PKPiRSummaryFormula, value) == 0)
                     return;
-                this.xV2z1HxL6 = value;
-                this.OnPropertyChanged(this, MembersOf<Druk>.GetName<string>((Expression<Func<Druk, string>>)(x => x.FillJPK_PKPiRSummaryFormula)));
+                this._FillJPK_PKPiRSummaryFormula = value;
+                this.OnPropertyChanged(this, MembersOf<Druk>.GetName(x => x.FillJPK_PKPiRSummaryFormula));
             }
         }
 
         public string FillJPK_EWPSummaryFormula {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get {
-                return this.KM6VQ20PIb;
+                return this._FillJPK_EWPSummaryFormula;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set {
-                if (string.Compare(this.KM6VQ20PIb, value) == 0)
+                if (string.Compare(this._FillJPK_EWPSummaryFormula, value) == 0)
                     return;
-                this.KM6VQ20PIb = value;
-                this.OnPropertyChanged(this, MembersOf<Druk>.GetName<string>((Expression<Func<Druk, string>>)(x => x.FillJPK_EWPSummaryFormula)));
+                this._FillJPK_EWPSummaryFormula = value;
+                this.OnPropertyChanged(this, MembersOf<Druk>.GetName(x => x.FillJPK_EWPSummaryFormula));
             }
         }
 
@@ -233,42 +232,42 @@ namespace DrukProject {
         public string FillJPK_PKPiRDocumentFormula {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get {
-                return this.EUAVVvPsGJ;
+                return this._FillJPK_PKPiRDocumentFormula;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set {
-                if (string.Compare(this.EUAVVvPsGJ, value) == 0)
+                if (string.Compare(this._FillJPK_PKPiRDocumentFormula, value) == 0)
                     return;
-                this.EUAVVvPsGJ = value;
-                this.OnPropertyChanged(this, MembersOf<Druk>.GetName<string>((Expression<Func<Druk, string>>)(x => x.FillJPK_PKPiRDocumentFormula)));
+                this._FillJPK_PKPiRDocumentFormula = value;
+                this.OnPropertyChanged(this, MembersOf<Druk>.GetName(x => x.FillJPK_PKPiRDocumentFormula));
             }
         }
 
         public string FillJPK_EWPDocumentFormula {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get {
-                return this.UmBVCGue9V;
+                return this._FillJPK_EWPDocumentFormula;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set {
-                if (string.Compare(this.UmBVCGue9V, value) == 0)
+                if (string.Compare(this._FillJPK_EWPDocumentFormula, value) == 0)
                     return;
-                this.UmBVCGue9V = value;
-                this.OnPropertyChanged(this, MembersOf<Druk>.GetName<string>((Expression<Func<Druk, string>>)(x => x.FillJPK_EWPDocumentFormula)));
+                this._FillJPK_EWPDocumentFormula = value;
+                this.OnPropertyChanged(this, MembersOf<Druk>.GetName(x => x.FillJPK_EWPDocumentFormula));
             }
         }
 
         public string FillJPKFADocumentFormula {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get {
-                return this.dHyV6dQpfW;
+                return this._FillJPKFADocumentFormula;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set {
-                if (string.Compare(this.dHyV6dQpfW, value) == 0)
+                if (string.Compare(this._FillJPKFADocumentFormula, value) == 0)
                     return;
-                this.dHyV6dQpfW = value;
-                this.OnPropertyChanged(this, MembersOf<Druk>.GetName<string>((Expression<Func<Druk, string>>)(x => x.FillJPKFADocumentFormula)));
+                this._FillJPKFADocumentFormula = value;
+                this.OnPropertyChanged(this, MembersOf<Druk>.GetName(x => x.FillJPKFADocumentFormula));
             }
         }
 
@@ -279,28 +278,28 @@ namespace DrukProject {
         public string GetIncomeDocumentDataFormula {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get {
-                return this.JmpVXs9Vnl;
+                return this._GetIncomeDocumentDataFormula;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set {
-                if (string.Compare(this.JmpVXs9Vnl, value) == 0)
+                if (string.Compare(this._GetIncomeDocumentDataFormula, value) == 0)
                     return;
-                this.JmpVXs9Vnl = value;
-                this.OnPropertyChanged(this, MembersOf<Druk>.GetName<string>((Expression<Func<Druk, string>>)(x => x.GetIncomeDocumentDataFormula)));
+                this._GetIncomeDocumentDataFormula = value;
+                this.OnPropertyChanged(this, MembersOf<Druk>.GetName(x => x.GetIncomeDocumentDataFormula));
             }
         }
 
         public string GetPKPiRDocumentDataFormula {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get {
-                return this.HZ4Vs4lfdb;
+                return this._GetPKPiRDocumentDataFormula;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set {
-                if (string.Compare(this.HZ4Vs4lfdb, value) == 0)
+                if (string.Compare(this._GetPKPiRDocumentDataFormula, value) == 0)
                     return;
-                this.HZ4Vs4lfdb = value;
-                this.OnPropertyChanged(this, MembersOf<Druk>.GetName<string>((Expression<Func<Druk, string>>)(x => x.GetPKPiRDocumentDataFormula)));
+                this._GetPKPiRDocumentDataFormula = value;
+                this.OnPropertyChanged(this, MembersOf<Druk>.GetName(x => x.GetPKPiRDocumentDataFormula));
             }
         }
     }
