@@ -59,7 +59,7 @@ namespace DostawcaDrukowProject.Entities
         [MethodImpl(MethodImplOptions.NoInlining)]
         public IGeneralFormsContainerElement GetGeneralFormsContainerElement()
         {
-            return OicKArT629;
+            return _formularzeNadrzedneContainerElement;
         }
 
         #region ICalculationOpenedForm Methods
@@ -102,10 +102,10 @@ namespace DostawcaDrukowProject.Entities
         {
             // Returns null when there is no forms container or when this form has no parent
             // element.
-            var formContainer = pF8KM7Kppv.GetFormsContainer();
-            var parentElement = formContainer?.GetParentForm(OicKArT629);
+            var formContainer = _dostawcaFormularzy.GetFormsContainer();
+            var parentElement = formContainer?.GetParentForm(_formularzeNadrzedneContainerElement);
             if (parentElement == null) return null;
-            return pF8KM7Kppv.DrukPobierz(parentElement.GetParentId());
+            return _dostawcaFormularzy.DrukPobierz(parentElement.GetParentId());
         }
 
         #endregion
@@ -122,7 +122,7 @@ namespace DostawcaDrukowProject.Entities
             
             // This is captured before any conversion, since the finally block later destroys the
             // id and would change what GetParentId reports.
-            var remember = OicKArT629.GetParentId() == null;
+            var remember = _formularzeNadrzedneContainerElement.GetParentId() == null;
             var globalForm = Druk.GetKonwerter(OpenContext.Druk);
 
             #endregion
@@ -167,7 +167,7 @@ namespace DostawcaDrukowProject.Entities
                     // then destroyed and the form refreshed after each pass, so the form is not
                     // left holding an id it did not have before.
                     if (remember)
-                        OicKArT629.DestroyId().Apply(OicKArT629.Refresh);
+                        _formularzeNadrzedneContainerElement.DestroyId().Apply(_formularzeNadrzedneContainerElement.Refresh);
                 }
                 
                 // A move is made only when this pass succeeded and a temporary destination is set.
@@ -211,7 +211,7 @@ namespace DostawcaDrukowProject.Entities
         {
             // This is captured before any conversion, since the finally block later destroys the
             // id and would change what GetParentId reports.
-            var remember = OicKArT629.GetParentId() == null;
+            var remember = _formularzeNadrzedneContainerElement.GetParentId() == null;
             var returnResult = Status.Blad;
             var globalForm = Druk.GetKonwerter(OpenContext.Druk);
             
@@ -246,7 +246,7 @@ namespace DostawcaDrukowProject.Entities
                     File.Delete(xmlFilePath);
 
                     if (remember)
-                        OicKArT629.DestroyId().Apply(OicKArT629.Refresh);
+                        _formularzeNadrzedneContainerElement.DestroyId().Apply(_formularzeNadrzedneContainerElement.Refresh);
                 }
 
                 if (returnResult == Status.Zakoczono &&
@@ -278,13 +278,13 @@ namespace DostawcaDrukowProject.Entities
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void SubscribeControlHandler(Kontrolka control)
         {
-            control.WartoscZmieniona += XPoojHAlXV;
+            control.WartoscZmieniona += Kontrolka_WartoscZmieniona;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void UnsubscribeControlHandler(Kontrolka control)
         {
-            control.WartoscZmieniona -= XPoojHAlXV;
+            control.WartoscZmieniona -= Kontrolka_WartoscZmieniona;
         }
 
         #endregion

@@ -30,32 +30,32 @@ namespace DostawcaDrukowProject.Entities
     {
         public event EventHandler<ChcePokazacSlownikEventArgs> ChcePokazacListeWielokrotnegoWyboruEvent
         {
-            add { oQBKjNJdlf += value; }
-            remove { oQBKjNJdlf -= value; }
+            add { _chcePokazacListeWielokrotnegoWyboruEvent += value; }
+            remove { _chcePokazacListeWielokrotnegoWyboruEvent -= value; }
         }
 
         public event EventHandler ChceSchowacListeWielokrotnegoWyboruEvent
         {
-            add { Tu5KHp9qvp += value; }
-            remove { Tu5KHp9qvp -= value; }
+            add { _chceSchowacListeWielokrotnegoWyboruEvent += value; }
+            remove { _chceSchowacListeWielokrotnegoWyboruEvent -= value; }
         }
 
         public event EventHandler<ChcePokazacKomunikatEventArgs> ChcePokazacKomunikatEvent
         {
-            add { Y0fKJ8sD8K += value; }
-            remove { Y0fKJ8sD8K -= value; }
+            add { _chcePokazacKomunikatEvent += value; }
+            remove { _chcePokazacKomunikatEvent -= value; }
         }
 
         public event EventHandler ChceSchowacKomunikatEvent
         {
-            add { zOaKPL2yUZ += value; }
-            remove { zOaKPL2yUZ -= value; }
+            add { _chceSchowacKomunikatEvent += value; }
+            remove { _chceSchowacKomunikatEvent -= value; }
         }
 
         public bool TrwaZamykanieOknaProgramu
         {
-            get { return iDxKOvlZxC; }
-            set { iDxKOvlZxC = value; }
+            get { return _trwaZamykanieOknaProgramu; }
+            set { _trwaZamykanieOknaProgramu = value; }
         }
 
         /// <summary>
@@ -65,14 +65,14 @@ namespace DostawcaDrukowProject.Entities
 
         public Control AktywnaKontrolka
         {
-            get { return MlLK7lApji; }
+            get { return _aktywnaKontrolka; }
             private set
             {
                 // Before switching controls, the Uid of the control being left is stored on the
                 // form. When the value was null, nothing is stored.
-                if (MlLK7lApji != null)
-                    Druk.OstatniaEdytowanaKontrolkaIndex = MlLK7lApji.Uid;
-                MlLK7lApji = value;
+                if (_aktywnaKontrolka != null)
+                    Druk.OstatniaEdytowanaKontrolkaIndex = _aktywnaKontrolka.Uid;
+                _aktywnaKontrolka = value;
                 OnPropertyChanged(MembersOf<OtwartyDruk>.GetName(x => x.AktywnaKontrolka));
             }
         }
@@ -106,13 +106,13 @@ namespace DostawcaDrukowProject.Entities
 
         public bool DisplayAsReadOnly
         {
-            get { return QkuKu1j0H1; }
+            get { return _displayAsReadOnly; }
             internal set
             {
                 // Repeating the same value raises no notification.
-                if (QkuKu1j0H1 == value) return;
+                if (_displayAsReadOnly == value) return;
 
-                QkuKu1j0H1 = value;
+                _displayAsReadOnly = value;
                 OnPropertyChanged(MembersOf<OtwartyDruk>.GetName(x => x.DisplayAsReadOnly));
             }
         }

@@ -197,14 +197,14 @@ namespace DostawcaDrukowProject.Entities
 		}
 
 		/// <summary>
-		/// The list is re-filtered only once per focus session. uMKKQOiOu0 is set after a
+		/// The list is re-filtered only once per focus session. _listaComboBoxOdswiezona is set after a
 		/// successful refresh and is cleared on focus loss. This stops the items from being rebuilt
 		/// again, for example when focus returns from the opened drop-down.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void ComboBox_GotFocus(object sender, RoutedEventArgs e)
 		{
-			if (!uMKKQOiOu0)
+			if (!_listaComboBoxOdswiezona)
 			{
 				OdswiezListeComboBox(sender as ComboBox);
 			}
@@ -217,7 +217,7 @@ namespace DostawcaDrukowProject.Entities
 			// popup. In that case the flag is kept, so the list is not rebuilt under the user.
 			if (!(sender as ComboBox).IsMouseOver)
 			{
-				uMKKQOiOu0 = false;
+				_listaComboBoxOdswiezona = false;
 			}
 		}
 
@@ -262,7 +262,7 @@ namespace DostawcaDrukowProject.Entities
 				}
 				comboBox.SelectedIndex = selectedIndex;
 			}
-			uMKKQOiOu0 = true;
+			_listaComboBoxOdswiezona = true;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

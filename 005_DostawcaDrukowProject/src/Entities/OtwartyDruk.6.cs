@@ -36,7 +36,7 @@ namespace DostawcaDrukowProject.Entities
 
         public void InformacjaPokaz(string trescInformacji)
         {
-            EventHandler<Events.ChcePokazacKomunikatEventArgs> handler = Y0fKJ8sD8K;
+            EventHandler<Events.ChcePokazacKomunikatEventArgs> handler = _chcePokazacKomunikatEvent;
             if (handler != null)
             {
                 handler(this, new Events.ChcePokazacKomunikatEventArgs(trescInformacji));
@@ -45,7 +45,7 @@ namespace DostawcaDrukowProject.Entities
 
         public void InformacjaSchowaj()
         {
-            EventHandler handler = zOaKPL2yUZ;
+            EventHandler handler = _chceSchowacKomunikatEvent;
             if (handler != null)
             {
                 handler(this, EventArgs.Empty);
@@ -121,7 +121,7 @@ namespace DostawcaDrukowProject.Entities
         {
             // This reuses the dictionary argument type for the multiple-choice list, but raises
             // its own event.
-            EventHandler<Events.ChcePokazacSlownikEventArgs> handler = oQBKjNJdlf;
+            EventHandler<Events.ChcePokazacSlownikEventArgs> handler = _chcePokazacListeWielokrotnegoWyboruEvent;
             if (handler != null)
             {
                 handler(this, new Events.ChcePokazacSlownikEventArgs(IdentyfikatorDruku, kontrolka));
@@ -130,7 +130,7 @@ namespace DostawcaDrukowProject.Entities
 
         public void MultipleChoiceListHide()
         {
-            EventHandler handler = Tu5KHp9qvp;
+            EventHandler handler = _chceSchowacListeWielokrotnegoWyboruEvent;
             if (handler != null)
             {
                 handler(this, EventArgs.Empty);

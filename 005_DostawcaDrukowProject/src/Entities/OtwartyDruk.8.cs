@@ -91,7 +91,7 @@ namespace DostawcaDrukowProject.Entities
                 Mouse.OverrideCursor = Cursors.Wait;
                 // This is stored before the null checks so that AddValidation, which reads it,
                 // sees this run's choice.
-                rejKxRq04t = includeIgnored;
+                _includeIgnored = includeIgnored;
 
                 if (Druk == null || Druk.DrukWalidacja == null)
                     return;
@@ -272,7 +272,7 @@ namespace DostawcaDrukowProject.Entities
             // Fields on the ignore list are skipped only when the run asked to honour them, and
             // VAT status messages are never skipped, so a counterparty warning shows even on an
             // ignored field.
-            if (Druk.DrukWalidacja.IgnorowanePola.Any(k => k.IdKontrolka == kontrolka.Id) && rejKxRq04t && !vatState)
+            if (Druk.DrukWalidacja.IgnorowanePola.Any(k => k.IdKontrolka == kontrolka.Id) && _includeIgnored && !vatState)
                 return;
 
             // The collection is created on first use, because RunValidation only clears it when it
