@@ -575,7 +575,7 @@ namespace WzoryDrukowMechanizmy
 
                     XmlDeclaration xmldecl = xmlDoc.CreateXmlDeclaration("1.0", "UTF-8", null);
 
-                    XmlElement root = (XmlElement)xmlDoc.DocumentElement;
+                    XmlElement root = xmlDoc.DocumentElement;
 
                     xmlDoc.InsertBefore(xmldecl, root);
 

@@ -349,7 +349,7 @@ namespace WzoryDrukowMechanizmy
         {
             // The source element is always built from the saved parameters, even when only one
             // value is needed from it.
-            UIElement elementZrodlowy = (UIElement)kontrolkaDruk.UtworzUiElementNaPodstawieParametrow();
+            UIElement elementZrodlowy = kontrolkaDruk.UtworzUiElementNaPodstawieParametrow();
             bool uzyjIstniejacego = nowyElement != null;
 
             switch (kontrolkaDruk.Rodzaj)
@@ -685,16 +685,16 @@ namespace WzoryDrukowMechanizmy
 
             // The saved GUID becomes the element's Uid and the saved Id becomes its Name; Name
             // must then be a valid WPF identifier.
-            ParametrUstaw(element, DrukProject.Enums.UIElementParametry.Uid, ((KontrolkaBase)kontrolka).Guid);
+            ParametrUstaw(element, DrukProject.Enums.UIElementParametry.Uid, kontrolka.Guid);
 
             ParametrUstaw(element, DrukProject.Enums.UIElementParametry.Width, kontrolka.ParametryKontrolki.Width);
-            ParametrUstaw(element, DrukProject.Enums.UIElementParametry.Height, ((ParametryKontrolki)kontrolka.ParametryKontrolki).Height);
+            ParametrUstaw(element, DrukProject.Enums.UIElementParametry.Height, kontrolka.ParametryKontrolki.Height);
 
-            ParametrUstaw(element, DrukProject.Enums.UIElementParametry.Name, ((KontrolkaBase)kontrolka).Id);
+            ParametrUstaw(element, DrukProject.Enums.UIElementParametry.Name, kontrolka.Id);
 
             // Left and Top are attached Canvas properties and are set directly, since
             // ParametrUstaw works only through CLR properties.
-            Canvas.SetLeft(element, ((ParametryKontrolki)kontrolka.ParametryKontrolki).Left);
+            Canvas.SetLeft(element, kontrolka.ParametryKontrolki.Left);
             Canvas.SetTop(element, kontrolka.ParametryKontrolki.Top);
 
             return element;

@@ -738,7 +738,7 @@ namespace DostawcaDrukowProject.Calculations
         {
             return "public String FillJPK_EWP_SummaryFormula()" +
                 "{" +
-                    "return \"" + (!String.IsNullOrWhiteSpace((string)druk.FillJPK_EWPSummaryFormula) ?
+                    "return \"" + (!String.IsNullOrWhiteSpace(druk.FillJPK_EWPSummaryFormula) ?
                         druk.FillJPK_EWPSummaryFormula : string.Empty)
                             + "\";" +
                 "}";
@@ -748,7 +748,7 @@ namespace DostawcaDrukowProject.Calculations
         {
             return "public String FillJPKFADocumentFormula()" +
                 "{" +
-                    "return \"" + (!String.IsNullOrWhiteSpace((string)druk.FillJPKFADocumentFormula) ?
+                    "return \"" + (!String.IsNullOrWhiteSpace(druk.FillJPKFADocumentFormula) ?
                         druk.FillJPKFADocumentFormula : string.Empty)
                             + "\";" +
                 "}";
@@ -759,7 +759,7 @@ namespace DostawcaDrukowProject.Calculations
             return "public String FillJPK_PKPiR_DocumentFormula()" +
                 "{" +
                     "return \"" + (!String.IsNullOrWhiteSpace(
-                        (string)druk.FillJPK_PKPiRDocumentFormula) ? druk.FillJPK_PKPiRDocumentFormula : String.Empty) +
+                        druk.FillJPK_PKPiRDocumentFormula) ? druk.FillJPK_PKPiRDocumentFormula : String.Empty) +
                     "\";" +
                 "}";
         }

@@ -178,7 +178,7 @@ namespace DostawcaDrukowProject.Calculations
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public DrukProject.Proxy.KontrolkaProxy Pole(String id)
 		{
-			return (DrukProject.Proxy.KontrolkaProxy)druk.Pole(id);
+			return druk.Pole(id);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -52,7 +52,7 @@ namespace DostawcaDrukowProject.Calculations
             try
             {
                 // Takes one entry out of the registry; null means nothing is queued.
-                var formChanges = (FormsChangesRegistryEntry)this.changesRegistry.GetAndRemove();
+                var formChanges = this.changesRegistry.GetAndRemove();
 
                 if (formChanges != null)
                 {

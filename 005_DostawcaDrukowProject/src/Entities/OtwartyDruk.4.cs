@@ -246,7 +246,7 @@ namespace DostawcaDrukowProject.Entities
 			// The selected item has to be read before ItemsSource is replaced, because replacing
 			// the source drops the old items.
 			object zaznaczony = (comboBox.SelectedIndex > -1) ? comboBox.Items.GetItemAt(comboBox.SelectedIndex) : null;
-			comboBox.ItemsSource = (IEnumerable)lista;
+			comboBox.ItemsSource = lista;
 			if (zaznaczony != null)
 			{
 				// If the old value is not in the new list, the index stays -1 and the selection is

@@ -64,7 +64,7 @@ namespace DostawcaDrukowProject.Entities
             // block.
             if (!string.IsNullOrEmpty(e.Text))
             {
-                s = (DrukProject.Kontrolka)Druk.KontrolkaByGuid(o);
+                s = Druk.KontrolkaByGuid(o);
 
                 y = s.ZakresZnakow;
 
@@ -78,7 +78,7 @@ namespace DostawcaDrukowProject.Entities
                         NumberDecimalSeparator.ToCharArray());
                 }
 
-                x = (DrukProject.Validators.ValidationInfo)new TextBoxValidator().IsTextValid(e.Text, s);
+                x = new TextBoxValidator().IsTextValid(e.Text, s);
 
                 if (!x.Status)
                 {
@@ -118,7 +118,7 @@ namespace DostawcaDrukowProject.Entities
                     {
                         // This second check runs only after the field rules passed. It also needs
                         // the condition on the box to hold.
-                        x = (DrukProject.Validators.ValidationInfo)new TextBoxValidator().IsActiveVatPayer(e.Text);
+                        x = new TextBoxValidator().IsActiveVatPayer(e.Text);
 
                         if (!x.Status)
                         {
@@ -231,7 +231,7 @@ namespace DostawcaDrukowProject.Entities
                 return;
             }
                        
-            string name = (string)_formsDataManipulator.NormalizeLineBreaks(text);
+            string name = _formsDataManipulator.NormalizeLineBreaks(text);
 
             // If the conversion changed nothing, the event stays unhandled and WPF's own drop
             // inserts the text.
@@ -264,7 +264,7 @@ namespace DostawcaDrukowProject.Entities
             if (e.GetDataPresent(typeof(string)))
             {
                 string data = e.GetData(DataFormats.Text) as string;
-                data = (string)_formsDataManipulator.NormalizeLineBreaks(data);
+                data = _formsDataManipulator.NormalizeLineBreaks(data);
 
                 // An empty conversion result keeps the original data object, so the later checks
                 // see the unconverted text.
@@ -373,7 +373,7 @@ namespace DostawcaDrukowProject.Entities
             }
 
             // The same field rules as in UpdateControl are applied to the incoming text.
-            if (!((DrukProject.Validators.ValidationInfo)new DrukProject.Validators.TextBoxValidator().IsTextValid(text, Druk.KontrolkaByGuid(o))).Status)
+            if (!new DrukProject.Validators.TextBoxValidator().IsTextValid(text, Druk.KontrolkaByGuid(o)).Status)
             {
                 return false;
             }

@@ -379,7 +379,7 @@ namespace DostawcaDrukowProject.Entities
                             formsProviderCreatorType.FullName);
 
                         calculationsFormsProvider = formsProviderCreator.Get(pathToPackageFile, pathToExtractedPackage, _applicationInfo);
-                        calculationsFormsProvider.ZestawienieJPKFAProxy = (ZestawienieJPKFAProxy)_dostawcaFormularzy.ZestawienieJPKFAProxy;
+                        calculationsFormsProvider.ZestawienieJPKFAProxy = _dostawcaFormularzy.ZestawienieJPKFAProxy;
                         calculationsFormsProvider.JPK_PKPiRProxy = _dostawcaFormularzy.JPK_PKPiRProxy;
                         calculationsFormsProvider.JPK_EWPProxy = _dostawcaFormularzy.JPK_EWPProxy;
                     }

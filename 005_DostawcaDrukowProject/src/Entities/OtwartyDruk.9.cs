@@ -318,7 +318,7 @@ namespace DostawcaDrukowProject.Entities
                 // Only the first formula marked as the primary form is used; when the form, its
                 // statement data or its formula list is missing, or no formula is primary, this
                 // stays null and is still passed on.
-                var mainFormulaTypeStr = (string)Druk?.ElectronicFinancialStatements?.Formulas?
+                var mainFormulaTypeStr = Druk?.ElectronicFinancialStatements?.Formulas?
                                                      .Where(i => i.TypeOfCalculationsUnit == TypeOfCalculationsUnit.FinancialStatement)
                                                      .Select(i => i.GetPathToAssembly(FormFilesDirectory))
                                                      .FirstOrDefault();

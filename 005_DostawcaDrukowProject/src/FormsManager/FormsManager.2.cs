@@ -257,7 +257,7 @@ namespace DostawcaDrukowProject.FormsManager
                                 status.Success = false;
                                 status.Message = FormsManagerTexts.Error_AttachingPackageFile;
                             }
-                            else if (checkIdSerwis && ((PackageForm)packageTemp.GetMainForm()).IdDrukSerwis != idSerwis)
+                            else if (checkIdSerwis && packageTemp.GetMainForm().IdDrukSerwis != idSerwis)
                             {
                                 status.Success = false;
                                 status.Message = Texts.FormsManagerTexts.Error_AttachingPackageFile_MainPackageFormWrongIdSerwis;

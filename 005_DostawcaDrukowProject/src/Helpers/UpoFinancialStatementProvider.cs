@@ -74,7 +74,7 @@ namespace DostawcaDrukowProject.Helpers
             {
                 // Errors are shown to the user and not rethrown. The object read so far is still
                 // returned.
-                WPFMessages.Error.Show("Wystąpił błąd", ex.ErrorInfo(), (Window)Application.Current.MainWindow);
+                WPFMessages.Error.Show("Wystąpił błąd", ex.ErrorInfo(), Application.Current.MainWindow);
             }
 
             return edeklaracjeUpo;

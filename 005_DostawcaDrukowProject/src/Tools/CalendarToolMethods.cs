@@ -20,7 +20,7 @@ namespace DostawcaDrukowProject.Tools
             EventHandler<SelectionChangedEventArgs> selectedDateChangedHandler)
         {
             string kontrolkaTag = calendar.Tag.ToString();
-            UIElement textBox = KontrolkaProgramMechanizmy.ZnajdzUiElementByGuid((Canvas)warstwaKontrolkiDruku, kontrolkaTag);
+            UIElement textBox = KontrolkaProgramMechanizmy.ZnajdzUiElementByGuid(warstwaKontrolkiDruku, kontrolkaTag);
             if (textBox is TextBox)
             {
                 string groupName = TextBoxExtension.GetGroupName((TextBox)textBox);
@@ -199,7 +199,7 @@ namespace DostawcaDrukowProject.Tools
             UIElement kontrolkaTargetGridDruku = null;
             if (calendar.Tag != null)
             {
-                kontrolkaTargetGridDruku = KontrolkaProgramMechanizmy.ZnajdzUiElementByGuid((Canvas)warstwaKontrolkiDruku, calendar.Tag.ToString());
+                kontrolkaTargetGridDruku = KontrolkaProgramMechanizmy.ZnajdzUiElementByGuid(warstwaKontrolkiDruku, calendar.Tag.ToString());
             }
 
             if ((Keyboard.Modifiers & ModifierKeys.Shift) == ModifierKeys.Shift)

@@ -105,7 +105,7 @@ namespace DostawcaDrukowProject.Tools
 
         public static void MultipleChoiceControl_SelectedValuesChanged(SetControlMultipleListEventArgs e, OtwartyDruk otwartyDruk, DesignerCanvas warstwaKontrolkiDruku, MultipleChoiceListBox multipleChoiceListControl)
         {
-            var controlId = (string)e.ControlId;
+            var controlId = e.ControlId;
 
             var controlDruku = KontrolkaProgramMechanizmy.ZnajdzUiElementByGuid(warstwaKontrolkiDruku, controlId);
 

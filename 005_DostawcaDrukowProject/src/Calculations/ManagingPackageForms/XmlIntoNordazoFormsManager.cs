@@ -105,9 +105,8 @@ namespace DostawcaDrukowProject.Calculations.ManagingPackageForms
                 }
                 else
                 {
-                    // The proxy returns a general client that is cast to the concrete port type;
-                    // it is disposed in the finally block even if the service call throws.
-                    client = (NordazoDrukiPortTypeClient)_drukiWebServiceConnectionProxy.GetClient();
+                    // The client is disposed in the finally block even if the service call throws.
+                    client = _drukiWebServiceConnectionProxy.GetClient();
                     // The lookup is keyed by the parent's IdDrukSerwis together with the requested
                     // form and version, so the related form is resolved relative to that parent.
                     GetRelatedFormInformationOutParams outParams = client.GetRelatedFormInformation(parentPackageForm.IdDrukSerwis, formId, versionId);
