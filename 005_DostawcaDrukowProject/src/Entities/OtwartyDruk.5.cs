@@ -19,30 +19,30 @@ namespace DostawcaDrukowProject.Entities
     public partial class OtwartyDruk : MarshalByRefObject, INotifyPropertyChanged, IContextValidationLogger, ICalculationOpenedForm
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void OnSelectionChanged(object e, SelectionChangedEventArgs o)
+        private void OnSelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            KontrolkaWartoscZapisz(e as UIElement);
+            KontrolkaWartoscZapisz(sender as UIElement);
 
-            o.Handled = true;
+            e.Handled = true;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void OnUpdateControl(object e, RoutedEventArgs o)
+        private void OnUpdateControl(object sender, RoutedEventArgs e)
         {
-            UpdateControl(e);
+            UpdateControl(sender);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void UpdateControl(object sender)
         {
-            TextBox e = null;
-            DrukProject.Kontrolka s = null;
+            TextBox textBox = null;
+            DrukProject.Kontrolka kontrolka = null;
 
-            DrukProject.Validators.ValidationInfo x = null;
-            string o = "";
+            DrukProject.Validators.ValidationInfo validationInfo = null;
+            string controlName = "";
 
-            ZakresZnakow y;
-            TypWartosci @as;
+            ZakresZnakow zakresZnakow;
+            TypWartosci typWartosci;
 
             // Anything other than a TextBox, or no open form, only drops the active control.
             if (Druk == null || !(sender is TextBox))
@@ -51,89 +51,89 @@ namespace DostawcaDrukowProject.Entities
                 return;
             }
 
-            e = sender as TextBox;
+            textBox = sender as TextBox;
 
-            if (e.IsKeyboardFocused)
+            if (textBox.IsKeyboardFocused)
             {
                 InformacjaSchowaj();
             }
 
-            o = e.Name;
+            controlName = textBox.Name;
 
             // An empty box skips conversion and validation, but still reaches the steps after this
             // block.
-            if (!string.IsNullOrEmpty(e.Text))
+            if (!string.IsNullOrEmpty(textBox.Text))
             {
-                s = Druk.KontrolkaByGuid(o);
+                kontrolka = Druk.KontrolkaByGuid(controlName);
 
-                y = s.ZakresZnakow;
+                zakresZnakow = kontrolka.ZakresZnakow;
 
-                int zakres = (int)y;
+                int zakres = (int)zakresZnakow;
                 if (zakres >= 1 && zakres <= 6)
                 {
                     // Numeric cleanup runs before validation, so the validator and the box both
                     // see the cleaned text. It applies only to ZakresZnakow values 1 through 6,
                     // and uses the current thread culture's decimal separator.
-                    e.Text = TekstLiczbowyOczysc(e.Text, System.Threading.Thread.CurrentThread.CurrentCulture.NumberFormat.
+                    textBox.Text = TekstLiczbowyOczysc(textBox.Text, System.Threading.Thread.CurrentThread.CurrentCulture.NumberFormat.
                         NumberDecimalSeparator.ToCharArray());
                 }
 
-                x = new TextBoxValidator().IsTextValid(e.Text, s);
+                validationInfo = new TextBoxValidator().IsTextValid(textBox.Text, kontrolka);
 
-                if (!x.Status)
+                if (!validationInfo.Status)
                 {
                     // On failure the message is shown first. Then the field is reset: digit-type
                     // fields get a fixed replacement text, and every other type is emptied.
-                    WPFMessages.Error.Show(x.Komunikat, Application.Current.MainWindow);
+                    WPFMessages.Error.Show(validationInfo.Komunikat, Application.Current.MainWindow);
 
-                    @as = s.TypWartosci;
+                    typWartosci = kontrolka.TypWartosci;
 
-                    switch (@as)
+                    switch (typWartosci)
                     {
                         case TypWartosci.DECIMAL:
 
                         case TypWartosci.INT:
-                            e.Text = (string)Strings.vdi2B3GSfO(14288);
+                            textBox.Text = (string)Strings.vdi2B3GSfO(14288);
 
                             break;
                         default:
-                            e.Text = string.Empty;
+                            textBox.Text = string.Empty;
 
                             break;
                     }
                 }
                 else
                 {
-                    bool? kY;
+                    bool? sprawdzajStatusVat;
 
                     // The configuration or its Ogolne section may be missing, which yields null. A
                     // null never equals true, so the extra check runs only when the setting is
                     // explicitly on.
-                    kY = KonfiguracjaUzytkownikaProjekt.KonfiguracjaUzytkownika
+                    sprawdzajStatusVat = KonfiguracjaUzytkownikaProjekt.KonfiguracjaUzytkownika
                     .Instancja?.Ogolne?.GetCzySprawdzacStatusVatPodczasWypelnianiaDruku();
 
                     bool oas = true;
 
-                    if (kY == oas && TextBoxExtension.GetVatStatusCheck(e))
+                    if (sprawdzajStatusVat == oas && TextBoxExtension.GetVatStatusCheck(textBox))
                     {
                         // This second check runs only after the field rules passed. It also needs
                         // the condition on the box to hold.
-                        x = new TextBoxValidator().IsActiveVatPayer(e.Text);
+                        validationInfo = new TextBoxValidator().IsActiveVatPayer(textBox.Text);
 
-                        if (!x.Status)
+                        if (!validationInfo.Status)
                         {
                             // If showing the message throws, the exception is swallowed so the
                             // rejected value is still cleared below.
                             try
                             {
-                                WPFMessages.Warning.Show(string.Concat((string)Strings.vdi2B3GSfO(14294), e.Text,
+                                WPFMessages.Warning.Show(string.Concat((string)Strings.vdi2B3GSfO(14294), textBox.Text,
                                     (string)Strings.vdi2B3GSfO(14342)), Application.Current.MainWindow);
                             }
                             catch
                             {
                             }
 
-                            e.Text = string.Empty;
+                            textBox.Text = string.Empty;
                         }
                     }
                 }
@@ -141,33 +141,33 @@ namespace DostawcaDrukowProject.Entities
 
             // This runs for every TextBox that gets this far, whether its text was kept, replaced
             // or cleared.
-            KontrolkaWartoscZapisz(e);
+            KontrolkaWartoscZapisz(textBox);
 
             AktywnaKontrolka = null;
         }
 
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void OnPreviewTextInput(object e, System.Windows.Input.TextCompositionEventArgs o)
+        private void OnPreviewTextInput(object sender, System.Windows.Input.TextCompositionEventArgs e)
         {
             var textBoxValidator = new TextBoxValidator();
-            var textBox = e as TextBox;
-            var focus = o.OriginalSource as TextBox;
+            var textBox = sender as TextBox;
+            var focus = e.OriginalSource as TextBox;
 
-            if (textBoxValidator.IsInputTextValid(textBox.Text, o.Text, focus.CaretIndex, Druk.KontrolkaByGuid(textBox.Name)))
+            if (textBoxValidator.IsInputTextValid(textBox.Text, e.Text, focus.CaretIndex, Druk.KontrolkaByGuid(textBox.Name)))
             {
                 return;
             }
 
             // Marking the event handled discards the typed characters. Returning above lets them
             // through.
-            o.Handled = true;           
+            e.Handled = true;           
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void OnTextChanged(object e, TextChangedEventArgs o)
+        private void OnTextChanged(object sender, TextChangedEventArgs e)
         {
-            var text = e as TextBox;
+            var text = sender as TextBox;
 
             if (!(text is null))
             {
@@ -181,50 +181,50 @@ namespace DostawcaDrukowProject.Entities
                     }
                     else
                     {
-                        KontrolkaWartoscZapisz(e as UIElement);
+                        KontrolkaWartoscZapisz(sender as UIElement);
                     }
                 }
             }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void OnPreviewDrop(object e, DragEventArgs o)
+        private void OnPreviewDrop(object sender, DragEventArgs e)
         {
-            if (e is TextBox && IsDataValidForControl(o.Data, (e as TextBox).Name))
+            if (sender is TextBox && IsDataValidForControl(e.Data, (sender as TextBox).Name))
             {
-                if (CanDropOnTextBox(e as TextBox))
+                if (CanDropOnTextBox(sender as TextBox))
                 {
-                    InsertDroppedText(e, o);
+                    InsertDroppedText(sender, e);
                     return;
                 }
             }
 
             // Reached for non-TextBox targets, invalid data, or a box that refuses drops. Handling
             // the event blocks the default drop.
-            o.Handled = true;                     
+            e.Handled = true;                     
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void InsertDroppedText(object e, DragEventArgs o)
+        private void InsertDroppedText(object sender, DragEventArgs e)
         {
-            var textBox = e as TextBox;
+            var textBox = sender as TextBox;
 
             if (textBox == null)
             {
                 return;
             }
 
-            if (o.Data == null)
+            if (e.Data == null)
             {
                 return;
             }
 
-            if (!o.Data.GetDataPresent(typeof(string)))
+            if (!e.Data.GetDataPresent(typeof(string)))
             {
                 return;
             }
 
-            string text = o.Data.GetData(DataFormats.Text) as string;
+            string text = e.Data.GetData(DataFormats.Text) as string;
 
             if (string.IsNullOrEmpty(text))
             {
@@ -250,27 +250,27 @@ namespace DostawcaDrukowProject.Entities
 
             // Marking the event handled stops WPF from inserting the original dropped text as
             // well.
-            o.Handled = true;
+            e.Handled = true;
         }
                 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private IDataObject ConvertPastedData(IDataObject e)
+        private IDataObject ConvertPastedData(IDataObject dataObject)
         {
-            if (e == null)
+            if (dataObject == null)
             {
-                return e;
+                return dataObject;
             }
 
-            if (e.GetDataPresent(typeof(string)))
+            if (dataObject.GetDataPresent(typeof(string)))
             {
-                string data = e.GetData(DataFormats.Text) as string;
+                string data = dataObject.GetData(DataFormats.Text) as string;
                 data = _formsDataManipulator.NormalizeLineBreaks(data);
 
                 // An empty conversion result keeps the original data object, so the later checks
                 // see the unconverted text.
                 if (string.IsNullOrEmpty(data))
                 {
-                    return e;
+                    return dataObject;
                 }
 
                 // The replacement object carries only the converted text format. Other formats
@@ -281,61 +281,61 @@ namespace DostawcaDrukowProject.Entities
                 return temp;
             }
 
-            return e;           
+            return dataObject;           
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void OnPasting(object e, DataObjectPastingEventArgs o)
+        private void OnPasting(object sender, DataObjectPastingEventArgs e)
         {
-            if (e is TextBox)
+            if (sender is TextBox)
             {
                 // Conversion happens before validation, so the rules are checked against the
                 // converted text.
-                o.DataObject = ConvertPastedData(o.DataObject);
+                e.DataObject = ConvertPastedData(e.DataObject);
             }
 
-            ValidatePasting(e, o);
+            ValidatePasting(sender, e);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void ValidatePasting(object e, DataObjectPastingEventArgs o)
+        private void ValidatePasting(object sender, DataObjectPastingEventArgs e)
         {
-            if (!(e is TextBox) || !CanDropOnTextBox(e as TextBox) ||
-                !IsDataValidForControl(o.DataObject, (e as TextBox).Name) ||
-                !CanDeserializeData(o.DataObject))
+            if (!(sender is TextBox) || !CanDropOnTextBox(sender as TextBox) ||
+                !IsDataValidForControl(e.DataObject, (sender as TextBox).Name) ||
+                !CanDeserializeData(e.DataObject))
             {
                 // Cancelling aborts the whole paste. Nothing is inserted.
-                o.CancelCommand();
+                e.CancelCommand();
                 return;
             }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private bool CanDropOnTextBox(TextBox e)
+        private bool CanDropOnTextBox(TextBox textBox)
         {
-            if (e == null)
+            if (textBox == null)
             {
                 return false;
             }
 
             // Both conditions on the box must allow the drop. A null box never accepts.
-            return e.IsEnabled && !e.IsReadOnly;
+            return textBox.IsEnabled && !textBox.IsReadOnly;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private bool CanDeserializeData(System.Windows.IDataObject e)
+        private bool CanDeserializeData(System.Windows.IDataObject dataObject)
         {
-            if (e == null)
+            if (dataObject == null)
             {
                 return false;
             }
 
-            if (!e.GetDataPresent(typeof(string)))
+            if (!dataObject.GetDataPresent(typeof(string)))
             {
                 return false;
             }
 
-            string text = e.GetData(DataFormats.Text) as string;
+            string text = dataObject.GetData(DataFormats.Text) as string;
 
             // Whitespace-only text is rejected here, while IsDataValidForControl rejects only null
             // or empty text.
@@ -353,19 +353,19 @@ namespace DostawcaDrukowProject.Entities
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private bool IsDataValidForControl(System.Windows.IDataObject e, string o)
+        private bool IsDataValidForControl(System.Windows.IDataObject dataObject, string controlName)
         {
-            if (e == null)
+            if (dataObject == null)
             {
                 return false;
             }
 
-            if (!e.GetDataPresent(typeof(string)))
+            if (!dataObject.GetDataPresent(typeof(string)))
             {
                 return false;
             }
 
-            string text = e.GetData(DataFormats.Text) as string;
+            string text = dataObject.GetData(DataFormats.Text) as string;
 
             if (string.IsNullOrEmpty(text))
             {
@@ -373,7 +373,7 @@ namespace DostawcaDrukowProject.Entities
             }
 
             // The same field rules as in UpdateControl are applied to the incoming text.
-            if (!new DrukProject.Validators.TextBoxValidator().IsTextValid(text, Druk.KontrolkaByGuid(o)).Status)
+            if (!new DrukProject.Validators.TextBoxValidator().IsTextValid(text, Druk.KontrolkaByGuid(controlName)).Status)
             {
                 return false;
             }
@@ -385,9 +385,9 @@ namespace DostawcaDrukowProject.Entities
         /// Otwiera adres strony przypisany do kontrolki
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void OpenWebAddress(object e, MouseButtonEventArgs o)
+        private void OpenWebAddress(object sender, MouseButtonEventArgs e)
         {
-            string adres = AdresStronyExtension.GetAdresStrony(e as
+            string adres = AdresStronyExtension.GetAdresStrony(sender as
                 System.Windows.Controls.Control);
 
             // Controls without an assigned address do nothing, and the click stays unhandled.
@@ -399,7 +399,7 @@ namespace DostawcaDrukowProject.Entities
             // The Uri constructor throws on a malformed or relative address. The address opens
             // through the shell's default handler.
             Process.Start(new ProcessStartInfo(new Uri(adres).ToString()));
-            o.Handled = true;
+            e.Handled = true;
         }
     }
 }
