@@ -237,14 +237,13 @@ namespace WzoryDrukowMechanizmy
                         // type in Items throws InvalidCastException.
                         foreach (MyItemStringDecimal myItem in (elementZrodlowy as ComboBox).Items)
                         {
-                            List<MyItemStringDecimal> listaElementAdd = listaElement;
                             MyItemStringDecimal listaElementAddItem = new MyItemStringDecimal();
 
                             listaElementAddItem.Tekst = myItem.Tekst;
                             listaElementAddItem.Wartosc = myItem.Wartosc;
                             listaElementAddItem.Grupa = myItem.Grupa;
 
-                            listaElementAdd.Add(listaElementAddItem);
+                            listaElement.Add(listaElementAddItem);
 
                         }
 

@@ -42,8 +42,7 @@ namespace WzoryDrukowMechanizmy
 			else
 			{
 				FileLocker fileLocker = FileLocker.Instancja;
-				FileStream plikFilestreamPrzed = fileLocker.GetFileStream(obrazekSciezka);
-				FileStream plikFilestream = plikFilestreamPrzed;
+				FileStream plikFilestream = fileLocker.GetFileStream(obrazekSciezka);
 				// The stream the locker already holds is reused; otherwise the file is opened
 				// read-only, letting others only read.
 				if (plikFilestream == null)

@@ -112,9 +112,7 @@ namespace DostawcaDrukowProject.Entities
                     sprawdzajStatusVat = KonfiguracjaUzytkownikaProjekt.KonfiguracjaUzytkownika
                     .Instancja?.Ogolne?.GetCzySprawdzacStatusVatPodczasWypelnianiaDruku();
 
-                    bool oas = true;
-
-                    if (sprawdzajStatusVat == oas && TextBoxExtension.GetVatStatusCheck(textBox))
+                    if (sprawdzajStatusVat == true && TextBoxExtension.GetVatStatusCheck(textBox))
                     {
                         // This second check runs only after the field rules passed. It also needs
                         // the condition on the box to hold.
