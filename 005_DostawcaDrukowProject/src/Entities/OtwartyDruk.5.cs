@@ -69,7 +69,7 @@ namespace DostawcaDrukowProject.Entities
                 zakresZnakow = kontrolka.ZakresZnakow;
 
                 int zakres = (int)zakresZnakow;
-                if (zakres >= 1 && zakres <= 6)
+                if (zakres >= (int)ZakresZnakow.LiczbyCalkowite && zakres <= (int)ZakresZnakow.LiczbyDyskretne)
                 {
                     // Numeric cleanup runs before validation, so the validator and the box both
                     // see the cleaned text. It applies only to ZakresZnakow values 1 through 6,
