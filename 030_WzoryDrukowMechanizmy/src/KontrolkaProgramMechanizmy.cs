@@ -564,12 +564,12 @@ namespace WzoryDrukowMechanizmy
 
             if (kontrolka != null)
             {
-                PropertyInfo getIsTabStop = kontrolka.GetType().GetProperty(parametr.ToString());
-                if (getIsTabStop != null)
+                PropertyInfo getParametr = kontrolka.GetType().GetProperty(parametr.ToString());
+                if (getParametr != null)
                 {
-                    if (getIsTabStop.CanRead)
+                    if (getParametr.CanRead)
                     {
-                        wartosc = getIsTabStop.GetValue(kontrolka, null);
+                        wartosc = getParametr.GetValue(kontrolka, null);
                     }
 
                 }
