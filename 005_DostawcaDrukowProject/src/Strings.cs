@@ -1,4 +1,4 @@
-// The obfuscator's hidden-string getter that OtwartyDruk.5 calls; it decodes nothing: each id gives the placeholder "#" + id.
+// The obfuscator's hidden-string getter that OtwartyDruk.TextInput calls; it decodes nothing: each id gives the placeholder "#" + id.
 namespace DostawcaDrukowProject
 {
     internal static class Strings

@@ -5,7 +5,7 @@ namespace DostawcaDrukowProject.Entities
 {
     public partial class OtwartyDruk
     {
-        // The delegates behind the events that OtwartyDruk.2 declares with accessors and OtwartyDruk.6 raises.
+        // The delegates behind the events that OtwartyDruk.PropertiesAndConstructor declares with accessors and OtwartyDruk.PopupEventsAndImport raises.
         private EventHandler<ChcePokazacSlownikEventArgs> _chcePokazacListeWielokrotnegoWyboruEvent;
         private EventHandler _chceSchowacListeWielokrotnegoWyboruEvent;
         private EventHandler<ChcePokazacKomunikatEventArgs> _chcePokazacKomunikatEvent;

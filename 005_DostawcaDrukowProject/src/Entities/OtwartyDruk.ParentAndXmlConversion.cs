@@ -11,7 +11,7 @@ namespace DostawcaDrukowProject.Entities
 {
 	public partial class OtwartyDruk : MarshalByRefObject, INotifyPropertyChanged, IContextValidationLogger, ICalculationOpenedForm
 	{
-		// The opened form of this form's parent in the package (OtwartyDruk.10's GetGlobalOpenedForm); null without a
+		// The opened form of this form's parent in the package (OtwartyDruk.OlderVersion's GetGlobalOpenedForm); null without a
 		// forms container or a parent element.
 		private OtwartyDruk GetParent()
 		{
@@ -21,7 +21,7 @@ namespace DostawcaDrukowProject.Entities
 			return _dostawcaFormularzy.DrukPobierz(parentElement.Id);
 		}
 
-		// Taken from OtwartyDruk.10, which stays out of the build.
+		// Taken from OtwartyDruk.OlderVersion, which stays out of the build.
 		public bool CanSendToEDeclarations()
 		{
 			if (Druk?.EDeklaracje == null) return false;
