@@ -237,14 +237,13 @@ namespace WzoryDrukowMechanizmy
                         // type in Items throws InvalidCastException.
                         foreach (MyItemStringDecimal myItem in (elementZrodlowy as ComboBox).Items)
                         {
-                            List<MyItemStringDecimal> listaElementAdd = listaElement;
                             MyItemStringDecimal listaElementAddItem = new MyItemStringDecimal();
 
                             listaElementAddItem.Tekst = myItem.Tekst;
                             listaElementAddItem.Wartosc = myItem.Wartosc;
                             listaElementAddItem.Grupa = myItem.Grupa;
 
-                            listaElementAdd.Add(listaElementAddItem);
+                            listaElement.Add(listaElementAddItem);
 
                         }
 
@@ -349,7 +348,7 @@ namespace WzoryDrukowMechanizmy
         {
             // The source element is always built from the saved parameters, even when only one
             // value is needed from it.
-            UIElement elementZrodlowy = (UIElement)kontrolkaDruk.UtworzUiElementNaPodstawieParametrow();
+            UIElement elementZrodlowy = kontrolkaDruk.UtworzUiElementNaPodstawieParametrow();
             bool uzyjIstniejacego = nowyElement != null;
 
             switch (kontrolkaDruk.Rodzaj)
@@ -565,12 +564,12 @@ namespace WzoryDrukowMechanizmy
 
             if (kontrolka != null)
             {
-                PropertyInfo getIsTabStop = kontrolka.GetType().GetProperty(parametr.ToString());
-                if (getIsTabStop != null)
+                PropertyInfo getParametr = kontrolka.GetType().GetProperty(parametr.ToString());
+                if (getParametr != null)
                 {
-                    if (getIsTabStop.CanRead)
+                    if (getParametr.CanRead)
                     {
-                        wartosc = getIsTabStop.GetValue(kontrolka, null);
+                        wartosc = getParametr.GetValue(kontrolka, null);
                     }
 
                 }
@@ -685,16 +684,16 @@ namespace WzoryDrukowMechanizmy
 
             // The saved GUID becomes the element's Uid and the saved Id becomes its Name; Name
             // must then be a valid WPF identifier.
-            ParametrUstaw(element, DrukProject.Enums.UIElementParametry.Uid, ((KontrolkaBase)kontrolka).Guid);
+            ParametrUstaw(element, DrukProject.Enums.UIElementParametry.Uid, kontrolka.Guid);
 
             ParametrUstaw(element, DrukProject.Enums.UIElementParametry.Width, kontrolka.ParametryKontrolki.Width);
-            ParametrUstaw(element, DrukProject.Enums.UIElementParametry.Height, ((ParametryKontrolki)kontrolka.ParametryKontrolki).Height);
+            ParametrUstaw(element, DrukProject.Enums.UIElementParametry.Height, kontrolka.ParametryKontrolki.Height);
 
-            ParametrUstaw(element, DrukProject.Enums.UIElementParametry.Name, ((KontrolkaBase)kontrolka).Id);
+            ParametrUstaw(element, DrukProject.Enums.UIElementParametry.Name, kontrolka.Id);
 
             // Left and Top are attached Canvas properties and are set directly, since
             // ParametrUstaw works only through CLR properties.
-            Canvas.SetLeft(element, ((ParametryKontrolki)kontrolka.ParametryKontrolki).Left);
+            Canvas.SetLeft(element, kontrolka.ParametryKontrolki.Left);
             Canvas.SetTop(element, kontrolka.ParametryKontrolki.Top);
 
             return element;
