@@ -116,12 +116,12 @@ namespace BraneTor.Okna
             }
         }
 
-        private void adf3gviaiy(object sender, RoutedEventArgs e)
+        private void MenuZglosUwageDoProgramu_Click(object sender, RoutedEventArgs e)
         {
             ZgloszBlad(RodzajFormularza.UWAGA_DO_PROGRAMU);
         }
 
-        private void TV43vqZSED(object sender, RoutedEventArgs e)
+        private void PomocSprawozdaniaFinansowe_Click(object sender, RoutedEventArgs e)
         {
             // Marking the event handled stops it from bubbling to parent elements after the link
             // is opened.
@@ -133,13 +133,13 @@ namespace BraneTor.Okna
             }
         }
 
-        private void y1C3mW5GPd(object sender, RoutedEventArgs e)
+        private void HistoriaPolaczenLicencji_Click(object sender, RoutedEventArgs e)
         {
             e.Handled = true;
             OtworzAdresLinku(ConnectionChecker.Instance, UstawieniaProgram.ZwrocLinkCzyszczenieHistoriiPolaczenLicencji());
         }
 
-        private void T6b3VmJtOE(object sender, RoutedEventArgs e)
+        private void PomocPakowanie_Click(object sender, RoutedEventArgs e)
         {
             {
                 {
@@ -148,7 +148,7 @@ namespace BraneTor.Okna
             }
         }
 
-        private void WIN3E1L31Z(object sender, RoutedEventArgs e)
+        private void CheckVatStatus_Click(object sender, RoutedEventArgs e)
         {
             {
                 // Non-commercial installations get an information message instead of the
@@ -168,14 +168,14 @@ namespace BraneTor.Okna
             }
         }
 
-        private void Mj636pJIsb(object sender, CanExecuteRoutedEventArgs e)
+        private void StatusVatFormularzy_CanExecute(object sender, CanExecuteRoutedEventArgs e)
         {
             // Enabled only when forms are loaded and the provider reports that their VAT status
             // can be validated.
             e.CanExecute = (AktualnyPakiet != null && DostawcaDrukow != null && (DostawcaDrukow.HasForms && DostawcaDrukow.CheckIfFormsVatStatusCanBeValidated().Success));
         }
 
-        private void I703rwcE55(object sender, ExecutedRoutedEventArgs e)
+        private void StatusVatFormularzy_Executed(object sender, ExecutedRoutedEventArgs e)
         {
             {
                 if (this._aktywacjaAplikacjiInfo.AplikacjaJestKomercyjnaAktywna)
@@ -235,7 +235,7 @@ namespace BraneTor.Okna
             }
         }
 
-        private void WJm3KM6pTv(object sender, RoutedEventArgs e)
+        private void WeryfikacjaPlikuPlaskiego_Click(object sender, RoutedEventArgs e)
         {
             if (this._aktywacjaAplikacjiInfo.AplikacjaJestKomercyjnaAktywna)
             {
@@ -253,7 +253,7 @@ namespace BraneTor.Okna
             WPFMessages.Information.Show(DrukProject.Teksty.General.FunkcjonalnoscDostepnaKomercyjnie, this);
         }
 
-        private void mRF35R8MtR(object sender, RoutedEventArgs e)
+        private void StatusRachunkow_Click(object sender, RoutedEventArgs e)
         {
             {
                 if (this._aktywacjaAplikacjiInfo.AplikacjaJestKomercyjnaAktywna)
@@ -275,14 +275,14 @@ namespace BraneTor.Okna
             }
         }
 
-        private void ob03MNNNxC(object sender, CanExecuteRoutedEventArgs e)
+        private void SprawozdanieKonwersja_CanExecute(object sender, CanExecuteRoutedEventArgs e)
         {
             // Always enabled. The commercial-licence check happens on execution, so non-commercial
             // users get an explanatory message rather than a disabled command.
             e.CanExecute = true;
         }
 
-        private void zI43oyDGAy(object sender, ExecutedRoutedEventArgs e)
+        private void SprawozdanieKonwersja_Executed(object sender, ExecutedRoutedEventArgs e)
         {
             if (this._aktywacjaAplikacjiInfo.AplikacjaJestKomercyjnaAktywna == false)
             {
@@ -348,12 +348,12 @@ namespace BraneTor.Okna
             }
         }
 
-        private void ncN384wUV5(object sender, CanExecuteRoutedEventArgs e)
+        private void JpkKonwersja_CanExecute(object sender, CanExecuteRoutedEventArgs e)
         {
             e.CanExecute = true;
         }
 
-        private void h8S3P2YPH9(object sender, ExecutedRoutedEventArgs e)
+        private void JpkKonwersja_Executed(object sender, ExecutedRoutedEventArgs e)
         {
             if (this._aktywacjaAplikacjiInfo.AplikacjaJestKomercyjnaAktywna == false)
             {
@@ -382,13 +382,13 @@ namespace BraneTor.Okna
             }
         }
 
-        private void PA13ZiKcPE(object sender, RoutedEventArgs e)
+        private void PomocJpkV7_Click(object sender, RoutedEventArgs e)
         {
             e.Handled = true;
             OtworzAdresLinku(ConnectionChecker.Instance, UstawieniaProgram.LinkPomocJpkV7);
         }
 
-        private void zer3Xi57yU(object sender, RoutedEventArgs e)
+        private void DzialJpkV7_Click(object sender, RoutedEventArgs e)
         {
             {
                 e.Handled = true;
@@ -401,7 +401,7 @@ namespace BraneTor.Okna
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void KUE3upytN8(object sender, RoutedEventArgs e)
+        private void PomocOgolna_Click(object sender, RoutedEventArgs e)
         {
             MenuItem menuItem = sender as MenuItem;
 
@@ -416,7 +416,7 @@ namespace BraneTor.Okna
             }
         }
 
-        private void X0O3kiPqAC(object sender, RoutedEventArgs e)
+        private void CzyszczenieDanych_Click(object sender, RoutedEventArgs e)
         {
             {
                 this.CzyszczenieDanychUstawienUzytkownika();
