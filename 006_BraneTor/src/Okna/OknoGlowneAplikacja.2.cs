@@ -180,12 +180,12 @@ namespace BraneTor.Okna
 
         private void btnWariantPodstawowy_Click(object sender, RoutedEventArgs e)
         {
-            g3vJkWDslV(false);
+            UstawWariantRozszerzony(false);
         }
 
         private void btnWariantRozszerzony_Click(object sender, RoutedEventArgs e)
         {
-            g3vJkWDslV(true);
+            UstawWariantRozszerzony(true);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -257,10 +257,10 @@ namespace BraneTor.Okna
 
         private void OtworzOkno_Click(object sender, RoutedEventArgs e)
         {
-            YVRJvaEnRw();
+            OtworzOkno();
         }
 
-        private void Lw33pQwYNW(object sender, CanExecuteRoutedEventArgs e)
+        private void SettlementComparison_CanExecute(object sender, CanExecuteRoutedEventArgs e)
         {
             // Enabled only when the form chosen by the selection-changed command exists in the
             // container and already has a view. For example, a loaded package whose selected form
@@ -272,7 +272,7 @@ namespace BraneTor.Okna
                             AktualnyPakiet.GetPackageForm(this.PackageFormContainer_SelectedPackageFormChangedCommand.IdentyfikatorDruku)?.IsPackageFormViewExist() == true);
         }
 
-        private void ssn3SHNNEu(object sender, ExecutedRoutedEventArgs e)
+        private void SettlementComparison_Executed(object sender, ExecutedRoutedEventArgs e)
         {
             {
                 this.ShowSettlementComparisonWindowCommand();
