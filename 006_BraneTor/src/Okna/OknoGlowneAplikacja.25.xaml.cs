@@ -210,7 +210,7 @@ namespace BraneTor.Okna
 
             return x;
         }
-        private void ZweryfikujDownloadPackage(object sender, CanExecuteRoutedEventArgs e)
+        private void SprawozdanieFinansoweKas_CanExecute(object sender, CanExecuteRoutedEventArgs e)
         {
             // The UPO summary is enabled only when the statement has formulas and sending to KAS
             // is not disabled.
@@ -218,11 +218,11 @@ namespace BraneTor.Okna
                            ((DostawcaDrukow)DostawcaDrukow).FinancialStatementHaveFormulas() &&
                            !((DostawcaDrukow)DostawcaDrukow).IsSendingFinancialStatementToKASIsDisabled();
         }
-        private void ZweryfikujDownloadPackage(object sender, ExecutedRoutedEventArgs e)
+        private void SprawozdanieFinansoweKas_Executed(object sender, ExecutedRoutedEventArgs e)
         {
             SprawozdaniaFinansoweKliknieto(FinancialStatementKind.KAS, false, true);
         }
-        private void DrukujNaglowki(object sender, CanExecuteRoutedEventArgs e)
+        private void SprawozdanieFinansoweWalidacja_CanExecute(object sender, CanExecuteRoutedEventArgs e)
         {
             // Headers can be printed for any open statement. For the SamorzadowyZakladBudzetowy
             // kind, the statement must also have data and formulas.
@@ -232,7 +232,7 @@ namespace BraneTor.Okna
                             (DostawcaDrukow.FinancialStatementHaveData() &&
                              ((DostawcaDrukow)DostawcaDrukow).FinancialStatementHaveFormulas()));
         }
-        private void DrukujNaglowki(object sender, ExecutedRoutedEventArgs e)
+        private void SprawozdanieFinansoweWalidacja_Executed(object sender, ExecutedRoutedEventArgs e)
         {
             SprawozdaniaFinansoweKliknieto(FinancialStatementKind.None, true, true);
         }
