@@ -34,11 +34,11 @@ namespace BraneTor.Okna
         /// <summary>
         /// Odświeża aktywną zakładkę druku i podpina do niej obsługę zdarzeń
         /// </summary>
-        /// <param name="e">Otwierany formularz pakietu</param>
+        /// <param name="packageForm">Otwierany formularz pakietu</param>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void UaktualnijPiknoView(PackageForm e)
+        private void UaktualnijWidokDruku(PackageForm packageForm)
         {
-            if (e == null)
+            if (packageForm == null)
             {
                 return;
             }
@@ -52,7 +52,7 @@ namespace BraneTor.Okna
                     AktualnyDruk.CleanPageView(false);
                 }
 
-                OtwartyDruk otwartyDruk = ((DostawcaDrukow)DostawcaDrukow).DrukPobierz(e.Id);
+                OtwartyDruk otwartyDruk = ((DostawcaDrukow)DostawcaDrukow).DrukPobierz(packageForm.Id);
 
                 // A missing form leaves the id as Guid.Empty rather than the previous form's id,
                 // so later lookups never point at a stale form.

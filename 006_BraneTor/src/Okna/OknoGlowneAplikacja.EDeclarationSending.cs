@@ -43,8 +43,8 @@ namespace BraneTor.Okna {
         /// <summary>
         /// funkcja odpowiedzialna za sprawdzenie i wysłanie deklaracji - w trybie wysyłki pakuje również zewnętrzne załączniki
         /// </summary>
-        /// <param name="e"></param>
-        private void EImportEksport(TrybyAplikacji e)
+        /// <param name="trybAplikacji"></param>
+        private void EImportEksport(TrybyAplikacji trybAplikacji)
         {
             OtwartyDruk dostDrukZaktualizowany = null;
             DeclarationType declarationType;
@@ -52,9 +52,9 @@ namespace BraneTor.Okna {
 
             // Re-verification skips the mode filter and the form correctness check; only
             // verification and sending go through them, and every other mode ends here.
-            if (e != TrybyAplikacji.WeryfikacjaPonowna)
+            if (trybAplikacji != TrybyAplikacji.WeryfikacjaPonowna)
             {
-                if (e != TrybyAplikacji.WERYFIKACJA && e != TrybyAplikacji.WYSYLKA)
+                if (trybAplikacji != TrybyAplikacji.WERYFIKACJA && trybAplikacji != TrybyAplikacji.WYSYLKA)
                     return;
 
                 if (!_rozszerzonyTryb.RozszerzonyTryb_UpperText_TextBox_Color_Red(AktualnyPakiet, false))
@@ -98,7 +98,7 @@ namespace BraneTor.Okna {
 
             // In send mode the user may choose paper packing instead. Cancel stops, and Yes prints
             // the package and skips electronic sending altogether.
-            if (e == TrybyAplikacji.WYSYLKA)
+            if (trybAplikacji == TrybyAplikacji.WYSYLKA)
             {
                 ResponseEnum sposobPakowania = ZapytajOSposobPakowania();
                 if (sposobPakowania == ResponseEnum.Cancel)
@@ -121,7 +121,7 @@ namespace BraneTor.Okna {
             }
 
             //w trybie wysyłki sprawdzamy formularze, które nie zostaną wysłane elektronicznie
-            if (e == TrybyAplikacji.WYSYLKA)
+            if (trybAplikacji == TrybyAplikacji.WYSYLKA)
             {
                 var listaGuidow = ((DostawcaDrukow)DostawcaDrukow).GetListFormsWithoutEDeclarations();
                 List<PackageForm> forms = new List<PackageForm>();
@@ -159,12 +159,12 @@ namespace BraneTor.Okna {
             string xsdVersion = DeklaracjaInteraktywnaGeneruj(dostDrukZaktualizowany);
             // The validator is built with a flag that is true only in send mode, so it is set up
             // differently for verification and for sending.
-            XmlXsdValidator validator = new XmlXsdValidator { CloseTheWindowWhenThereAreNoErrors = e == TrybyAplikacji.WYSYLKA };
+            XmlXsdValidator validator = new XmlXsdValidator { CloseTheWindowWhenThereAreNoErrors = trybAplikacji == TrybyAplikacji.WYSYLKA };
             if (!validator.Validate(xsdVersion, xdsPath, String.Empty, this))
                 return;
 
             // Verification modes end after schema validation; everything below packs and sends.
-            if (e != TrybyAplikacji.WYSYLKA)
+            if (trybAplikacji != TrybyAplikacji.WYSYLKA)
                 return;
 
             bool archiwumZablokowane = false;
@@ -261,7 +261,7 @@ namespace BraneTor.Okna {
                     }
                     else
                     {
-                        StartPrograma(dokument, e, xsdVersion, AktualnyPakiet.PathToPackageFile, aplikacjaAktywna,
+                        StartPrograma(dokument, trybAplikacji, xsdVersion, AktualnyPakiet.PathToPackageFile, aplikacjaAktywna,
                             assemblyInfo.Assembly4Version, UstawieniaProgram.DrukujInformacjaNordazo,
                             _konfiguracjaUzytkownika.UstawieniaDrukowanie.CzyWylaczoneDrukowanieStopki,
                             archiwumZablokowane ? archivePath : String.Empty);

@@ -177,7 +177,7 @@ namespace BraneTor.Okna
         /// <summary>
         /// Otwiera okno modułu e-Deklaracji w podanym trybie
         /// </summary>
-        private void StartPrograma(TrybyAplikacji e)
+        private void StartPrograma(TrybyAplikacji trybAplikacji)
         {
             // Full activation is derived from activation type 1 only; any other type passes false.
             var czyPelnaAktywacja = _aktywacjaAplikacjiInfo.RodzajAktywacjiInt == 1;
@@ -187,9 +187,9 @@ namespace BraneTor.Okna
 
             // The v2 module is opened with the declaration id stored for the open form, while the
             // other modes start without one.
-            if (e != TrybyAplikacji.WYSWIETLENIE_DOKUMENTU)//Zwykly EDeklaracje
+            if (trybAplikacji != TrybyAplikacji.WYSWIETLENIE_DOKUMENTU)//Zwykly EDeklaracje
             {
-                var programPomocniczy = new OknoModulEDeklaracje(e, _aktywacjaAplikacjiInfo.AplikacjaJestKomercyjnaAktywna, _konfiguracjaUzytkownika.UstawieniaEDeklaracje,
+                var programPomocniczy = new OknoModulEDeklaracje(trybAplikacji, _aktywacjaAplikacjiInfo.AplikacjaJestKomercyjnaAktywna, _konfiguracjaUzytkownika.UstawieniaEDeklaracje,
                         _formsManager, new DrukowanieWspolne.DrukowanieWspolne() { UstawieniaPodgladuWydruku = new UstawieniaPodgladuWydruku(_konfiguracjaUzytkownika.UstawieniaDrukowanie, _aktywacjaAplikacjiInfo.AplikacjaJestKomercyjnaAktywna) }, czyPelnaAktywacja, new AssemblyInfoClass().Info(Assembly.GetExecutingAssembly()).AssemblyProduct,
                         UstawieniaProgram.DrukujInformacjaNordazo, _konfiguracjaUzytkownika.UstawieniaDrukowanie.CzyWylaczoneDrukowanieStopki, wsHelper, new DrukiEksportTextsProvider(), new UpoFactory(), this, _applicationInfo);
 
@@ -208,7 +208,7 @@ namespace BraneTor.Okna
                 var aktywationInfo = new AssemblyInfoClass().Info(Assembly.GetExecutingAssembly());
                 // GetOpenedMainForm() is dereferenced directly, so this mode expects a form to be
                 // open.
-                var programPomocniczy = new OknoModulEDeklaracje(AktualnyPakiet.GetDeclarationDocumentId(GetOpenedMainForm().Id), e,
+                var programPomocniczy = new OknoModulEDeklaracje(AktualnyPakiet.GetDeclarationDocumentId(GetOpenedMainForm().Id), trybAplikacji,
                     _aktywacjaAplikacjiInfo.AplikacjaJestKomercyjnaAktywna, _konfiguracjaUzytkownika.UstawieniaEDeklaracje, _formsManager,
                     new DrukowanieWspolne.DrukowanieWspolne() { UstawieniaPodgladuWydruku = new UstawieniaPodgladuWydruku((UstawieniaDrukowania)_konfiguracjaUzytkownika.UstawieniaDrukowanie, _aktywacjaAplikacjiInfo.AplikacjaJestKomercyjnaAktywna) },
                     czyPelnaAktywacja, aktywationInfo.AssemblyProduct, UstawieniaProgram.DrukujInformacjaNordazo,

@@ -373,7 +373,7 @@ namespace BraneTor.Okna
             return new Process { StartInfo = startInfo };
         }
 
-        private void PokazKomunikatKontrahenciZBledami(List<Kontrahent> e)
+        private void PokazKomunikatKontrahenciZBledami(List<Kontrahent> kontrahenciZBledami)
         {
             MessageParameters i = new MessageParameters();
             var messageWindow = new WPFMessages.Windows.MessageWindow(i);
@@ -389,7 +389,7 @@ namespace BraneTor.Okna
             p.Click += new RoutedEventHandler((object sender, RoutedEventArgs args) =>
             {
                 ZapiszDoPdfEntity s = new ZapiszDoPdfEntity();
-                this.ZapiszKontrahentowDoPdf(s, e);
+                this.ZapiszKontrahentowDoPdf(s, kontrahenciZBledami);
                 // The document is disposed before the file is opened, so the PDF is complete on
                 // disk when the viewer reads it.
                 s.Dokument.Dispose();

@@ -22,7 +22,7 @@ namespace BraneTor.Okna
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             add
             {
-                PropertyChangedEventHandler aktualny = dc;
+                PropertyChangedEventHandler aktualny = _propertyChanged;
                 PropertyChangedEventHandler poprzedni;
                 do
                 {
@@ -31,20 +31,20 @@ namespace BraneTor.Okna
                     // CompareExchange returns the value it found. If that is not the list this
                     // thread combined from, another thread changed it, so the loop retries with
                     // the newer list.
-                    aktualny = Interlocked.CompareExchange<PropertyChangedEventHandler>(ref dc, nowy, poprzedni);
+                    aktualny = Interlocked.CompareExchange<PropertyChangedEventHandler>(ref _propertyChanged, nowy, poprzedni);
                 }
                 while (aktualny != poprzedni);
             }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             remove
             {
-                PropertyChangedEventHandler aktualny = dc;
+                PropertyChangedEventHandler aktualny = _propertyChanged;
                 PropertyChangedEventHandler poprzedni;
                 do
                 {
                     poprzedni = aktualny;
                     PropertyChangedEventHandler nowy = (PropertyChangedEventHandler)Delegate.Remove(poprzedni, value);
-                    aktualny = Interlocked.CompareExchange<PropertyChangedEventHandler>(ref dc, nowy, poprzedni);
+                    aktualny = Interlocked.CompareExchange<PropertyChangedEventHandler>(ref _propertyChanged, nowy, poprzedni);
                 }
                 while (aktualny != poprzedni);
             }
@@ -55,7 +55,7 @@ namespace BraneTor.Okna
         {
             // The handler list is copied to a local first, so a removal on another thread between
             // the null check and the call cannot cause a null call.
-            PropertyChangedEventHandler handler = dc;
+            PropertyChangedEventHandler handler = _propertyChanged;
             if (handler != null)
             {
                 handler(this, new PropertyChangedEventArgs(nazwaWlasciwosci));

@@ -21,11 +21,11 @@ namespace BraneTor.Okna
     {
         #region actions
 
-        internal void OpenPackage(PackageOpenParams e)
+        internal void OpenPackage(PackageOpenParams openParams)
         {
             PrzewinDoPoczatku(scrollViewer);
 
-            if (!e.OpeningFromCloud)
+            if (!openParams.OpeningFromCloud)
             {
                 if (!SaZmianyPytanieZapiszOrazKontynuacja(Teksty.Pytania.Inne.PytanieDrukCzyZapisacZmianyPrzedOtwarciemDruku, false))
                     return;
@@ -41,23 +41,23 @@ namespace BraneTor.Okna
             {
                 Mouse.OverrideCursor = Cursors.Wait;
 
-                if (string.IsNullOrWhiteSpace(e.Sciezka))
-                    e.Sciezka = WybierzPlikDoOtwarcia();
+                if (string.IsNullOrWhiteSpace(openParams.Sciezka))
+                    openParams.Sciezka = WybierzPlikDoOtwarcia();
 
                 // The file dialog may be cancelled, leaving the path empty, which ends the open
                 // quietly.
-                if (string.IsNullOrEmpty(e.Sciezka))
+                if (string.IsNullOrEmpty(openParams.Sciezka))
                     return;
 
-                if (CheckIfFileIsOpenedAndShowWindow(e.Sciezka, false, e.OpeningFromCloud, _packageCloudInfo))
+                if (CheckIfFileIsOpenedAndShowWindow(openParams.Sciezka, false, openParams.OpeningFromCloud, _packageCloudInfo))
                     return;
 
-                if (!SprawdzPlik(e.Sciezka, Path.GetFileName(e.Sciezka), false, false))
+                if (!SprawdzPlik(openParams.Sciezka, Path.GetFileName(openParams.Sciezka), false, false))
                     return;
 
                 // _ostatnioZapisywanyOtwieranyKatalog is set only for a path that exists on disk.
-                if (File.Exists(e.Sciezka))
-                    _ostatnioZapisywanyOtwieranyKatalog = Path.GetDirectoryName(e.Sciezka);
+                if (File.Exists(openParams.Sciezka))
+                    _ostatnioZapisywanyOtwieranyKatalog = Path.GetDirectoryName(openParams.Sciezka);
 
                 // The current document is closed only after the new path passed every check, so a
                 // cancel keeps it open.
@@ -70,7 +70,7 @@ namespace BraneTor.Okna
 
                 // Any failure from this point on goes through ClearTempDir, which deletes this
                 // folder.
-                var statusDeserializacji = new Pakowanie(Ustawienia.SciezkaTymczasowa).Wypakuj(e.Sciezka, path);
+                var statusDeserializacji = new Pakowanie(Ustawienia.SciezkaTymczasowa).Wypakuj(openParams.Sciezka, path);
 
                 if (!statusDeserializacji.Success)
                 {
@@ -78,7 +78,7 @@ namespace BraneTor.Okna
                     return;
                 }
 
-                ZablokujPlik(e.Sciezka, e.OpeningFromCloud);
+                ZablokujPlik(openParams.Sciezka, openParams.OpeningFromCloud);
 
                 if (!SprawdzMinimalnaWersjeAplikacji(path))
                     return;
@@ -92,9 +92,9 @@ namespace BraneTor.Okna
                 if (AktualnyPakiet != null)
                     AktualnyPakiet.PackageFormsCollectionHasChanged -= CurrentPackageOnPackageFormsCollectionHasChanged;
 
-                AktualnyPakiet = Package.ToObject(e.Sciezka, path);
+                AktualnyPakiet = Package.ToObject(openParams.Sciezka, path);
                 AktualnyPakiet.PackageFormsCollectionHasChanged += CurrentPackageOnPackageFormsCollectionHasChanged;
-                if (!e.DontAddToLastOpenedList)
+                if (!openParams.DontAddToLastOpenedList)
                     DodajDoOstatnioOtwartych();
 
                 _formsUpToDateOrNonExistentViewModelsRegistry = new FormsUpToDateOrNonExistentViewModelsRegistry(messageFormIsOutOfDateOrNonExistent, AktualnyPakiet, DrukiWebServiceConnectionProxy.Instance);
@@ -162,12 +162,12 @@ namespace BraneTor.Okna
                 if (!packageFormsUpToDateInfo.IsUpToDate || packageFormsUpToDateInfo.ShowMessage)
                     messageFormIsOutOfDateOrNonExistent.Visibility = Visibility.Collapsed;
 
-                UstawTrybChmury(e.OpeningFromCloud);
+                UstawTrybChmury(openParams.OpeningFromCloud);
                 PrzewinDoPoczatku(scrollViewer);
 
                 // The previous package is cleaned only after the new one has opened, so a failed
                 // open leaves it untouched.
-                if (!e.OpeningFromCloud && _packageCloudInfo != null)
+                if (!openParams.OpeningFromCloud && _packageCloudInfo != null)
                 {
                     _packageCloudInfo.CleanPackage();
                     _packageCloudInfo = null;

@@ -130,9 +130,9 @@ namespace BraneTor.Okna
         /// <summary>
         /// Funkcja uruchamia generowanie deklaracji interaktywnej
         /// </summary>
-        /// <param name="e">Druk wysyłki</param>
+        /// <param name="otwartyDruk">Druk wysyłki</param>
         /// <returns>Adres do pliku deklaracji</returns>
-        private string DeklaracjaInteraktywnaGeneruj(DostawcaDrukowProject.Entities.OtwartyDruk e)
+        private string DeklaracjaInteraktywnaGeneruj(DostawcaDrukowProject.Entities.OtwartyDruk otwartyDruk)
         {
             var wynik = string.Empty;
             StatusOperacji.Status statusOperacji;
@@ -141,7 +141,7 @@ namespace BraneTor.Okna
             // source and target.
             FileLockerProject.FileLocker.Instancja.UnlockLockedFiles(AktualnyPakiet.PathToPackageFile);
 
-            var result = e.DeklaracjaGeneruj(typeof(DostawcaDrukowDruki.Entities.DrukiFormsProviderCreator),
+            var result = otwartyDruk.DeklaracjaGeneruj(typeof(DostawcaDrukowDruki.Entities.DrukiFormsProviderCreator),
                 AktualnyPakiet.PathToPackageFile,
                 AktualnyPakiet.PathToPackageFile,
                 out statusOperacji);

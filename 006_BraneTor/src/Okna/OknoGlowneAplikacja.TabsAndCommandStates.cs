@@ -54,7 +54,7 @@ namespace BraneTor.Okna
                     {
                         var form = AktualnyPakiet.GetPackageForm(selectedTabPage.IdentyfikatorDruku);
                         OznaczWyswietlanyFormularz(form);
-                        UaktualnijPiknoView(form);
+                        UaktualnijWidokDruku(form);
                     }
                 }
 
@@ -282,7 +282,7 @@ namespace BraneTor.Okna
 
         #region DostawcaDrukow header control manipulation (IsEnabled)
 
-        private void obslugaKontrolekDostawcyDrukow_SetIsEnabled(object e, EventArgs i)
+        private void obslugaKontrolekDostawcyDrukow_SetIsEnabled(object sender, EventArgs e)
         {
             // The wait cursor is reset in finally, so a failure while zooming or refreshing cannot
             // leave it stuck.
@@ -315,18 +315,18 @@ namespace BraneTor.Okna
             }
         }
 
-        private void PrzerysujDokument_OnSizeChanged(object e, EventArgs i)
+        private void PrzerysujDokument_OnSizeChanged(object sender, EventArgs e)
         {
             OknoGlowneAplikacja_LayoutUpdated();
         }
 
-        private void obslugaKontrolekDostawcyDrukow_SetIsSaveEnabled(bool e)
+        private void obslugaKontrolekDostawcyDrukow_SetIsSaveEnabled(bool isEnabled)
         {
             // The flag, the toolbar button and the menu item are set together so they stay in
             // step.
-            _zapisDozwolony = e;
-            buttonDrukZapisz.IsEnabled = e;
-            MenuZapisz.IsEnabled = e;
+            _zapisDozwolony = isEnabled;
+            buttonDrukZapisz.IsEnabled = isEnabled;
+            MenuZapisz.IsEnabled = isEnabled;
         }
 
         #endregion DostawcaDrukow header control manipulation (IsEnabled)

@@ -180,13 +180,13 @@ namespace BraneTor.Okna
         /// continue despite errors.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private bool DisplayValidationResults(ValidationConfig e)
+        private bool DisplayValidationResults(ValidationConfig validationConfig)
         {
             // When the package cannot be checked at all, the caller is allowed to continue and
             // only gets an optional notice.
             if (!_rozszerzonyTryb.RozszerzonyTryb_UpperText_TextBox_Color_Red(AktualnyPakiet, false))
             {
-                if (e.DisplayGeneralMessages)
+                if (validationConfig.DisplayGeneralMessages)
                 {
                     _rozszerzonyTryb.RozszerzonyTryb_OpenXml_Check_Image(AktualnyPakiet, false, this);
                 }
@@ -198,18 +198,18 @@ namespace BraneTor.Okna
             // ends in the "cannot check" branch.
             StatusOperacji.Status validationResult = new StatusOperacji.Status(false);
 
-            if (e.ValidationType == ValidationTypes.PACKAGE_VALIDATION)
+            if (validationConfig.ValidationType == ValidationTypes.PACKAGE_VALIDATION)
             {
                 validationResult = ((DostawcaDrukow)DostawcaDrukow).CheckIfFormsCanBeValidated();
             }
-            else if (e.ValidationType == ValidationTypes.VAT_STATUS_VALIDATION)
+            else if (validationConfig.ValidationType == ValidationTypes.VAT_STATUS_VALIDATION)
             {
                 validationResult = ((DostawcaDrukow)DostawcaDrukow).CheckIfFormsVatStatusCanBeValidated();
             }
 
             if (!validationResult.Success)
             {
-                if (e.DisplayGeneralMessages)
+                if (validationConfig.DisplayGeneralMessages)
                 {
                     WPFMessages.Error.Show(validationResult.Message, validationResult.Details, this);
                 }
@@ -217,13 +217,13 @@ namespace BraneTor.Okna
                 return true;
             }
 
-            ValidationViewModel validationViewModel = new ValidationViewModel(AktualnyPakiet, (DostawcaDrukow)DostawcaDrukow, e);
+            ValidationViewModel validationViewModel = new ValidationViewModel(AktualnyPakiet, (DostawcaDrukow)DostawcaDrukow, validationConfig);
 
             bool pokazOknoWalidacji;
 
             // ALWAYS shows the window even with no errors. The other modes never show it when the
             // view model reports no errors.
-            if (e.ShowErrorWindow == ShowErrorWindow.ALWAYS)
+            if (validationConfig.ShowErrorWindow == ShowErrorWindow.ALWAYS)
             {
                 pokazOknoWalidacji = true;
             }
@@ -231,15 +231,15 @@ namespace BraneTor.Okna
             {
                 pokazOknoWalidacji = false;
             }
-            else if (e.ShowErrorWindow == ShowErrorWindow.ONLY_WHEN_ERRORS)
+            else if (validationConfig.ShowErrorWindow == ShowErrorWindow.ONLY_WHEN_ERRORS)
             {
                 pokazOknoWalidacji = true;
             }
-            else if (e.ShowErrorWindow == ShowErrorWindow.ONLY_WHEN_ERRORS_AND_USER_DECISION)
+            else if (validationConfig.ShowErrorWindow == ShowErrorWindow.ONLY_WHEN_ERRORS_AND_USER_DECISION)
             {
                 // The window is shown only if the user answers yes. Any other answer goes down the
                 // no-window path below.
-                pokazOknoWalidacji = WPFMessages.Question.Show(e.QuestionWhenErrors, this).ResponseEnum == ResponseEnum.Yes;
+                pokazOknoWalidacji = WPFMessages.Question.Show(validationConfig.QuestionWhenErrors, this).ResponseEnum == ResponseEnum.Yes;
             }
             else
             {
@@ -255,10 +255,10 @@ namespace BraneTor.Okna
                     return true;
                 }
 
-                return e.ValidateWindowParams.AllowToContinueInPresenceOfErrors;
+                return validationConfig.ValidateWindowParams.AllowToContinueInPresenceOfErrors;
             }
 
-            OknoWalidacja oknoWalidacja = new OknoWalidacja(validationViewModel, e);
+            OknoWalidacja oknoWalidacja = new OknoWalidacja(validationViewModel, validationConfig);
             oknoWalidacja.Owner = this;
             oknoWalidacja.ShowDialog();
 

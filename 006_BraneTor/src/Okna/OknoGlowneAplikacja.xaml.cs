@@ -466,7 +466,7 @@ namespace BraneTor.Okna
         /// Raised for the bindable flags and info strings above so menus and toolbars bound to this
         /// window update their enabled state and text.
         /// </summary>
-        private PropertyChangedEventHandler dc;
+        private PropertyChangedEventHandler _propertyChanged;
 
         #endregion
     }
