@@ -353,8 +353,8 @@ namespace BraneTor.Okna
 
                 DrukiEksportTextsProvider dostawcaTekstow = new DrukiEksportTextsProvider();
                 IFormsExporter eksporter = FormsExporterFactory.GetExporter(dostawcaTekstow,
-                    (IGeneralFormsContainer)AktualnyPakiet,
-                    (DostawcaDrukowProject.Entities.DostawcaDrukow)DostawcaDrukow,
+                    AktualnyPakiet,
+                    DostawcaDrukow,
                     tekstStopki, formatDruku, string.Empty, ExportType.ExportPdf, true, null);
                 if (eksporter == null)
                 {

@@ -42,9 +42,9 @@ namespace BraneTor.Okna
 		/// </summary>
 		private void ClearActiveFormData()
 		{
-			((DostawcaDrukow)DostawcaDrukow).DrukDaneWyczysc(AktualnyDruk.IdentyfikatorDruku);
-			((DostawcaDrukow)DostawcaDrukow).AdditionalInformationEntriesClear(new List<PackageForm> { AktualnyPakiet.GetPackageForm(AktualnyDruk.IdentyfikatorDruku) });
-			((DostawcaDrukow)DostawcaDrukow).ExternalAttachmentsInformationEntriesClear(new List<PackageForm> { AktualnyPakiet.GetPackageForm(AktualnyDruk.IdentyfikatorDruku) });
+			DostawcaDrukow.DrukDaneWyczysc(AktualnyDruk.IdentyfikatorDruku);
+			DostawcaDrukow.AdditionalInformationEntriesClear(new List<PackageForm> { AktualnyPakiet.GetPackageForm(AktualnyDruk.IdentyfikatorDruku) });
+			DostawcaDrukow.ExternalAttachmentsInformationEntriesClear(new List<PackageForm> { AktualnyPakiet.GetPackageForm(AktualnyDruk.IdentyfikatorDruku) });
 		}
 
 		/// <summary>
@@ -63,9 +63,9 @@ namespace BraneTor.Okna
 				return;
 			}
 
-			((DostawcaDrukow)DostawcaDrukow).DrukiDaneWyczysc(forms.Select(form => form.Id).ToList());
-			((DostawcaDrukow)DostawcaDrukow).AdditionalInformationEntriesClear(forms.ToList());
-			((DostawcaDrukow)DostawcaDrukow).ExternalAttachmentsInformationEntriesClear(forms.ToList());
+			DostawcaDrukow.DrukiDaneWyczysc(forms.Select(form => form.Id).ToList());
+			DostawcaDrukow.AdditionalInformationEntriesClear(forms.ToList());
+			DostawcaDrukow.ExternalAttachmentsInformationEntriesClear(forms.ToList());
 		}
 
 		/// <summary>

@@ -52,7 +52,7 @@ namespace BraneTor.Okna
                     AktualnyDruk.CleanPageView(false);
                 }
 
-                OtwartyDruk otwartyDruk = ((DostawcaDrukow)DostawcaDrukow).DrukPobierz(packageForm.Id);
+                OtwartyDruk otwartyDruk = DostawcaDrukow.DrukPobierz(packageForm.Id);
 
                 // A missing form leaves the id as Guid.Empty rather than the previous form's id,
                 // so later lookups never point at a stale form.

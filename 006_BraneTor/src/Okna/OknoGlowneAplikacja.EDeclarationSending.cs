@@ -65,7 +65,7 @@ namespace BraneTor.Okna {
             }
 
             PackageForm mainOpenedForm = GetOpenedMainForm();
-            dostDrukZaktualizowany = ((DostawcaDrukow)DostawcaDrukow).DrukPobierz(mainOpenedForm.Id);
+            dostDrukZaktualizowany = DostawcaDrukow.DrukPobierz(mainOpenedForm.Id);
             declarationType = dostDrukZaktualizowany.Druk.EDeklaracje.DeclarationType;
 
             // The server address depends on the declaration type: the gate service URL for
@@ -123,7 +123,7 @@ namespace BraneTor.Okna {
             //w trybie wysyłki sprawdzamy formularze, które nie zostaną wysłane elektronicznie
             if (trybAplikacji == TrybyAplikacji.WYSYLKA)
             {
-                var listaGuidow = ((DostawcaDrukow)DostawcaDrukow).GetListFormsWithoutEDeclarations();
+                var listaGuidow = DostawcaDrukow.GetListFormsWithoutEDeclarations();
                 List<PackageForm> forms = new List<PackageForm>();
                 foreach (var guid in listaGuidow)
                 {

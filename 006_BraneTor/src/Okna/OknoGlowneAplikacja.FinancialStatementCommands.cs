@@ -215,8 +215,8 @@ namespace BraneTor.Okna
             // The UPO summary is enabled only when the statement has formulas and sending to KAS
             // is not disabled.
             e.CanExecute = DostawcaDrukow != null &&
-                           ((DostawcaDrukow)DostawcaDrukow).FinancialStatementHaveFormulas() &&
-                           !((DostawcaDrukow)DostawcaDrukow).IsSendingFinancialStatementToKASIsDisabled();
+                           DostawcaDrukow.FinancialStatementHaveFormulas() &&
+                           !DostawcaDrukow.IsSendingFinancialStatementToKASIsDisabled();
         }
         private void SprawozdanieFinansoweKas_Executed(object sender, ExecutedRoutedEventArgs e)
         {
@@ -228,9 +228,9 @@ namespace BraneTor.Okna
             // kind, the statement must also have data and formulas.
             e.CanExecute = DostawcaDrukow != null &&
                            DostawcaDrukow.IsFinancialStatementOpened() &&
-                           (!((DostawcaDrukow)DostawcaDrukow).IsFinancialStatementForSamorzadowyZakladBudzetowy() ||
+                           (!DostawcaDrukow.IsFinancialStatementForSamorzadowyZakladBudzetowy() ||
                             (DostawcaDrukow.FinancialStatementHaveData() &&
-                             ((DostawcaDrukow)DostawcaDrukow).FinancialStatementHaveFormulas()));
+                             DostawcaDrukow.FinancialStatementHaveFormulas()));
         }
         private void SprawozdanieFinansoweWalidacja_Executed(object sender, ExecutedRoutedEventArgs e)
         {
@@ -241,7 +241,7 @@ namespace BraneTor.Okna
             // Import also requires that the form's data may be changed for the current statement
             // kind.
             e.CanExecute = DostawcaDrukow != null &&
-                           ((DostawcaDrukow)DostawcaDrukow).CanOperateOnFinancialStatement() &&
+                           DostawcaDrukow.CanOperateOnFinancialStatement() &&
                            !AktualnyPakiet.IsReadOnly;
         }
         private void ImportFinancialStatement(object sender, ExecutedRoutedEventArgs e)

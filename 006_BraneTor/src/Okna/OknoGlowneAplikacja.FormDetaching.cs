@@ -33,7 +33,7 @@ namespace BraneTor.Okna
             {
                 await _formsManager.DetachFormFromPackageAsync(args.ParentForm, args.FormToDetach, statusLogger);
                 _formsUpToDateOrNonExistentViewModelsRegistry.Clean();
-                ((DostawcaDrukow)DostawcaDrukow).PrzeliczWszystkieDruki();
+                DostawcaDrukow.PrzeliczWszystkieDruki();
                 messageParameters.AllowToClose = true;
             }
             catch (Exception ex)

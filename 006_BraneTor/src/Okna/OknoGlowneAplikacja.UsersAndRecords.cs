@@ -250,7 +250,7 @@ namespace BraneTor.Okna
                     return;
                 }
                 DrukProject.Entities.Package.PackageForm formularz = (DrukProject.Entities.Package.PackageForm)GetFirstMainForm(AktualnyPakiet);
-                DostawcaDrukowProject.Entities.OtwartyDruk druk = ((DostawcaDrukowProject.Entities.DostawcaDrukow)DostawcaDrukow).DrukPobierz(formularz.Id);
+                DostawcaDrukowProject.Entities.OtwartyDruk druk = DostawcaDrukow.DrukPobierz(formularz.Id);
                 BazaKontrahentowProject.Proxy.EWPProxy dane = druk.GetEWPDocumentData();
                 if (dane == null)
                 {
@@ -297,7 +297,7 @@ namespace BraneTor.Okna
                 }
 
                 var glownyDruk = AktualnyPakiet.GetMainForm();
-                var otwartyDruk = ((DostawcaDrukow)DostawcaDrukow).DrukPobierz(glownyDruk.Id);
+                var otwartyDruk = DostawcaDrukow.DrukPobierz(glownyDruk.Id);
                 var fakturaProxy = otwartyDruk.GetIncomeDocumentData();
 
                 if(fakturaProxy == null)
@@ -446,7 +446,7 @@ namespace BraneTor.Okna
                 e.CanExecute = false;
                 return;
             }
-            e.CanExecute = ((DostawcaDrukowProject.Entities.DostawcaDrukow)DostawcaDrukow).FinancialStatementHaveFormulas() && !((DostawcaDrukowProject.Entities.DostawcaDrukow)DostawcaDrukow).IsGeneratingFinancialStatementForKRSDisabled() && !((DostawcaDrukowProject.Entities.DostawcaDrukow)DostawcaDrukow).IsFinancialStatementForSamorzadowyZakladBudzetowy();
+            e.CanExecute = DostawcaDrukow.FinancialStatementHaveFormulas() && !DostawcaDrukow.IsGeneratingFinancialStatementForKRSDisabled() && !DostawcaDrukow.IsFinancialStatementForSamorzadowyZakladBudzetowy();
         }
 
         private void SprawozdanieFinansowe_Executed(object sender, ExecutedRoutedEventArgs e)

@@ -200,11 +200,11 @@ namespace BraneTor.Okna
 
             if (validationConfig.ValidationType == ValidationTypes.PACKAGE_VALIDATION)
             {
-                validationResult = ((DostawcaDrukow)DostawcaDrukow).CheckIfFormsCanBeValidated();
+                validationResult = DostawcaDrukow.CheckIfFormsCanBeValidated();
             }
             else if (validationConfig.ValidationType == ValidationTypes.VAT_STATUS_VALIDATION)
             {
-                validationResult = ((DostawcaDrukow)DostawcaDrukow).CheckIfFormsVatStatusCanBeValidated();
+                validationResult = DostawcaDrukow.CheckIfFormsVatStatusCanBeValidated();
             }
 
             if (!validationResult.Success)
@@ -217,7 +217,7 @@ namespace BraneTor.Okna
                 return true;
             }
 
-            ValidationViewModel validationViewModel = new ValidationViewModel(AktualnyPakiet, (DostawcaDrukow)DostawcaDrukow, validationConfig);
+            ValidationViewModel validationViewModel = new ValidationViewModel(AktualnyPakiet, DostawcaDrukow, validationConfig);
 
             bool pokazOknoWalidacji;
 
