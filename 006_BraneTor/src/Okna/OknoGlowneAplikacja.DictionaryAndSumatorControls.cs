@@ -223,7 +223,7 @@ namespace BraneTor.Okna
             }
             catch (Exception ex)
             {
-                Error.Show((string)GetErrorOpeningSumatorButton(), ExceptionExtension.ErrorInfo(ex), this);
+                Error.Show(BraneTorSumator.Texts.Errors.ErrorOpeningSumatorButton, ExceptionExtension.ErrorInfo(ex), this);
             }
         }
 
@@ -287,7 +287,7 @@ namespace BraneTor.Okna
             }
             catch (Exception e)
             {
-                Error.Show((string)GetErrorOpeningSumator(), ExceptionExtension.ErrorInfo(e), this);
+                Error.Show(BraneTorSumator.Texts.Errors.ErrorOpeningSumator, ExceptionExtension.ErrorInfo(e), this);
             }
         }
 

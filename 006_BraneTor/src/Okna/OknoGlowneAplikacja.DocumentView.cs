@@ -112,7 +112,7 @@ namespace BraneTor.Okna
             }
             catch (Exception e1)
             {
-                Error.Show(Teksty.Bledy.Inne.BladOtwieranieDruku, (string)GetErrorInfo(e1), this);
+                Error.Show(Teksty.Bledy.Inne.BladOtwieranieDruku, ExceptionExtensionProject.ExceptionExtension.ErrorInfo(e1), this);
             }
             finally
             {
@@ -146,7 +146,7 @@ namespace BraneTor.Okna
             {
                 // Only a new document asks about unsaved changes; a false answer cancels the whole
                 // reset and leaves the current document untouched.
-                potwierdzenieZapisu = SaZmianyPytanieZapiszOrazKontynuacja((string)GetSaveBeforeCloseFormQuestion(), false);
+                potwierdzenieZapisu = SaZmianyPytanieZapiszOrazKontynuacja(Teksty.Pytania.Inne.PytanieDrukCzyZapisacZmianyPrzedZamknieciemDruku, false);
             }
 
             if (potwierdzenieZapisu == false)
@@ -320,7 +320,7 @@ namespace BraneTor.Okna
                 return;
             }
 
-            ShowInformation((string)GetReadonlyLocationInfoText(), this);
+            ShowInformation(Teksty.PackageForms.InfoFileToConvertInReadonlyLocationSelectWhereToSave, this);
 
             // Without the branch above, the user picks where to save the converted file;
             // cancelling leaves the application with no document open.

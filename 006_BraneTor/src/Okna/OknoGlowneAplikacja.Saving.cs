@@ -172,7 +172,7 @@ namespace BraneTor.Okna
             }
             catch (Exception e)
             {
-                WPFMessages.Error.Show((string)GetBladDrukZapis(), e.ErrorInfo(), this);
+                WPFMessages.Error.Show(DostawcaDrukowProject.Texts.Errors.BladDrukZapis, e.ErrorInfo(), this);
 
                 wynik = false;
             }
@@ -355,7 +355,7 @@ namespace BraneTor.Okna
 
                 AktualnyPakiet.PathToPackageFile = poprzedniaSciezka;
 
-                WPFMessages.Error.Show((string)GetBladDrukZapis(), e.ErrorInfo(), this);
+                WPFMessages.Error.Show(DostawcaDrukowProject.Texts.Errors.BladDrukZapis, e.ErrorInfo(), this);
             }
             finally
             {
@@ -412,7 +412,7 @@ namespace BraneTor.Okna
         {
             if (AktualnyDruk == null || DostawcaDrukow == null)
                 return;
-            if (pytaj && WPFMessages.Question.Show((string)GetQuestionClearDataCurrentPage(), this).ResponseEnum != WPFMessages.Enums.ResponseEnum.Yes)
+            if (pytaj && WPFMessages.Question.Show(BraneTor.Teksty.PackageForms.QuestionClearDataCurrentPage, this).ResponseEnum != WPFMessages.Enums.ResponseEnum.Yes)
                 return;
             switch (coWyczyscic)
             {

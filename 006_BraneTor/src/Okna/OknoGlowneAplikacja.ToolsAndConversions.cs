@@ -224,7 +224,7 @@ namespace BraneTor.Okna
                         }
                     }
 
-                    WPFMessages.Error.Show((string)GetKontrahentNieIstnieje(), this);
+                    WPFMessages.Error.Show(BazaKontrahentowProject.Teksty.Bledy.Kontrahent.KontrahentNieIstnieje, this);
                 }
                 finally
                 {
@@ -340,7 +340,7 @@ namespace BraneTor.Okna
                 if (status.Success)
                     OpenPackage(new BraneTor.Entities.PackageOpenParams { Sciezka = sciezkaPakietu });
                 else if (status.DisplayErrorMessage)
-                    WPFMessages.Error.Show((string)GetErrorSummaryAfterConvertingXmlFile(), status.ErrorDetails, this);
+                    WPFMessages.Error.Show(PelraVia.General.Texts.ConvertXmlIntoNordazoTexts.ErrorSummaryAfterConvertingXmlFile, status.ErrorDetails, this);
             }
             finally
             {

@@ -147,7 +147,7 @@ namespace BraneTor.Okna
             }
             // Unlike the import paths, this prompt is called with false as its second argument. A
             // false result means the user chose not to go on, so the window is not opened.
-            bool kontynuuj = SaZmianyPytanieZapiszOrazKontynuacja((string)GetPytanieZapisPrzedWygenerowaniemJPKFA(), false);
+            bool kontynuuj = SaZmianyPytanieZapiszOrazKontynuacja(BraneTor.Teksty.Pytania.Inne.PytanieDrukCzyZapisacZmianyPrzedWygenerowaniemJPKFA, false);
             if (!kontynuuj)
             {
                 return;
@@ -211,15 +211,15 @@ namespace BraneTor.Okna
                     }
                     DostawcaDrukowProject.Entities.OtwartyDruk druk;
                     DrukProject.Entities.Package.PackageForm formularz = AktualnyPakiet.GetMainForm();
-                    druk = (DostawcaDrukowProject.Entities.OtwartyDruk)GetDruk(DostawcaDrukow, formularz.Id);
-                    PKPiRProxy dane = (PKPiRProxy)GetPKPiRDocumentData(druk);
+                    druk = DostawcaDrukow.DrukPobierz(formularz.Id);
+                    PKPiRProxy dane = druk.GetPKPiRDocumentData();
                     // A null proxy means no ledger data could be taken from the open form, so
                     // nothing is imported.
                     if (dane == null)
                     {
                         WPFMessages.Error.Show(BraneTor.Teksty.Bledy.PKPiR.ImportFailed, this);
                     }
-                    else if (IsPKPiRNowe((BazaKontrahentowProject.Entities.PKPiR)GetPKPiR(dane)))
+                    else if (IsPKPiRNowe(dane.PKPiR))
                     {
                         ShowInformation(Foy16sUTQ0IfJK7JEug.cPs3oiULo1woflmGR7p.hAK8gy5oSi(50198), this);
                     }
@@ -227,7 +227,7 @@ namespace BraneTor.Okna
             }
             catch (Exception ex)
             {
-                WPFMessages.Error.Show((string)GetPKPiRImportError(), ExceptionExtensionProject.ExceptionExtension.ErrorInfo(ex), this);
+                WPFMessages.Error.Show(BraneTor.Teksty.Bledy.PKPiR.ImportError, ExceptionExtensionProject.ExceptionExtension.ErrorInfo(ex), this);
             }
         }
 
@@ -239,7 +239,7 @@ namespace BraneTor.Okna
         {
             try
             {
-                bool kontynuuj = SaZmianyPytanieZapiszOrazKontynuacja((string)GetPytanieZapisPrzedImportemEWP(), true);
+                bool kontynuuj = SaZmianyPytanieZapiszOrazKontynuacja(BraneTor.Teksty.Pytania.Inne.PytanieDrukCzyZapisacZmianyPrzedImportemEWP, true);
                 if (!kontynuuj)
                 {
                     return;
@@ -249,7 +249,7 @@ namespace BraneTor.Okna
                 {
                     return;
                 }
-                DrukProject.Entities.Package.PackageForm formularz = (DrukProject.Entities.Package.PackageForm)GetFirstMainForm(AktualnyPakiet);
+                DrukProject.Entities.Package.PackageForm formularz = AktualnyPakiet.GetFirstMainForm();
                 DostawcaDrukowProject.Entities.OtwartyDruk druk = DostawcaDrukow.DrukPobierz(formularz.Id);
                 BazaKontrahentowProject.Proxy.EWPProxy dane = druk.GetEWPDocumentData();
                 if (dane == null)
@@ -257,7 +257,7 @@ namespace BraneTor.Okna
                     ShowError(GetEWPImportFailed(), this);
                     return;
                 }
-                if (!IsEWPNowe((BazaKontrahentowProject.Entities.EWP)GetEWP(dane)))
+                if (!IsEWPNowe(dane.EWP))
                 {
                     return;
                 }
@@ -265,7 +265,7 @@ namespace BraneTor.Okna
             }
             catch (Exception ex)
             {
-                WPFMessages.Error.Show((string)GetEWPImportError(), (string)GetErrorInfo(ex), this);
+                WPFMessages.Error.Show(BraneTor.Teksty.Bledy.EWP.ImportError, ExceptionExtensionProject.ExceptionExtension.ErrorInfo(ex), this);
             }
         }
 

@@ -139,7 +139,7 @@ namespace BraneTor.Okna
 
             // A form already open in a tab is reused by its Id, so the same form never gets a
             // second tab.
-            BraneTorCloseableTabItem zakladka = (BraneTorCloseableTabItem)GetTabPage(zakladki, packageForm.Id);
+            BraneTorCloseableTabItem zakladka = zakladki.GetTabPage(packageForm.Id);
             if (zakladka == null)
             {
                 zakladka = UtworzZakladkeDruku(packageForm);
