@@ -62,7 +62,7 @@ namespace BraneTor.Okna
                 // updated, so a failed open still leaves no earlier form's page on screen.
                 if (AktualnyDruk == null)
                 {
-                    Error.Show(Teksty.Bledy.Inne.BladOtwieranieDruku, (Window)this);
+                    Error.Show(Teksty.Bledy.Inne.BladOtwieranieDruku, this);
                     return;
                 }
 
@@ -103,7 +103,7 @@ namespace BraneTor.Okna
 
                     if (!status.Success)
                     {
-                        Error.Show(status.Message, status.Details, (Window)this);
+                        Error.Show(status.Message, status.Details, this);
                     }
                 }
 
@@ -298,7 +298,7 @@ namespace BraneTor.Okna
 
                 if (!status.Success)
                 {
-                    Error.Show(Teksty.PackageForms.ErrorConvertingFileFormat(status.Message), (Window)this);
+                    Error.Show(Teksty.PackageForms.ErrorConvertingFileFormat(status.Message), this);
                     return;
                 }
 
@@ -341,7 +341,7 @@ namespace BraneTor.Okna
                         }
                         else
                         {
-                            Error.Show(Teksty.PackageForms.ErrorConvertingFileFormat(status.Message), (Window)this);
+                            Error.Show(Teksty.PackageForms.ErrorConvertingFileFormat(status.Message), this);
                         }
                     }
                 }

@@ -149,10 +149,9 @@ namespace BraneTor.Okna
 
         private string CreateHashDirectory(string appDataPath)
         {
-            var directoryHashPrefix = appDataPath;
             // A GUID name gives each call a new, unique subfolder. Any failure returns an empty
             // string rather than throwing, so callers must test for empty.
-            var newDirectoryName = System.IO.Path.Combine(directoryHashPrefix, Guid.NewGuid().ToString());
+            var newDirectoryName = System.IO.Path.Combine(appDataPath, Guid.NewGuid().ToString());
             try
             {
                 Directory.CreateDirectory(newDirectoryName);

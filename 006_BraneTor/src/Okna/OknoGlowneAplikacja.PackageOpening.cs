@@ -65,8 +65,7 @@ namespace BraneTor.Okna
 
                 // A new GUID folder per open keeps packages from unpacking into each other's
                 // files.
-                var tempFilePath = System.IO.Path.Combine(Ustawienia.SciezkaTymczasowa, Guid.NewGuid().ToString());
-                path = tempFilePath;
+                path = System.IO.Path.Combine(Ustawienia.SciezkaTymczasowa, Guid.NewGuid().ToString());
 
                 // Any failure from this point on goes through ClearTempDir, which deletes this
                 // folder.

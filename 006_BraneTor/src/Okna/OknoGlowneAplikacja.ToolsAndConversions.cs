@@ -106,8 +106,7 @@ namespace BraneTor.Okna
 
                     // After attachments change, every form in the package is recalculated. If
                     // there is no provider, this step is skipped.
-                    var package = DostawcaDrukow;
-                    package?.PrzeliczWszystkieDruki();
+                    DostawcaDrukow?.PrzeliczWszystkieDruki();
                 }
                 else
                 {

@@ -289,7 +289,7 @@ namespace BraneTor.Okna
             // tab is not a form tab such as the start page.
             if (packageFormId != AktualnyDruk.IdentyfikatorDruku || wybranaZakladka == null || wybranaZakladka.RodzajZakladki != RodzajZakladki.DRUK)
             {
-                PackageForm packageFormSelectTab = (PackageForm)AktualnyPakiet.GetPackageForm(packageFormId);
+                PackageForm packageFormSelectTab = AktualnyPakiet.GetPackageForm(packageFormId);
                 PrzeladujZakladkeDruku(packageFormSelectTab, true);
             }
 
