@@ -142,16 +142,16 @@ namespace BraneTor.Okna
                 switch (rodzajSprawozdania)
                 {
                     case FinancialStatementKind.KRS:
-                        typDokumentu = 3;
+                        typDokumentu = (int)BazaKontrahentowProject.Enums.DeclarationType.SPRAWOZDANIE_KRS;
                         break;
                     case FinancialStatementKind.KAS:
-                        typDokumentu = 4;
+                        typDokumentu = (int)BazaKontrahentowProject.Enums.DeclarationType.SPRAWOZDANIE_KAS;
                         break;
                     case FinancialStatementKind.US:
-                        typDokumentu = 5;
+                        typDokumentu = (int)BazaKontrahentowProject.Enums.DeclarationType.SPRAWOZDANIE_US;
                         break;
                     case FinancialStatementKind.SAMORZ_ZAKL_BUDZETOWY:
-                        typDokumentu = 6;
+                        typDokumentu = (int)BazaKontrahentowProject.Enums.DeclarationType.SPRAWOZDANIE_US_SAMORZ_ZAKL_BUDZETOWY;
                         break;
                 }
             }
