@@ -239,9 +239,9 @@ namespace BraneTor.Okna
                 if (AktualnyDruk.IdentyfikatorDruku != formularzGuid)
                     return;
 
-                var o = new MessageParameters();
+                var parametryOkna = new MessageParameters();
 
-                var w = new MessageWindow(o);
+                var w = new MessageWindow(parametryOkna);
 
                 // The field's Name is used as the key to find its form control.
                 var kontrolka = AktualnyDruk.Druk.KontrolkaByGuid((textBox as TextBox).Name);
@@ -252,12 +252,12 @@ namespace BraneTor.Okna
 
                 sumator.SetSumatorData(kontrolka.SumatorResult, kontrolka.Text);
 
-                var s = string.IsNullOrEmpty(kontrolka.NazwaOpisowa) ? string.Empty : kontrolka.NazwaOpisowa;
+                var nazwaOpisowa = string.IsNullOrEmpty(kontrolka.NazwaOpisowa) ? string.Empty : kontrolka.NazwaOpisowa;
 
                 // Thirty is added to the content height to size the whole window.
                 var wysokosc = sumator.RectangleHeight() + 30;//wysokosc calego okna
-                SumatorHelper.CreateParametersForSumatorWindow(o, s, sumator, (int)wysokosc);
-                SumatorHelper.SumatorPrepareWindow(w, textBox, o, this, wysokosc, sumator);
+                SumatorHelper.CreateParametersForSumatorWindow(parametryOkna, nazwaOpisowa, sumator, (int)wysokosc);
+                SumatorHelper.SumatorPrepareWindow(w, textBox, parametryOkna, this, wysokosc, sumator);
 
                 w.ShowDialog();
 

@@ -24,7 +24,7 @@ namespace BraneTor.Okna
         private Status PrzerzucDaneDoBazyKontrahentow(OtwartyDruk otwartyDruk, PodsumowanieDokumentu podsumowanie, string nazwaPliku, FinancialStatementKind rodzajSprawozdania, out Dokument dokument)
         {
             // The status starts as success and only the missing-subject check changes it.
-            Status x = new Status(true);
+            Status status = new Status(true);
             dokument = null;
 
             string deklaracjaNazwa = GetOpenedMainForm().NameToDisplay;
@@ -40,9 +40,9 @@ namespace BraneTor.Okna
             Podmiot podmiot1 = podsumowanie.Podmiot1;
             if (podmiot1 == null)
             {
-                x.Success = false;
-                x.Message = "Brak danych podmiotu.";
-                return x;
+                status.Success = false;
+                status.Message = "Brak danych podmiotu.";
+                return status;
             }
 
             int rola1 = (int)podmiot1.RodzajPodmiotu;
@@ -208,7 +208,7 @@ namespace BraneTor.Okna
                 AliasPodatnika2 = podsumowanie.AliasPodatnika2
             };
 
-            return x;
+            return status;
         }
         private void SprawozdanieFinansoweKas_CanExecute(object sender, CanExecuteRoutedEventArgs e)
         {

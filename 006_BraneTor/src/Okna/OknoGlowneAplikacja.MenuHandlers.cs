@@ -229,7 +229,7 @@ namespace BraneTor.Okna
             e.Handled = true;
         }
 
-        private void Strona_c(object sender, RoutedEventArgs e)
+        private void StronaProducenta(object sender, RoutedEventArgs e)
         {
             ConnectionChecker.Instance.OpenLinkAddress(UstawieniaProgram.LinkNordazo);
         }
