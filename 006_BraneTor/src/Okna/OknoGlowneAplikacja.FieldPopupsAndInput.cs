@@ -22,7 +22,7 @@ namespace BraneTor.Okna
     {
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        void SetButtonCoordinates(Control button, Control drechtksztaltId)
+        void SetButtonCoordinates(Control button, Control kontrolka)
         {
 
             var zoom = double.Parse(BraneTorSharedResources.Properties.Settings.Default.Zoom.ToString());
@@ -33,13 +33,13 @@ namespace BraneTor.Okna
 
             // This is the distance from the layer's right edge to the field's right edge, so the
             // picker's right edge lines up with the field's.
-            var helpLeft = this.warstwaKontrolkiDruku.ActualWidth - Canvas.GetLeft(drechtksztaltId) - drechtksztaltId.Width;
+            var helpLeft = this.warstwaKontrolkiDruku.ActualWidth - Canvas.GetLeft(kontrolka) - kontrolka.Width;
             // This puts the picker's bottom edge 1 px above the field's top edge.
-            var helpTop = warstwaKontrolkiDruku.ActualHeight - Canvas.GetTop(drechtksztaltId) + 1;
+            var helpTop = warstwaKontrolkiDruku.ActualHeight - Canvas.GetTop(kontrolka) + 1;
             // The picker would stick out above the layer, so it goes 1 px below the field instead.
             if (helpTop + buttonTop >= warstwaKontrolkiDruku.ActualHeight)
             {
-                helpTop = warstwaKontrolkiDruku.ActualHeight - Canvas.GetTop(drechtksztaltId) - drechtksztaltId.Height - buttonTop - 1;
+                helpTop = warstwaKontrolkiDruku.ActualHeight - Canvas.GetTop(kontrolka) - kontrolka.Height - buttonTop - 1;
             }
 
             // The picker would stick out past the layer's left edge, so it is pinned 1 px from it.
@@ -56,10 +56,10 @@ namespace BraneTor.Okna
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        void MultipleChoiceListShow(Guid kontrolaId, System.Windows.Controls.Control drechtksztaltId)
+        void MultipleChoiceListShow(Guid kontrolaId, System.Windows.Controls.Control kontrolka)
         {
             // Positioning is left to SetButtonCoordinates, passed in as a callback.
-            MultipleChoiceListMethods.MultipleChoiceListShow(MultipleChoiceListControl, this.AktualnyDruk, warstwaKontrolkiDruku, kontrolaId, drechtksztaltId, SetButtonCoordinates);
+            MultipleChoiceListMethods.MultipleChoiceListShow(MultipleChoiceListControl, this.AktualnyDruk, warstwaKontrolkiDruku, kontrolaId, kontrolka, SetButtonCoordinates);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -69,9 +69,9 @@ namespace BraneTor.Okna
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        void DataShow(Guid kontrolaId, Control drechtksztaltId)
+        void DataShow(Guid kontrolaId, Control kontrolka)
         {
-            CalendarToolMethods.Show(this.Kalendarz, drechtksztaltId, kontrolaId, this.AktualnyDruk, warstwaKontrolkiDruku, double.Parse(BraneTorSharedResources.Properties.Settings.Default.Zoom.ToString()), zoomSlider.Value, Kalendarz_SelectedDatesChanged);
+            CalendarToolMethods.Show(this.Kalendarz, kontrolka, kontrolaId, this.AktualnyDruk, warstwaKontrolkiDruku, double.Parse(BraneTorSharedResources.Properties.Settings.Default.Zoom.ToString()), zoomSlider.Value, Kalendarz_SelectedDatesChanged);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
