@@ -24,7 +24,7 @@ namespace BraneTor.Okna
         private Status PrzerzucDaneDoBazyKontrahentow(OtwartyDruk otwartyDruk, PodsumowanieDokumentu podsumowanie, string nazwaPliku, FinancialStatementKind rodzajSprawozdania, out Dokument dokument)
         {
             // The status starts as success and only the missing-subject check changes it.
-            Status x = new Status(true);
+            Status status = new Status(true);
             dokument = null;
 
             string deklaracjaNazwa = GetOpenedMainForm().NameToDisplay;
@@ -40,9 +40,9 @@ namespace BraneTor.Okna
             Podmiot podmiot1 = podsumowanie.Podmiot1;
             if (podmiot1 == null)
             {
-                x.Success = false;
-                x.Message = "Brak danych podmiotu.";
-                return x;
+                status.Success = false;
+                status.Message = "Brak danych podmiotu.";
+                return status;
             }
 
             int rola1 = (int)podmiot1.RodzajPodmiotu;
@@ -142,16 +142,16 @@ namespace BraneTor.Okna
                 switch (rodzajSprawozdania)
                 {
                     case FinancialStatementKind.KRS:
-                        typDokumentu = 3;
+                        typDokumentu = (int)BazaKontrahentowProject.Enums.DeclarationType.SPRAWOZDANIE_KRS;
                         break;
                     case FinancialStatementKind.KAS:
-                        typDokumentu = 4;
+                        typDokumentu = (int)BazaKontrahentowProject.Enums.DeclarationType.SPRAWOZDANIE_KAS;
                         break;
                     case FinancialStatementKind.US:
-                        typDokumentu = 5;
+                        typDokumentu = (int)BazaKontrahentowProject.Enums.DeclarationType.SPRAWOZDANIE_US;
                         break;
                     case FinancialStatementKind.SAMORZ_ZAKL_BUDZETOWY:
-                        typDokumentu = 6;
+                        typDokumentu = (int)BazaKontrahentowProject.Enums.DeclarationType.SPRAWOZDANIE_US_SAMORZ_ZAKL_BUDZETOWY;
                         break;
                 }
             }
@@ -208,31 +208,31 @@ namespace BraneTor.Okna
                 AliasPodatnika2 = podsumowanie.AliasPodatnika2
             };
 
-            return x;
+            return status;
         }
-        private void ZweryfikujDownloadPackage(object sender, CanExecuteRoutedEventArgs e)
+        private void SprawozdanieFinansoweKas_CanExecute(object sender, CanExecuteRoutedEventArgs e)
         {
             // The UPO summary is enabled only when the statement has formulas and sending to KAS
             // is not disabled.
             e.CanExecute = DostawcaDrukow != null &&
-                           ((DostawcaDrukow)DostawcaDrukow).FinancialStatementHaveFormulas() &&
-                           !((DostawcaDrukow)DostawcaDrukow).IsSendingFinancialStatementToKASIsDisabled();
+                           DostawcaDrukow.FinancialStatementHaveFormulas() &&
+                           !DostawcaDrukow.IsSendingFinancialStatementToKASIsDisabled();
         }
-        private void ZweryfikujDownloadPackage(object sender, ExecutedRoutedEventArgs e)
+        private void SprawozdanieFinansoweKas_Executed(object sender, ExecutedRoutedEventArgs e)
         {
             SprawozdaniaFinansoweKliknieto(FinancialStatementKind.KAS, false, true);
         }
-        private void DrukujNaglowki(object sender, CanExecuteRoutedEventArgs e)
+        private void SprawozdanieFinansoweWalidacja_CanExecute(object sender, CanExecuteRoutedEventArgs e)
         {
             // Headers can be printed for any open statement. For the SamorzadowyZakladBudzetowy
             // kind, the statement must also have data and formulas.
             e.CanExecute = DostawcaDrukow != null &&
                            DostawcaDrukow.IsFinancialStatementOpened() &&
-                           (!((DostawcaDrukow)DostawcaDrukow).IsFinancialStatementForSamorzadowyZakladBudzetowy() ||
+                           (!DostawcaDrukow.IsFinancialStatementForSamorzadowyZakladBudzetowy() ||
                             (DostawcaDrukow.FinancialStatementHaveData() &&
-                             ((DostawcaDrukow)DostawcaDrukow).FinancialStatementHaveFormulas()));
+                             DostawcaDrukow.FinancialStatementHaveFormulas()));
         }
-        private void DrukujNaglowki(object sender, ExecutedRoutedEventArgs e)
+        private void SprawozdanieFinansoweWalidacja_Executed(object sender, ExecutedRoutedEventArgs e)
         {
             SprawozdaniaFinansoweKliknieto(FinancialStatementKind.None, true, true);
         }
@@ -241,7 +241,7 @@ namespace BraneTor.Okna
             // Import also requires that the form's data may be changed for the current statement
             // kind.
             e.CanExecute = DostawcaDrukow != null &&
-                           ((DostawcaDrukow)DostawcaDrukow).CanOperateOnFinancialStatement() &&
+                           DostawcaDrukow.CanOperateOnFinancialStatement() &&
                            !AktualnyPakiet.IsReadOnly;
         }
         private void ImportFinancialStatement(object sender, ExecutedRoutedEventArgs e)

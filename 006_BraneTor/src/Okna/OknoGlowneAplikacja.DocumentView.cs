@@ -34,11 +34,11 @@ namespace BraneTor.Okna
         /// <summary>
         /// Odświeża aktywną zakładkę druku i podpina do niej obsługę zdarzeń
         /// </summary>
-        /// <param name="e">Otwierany formularz pakietu</param>
+        /// <param name="packageForm">Otwierany formularz pakietu</param>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void UaktualnijPiknoView(PackageForm e)
+        private void UaktualnijWidokDruku(PackageForm packageForm)
         {
-            if (e == null)
+            if (packageForm == null)
             {
                 return;
             }
@@ -52,7 +52,7 @@ namespace BraneTor.Okna
                     AktualnyDruk.CleanPageView(false);
                 }
 
-                OtwartyDruk otwartyDruk = ((DostawcaDrukow)DostawcaDrukow).DrukPobierz(e.Id);
+                OtwartyDruk otwartyDruk = DostawcaDrukow.DrukPobierz(packageForm.Id);
 
                 // A missing form leaves the id as Guid.Empty rather than the previous form's id,
                 // so later lookups never point at a stale form.
@@ -62,7 +62,7 @@ namespace BraneTor.Okna
                 // updated, so a failed open still leaves no earlier form's page on screen.
                 if (AktualnyDruk == null)
                 {
-                    Error.Show(Teksty.Bledy.Inne.BladOtwieranieDruku, (Window)this);
+                    Error.Show(Teksty.Bledy.Inne.BladOtwieranieDruku, this);
                     return;
                 }
 
@@ -103,7 +103,7 @@ namespace BraneTor.Okna
 
                     if (!status.Success)
                     {
-                        Error.Show(status.Message, status.Details, (Window)this);
+                        Error.Show(status.Message, status.Details, this);
                     }
                 }
 
@@ -112,7 +112,7 @@ namespace BraneTor.Okna
             }
             catch (Exception e1)
             {
-                Error.Show(Teksty.Bledy.Inne.BladOtwieranieDruku, (string)GetErrorInfo(e1), this);
+                Error.Show(Teksty.Bledy.Inne.BladOtwieranieDruku, ExceptionExtensionProject.ExceptionExtension.ErrorInfo(e1), this);
             }
             finally
             {
@@ -146,7 +146,7 @@ namespace BraneTor.Okna
             {
                 // Only a new document asks about unsaved changes; a false answer cancels the whole
                 // reset and leaves the current document untouched.
-                potwierdzenieZapisu = SaZmianyPytanieZapiszOrazKontynuacja((string)GetSaveBeforeCloseFormQuestion(), false);
+                potwierdzenieZapisu = SaZmianyPytanieZapiszOrazKontynuacja(Teksty.Pytania.Inne.PytanieDrukCzyZapisacZmianyPrzedZamknieciemDruku, false);
             }
 
             if (potwierdzenieZapisu == false)
@@ -298,7 +298,7 @@ namespace BraneTor.Okna
 
                 if (!status.Success)
                 {
-                    Error.Show(Teksty.PackageForms.ErrorConvertingFileFormat(status.Message), (Window)this);
+                    Error.Show(Teksty.PackageForms.ErrorConvertingFileFormat(status.Message), this);
                     return;
                 }
 
@@ -320,7 +320,7 @@ namespace BraneTor.Okna
                 return;
             }
 
-            ShowInformation((string)GetReadonlyLocationInfoText(), this);
+            ShowInformation(Teksty.PackageForms.InfoFileToConvertInReadonlyLocationSelectWhereToSave, this);
 
             // Without the branch above, the user picks where to save the converted file;
             // cancelling leaves the application with no document open.
@@ -341,7 +341,7 @@ namespace BraneTor.Okna
                         }
                         else
                         {
-                            Error.Show(Teksty.PackageForms.ErrorConvertingFileFormat(status.Message), (Window)this);
+                            Error.Show(Teksty.PackageForms.ErrorConvertingFileFormat(status.Message), this);
                         }
                     }
                 }
