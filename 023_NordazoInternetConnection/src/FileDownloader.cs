@@ -23,7 +23,7 @@ namespace Nordazo.InternetConnection
             {
                 return;
             }
-            global::System.IO.Directory.CreateDirectory((string)GetDownloadDirectory());
+            global::System.IO.Directory.CreateDirectory(GetDownloadDirectory());
         }
         [MethodImplAttribute(MethodImplOptions.NoInlining)]
         public async global::System.Threading.Tasks.Task<global::Nordazo.InternetConnection.Interfaces.IDownloadStatus> DownloadDocumentAsync(string documentAddress, string documentTestAddress)
@@ -50,7 +50,7 @@ namespace Nordazo.InternetConnection
                     // A new GUID per call gives each download its own file, so concurrent or
                     // repeated downloads never overwrite each other. A fixed suffix is appended to
                     // the name.
-                    string tempPath = System.IO.Path.Combine((string)GetDownloadDirectory(), Guid.NewGuid().ToString() + Encoding.Unicode.GetString(new byte[] { 126, 0, 116, 0, 109, 0, 112, 0 }));
+                    string tempPath = System.IO.Path.Combine(GetDownloadDirectory(), Guid.NewGuid().ToString() + Encoding.Unicode.GetString(new byte[] { 126, 0, 116, 0, 109, 0, 112, 0 }));
                     await webClient.DownloadFileTaskAsync(documentUri, tempPath);
                     // A zero-length download is reported as a failure rather than a success, and
                     // FilePath stays unset.
@@ -75,12 +75,12 @@ namespace Nordazo.InternetConnection
             return downloadStatus;
         }
         [MethodImplAttribute(MethodImplOptions.NoInlining)]
-        internal static bool DirectoryExists(object path)
+        internal static bool DirectoryExists(string path)
         {
-            return global::System.IO.Directory.Exists((string)path);
+            return global::System.IO.Directory.Exists(path);
         }
         [MethodImplAttribute(MethodImplOptions.NoInlining)]
-        internal static object GetDownloadDirectory()
+        internal static string GetDownloadDirectory()
         {
             return global::Environment2.AppPaths.uGqSIC5aF();
         }
