@@ -340,10 +340,10 @@ namespace IxraVo
                 WyczyscAktywnyPakiet();
 
                 //Create a temporary structure to hold the uncompressed files.
-                katalog = System.IO.Path.Combine((string)Ustawienia.SciezkaTymczasowa, Guid.NewGuid().ToString());
+                katalog = System.IO.Path.Combine(Ustawienia.SciezkaTymczasowa, Guid.NewGuid().ToString());
                 // Each opening unpacks into a new GUID-named subdirectory, so repeated openings
                 // never share a directory.
-                wynik = new WzoryDrukowPakowanie.Pakowanie((string)Ustawienia.SciezkaTymczasowa).Wypakuj(sciezkaPakietu, katalog);
+                wynik = new WzoryDrukowPakowanie.Pakowanie(Ustawienia.SciezkaTymczasowa).Wypakuj(sciezkaPakietu, katalog);
                 if (!wynik.Success)
                 {
                     Mouse.OverrideCursor = null;

@@ -204,7 +204,7 @@ namespace IxraVo.Okna
 		{
 			var hyperlink = sender as Hyperlink;
 			if (hyperlink != null)
-				((ConnectionChecker)ConnectionChecker.Instance).OpenLinkAddress(hyperlink.NavigateUri.ToString());
+				ConnectionChecker.Instance.OpenLinkAddress(hyperlink.NavigateUri.ToString());
 			// Marked handled even when the sender is not a Hyperlink, so the default navigation
 			// never runs.
 			e.Handled = true;

@@ -267,7 +267,7 @@ namespace IxraVo.Okna {
         void OpenPageProfilZaufany(string pageEuslugi) {
             // The page opens in the default browser. A failed status is shown together with
             // the address, so the user can open it manually.
-            StatusOperacji.Status status = ((ConnectionChecker)ConnectionChecker.Instance).OpenLinkAddress(pageEuslugi);
+            StatusOperacji.Status status = ConnectionChecker.Instance.OpenLinkAddress(pageEuslugi);
 
             if (!status.Success) {
                 WPFMessages.Error.Show(string.Concat(HCIh0Qq1KDH3is9iXO.vyPh0gH6FgDb4NWGEa.pdnSL4pt58(12446), pageEuslugi, HCIh0Qq1KDH3is9iXO.vyPh0gH6FgDb4NWGEa.pdnSL4pt58(12504)), status.Message, this);
