@@ -37,12 +37,12 @@ namespace IxraVo
                 return;
             }
 
-            // Related forms are passed to P30qWdF74apXdWfJWxj only when the list is non-null and
+            // Related forms are cleared only when the list is non-null and
             // non-empty.
             Package.PackageForms.Remove(formNode);
             if (formNode.RelatedForms != null && System.Linq.Enumerable.Any<RelatedForm>(formNode.RelatedForms))
             {
-                ClearRelatedForms(formNode.RelatedForms);
+                formNode.RelatedForms.Clear();
             }
 
             // The removed node keeps its other data, but its file subdirectory is cleared.
@@ -381,7 +381,7 @@ namespace IxraVo
                         this
                     );
 
-                    if (GetCurrentApplication() != null)
+                    if (Application.Current != null)
                     {
                         WyczyscAktywnyPakiet();
                     }

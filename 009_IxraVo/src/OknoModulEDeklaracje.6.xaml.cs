@@ -263,7 +263,7 @@ namespace IxraVo
             }
             gridViewModel.SetYearFilter(cdfItem);
 
-            RefreshDokuments(gridViewModel);
+            gridViewModel.RefreshDokuments();
             gridViewModel.RefreshDokuments();
             odswiezZaznaczonyDokument();
         }
