@@ -33,14 +33,14 @@ namespace IxraVo
 
 			Mouse.OverrideCursor = Cursors.Wait;
 
-			QTYD07ALY8 = await new Klasy.Eksport(applicationInfo).ExportAndImportUPOToInternalPackage(ustawieniaEDeklaracje, upoProvider, pakietDokumentow, dokumentZaznaczony, sulDDVHhyr, packageFormsManipulator);
-			if (QTYD07ALY8 != Guid.Empty)
+			guidUpo = await new Klasy.Eksport(applicationInfo).ExportAndImportUPOToInternalPackage(ustawieniaEDeklaracje, upoProvider, pakietDokumentow, dokumentZaznaczony, sulDDVHhyr, packageFormsManipulator);
+			if (guidUpo != Guid.Empty)
 				{
 				// The id is copied and the field cleared before marking, so the field is empty
 				// again afterwards. First throws if the main form holds no package form with that
 				// id.
-				Guid packageFormId = QTYD07ALY8;
-				QTYD07ALY8 = Guid.Empty;
+				Guid packageFormId = guidUpo;
+				guidUpo = Guid.Empty;
 
 				pakietDokumentow.GetMainForm().PackageForms.First(x => x.Id == packageFormId).Displayed = true;
 				}
@@ -59,10 +59,10 @@ namespace IxraVo
 				{
 				Mouse.OverrideCursor = Cursors.Wait;
 
-				QTYD07ALY8 = await new Klasy.Eksport(applicationInfo).ExportAndImportUPOToInternalPackage(ustawieniaEDeklaracje, upoProvider, pakietDokumentow, DokumentZaznaczony, sulDDVHhyr, packageFormsManipulator, xmlUpoPath);
+				guidUpo = await new Klasy.Eksport(applicationInfo).ExportAndImportUPOToInternalPackage(ustawieniaEDeklaracje, upoProvider, pakietDokumentow, DokumentZaznaczony, sulDDVHhyr, packageFormsManipulator, xmlUpoPath);
 				// A non-empty Guid stored in the shared field counts as success; Guid.Empty
 				// reports failure with a message.
-				if (QTYD07ALY8 != Guid.Empty)
+				if (guidUpo != Guid.Empty)
 				{
 					zwrot.Success = true;
 				}

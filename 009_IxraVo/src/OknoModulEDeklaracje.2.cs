@@ -160,12 +160,12 @@ namespace IxraVo
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void ZaznaczDokument(System.Windows.Controls.DataGrid grid)
         {
-            // A positive se9DX6RV58 always works on EDeklaracjeGrid, whatever grid is passed. If
-            // no document has that DownloadingId, nothing is selected and the first row is not
+            // A positive wybranyDokumentId always works on EDeklaracjeGrid, whatever grid is passed. If
+            // no document has that Id, nothing is selected and the first row is not
             // picked either.
-            if (se9DX6RV58 > 0)
+            if (wybranyDokumentId > 0)
             {
-                Dokument dokument = System.Linq.Enumerable.FirstOrDefault<Dokument>(gridViewModel.DokumentyKolekcja, w => w.Id == se9DX6RV58);
+                Dokument dokument = System.Linq.Enumerable.FirstOrDefault<Dokument>(gridViewModel.DokumentyKolekcja, w => w.Id == wybranyDokumentId);
                 if (dokument == null)
                 {
                     return;
@@ -307,7 +307,7 @@ namespace IxraVo
 
             int numerStrony;
             // Only 1 up to the print's page count is accepted. With 12 pages, "12" navigates,
-            // while "0", "13" or "abc" go to hX4x7viVrc.
+            // while "0", "13" or "abc" go to UstawZawartoscPoleNumeruStrony.
             if (int.TryParse(comboNumerStrony.Text, out numerStrony)
                 && numerStrony <= otwartyDrukEDeklaracji.Druk.LiczbaStron
                 && numerStrony > 0)

@@ -82,8 +82,8 @@ namespace IxraVo
             this.applicationInfo = applicationInfo;
             this.DokumentZaznaczony = dokument;
             this.trybPracyProgramu = trybProgramu;
-            this.aFoD59UvZW = plikXml;
-            this.aEPDSYDrot = plikNordazo;
+            this.plikXml = plikXml;
+            this.plikNordazo = plikNordazo;
             this.sulDDVHhyr = aplikacjaJestKomercyjna;
             this.ustawieniaEDeklaracje = ustawieniaEDeklaracje;
             this.packageFormsManipulator = packageFormsManipulator;
@@ -93,7 +93,7 @@ namespace IxraVo
             this.KhVDbjeNgU = assemblyProdukt;
             this.vosDgQEilQ = drukujInformacjaNordazo;
             this.LFGDATJIfa = czyWylaczoneDrukowanieStopki;
-            this.PWBDeM8HJj = mainFormId;
+            this.mainFormId = mainFormId;
 
             // The date filters are set up before the list's DataContext is assigned, so the list
             // is first shown already filtered rather than unfiltered.
@@ -183,7 +183,7 @@ namespace IxraVo
             : this(trybProgramu, aplikacjaJestKomercyjna, ustawieniaEDeklaracje, packageFormsManipulator, drukowanieWspolne, rodzajAktywacjiDarmowy,
                 assemblyProdukt, drukujInformacjaNordazo, czyWylaczoneDrukowanieStopki, wsHelper, formsExportTextProvider, upoFactory, null, applicationInfo)
         {
-            this.csEDsUTQcb = declarationDocumentId;
+            this.declarationDocumentId = declarationDocumentId;
             this.loadListaDokumentowZKancelari();
         }
 
@@ -192,15 +192,15 @@ namespace IxraVo
         #region private methods
 
         /// <summary>
-        /// Adds the document identified by csEDsUTQcb from the database to the list; an empty or
+        /// Adds the document identified by declarationDocumentId from the database to the list; an empty or
         /// null value leaves the list unchanged, and AddIfNotExists keeps a repeated call from
         /// adding a duplicate.
         /// </summary>
         private void loadListaDokumentowZKancelari()
         {
-            if (!string.IsNullOrEmpty(this.csEDsUTQcb))
+            if (!string.IsNullOrEmpty(this.declarationDocumentId))
             {
-                var document = DocumentExistInDeclarationsInformationProvider.GetDocumentFromDatabase(this.csEDsUTQcb);
+                var document = DocumentExistInDeclarationsInformationProvider.GetDocumentFromDatabase(this.declarationDocumentId);
                 this.gridViewModel.LoadExistingDocument(document);
             }
         }

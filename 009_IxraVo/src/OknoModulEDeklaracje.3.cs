@@ -346,7 +346,7 @@ namespace IxraVo
 
             try
             {
-                // The scroll viewer is passed to cwXxs1Djgi before recalculation and writing; the
+                // The scroll viewer is passed to UstawFocus before recalculation and writing; the
                 // order of these steps is kept as shown.
                 UstawFocus(scrollViewer);
 

@@ -31,10 +31,10 @@ namespace IxraVo
                     // The pending id is cleared before use, so it selects its form only once.
                     // Later calls fall back to the first item, and First throws if no form has
                     // that id.
-                    if (QTYD07ALY8 != Guid.Empty)
+                    if (guidUpo != Guid.Empty)
                     {
-                        var idFormy = QTYD07ALY8;
-                        QTYD07ALY8 = Guid.Empty;
+                        var idFormy = guidUpo;
+                        guidUpo = Guid.Empty;
                         var wybranaForma = pakietDokumentow.GetMainForm().PackageForms.First(x => x.Id == idFormy);
                         wybranaForma.Displayed = true;
                         return;

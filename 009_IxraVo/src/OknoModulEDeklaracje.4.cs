@@ -91,7 +91,7 @@ namespace IxraVo
                     DokumentZaznaczony = EDeklaracjeGrid.SelectedItem as Dokument;
 
                     //ustaw zmienna do szukania upo
-                    se9DX6RV58 = DokumentZaznaczony.Id;
+                    wybranyDokumentId = DokumentZaznaczony.Id;
                 }
                 else
                 {

@@ -383,7 +383,7 @@ namespace IxraVo
                 okno.ShowDialog();
                 // The UPO identifier is taken from the signing window after it closes, whatever
                 // the outcome was.
-                QTYD07ALY8 = okno.GuidUpo;
+                guidUpo = okno.GuidUpo;
 
                 // The form node is reloaded even when signing did not finish, so the tree shows
                 // the document's current state.

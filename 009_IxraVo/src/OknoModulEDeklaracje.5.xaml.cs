@@ -142,7 +142,7 @@ namespace IxraVo
 			WyczyscAktywnyPakiet();
 			DokumentZaznaczony = null;
 			// Paging is reset to zero so the refilled grid starts from its first page.
-			se9DX6RV58 = 0;
+			wybranyDokumentId = 0;
 			gridViewModel.RefreshDokuments();
 			ZaznaczDokument(EDeklaracjeGrid);
 

@@ -156,7 +156,7 @@ namespace IxraVo
             {
                 WyczyscAktywnyPakiet();
                 DokumentZaznaczony = null;
-                se9DX6RV58 = 0;
+                wybranyDokumentId = 0;
                 gridViewModel.RefreshDokuments();
                 ZaznaczDokument(EDeklaracjeGrid);
                 odswiezZaznaczonyDokument();
@@ -184,7 +184,7 @@ namespace IxraVo
             {
                 if (comboBoxArchiveFilter.SelectedItem != null)
                     filterValue = (int) comboBoxArchiveFilter.SelectedItem;
-                se9DX6RV58 = 0;
+                wybranyDokumentId = 0;
                 dokumentZaznaczony = null;
                 gridViewModel.SetArchiveFilter(filterValue);
                 gridViewModel.StartReset();

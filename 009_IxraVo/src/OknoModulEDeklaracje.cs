@@ -198,7 +198,7 @@ namespace IxraVo
 			if (!DocumentIsFinancialStatement())
 			{
 				string xmlPath = IxraVo.Klasy.Narzedzia.TworzSciezke(ustawieniaEDeklaracje.GetDeclarationsPath(), dokumentZaznaczony.Uid, string.Concat(Ustawienia.PrefiksXml, dokumentZaznaczony.Uid, Ustawienia.XmlExtension));
-				success = IxraVo.Klasy.Narzedzia.ZapiszPlikXml(aFoD59UvZW, xmlPath);
+				success = IxraVo.Klasy.Narzedzia.ZapiszPlikXml(plikXml, xmlPath);
 			}
 			if (!success)
 			{
@@ -206,7 +206,7 @@ namespace IxraVo
 				return;
 			}
 			string path = IxraVo.Klasy.Narzedzia.TworzSciezke(ustawieniaEDeklaracje.GetDeclarationsPath(), dokumentZaznaczony.Uid, string.Concat(Ustawienia.PrefiksNordazo, dokumentZaznaczony.Uid, Ustawienia.RozszerzeniePlikNordazo));
-			success = IxraVo.Klasy.Narzedzia.KopiujPlikJakoStream(aEPDSYDrot, path);
+			success = IxraVo.Klasy.Narzedzia.KopiujPlikJakoStream(plikNordazo, path);
 			if (!success)
 			{
 				WPFMessages.Error.Show(string.Concat("", Ustawienia.NazwaProgramuEDeklaracje), this);
@@ -263,9 +263,9 @@ namespace IxraVo
 						foreach (Guid formId in printingProvider.GetListFormsWithoutEDeclarations())
 						{
 							DrukProject.Entities.Package.PackageForm parentForm = null;
-							// Only forms whose main form has the id PWBDeM8HJj are attached; all
+							// Only forms whose main form has the id mainFormId are attached; all
 							// others are skipped.
-							if (pakietDokumentow.GetMainForm(formId).Id != PWBDeM8HJj)
+							if (pakietDokumentow.GetMainForm(formId).Id != mainFormId)
 							{
 								continue;
 							}
@@ -283,7 +283,7 @@ namespace IxraVo
 						}
 					}
 					// Runs whether or not forms were attached above, leaving only forms with the
-					// id PWBDeM8HJj once there are two or more.
+					// id mainFormId once there are two or more.
 					RemoveOtherPackageForms();
 				}
 				ZapiszPakiet(true, true);
@@ -303,7 +303,7 @@ namespace IxraVo
 		private void RemoveOtherPackageForms()
 		{
 			// With a single form there is nothing to remove, even if that form's id differs from
-			// PWBDeM8HJj.
+			// mainFormId.
 			if (Package.PackageForms.Count == 1)
 			{
 				return;
@@ -313,7 +313,7 @@ namespace IxraVo
 			for (int i = Package.PackageForms.Count - 1; i >= 0; i--)
 			{
 				DrukProject.Entities.Package.PackageForm packageForm = Package.PackageForms[i];
-				if (packageForm.Id != PWBDeM8HJj)
+				if (packageForm.Id != mainFormId)
 				{
 					UsunFormularz(packageForm);
 				}

@@ -168,19 +168,18 @@ namespace IxraVo
         private Package pakietDokumentow;
         private Guid aplikacjeId;
 
-        // Fields the pieces use under these names, with no readable twin: set by the constructors (.2.xaml.cs) and the
-        // package and UPO steps.
+        // Set by the constructors (.2.xaml.cs) and the package and UPO steps. The first five, the licence and footer
+        // inputs (commercial licence, free activation, product name, footer switches), keep the names the pieces use.
         private bool sulDDVHhyr;
         private bool mUPDF0E0xh;
         private string KhVDbjeNgU;
         private bool vosDgQEilQ;
         private bool LFGDATJIfa;
-        private Guid PWBDeM8HJj;
-        private string aFoD59UvZW;
-        private string aEPDSYDrot;
-        private Guid QTYD07ALY8;
-        private string csEDsUTQcb;
-        private int se9DX6RV58;
+        private Guid mainFormId;
+        private string plikXml;
+        private string plikNordazo;
+        private Guid guidUpo;
+        private string declarationDocumentId;
         private int wybranyDokumentId;
         // Texts the pieces show on the send button and its tooltip under these names, with no readable twin and no
         // text in the sources: placeholders made of their names.
