@@ -27,10 +27,10 @@ namespace IxraVo.Okna {
 
         public bool ImportSignedFileWithTrustedProfileSucess {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get => DrRbOX1IPH;
+            get => _importSignedFileWithTrustedProfileSucess;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set {
-                DrRbOX1IPH = value;
+                _importSignedFileWithTrustedProfileSucess = value;
                 // The property-changed event is raised so that bindings on this property refresh.
                 OnPropertyChanged(HCIh0Qq1KDH3is9iXO.vyPh0gH6FgDb4NWGEa.pdnSL4pt58(13100));
             }
@@ -47,7 +47,7 @@ namespace IxraVo.Okna {
             } else {
                 // A failure clears the send flag here. A success does not set it; the caller sets
                 // it only after a matching comparison.
-                t1jbEx8ads = false;
+                _importedSignedFileMatches = false;
                 this.textBlockImportSignedDocumentStatus.Foreground = System.Windows.Media.Brushes.Red;
                 this.textBlockImportSignedDocumentStatus.Text = HCIh0Qq1KDH3is9iXO.vyPh0gH6FgDb4NWGEa.pdnSL4pt58(13266);
             }
@@ -123,7 +123,7 @@ namespace IxraVo.Okna {
 
                 // File.WriteAllBytes overwrites an existing signed file at this path. Any
                 // exception becomes a failed status instead of propagating.
-                File.WriteAllBytes(pathToNewFileDocumentWithPatch, lnBb6yf2vy);
+                File.WriteAllBytes(pathToNewFileDocumentWithPatch, _importedSignedFile);
             } catch (Exception e) {
                 status.Success = false;
                 status.Message = HCIh0Qq1KDH3is9iXO.vyPh0gH6FgDb4NWGEa.pdnSL4pt58(13364);
@@ -284,10 +284,10 @@ namespace IxraVo.Okna {
             StatusOperacji.Status status;
             string pathToNewFile;
 
-            // Sending is allowed only after an import whose comparison matched. t1jbEx8ads is set
+            // Sending is allowed only after an import whose comparison matched. _importedSignedFileMatches is set
             // true only there, and any failed import clears it, so an earlier success cannot carry
             // over to a bad file.
-            if (!t1jbEx8ads) {
+            if (!_importedSignedFileMatches) {
                 WPFMessages.Information.Show(HCIh0Qq1KDH3is9iXO.vyPh0gH6FgDb4NWGEa.pdnSL4pt58(11862), this);
                 return;
             }
@@ -370,11 +370,11 @@ namespace IxraVo.Okna {
 
                 // These bytes are kept for PrepareFilesFoImportDocumentWithPatch even when the
                 // comparison below fails. Sending is still blocked, because the flag stays false.
-                lnBb6yf2vy = File.ReadAllBytes(filename);
+                _importedSignedFile = File.ReadAllBytes(filename);
 
                 // A failed status means the comparison could not run. A mismatch is reported
                 // separately through fileBeforeSigningIsCorrect.
-                status = DrukProgramMechanizmy.CompareXmlFiles(File.ReadAllBytes(searchFile), lnBb6yf2vy, out fileBeforeSigningIsCorrect);
+                status = DrukProgramMechanizmy.CompareXmlFiles(File.ReadAllBytes(searchFile), _importedSignedFile, out fileBeforeSigningIsCorrect);
                 if (!status.Success) {
                     ShowImportSignedFileWatermak(false);
                     WPFMessages.Error.Show(status.Message, status.Details, this);
@@ -383,7 +383,7 @@ namespace IxraVo.Okna {
 
                 if (fileBeforeSigningIsCorrect) {
                     ShowImportSignedFileWatermak(true);
-                    t1jbEx8ads = true;
+                    _importedSignedFileMatches = true;
                 } else {
                     ShowImportSignedFileWatermak(false);
                     WPFMessages.Information.Show(HCIh0Qq1KDH3is9iXO.vyPh0gH6FgDb4NWGEa.pdnSL4pt58(12832), this);

@@ -14,7 +14,7 @@ namespace IxraVo.Okna
         /// <summary>
         /// Metoda sprawdzająca dokument i wysyłająca go.
         /// </summary>
-        private void rImbZise1e(object sender, System.Windows.RoutedEventArgs e)
+        private void btnWyslij_Click(object sender, System.Windows.RoutedEventArgs e)
         {
             SprawdzIWyslij();
         }

@@ -250,11 +250,11 @@ namespace IxraVo.Okna
         private bool _kryptografiaAktywna;
         private bool _calculationsInitialized;
         private bool _aplikacjaJestKomercyjna;
-        // Fields the pieces use under these names, with no readable twin: the imported signed file, whether its
-        // comparison matched, and the backing field of ImportSignedFileWithTrustedProfileSucess (.4.xaml.cs).
-        private byte[] lnBb6yf2vy;
-        private bool t1jbEx8ads;
-        private bool DrRbOX1IPH;
+        // The imported signed file, whether its comparison matched, and the backing field of
+        // ImportSignedFileWithTrustedProfileSucess (.4.xaml.cs).
+        private byte[] _importedSignedFile;
+        private bool _importedSignedFileMatches;
+        private bool _importSignedFileWithTrustedProfileSucess;
         #endregion
 
         #region Certyfikat w pliku
