@@ -151,7 +151,7 @@ namespace IxraVo.Okna
         }
         #endregion
 
-        private void el_SelectionChanged(object sender, RoutedEventArgs e)
+        private void btnPrzejdzDoDeklaracji_Click(object sender, RoutedEventArgs e)
         {
             this.TabControlKrokiWysylki.SelectedItem = this.TabKrok2;
         }

@@ -255,7 +255,7 @@ namespace IxraVo.Okna {
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        void Button_Click(object sender, RoutedEventArgs e) {
+        void buttonTechnicalHelpProfilZaufany_Click(object sender, RoutedEventArgs e) {
             OpenPageProfilZaufany(WzoryDrukowUstawienia.Ustawienia.LinkPomocTechnicznaProfilZaufany);
         }
 
