@@ -168,8 +168,9 @@ namespace IxraVo
         private Package pakietDokumentow;
         private Guid aplikacjeId;
 
-        // Set by the constructors (.2.xaml.cs) and the package and UPO steps. The first five, the licence and footer
-        // inputs (commercial licence, free activation, product name, footer switches), keep the names the pieces use.
+        // Set by the constructors (OknoModulEDeklaracje.Constructors.cs) and the package and UPO steps. The first five,
+        // the licence and footer inputs (commercial licence, free activation, product name, footer switches), keep the
+        // names the pieces use.
         private bool sulDDVHhyr;
         private bool mUPDF0E0xh;
         private string KhVDbjeNgU;

@@ -16,7 +16,7 @@ using WzoryDrukowUstawienia;
 namespace IxraVo.Okna.WindowUpo
 {
     /// <summary>
-    /// The e-declarations module's UPO window (not in the parts, written from its caller, OknoModulEDeklaracje.4): the
+    /// The e-declarations module's UPO window (not in the parts, written from its caller, OknoModulEDeklaracje.ExportAndSigning): the
     /// document's UPO and its comments, which the EDIT_COMMENTS mode lets the user change and save.
     /// </summary>
     public partial class OknoUpo : Window, IDisposable
