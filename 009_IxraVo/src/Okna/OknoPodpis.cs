@@ -251,7 +251,7 @@ namespace IxraVo.Okna
         private bool _calculationsInitialized;
         private bool _aplikacjaJestKomercyjna;
         // The imported signed file, whether its comparison matched, and the backing field of
-        // ImportSignedFileWithTrustedProfileSucess (.4.xaml.cs).
+        // ImportSignedFileWithTrustedProfileSucess (OknoPodpis.TrustedProfile.cs).
         private byte[] _importedSignedFile;
         private bool _importedSignedFileMatches;
         private bool _importSignedFileWithTrustedProfileSucess;
@@ -260,8 +260,9 @@ namespace IxraVo.Okna
         #region Certyfikat w pliku
 
         /// <summary>
-        /// A certificate kept in a file with which the JPK send (.7) signs the XML at SciezkaXml, and its passwords; empty
-        /// unless a caller sets them, since this window signs with the certificate chosen from the list in step 4.
+        /// A certificate kept in a file with which the JPK send (OknoPodpis.JpkSend.cs) signs the XML at SciezkaXml, and
+        /// its passwords; empty unless a caller sets them, since this window signs with the certificate chosen from the
+        /// list in step 4.
         /// </summary>
         public string CertificatePath { get; set; }
         public string SciezkaXml { get; set; }
