@@ -390,7 +390,7 @@ namespace IxraVo
 
 			// The path is built as folder/Uid/prefix+Uid+".xml", so this only works if the UPO was
 			// saved under exactly that name.
-			wersjaSchemy = ((IEdeklaracjeUpo)upoProvider.UrzedowePotwierdzenieOdbioru(sciezkaUpo, NHibernateSessionManager.Instance)).wersjaSchemy;
+			wersjaSchemy = upoProvider.UrzedowePotwierdzenieOdbioru(sciezkaUpo, NHibernateSessionManager.Instance).wersjaSchemy;
 			return wersjaSchemy;
 		}
 	}

@@ -192,9 +192,9 @@ namespace IxraVo
                 FilesManager filesManager = null;
 
                 if (DokumentZaznaczony.RodzajDokumentuDeklaracjiEnum == DeclarationType.SPRAWOZDANIE_KAS)
-                    filesManager = (FilesManager)Package.KasFilesManager;
+                    filesManager = Package.KasFilesManager;
                 else if (DokumentZaznaczony.RodzajDokumentuDeklaracjiEnum == DeclarationType.SPRAWOZDANIE_KRS)
-                    filesManager = (FilesManager)Package.KrsFilesManager;
+                    filesManager = Package.KrsFilesManager;
 
                 // With a files manager, the export needs the document file it points to to exist
                 // on disk.

@@ -100,9 +100,8 @@ namespace IxraVo
                             //eksport podstawowego formularza
                             case ExportType.ExportPdf:
                                 // The main form's display name is stripped of special characters
-                                // so it can serve as the suggested file name; the cast assumes the
-                                // package's main form is a PackageForm.
-                                typeInFileName = WzoryDrukowMechanizmy.DrukProgramMechanizmy.RemoveSpecialCharacters(((PackageForm)package.GetMainForm()).NameToDisplay);
+                                // so it can serve as the suggested file name.
+                                typeInFileName = WzoryDrukowMechanizmy.DrukProgramMechanizmy.RemoveSpecialCharacters(package.GetMainForm().NameToDisplay);
                                 break;
                             //eksport upo formularza
                             case ExportType.ExportUpoPdf:
@@ -371,7 +370,7 @@ namespace IxraVo
             DrukProject.Entities.Package.PackageForm selectedForm = packageFormsTreeView.SelectedItem as DrukProject.Entities.Package.PackageForm;
             if (selectedForm == null)
             {
-                selectedForm = (DrukProject.Entities.Package.PackageForm)pakietDokumentow.GetMainForm();
+                selectedForm = pakietDokumentow.GetMainForm();
             }
             return selectedForm;
         }

@@ -391,7 +391,7 @@ namespace IxraVo
                 }
 
                 packageNeedsToBeSavedInfoProvider.StopMonitor();
-                this.Package = (Package)Package.ToObject(sciezkaPakietu, katalog);
+                this.Package = Package.ToObject(sciezkaPakietu, katalog);
                 printingProvider = new DostawcaDrukowDruki.Entities.DostawcaDrukowDruki(
                     pakietDokumentow,
                     warstwaKontrolkiDruku,

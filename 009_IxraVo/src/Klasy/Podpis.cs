@@ -125,7 +125,7 @@ namespace IxraVo.Klasy
                 if (!poprawnyWczytaniePlikDeklaracji)
                     komunikat += plikDeklaracji + "\n" + "Nie znaleziono pliku deklaracji";
 
-                Error.Show(komunikat, (Window)Application.Current.MainWindow);
+                Error.Show(komunikat, Application.Current.MainWindow);
                 return false;
             }
 

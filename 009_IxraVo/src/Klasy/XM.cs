@@ -41,7 +41,7 @@ namespace IxraVo.Klasy
 
             if (!string.IsNullOrEmpty(atName_1))
             {
-                daneAtt = (XmlAttribute)XmlDoc.CreateAttribute(atName_1);
+                daneAtt = XmlDoc.CreateAttribute(atName_1);
                 daneAtt.Value = atValue_1;
                 Child.Attributes.Append(daneAtt);
             }
@@ -162,7 +162,7 @@ namespace IxraVo.Klasy
             // prefixes or URIs; the document is modified in place.
             XmlAttribute namespaceAttribute = xmlDocument.CreateAttribute("xmlns");
             namespaceAttribute.Value = "";
-            ((XmlNode)xmlDocument.DocumentElement).Attributes.Append(namespaceAttribute);
+            xmlDocument.DocumentElement.Attributes.Append(namespaceAttribute);
             // Zwracamy dokument xml
             return xmlDocument;
         }

@@ -24,7 +24,7 @@ namespace IxraVo.Validation
             {
                 if (ow != null)
                 {
-                    ((IDisposable)ow).Dispose();
+                    ow.Dispose();
                 }
             }
         }
