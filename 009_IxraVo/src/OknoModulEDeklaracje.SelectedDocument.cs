@@ -109,9 +109,7 @@ namespace IxraVo
                     }
                     else if (DokumentZaznaczony.RodzajDokumentuDeklaracjiEnum == DeclarationType.JPK)
                     {
-                        string apiAdres = AdresProxyJPK.GetApiAdres().AbsoluteUri;
-
-                        uri = apiAdres;
+                        uri = AdresProxyJPK.GetApiAdres().AbsoluteUri;
                     }
                     else if (DokumentZaznaczony.DocumentIsFinancialStatement)
                     {
