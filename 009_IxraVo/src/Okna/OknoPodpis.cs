@@ -250,18 +250,19 @@ namespace IxraVo.Okna
         private bool _kryptografiaAktywna;
         private bool _calculationsInitialized;
         private bool _aplikacjaJestKomercyjna;
-        // Fields the pieces use under these names, with no readable twin: the imported signed file, whether its
-        // comparison matched, and the backing field of ImportSignedFileWithTrustedProfileSucess (.4.xaml.cs).
-        private byte[] lnBb6yf2vy;
-        private bool t1jbEx8ads;
-        private bool DrRbOX1IPH;
+        // The imported signed file, whether its comparison matched, and the backing field of
+        // ImportSignedFileWithTrustedProfileSucess (OknoPodpis.TrustedProfile.cs).
+        private byte[] _importedSignedFile;
+        private bool _importedSignedFileMatches;
+        private bool _importSignedFileWithTrustedProfileSucess;
         #endregion
 
         #region Certyfikat w pliku
 
         /// <summary>
-        /// A certificate kept in a file with which the JPK send (.7) signs the XML at SciezkaXml, and its passwords; empty
-        /// unless a caller sets them, since this window signs with the certificate chosen from the list in step 4.
+        /// A certificate kept in a file with which the JPK send (OknoPodpis.JpkSend.cs) signs the XML at SciezkaXml, and
+        /// its passwords; empty unless a caller sets them, since this window signs with the certificate chosen from the
+        /// list in step 4.
         /// </summary>
         public string CertificatePath { get; set; }
         public string SciezkaXml { get; set; }

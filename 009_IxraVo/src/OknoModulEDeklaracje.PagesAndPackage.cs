@@ -37,12 +37,12 @@ namespace IxraVo
                 return;
             }
 
-            // Related forms are passed to P30qWdF74apXdWfJWxj only when the list is non-null and
+            // Related forms are cleared only when the list is non-null and
             // non-empty.
             Package.PackageForms.Remove(formNode);
             if (formNode.RelatedForms != null && System.Linq.Enumerable.Any<RelatedForm>(formNode.RelatedForms))
             {
-                ClearRelatedForms(formNode.RelatedForms);
+                formNode.RelatedForms.Clear();
             }
 
             // The removed node keeps its other data, but its file subdirectory is cleared.
@@ -160,12 +160,12 @@ namespace IxraVo
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void ZaznaczDokument(System.Windows.Controls.DataGrid grid)
         {
-            // A positive se9DX6RV58 always works on EDeklaracjeGrid, whatever grid is passed. If
-            // no document has that DownloadingId, nothing is selected and the first row is not
+            // A positive wybranyDokumentId always works on EDeklaracjeGrid, whatever grid is passed. If
+            // no document has that Id, nothing is selected and the first row is not
             // picked either.
-            if (se9DX6RV58 > 0)
+            if (wybranyDokumentId > 0)
             {
-                Dokument dokument = System.Linq.Enumerable.FirstOrDefault<Dokument>(gridViewModel.DokumentyKolekcja, w => w.Id == se9DX6RV58);
+                Dokument dokument = System.Linq.Enumerable.FirstOrDefault<Dokument>(gridViewModel.DokumentyKolekcja, w => w.Id == wybranyDokumentId);
                 if (dokument == null)
                 {
                     return;
@@ -307,7 +307,7 @@ namespace IxraVo
 
             int numerStrony;
             // Only 1 up to the print's page count is accepted. With 12 pages, "12" navigates,
-            // while "0", "13" or "abc" go to hX4x7viVrc.
+            // while "0", "13" or "abc" go to UstawZawartoscPoleNumeruStrony.
             if (int.TryParse(comboNumerStrony.Text, out numerStrony)
                 && numerStrony <= otwartyDrukEDeklaracji.Druk.LiczbaStron
                 && numerStrony > 0)
@@ -340,10 +340,10 @@ namespace IxraVo
                 WyczyscAktywnyPakiet();
 
                 //Create a temporary structure to hold the uncompressed files.
-                katalog = System.IO.Path.Combine((string)Ustawienia.SciezkaTymczasowa, Guid.NewGuid().ToString());
+                katalog = System.IO.Path.Combine(Ustawienia.SciezkaTymczasowa, Guid.NewGuid().ToString());
                 // Each opening unpacks into a new GUID-named subdirectory, so repeated openings
                 // never share a directory.
-                wynik = new WzoryDrukowPakowanie.Pakowanie((string)Ustawienia.SciezkaTymczasowa).Wypakuj(sciezkaPakietu, katalog);
+                wynik = new WzoryDrukowPakowanie.Pakowanie(Ustawienia.SciezkaTymczasowa).Wypakuj(sciezkaPakietu, katalog);
                 if (!wynik.Success)
                 {
                     Mouse.OverrideCursor = null;
@@ -381,7 +381,7 @@ namespace IxraVo
                         this
                     );
 
-                    if (GetCurrentApplication() != null)
+                    if (Application.Current != null)
                     {
                         WyczyscAktywnyPakiet();
                     }
@@ -391,7 +391,7 @@ namespace IxraVo
                 }
 
                 packageNeedsToBeSavedInfoProvider.StopMonitor();
-                this.Package = (Package)Package.ToObject(sciezkaPakietu, katalog);
+                this.Package = Package.ToObject(sciezkaPakietu, katalog);
                 printingProvider = new DostawcaDrukowDruki.Entities.DostawcaDrukowDruki(
                     pakietDokumentow,
                     warstwaKontrolkiDruku,

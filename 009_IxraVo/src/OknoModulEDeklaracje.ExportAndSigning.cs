@@ -192,9 +192,9 @@ namespace IxraVo
                 FilesManager filesManager = null;
 
                 if (DokumentZaznaczony.RodzajDokumentuDeklaracjiEnum == DeclarationType.SPRAWOZDANIE_KAS)
-                    filesManager = (FilesManager)Package.KasFilesManager;
+                    filesManager = Package.KasFilesManager;
                 else if (DokumentZaznaczony.RodzajDokumentuDeklaracjiEnum == DeclarationType.SPRAWOZDANIE_KRS)
-                    filesManager = (FilesManager)Package.KrsFilesManager;
+                    filesManager = Package.KrsFilesManager;
 
                 // With a files manager, the export needs the document file it points to to exist
                 // on disk.
@@ -383,7 +383,7 @@ namespace IxraVo
                 okno.ShowDialog();
                 // The UPO identifier is taken from the signing window after it closes, whatever
                 // the outcome was.
-                QTYD07ALY8 = okno.GuidUpo;
+                guidUpo = okno.GuidUpo;
 
                 // The form node is reloaded even when signing did not finish, so the tree shows
                 // the document's current state.

@@ -142,7 +142,7 @@ namespace IxraVo
 			WyczyscAktywnyPakiet();
 			DokumentZaznaczony = null;
 			// Paging is reset to zero so the refilled grid starts from its first page.
-			se9DX6RV58 = 0;
+			wybranyDokumentId = 0;
 			gridViewModel.RefreshDokuments();
 			ZaznaczDokument(EDeklaracjeGrid);
 
@@ -390,7 +390,7 @@ namespace IxraVo
 
 			// The path is built as folder/Uid/prefix+Uid+".xml", so this only works if the UPO was
 			// saved under exactly that name.
-			wersjaSchemy = ((IEdeklaracjeUpo)upoProvider.UrzedowePotwierdzenieOdbioru(sciezkaUpo, NHibernateSessionManager.Instance)).wersjaSchemy;
+			wersjaSchemy = upoProvider.UrzedowePotwierdzenieOdbioru(sciezkaUpo, NHibernateSessionManager.Instance).wersjaSchemy;
 			return wersjaSchemy;
 		}
 	}

@@ -91,7 +91,7 @@ namespace IxraVo
                     DokumentZaznaczony = EDeklaracjeGrid.SelectedItem as Dokument;
 
                     //ustaw zmienna do szukania upo
-                    se9DX6RV58 = DokumentZaznaczony.Id;
+                    wybranyDokumentId = DokumentZaznaczony.Id;
                 }
                 else
                 {
@@ -109,9 +109,7 @@ namespace IxraVo
                     }
                     else if (DokumentZaznaczony.RodzajDokumentuDeklaracjiEnum == DeclarationType.JPK)
                     {
-                        string apiAdres = AdresProxyJPK.GetApiAdres().AbsoluteUri;
-
-                        uri = apiAdres;
+                        uri = AdresProxyJPK.GetApiAdres().AbsoluteUri;
                     }
                     else if (DokumentZaznaczony.DocumentIsFinancialStatement)
                     {
