@@ -54,7 +54,7 @@ namespace BraneTor.Okna.Kontrahenci
         /// Setting Handled stops the typed characters from entering the control. Only text matching
         /// the CzyTekstDozwolony pattern gets through.
         /// </summary>
-        private void Jf1jWLldX6(object sender, TextCompositionEventArgs e)
+        private void IntegerUpDown_PreviewTextInput(object sender, TextCompositionEventArgs e)
         {
             do
             {
@@ -65,7 +65,7 @@ namespace BraneTor.Okna.Kontrahenci
             while (false);
         }
 
-        private void KHFjsLVyuj(object sender, RoutedEventArgs e)
+        private void OnEdytujRelacjeHandler(object sender, RoutedEventArgs e)
         {
             while (relacjeGrid.SelectedItems.Count == 1)
             {
@@ -81,7 +81,7 @@ namespace BraneTor.Okna.Kontrahenci
         /// Deletes the selected relations only after a Yes answer. The relation count is refreshed
         /// in finally, so it is updated after a cancel, a stale-state refusal or an error too.
         /// </summary>
-        private void LnLjZ75flV(object sender, RoutedEventArgs e)
+        private void OnUsunRelacjeHandler(object sender, RoutedEventArgs e)
         {
             try
             {
@@ -128,7 +128,7 @@ namespace BraneTor.Okna.Kontrahenci
         /// A partner with the physical-person status is switched to the legal-person status. The
         /// changed flag is then reset, so this automatic switch leaves Save disabled.
         /// </summary>
-        private void OVsjm25LI5(object sender, EventArgs e)
+        private void Window_ContentRendered(object sender, EventArgs e)
         {
             if (Kontrahent.StatusPrawny == StatusPrawny.OSOBA_FIZYCZNA)
             {
@@ -186,13 +186,13 @@ namespace BraneTor.Okna.Kontrahenci
             contextMenuKontaktWybierz.IsEnabled = _selectedItemCount == 1;
         }
 
-        private void ilxjpwNO60(object sender, SelectionChangedEventArgs e)
+        private void OnKontaktyGridSelectionChangedHandler(object sender, SelectionChangedEventArgs e)
         {
             UstawKontrolkiKontaktow();
         }
 
         /// <summary>
-        /// Keeps M1lCqxYy9M and the Save button in step.
+        /// Keeps _trybEdycji and the Save button in step.
         /// </summary>
         private void ZmienWartoscKontrolek(Boolean czyZmiana)
         {
@@ -204,7 +204,7 @@ namespace BraneTor.Okna.Kontrahenci
         /// With the left button pressed on a selected relation, this picks it in relation-pick mode
         /// and opens the editor otherwise. With nothing selected, it does nothing.
         /// </summary>
-        private void kYojEclVmT(object sender, MouseButtonEventArgs e)
+        private void OnRelacjeGridMouseDoubleClickHandler(object sender, MouseButtonEventArgs e)
         {
             while (e.LeftButton == MouseButtonState.Pressed)
             {
@@ -239,7 +239,7 @@ namespace BraneTor.Okna.Kontrahenci
             return !((KontrahentRelacjaExtended)item).IsDeleted;
         }
 
-        private void SBOj6SGN9Z(object sender, RoutedEventArgs e)
+        private void OnOdswiezLiczbeRelacjiHandler(object sender, RoutedEventArgs e)
         {
             OdswiezLiczbeRelacji();
         }
@@ -251,7 +251,7 @@ namespace BraneTor.Okna.Kontrahenci
             StatusLiczbaRelacji.Content = ((CollectionView)relacjeGrid.Items).Count.ToString();
         }
 
-        private void x07jKk6i3B(Object sender, SelectionChangedEventArgs e)
+        private void OnRelacjeGridSelectionChangedHandler(Object sender, SelectionChangedEventArgs e)
         {
             UstawKontrolkiRelacji();
         }
@@ -333,7 +333,7 @@ namespace BraneTor.Okna.Kontrahenci
             OdswiezLiczbeRelacji();
         }
 
-        private void w3Ojo6mCrl(object sender, RoutedEventArgs e)
+        private void OnWybierzRelacjeHandler(object sender, RoutedEventArgs e)
         {
             WybierzRelacje();
         }
@@ -361,7 +361,7 @@ namespace BraneTor.Okna.Kontrahenci
             }
         }
 
-        private void hdGjPmQBwl(object sender, RoutedEventArgs e)
+        private void OnDodajRelacjeHandler(object sender, RoutedEventArgs e)
         {
             while (true)
             {
@@ -370,7 +370,7 @@ namespace BraneTor.Okna.Kontrahenci
             }
         }
 
-        private void I3NjTpjDGk(object sender, RoutedEventArgs e)
+        private void WalidujTextBox_LostFocus(object sender, RoutedEventArgs e)
         {
             do
             {
@@ -379,12 +379,12 @@ namespace BraneTor.Okna.Kontrahenci
             while (false);
         }
 
-        private void WI1juogBNR(object sender, RoutedEventArgs e)
+        private void OnWybierzKontaktHandler(object sender, RoutedEventArgs e)
         {
             WybierzKontakt();
         }
 
-        private void VGTjXg4wof(object sender, RoutedEventArgs e)
+        private void B_Anuluj_Click(object sender, RoutedEventArgs e)
         {
             // Closes the window as cancelled.
             DialogResult = new System.Nullable<bool>(false);
@@ -424,7 +424,7 @@ namespace BraneTor.Okna.Kontrahenci
         /// This is the reverse of the handler above: text that matches the CzyTekstPoprawny pattern
         /// is blocked, and anything else passes.
         /// </summary>
-        private void ffsjLNydaE(object sender, TextCompositionEventArgs e)
+        private void textBoxPesel_PreviewTextInput(object sender, TextCompositionEventArgs e)
         {
             while (true)
             {
