@@ -68,7 +68,7 @@ namespace BraneTor.Okna.Poczta
 
 			// Validating a folder creates it and its temporary subfolder on disk, so saving can
 			// leave folders behind.
-			if (hER0CYOD2f && !textBoxDeclarationsFolder.Text.IsNullOrEmpty())
+			if (_zmienionoFolderDeklaracji && !textBoxDeclarationsFolder.Text.IsNullOrEmpty())
 			{
 				if (!WalidujSciezkeFolderu(textBoxDeclarationsFolder.Text, out string tekstWalidacji))
 				{
@@ -76,7 +76,7 @@ namespace BraneTor.Okna.Poczta
 				}
 			}
 
-			if (m3d0BqFyg8 && !string.IsNullOrEmpty(textBoxFlatFilesFolder.Text))
+			if (_zmienionoFolderPlikowPlaskich && !string.IsNullOrEmpty(textBoxFlatFilesFolder.Text))
 			{
 				if (!WalidujSciezkeFolderu(textBoxFlatFilesFolder.Text, out string tekstWalidacji))
 				{

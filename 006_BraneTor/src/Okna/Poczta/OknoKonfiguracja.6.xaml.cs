@@ -91,7 +91,7 @@ namespace BraneTor.Okna.Poczta
         private void textBoxDeclarationsFolder_TextChanged(object sender, TextChangedEventArgs e)
         {
             // Any text change sets this flag, including ones made by the browse and reset buttons.
-            this.hER0CYOD2f = true;
+            this._zmienionoFolderDeklaracji = true;
         }
 
         private void Button_ClickResetFolder(object sender, RoutedEventArgs e)

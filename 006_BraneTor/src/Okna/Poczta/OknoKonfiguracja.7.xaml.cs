@@ -144,7 +144,7 @@ namespace BraneTor.Okna.Poczta
         {
             // Any change of the text sets this flag, including the text set by
             // ChooseCatalogBtn_Click and OpenFlatFilesLocationClick.
-            m3d0BqFyg8 = true;
+            _zmienionoFolderPlikowPlaskich = true;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

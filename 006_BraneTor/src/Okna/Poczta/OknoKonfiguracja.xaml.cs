@@ -280,9 +280,9 @@ namespace BraneTor.Okna.Poczta
 		#region Inicjalizacja okna
 
 		// Set when the user changes the e-declarations folder or the flat files folder; only a changed folder is checked.
-		private bool hER0CYOD2f;
+		private bool _zmienionoFolderDeklaracji;
 
-		private bool m3d0BqFyg8;
+		private bool _zmienionoFolderPlikowPlaskich;
 
 		/// <summary>
 		/// The window edits the given configuration (its caller saves it) and opens on the given tab.
@@ -377,8 +377,8 @@ namespace BraneTor.Okna.Poczta
 			textBoxFlatFilesFolder.Text = KonfiguracjaUzytkownika.KonfiguracjaPlikPlaski.GetFlatFilesPath();
 
 			// Filling the folders is no change by the user.
-			hER0CYOD2f = false;
-			m3d0BqFyg8 = false;
+			_zmienionoFolderDeklaracji = false;
+			_zmienionoFolderPlikowPlaskich = false;
 		}
 
 		private void AddUserButton_Click(object sender, RoutedEventArgs e)
