@@ -55,7 +55,7 @@ namespace BraneTor.FormInformations.Windows
                     {
                         HTMLDocumentEvents2_Event evnt = (HTMLDocumentEvents2_Event) htmlDocument;
 
-                        HbJwa7Fmtp(evnt);
+                        DisableContextMenu(evnt);
                         // The document exists only after loading, so the click handler is wired
                         // here. Assigning onclick replaces any handler set on an earlier load.
                         AttachLinkClickHandler(htmlDocument);
@@ -74,7 +74,7 @@ namespace BraneTor.FormInformations.Windows
         /// <summary>
         /// The page's own context menu is not shown: the handler answers false to every request.
         /// </summary>
-        private void HbJwa7Fmtp(HTMLDocumentEvents2_Event evnt)
+        private void DisableContextMenu(HTMLDocumentEvents2_Event evnt)
         {
             evnt.oncontextmenu += eventObj => false;
         }
