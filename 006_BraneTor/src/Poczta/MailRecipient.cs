@@ -1,18 +1,18 @@
-namespace ilbpHKtUG3NlJtYlyV
+namespace BraneTor.Poczta
 {
     /// <summary>
-    /// One recipient of MailService: its address, set and read under the names MailService calls.
+    /// One recipient of MailService: its address.
     /// </summary>
-    internal class qZ6EjXbuSQFihodR7a
+    internal class MailRecipient
     {
         private string address;
 
-        internal void zacBlbpHK(string value)
+        internal void SetAddress(string value)
         {
             address = value;
         }
 
-        internal string GQFCihodR()
+        internal string GetAddress()
         {
             return address;
         }

@@ -19,7 +19,7 @@ namespace BraneTor.Poczta
   /// </summary>
   internal class MailService
   {
-    private readonly List<ilbpHKtUG3NlJtYlyV.qZ6EjXbuSQFihodR7a> recipients;
+    private readonly List<MailRecipient> recipients;
 
     private readonly List<string> attachments;
 
@@ -27,7 +27,7 @@ namespace BraneTor.Poczta
 
     internal MailService(KonfiguracjaSmtp smtpConfiguration)
     {
-      recipients = new List<ilbpHKtUG3NlJtYlyV.qZ6EjXbuSQFihodR7a>();
+      recipients = new List<MailRecipient>();
       attachments = new List<string>();
       this.smtpConfiguration = smtpConfiguration;
     }
@@ -36,7 +36,7 @@ namespace BraneTor.Poczta
     internal void AddRecipient(string address)
     {
       // Duplicates are not filtered here, so the same address added twice gets the message twice.
-      var recipient = new ilbpHKtUG3NlJtYlyV.qZ6EjXbuSQFihodR7a();
+      var recipient = new MailRecipient();
       SetRecipientAddress(recipient, address);
       recipients.Add(recipient);
     }
@@ -68,7 +68,7 @@ namespace BraneTor.Poczta
       {
         // If a send fails partway through, the recipients already processed have received the
         // message and the rest get nothing.
-        foreach (ilbpHKtUG3NlJtYlyV.qZ6EjXbuSQFihodR7a recipient in recipients)
+        foreach (MailRecipient recipient in recipients)
         {
           CDO.Message message = (CDO.Message) Activator.CreateInstance(GetTypeFromClsid(new Guid((string) GetString(3144))));
           CDO.IConfiguration configuration = message.Configuration;
@@ -204,8 +204,8 @@ namespace BraneTor.Poczta
           SetDispositionType(disposition, GetString(4434));
           mailMessage.Attachments.Add(attachment);
         }
-        foreach (ilbpHKtUG3NlJtYlyV.qZ6EjXbuSQFihodR7a recipient in recipients)
-          AddAddress(mailMessage.To, recipient.GQFCihodR());
+        foreach (MailRecipient recipient in recipients)
+          AddAddress(mailMessage.To, recipient.GetAddress());
         SmtpClient smtpClient = new SmtpClient((string) GetServerAddress(smtpConfiguration));
         SetPort(smtpClient, GetPort(smtpConfiguration));
         SetDeliveryMethod(smtpClient, SmtpDeliveryMethod.Network);
@@ -281,7 +281,7 @@ namespace BraneTor.Poczta
     [MethodImpl(MethodImplOptions.NoInlining)]
     internal static void SetRecipientAddress(object e, object i)
     {
-      ((ilbpHKtUG3NlJtYlyV.qZ6EjXbuSQFihodR7a) e).zacBlbpHK((string) i);
+      ((MailRecipient) e).SetAddress((string) i);
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
@@ -323,7 +323,7 @@ namespace BraneTor.Poczta
     [MethodImpl(MethodImplOptions.NoInlining)]
     internal static object GetRecipientAddress(object e)
     {
-      return (object) ((ilbpHKtUG3NlJtYlyV.qZ6EjXbuSQFihodR7a) e).GQFCihodR();
+      return (object) ((MailRecipient) e).GetAddress();
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
