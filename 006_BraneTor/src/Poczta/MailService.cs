@@ -37,7 +37,7 @@ namespace BraneTor.Poczta
     {
       // Duplicates are not filtered here, so the same address added twice gets the message twice.
       var recipient = new MailRecipient();
-      SetRecipientAddress(recipient, address);
+      recipient.SetAddress(address);
       recipients.Add(recipient);
     }
 
@@ -78,9 +78,9 @@ namespace BraneTor.Poczta
           // does not use them.
           field.Value = (object) 2;
           field = fields[GetString(3336)];
-          field.Value = GetServerAddress(smtpConfiguration);
+          field.Value = smtpConfiguration.AdresSerwera;
           field = fields[GetString(3454)];
-          field.Value = (object) GetPort(smtpConfiguration);
+          field.Value = smtpConfiguration.Port;
           field = fields[GetString(3580)];
           field.Value = (object) true;
           field = fields[GetString(3698)];
@@ -105,16 +105,16 @@ namespace BraneTor.Poczta
           message.Subject = string.Concat((string) GetString(4336), Convert.ToBase64String(Encoding.UTF8.GetBytes(subject)), (string) GetString(4360));
           message.BodyPart.Charset = (string) GetString(4368);
           message.HTMLBodyPart.Charset = (string) GetString(4368);
-          message.From = (string) GetSenderAddress(smtpConfiguration);
+          message.From = smtpConfiguration.AdresEmail;
           if (copyKind == PocztaRodzajeKopiiWiadomosci.SMTP)
-            message.BCC = (string) GetSenderAddress(smtpConfiguration);
-          message.To = (string) GetRecipientAddress(recipient);
+            message.BCC = smtpConfiguration.AdresEmail;
+          message.To = recipient.GetAddress();
           foreach (string attachmentPath in attachments)
           {
             // Each copy gets its own folder with a GUID name, so the attachment keeps its original
             // file name and two attachments with the same name do not collide. Files are copied
             // again for every recipient.
-            string temporaryFile = (string) CombinePath(Ustawienia.SciezkaTymczasowa, NewGuid().ToString());
+            string temporaryFile = Path.Combine(Ustawienia.SciezkaTymczasowa, Guid.NewGuid().ToString());
             if (!Directory.Exists(temporaryFile))
               Directory.CreateDirectory(temporaryFile);
             temporaryFile = Path.Combine(temporaryFile, Path.GetFileName(attachmentPath));
@@ -139,7 +139,7 @@ namespace BraneTor.Poczta
           {
             try
             {
-              DeleteFile(temporaryFile);
+              File.Delete(temporaryFile);
             }
             catch
             {
@@ -158,8 +158,8 @@ namespace BraneTor.Poczta
       // The configuration is checked before anything touches the disk or the network, so bad
       // settings fail with an ArgumentException and leave no temporary files.
       ValidateConfiguration();
-      if (!Directory.Exists((string) GetTemporaryPath()))
-        CreateDirectory(GetTemporaryPath());
+      if (!Directory.Exists(Ustawienia.SciezkaTymczasowa))
+        Directory.CreateDirectory(Ustawienia.SciezkaTymczasowa);
       // For implicit SSL the whole send goes through CDO and none of the code below runs.
       if (smtpConfiguration.TrybSzyfrowania == PocztaTrybySzyfrowania.SSL)
       {
@@ -175,57 +175,57 @@ namespace BraneTor.Poczta
         // failure means nobody receives it.
         mailMessage.From = new MailAddress(smtpConfiguration.AdresEmail);
         if (copyKind == PocztaRodzajeKopiiWiadomosci.SMTP)
-          mailMessage.Bcc.Add(new MailAddress((string) GetSenderAddress(smtpConfiguration)));
+          mailMessage.Bcc.Add(new MailAddress(smtpConfiguration.AdresEmail));
         mailMessage.Subject = subject;
-        SetBody(mailMessage, body);
-        SetBodyEncoding(mailMessage, Encoding.UTF8);
-        SetIsBodyHtml(mailMessage, true);
+        mailMessage.Body = body;
+        mailMessage.BodyEncoding = Encoding.UTF8;
+        mailMessage.IsBodyHtml = true;
         foreach (string attachmentPath in attachments)
         {
           // Each copy gets a random file name, so the attachment name comes from the original path
           // on the next lines, not from the temporary file.
-          string temporaryFile = (string) CombinePath(GetTemporaryPath(), GetRandomFileName());
-          CopyFile(attachmentPath, temporaryFile, false);
+          string temporaryFile = Path.Combine(Ustawienia.SciezkaTymczasowa, Path.GetRandomFileName());
+          File.Copy(attachmentPath, temporaryFile, false);
           temporaryFiles.Add(temporaryFile);
           // The stream must stay open until the message has been sent. It is closed in the finally
           // block.
           FileStream fileStream = new FileStream(temporaryFile, FileMode.Open, FileAccess.Read);
           fileStreams.Add(fileStream);
           Attachment attachment = new Attachment((Stream) fileStream, Path.GetFileName(attachmentPath), (string) GetString(4382));
-          SetAttachmentName(attachment, Path.GetFileName(attachmentPath));
-          SetAttachmentNameEncoding(attachment, GetUtf8Encoding());
+          attachment.Name = Path.GetFileName(attachmentPath);
+          attachment.NameEncoding = Encoding.UTF8;
           ContentDisposition disposition = attachment.ContentDisposition;
           // The dates and size are read from the original file, because the temporary copy has a
           // new creation time.
-          disposition.CreationDate = GetCreationTime(attachmentPath);
+          disposition.CreationDate = File.GetCreationTime(attachmentPath);
           disposition.ModificationDate = File.GetLastWriteTime(attachmentPath);
-          disposition.ReadDate = GetLastAccessTime(attachmentPath);
-          disposition.Size = GetFileLength(new FileInfo(attachmentPath));
+          disposition.ReadDate = File.GetLastAccessTime(attachmentPath);
+          disposition.Size = new FileInfo(attachmentPath).Length;
           SetDispositionType(disposition, GetString(4434));
           mailMessage.Attachments.Add(attachment);
         }
         foreach (MailRecipient recipient in recipients)
-          AddAddress(mailMessage.To, recipient.GetAddress());
-        SmtpClient smtpClient = new SmtpClient((string) GetServerAddress(smtpConfiguration));
-        SetPort(smtpClient, GetPort(smtpConfiguration));
-        SetDeliveryMethod(smtpClient, SmtpDeliveryMethod.Network);
+          mailMessage.To.Add(recipient.GetAddress());
+        SmtpClient smtpClient = new SmtpClient(smtpConfiguration.AdresSerwera);
+        smtpClient.Port = smtpConfiguration.Port;
+        smtpClient.DeliveryMethod = SmtpDeliveryMethod.Network;
         // SmtpClient expects milliseconds, so a saved value of 30 becomes 30000.
-        SetTimeout(smtpClient, GetTimeout(smtpConfiguration) * 1000);
+        smtpClient.Timeout = smtpConfiguration.Timeout * 1000;
         // This is set before the credentials, so the process's Windows login is never sent in
         // place of the configured account.
         smtpClient.UseDefaultCredentials = false;
-        PocztaTrybyUwierzytelniania authenticationMode = GetAuthenticationMode(smtpConfiguration);
+        PocztaTrybyUwierzytelniania authenticationMode = smtpConfiguration.TrybUwierzytelniania;
         if (authenticationMode == PocztaTrybyUwierzytelniania.NORMALNE_HASŁO)
         {
           // This repeats the check in ValidateConfiguration, with the same message.
-          if (IsNullOrEmpty(GetPassword(smtpConfiguration)) || string.IsNullOrEmpty((string) GetUserName(smtpConfiguration)))
+          if (string.IsNullOrEmpty(smtpConfiguration.HasloOdszyfrowane) || string.IsNullOrEmpty(smtpConfiguration.Uzytkownik))
             throw new ArgumentException((string) ConcatText(GetString(4458), (object) Environment.NewLine, GetString(4658)));
-          SetCredentials(smtpClient, (object) new NetworkCredential(smtpConfiguration.Uzytkownik, smtpConfiguration.HasloOdszyfrowane));
+          smtpClient.Credentials = new NetworkCredential(smtpConfiguration.Uzytkownik, smtpConfiguration.HasloOdszyfrowane);
         }
         // True only for TLS, which means STARTTLS on a plain connection. With Brak the connection
         // stays unencrypted.
-        SetEnableSsl(smtpClient, GetEncryptionMode(smtpConfiguration) == PocztaTrybySzyfrowania.STARTTLS);
-        SendMessage(smtpClient, mailMessage);
+        smtpClient.EnableSsl = smtpConfiguration.TrybSzyfrowania == PocztaTrybySzyfrowania.STARTTLS;
+        smtpClient.Send(mailMessage);
       }
       finally
       {
@@ -238,7 +238,7 @@ namespace BraneTor.Poczta
           foreach (FileStream fileStream in fileStreams)
           {
             if (fileStream != null)
-              CloseStream(fileStream);
+              fileStream.Close();
           }
         }
         // Delete failures are ignored so that clean-up cannot replace the exception from sending.
@@ -248,7 +248,7 @@ namespace BraneTor.Poczta
           {
             try
             {
-              DeleteFile(temporaryFile);
+              File.Delete(temporaryFile);
             }
             catch
             {
@@ -265,23 +265,17 @@ namespace BraneTor.Poczta
     [MethodImpl(MethodImplOptions.NoInlining)]
     private void ValidateConfiguration()
     {
-      PocztaTrybySzyfrowania encryptionMode = GetEncryptionMode(smtpConfiguration);
+      PocztaTrybySzyfrowania encryptionMode = smtpConfiguration.TrybSzyfrowania;
       if (encryptionMode != PocztaTrybySzyfrowania.BEZ_SZYFROWANIA && encryptionMode != PocztaTrybySzyfrowania.STARTTLS && encryptionMode != PocztaTrybySzyfrowania.SSL)
         throw new ArgumentException((string) GetString(4852));
-      PocztaTrybyUwierzytelniania authenticationMode = GetAuthenticationMode(smtpConfiguration);
+      PocztaTrybyUwierzytelniania authenticationMode = smtpConfiguration.TrybUwierzytelniania;
       // With no login, the credential fields are not checked at all.
       if (authenticationMode == PocztaTrybyUwierzytelniania.BEZ_UWIERZYTELNIANIA)
         return;
       if (authenticationMode != PocztaTrybyUwierzytelniania.NORMALNE_HASŁO)
         throw new ArgumentException((string) GetString(4984));
-      if (string.IsNullOrEmpty((string) GetPassword(smtpConfiguration)) || string.IsNullOrEmpty((string) GetUserName(smtpConfiguration)))
+      if (string.IsNullOrEmpty(smtpConfiguration.HasloOdszyfrowane) || string.IsNullOrEmpty(smtpConfiguration.Uzytkownik))
         throw new ArgumentException(string.Concat((string) GetString(4458), Environment.NewLine, (string) GetString(4658)));
-    }
-
-    [MethodImpl(MethodImplOptions.NoInlining)]
-    internal static void SetRecipientAddress(object e, object i)
-    {
-      ((MailRecipient) e).SetAddress((string) i);
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
@@ -297,129 +291,9 @@ namespace BraneTor.Poczta
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
-    internal static object GetServerAddress(object e)
-    {
-      return (object) ((KonfiguracjaSmtp) e).AdresSerwera;
-    }
-
-    [MethodImpl(MethodImplOptions.NoInlining)]
-    internal static int GetPort(object e)
-    {
-      return ((KonfiguracjaSmtp) e).Port;
-    }
-
-    [MethodImpl(MethodImplOptions.NoInlining)]
     internal static object FormatText(object e, object i, object o)
     {
       return (object) string.Format((string) e, i, o);
-    }
-
-    [MethodImpl(MethodImplOptions.NoInlining)]
-    internal static object GetSenderAddress(object e)
-    {
-      return (object) ((KonfiguracjaSmtp) e).AdresEmail;
-    }
-
-    [MethodImpl(MethodImplOptions.NoInlining)]
-    internal static object GetRecipientAddress(object e)
-    {
-      return (object) ((MailRecipient) e).GetAddress();
-    }
-
-    [MethodImpl(MethodImplOptions.NoInlining)]
-    internal static Guid NewGuid()
-    {
-      return Guid.NewGuid();
-    }
-
-    [MethodImpl(MethodImplOptions.NoInlining)]
-    internal static object CombinePath(object e, object i)
-    {
-      return (object) Path.Combine((string) e, (string) i);
-    }
-
-    [MethodImpl(MethodImplOptions.NoInlining)]
-    internal static void DeleteFile(object e)
-    {
-      File.Delete((string) e);
-    }
-
-    [MethodImpl(MethodImplOptions.NoInlining)]
-    internal static object GetTemporaryPath()
-    {
-      return (object) Ustawienia.SciezkaTymczasowa;
-    }
-
-    [MethodImpl(MethodImplOptions.NoInlining)]
-    internal static object CreateDirectory(object e)
-    {
-      return (object) Directory.CreateDirectory((string) e);
-    }
-
-    [MethodImpl(MethodImplOptions.NoInlining)]
-    internal static void SetBody(object e, object i)
-    {
-      ((MailMessage) e).Body = (string) i;
-    }
-
-    [MethodImpl(MethodImplOptions.NoInlining)]
-    internal static void SetBodyEncoding(object e, object i)
-    {
-      ((MailMessage) e).BodyEncoding = (Encoding) i;
-    }
-
-    [MethodImpl(MethodImplOptions.NoInlining)]
-    internal static void SetIsBodyHtml(object e, bool i)
-    {
-      ((MailMessage) e).IsBodyHtml = i;
-    }
-
-    [MethodImpl(MethodImplOptions.NoInlining)]
-    internal static object GetRandomFileName()
-    {
-      return (object) Path.GetRandomFileName();
-    }
-
-    [MethodImpl(MethodImplOptions.NoInlining)]
-    internal static void CopyFile(object e, object i, bool o)
-    {
-      File.Copy((string) e, (string) i, o);
-    }
-
-    [MethodImpl(MethodImplOptions.NoInlining)]
-    internal static void SetAttachmentName(object e, object i)
-    {
-      ((System.Net.Mail.Attachment) e).Name = (string) i;
-    }
-
-    [MethodImpl(MethodImplOptions.NoInlining)]
-    internal static object GetUtf8Encoding()
-    {
-      return (object) Encoding.UTF8;
-    }
-
-    [MethodImpl(MethodImplOptions.NoInlining)]
-    internal static void SetAttachmentNameEncoding(object e, object i)
-    {
-      ((System.Net.Mail.Attachment) e).NameEncoding = (Encoding) i;
-    }
-
-    [MethodImpl(MethodImplOptions.NoInlining)]
-    internal static DateTime GetCreationTime(object e)
-    {
-      return File.GetCreationTime((string) e);
-    }
-
-    [MethodImpl(MethodImplOptions.NoInlining)]
-    internal static DateTime GetLastAccessTime(object e)
-    {
-      return File.GetLastAccessTime((string) e);
-    }
-
-    [MethodImpl(MethodImplOptions.NoInlining)]
-    internal static long GetFileLength(object e)
-    {
-      return ((FileInfo) e).Length;
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
@@ -429,93 +303,9 @@ namespace BraneTor.Poczta
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
-    internal static void AddAddress(object e, object i)
-    {
-      ((MailAddressCollection) e).Add((string) i);
-    }
-
-    [MethodImpl(MethodImplOptions.NoInlining)]
-    internal static void SetPort(object e, int i)
-    {
-      ((SmtpClient) e).Port = i;
-    }
-
-    [MethodImpl(MethodImplOptions.NoInlining)]
-    internal static void SetDeliveryMethod(object e, SmtpDeliveryMethod i)
-    {
-      ((SmtpClient) e).DeliveryMethod = i;
-    }
-
-    [MethodImpl(MethodImplOptions.NoInlining)]
-    internal static int GetTimeout(object e)
-    {
-      return ((KonfiguracjaSmtp) e).Timeout;
-    }
-
-    [MethodImpl(MethodImplOptions.NoInlining)]
-    internal static void SetTimeout(object e, int i)
-    {
-      ((SmtpClient) e).Timeout = i;
-    }
-
-    [MethodImpl(MethodImplOptions.NoInlining)]
-    internal static PocztaTrybyUwierzytelniania GetAuthenticationMode(object e)
-    {
-      return ((KonfiguracjaSmtp) e).TrybUwierzytelniania;
-    }
-
-    [MethodImpl(MethodImplOptions.NoInlining)]
-    internal static object GetPassword(object e)
-    {
-      return (object) ((KonfiguracjaSmtp) e).HasloOdszyfrowane;
-    }
-
-    [MethodImpl(MethodImplOptions.NoInlining)]
-    internal static bool IsNullOrEmpty(object e)
-    {
-      return string.IsNullOrEmpty((string) e);
-    }
-
-    [MethodImpl(MethodImplOptions.NoInlining)]
-    internal static object GetUserName(object e)
-    {
-      return (object) ((KonfiguracjaSmtp) e).Uzytkownik;
-    }
-
-    [MethodImpl(MethodImplOptions.NoInlining)]
     internal static object ConcatText(object e, object i, object o)
     {
       return (object) string.Concat((string) e, (string) i, (string) o);
-    }
-
-    [MethodImpl(MethodImplOptions.NoInlining)]
-    internal static void SetCredentials(object e, object i)
-    {
-      ((SmtpClient) e).Credentials = (ICredentialsByHost) i;
-    }
-
-    [MethodImpl(MethodImplOptions.NoInlining)]
-    internal static PocztaTrybySzyfrowania GetEncryptionMode(object e)
-    {
-      return ((KonfiguracjaSmtp) e).TrybSzyfrowania;
-    }
-
-    [MethodImpl(MethodImplOptions.NoInlining)]
-    internal static void SetEnableSsl(object e, bool i)
-    {
-      ((SmtpClient) e).EnableSsl = i;
-    }
-
-    [MethodImpl(MethodImplOptions.NoInlining)]
-    internal static void SendMessage(object e, object i)
-    {
-      ((SmtpClient) e).Send((MailMessage) i);
-    }
-
-    [MethodImpl(MethodImplOptions.NoInlining)]
-    internal static void CloseStream(object e)
-    {
-      ((Stream) e).Close();
     }
   }
 }
