@@ -49,13 +49,13 @@ namespace BraneTor
             // addresses are still registered.
             try
             {
-                Uri a = ((System.ServiceModel.ClientBase<WzoryDrukowWebService.DrukiWebService.NordazoDrukiPortType>)WzoryDrukowWebService.DrukiWebServiceConnectionProxy.Instance.GetClient()).Endpoint.Address.Uri;
+                Uri a = WzoryDrukowWebService.DrukiWebServiceConnectionProxy.Instance.GetClient().Endpoint.Address.Uri;
                 if ((a != null) && (!i.Contains(a))) { i.Add(a); }
             }
             catch { }
             // The proxy is initialized before address authentication is set up.
             ProxyHelper.Instance.InitializeProxy(e);
-            ((ProxyHelper)(ProxyHelper.Instance)).SetupAddressesAuthentication((System.Collections.Generic.IEnumerable<System.Uri>)i);
+            ProxyHelper.Instance.SetupAddressesAuthentication(i);
         }
     }
 }

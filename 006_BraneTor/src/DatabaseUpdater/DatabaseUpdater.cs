@@ -216,7 +216,7 @@ namespace BraneTor.DatabaseUpdater
 			parameters.OwnerWindow = _parentWindow;
 			parameters.WindowType = WindowType.YesNo;
 			parameters.ShowCloseButton = true;
-			parameters.Title = (string)"Informacja";
+			parameters.Title = "Informacja";
 			parameters.MessageContent = messageContent;
 			parameters.YesButtonCustomText = "Aktualizuj program";
 			parameters.NoButtonCustomText = "Zamknij program";
@@ -240,7 +240,7 @@ namespace BraneTor.DatabaseUpdater
 		{
 			MessageParameters parameters = new MessageParameters();
 			MessageWindow messageWindow = new MessageWindow(parameters);
-			parameters.Title = (string)"Uwaga";
+			parameters.Title = "Uwaga";
 
 			parameters.WindowType = WindowType.Normal;
 			parameters.ShowCloseButton = true;

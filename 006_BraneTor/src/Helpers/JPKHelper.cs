@@ -339,7 +339,7 @@ namespace BraneTor.Helpers
         {
             try
             {
-                var lista = dataGrid.SelectedItems as IList;
+                var lista = dataGrid.SelectedItems;
                 if (lista != null && lista.Count > 0)
                 {
                     var response = WPFMessages.Question.Show(Question.CzyUsunac(lista.Count, jpkKind), owner);

@@ -32,7 +32,7 @@ namespace BraneTor.Kontrolki
 
         public System.Collections.IEnumerable ListaDrukow
         {
-            get { return (System.Collections.IEnumerable)DrukiItemsControl.ItemsSource; }
+            get { return DrukiItemsControl.ItemsSource; }
             private set { DrukiItemsControl.ItemsSource = value; }
         }
         /// <summary>
@@ -68,7 +68,7 @@ namespace BraneTor.Kontrolki
                     // Cloud entries open from their cloud info and ignore the local file.
                     if (druk.PackageCloudInfo != null)
                     {
-                        _glowneOkno.PackageOpenFromCloud((PackageCloudInfo)druk.PackageCloudInfo, false);
+                        _glowneOkno.PackageOpenFromCloud(druk.PackageCloudInfo, false);
                     }
                     else
                     {

@@ -257,7 +257,7 @@ namespace BraneTor.Okna
                         {
                             if (KonfiguracjaUzytkownika.Instancja.KonfiguracjaBazyDanych != null)
                             {
-                                KonfiguracjaBazyDanych konfiguracjaBazy = (KonfiguracjaBazyDanych)((KonfiguracjaUzytkownika)KonfiguracjaUzytkownika.Instancja).KonfiguracjaBazyDanych;
+                                KonfiguracjaBazyDanych konfiguracjaBazy = KonfiguracjaUzytkownika.Instancja.KonfiguracjaBazyDanych;
 
                                 if (konfiguracjaBazy.DatabaseType == DatabaseTypes.REMOTE_SERVER_DB && !string.IsNullOrEmpty(konfiguracjaBazy.DatabaseName))
                                 {

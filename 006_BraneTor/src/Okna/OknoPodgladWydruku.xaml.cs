@@ -538,7 +538,7 @@ namespace BraneTor.Okna
             ustawienia.Copies = (short)numericLiczbaKopii.Value.Value;
             ustawienia.DefaultPageSettings.PrinterSettings.Copies = (short)numericLiczbaKopii.Value.Value;
 
-            PrintJobPrinterSettings przygotowaneUstawienia = (PrintJobPrinterSettings)okno.OpenPrinterPropertiesDialog(ustawienia, this, false);
+            PrintJobPrinterSettings przygotowaneUstawienia = okno.OpenPrinterPropertiesDialog(ustawienia, this, false);
 
             PrintTicket = przygotowaneUstawienia.PrintTicket;
             PrintCapabilities = PrintQueue.GetPrintCapabilities(PrintTicket);
@@ -573,7 +573,7 @@ namespace BraneTor.Okna
             printerSettings.PrinterName = comboBoxListaDrukarek.SelectedValue.ToString();
 
             //okno właściwości drukarki 
-            PrintJobPrinterSettings przygotowaneUstawienia = (PrintJobPrinterSettings)okno.OpenPrinterPropertiesDialog(printerSettings, this, true);
+            PrintJobPrinterSettings przygotowaneUstawienia = okno.OpenPrinterPropertiesDialog(printerSettings, this, true);
 
             // A null result means no settings came back from the dialog, so the current printer
             // settings stay as they are.
@@ -799,7 +799,7 @@ namespace BraneTor.Okna
             // Generation reads PrintCapabilities and PrintTicket, so a printer must already be
             // selected.
             WzoryDrukowDrukowanie.Drukowanie drukowanieWzoryDrukow = new WzoryDrukowDrukowanie.Drukowanie(PrintSettingsProvider.Get(PrintCapabilities, PrintTicket), nazwaDruku, false);
-            dokument = drukowanieWzoryDrukow.DokumentGeneruj(WydrukHelper.GetListOfFormsToPrint((IGeneralFormsContainer)Paczka, DostawcaDrukow, false));
+            dokument = drukowanieWzoryDrukow.DokumentGeneruj(WydrukHelper.GetListOfFormsToPrint(Paczka, DostawcaDrukow, false));
 
             // This must follow generation so the settings match the pages of the new document.
             SynchronizujUstawieniaStron();
@@ -891,7 +891,7 @@ namespace BraneTor.Okna
                 " (",
                 Math.Round(UnitConverter.InchToMm(rozmiarPapieru.Width)).ToString(),
                 " x ",
-                Math.Round(UnitConverter.InchToMm((double)rozmiarPapieru.Height)).ToString(),
+                Math.Round(UnitConverter.InchToMm(rozmiarPapieru.Height)).ToString(),
                 " mm)"
             });
         }
@@ -1422,7 +1422,7 @@ namespace BraneTor.Okna
             for (int i = 0; i < dokument.Pages.Count; i++)
             {
                 PageContent pageContent = dokument.Pages[i];
-                FixedPage fixedPage = (FixedPage)pageContent.GetPageRoot(false);
+                FixedPage fixedPage = pageContent.GetPageRoot(false);
 
                 // Each page is the imageable area plus the unprintable offset on both sides, with
                 // the offset taken as equal on both sides. For an imageable width of 744 with
@@ -1462,7 +1462,7 @@ namespace BraneTor.Okna
                 mojaRamka.Style = (Style)this.FindResource(KluczStyluRamki);
 
                 var pageContent = dokument.Pages[i];
-                FixedPage fixedPage = (FixedPage)pageContent.GetPageRoot(false);
+                FixedPage fixedPage = pageContent.GetPageRoot(false);
 
                 // The frame covers exactly the imageable area and is placed at its origin.
                 mojaRamka.Width = printSettings.ImageableAreaSize.Width;
@@ -1491,10 +1491,10 @@ namespace BraneTor.Okna
             for (int i = 0; i < dokument.Pages.Count; i++)
             {
                 var pageContent = dokument.Pages[i];
-                FixedPage fixedPage = (FixedPage)pageContent.GetPageRoot(false);
+                FixedPage fixedPage = pageContent.GetPageRoot(false);
 
                 // This relies on each page still holding the frame added by DodajRamkiWydruku.
-                mojaRamka = (Border)WydrukHelper.GetObramowanie(fixedPage);
+                mojaRamka = WydrukHelper.GetObramowanie(fixedPage);
 
                 mojaRamka.Width = printSettings.ImageableAreaSize.Width;
                 mojaRamka.Height = printSettings.ImageableAreaSize.Height;
@@ -1519,7 +1519,7 @@ namespace BraneTor.Okna
                 var pageContent = dokument.Pages[i];
                 FixedPage fixedPage = pageContent.GetPageRoot(false);
 
-                mojaRamka = (Border)WydrukHelper.GetObramowanie(fixedPage);
+                mojaRamka = WydrukHelper.GetObramowanie(fixedPage);
                 // This runs before printing and again when the window closes.
                 fixedPage.Children.Remove(mojaRamka);
             }
@@ -1705,7 +1705,7 @@ namespace BraneTor.Okna
             // nowaWartosc must be null or a boxed int. Null counts as 0 mm; any other boxed type
             // throws InvalidCastException when unboxed.
             int wartoscMarginesu = nowaWartosc != null ? (int)nowaWartosc : 0;
-            double obliczonePrzez = UnitConverter.MmToDiu((double)wartoscMarginesu);
+            double obliczonePrzez = UnitConverter.MmToDiu(wartoscMarginesu);
 
             //jeżeli marginesy osobno, zmienia się tylko aktualna strona
             if (checkBoxStronyOsobno.IsChecked == true)

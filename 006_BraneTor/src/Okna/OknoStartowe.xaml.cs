@@ -81,7 +81,7 @@ namespace BraneTor.Okna
 
             // The client is taken once and shared by both workers below, so it must exist before
             // either of them is started.
-            wyswietlajaceDaneZBazyWebService = (WzoryDrukowWebService.DrukiWebService.NordazoDrukiPortTypeClient)WzoryDrukowWebService.DrukiWebServiceConnectionProxy.Instance.GetClient();
+            wyswietlajaceDaneZBazyWebService = WzoryDrukowWebService.DrukiWebServiceConnectionProxy.Instance.GetClient();
 
             //Spis treści
             try
@@ -94,7 +94,7 @@ namespace BraneTor.Okna
 
                     try
                     {
-                        listaDzialowGlownych = (WzoryDrukowWebService.DrukiWebService.KomunikatListaDzialowGlownych)wyswietlajaceDaneZBazyWebService.ListaDzialowGlownych();
+                        listaDzialowGlownych = wyswietlajaceDaneZBazyWebService.ListaDzialowGlownych();
                     }
                     catch
                     {

@@ -76,27 +76,27 @@ namespace BraneTor.Poczta
           ADODB.Field field = fields[GetString(3220)];
           // These settings must be in place before the Update call further down, or the message
           // does not use them.
-          field.Value = (object) 2;
+          field.Value = 2;
           field = fields[GetString(3336)];
           field.Value = smtpConfiguration.AdresSerwera;
           field = fields[GetString(3454)];
           field.Value = smtpConfiguration.Port;
           field = fields[GetString(3580)];
-          field.Value = (object) true;
+          field.Value = true;
           field = fields[GetString(3698)];
           // CDO takes the timeout from the settings as it is, while the SmtpClient path multiplies
           // it by 1000.
-          field.Value = (object) smtpConfiguration.Timeout;
+          field.Value = smtpConfiguration.Timeout;
           // Credentials are set only in NTLM mode. Otherwise the connection is made without
           // logging in.
           if (smtpConfiguration.TrybUwierzytelniania == PocztaTrybyUwierzytelniania.NORMALNE_HASŁO)
           {
             field = fields[GetString(3838)];
-            field.Value = (object) 1;
+            field.Value = 1;
             field = fields[GetString(3968)];
-            field.Value = (object) smtpConfiguration.Uzytkownik;
+            field.Value = smtpConfiguration.Uzytkownik;
             field = fields[GetString(4090)];
-            field.Value = (object) smtpConfiguration.HasloOdszyfrowane;
+            field.Value = smtpConfiguration.HasloOdszyfrowane;
           }
           fields.Update();
           message.HTMLBody = (string) FormatText(GetString(4212), (object) subject, (object) body);
@@ -122,7 +122,7 @@ namespace BraneTor.Poczta
             // GUID folder keeps that from happening.
             File.Copy(attachmentPath, temporaryFile, false);
             temporaryFiles.Add(temporaryFile);
-            ((CDO.IMessage) message).AddAttachment(temporaryFile, string.Empty, string.Empty);
+            message.AddAttachment(temporaryFile, string.Empty, string.Empty);
           }
           message.Send();
           message = null;

@@ -7,7 +7,7 @@ namespace BraneTor.ApplicationLogin.Texts
             get
             {
                 // Shares the source of the window titles and is read anew on every access.
-                return (string)Texts.LoginWindowTitle.ConfirmDelete;
+                return Texts.LoginWindowTitle.ConfirmDelete;
             }
         }
     }

@@ -124,13 +124,13 @@ namespace BraneTor.ApplicationLogin.ViewModel
 			{
 				User User = null;
 				Status = UsersHelper.UserGetByName(this.UserNameEntered, out User);
-				if (!Status.Success) { WPFMessages.Error.Show(Status.Message, Status.Details, (Window)MainViewModel.GetWindow()); return; }
+				if (!Status.Success) { WPFMessages.Error.Show(Status.Message, Status.Details, MainViewModel.GetWindow()); return; }
 				if (User == null) { WPFMessages.Information.Show(LoginTextsErrors.UserNotFound, MainViewModel.GetWindow()); return; }
 				// A user without an encrypted e-mail gets the same not-found message as a missing
 				// user.
-				if (String.IsNullOrEmpty(User.EmailEncrypted)) { WPFMessages.Information.Show(LoginTextsErrors.UserNotFound, (Window)MainViewModel.GetWindow()); return; }
+				if (String.IsNullOrEmpty(User.EmailEncrypted)) { WPFMessages.Information.Show(LoginTextsErrors.UserNotFound, MainViewModel.GetWindow()); return; }
 				WindowPasswordReset PasswordResetWindow = new WindowPasswordReset(User);
-				PasswordResetWindow.Owner = (Window)MainViewModel.GetWindow();
+				PasswordResetWindow.Owner = MainViewModel.GetWindow();
 				PasswordResetWindow.ShowDialog();
 				if (!PasswordResetWindow.ActionSuccess)
 				{
@@ -142,7 +142,7 @@ namespace BraneTor.ApplicationLogin.ViewModel
 			}
 			catch (Exception ex)
 			{
-				WPFMessages.Error.Show("Resetowanie hasła - wystąpił problem z resetowaniem hasła.", ex.ErrorInfo(), (Window)MainViewModel.GetWindow());
+				WPFMessages.Error.Show("Resetowanie hasła - wystąpił problem z resetowaniem hasła.", ex.ErrorInfo(), MainViewModel.GetWindow());
 			}
 		}
 
@@ -154,12 +154,12 @@ namespace BraneTor.ApplicationLogin.ViewModel
 			try
 			{
 				WindowLoginReminder w = new WindowLoginReminder();
-				w.Owner = (Window)MainViewModel.GetWindow();
+				w.Owner = MainViewModel.GetWindow();
 				w.ShowDialog();
 			}
 			catch (Exception ex)
 			{
-				WPFMessages.Error.Show("Problem z programem WPFMessages.Error.exe lub jego uprawnieniami.", ex.ErrorInfo(), (Window)MainViewModel.GetWindow());
+				WPFMessages.Error.Show("Problem z programem WPFMessages.Error.exe lub jego uprawnieniami.", ex.ErrorInfo(), MainViewModel.GetWindow());
 			}
 		}
 
@@ -210,11 +210,11 @@ namespace BraneTor.ApplicationLogin.ViewModel
 				// changes the stored credentials.
 				LoginDataAccess(ConfigAccessMode.WRITE);
 
-				((IManageViews)MainViewModel).CloseWindow(true, User, false);
+				MainViewModel.CloseWindow(true, User, false);
 			}
 			catch (Exception ex)
 			{
-				WPFMessages.Error.Show("Logowanie - wystąpił problem z logowaniem.", ex.ErrorInfo(), (Window)MainViewModel.GetWindow());
+				WPFMessages.Error.Show("Logowanie - wystąpił problem z logowaniem.", ex.ErrorInfo(), MainViewModel.GetWindow());
 			}
 		}
 
@@ -292,7 +292,7 @@ namespace BraneTor.ApplicationLogin.ViewModel
 			}
 			catch (Exception ex)
 			{
-				WPFMessages.Error.Show("Odczyt danych logowania - wystąpił problem z zapisem danych do lokalizacji.", ex.ErrorInfo(), (Window)MainViewModel.GetWindow());
+				WPFMessages.Error.Show("Odczyt danych logowania - wystąpił problem z zapisem danych do lokalizacji.", ex.ErrorInfo(), MainViewModel.GetWindow());
 			}
 		}
 

@@ -129,7 +129,7 @@ namespace BraneTor.ApplicationLogin.ViewModel
                         {
                             // A duplicate name is reported through ErrorMessage rather than a
                             // dialog, and the window stays open.
-                            ErrorMessage = (string)LoginTextsErrors.UserAlreadyExist(user_name);
+                            ErrorMessage = LoginTextsErrors.UserAlreadyExist(user_name);
                         } else
                         {
                             status = UsersHelper.UsersGetByEmail(email, out users_with_email);
@@ -138,7 +138,7 @@ namespace BraneTor.ApplicationLogin.ViewModel
                                 // A null result counts as no matching address.
                                 if (users_with_email != null && users_with_email.Any())
                                 {
-                                    ErrorMessage = (string)LoginTextsErrors.UserWithEmailAlreadyExist;
+                                    ErrorMessage = LoginTextsErrors.UserWithEmailAlreadyExist;
                                     // Leaves the window open with the message shown, so no account
                                     // is stored.
                                     return;

@@ -151,20 +151,20 @@ namespace BraneTor.ApplicationLogin.ViewModel
         private void ShowLogin()
         {
             var loginView = ListOfViewsForLogin.FirstOrDefault(x => x.GetType() == typeof(LoginView));
-            setNextView(loginView, (string)Texts.LoginWindowTitle.WindowTitleLogin);
+            setNextView(loginView, Texts.LoginWindowTitle.WindowTitleLogin);
         }
 
         private void ShowNewUser()
         {
             var NewviewUser = ListOfViewsForLogin.FirstOrDefault(x => x.GetType() == typeof(NewUserView));
-            setNextView(NewviewUser, (string)Texts.LoginWindowTitle.WindowTitleNewUser);
+            setNextView(NewviewUser, Texts.LoginWindowTitle.WindowTitleNewUser);
 
         }
 
         private void setNextView(User selectedUser, WindowMode entryMode, bool editingCurrentUser)
         {
             var editUserView = ListOfViewsForLogin.FirstOrDefault(x => x.GetType() == typeof(View.EditUserView));
-            setNextView(editUserView, (string)Texts.LoginWindowTitle.WindowTitleEditUser);
+            setNextView(editUserView, Texts.LoginWindowTitle.WindowTitleEditUser);
             ((editUserView as View.EditUserView).DataContext as EditUserViewModel).UserSetData(selectedUser, entryMode, editingCurrentUser);
             return;
         }
@@ -172,7 +172,7 @@ namespace BraneTor.ApplicationLogin.ViewModel
         private void ShowDeleteUser(User selectedUser)
         {
             var DeleteViewUser = ListOfViewsForLogin.FirstOrDefault(x => x.GetType() == typeof(View.DeleteUserView));
-            setNextView(DeleteViewUser, (string)Texts.LoginWindowTitle.WindowTitleDeleteUser);
+            setNextView(DeleteViewUser, Texts.LoginWindowTitle.WindowTitleDeleteUser);
             ((DeleteViewUser as View.DeleteUserView).DataContext as DeleteUserViewModel).UserSetForDelete(selectedUser);
             return;
         }

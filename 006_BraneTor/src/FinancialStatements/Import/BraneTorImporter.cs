@@ -297,7 +297,7 @@ namespace BraneTor.FinancialStatements.Import
                     // Configuration and entries are deep-copied through JSON so the destination
                     // does not share objects with the read-only source package.
                     formsContainerElement.FinancialStatementAdditionalInformation.Configuration = ObjectCopier.ObjectCopier.CloneJson(
-                        (AdditionalInformationConfig)formaPakietu.FinancialStatementAdditionalInformation.Configuration);
+                        formaPakietu.FinancialStatementAdditionalInformation.Configuration);
                     formsContainerElement.FinancialStatementAdditionalInformation.Entries = ObjectCopier.ObjectCopier.CloneJson(formaPakietu.FinancialStatementAdditionalInformation.Entries);
 
                     foreach (var entry in formsContainerElement.FinancialStatementAdditionalInformation.Entries)
@@ -370,7 +370,7 @@ namespace BraneTor.FinancialStatements.Import
                 FileLockerProject.FileLocker.Instancja.LockFilesInDirectory(destinationPath, System.IO.FileMode.Open, System.IO.FileAccess.Read);
             }
 
-            ((ExternalAttachmentsInformation)formsContainerElement.ExternalAttachmentsInformation).Configurations =
+            formsContainerElement.ExternalAttachmentsInformation.Configurations =
                 ObjectCopier.ObjectCopier.CloneJson(packageForm.ExternalAttachmentsInformation.Configurations);
 
             formsContainerElement.ExternalAttachmentsInformation.Entries = ObjectCopier.ObjectCopier.CloneJson(packageForm.ExternalAttachmentsInformation.Entries);

@@ -29,12 +29,12 @@ namespace BraneTor.FinancialStatements.Import
             // A missing provider or package means no import, rather than an exception.
             if (formsProvider == null || package == null)
                 return false;
-            var mainForm = (DrukProject.Entities.Package.PackageForm) package.GetMainForm();
+            var mainForm = package.GetMainForm();
             if (mainForm == null)
                 return false;
             // Any missing link in the chain from the main form to its electronic statement
             // settings gives false, so the import option stays hidden.
-            var otwartyDruk = (DostawcaDrukowProject.Entities.OtwartyDruk) formsProvider.DrukPobierz(mainForm.Id);
+            var otwartyDruk = formsProvider.DrukPobierz(mainForm.Id);
             object druk = otwartyDruk != null ? otwartyDruk.Druk : null;
             var eFinancialStatements = druk != null ? ((DrukProject.Druk) druk).ElectronicFinancialStatements : null;
             if (eFinancialStatements == null)
@@ -51,10 +51,10 @@ namespace BraneTor.FinancialStatements.Import
         {
             if (formsProvider == null || package == null)
                 return false;
-            var mainForm = (DrukProject.Entities.Package.PackageForm) package.GetMainForm();
+            var mainForm = package.GetMainForm();
             if (mainForm == null)
                 return false;
-            var otwartyDruk = (DostawcaDrukowProject.Entities.OtwartyDruk) formsProvider.DrukPobierz(mainForm.Id);
+            var otwartyDruk = formsProvider.DrukPobierz(mainForm.Id);
             object druk = otwartyDruk != null ? otwartyDruk.Druk : null;
             var eFinancialStatements = druk != null ? ((DrukProject.Druk) druk).ElectronicFinancialStatements : null;
             if (eFinancialStatements == null)

@@ -113,7 +113,7 @@ namespace BraneTor.Okna.Drukarka
                 Marshal.Copy(mem1, devModeData, 0, needed);
                 // 1 selects version 1 of the Print Schema for the conversion.
                 PrintTicketConverter ptc = new PrintTicketConverter(printerSettings.PrinterName, 1);
-                pt = (PrintTicket)ptc.ConvertDevModeToPrintTicket(devModeData);
+                pt = ptc.ConvertDevModeToPrintTicket(devModeData);
                 GlobalFree(mem1);
                 mem1 = IntPtr.Zero;
             }

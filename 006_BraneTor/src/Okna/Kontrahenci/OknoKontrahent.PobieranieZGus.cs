@@ -186,7 +186,7 @@ namespace BraneTor.Okna.Kontrahenci
                     // Closing the choice window without accepting gives a false dialog result,
                     // which counts as cancellation.
                     operationCanceled = !window.DialogResult.Value;
-                    data = (GUSApiManager.Entities.Data)window.SelectedDataFromGUS;
+                    data = window.SelectedDataFromGUS;
                 }
                 else
                 {

@@ -263,7 +263,7 @@ namespace BraneTor.Okna.Kontrahenci
                 // municipality filter. A value shorter than two characters throws
                 // ArgumentOutOfRangeException, and the catch below reports it as a municipality
                 // loading error.
-                string wojewodztwo = ((string)wojewodztwoSlownik.Value).Substring(0, 2);
+                string wojewodztwo = wojewodztwoSlownik.Value.Substring(0, 2);
 
                 if (rodzaj == RodzajAdresu.ADRES_PODSTAWOWY)
                 {
@@ -310,7 +310,7 @@ namespace BraneTor.Okna.Kontrahenci
             }
             else
             {
-                text = (string)wybrany.Value;
+                text = wybrany.Value;
             }
 
             comboBoxCustom.SetSelectedText(text);
@@ -334,7 +334,7 @@ namespace BraneTor.Okna.Kontrahenci
             }
 
             // Unlike SynchronizujComboBoxZFiltrem, this always shows Value and ignores UserValue.
-            comboBoxCustom.SetSelectedText((string)wybrany.Value);
+            comboBoxCustom.SetSelectedText(wybrany.Value);
         }
 
         private void PrzepiszWybranyElement(ComboBoxWithFilter comboBoxCustom, ComboBox comboBoxReal)

@@ -65,7 +65,7 @@ namespace BraneTor.Okna.Kontrahenci
 
                     // Result is read after the modal window closes; null means no result was
                     // produced and is reported as a failure, not as an empty status.
-                    CheckingVatStatus.Entitites.VatStatusResult vatStatusResult = (CheckingVatStatus.Entitites.VatStatusResult)window.VatStatusResult;
+                    CheckingVatStatus.Entitites.VatStatusResult vatStatusResult = window.VatStatusResult;
 
                     if (vatStatusResult != null)
                     {
@@ -118,7 +118,7 @@ namespace BraneTor.Okna.Kontrahenci
 
                     window.ShowDialog();
 
-                    CheckingVatStatus.Entitites.VatStatusResult vatStatusResult = (CheckingVatStatus.Entitites.VatStatusResult)window.VatStatusResult;
+                    CheckingVatStatus.Entitites.VatStatusResult vatStatusResult = window.VatStatusResult;
 
                     if (vatStatusResult != null)
                     {
@@ -419,7 +419,7 @@ namespace BraneTor.Okna.Kontrahenci
                     // overwritten; an empty correspondence address is copied without a question.
                     if (BraneTor.SubjectAddressManager.SubjectAddressManager.SubjectCorrespondenceAddressWillBeOverrided(Kontrahent))
                     {
-                        executeOverridingSubjectData = ((WPFMessages.Entities.Response)WPFMessages.Question.Show("Zawartość poniższych pól: Miejsce korespondencji, Kod pocztowy korespondencji, Poczta korespondencji, Ulica adresu korespondencji, Nr budynku adresu korespondencji, Nr lokalu adresu korespondencji, Macierzyste miasto korespondencji, Macierzysta gmina korespondencji i Macierzyste miejsce korespondencji zostanie nadpisana. Czy chcesz kontynuować?", this)).ResponseEnum == WPFMessages.Enums.ResponseEnum.Yes;
+                        executeOverridingSubjectData = WPFMessages.Question.Show("Zawartość poniższych pól: Miejsce korespondencji, Kod pocztowy korespondencji, Poczta korespondencji, Ulica adresu korespondencji, Nr budynku adresu korespondencji, Nr lokalu adresu korespondencji, Macierzyste miasto korespondencji, Macierzysta gmina korespondencji i Macierzyste miejsce korespondencji zostanie nadpisana. Czy chcesz kontynuować?", this).ResponseEnum == WPFMessages.Enums.ResponseEnum.Yes;
                     }
 
                     if (executeOverridingSubjectData)

@@ -50,7 +50,7 @@ namespace BraneTor.Okna.Kontrahenci
 
             using (var session = NHibernateSessionManager.Instance.OpenSession())
             {
-                var kontrahent = (Kontrahent)Kontrahent.Dane(_idKontrahenta, session);
+                var kontrahent = Kontrahent.Dane(_idKontrahenta, session);
 
                 if (kontrahent == null)
                     return;
@@ -131,7 +131,7 @@ namespace BraneTor.Okna.Kontrahenci
             {
                 using (var session = NHibernateSessionManager.Instance.OpenSession())
                 {
-                    var kontrahent = (Kontrahent)Kontrahent.Dane(_idKontrahenta, session);
+                    var kontrahent = Kontrahent.Dane(_idKontrahenta, session);
 
                     if (kontrahent == null)
                     {
@@ -241,7 +241,7 @@ namespace BraneTor.Okna.Kontrahenci
 
             // Only a Pesel change triggers the birth-data logic; every other property change only
             // goes through the call above.
-            if (((string)e.PropertyName).Equals(MembersOf<Kontrahent>.GetName(z => z.Pesel)))
+            if (e.PropertyName.Equals(MembersOf<Kontrahent>.GetName(z => z.Pesel)))
             {
                 var pesel = new PeselWrapper(Kontrahent.Pesel);
 

@@ -71,13 +71,13 @@ namespace BraneTor.Okna.Kontrahenci
                         string powiatKod = string.Empty;
 
                         // Kraj
-                        GUSApiManager.Entities.Kraj kraj = (e.SiedzibaAdres as GUSApiManager.Entities.Adres)?.Kraj;
+                        GUSApiManager.Entities.Kraj kraj = e.SiedzibaAdres?.Kraj;
                         // The country is matched by name, and only when it has a non-empty code.
                         // FirstOrDefault leaves null when no dictionary entry matches.
                         Kontrahent.KrajSlownik = kraj != null && !string.IsNullOrEmpty(kraj.Kod) ? SlownikHelper.KrajeKolekcjaZeSlownika.FirstOrDefault(u => u.Value == kraj.Nazwa) : null;
 
                         // Wojweodztwo
-                        GUSApiManager.Entities.Wojewodztwo wojewodztwo = (e.SiedzibaAdres as GUSApiManager.Entities.Adres)?.Wojewodztwo;
+                        GUSApiManager.Entities.Wojewodztwo wojewodztwo = e.SiedzibaAdres?.Wojewodztwo;
                         if (wojewodztwo != null)
                         {
                             Kontrahent.WojewodztwoSlownik = !string.IsNullOrEmpty(wojewodztwo.Kod) ? SlownikHelper.WojewodztwaKolekcjaZeSlownika.FirstOrDefault(u => u.Key == wojewodztwo.Kod) : null;
@@ -85,7 +85,7 @@ namespace BraneTor.Okna.Kontrahenci
                         }
 
                         // Powiat
-                        GUSApiManager.Entities.Powiat powiat = e.SiedzibaAdres.Powiat as GUSApiManager.Entities.Powiat;
+                        GUSApiManager.Entities.Powiat powiat = e.SiedzibaAdres.Powiat;
                         if (powiat != null)
                         {
                             Kontrahent.Powiat = e.SiedzibaAdres?.Powiat?.Nazwa ?? string.Empty;
@@ -93,7 +93,7 @@ namespace BraneTor.Okna.Kontrahenci
                         }
 
                         // Gmina
-                        GUSApiManager.Entities.Gmina gmina = (e.SiedzibaAdres as GUSApiManager.Entities.Adres)?.Gmina;
+                        GUSApiManager.Entities.Gmina gmina = e.SiedzibaAdres?.Gmina;
                         if (gmina != null)
                         {
                             // The municipality dictionary key joins the voivodeship, county and
@@ -135,14 +135,14 @@ namespace BraneTor.Okna.Kontrahenci
                             wojewodztwoKod = wojewodztwo.Kod;
                         }
 
-                        GUSApiManager.Entities.Powiat powiat = e.KorespondencjaAdres?.Powiat as GUSApiManager.Entities.Powiat;
+                        GUSApiManager.Entities.Powiat powiat = e.KorespondencjaAdres?.Powiat;
                         if (powiat != null)
                         {
                             Kontrahent.PowiatKorespondencja = powiat.Nazwa;
                             powiatKod = powiat.Kod;
                         }
 
-                        GUSApiManager.Entities.Gmina gmina = e.KorespondencjaAdres?.Gmina as GUSApiManager.Entities.Gmina;
+                        GUSApiManager.Entities.Gmina gmina = e.KorespondencjaAdres?.Gmina;
                         if (gmina != null)
                         {
                             string gminaKod = wojewodztwoKod + powiatKod + gmina.Kod;

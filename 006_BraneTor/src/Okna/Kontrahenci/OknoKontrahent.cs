@@ -93,7 +93,7 @@ namespace BraneTor.Okna.Kontrahenci
                 if (!(items.Count > 0))
                     return;
 
-                if (((Response)Question.Show(BraneTor.Teksty.Pytania.KontrahentRelacja.CzyUsunac(items.Count), this)).ResponseEnum != ResponseEnum.Yes)
+                if (Question.Show(BraneTor.Teksty.Pytania.KontrahentRelacja.CzyUsunac(items.Count), this).ResponseEnum != ResponseEnum.Yes)
                     return;
 
                 // This is checked after the confirmation, so the user is asked first and only then
@@ -112,7 +112,7 @@ namespace BraneTor.Okna.Kontrahenci
                     item.RelacjaPodstawowa.IsDeleted = true;
                 }
 
-                ((CollectionView)relacjeGrid.Items).Filter = ShowItems;
+                relacjeGrid.Items.Filter = ShowItems;
             }
             catch (Exception ex)
             {
@@ -248,7 +248,7 @@ namespace BraneTor.Okna.Kontrahenci
         {
             // Uses the view's count, so rows hidden by the filter, such as relations flagged as
             // deleted, are not counted.
-            StatusLiczbaRelacji.Content = ((CollectionView)relacjeGrid.Items).Count.ToString();
+            StatusLiczbaRelacji.Content = relacjeGrid.Items.Count.ToString();
         }
 
         private void OnRelacjeGridSelectionChangedHandler(Object sender, SelectionChangedEventArgs e)
@@ -350,7 +350,7 @@ namespace BraneTor.Okna.Kontrahenci
                     break;
 
                 var kontrahentRelacja = relacjeGrid.SelectedItem as KontrahentRelacjaExtended;
-                if ((object)kontrahentRelacja == null)
+                if (kontrahentRelacja == null)
                     break;
 
                 WybranaRelacja = kontrahentRelacja;

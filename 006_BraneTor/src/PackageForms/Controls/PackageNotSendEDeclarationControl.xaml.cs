@@ -36,7 +36,7 @@ namespace BraneTor.PackageForms.Controls
                     this._tekstFormularz = value;
                     // The property name comes from an expression rather than a string literal, so
                     // renaming the property keeps the notification name in step.
-                    this.OnPropertyChanged(ClassExtensionProject.MembersOf<PackageNotSendEDeclarationControl>.GetName(((System.Linq.Expressions.Expression<System.Func<PackageNotSendEDeclarationControl, string>>)(__p => __p.TekstFormularz))));
+                    this.OnPropertyChanged(ClassExtensionProject.MembersOf<PackageNotSendEDeclarationControl>.GetName(__p => __p.TekstFormularz));
                 }
             }
         }
@@ -52,7 +52,7 @@ namespace BraneTor.PackageForms.Controls
                 if ((value != this._tekstOpis))
                 {
                     this._tekstOpis = value;
-                    this.OnPropertyChanged(ClassExtensionProject.MembersOf<PackageNotSendEDeclarationControl>.GetName(((System.Linq.Expressions.Expression<System.Func<PackageNotSendEDeclarationControl, string>>)(__p => __p.TekstOpis))));
+                    this.OnPropertyChanged(ClassExtensionProject.MembersOf<PackageNotSendEDeclarationControl>.GetName(__p => __p.TekstOpis));
                 }
             }
         }

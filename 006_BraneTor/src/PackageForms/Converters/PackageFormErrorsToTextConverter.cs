@@ -44,7 +44,7 @@ namespace BraneTor.PackageForms.Converters
                     // are true.
                     if (formSchemaStructureError)
                     {
-                        returnText = (string)PackageFormsTexts.ToolTip_FormDoesntExist;
+                        returnText = PackageFormsTexts.ToolTip_FormDoesntExist;
                     }
                     else if (formIsAttachment)
                     {

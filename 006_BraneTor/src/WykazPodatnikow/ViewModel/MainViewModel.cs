@@ -219,7 +219,7 @@ namespace BraneTor.WykazPodatnikow.ViewModel
             {
                 // The main window reference is cast explicitly here. A different runtime type
                 // would throw and be reported as a failed status.
-                OknoBazaKontrahentow okno = new OknoBazaKontrahentow(TrybOknoBazaKontrahentow.WSKAZYWANIE_KONTRAHENTA_DO_IMPORTU_DO_DRUKU, BazaKontrahentowProject.Enums.RodzajDanychKontrahenta.DANE_KONTRAHENTA, (OknoGlowneAplikacja)_subjectStatusProvider.OknoGlowneAplikacja)
+                OknoBazaKontrahentow okno = new OknoBazaKontrahentow(TrybOknoBazaKontrahentow.WSKAZYWANIE_KONTRAHENTA_DO_IMPORTU_DO_DRUKU, BazaKontrahentowProject.Enums.RodzajDanychKontrahenta.DANE_KONTRAHENTA, _subjectStatusProvider.OknoGlowneAplikacja)
                 {
                     Owner = _subjectStatusProvider.ParentWindow
                 };

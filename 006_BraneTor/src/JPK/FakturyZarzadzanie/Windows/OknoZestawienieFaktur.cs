@@ -245,7 +245,7 @@ namespace BraneTor.JPK.FakturyZarzadzanie.Windows {
                         this.oknoBrakWynikowWyszukiwania.Visibility = System.Windows.Visibility.Visible;
                         this.oknoBrakWynikowWyszukiwania.Text = BraneTor.Teksty.Informacje.Faktury.BrakFaktur;
                     }
-                    ((System.Windows.Data.CollectionView) (this.dataGridFaktury.Items)).Refresh();
+                    this.dataGridFaktury.Items.Refresh();
                 }
                 finally {
                     if (session != null) {

@@ -181,7 +181,7 @@ namespace BraneTor.JPK.JPKEWPZarzadzanie.Windows
 
         // Cast assumes the opened main form is a PackageForm. Any other type throws and lands in
         // the catch below.
-        PackageForm packageForm = (PackageForm)this.oknoGlowneAplikacja.GetOpenedMainForm();
+        PackageForm packageForm = this.oknoGlowneAplikacja.GetOpenedMainForm();
         OtwartyDruk otwartyDruk = this.oknoGlowneAplikacja.DostawcaDrukow.DrukPobierz(packageForm.Id);
         // Overwrites the local JPK_EWP through the out parameter.
         statusOperacji = otwartyDruk.FillJPK_EWPSummary(this.oknoGlowneAplikacja.DostawcaDrukow, (Kontrahent)null, out JPK_EWP);

@@ -307,17 +307,17 @@ namespace BraneTor.JPK.JPKEWPZarzadzanie.Windows
                     }
                     else
                     {
-                        ((DostawcaDrukow)oknoGlowne.DostawcaDrukow).JPK_EWPProxy = zestawienie;
+                        oknoGlowne.DostawcaDrukow.JPK_EWPProxy = zestawienie;
 
                         var formularz = oknoGlowne.GetOpenedMainForm();
 
-                        var otwartyDruk = (OtwartyDruk)((DostawcaDrukow)oknoGlowne.DostawcaDrukow).DrukPobierz(formularz.Id);
+                        var otwartyDruk = oknoGlowne.DostawcaDrukow.DrukPobierz(formularz.Id);
 
                         BazaKontrahentowProject.Entities.JPK_EWP jpkEwp = null;
 
                         // On failure the opened form is still shown and this window stays open. On
                         // success the list window closes.
-                        status = otwartyDruk.FillJPK_EWPSummary((ICalculationsFormsProvider)oknoGlowne.DostawcaDrukow, null, out jpkEwp);
+                        status = otwartyDruk.FillJPK_EWPSummary(oknoGlowne.DostawcaDrukow, null, out jpkEwp);
 
                         if (!status.Success)
                         {

@@ -235,8 +235,8 @@ namespace BraneTor.JPK.JPKFAZarzadzanie.Windows
                 // from the same object it is passed.
                 _mainForm.DostawcaDrukow.ZestawienieJPKFAProxy = new ZestawienieJPKFAProxy(jpk);
 
-                PackageForm packageForm = (PackageForm)_mainForm.GetOpenedMainForm();
-                OtwartyDruk otwartyDrukObj = (OtwartyDruk)_mainForm.DostawcaDrukow.DrukPobierz(packageForm.Id);
+                PackageForm packageForm = _mainForm.GetOpenedMainForm();
+                OtwartyDruk otwartyDrukObj = _mainForm.DostawcaDrukow.DrukPobierz(packageForm.Id);
                 // The out parameter replaces the local jpk built earlier; after this call it
                 // refers to whatever the fill returns.
                 status = otwartyDrukObj.FillJPKFASummary(_mainForm.DostawcaDrukow, _contractor, out jpk);

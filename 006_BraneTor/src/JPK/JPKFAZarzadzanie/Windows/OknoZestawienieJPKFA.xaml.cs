@@ -325,7 +325,7 @@ namespace BraneTor.JPK.JPKFAZarzadzanie.Windows
                                  .DrukPobierz(packageForm.Id);
             ZestawienieJPKFA zestawienie;
             status = druk.FillJPKFASummary(
-              (ICalculationsFormsProvider)MainWindow.DostawcaDrukow, 
+              MainWindow.DostawcaDrukow, 
               null, 
               out zestawienie);
             if (status.Success)

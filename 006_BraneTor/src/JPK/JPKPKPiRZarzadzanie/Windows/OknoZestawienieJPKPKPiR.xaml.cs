@@ -203,12 +203,12 @@ namespace BraneTor.JPK.JPKPKPiRZarzadzanie.Windows
                 WPFMessages.Error.Show(statusPobrania.Message, statusPobrania.Details, this);
                 return;
             }
-            ((DostawcaDrukow)_oknoGlowneAplikacja.DostawcaDrukow).JPK_PKPiRProxy = zestawienie;
-            PackageForm formularz = (PackageForm)_oknoGlowneAplikacja.GetOpenedMainForm();
-            var druk = (OtwartyDruk)((DostawcaDrukow)_oknoGlowneAplikacja.DostawcaDrukow).DrukPobierz(formularz.Id);
+            _oknoGlowneAplikacja.DostawcaDrukow.JPK_PKPiRProxy = zestawienie;
+            PackageForm formularz = _oknoGlowneAplikacja.GetOpenedMainForm();
+            var druk = _oknoGlowneAplikacja.DostawcaDrukow.DrukPobierz(formularz.Id);
             StatusOperacji.Status status;
             JPK_PKPiR jpk;
-            status = druk.FillJPK_PKPiRSummary((DostawcaDrukowProject.Calculations.Interfaces.ICalculationsFormsProvider)_oknoGlowneAplikacja.DostawcaDrukow, null, out jpk);
+            status = druk.FillJPK_PKPiRSummary(_oknoGlowneAplikacja.DostawcaDrukow, null, out jpk);
             // The cursor is cleared before either outcome, so the error box never shows a wait
             // cursor.
             Mouse.OverrideCursor = null;

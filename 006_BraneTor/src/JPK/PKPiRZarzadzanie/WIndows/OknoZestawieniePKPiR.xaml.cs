@@ -238,7 +238,7 @@ namespace BraneTor.JPK.PKPiRZarzadzanie.WIndows
                         {
                             // In list mode the window edits the filter object held by the user
                             // configuration, so binding changes reach it directly.
-                            this.konfiguracjaPKPiR = ((KonfiguracjaUzytkownikaProjekt.KonfiguracjaUzytkownika)KonfiguracjaUzytkownikaProjekt.KonfiguracjaUzytkownika.Instancja).KonfiguracjaPKPiR;
+                            this.konfiguracjaPKPiR = KonfiguracjaUzytkownikaProjekt.KonfiguracjaUzytkownika.Instancja.KonfiguracjaPKPiR;
                             this.PKPiRFiltrWybrany = this.konfiguracjaPKPiR.PKPiRFiltr;
                         }
                         break;

@@ -63,7 +63,7 @@ using System.Windows.Controls;
                         return;
                     }
 
-                    string nip = ((Kontrahent)okno.WybranyKontrahent).Nip;
+                    string nip = okno.WybranyKontrahent.Nip;
 
                     // Missing configuration at any level counts as not checking.
                     bool sprawdzaniePrzedImportem = KonfiguracjaUzytkownikaProjekt.KonfiguracjaUzytkownika.Instancja?.Ogolne?.GetCzySprawdzacStatusVatPrzedImportemKontrahenta() == true;
@@ -94,7 +94,7 @@ using System.Windows.Controls;
                         return;
                     }
 
-                    paraGrupaAdresowaKontrahent.Kontrahent = (Kontrahent)okno.WybranyKontrahent;
+                    paraGrupaAdresowaKontrahent.Kontrahent = okno.WybranyKontrahent;
                     paraGrupaAdresowaKontrahent.Kontakt = okno.WybranyKontakt;
                 }
             }
