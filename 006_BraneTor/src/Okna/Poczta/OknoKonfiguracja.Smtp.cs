@@ -23,7 +23,7 @@ namespace BraneTor.Okna.Poczta
         /// mode, or no selection, disables them and clears what was typed so no stale credentials
         /// remain.
         /// </summary>
-        private void UwierzytelnianieCombo_SelectionChanged(object e, System.Windows.Controls.SelectionChangedEventArgs i)
+        private void UwierzytelnianieCombo_SelectionChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
         {
             if (UwierzytelnianieCombo.SelectedItem != null
                 && (KonfiguracjaUzytkownikaProjekt.Enums.PocztaTrybyUwierzytelniania)UwierzytelnianieCombo.SelectedItem == PocztaTrybyUwierzytelniania.NORMALNE_HASŁO)
@@ -40,7 +40,7 @@ namespace BraneTor.Okna.Poczta
             }
         }
 
-        private void WlaczUstawieniaSmtp(object e, System.Windows.RoutedEventArgs i)
+        private void WlaczUstawieniaSmtp(object sender, System.Windows.RoutedEventArgs e)
         {
             this.UstawieniaOgolneGroupBox.IsEnabled = true;
             this.ZabezpieczeniaUwierzytelnianieGroupBox.IsEnabled = true;
@@ -51,7 +51,7 @@ namespace BraneTor.Okna.Poczta
         /// Turning SMTP off disables every group and also clears the address, server, credentials
         /// and copy option, so nothing entered earlier survives.
         /// </summary>
-        private void WylaczUstawieniaSmtp(object e, System.Windows.RoutedEventArgs i)
+        private void WylaczUstawieniaSmtp(object sender, System.Windows.RoutedEventArgs e)
         {
             this.ZabezpieczeniaUwierzytelnianieGroupBox.IsEnabled = false;
             this.UstawieniaOgolneGroupBox.IsEnabled = false;
@@ -80,7 +80,7 @@ namespace BraneTor.Okna.Poczta
             this.PortTextBox.Text = this.PortDomyslnyLabel.Content.ToString();
         }
 
-        private void SzyfrowanieCombo_SelectionChanged(object e, System.Windows.Controls.SelectionChangedEventArgs i)
+        private void SzyfrowanieCombo_SelectionChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
         {
             // Port 0 is shown when no encryption mode is selected or the lookup throws, for
             // example when the mode has no entry in the port table.
@@ -105,7 +105,7 @@ namespace BraneTor.Okna.Poczta
             this.PortTextBox.Text = port.ToString();
         }
 
-        private void SprawdzAdresEmail(object e, System.Windows.RoutedEventArgs i)
+        private void SprawdzAdresEmail(object sender, System.Windows.RoutedEventArgs e)
         {
             // An empty address is not reported; only a non-empty address that fails the format
             // check shows the error dialog.
