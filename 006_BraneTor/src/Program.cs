@@ -14,34 +14,34 @@ namespace BraneTor
     {
         /// <summary>
         /// Collects the service addresses from config and from each module, then initializes the
-        /// proxy from e and enables authentication for every collected address.
+        /// proxy from proxyConfig and enables authentication for every collected address.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void DoInicjalizujProxy(ProxyConfig e)
+        internal static void DoInicjalizujProxy(ProxyConfig proxyConfig)
         {
-            List<Uri> i = ProxyHelper.GetWebServicesAddresses(ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None));
+            List<Uri> adresy = ProxyHelper.GetWebServicesAddresses(ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None));
             // A null list from the config is replaced with an empty one so the module addresses
             // can still be added.
-            if (i == null) { i = new List<Uri>(); }
-            i.Add(new Uri(UstawieniaProgram.vk9OvTp8u()));
-            Uri o = IxraVo.Klasy.AdresProxy.GetWebServicesAddresses();
+            if (adresy == null) { adresy = new List<Uri>(); }
+            adresy.Add(new Uri(UstawieniaProgram.vk9OvTp8u()));
+            Uri adresEDeklaracji = IxraVo.Klasy.AdresProxy.GetWebServicesAddresses();
             // Each module address is added only when present and not already listed, so the list
             // has no duplicates.
-            if ((o != null) && (!i.Contains(o))) { i.Add(o); }
-            Uri p = IxraVo.Klasy.AdresProxyJPK.GetApiAdres();
-            if ((p != null) && (!i.Contains(p))) { i.Add(p); }
+            if ((adresEDeklaracji != null) && (!adresy.Contains(adresEDeklaracji))) { adresy.Add(adresEDeklaracji); }
+            Uri adresJpk = IxraVo.Klasy.AdresProxyJPK.GetApiAdres();
+            if ((adresJpk != null) && (!adresy.Contains(adresJpk))) { adresy.Add(adresJpk); }
             // adresy proxy
-            Uri by = CheckingVatStatus.AddressProxy.GetWykazPodatnikowApiAddress();
-            if ((by != null) && (!i.Contains(by))) { i.Add(by); }
-            Uri s = CheckingVatStatus.AddressProxy.GetCurrentDateTimeServicesAddresses();
-            if ((s != null) && (!i.Contains(s))) { i.Add(s); }
+            Uri adresWykazuPodatnikow = CheckingVatStatus.AddressProxy.GetWykazPodatnikowApiAddress();
+            if ((adresWykazuPodatnikow != null) && (!adresy.Contains(adresWykazuPodatnikow))) { adresy.Add(adresWykazuPodatnikow); }
+            Uri adresDatyICzasu = CheckingVatStatus.AddressProxy.GetCurrentDateTimeServicesAddresses();
+            if ((adresDatyICzasu != null) && (!adresy.Contains(adresDatyICzasu))) { adresy.Add(adresDatyICzasu); }
             try
             {
-                Uri y = ElectronicFinancialStatements.KasApi.Configuration.FSAddresses.GetApiAddress();
-                if ((y != null) && (!i.Contains(y)))
+                Uri adresKas = ElectronicFinancialStatements.KasApi.Configuration.FSAddresses.GetApiAddress();
+                if ((adresKas != null) && (!adresy.Contains(adresKas)))
                 {
-                    string z = y.GetLeftPart(UriPartial.Authority);
-                    if (!string.IsNullOrEmpty(z)) { i.Add(new Uri(z)); }
+                    string adresKasSerwera = adresKas.GetLeftPart(UriPartial.Authority);
+                    if (!string.IsNullOrEmpty(adresKasSerwera)) { adresy.Add(new Uri(adresKasSerwera)); }
                 }
             }
             catch { }
@@ -49,13 +49,13 @@ namespace BraneTor
             // addresses are still registered.
             try
             {
-                Uri a = WzoryDrukowWebService.DrukiWebServiceConnectionProxy.Instance.GetClient().Endpoint.Address.Uri;
-                if ((a != null) && (!i.Contains(a))) { i.Add(a); }
+                Uri adresDruki = WzoryDrukowWebService.DrukiWebServiceConnectionProxy.Instance.GetClient().Endpoint.Address.Uri;
+                if ((adresDruki != null) && (!adresy.Contains(adresDruki))) { adresy.Add(adresDruki); }
             }
             catch { }
             // The proxy is initialized before address authentication is set up.
-            ProxyHelper.Instance.InitializeProxy(e);
-            ProxyHelper.Instance.SetupAddressesAuthentication(i);
+            ProxyHelper.Instance.InitializeProxy(proxyConfig);
+            ProxyHelper.Instance.SetupAddressesAuthentication(adresy);
         }
     }
 }
