@@ -51,13 +51,13 @@ namespace BraneTor.Okna
                 // Address is the calling assembly's name followed by
                 // UstawieniaProgram.LinkSplashScreenOffLine; the empty strings add nothing.
                 var link = string.Concat("", Assembly.GetCallingAssembly().GetName().Name, "", UstawieniaProgram.LinkSplashScreenOffLine);
-                var i = new BitmapImage(new Uri(link, UriKind.Absolute));
+                var obraz = new BitmapImage(new Uri(link, UriKind.Absolute));
                 // The truncation to int means a size below one pixel gives zero, which
                 // WyswietlReklame treats as no image.
-                var w = (int)i.Width;
-                var s = (int)i.Height;
+                var szerokosc = (int)obraz.Width;
+                var wysokosc = (int)obraz.Height;
 
-                return new PoleReklamaObrazek() { Image = i, Width = w, Height = s };
+                return new PoleReklamaObrazek() { Image = obraz, Width = szerokosc, Height = wysokosc };
             }
             catch (Exception)
             {
