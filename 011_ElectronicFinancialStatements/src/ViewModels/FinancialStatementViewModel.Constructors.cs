@@ -310,7 +310,7 @@ namespace ElectronicFinancialStatements.ViewModels
         {
             // This notification is raised on every add, remove or reset so dependent bindings
             // re-evaluate.
-            OnPropertyChanged("SEKR2ISKxmajYEi7V81");
+            OnPropertyChanged("FinancialStatementSignaturesAdditionalInfo");
 
             // Each added person gets exactly one PropertyChanged subscription, using the same
             // detach-then-attach pattern.
@@ -340,7 +340,7 @@ namespace ElectronicFinancialStatements.ViewModels
         /// </summary>
         private void signingPerson_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
-            OnPropertyChanged("SEKR2ISKxmajYEi7V81");
+            OnPropertyChanged("FinancialStatementSignaturesAdditionalInfo");
             OnPropertyChanged(e.PropertyName);
         }
     }

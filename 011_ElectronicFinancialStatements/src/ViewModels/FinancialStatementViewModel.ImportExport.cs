@@ -73,7 +73,7 @@ namespace ElectronicFinancialStatements.ViewModels
 		/// </summary>
 		private bool SaveFile(string sourceFilePath, string defaultFileName)
 		{
-			bool fCfngTyhA = false;
+			bool fileSaved = false;
 
 			System.Windows.Forms.SaveFileDialog saveFileDialog = new System.Windows.Forms.SaveFileDialog();
 			try
@@ -94,14 +94,14 @@ namespace ElectronicFinancialStatements.ViewModels
 
 				if (string.IsNullOrEmpty(filePath))
 				{
-					return fCfngTyhA;
+					return fileSaved;
 				}
 
 				// Overwrites any file already at the target. The dialog has already let the user
 				// pick that path.
 				File.Copy(sourceFilePath, filePath, true);
 
-				fCfngTyhA = true;
+				fileSaved = true;
 			}
 			finally
 			{
@@ -110,7 +110,7 @@ namespace ElectronicFinancialStatements.ViewModels
 				saveFileDialog?.Dispose();
 			}
 
-			return fCfngTyhA;
+			return fileSaved;
 		}
 
 		private bool CanExportFinancialStatementXmlToFile()
