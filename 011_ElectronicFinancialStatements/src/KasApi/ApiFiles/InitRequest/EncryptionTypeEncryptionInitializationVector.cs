@@ -22,7 +22,7 @@ namespace ElectronicFinancialStatements.KasApi.ApiFiles.InitRequest
             {
                 if ((serializer == null))
                 {
-                    serializer = new System.Xml.Serialization.XmlSerializer(GetTypeFromHandle(typeof(EncryptionTypeEncryptionInitializationVector).TypeHandle));
+                    serializer = new System.Xml.Serialization.XmlSerializer(typeof(EncryptionTypeEncryptionInitializationVector));
                 }
                 return serializer;
             }
@@ -35,10 +35,10 @@ namespace ElectronicFinancialStatements.KasApi.ApiFiles.InitRequest
             try 
             {
                 memoryStream = new System.IO.MemoryStream();
-                ((System.Xml.Serialization.XmlSerializer)GetSerializer()).Serialize(memoryStream, this);
+                Serializer.Serialize(memoryStream, this);
                 memoryStream.Seek(0, System.IO.SeekOrigin.Begin);
                 reader = new System.IO.StreamReader(memoryStream);
-                return ((string)ReadToEnd(reader));
+                return reader.ReadToEnd();
             }
             finally   
             {
@@ -48,7 +48,7 @@ namespace ElectronicFinancialStatements.KasApi.ApiFiles.InitRequest
                 }
                 if ((memoryStream != null))
                 {
-                    DisposeStream(memoryStream);
+                    memoryStream.Dispose();
                 }
             }
         }
@@ -82,13 +82,13 @@ namespace ElectronicFinancialStatements.KasApi.ApiFiles.InitRequest
             try 
             {
                 stringReader = new System.IO.StringReader(xml);
-                return ((EncryptionTypeEncryptionInitializationVector)(((System.Xml.Serialization.XmlSerializer)GetSerializer()).Deserialize((System.Xml.XmlReader)CreateXmlReader(stringReader))));
+                return ((EncryptionTypeEncryptionInitializationVector)(Serializer.Deserialize(System.Xml.XmlReader.Create(stringReader))));
             }
             finally   
             {
                 if ((stringReader != null))
                 {
-                    DisposeReader(stringReader);
+                    stringReader.Dispose();
                 }
             }
         }
@@ -116,15 +116,15 @@ namespace ElectronicFinancialStatements.KasApi.ApiFiles.InitRequest
             try 
             {
                 string xmlString = this.Serialize();
-                stw = ((System.IO.StreamWriter)CreateText(new System.IO.FileInfo(fileName)));
+                stw = new System.IO.FileInfo(fileName).CreateText();
                 stw.WriteLine(xmlString);
-                CloseWriter(stw);
+                stw.Close();
             }
             finally   
             {
                 if ((stw != null))
                 {
-                    DisposeWriter(stw);
+                    stw.Dispose();
                 }
             }
         }
@@ -163,8 +163,8 @@ namespace ElectronicFinancialStatements.KasApi.ApiFiles.InitRequest
                 sr = new System.IO.StreamReader(file);
                 string xmlString = sr.ReadToEnd();
                 sr.Close();
-                CloseStream(file);
-                return ((EncryptionTypeEncryptionInitializationVector)(DeserializeObject(xmlString)));
+                file.Close();
+                return Deserialize(xmlString);
             }
             finally   
             {
@@ -177,61 +177,6 @@ namespace ElectronicFinancialStatements.KasApi.ApiFiles.InitRequest
                     sr.Dispose();
                 }
             }
-        }
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static Type GetTypeFromHandle(System.RuntimeTypeHandle o)
-        {
-            return Type.GetTypeFromHandle(o);
-        }
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static object GetSerializer()
-        {
-            return Serializer;
-        }
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static object ReadToEnd(object o)
-        {
-            return ((System.IO.TextReader)(o)).ReadToEnd();
-        }
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void DisposeStream(object o)
-        {
-            ((System.IO.Stream)(o)).Dispose();
-        }
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static object DeserializeObject(object o)
-        {
-            return EncryptionTypeEncryptionInitializationVector.Deserialize(((string)(o)));
-        }
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static object CreateXmlReader(object o)
-        {
-            return System.Xml.XmlReader.Create(((System.IO.TextReader)(o)));
-        }
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void DisposeReader(object o)
-        {
-            ((System.IO.TextReader)(o)).Dispose();
-        }
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static object CreateText(object o)
-        {
-            return ((System.IO.FileInfo)(o)).CreateText();
-        }
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void CloseWriter(object o)
-        {
-            ((System.IO.TextWriter)(o)).Close();
-        }
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void DisposeWriter(object o)
-        {
-            ((System.IO.TextWriter)(o)).Dispose();
-        }
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void CloseStream(object o)
-        {
-            ((System.IO.Stream)(o)).Close();
         }
     }
 }
