@@ -57,8 +57,7 @@ namespace ElectronicFinancialStatements
                 return new Status(false, "Nie znaleziono formularza podlegającego elektronicznemu wysyłaniu do KAS.");
             }
 
-            // The provider result is cast directly, so it must be an OtwartyDruk or null.
-            OtwartyDruk otwartyDruk = (OtwartyDruk)FormsProvider.DrukPobierz(packageForm.Id);
+            OtwartyDruk otwartyDruk = FormsProvider.DrukPobierz(packageForm.Id);
             var druk = otwartyDruk == null ? null : otwartyDruk.Druk;
             // A missing opened form, a missing Druk or an unset setting all mean no attachment;
             // only an explicit true attaches the PDF.

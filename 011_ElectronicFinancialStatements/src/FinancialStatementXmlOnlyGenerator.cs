@@ -64,7 +64,7 @@ namespace ElectronicFinancialStatements
             {
                 // The main form's printout decides whether the unit statement is filed in the
                 // simplified or the extended version.
-                form = ((DostawcaDrukow)FormsProvider).DrukPobierz(mainForm.Id);
+                form = FormsProvider.DrukPobierz(mainForm.Id);
             }
 
             TypeOfCalculationsUnit calculationsUnit = form != null
@@ -123,7 +123,7 @@ namespace ElectronicFinancialStatements
 
             if (mainForm != null)
             {
-                form = ((DostawcaDrukow)FormsProvider).DrukPobierz(mainForm.Id);
+                form = FormsProvider.DrukPobierz(mainForm.Id);
             }
 
             TypeOfCalculationsUnit calculationsUnit = form != null

@@ -12,7 +12,7 @@ namespace ElectronicFinancialStatements.Helpers
 			// Any failure here, including an unreachable service, leaves the filter disallowed.
 			try
 			{
-				using (var client = (NordazoDrukiPortTypeClient)DrukiWebServiceConnectionProxy.Instance.GetClient())
+				using (var client = DrukiWebServiceConnectionProxy.Instance.GetClient())
 				{
 					AllowSignaturesWithXmlDsigFilter2 = client.AllowToUseXmlDsigFilter2ForKrs();
 				}

@@ -123,7 +123,7 @@ namespace ElectronicFinancialStatements.ViewModels
                 return;
 
             FinancialStatementFile fsFile =
-                (FinancialStatementFile) _filesManager.GetFinancialStatementFile(FileKind.FINANCIAL_STATEMENT_XML_FILE);
+                _filesManager.GetFinancialStatementFile(FileKind.FINANCIAL_STATEMENT_XML_FILE);
 
             StatusOperacji.Status removeOneSignature = RemoveOneSignature(fsFile, signatureProperties);
 
@@ -226,7 +226,7 @@ namespace ElectronicFinancialStatements.ViewModels
 
             // The request file is treated through the same type as the statement file so that it
             // can share the one removal routine.
-            FinancialStatementFile fsFile = (FinancialStatementFile) _filesManager.GetFinancialStatementFile(FileKind.INIT_REQUEST_XML_FILE);
+            FinancialStatementFile fsFile = _filesManager.GetFinancialStatementFile(FileKind.INIT_REQUEST_XML_FILE);
 
             StatusOperacji.Status removeStatus = RemoveOneSignature(fsFile, signatureProperties);
 

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -36,17 +35,17 @@ namespace ElectronicFinancialStatements.KasApi.ApiFiles.InitResponse
     {
       FileSignatureList fileSignatureList = this.PackageSignature?.FileSignatureList;
       if (fileSignatureList == null)
-        return (string) null;
+        return null;
       FileSignature fileSignature = fileSignatureList.FileSignature;
       if (fileSignature == null)
-        return (string) null;
+        return null;
       List<HeaderEntry> headerEntry = fileSignature.HeaderEntry;
       if (headerEntry == null)
-        return (string) null;
+        return null;
       // string.Compare with no options is case-sensitive and culture-aware; two null keys compare
       // equal, so a null keyName matches an entry whose Key is null. Duplicates yield the first
       // entry's Value.
-      return headerEntry.Where<HeaderEntry>((Func<HeaderEntry, bool>) (x => string.Compare(x.Key, keyName) == 0)).Select<HeaderEntry, string>((Func<HeaderEntry, string>) (x => x.Value)).FirstOrDefault<string>();
+      return headerEntry.Where<HeaderEntry>(x => string.Compare(x.Key, keyName) == 0).Select<HeaderEntry, string>(x => x.Value).FirstOrDefault<string>();
     }
   }
 }
