@@ -24,7 +24,7 @@ using PelraVia.General.Tools.FilesInformationGetter;
 using PelraVia.Jpk.Tools.FilesInformationGetter;
 using PelraVia.Jpk.Tools.XmlConverter;
 using PelraVia.Jpk.Tools.XmlParser;
-using tO5a7rBMWI6wbEt7TH;
+using TaskSelection;
 using WzoryDrukowWebService;
 using Xunit;
 
@@ -32,7 +32,7 @@ namespace BraneTor.Tests.Runner
 {
     /// <summary>
     /// The runner's start (019 App.AppStartup) after its arguments are parsed: the task picked for the operation
-    /// (EwidencjaVat.Execute), then the task's converter (003) turning the XML into a .nordazo package from the
+    /// (TaskSelector.SelectTask), then the task's converter (003) turning the XML into a .nordazo package from the
     /// template the forms service stand-in serves. The task itself (ExportTaskBase.Execute) shows WPF's message
     /// window and runs on Windows only, so the tests call the converter it runs.
     /// </summary>
@@ -62,11 +62,11 @@ namespace BraneTor.Tests.Runner
         public void OperationPicksItsTaskAndAnUnknownOneEndsTheRunAsAnUndefinedOperation()
         {
             // The operation names are hidden strings of the runner: their placeholders (#0 financial statement, #72 JPK).
-            Assert.IsType<FinancialStatementTask>(EwidencjaVat.Execute(Arguments("#0", "3.0.11.0")));
-            Assert.IsType<JpkTask>(EwidencjaVat.Execute(Arguments("#72", "3.0.11.0")));
+            Assert.IsType<FinancialStatementTask>(TaskSelector.SelectTask(Arguments("#0", "3.0.11.0")));
+            Assert.IsType<JpkTask>(TaskSelector.SelectTask(Arguments("#72", "3.0.11.0")));
 
             // No task: AppStartup ends before the database check with UNDEFINED_OPERATION, which the caller shows.
-            Assert.Null(EwidencjaVat.Execute(Arguments("ImportJpk", "3.0.11.0")));
+            Assert.Null(TaskSelector.SelectTask(Arguments("ImportJpk", "3.0.11.0")));
             ExitCode undefined = ExitCodesFactory.GetExitCode(ExitCodeValues.UNDEFINED_OPERATION);
             Assert.Equal(2, undefined.ExitCodeValue);
             Assert.True(undefined.DisplayErrorMessage);
@@ -74,7 +74,7 @@ namespace BraneTor.Tests.Runner
 
             // A version that is no System.Version throws in the selection, which AppStartup ends with EXCEPTION.
             Assert.NotNull(Arguments("#0", "trzy"));
-            Assert.ThrowsAny<Exception>(() => EwidencjaVat.Execute(Arguments("#0", "trzy")));
+            Assert.ThrowsAny<Exception>(() => TaskSelector.SelectTask(Arguments("#0", "trzy")));
         }
 
         [Fact]
@@ -103,7 +103,7 @@ namespace BraneTor.Tests.Runner
 
                 // The statement task's converter as the runner builds it: without an active commercial licence
                 // (the activation stand-in refuses every key) nothing is downloaded; its message is a placeholder.
-                var statementConverter = (FinancialStatementXmlIntoNordazoConverter)EwidencjaVat.CreateFinancialStatementConverterObject(Application);
+                var statementConverter = (FinancialStatementXmlIntoNordazoConverter)TaskSelector.CreateFinancialStatementConverterObject(Application);
                 var refused = new StatusLoggerWithCollectionOfEntries();
                 string statementResult = statementConverter.Convert(statementXml, TypeOfCalculationsUnit.ZLOTOWKI, Path.Combine(folder, "statement"),
                     statementTemplate, refused, CancellationToken.None, Application.AppVersion).Result;
@@ -112,7 +112,7 @@ namespace BraneTor.Tests.Runner
                 Assert.Equal("#5392", refused.GetErrors().Single().Message);
                 Assert.False(Directory.Exists(Path.Combine(folder, "statement")));
 
-                // Behind the licence: the JPK task's converter (built as EwidencjaVat builds it) downloads the template,
+                // Behind the licence: the JPK task's converter (built as TaskSelector builds it) downloads the template,
                 // which the stand-in serves as a plain file, no package: unpacking refuses it and the download folder
                 // goes. A real template would go on to the forms provider (DostawcaDrukowDruki, WPF-typed: Windows only).
                 var jpkConverter = new JpkXmlIntoNordazoConverter(new FileDownloader(new Nordazo.InternetConnection.FileDownloader()), true,

@@ -44,7 +44,7 @@ namespace Nordazo.ExternalTasksRunner
                 }
 
                 // Null means no task matches the options, reported as a wrong menu activation.
-                CleanupTaskBase task = tO5a7rBMWI6wbEt7TH.EwidencjaVat.Execute(runOptions);
+                CleanupTaskBase task = TaskSelection.TaskSelector.SelectTask(runOptions);
                 if (task == null)
                 {
                     ShutdownApplication(ExitCodesFactory.GetExitCode(ExitCodeValues.UNDEFINED_OPERATION));

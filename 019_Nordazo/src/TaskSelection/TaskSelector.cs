@@ -1,13 +1,13 @@
 
-namespace tO5a7rBMWI6wbEt7TH
+namespace TaskSelection
 {
-    abstract class EwidencjaVat
+    abstract class TaskSelector
     {
         /// <summary>
         /// Returns the import task for the requested operation, a financial statement or an audit
         /// file, building its converter with the application's id, name and version.
         /// </summary>
-        public static FolderCleaning.CleanupTaskBase Execute(CommandLineOptions.RunOptions appData)
+        public static FolderCleaning.CleanupTaskBase SelectTask(CommandLineOptions.RunOptions appData)
         {
             // The version string must parse as a System.Version, otherwise construction throws
             // before any operation is chosen.
