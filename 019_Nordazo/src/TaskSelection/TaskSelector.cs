@@ -15,12 +15,12 @@ namespace TaskSelection
 
             // The operation is compared by string equality with a resource string, so it must
             // match exactly, including case; an operation matching neither resource yields null.
-            if ((string)GetRequestKind(appData) == (string)GetStringResource(0))
+            if (appData.Operation == I347iuanIROyxfqhW6.ResourceStrings.AKfcYH91Vg(0))
             {
-                return new FinancialStatements.FinancialStatementTask((PelraVia.FinancialStatement.Tools.XmlConverter.FinancialStatementXmlIntoNordazoConverter)CreateFinancialStatementConverterObject(applicationInfo));
+                return new FinancialStatements.FinancialStatementTask(CreateFinancialStatementConverter(applicationInfo));
             }
 
-            if ((string)GetRequestKind(appData) == (string)GetStringResource(72))
+            if (appData.Operation == I347iuanIROyxfqhW6.ResourceStrings.AKfcYH91Vg(72))
             {
                 return new JpkConverters.JpkTask(CreateJpkConverter(applicationInfo));
             }
@@ -30,7 +30,7 @@ namespace TaskSelection
             return null;
         }
 
-        private static PelraVia.FinancialStatement.Tools.XmlConverter.FinancialStatementXmlIntoNordazoConverter CreateFinancialStatementConverter(DostawcaDrukowProject.Calculations.Helpers.ApplicationInfo applicationInfo)
+        internal static PelraVia.FinancialStatement.Tools.XmlConverter.FinancialStatementXmlIntoNordazoConverter CreateFinancialStatementConverter(DostawcaDrukowProject.Calculations.Helpers.ApplicationInfo applicationInfo)
         {
             // Each converter gets its own pair of internet file downloaders, one wrapped for
             // document download and one for the forms manager; none are shared between calls.
@@ -56,21 +56,6 @@ namespace TaskSelection
 
             // Only commercial activation counts; any other activation state gives false.
             return IsCommercialActive(activationInfo);
-        }
-
-        internal static object GetRequestKind(object appData)
-        {
-            return ((CommandLineOptions.RunOptions)appData).Operation;
-        }
-
-        internal static object GetStringResource(int index)
-        {
-            return I347iuanIROyxfqhW6.ResourceStrings.AKfcYH91Vg(index);
-        }
-
-        internal static object CreateFinancialStatementConverterObject(object applicationInfo)
-        {
-            return CreateFinancialStatementConverter((DostawcaDrukowProject.Calculations.Helpers.ApplicationInfo)applicationInfo);
         }
 
         internal static DrukProject.Enums.AplikacjeWykorzystujaceDruki GetAppId(object applicationInfo)

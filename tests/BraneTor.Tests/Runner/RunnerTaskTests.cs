@@ -16,7 +16,6 @@ using JpkConverters;
 using Nordazo.ExternalTasksRunner.ExitCodes;
 using PelraVia.FinancialStatement.Tools.FileDownloader;
 using PelraVia.FinancialStatement.Tools.FilesInformationGetter;
-using PelraVia.FinancialStatement.Tools.XmlConverter;
 using PelraVia.FinancialStatement.Tools.XmlParser;
 using PelraVia.General.Tools;
 using PelraVia.General.Tools.FileDownloader;
@@ -103,7 +102,7 @@ namespace BraneTor.Tests.Runner
 
                 // The statement task's converter as the runner builds it: without an active commercial licence
                 // (the activation stand-in refuses every key) nothing is downloaded; its message is a placeholder.
-                var statementConverter = (FinancialStatementXmlIntoNordazoConverter)TaskSelector.CreateFinancialStatementConverterObject(Application);
+                var statementConverter = TaskSelector.CreateFinancialStatementConverter(Application);
                 var refused = new StatusLoggerWithCollectionOfEntries();
                 string statementResult = statementConverter.Convert(statementXml, TypeOfCalculationsUnit.ZLOTOWKI, Path.Combine(folder, "statement"),
                     statementTemplate, refused, CancellationToken.None, Application.AppVersion).Result;
