@@ -39,7 +39,7 @@ namespace PelraVia.FinancialStatement.Tools.ConversionManager
             // ShowDialog returns, so it stays null unless a file was chosen or the only one was
             // taken.
             FinancialStatementOnlineFileInfo selectedFile = null;
-            var statusTextBlock = (TextBlock)MessageCore.GenerateTextBlock(true);
+            var statusTextBlock = MessageCore.GenerateTextBlock(true);
             var logger = new TextBlockStatusLogger(statusTextBlock);
             var messageParameters = new MessageParameters();
             messageParameters.OwnerWindow = parentWindow;

@@ -46,16 +46,14 @@ namespace PelraVia.Jpk.Tools.FilesInformationGetter
             if (response.JpkFileInformationOutParams.Success == false)
                 return new OnlineFilesInfo { Success = false, Message = response.JpkFileInformationOutParams.Message };
 
-            // Files is cast to JpkFileInformation[], so a reply holding any other runtime type
-            // throws InvalidCastException; an empty array counts as an empty reply, not as success
-            // with no files.
-            if (response.JpkFileInformationOutParams.Files == null || !((JpkFileInformation[])response.JpkFileInformationOutParams.Files).Any())
+            // An empty array counts as an empty reply, not as success with no files.
+            if (response.JpkFileInformationOutParams.Files == null || !response.JpkFileInformationOutParams.Files.Any())
                 return new OnlineFilesInfo { Success = false, Message = ConvertXmlIntoNordazoTexts.EmptyGetJpkFileInformationResponse };
 
             // Message is empty on success, and Files is set only here, so every failure result
             // leaves it unset.
             OnlineFilesInfo result = new OnlineFilesInfo { Success = true, Message = string.Empty, Files = new System.Collections.Generic.List<OnlineFileInfo>() };
-            foreach (var currentFile in (JpkFileInformation[])response.JpkFileInformationOutParams.Files)
+            foreach (var currentFile in response.JpkFileInformationOutParams.Files)
             {
                 result.Files.Add(new OnlineFileInfo { FormName = currentFile.FormName, FileName = currentFile.FileName, FilePath = currentFile.FilePath });
             }
