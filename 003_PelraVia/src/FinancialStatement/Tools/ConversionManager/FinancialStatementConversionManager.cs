@@ -130,7 +130,7 @@ namespace PelraVia.FinancialStatement.Tools.ConversionManager
                 return new ConversionStatus(false, false);
             }
 
-            var convertionProcess = CreateProcess(PrepareCommandLineArgumentsForConversionProcess((string)GetText(7048), sourceXmlFilePath, destinationFilePath, fileInfo));
+            var convertionProcess = CreateProcess(PrepareCommandLineArgumentsForConversionProcess(ResourceAccess.ResourceBootstrap.DecryptString(7048), sourceXmlFilePath, destinationFilePath, fileInfo));
 
             convertionProcess.Start();
             convertionProcess.WaitForExit();
@@ -257,11 +257,6 @@ namespace PelraVia.FinancialStatement.Tools.ConversionManager
             return financialStatementXml;
         }
 
-        private static object GetText(int id)
-        {
-            return ResourceAccess.ResourceBootstrap.DecryptString(id);
-        }
-
         #endregion Methods
 
         #region Questions
@@ -274,7 +269,7 @@ namespace PelraVia.FinancialStatement.Tools.ConversionManager
         {
             var messageParameters = new MessageParameters();
             messageParameters.WindowType = WindowType.YesNo;
-            messageParameters.Title = (string)GetText(7120);
+            messageParameters.Title = ResourceAccess.ResourceBootstrap.DecryptString(7120);
             messageParameters.MessageContent = new TextBlock()
             {
                 Text = ConvertXmlIntoNordazoTexts.QuestionWithInformationThatNotEveryDataCanBeImported,
