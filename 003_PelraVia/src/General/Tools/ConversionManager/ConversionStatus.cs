@@ -192,7 +192,7 @@ namespace PelraVia.General.Tools.ConversionManager
 			ExitCode exitCode = ExitCodesFactory.GetExitCode(processExitCode);
 			// Success needs both a zero exit code and the destination file on disk; a zero code
 			// without the output file still counts as failure.
-			bool success = exitCode.ExitCodeValue == 0 && File.Exists(destinationFilePath);
+			bool success = exitCode.ExitCodeValue == (int)ExitCodeValues.SUCCESS && File.Exists(destinationFilePath);
 			return new ConversionStatus(success, exitCode.DisplayErrorMessage, exitCode.Description);
 		}
 	}
