@@ -75,8 +75,7 @@ namespace Nordazo.ExternalTasksRunner.ExitCodes
                 description = exitCodeConfig.Description;
             }
 
-            var exitCode = new ExitCode(exitCodeValue, displayErrorMessage, description);
-            return exitCode;
+            return new ExitCode(exitCodeValue, displayErrorMessage, description);
         }
 
         /// <summary>
@@ -85,8 +84,7 @@ namespace Nordazo.ExternalTasksRunner.ExitCodes
         /// </summary>
         public static ExitCode GetExitCode(ExitCodeValues exitCodeValue)
         {
-            int exitCodeValueInt = (int) exitCodeValue;
-            return GetExitCode(exitCodeValueInt);
+            return GetExitCode((int) exitCodeValue);
         }
     }
 }

@@ -179,8 +179,7 @@ namespace KonfiguracjaUzytkownikaProjekt
         {
             // Never returns null. A missing file or an unreadable one yields an object with
             // default values.
-            KonfiguracjaUzytkownika konfiguracja = ToObject(WzoryDrukowUstawienia.Ustawienia.SciezkaKonfiguracjaUzytkownika);
-            return konfiguracja;
+            return ToObject(WzoryDrukowUstawienia.Ustawienia.SciezkaKonfiguracjaUzytkownika);
 
         }
 

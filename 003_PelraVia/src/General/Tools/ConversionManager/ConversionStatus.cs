@@ -175,8 +175,7 @@ namespace PelraVia.General.Tools.ConversionManager
 			StringBuilder stringBuilder = new StringBuilder(PrepareCommandLineArgumentsForConversionProcess(operationName, sourceXmlFilePath, destinationFilePath, (OnlineFileInfo)financialStatementOnlineFileInfo));
 			string value = ResourceBootstrap.DecryptString(3118);
 			// The calculations unit is passed as its underlying integer value, not its name.
-			int num = (int)financialStatementOnlineFileInfo.CalculationsUnit;
-			stringBuilder.AppendFormat(Format(value, num.ToString()), new object[0]);
+			stringBuilder.AppendFormat(Format(value, ((int)financialStatementOnlineFileInfo.CalculationsUnit).ToString()), new object[0]);
 			return stringBuilder.ToString();
 		}
 

@@ -75,8 +75,7 @@ namespace PelraVia.Jpk.Tools.XmlParser
 
         private XmlNode SelectNode(string xpath)
         {
-            XmlNode result = m_xmlDocument.SelectSingleNode(xpath);
-            return result;
+            return m_xmlDocument.SelectSingleNode(xpath);
         }
     }
 }
