@@ -189,7 +189,7 @@ namespace WzoryDrukowPakowanie
 
 			try
 			{
-				using (var plik_docelowy = (FileStream)File.Create(nazwa_pliku_tymczasowego))
+				using (var plik_docelowy = File.Create(nazwa_pliku_tymczasowego))
 				{
 					// A stream already held by FileLocker is reused and must not be closed here;
 					// only a stream opened by PobierzStrumien is closed, tracked by
@@ -428,7 +428,7 @@ namespace WzoryDrukowPakowanie
 			if (scieka.Length > 0)
 			{
 				//tworzymy plik docelowy
-				using (var docelowyPlik = (FileStream)File.Create(scieka_docelowa))
+				using (var docelowyPlik = File.Create(scieka_docelowa))
 				{
 					if (zawartosc_pliku_archiwalnego.Size > 0)
 					{
