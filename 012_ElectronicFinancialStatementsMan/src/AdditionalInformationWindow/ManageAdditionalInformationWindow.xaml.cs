@@ -6,14 +6,7 @@ namespace AdditionalInformationWindow {
             InitializeComponent();
             // The view model gets its ParentWindow here, before it becomes the DataContext.
             viewModel.ParentWindow = this;
-            SetDataContext(this, viewModel);
-        }
-        /// <summary>
-        /// The element must be a FrameworkElement. Any other type throws InvalidCastException from
-        /// the cast.
-        /// </summary>
-        internal static void SetDataContext(object element, object dataContext) {
-            ((System.Windows.FrameworkElement)(element)).DataContext = dataContext;
+            DataContext = viewModel;
         }
     }
 }
