@@ -175,8 +175,7 @@ namespace PelraVia.General.Tools.ConversionManager
 			StringBuilder stringBuilder = new StringBuilder(PrepareCommandLineArgumentsForConversionProcess(operationName, sourceXmlFilePath, destinationFilePath, (OnlineFileInfo)financialStatementOnlineFileInfo));
 			string value = ResourceBootstrap.DecryptString(3118);
 			// The calculations unit is passed as its underlying integer value, not its name.
-			int num = (int)financialStatementOnlineFileInfo.CalculationsUnit;
-			stringBuilder.AppendFormat(Format(value, num.ToString()), new object[0]);
+			stringBuilder.AppendFormat(Format(value, ((int)financialStatementOnlineFileInfo.CalculationsUnit).ToString()), new object[0]);
 			return stringBuilder.ToString();
 		}
 
@@ -192,7 +191,7 @@ namespace PelraVia.General.Tools.ConversionManager
 			ExitCode exitCode = ExitCodesFactory.GetExitCode(processExitCode);
 			// Success needs both a zero exit code and the destination file on disk; a zero code
 			// without the output file still counts as failure.
-			bool success = exitCode.ExitCodeValue == 0 && File.Exists(destinationFilePath);
+			bool success = exitCode.ExitCodeValue == (int)ExitCodeValues.SUCCESS && File.Exists(destinationFilePath);
 			return new ConversionStatus(success, exitCode.DisplayErrorMessage, exitCode.Description);
 		}
 	}

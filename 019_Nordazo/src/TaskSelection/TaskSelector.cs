@@ -1,13 +1,13 @@
 
-namespace tO5a7rBMWI6wbEt7TH
+namespace TaskSelection
 {
-    abstract class EwidencjaVat
+    abstract class TaskSelector
     {
         /// <summary>
         /// Returns the import task for the requested operation, a financial statement or an audit
         /// file, building its converter with the application's id, name and version.
         /// </summary>
-        public static FolderCleaning.CleanupTaskBase Execute(CommandLineOptions.RunOptions appData)
+        public static FolderCleaning.CleanupTaskBase SelectTask(CommandLineOptions.RunOptions appData)
         {
             // The version string must parse as a System.Version, otherwise construction throws
             // before any operation is chosen.
@@ -15,12 +15,12 @@ namespace tO5a7rBMWI6wbEt7TH
 
             // The operation is compared by string equality with a resource string, so it must
             // match exactly, including case; an operation matching neither resource yields null.
-            if ((string)GetRequestKind(appData) == (string)GetStringResource(0))
+            if (appData.Operation == I347iuanIROyxfqhW6.ResourceStrings.AKfcYH91Vg(0))
             {
-                return new FinancialStatements.FinancialStatementTask((PelraVia.FinancialStatement.Tools.XmlConverter.FinancialStatementXmlIntoNordazoConverter)CreateFinancialStatementConverterObject(applicationInfo));
+                return new FinancialStatements.FinancialStatementTask(CreateFinancialStatementConverter(applicationInfo));
             }
 
-            if ((string)GetRequestKind(appData) == (string)GetStringResource(72))
+            if (appData.Operation == I347iuanIROyxfqhW6.ResourceStrings.AKfcYH91Vg(72))
             {
                 return new JpkConverters.JpkTask(CreateJpkConverter(applicationInfo));
             }
@@ -30,7 +30,7 @@ namespace tO5a7rBMWI6wbEt7TH
             return null;
         }
 
-        private static PelraVia.FinancialStatement.Tools.XmlConverter.FinancialStatementXmlIntoNordazoConverter CreateFinancialStatementConverter(DostawcaDrukowProject.Calculations.Helpers.ApplicationInfo applicationInfo)
+        internal static PelraVia.FinancialStatement.Tools.XmlConverter.FinancialStatementXmlIntoNordazoConverter CreateFinancialStatementConverter(DostawcaDrukowProject.Calculations.Helpers.ApplicationInfo applicationInfo)
         {
             // Each converter gets its own pair of internet file downloaders, one wrapped for
             // document download and one for the forms manager; none are shared between calls.
@@ -56,21 +56,6 @@ namespace tO5a7rBMWI6wbEt7TH
 
             // Only commercial activation counts; any other activation state gives false.
             return IsCommercialActive(activationInfo);
-        }
-
-        internal static object GetRequestKind(object appData)
-        {
-            return ((CommandLineOptions.RunOptions)appData).Operation;
-        }
-
-        internal static object GetStringResource(int index)
-        {
-            return I347iuanIROyxfqhW6.ResourceStrings.AKfcYH91Vg(index);
-        }
-
-        internal static object CreateFinancialStatementConverterObject(object applicationInfo)
-        {
-            return CreateFinancialStatementConverter((DostawcaDrukowProject.Calculations.Helpers.ApplicationInfo)applicationInfo);
         }
 
         internal static DrukProject.Enums.AplikacjeWykorzystujaceDruki GetAppId(object applicationInfo)
