@@ -96,8 +96,8 @@ namespace ElectronicFinancialStatements.ViewModels
 			GoToKasWebPageCommand = new DelegateCommand(OnGoToWebPage, CanGoToWebPage);
 
 			//Pobranie menadżera plików
-			QNYhfeS2Yh = SingletonsStorage.Instance.FilesManager;
-			QNYhfeS2Yh.PropertyChanged += OnFilesManagerPropertyChanged;
+			_filesManager = SingletonsStorage.Instance.FilesManager;
+			_filesManager.PropertyChanged += OnFilesManagerPropertyChanged;
 
 			//Inicjalizacja danych sprawozdania finansowego
 			OnRefreshCommand(null);
@@ -239,14 +239,14 @@ namespace ElectronicFinancialStatements.ViewModels
 		{
 			// The signing file can be displayed, signed or removed only once the statement has
 			// left the ToWyslania state.
-			var stanWysylkiSprawozdania = QNYhfeS2Yh.GetCurrentKasApiSendingInfo().StanWysylkiSprawozdania;
+			var stanWysylkiSprawozdania = _filesManager.GetCurrentKasApiSendingInfo().StanWysylkiSprawozdania;
 			return stanWysylkiSprawozdania != StanWysylkiSprawozdania.ToWyslania;
 		}
 
 		private void OnDisplaySigningXmlFileCommand(object o)
 		{
 			//Forsownie zapis plików przed ich modyfikacją
-			QNYhfeS2Yh.SaveChangesInGeneralFinancialStatementFile();
+			_filesManager.SaveChangesInGeneralFinancialStatementFile();
 			// The selection is null when no SigningXml file is registered yet.
 			SelectedGeneralFinancialStatementFile = FinancialStatementGeneralFiles.FirstOrDefault(f => f.FileType == FileKind.SigningXml);
 		}
@@ -313,7 +313,7 @@ namespace ElectronicFinancialStatements.ViewModels
 		{
 			// The anchor is passed already percent-encoded, while the other wiki links pass plain
 			// Polish text.
-			var result = QNYhfeS2Yh.DisplayEfsContentWikiPage("Optymalizacja-procesu-przesy%C5%82ania-dokument%C3%B3w-do-KAS/#procedura-do%C5%82%C4%85czania-podpisu-elektronicznego-do-sprawozdania-finansowego");
+			var result = _filesManager.DisplayEfsContentWikiPage("Optymalizacja-procesu-przesy%C5%82ania-dokument%C3%B3w-do-KAS/#procedura-do%C5%82%C4%85czania-podpisu-elektronicznego-do-sprawozdania-finansowego");
 
 			if (result.Status.messageStatus.ReportedStatus == StatusInfo.Error)
 				ErrorHandlingProgramm.ErrorFunctionStandart(result.Status.messageStatus.ToString());
@@ -335,7 +335,7 @@ namespace ElectronicFinancialStatements.ViewModels
 
 		private void OnOpenKrsNumbersWikiPageCommand(object o)
 		{
-			var result = QNYhfeS2Yh.DisplayEfsContentWikiPage("Optymalizacja-procesu-przesyłania-dokumentów-do-KAS/#numery-krs");
+			var result = _filesManager.DisplayEfsContentWikiPage("Optymalizacja-procesu-przesyłania-dokumentów-do-KAS/#numery-krs");
 
 			if (result.Status.messageStatus.ReportedStatus == StatusInfo.Error)
 				ErrorHandlingProgramm.ErrorFunctionStandart(result.Status.messageStatus.ToString());
@@ -357,7 +357,7 @@ namespace ElectronicFinancialStatements.ViewModels
 
 		private void OnOpenInitRequestXmlWikiPageCommand(object o)
 		{
-			var result = QNYhfeS2Yh.DisplayEfsContentWikiPage("Optymalizacja-procesu-przesyłania-dokumentów-do-KAS/#ręczne-dodanie-pliku-initrequestxml");
+			var result = _filesManager.DisplayEfsContentWikiPage("Optymalizacja-procesu-przesyłania-dokumentów-do-KAS/#ręczne-dodanie-pliku-initrequestxml");
 
 			if (result.Status.messageStatus.ReportedStatus == StatusInfo.Error)
 				ErrorHandlingProgramm.ErrorFunctionStandart(result.Status.messageStatus.ToString());
@@ -374,19 +374,19 @@ namespace ElectronicFinancialStatements.ViewModels
 
 		private bool CanSignSigningXmlCommand(object o)
 		{
-			var stanWysylkiSprawozdania = QNYhfeS2Yh.GetCurrentKasApiSendingInfo().StanWysylkiSprawozdania;
+			var stanWysylkiSprawozdania = _filesManager.GetCurrentKasApiSendingInfo().StanWysylkiSprawozdania;
 			return stanWysylkiSprawozdania != StanWysylkiSprawozdania.ToWyslania;
 		}
 
 		private void OnSignSigningXmlCommand(object o)
 		{
 			//Forsownie zapis plików przed ich modyfikacją
-			QNYhfeS2Yh.SaveChangesInGeneralFinancialStatementFile();
+			_filesManager.SaveChangesInGeneralFinancialStatementFile();
 
 			var model = new SignXmlModel();
 
 			//Wczytanie pliku
-			var resultImport = QNYhfeS2Yh.LoadXmlFileToSign();
+			var resultImport = _filesManager.LoadXmlFileToSign();
 
 			if (resultImport.Status.messageStatus.ReportedStatus == StatusInfo.Error)
 			{
@@ -399,7 +399,7 @@ namespace ElectronicFinancialStatements.ViewModels
 			//Funkcja do sprawdzania czy nie przekroczono liczby dozwolonych podpisów
 			bool FileHasMaxNumberOfSignatures(string x)
 			{
-				var result = QNYhfeS2Yh.FinancialStatementGenerator.FileHasMaxNumberOfSignatures(x);
+				var result = _filesManager.FinancialStatementGenerator.FileHasMaxNumberOfSignatures(x);
 				return result;
 			}
 
@@ -408,13 +408,13 @@ namespace ElectronicFinancialStatements.ViewModels
 			//Zatwierdzenie podpisu
 			model.Callback = xml =>
 								{
-									var fincialStatementDocumentFile = QNYhfeS2Yh.GetFinancialStatementFile(FileKind.FinancialStatementDocumentXml);
+									var fincialStatementDocumentFile = _filesManager.GetFinancialStatementFile(FileKind.FinancialStatementDocumentXml);
 
-									if (!QNYhfeS2Yh.FinancialStatementGenerator.GeneratePdf(fincialStatementDocumentFile.FilePath))
+									if (!_filesManager.FinancialStatementGenerator.GeneratePdf(fincialStatementDocumentFile.FilePath))
 										return;
 
 									//Wczytanie pliku (ze wszystkimi podpisami)
-									var result = QNYhfeS2Yh.LoadXmlFileToSign();
+									var result = _filesManager.LoadXmlFileToSign();
 
 									if (result.Status.messageStatus.ReportedStatus == StatusInfo.Error)
 									{
@@ -423,7 +423,7 @@ namespace ElectronicFinancialStatements.ViewModels
 									}
 
 									//Dodanie nowego pliku do listy plików wygenerowanych
-									QNYhfeS2Yh.AddFinancialStatementFile(result.Data.FilePath, Path.GetFileName(result.Data.FilePath), FileKind.SigningXml);
+									_filesManager.AddFinancialStatementFile(result.Data.FilePath, Path.GetFileName(result.Data.FilePath), FileKind.SigningXml);
 
 									//Odblokowanie pliku
 									FileLocker.Instancja.UnlockFileStream(result.Data.FilePath);
@@ -442,13 +442,13 @@ namespace ElectronicFinancialStatements.ViewModels
 			var fileName = $"EFS_SignFile_{DateTimeNow.Now:yyyyMMdd}_{DateTimeNow.Now:HHmmss}_{Guid.NewGuid()}{WzoryDrukowUstawienia.Ustawienia.PlikXmlRozszerzenie}";
 
 			//Zdefiniowanie nazwy pliku
-			if (QNYhfeS2Yh.TypSprawozdania == TypSprawozdania.Biznes)
-				model.FilePath = Path.Combine(QNYhfeS2Yh.GetWordReportsDirectoryNameForBusiness(), DocumentConstants.NazwaKataloguEFSDlaBiznesu, fileName);
+			if (_filesManager.TypSprawozdania == TypSprawozdania.Biznes)
+				model.FilePath = Path.Combine(_filesManager.GetWordReportsDirectoryNameForBusiness(), DocumentConstants.NazwaKataloguEFSDlaBiznesu, fileName);
 			else
-				model.FilePath = Path.Combine(QNYhfeS2Yh.GetWordReportsDirectoryNameForAccountancyOffice(), DocumentConstants.NazwaKataloguEFSDlaBiura, fileName);
+				model.FilePath = Path.Combine(_filesManager.GetWordReportsDirectoryNameForAccountancyOffice(), DocumentConstants.NazwaKataloguEFSDlaBiura, fileName);
 
 			//Zapisanie pliku do folderu tymczasowego
-			var resultSaveTempData = QNYhfeS2Yh.SaveFileFromMemoryToTemporaryFile(model.Xml, model.FilePath);
+			var resultSaveTempData = _filesManager.SaveFileFromMemoryToTemporaryFile(model.Xml, model.FilePath);
 
 			if (resultSaveTempData.Status.messageStatus.ReportedStatus == StatusInfo.Error)
 			{
@@ -457,13 +457,13 @@ namespace ElectronicFinancialStatements.ViewModels
 			}
 
 			//Blokowanie plików
-			QNYhfeS2Yh.LockFilesAndDirectory();
+			_filesManager.LockFilesAndDirectory();
 
 			//Otwarcie okna do podpisania pliku xml
 			new SignWindow(model).ShowDialog();
 
 			//Odblokowanie plików
-			QNYhfeS2Yh.UnLockFilesAndDirectory();
+			_filesManager.UnLockFilesAndDirectory();
 
 			// The steps after signing run in a fixed order. Saving comes first, then reloading,
 			// then removing the earlier statement document, then registering the signed file. Any
@@ -471,10 +471,10 @@ namespace ElectronicFinancialStatements.ViewModels
 			if (model.DocumentHasBeenSigned)
 			{
 				//Zapisanie pliku
-				QNYhfeS2Yh.SaveFilesToTemporaryDirectory();
+				_filesManager.SaveFilesToTemporaryDirectory();
 
 				//Wczytanie pliku
-				var result = QNYhfeS2Yh.LoadXmlFileToSign();
+				var result = _filesManager.LoadXmlFileToSign();
 
 				if (result.Status.messageStatus.ReportedStatus == StatusInfo.Error)
 				{
@@ -483,7 +483,7 @@ namespace ElectronicFinancialStatements.ViewModels
 				}
 
 				//Usunięcie dokumentu wygenerowanego wcześniej
-				var usunieciePlikuSprawozdania = QNYhfeS2Yh.RemoveGeneralFinancialStatementFile(FinancialStatementAdvancedGenerator.FinancialStatementDocumentXml);
+				var usunieciePlikuSprawozdania = _filesManager.RemoveGeneralFinancialStatementFile(FinancialStatementAdvancedGenerator.FinancialStatementDocumentXml);
 
 				// ErrorContinue is treated as a failure here as well, so the signed file is not
 				// registered if the old document was only partly removed.
@@ -494,7 +494,7 @@ namespace ElectronicFinancialStatements.ViewModels
 				}
 
 				//Dodanie nowego pliku do listy plików wygenerowanych
-				QNYhfeS2Yh.AddFinancialStatementFile(result.Data.FilePath, Path.GetFileName(result.Data.FilePath), FileKind.SigningXml);
+				_filesManager.AddFinancialStatementFile(result.Data.FilePath, Path.GetFileName(result.Data.FilePath), FileKind.SigningXml);
 
 				//Odblokowanie pliku
 				FileLocker.Instancja.UnlockFileStream(result.Data.FilePath);
@@ -512,7 +512,7 @@ namespace ElectronicFinancialStatements.ViewModels
 
 		private bool CanRemoveSigningXmlCommand(object o)
 		{
-			var stanWysylkiSprawozdania = QNYhfeS2Yh.GetCurrentKasApiSendingInfo().StanWysylkiSprawozdania;
+			var stanWysylkiSprawozdania = _filesManager.GetCurrentKasApiSendingInfo().StanWysylkiSprawozdania;
 			return stanWysylkiSprawozdania != StanWysylkiSprawozdania.ToWyslania;
 		}
 
@@ -528,10 +528,10 @@ namespace ElectronicFinancialStatements.ViewModels
 				return;
 
 			//Forsownie zapis plików przed ich modyfikacją
-			QNYhfeS2Yh.SaveChangesInGeneralFinancialStatementFile();
+			_filesManager.SaveChangesInGeneralFinancialStatementFile();
 
 			//Usunięcie dokumentu
-			var resultStatus = QNYhfeS2Yh.RemoveGeneralFinancialStatementFile(FinancialStatementAdvancedGenerator.SigningXml);
+			var resultStatus = _filesManager.RemoveGeneralFinancialStatementFile(FinancialStatementAdvancedGenerator.SigningXml);
 
 			// Any Error result shows the "file does not exist" message, whatever the real cause.
 			if (resultStatus.ReportedStatus == StatusInfo.Error)
@@ -549,7 +549,7 @@ namespace ElectronicFinancialStatements.ViewModels
 
 		private bool CanRemoveInitRequestXmlSigningXmlCommand(object o)
 		{
-			var stanWysylkiSprawozdania = QNYhfeS2Yh.GetCurrentKasApiSendingInfo().StanWysylkiSprawozdania;
+			var stanWysylkiSprawozdania = _filesManager.GetCurrentKasApiSendingInfo().StanWysylkiSprawozdania;
 			return stanWysylkiSprawozdania != StanWysylkiSprawozdania.ToWyslania;
 		}
 
@@ -561,10 +561,10 @@ namespace ElectronicFinancialStatements.ViewModels
 				return;
 
 			//Forsownie zapis plików przed ich modyfikacją
-			QNYhfeS2Yh.SaveChangesInGeneralFinancialStatementFile();
+			_filesManager.SaveChangesInGeneralFinancialStatementFile();
 
 			//Usunięcie dokumentu
-			var resultStatus = QNYhfeS2Yh.RemoveGeneralFinancialStatementFile(FinancialStatementAdvancedGenerator.InitRequestXml);
+			var resultStatus = _filesManager.RemoveGeneralFinancialStatementFile(FinancialStatementAdvancedGenerator.InitRequestXml);
 
 			if (resultStatus.ReportedStatus == StatusInfo.Error)
 				Error.Show(Texts.ElectronicFinancialStatements.RemovingInitRequestXmlFileImpossibleBecauseFileDoesntExists, Window.GetWindow(ViewOwner));
@@ -587,7 +587,7 @@ namespace ElectronicFinancialStatements.ViewModels
 		private void OnExportInitRequestXmlCommand(object o)
 		{
 			//Forsownie zapis plików przed ich modyfikacją
-			QNYhfeS2Yh.SaveChangesInGeneralFinancialStatementFile();
+			_filesManager.SaveChangesInGeneralFinancialStatementFile();
 
 			var saveFileDialog = new System.Windows.Forms.SaveFileDialog
 			{
@@ -608,7 +608,7 @@ namespace ElectronicFinancialStatements.ViewModels
 			if (!destinationFilePath.EndsWith(ElectronicFinancialStatementSettings.AutoGeneratedPdfFileName))
 				destinationFilePath += ElectronicFinancialStatementSettings.AutoGeneratedPdfFileName;
 
-			var resultWriteFile = QNYhfeS2Yh.WritePdfFileToDestinationDirectory(ElectronicFinancialStatementSettings.AutoGeneratedPdfFileName, destinationFilePath);
+			var resultWriteFile = _filesManager.WritePdfFileToDestinationDirectory(ElectronicFinancialStatementSettings.AutoGeneratedPdfFileName, destinationFilePath);
 
 			if (resultWriteFile.Code == FilesManagerResultCode.Error)
 			{
@@ -636,7 +636,7 @@ namespace ElectronicFinancialStatements.ViewModels
 		private void OnExportFinancialStatementXmlCommand(object o)
 		{
 			//Forsownie zapis plików przed ich modyfikacją
-			QNYhfeS2Yh.SaveChangesInGeneralFinancialStatementFile();
+			_filesManager.SaveChangesInGeneralFinancialStatementFile();
 
 			var saveFileDialog = new System.Windows.Forms.SaveFileDialog
 			{
@@ -656,7 +656,7 @@ namespace ElectronicFinancialStatements.ViewModels
 			if (!destinationFilePath.EndsWith(Ustawienia.PlikXmlRozszerzenie))
 				destinationFilePath += Ustawienia.PlikXmlRozszerzenie;
 
-			var resultWriteFile = QNYhfeS2Yh.WriteKasXMLFileToDestinationDirectory(ElectronicFinancialStatementApiFileNames.ElectronicFinancialStatementApiXmlFileName, destinationFilePath);
+			var resultWriteFile = _filesManager.WriteKasXMLFileToDestinationDirectory(ElectronicFinancialStatementApiFileNames.ElectronicFinancialStatementApiXmlFileName, destinationFilePath);
 
 			if (resultWriteFile.Code == FilesManagerResultCode.Error)
 			{
@@ -684,7 +684,7 @@ namespace ElectronicFinancialStatements.ViewModels
 		private void OnExportPdfForUsCommand(object o)
 		{
 			//Forsownie zapis plików przed ich modyfikacją
-			QNYhfeS2Yh.SaveChangesInGeneralFinancialStatementFile();
+			_filesManager.SaveChangesInGeneralFinancialStatementFile();
 
 			var saveFileDialog = new System.Windows.Forms.SaveFileDialog
 			{
@@ -702,7 +702,7 @@ namespace ElectronicFinancialStatements.ViewModels
 			if (!destinationFilePath.EndsWith(ElectronicFinancialStatementSettings.AutoGeneratedPdfFileNameForSzb))
 				destinationFilePath += ElectronicFinancialStatementSettings.AutoGeneratedPdfFileNameForSzb;
 
-			var resultWriteFile = QNYhfeS2Yh.WritePdfFileToDestinationDirectory(ElectronicFinancialStatementSettings.AutoGeneratedPdfFileNameForSzb, destinationFilePath);
+			var resultWriteFile = _filesManager.WritePdfFileToDestinationDirectory(ElectronicFinancialStatementSettings.AutoGeneratedPdfFileNameForSzb, destinationFilePath);
 
 			if (resultWriteFile.Code == FilesManagerResultCode.Error)
 			{
@@ -734,7 +734,7 @@ namespace ElectronicFinancialStatements.ViewModels
 		private void OnImportFinancialStatementXmlCommand(object o)
 		{
 			//Forsownie zapis plików przed ich modyfikacją
-			QNYhfeS2Yh.SaveChangesInGeneralFinancialStatementFile();
+			_filesManager.SaveChangesInGeneralFinancialStatementFile();
 
 			var resultInformation = Question.Show(Texts.ElectronicFinancialStatements.SaveChangesBeforeExportingFinancialStatementFile, Window.GetWindow(ViewOwner));
 
@@ -768,8 +768,8 @@ namespace ElectronicFinancialStatements.ViewModels
 
 			// The import overwrites the working FinancialStatementDocumentXml. An Error result is
 			// reported as a failed copy, and the user is then told to save changes.
-			var destinationFilePath = QNYhfeS2Yh.GetPathToTheFinancialStatementFile(FileKind.FinancialStatementDocumentXml);
-			var resultImport = QNYhfeS2Yh.ImportFinancialStatementFileToWorkingDirectory(sourceFilePath, destinationFilePath);
+			var destinationFilePath = _filesManager.GetPathToTheFinancialStatementFile(FileKind.FinancialStatementDocumentXml);
+			var resultImport = _filesManager.ImportFinancialStatementFileToWorkingDirectory(sourceFilePath, destinationFilePath);
 
 			//Plik prawdopodobnie nie została skopiowana
 			if (resultImport.Status.messageStatus.ReportedStatus == StatusInfo.Error)
@@ -798,7 +798,7 @@ namespace ElectronicFinancialStatements.ViewModels
 		private void OnDisplaySignaturePropertiesCommand(object o)
 		{
 			//Funkcja pomocnicza, która zwraca listę właściwości podpisów
-			XmlSignatureProperties LocalLoadSignatureProperties(string x) => QNYhfeS2Yh.FinancialStatementGenerator.LoadSignatureProperties(x);
+			XmlSignatureProperties LocalLoadSignatureProperties(string x) => _filesManager.FinancialStatementGenerator.LoadSignatureProperties(x);
 
 			var model = new DisplaySignaturePropertiesModel();
 			model.LoadSignatureProperties = LocalLoadSignatureProperties;
@@ -831,7 +831,7 @@ namespace ElectronicFinancialStatements.ViewModels
 				return;
 
 			//Forsownie zapis plików przed ich modyfikacją
-			QNYhfeS2Yh.SaveChangesInGeneralFinancialStatementFile();
+			_filesManager.SaveChangesInGeneralFinancialStatementFile();
 
 			var openFileDialog = new System.Windows.Forms.OpenFileDialog
 			{
@@ -847,13 +847,13 @@ namespace ElectronicFinancialStatements.ViewModels
 			if (String.IsNullOrEmpty(sourcePath))
 				return;
 
-			var destinationPath = QNYhfeS2Yh.GetPathToTheFinancialStatementFile(FileKind.InitRequestXml);
+			var destinationPath = _filesManager.GetPathToTheFinancialStatementFile(FileKind.InitRequestXml);
 
 			//Skopiowanie pliku
 			File.Copy(sourcePath, destinationPath, true);
 
 			//Zapis pliku do katalogu tymczasowego
-			QNYhfeS2Yh.SaveFilesToTemporaryDirectory();
+			_filesManager.SaveFilesToTemporaryDirectory();
 
 			Information.Show(Texts.ElectronicFinancialStatements.ImportingFinancialStatementFileSaveChangesBefore, Window.GetWindow(ViewOwner));
 		}
@@ -871,7 +871,7 @@ namespace ElectronicFinancialStatements.ViewModels
 		{
 			// Sending is possible only while the statement is in the ToWyslania state, which is
 			// the opposite of the signing commands.
-			var stanWysylkiSprawozdania = QNYhfeS2Yh.GetCurrentKasApiSendingInfo().StanWysylkiSprawozdania;
+			var stanWysylkiSprawozdania = _filesManager.GetCurrentKasApiSendingInfo().StanWysylkiSprawozdania;
 			if (stanWysylkiSprawozdania == StanWysylkiSprawozdania.ToWyslania)
 				return true;
 
@@ -881,38 +881,38 @@ namespace ElectronicFinancialStatements.ViewModels
 		private async Task OnSendXmlFileCommand(object arg, CancellationToken token)
 		{
 			//Ustawienie flagi blokady wszystkich plików, pokazania okna oczekiwania oraz zablokowania przycisków walidacji oraz wysyłania pliku
-			QNYhfeS2Yh.FilesLocked = true;
-			QNYhfeS2Yh.ShowWaitWindow = true;
+			_filesManager.FilesLocked = true;
+			_filesManager.ShowWaitWindow = true;
 			ValidateXmlFileLocker = ChangeValidateLocker;
 			EnableCancelingOfSendingInitRequestFile = true;
 
 			//Zablokowanie wszystkich plików
-			QNYhfeS2Yh.LockFilesAndDirectory();
+			_filesManager.LockFilesAndDirectory();
 
 			//Wysłanie do KAS poprzez serwery ESB za pomocą usług WCF
-			var resultDownloadXmlFile = await QNYhfeS2Yh.SendInitRequestFile(token);
+			var resultDownloadXmlFile = await _filesManager.SendInitRequestFile(token);
 
 			if (resultDownloadXmlFile.Status.messageStatus.ReportedStatus == StatusInfo.Cancel)
 			{
 				// When the send is cancelled, the message is not shown here. It is registered on
 				// the cancellation token source, so it appears when that token is cancelled, or at
 				// once if it already has been.
-				QNYhfeS2Yh.CancelSendingInitRequestTokenSource.Token.Register(() => ErrorHandlingProgramm.ErrorFunctionStandart(resultDownloadXmlFile.Status.messageStatus.ToString()));
+				_filesManager.CancelSendingInitRequestTokenSource.Token.Register(() => ErrorHandlingProgramm.ErrorFunctionStandart(resultDownloadXmlFile.Status.messageStatus.ToString()));
 
 				//Przywrócenie właściwości przycisku wysłania do KAS
-				QNYhfeS2Yh.ShowCancelSendingInitRequestButton = false;
+				_filesManager.ShowCancelSendingInitRequestButton = false;
 			}
 			else if (resultDownloadXmlFile.Status.messageStatus.ReportedStatus == StatusInfo.Error)
 			{
 				Error.Show(resultDownloadXmlFile.Status.messageStatus.ToString());
 
 				//Przywrócenie właściwości przycisku wysłania do KAS
-				QNYhfeS2Yh.ShowCancelSendingInitRequestButton = false;
+				_filesManager.ShowCancelSendingInitRequestButton = false;
 			}
 
-			QNYhfeS2Yh.UnLockFilesAndDirectory();
-			QNYhfeS2Yh.FilesLocked = false;
-			QNYhfeS2Yh.ShowWaitWindow = false;
+			_filesManager.UnLockFilesAndDirectory();
+			_filesManager.FilesLocked = false;
+			_filesManager.ShowWaitWindow = false;
 			ValidateXmlFileLocker = null;
 			// The refresh re-reads the sending state, so a successful send leaves ToWyslania. That
 			// turns off sending and file editing and turns on the signing and removal commands.
@@ -944,17 +944,17 @@ namespace ElectronicFinancialStatements.ViewModels
 			// Every flag that depends on the sending state follows one rule. While the state is
 			// ToWyslania, the files can be edited and sent. In any other state they are read-only,
 			// and export, signing, display and removal are available.
-			IsXmlValid = QNYhfeS2Yh.GetCurrentKasApiSendingInfo().StanWysylkiSprawozdania != StanWysylkiSprawozdania.ToWyslania;
+			IsXmlValid = _filesManager.GetCurrentKasApiSendingInfo().StanWysylkiSprawozdania != StanWysylkiSprawozdania.ToWyslania;
 			ExportPdfEnabled = true;
-			ExportPdfForUsEnabled = QNYhfeS2Yh.IsSzbUser();
+			ExportPdfForUsEnabled = _filesManager.IsSzbUser();
 
 			// Both existence checks read the disk on each refresh.
 			// DisplayResponseParametersCommand depends on ProtocolParametersXmlFileExists, so it
 			// enables only after a refresh finds the file.
-			ConfirmationXmlFileExists = File.Exists(QNYhfeS2Yh.GetFinancialStatementFile(FilesManager.ConfirmationXml).FilePath);
-			ProtocolParametersXmlFileExists = File.Exists(QNYhfeS2Yh.GetFinancialStatementFile(FilesManager.ProtocolParametersInformationXml).FilePath);
+			ConfirmationXmlFileExists = File.Exists(_filesManager.GetFinancialStatementFile(FilesManager.ConfirmationXml).FilePath);
+			ProtocolParametersXmlFileExists = File.Exists(_filesManager.GetFinancialStatementFile(FilesManager.ProtocolParametersInformationXml).FilePath);
 
-			if (QNYhfeS2Yh.GetCurrentKasApiSendingInfo().StanWysylkiSprawozdania != StanWysylkiSprawozdania.ToWyslania)
+			if (_filesManager.GetCurrentKasApiSendingInfo().StanWysylkiSprawozdania != StanWysylkiSprawozdania.ToWyslania)
 			{
 				EditingXmlFilesEnabled = false;
 				ExportPdfEnabled = true;
@@ -997,7 +997,7 @@ namespace ElectronicFinancialStatements.ViewModels
 				return;
 
 			//Forsownie zapis plików przed ich modyfikacją
-			QNYhfeS2Yh.SaveChangesInGeneralFinancialStatementFile();
+			_filesManager.SaveChangesInGeneralFinancialStatementFile();
 
 			// The files are saved before the sending info is reset, so the reset does not discard
 			// unsaved edits.
@@ -1017,8 +1017,8 @@ namespace ElectronicFinancialStatements.ViewModels
 		{
 			// The receipt can be viewed only when the file exists and the statement has left the
 			// ToWyslania state.
-			var result = QNYhfeS2Yh.UpoFileExists();
-			if (result && QNYhfeS2Yh.GetCurrentKasApiSendingInfo().StanWysylkiSprawozdania != StanWysylkiSprawozdania.ToWyslania)
+			var result = _filesManager.UpoFileExists();
+			if (result && _filesManager.GetCurrentKasApiSendingInfo().StanWysylkiSprawozdania != StanWysylkiSprawozdania.ToWyslania)
 				return true;
 
 			return false;
@@ -1026,13 +1026,13 @@ namespace ElectronicFinancialStatements.ViewModels
 
 		private void OnOpenUpoCommand(object o)
 		{
-			var result = QNYhfeS2Yh.GetUpoFile();
+			var result = _filesManager.GetUpoFile();
 
 			// A null receipt file is ignored without a message.
 			if (result == null)
 				return;
 
-			QNYhfeS2Yh.File.View(result.FilePath, true);
+			_filesManager.File.View(result.FilePath, true);
 		}
 
 		#endregion
@@ -1050,20 +1050,20 @@ namespace ElectronicFinancialStatements.ViewModels
 		/// </summary>
 		private bool CanDownloadConfirmationCommand(object o)
 		{
-			return QNYhfeS2Yh.GetCurrentKasApiSendingInfo().StanWysylkiSprawozdania == StanWysylkiSprawozdania.WyslanoPlikStatus && QNYhfeS2Yh.IsXmlFileSent() && !QNYhfeS2Yh.UpoFileExists();
+			return _filesManager.GetCurrentKasApiSendingInfo().StanWysylkiSprawozdania == StanWysylkiSprawozdania.WyslanoPlikStatus && _filesManager.IsXmlFileSent() && !_filesManager.UpoFileExists();
 		}
 
 		private async Task OnDownloadConfirmationCommand(object args, CancellationToken token)
 		{
 			//Ustawienie blokowania plików
-			QNYhfeS2Yh.FilesLocked = true;
-			QNYhfeS2Yh.ShowWaitWindow = true;
+			_filesManager.FilesLocked = true;
+			_filesManager.ShowWaitWindow = true;
 
 			//Blokowanie plików
-			QNYhfeS2Yh.LockFilesAndDirectory();
+			_filesManager.LockFilesAndDirectory();
 
 			//Pobranie pliku UPO z KAS
-			var resultDownloadXmlFile = await QNYhfeS2Yh.RequestConfirmationFile(QNYhfeS2Yh.GetCurrentKasApiSendingInfo().IdentifierWebService, token);
+			var resultDownloadXmlFile = await _filesManager.RequestConfirmationFile(_filesManager.GetCurrentKasApiSendingInfo().IdentifierWebService, token);
 
 			// Any status other than Ok, including Cancel, is shown as an error, and the receipt is
 			// not saved.
@@ -1073,14 +1073,14 @@ namespace ElectronicFinancialStatements.ViewModels
 			{
 				// The receipt arrives as Base64 content and is saved through FileUpo to the
 				// temporary directory.
-				QNYhfeS2Yh.FileUpo.SaveFileFromMemoryToTemporaryDirectory(resultDownloadXmlFile.Data.Base64Content);
+				_filesManager.FileUpo.SaveFileFromMemoryToTemporaryDirectory(resultDownloadXmlFile.Data.Base64Content);
 				Information.Show(Texts.ElectronicFinancialStatements.ProcedureOfDownloadingUpoForElectronicFinancialStatementFileHasBeenFinished, Window.GetWindow(ViewOwner));
 			}
 
-			QNYhfeS2Yh.UnLockFilesAndDirectory();
+			_filesManager.UnLockFilesAndDirectory();
 
-			QNYhfeS2Yh.FilesLocked = false;
-			QNYhfeS2Yh.ShowWaitWindow = false;
+			_filesManager.FilesLocked = false;
+			_filesManager.ShowWaitWindow = false;
 
 			//Odświeżenie danych
 			OnRefreshCommand(null);
@@ -1097,17 +1097,17 @@ namespace ElectronicFinancialStatements.ViewModels
 
 		private bool CanDownloadStatusCommand(object o)
 		{
-			return QNYhfeS2Yh.GetCurrentKasApiSendingInfo().StanWysylkiSprawozdania == StanWysylkiSprawozdania.WyslanoPlik && QNYhfeS2Yh.IsXmlFileSent();
+			return _filesManager.GetCurrentKasApiSendingInfo().StanWysylkiSprawozdania == StanWysylkiSprawozdania.WyslanoPlik && _filesManager.IsXmlFileSent();
 		}
 
 		private async Task OnDownloadStatusCommand(object args, CancellationToken token)
 		{
 			//Ustawienie blokowania plików
-			QNYhfeS2Yh.FilesLocked = true;
-			QNYhfeS2Yh.ShowWaitWindow = true;
+			_filesManager.FilesLocked = true;
+			_filesManager.ShowWaitWindow = true;
 
 			//Blokowanie plików
-			QNYhfeS2Yh.LockFilesAndDirectory();
+			_filesManager.LockFilesAndDirectory();
 
 			// The status request runs while the files are locked and the wait window is shown.
 			// Every later branch must clear FilesLocked and ShowWaitWindow, because the error
@@ -1127,9 +1127,9 @@ namespace ElectronicFinancialStatements.ViewModels
 				{
 					ErrorHandlingProgramm.ErrorFunctionStandart(statusResponseXml.Status.messageStatus.ToString());
 					SendingStatus = "Nie ma... lub dopiero za moment - ponów próbę za minutę lub dwie.";
-					QNYhfeS2Yh.UnLockFilesAndDirectory();
-					QNYhfeS2Yh.FilesLocked = false;
-					QNYhfeS2Yh.ShowWaitWindow = false;
+					_filesManager.UnLockFilesAndDirectory();
+					_filesManager.FilesLocked = false;
+					_filesManager.ShowWaitWindow = false;
 					return;
 				}
 
@@ -1138,7 +1138,7 @@ namespace ElectronicFinancialStatements.ViewModels
 				// downloaded only after a successful status check.
 				if (statusResponseXml.Data.SendStatus == SendStatus.Success)
 				{
-					QNYhfeS2Yh.GetCurrentKasApiSendingInfo().StanWysylkiSprawozdania = StanWysylkiSprawozdania.WyslanoPlikStatus;
+					_filesManager.GetCurrentKasApiSendingInfo().StanWysylkiSprawozdania = StanWysylkiSprawozdania.WyslanoPlikStatus;
 					SendingStatus = Texts.ElectronicFinancialStatements.ConfirmationXmlAllDataAreAvailableForUpoFile;
 					ShowStatusWithDocumentsCount(statusResponseXml);
 				}
@@ -1172,17 +1172,17 @@ namespace ElectronicFinancialStatements.ViewModels
 				SendingStatus = Texts.ElectronicFinancialStatements.StatusXmlFileIsNullTryAgainLater;
 			}
 
-			QNYhfeS2Yh.UnLockFilesAndDirectory();
+			_filesManager.UnLockFilesAndDirectory();
 
-			QNYhfeS2Yh.FilesLocked = false;
-			QNYhfeS2Yh.ShowWaitWindow = false;
+			_filesManager.FilesLocked = false;
+			_filesManager.ShowWaitWindow = false;
 
 			//Odświeżenie danych
 			OnRefreshCommand(null);
 
 			// This runs after the refresh on every path that reaches it, including a null status,
 			// so it opens whatever status file is currently stored.
-			QNYhfeS2Yh.File.View(QNYhfeS2Yh.GetFinancialStatementFile(FilesManager.StatusXml).FilePath, true);
+			_filesManager.File.View(_filesManager.GetFinancialStatementFile(FilesManager.StatusXml).FilePath, true);
 		}
 
 		#endregion
@@ -1201,7 +1201,7 @@ namespace ElectronicFinancialStatements.ViewModels
 
 		private void OnLagerRefreshCommand(object args)
 		{
-			QNYhfeS2Yh.DisplayFinancialStatementWebPageForBusinessSendEnvelope();
+			_filesManager.DisplayFinancialStatementWebPageForBusinessSendEnvelope();
 		}
 
 		#endregion
@@ -1220,7 +1220,7 @@ namespace ElectronicFinancialStatements.ViewModels
 
 		private void OnGoToKasApiLoginPageCommand(object args)
 		{
-			QNYhfeS2Yh.DisplayFinancialStatementElectronicAccessKasWebPage();
+			_filesManager.DisplayFinancialStatementElectronicAccessKasWebPage();
 		}
 
 		#endregion
@@ -1240,14 +1240,14 @@ namespace ElectronicFinancialStatements.ViewModels
 		private async Task OnDisplayResponseParameters(object arg, CancellationToken token)
 		{
 			//Ustawienie flagi blokady wszystkich plików, pokazania okna oczekiwania oraz zablokowania przycisków walidacji oraz wysyłania pliku
-			QNYhfeS2Yh.FilesLocked = true;
-			QNYhfeS2Yh.ShowWaitWindow = true;
+			_filesManager.FilesLocked = true;
+			_filesManager.ShowWaitWindow = true;
 
 			//Zablokowanie wszystkich plików
-			QNYhfeS2Yh.LockFilesAndDirectory();
+			_filesManager.LockFilesAndDirectory();
 
 			//Request
-			var resultRequestProtocolParams = await QNYhfeS2Yh.RequestProtocolFile(QNYhfeS2Yh.GetCurrentKasApiSendingInfo().IdentifierWebService, token);
+			var resultRequestProtocolParams = await _filesManager.RequestProtocolFile(_filesManager.GetCurrentKasApiSendingInfo().IdentifierWebService, token);
 
 			// Ok needs no message. Cancel defers its message to the cancellation token, as sending
 			// does. ErrorContinue is only informational.
@@ -1258,7 +1258,7 @@ namespace ElectronicFinancialStatements.ViewModels
 					break;
 
 				case StatusInfo.Cancel:
-					QNYhfeS2Yh.CancelSendingInitRequestTokenSource.Token.Register(() => ErrorHandlingProgramm.ErrorFunctionStandart(resultRequestProtocolParams.Status.messageStatus.ToString()));
+					_filesManager.CancelSendingInitRequestTokenSource.Token.Register(() => ErrorHandlingProgramm.ErrorFunctionStandart(resultRequestProtocolParams.Status.messageStatus.ToString()));
 					break;
 
 				case StatusInfo.ErrorContinue:
@@ -1266,13 +1266,13 @@ namespace ElectronicFinancialStatements.ViewModels
 					break;
 			}
 
-			QNYhfeS2Yh.UnLockFilesAndDirectory();
-			QNYhfeS2Yh.FilesLocked = false;
-			QNYhfeS2Yh.ShowWaitWindow = false;
+			_filesManager.UnLockFilesAndDirectory();
+			_filesManager.FilesLocked = false;
+			_filesManager.ShowWaitWindow = false;
 			OnRefreshCommand();
 
 			// This runs after the refresh for every status, including Error and Cancel.
-			QNYhfeS2Yh.File.View(resultRequestProtocolParams.Data.FilePath, true);
+			_filesManager.File.View(resultRequestProtocolParams.Data.FilePath, true);
 		}
 
 		#endregion
@@ -1295,15 +1295,15 @@ namespace ElectronicFinancialStatements.ViewModels
 			{
 				// Any other argument, including null, opens no page.
 				case WebPagesAddress wpa when wpa == WebPagesAddress.ConfirmationXmlDescription:
-					QNYhfeS2Yh.DisplayWebPage(WwwConstants.StronaOpisuFormatuPlikuXmlPotwierdzajacegoDzialaniaEfsWKas.AddHttpsPrefix());
+					_filesManager.DisplayWebPage(WwwConstants.StronaOpisuFormatuPlikuXmlPotwierdzajacegoDzialaniaEfsWKas.AddHttpsPrefix());
 					break;
 
 				case WebPagesAddress wpa when wpa == WebPagesAddress.ServiceAddressDescription:
-					QNYhfeS2Yh.DisplayWebPage(WwwConstants.StronaOpisuAdresowUslugWWWZWzorowEnvelope.AddHttpsPrefix());
+					_filesManager.DisplayWebPage(WwwConstants.StronaOpisuAdresowUslugWWWZWzorowEnvelope.AddHttpsPrefix());
 					break;
 
 				case WebPagesAddress wpa when wpa == WebPagesAddress.SigningAndVerifyingCertificatePage:
-					QNYhfeS2Yh.DisplayWebPage(WwwConstants.StronaPodpisywaniaEfs.AddHttpsPrefix());
+					_filesManager.DisplayWebPage(WwwConstants.StronaPodpisywaniaEfs.AddHttpsPrefix());
 					break;
 			}
 		}
