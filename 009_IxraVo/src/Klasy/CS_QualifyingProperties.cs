@@ -155,11 +155,11 @@ namespace IxraVo.Klasy
         {
             byte[] rawData = X509.RawData;
 
-            Digest sha1 = new Digest();
+            Digest digest = new Digest();
 
             // The certificate bytes are hashed with SHA-256, which gives a 32-byte hash and 44
             // Base64 characters.
-            byte[] hash = sha1.ComputeHash(rawData);
+            byte[] hash = digest.ComputeHash(rawData);
 
             return Convert.ToBase64String(hash);
         }
