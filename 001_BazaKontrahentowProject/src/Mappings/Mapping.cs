@@ -413,8 +413,8 @@ Id(x => x.Id);
             // Stored as int via CustomType, so changing the numeric values of RodzajKontaktu
             // changes the meaning of stored rows.
             Map(x => x.RodzajKontaktu).CustomType<int>().Index("idx_KontaktHistoria_RodzajKontaktu");
-            // Not null with an empty-string default, so Tresc must be set to at least an empty
-            // string before save.
+            // Not null; the empty default writes no DEFAULT clause to the schema, so Tresc must be
+            // set to at least an empty string before save.
             Map(x => x.Tresc).Not.Nullable().Default(string.Empty);
 
 

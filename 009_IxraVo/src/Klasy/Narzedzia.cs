@@ -265,8 +265,8 @@ namespace IxraVo.Klasy
 
                     if (sourceFile != null)
                     {
-                        // CopyTo reads from the stream's current position, so a stream shared
-                        // through FileLocker is copied only from wherever it was last left.
+                        // CopyTo reads from the stream's current position; FileLocker hands its
+                        // stream back at position 0, so the whole file is copied.
                         sourceFile.CopyTo(zapis);
 
                         // Only a stream opened here is closed. A stream taken from FileLocker
