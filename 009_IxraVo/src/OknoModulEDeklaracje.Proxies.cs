@@ -234,11 +234,6 @@ namespace IxraVo
         {
             ((DataGridViewModel)viewModel).SetArchiveFilter(filter);
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void RefreshDokuments(object viewModel)
-        {
-            ((DataGridViewModel)viewModel).RefreshDokuments();
-        }
         /// <summary>
         /// Removing a handler that was never attached does nothing.
         /// </summary>
@@ -427,11 +422,6 @@ namespace IxraVo
             return ((PackageForm)form).Id;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void ClearRelatedForms(object relatedForms)
-        {
-            ((Collection<RelatedForm>)relatedForms).Clear();
-        }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void SetSubdirectoryWithFiles(object form, object subdirectory)
         {
             ((PackageForm)form).SubdirectoryWithFiles = (string)subdirectory;
@@ -528,12 +518,6 @@ namespace IxraVo
         internal static AplikacjeWykorzystujaceDruki GetAppId(object applicationInfo)
         {
             return ((ApplicationInfo)applicationInfo).AppId;
-        }
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetCurrentApplication()
-        {
-            // Null when no WPF Application object exists in the process.
-            return Application.Current;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void StopMonitor(object provider)

@@ -104,13 +104,6 @@ namespace BraneTor.Okna
 			return System.Linq.Expressions.Expression.Property((System.Linq.Expressions.Expression)expression, (MethodInfo)propertyAccessor);
 		}
 
-		internal static object RemoveDelegate(object source, object value)
-		{
-			// Returns the remaining delegate, or null when the last one was removed; the caller
-			// must store the result.
-			return Delegate.Remove((Delegate)source, (Delegate)value);
-		}
-
 		/// <summary>
 		/// Throws NullReferenceException when no handler is subscribed, so callers must check for
 		/// null first.

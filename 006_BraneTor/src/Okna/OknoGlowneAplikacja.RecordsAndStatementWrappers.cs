@@ -70,11 +70,6 @@ namespace BraneTor.Okna
             return accountManager.UserIsAdmin();
         }
 
-        internal static object GetPytanieZapisPrzedWygenerowaniemJPKFA()
-        {
-            return BraneTor.Teksty.Pytania.Inne.PytanieDrukCzyZapisacZmianyPrzedWygenerowaniemJPKFA;
-        }
-
         /// <summary>
         /// Like most getters in this class, this returns object, so the static type is lost.
         /// Callers must cast to the expected entity, and a wrong cast fails at run time with
@@ -85,11 +80,6 @@ namespace BraneTor.Okna
             return otwartyDruk.GetPKPiRDocumentData();
         }
 
-        internal static object GetPKPiR(global::BazaKontrahentowProject.Proxy.PKPiRProxy proxy)
-        {
-            return proxy.PKPiR;
-        }
-
         /// <summary>
         /// Decides whether the PKPiR counts as new using PKPiRHelper's rule, not any flag stored on
         /// the entity.
@@ -97,21 +87,6 @@ namespace BraneTor.Okna
         internal static bool IsPKPiRNowe(global::BazaKontrahentowProject.Entities.PKPiR pkpir)
         {
             return global::BazaKontrahentowProject.Entities.Helpers.PKPiRHelper.PKPiRNowe(pkpir);
-        }
-
-        internal static object GetPKPiRImportError()
-        {
-            return BraneTor.Teksty.Bledy.PKPiR.ImportError;
-        }
-
-        internal static object GetPytanieZapisPrzedImportemEWP()
-        {
-            return BraneTor.Teksty.Pytania.Inne.PytanieDrukCzyZapisacZmianyPrzedImportemEWP;
-        }
-
-        internal static object GetEWP(global::BazaKontrahentowProject.Proxy.EWPProxy proxy)
-        {
-            return proxy.EWP;
         }
 
         /// <summary>
@@ -125,11 +100,6 @@ namespace BraneTor.Okna
         internal static object GetEWPImportFailed()
         {
             return BraneTor.Teksty.Bledy.EWP.ImportFailed;
-        }
-
-        internal static object GetEWPImportError()
-        {
-            return BraneTor.Teksty.Bledy.EWP.ImportError;
         }
 
         internal static object GetPytanieZapisPrzedPrzedluzeniemLicencji()
@@ -501,11 +471,6 @@ namespace BraneTor.Okna
             return druk.HasInformationsAboutForm;
         }
 
-        internal static object GetKontrahentNieIstnieje()
-        {
-            return global::BazaKontrahentowProject.Teksty.Bledy.Kontrahent.KontrahentNieIstnieje;
-        }
-
         internal static object GetQuestionAboutSavingChangesBeforeStartingConversion()
         {
             return global::PelraVia.FinancialStatement.Texts.ConvertXmlIntoNordazoTexts.QuestionAboutSavingChangesBeforeStartingConversion;
@@ -532,11 +497,6 @@ namespace BraneTor.Okna
         internal static object GetFileToConvertPath(global::PelraVia.General.FileToConvertInfo fileInfo)
         {
             return fileInfo.FilePath;
-        }
-
-        internal static object GetErrorSummaryAfterConvertingXmlFile()
-        {
-            return global::PelraVia.General.Texts.ConvertXmlIntoNordazoTexts.ErrorSummaryAfterConvertingXmlFile;
         }
 
         internal static object GetLinkSprawozdaniaFinansowe()

@@ -104,11 +104,6 @@ namespace BraneTor.Okna
             return ((IPackageSaver) saver).SavePackage((DrukProject.Entities.Package.Package) package, (ICalculationsFormsProvider) formsProvider, first, second);
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetBladDrukZapis()
-        {
-            return DostawcaDrukowProject.Texts.Errors.BladDrukZapis;
-        }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object RemoveSpecialCharacters(object text, object replacement)
         {
             // Strips characters from a text, presumably a file name, using the given replacement
@@ -145,14 +140,6 @@ namespace BraneTor.Okna
             return BraneTor.Teksty.Bledy.Inne.BladDrukNieZostalZapisany;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void CopyFile(object sourcePath, object destinationPath, bool overwrite)
-        {
-            // With overwrite false, an existing destination makes File.Copy throw IOException.
-            // With overwrite true, a read-only destination still throws
-            // UnauthorizedAccessException.
-            File.Copy((string) sourcePath, (string) destinationPath, overwrite);
-        }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal static bool UnlockFileStream(object fileLocker, object path)
         {
             // The bool result reports whether the locker released the path, so callers can tell
@@ -172,11 +159,6 @@ namespace BraneTor.Okna
             // Throws FileNotFoundException for a missing file, so check existence first. Callers
             // can test the ReadOnly flag here before trying to lock or overwrite the file.
             return File.GetAttributes((string) path);
-        }
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetQuestionClearDataCurrentPage()
-        {
-            return BraneTor.Teksty.PackageForms.QuestionClearDataCurrentPage;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object ShowQuestion(object text, object owner)
@@ -400,11 +382,6 @@ namespace BraneTor.Okna
             return ((FrameworkElement) element).ActualWidth;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetErrorOpeningSumatorButton()
-        {
-            return BraneTorSumator.Texts.Errors.ErrorOpeningSumatorButton;
-        }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object GetKontrolkaSumatorResult(object kontrolka)
         {
             return ((DrukProject.Entities.KontrolkaBase) kontrolka).SumatorResult;
@@ -464,11 +441,6 @@ namespace BraneTor.Okna
         internal static void UpdateOtwartyDrukControl(object otwartyDruk, object control)
         {
             ((OtwartyDruk) otwartyDruk).UpdateControl(control);
-        }
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object GetErrorOpeningSumator()
-        {
-            return BraneTorSumator.Texts.Errors.ErrorOpeningSumator;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void GlowneOknoScrollViewerUstawFocus(object otwartyDruk)

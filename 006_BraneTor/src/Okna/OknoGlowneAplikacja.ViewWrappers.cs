@@ -67,11 +67,6 @@ namespace BraneTor.Okna
 			return packageForm.Id;
 		}
 
-		internal static object GetDruk(DostawcaDrukow dostawca, Guid id)
-		{
-			return dostawca.DrukPobierz(id);
-		}
-
 		internal static void FillExpanderForms(PackageFormsExpander expander, Package package, KonfiguracjaUzytkownika konfiguracja)
 		{
 			expander.FillForms(package, konfiguracja);
@@ -319,11 +314,6 @@ namespace BraneTor.Okna
 			Directory.Delete(path, recursive);
 		}
 
-		internal static object GetReadonlyLocationInfoText()
-		{
-			return Teksty.PackageForms.InfoFileToConvertInReadonlyLocationSelectWhereToSave;
-		}
-
 		internal static void ShowInformation(string message, Window owner)
 		{
 			Information.Show(message, owner);
@@ -347,11 +337,6 @@ namespace BraneTor.Okna
 		internal static void SetMessageWindowType(MessageParameters parameters, WPFMessages.Enums.WindowType windowType)
 		{
 			parameters.WindowType = windowType;
-		}
-
-		internal static object GetSaveBeforeCloseFormQuestion()
-		{
-			return Teksty.Pytania.Inne.PytanieDrukCzyZapisacZmianyPrzedZamknieciemDruku;
 		}
 
 		internal static void CleanUp(DostawcaDrukow dostawca)
