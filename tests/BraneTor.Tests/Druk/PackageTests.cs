@@ -48,6 +48,14 @@ namespace BraneTor.Tests.Druk
         }
 
         [Fact]
+        public void AttachmentMimeTypeIsFoundByItsExtension()
+        {
+            Assert.Equal("image/png", new PackageFile { SourceFileName = "skan.png" }.GetFileMimeType());
+            Assert.Equal("application/msword", new PackageFile { SourceFileName = "Umowa.DOC" }.GetFileMimeType());
+            Assert.Equal(string.Empty, new PackageFile { SourceFileName = "notatka.xyz" }.GetFileMimeType());
+        }
+
+        [Fact]
         public void KasFilesAreSavedIntoThePackageFolder()
         {
             var manager = new KasFilesManager();

@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 
 namespace DrukProject.ExternalAttachments.Tools
 {
@@ -75,9 +77,9 @@ namespace DrukProject.ExternalAttachments.Tools
 
             string mimeType;
 
-            // Lookup lowercases its input while several keys contain capitals, so those keys such
-            // as "JPG.JPG" can never match.
-            if (fileExtensionMime.TryGetValue(fileExtension.ToLower(), out mimeType) == false)
+            // The extension is compared, ignoring case, with each key's extension, so ".pdf" finds
+            // "Mandat_pplatn.pdf"; where several keys share an extension the first one wins.
+            if (fileExtensionMime.TryGetValue(fileExtensionMime.Keys.FirstOrDefault(k => Path.GetExtension(k).ToLower() == fileExtension.ToLower()) ?? string.Empty, out mimeType) == false)
             {
                 mimeType = string.Empty;
             }
