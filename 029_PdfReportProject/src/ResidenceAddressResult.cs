@@ -7,6 +7,6 @@ namespace PdfReportProject
     /// </summary>
     public class ResidenceAddressResult : AddressResult, IAddresWithDetailsResult
     {
-        public string Description => "Adres stałego miejsca prowadzenia działalności albo adres miejsca zamieszkania w odniesieniu do osoby fizycznej:";
+        public string Description => "Adres siedziby – w przypadku podmiotu niebędącego osobą fizyczną:";
     }
 }

@@ -139,12 +139,16 @@ namespace BraneTor.Tests.PdfReports
         }
 
         [Fact]
-        public void Address_WorkingWinsOverResidence_AndNoneGivesNoAddress()
+        public void Address_WorkingWinsOverResidence_EachRowLabelledByItsKind_AndNoneGivesNoAddress()
         {
             Assert.IsType<WorkingAddressResult>(new IdentyficationData(null, null, null, null, "siedziba", "zamieszkanie").GetAddress());
             var residence = new IdentyficationData(null, null, null, null, "", "zamieszkanie").GetAddress();
             Assert.IsType<ResidenceAddressResult>(residence);
             Assert.Equal("zamieszkanie", residence.Address);
+            // The register's workingAddress is the place of business or home of a natural person,
+            // its residenceAddress the seat of any other subject.
+            Assert.StartsWith("Adres stałego miejsca prowadzenia działalności", new IdentyficationData(null, null, null, null, "ul. Prosta 1, 00-001 Warszawa", null).GetAddress().Description);
+            Assert.StartsWith("Adres siedziby", residence.Description);
             Assert.Null(new IdentyficationData(null, null, null, null, "", null).GetAddress());
         }
 

@@ -192,7 +192,7 @@ namespace BraneTor.WykazPodatnikow.ViewModel
             RestorationBasis = null;
         }
 
-        ///<summary> Adres siedziby </summary>
+        ///<summary> Adres stałego miejsca prowadzenia działalności albo zamieszkania </summary>
         protected string workingAddress;
         /// <summary>
         /// A plain property without notification. A bound view picks up a new value only when it
@@ -200,7 +200,7 @@ namespace BraneTor.WykazPodatnikow.ViewModel
         /// </summary>
         public string WorkingAddress { get { return workingAddress; } set { workingAddress = value; } }
 
-        ///<summary> Adres zamieszkania </summary>
+        ///<summary> Adres siedziby </summary>
         protected string residenceAddress;
         public string ResidenceAddress { get { return residenceAddress; } set { residenceAddress = value; } }
 
