@@ -131,9 +131,9 @@ namespace BraneTor.WykazPodatnikow.ViewModel
             {
                 var url = AdresProxyGUS.GetWebServicesAddress().AbsoluteUri;
                 WindowGetDataFromGUS window = null;
-                // Searches by white list or individual white list and by NIP use NIP. Searches by
-                // bank account or REGON use REGON. The NIP case reads SubjectNip instead of the
-                // searched value.
+                // Searches and account checks by NIP send the typed NIP, those by REGON the typed
+                // REGON. A search by bank account sends SubjectNip, the NIP that the white list
+                // returned for the subject, since the registry takes no account number.
                 switch (_subjectStatusProvider.VatStatusApiMethod)
                 {
                     case VatStatusApiMethod.SEARCH_BY_NIP:
