@@ -70,7 +70,7 @@ namespace BraneTor.ApplicationLogin.ViewModel
 
         private void EmailPreventPasteMethod(object obj)
         {
-            Save();
+            // Ctrl+V is bound here only to swallow the paste: the repeated address must be typed.
         }
 
         private StatusOperacji.Status GetStatusOperation()
