@@ -110,12 +110,12 @@ namespace BraneTor
             var result = new StatusOperacji.Status(true);
             try
             {
-                var katalogTmp = Path.Combine(WzoryDrukowUstawienia.Ustawienia.KatalogUstawieniaUzytkownika, UstawieniaProgram.KopiaBazyKontrahentowNazwa);
+                var katalogTmp = Path.Combine(WzoryDrukowUstawienia.Ustawienia.SciezkaTymczasowa, Guid.NewGuid().ToString());
                 result = new WzoryDrukowPakowanie.Pakowanie(WzoryDrukowUstawienia.Ustawienia.SciezkaTymczasowa).Spakuj(
                     WzoryDrukowUstawienia.Ustawienia.PlikBazaKontrahenciPelnaSciezka, katalogTmp);
                 if (!result.Success)
                     return result;
-                Nordazo.FileSystemTools.FileSystemTool.MoveAndReplaceFile(katalogTmp, katalogTmp, true,
+                result = Nordazo.FileSystemTools.FileSystemTool.MoveAndReplaceFile(katalogTmp, Path.Combine(WzoryDrukowUstawienia.Ustawienia.KatalogUstawieniaUzytkownika, UstawieniaProgram.KopiaBazyKontrahentowNazwa), true,
                     UstawieniaProgram.PlikBazaKontrahenciPrzeniesienieBrak);
             }
             catch (Exception ex)

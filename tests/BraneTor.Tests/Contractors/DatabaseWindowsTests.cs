@@ -20,7 +20,8 @@ namespace BraneTor.Tests.Contractors
 {
     /// <summary>
     /// The database windows' jobs through the classes they call: WindowDatabaseUpgrade's upgrade of a file
-    /// database of an older version (its update scripts, then DatabaseUpdater's silent version record), and
+    /// database of an older version (its update scripts, then DatabaseUpdater's silent version record) and its
+    /// copy before it (ObslugaOknaGlownego.Nowa), and
     /// WindowDownloadDatabaseFromServer's download (ObslugaOknaGlownego.EksportPlikBazyKontrahentow: the server
     /// copied to a file database and packed into a backup file, which the contractor list's import unpacks).
     /// </summary>
@@ -52,6 +53,29 @@ namespace BraneTor.Tests.Contractors
             {
                 Assert.Equal("Firma", Kontrahent.Lista(session).Single().Nazwa);
                 Assert.Single(session.QueryOver<Settings>().List());
+            }
+        }
+
+        [Fact]
+        public void LocalDatabaseCopiedTwiceOnOneDayKeepsTheEarlierCopyBesideTheNewOne()
+        {
+            // WindowDatabaseUpgrade's "create a copy" of a file database (ObslugaOknaGlownego.Nowa), taken twice on one day.
+            Assert.True(Kontrahent.SubjectSave(new Kontrahent { Nazwa = "Firma" }).Success);
+            var status = ObslugaOknaGlownego.Nowa();
+            Assert.True(status.Success, status.Message + " " + status.Details);
+            Assert.True(Kontrahent.SubjectSave(new Kontrahent { Nazwa = "Druga firma" }).Success);
+            status = ObslugaOknaGlownego.Nowa();
+            Assert.True(status.Success, status.Message + " " + status.Details);
+
+            var kopia = Path.Combine(Folder, UstawieniaProgram.KopiaBazyKontrahentowNazwa);
+            var wczesniejsza = Path.Combine(Folder, Path.GetFileNameWithoutExtension(kopia) + "_kopia" + UstawieniaProgram.KopiaBazyKontrahentowRozszerzenie);
+            Assert.Equal(new[] { kopia, wczesniejsza }.OrderBy(x => x),
+                Directory.GetFiles(Folder, "*" + UstawieniaProgram.KopiaBazyKontrahentowRozszerzenie).OrderBy(x => x));
+            foreach (var plik in new[] { kopia, wczesniejsza })
+            {
+                var rozpakowana = Path.Combine(Folder, Guid.NewGuid().ToString());
+                Assert.True(new Pakowanie(Ustawienia.SciezkaTymczasowa).Wypakuj(plik, rozpakowana).Success);
+                Assert.True(File.Exists(Path.Combine(rozpakowana, Ustawienia.PlikBazaKontrahenciNazwa)));
             }
         }
 
