@@ -91,7 +91,7 @@ namespace BraneTor.Okna.Kontrahenci
         {
             // Cancelled is tested first on purpose: reading Result after a cancelled run throws,
             // so the short-circuit keeps Result untouched then.
-            if (e.Cancelled || (e.Result != null && (bool)e.Result))
+            if (e.Cancelled || (e.Error == null && e.Result != null && (bool)e.Result))
             {
                 // If the window was closed while the worker ran, it is no longer loaded, so no
                 // completion message is shown over a window that is gone.
