@@ -83,8 +83,8 @@ namespace BraneTor.Okna.Kontrahenci
         private void DoWork(object sender, DoWorkEventArgs e)
         {
             e.Result = EksportBazyPodmiotow.EksportujDoXls(e.Argument as string, sender as BackgroundWorker);
-            // The worker's run is reported as cancelled whatever the export returned.
-            e.Cancel = true;
+            // The worker's run is reported as cancelled only when a cancellation was asked for.
+            e.Cancel = (sender as BackgroundWorker).CancellationPending;
         }
 
         private void RunWorkerCompleted(Object sender, RunWorkerCompletedEventArgs e)
