@@ -196,7 +196,7 @@ namespace BraneTor.Okna
 
         void RenderBufor(ContentPresenter content)
         {
-            string path = "/Bufor/Buforowanie_texturki.7z";
+            string path = Properties.Resources.ProgressGif;
 
             Image image = new Image();
             image.Stretch = Stretch.None;
