@@ -184,7 +184,7 @@ namespace BraneTor.Okna.Kontrahenci
 
         private void comboBoxKrajeKorespondencjaZFiltrem_Loaded(object sender, RoutedEventArgs e)
         {
-            WyczyscDaneAdresuZagranicznego(sender as ComboBoxWithFilter, RodzajAdresu.ADRES_DO_KORESPONDENCJI);
+            SynchronizujComboBoxZFiltrem(comboBoxKrajeKorespondencja, sender as ComboBoxWithFilter);
         }
 
         private void comboBoxKrajeKorespondencjaZFiltrem_SelectionChanged(object sender, SelectionChangedEventArgs e)
