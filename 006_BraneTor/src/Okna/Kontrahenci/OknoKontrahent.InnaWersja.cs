@@ -627,9 +627,13 @@ namespace BraneTor.Okna.Kontrahenci
 
             var code = response.Code;
 
-            // Each code shows one message and returns.
+            // Success fills the window with the fetched data; each other code shows one message and returns.
             switch (code)
             {
+                case DataFromGUSResult.Sukces:
+                    PrzypiszDaneGus(response);
+
+                    return;
                 case DataFromGUSResult.BrakDanychDlaPodmiotu:
                     Information.Show(Informacje.Kontrahent.NoRecordFromGUS,this);
 
