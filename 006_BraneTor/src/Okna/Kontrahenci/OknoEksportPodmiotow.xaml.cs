@@ -83,15 +83,15 @@ namespace BraneTor.Okna.Kontrahenci
         private void DoWork(object sender, DoWorkEventArgs e)
         {
             e.Result = EksportBazyPodmiotow.EksportujDoXls(e.Argument as string, sender as BackgroundWorker);
-            // The worker's run is reported as cancelled whatever the export returned.
-            e.Cancel = true;
+            // The worker's run is reported as cancelled only when a cancellation was asked for.
+            e.Cancel = (sender as BackgroundWorker).CancellationPending;
         }
 
         private void RunWorkerCompleted(Object sender, RunWorkerCompletedEventArgs e)
         {
             // Cancelled is tested first on purpose: reading Result after a cancelled run throws,
             // so the short-circuit keeps Result untouched then.
-            if (e.Cancelled || (e.Result != null && (bool)e.Result))
+            if (e.Cancelled || (e.Error == null && e.Result != null && (bool)e.Result))
             {
                 // If the window was closed while the worker ran, it is no longer loaded, so no
                 // completion message is shown over a window that is gone.
