@@ -109,7 +109,7 @@ namespace BraneTor.Okna
                 numerNip = podmiot2.NumerNip;
                 numerPesel = podmiot2.NumerPesel;
                 numerRegon = podmiot2.NumerRegon;
-                podmiot = nazwaPodmiotu1;
+                podmiot = nazwaPodmiotu2;
             }
             else
             {
@@ -118,7 +118,7 @@ namespace BraneTor.Okna
                 numerNip = podmiot1.NumerNip;
                 numerPesel = podmiot1.NumerPesel;
                 numerRegon = podmiot1.NumerRegon;
-                podmiot = nazwaPodmiotu2;
+                podmiot = nazwaPodmiotu1;
             }
 
             string kodUrzedu = podsumowanie.UrzadSkarbowyKod;
