@@ -613,6 +613,9 @@ namespace BraneTor.Struktura
                                                 session.Flush();
 
                                                 transakcjaUsuwania.Commit();
+
+                                                // The next removed value is deleted and committed in a transaction of its own.
+                                                transakcjaUsuwania = session.BeginTransaction();
                                             }
                                             catch
                                             {
