@@ -136,10 +136,11 @@ namespace IxraVo.Okna
                             ElectronicFinancialStatements.CryptographyManage.DigitalSignature dsz = new ElectronicFinancialStatements.CryptographyManage.DigitalSignature(this.CertificatePath);
                             StatusOperacji.Status statusPodpis = dsz.SignDK(this.SciezkaXml, this.FilePasswordCertyficate, this.CertificatePassword);
 
-                            // A failed signature only shows a message; the upload still continues
-                            // with the file as it stands, because wyslano is not cleared here.
+                            // A failed signature shows a message and clears wyslano, so nothing
+                            // is sent to the blob store and the upload is not finished.
                             if (!statusPodpis.Success)
                             {
+                                wyslano = false;
                                 WPFMessages.Error.Show("Podpis dokumentu", statusPodpis.Message, this);
                             }
 
@@ -147,6 +148,7 @@ namespace IxraVo.Okna
 
                             if (!statusPodpisKwalifikowany.Success)
                             {
+                                wyslano = false;
                                 WPFMessages.Error.Show("Podpis kwalifikowany", statusPodpisKwalifikowany.Message, this);
                             }
                         }
