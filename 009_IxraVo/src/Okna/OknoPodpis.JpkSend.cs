@@ -25,8 +25,8 @@ namespace IxraVo.Okna
 
         /// <summary>
         /// Sends the document through the gateway in order: connection check, init upload, signing,
-        /// blob upload, finish upload, then a status check. A reference number already stored on
-        /// the document skips the whole upload sequence and goes straight to the status checks.
+        /// blob upload, finish upload, then a status check. A document whose upload was already
+        /// finished skips the whole upload sequence and goes straight to the status checks.
         /// </summary>
         private async Task WyslijDokumentJPK(Dokument dokument, bool firstTimeSending)
         {
@@ -78,10 +78,10 @@ namespace IxraVo.Okna
                 string sciezkaStatusu = Narzedzia.TworzSciezke(katalog, dokument.Uid, WzoryDrukowUstawienia.Ustawienia.PrefiksUpo + dokument.Uid + ".xml");
                 string statusDokumentu = string.Empty;
 
-                // The reference number is saved right after a successful init upload, so a
-                // repeated call for the same document never starts a second upload session; it
-                // only reports the number and, if the document is marked sent, checks its status.
-                if (string.IsNullOrEmpty(this.Dokument.NrReferencyjny))
+                // The reference number is saved right after a successful init upload, but only a
+                // finished upload (OdebranoDokument) skips the upload on a repeated call; one that
+                // failed after init upload starts a new upload session.
+                if (!this.Dokument.OdebranoDokument)
                 {
                     string prefiks = string.Empty;
 
