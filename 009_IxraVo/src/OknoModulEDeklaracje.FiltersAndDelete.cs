@@ -41,10 +41,14 @@ namespace IxraVo
                 {
 					Error.Show(statusPreview.Message, statusPreview.Details, this);
                 }
-                else if (SaveDeclarationFile().Success)
+                else
                 {
-                    Warning.Show("You must select document!", this);
+                    SaveDeclarationFile();
                 }
+            }
+            else if (DokumentZaznaczony == null)
+            {
+                Warning.Show("You must select document!", this);
             }
         }
 
