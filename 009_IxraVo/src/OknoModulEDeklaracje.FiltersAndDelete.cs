@@ -136,7 +136,7 @@ namespace IxraVo
         /// </summary>
         private void Delete()
         {
-            if (!dokumentZaznaczony.Archiwalny || Question.Show("Do you really want to delete this declaration/document?", this).ResponseEnum == ResponseEnum.Yes)
+            if (dokumentZaznaczony == null || !dokumentZaznaczony.Archiwalny || Question.Show("Do you really want to delete this declaration/document?", this).ResponseEnum == ResponseEnum.Yes)
             {
                 if (DokumentZaznaczony != null)
                 {
