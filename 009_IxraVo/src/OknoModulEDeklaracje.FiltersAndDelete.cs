@@ -41,10 +41,14 @@ namespace IxraVo
                 {
 					Error.Show(statusPreview.Message, statusPreview.Details, this);
                 }
-                else if (SaveDeclarationFile().Success)
+                else
                 {
-                    Warning.Show("You must select document!", this);
+                    SaveDeclarationFile();
                 }
+            }
+            else if (DokumentZaznaczony == null)
+            {
+                Warning.Show("You must select document!", this);
             }
         }
 
@@ -132,7 +136,7 @@ namespace IxraVo
         /// </summary>
         private void Delete()
         {
-            if (!dokumentZaznaczony.Archiwalny || Question.Show("Do you really want to delete this declaration/document?", this).ResponseEnum == ResponseEnum.Yes)
+            if (dokumentZaznaczony == null || !dokumentZaznaczony.Archiwalny || Question.Show("Do you really want to delete this declaration/document?", this).ResponseEnum == ResponseEnum.Yes)
             {
                 if (DokumentZaznaczony != null)
                 {

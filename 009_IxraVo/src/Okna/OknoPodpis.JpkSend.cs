@@ -25,8 +25,8 @@ namespace IxraVo.Okna
 
         /// <summary>
         /// Sends the document through the gateway in order: connection check, init upload, signing,
-        /// blob upload, finish upload, then a status check. A reference number already stored on
-        /// the document skips the whole upload sequence and goes straight to the status checks.
+        /// blob upload, finish upload, then a status check. A document whose upload was already
+        /// finished skips the whole upload sequence and goes straight to the status checks.
         /// </summary>
         private async Task WyslijDokumentJPK(Dokument dokument, bool firstTimeSending)
         {
@@ -78,10 +78,10 @@ namespace IxraVo.Okna
                 string sciezkaStatusu = Narzedzia.TworzSciezke(katalog, dokument.Uid, WzoryDrukowUstawienia.Ustawienia.PrefiksUpo + dokument.Uid + ".xml");
                 string statusDokumentu = string.Empty;
 
-                // The reference number is saved right after a successful init upload, so a
-                // repeated call for the same document never starts a second upload session; it
-                // only reports the number and, if the document is marked sent, checks its status.
-                if (string.IsNullOrEmpty(this.Dokument.NrReferencyjny))
+                // The reference number is saved right after a successful init upload, but only a
+                // finished upload (OdebranoDokument) skips the upload on a repeated call; one that
+                // failed after init upload starts a new upload session.
+                if (!this.Dokument.OdebranoDokument)
                 {
                     string prefiks = string.Empty;
 
@@ -136,10 +136,11 @@ namespace IxraVo.Okna
                             ElectronicFinancialStatements.CryptographyManage.DigitalSignature dsz = new ElectronicFinancialStatements.CryptographyManage.DigitalSignature(this.CertificatePath);
                             StatusOperacji.Status statusPodpis = dsz.SignDK(this.SciezkaXml, this.FilePasswordCertyficate, this.CertificatePassword);
 
-                            // A failed signature only shows a message; the upload still continues
-                            // with the file as it stands, because wyslano is not cleared here.
+                            // A failed signature shows a message and clears wyslano, so nothing
+                            // is sent to the blob store and the upload is not finished.
                             if (!statusPodpis.Success)
                             {
+                                wyslano = false;
                                 WPFMessages.Error.Show("Podpis dokumentu", statusPodpis.Message, this);
                             }
 
@@ -147,6 +148,7 @@ namespace IxraVo.Okna
 
                             if (!statusPodpisKwalifikowany.Success)
                             {
+                                wyslano = false;
                                 WPFMessages.Error.Show("Podpis kwalifikowany", statusPodpisKwalifikowany.Message, this);
                             }
                         }
