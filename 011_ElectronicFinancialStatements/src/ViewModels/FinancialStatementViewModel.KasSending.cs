@@ -134,15 +134,14 @@ namespace ElectronicFinancialStatements.ViewModels
             if (!addingReferenceNumberStatus.Success)
                 SendingKasPackageMessages.Add(new SendingKasPackageStatus(false, Texts.AddingReferenceNumberToPackageErrorAfterSend, addingReferenceNumberStatus.Message));
 
-            // The save error text reuses the message from before sending.
-            if (!SavePackage())
-            {
-                SendingKasPackageMessages.Add(new SendingKasPackageStatus(false, Texts.SendingPackageSavingErrorBeforeSend));
-                return;
-            }
-
             DocumentUpdateDatabase(null, sendFinishStatus.Message, sessionToken);
             this.SendingFinancialStatementInfo = _kasApiSendingInfoManager.GetSendingInfo();
+
+            if (!SavePackage())
+            {
+                SendingKasPackageMessages.Add(new SendingKasPackageStatus(false, Texts.SendingPackageSavingErrorAfterSend));
+                return;
+            }
 
             SendingKasPackageMessages.Add(new SendingKasPackageStatus(true, Texts.KasApiFinancialStatementHasBeenSend));
         }
