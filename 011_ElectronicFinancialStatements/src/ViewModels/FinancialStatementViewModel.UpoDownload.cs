@@ -115,11 +115,11 @@ namespace ElectronicFinancialStatements.ViewModels
                 return;
             }
 
-            // Codes that do not carry a document have no receipt to save. A success is reported as
-            // such, and anything else ends here without a further message.
+            // Codes that do not carry a document have no receipt to save. A final success is reported
+            // as such; anything else, a failure or a status still pending, ends here without a message.
             if (!StatusCodeRepo.IsDocument(statusCode))
             {
-                if (statusCode.Success)
+                if (statusCode.IsFinalSuccess)
                 {
                     SendingKasPackageMessages.Add(new SendingKasPackageStatus(true, Texts.ElectronicFinancialStatements.KasApiDocumentAcceptedStatus));
                     DocumentUpdateDatabase(uploadRequestStatusResponse.ApiResponse?.Code, Texts.ElectronicFinancialStatements.KasApiDocumentAcceptedStatus ?? "");
