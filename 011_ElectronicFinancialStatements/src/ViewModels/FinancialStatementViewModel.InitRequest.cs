@@ -233,12 +233,11 @@ namespace ElectronicFinancialStatements.ViewModels
             if (!status.Success)
                 return status;
 
-            // When the validity check fails, the status from the content check is returned, and
-            // that status is a success; the caller then continues without the metric file being
-            // saved here.
+            // When the validity check fails (it shows its own errors), a failure is returned, so
+            // the caller stops before the metric file is zipped.
             if (!_financialStatementAdvancedGenerator.CheckIfFinancialStatementFileMetricXmlContentIsValid(xmlContentInfo.StatementObjectAsXml,
                 xmlContentInfo.PrzestrzenNazw, _xmlXsdValidator, ParentWindow))
-                return status;
+                return new Status(false);
 
             return _filesManager.SaveNewFinancialStatementFileMetricAsXmlFile(xmlContentInfo);
         }
