@@ -675,11 +675,10 @@ namespace WzoryDrukowMechanizmy
                     // siblings may not all be removed in one pass.
                     foreach (var xnNode in xeSignedFile.Nodes())
                     {
-                        // The check matches on the serialized text of direct children of the root
-                        // only, so a signature nested deeper is never found. Any child whose
-                        // markup starts with "<Signature" matches, even when it has a namespace
-                        // prefix of its own.
-                        if (xnNode.ToString().StartsWith("<Signature"))
+                        // The check matches direct children of the root only, so a signature
+                        // nested deeper is never found. A Signature element matches by its local
+                        // name, with or without a namespace prefix of its own.
+                        if (xnNode is XElement xeNode && xeNode.Name.LocalName == "Signature")
                         {
                             signingRemoved = true;
 

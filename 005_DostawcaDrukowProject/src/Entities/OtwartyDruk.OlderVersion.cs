@@ -225,7 +225,7 @@ namespace DostawcaDrukowProject.Entities
                             WzoryDrukowUstawienia.KatalogWzorow.WzoryDrukowPath,
                             Entities.Konfiguracja.CalculationsContainerReader,
                             Entities.Konfiguracja.CalculationVerificationLogger)
-                        .ExecuteDeklaracjeXmlTransform(xmlDestinationFilePath,
+                        .ExecuteDeklaracjeXmlTransform(xmlFilePath, xmlDestinationFilePath,
                             new FormTransferObjectFromPackageItem(), new FormTransferObjectFromXmlItem(deklaracjeObjectCreator));
                     returnResult = Status.Zakoczono;
                 }
@@ -243,7 +243,8 @@ namespace DostawcaDrukowProject.Entities
                 finally
                 {
                     // Usuwa plik z folderu, z którego program miał czytać
-                    File.Delete(xmlFilePath);
+                    if (returnResult != Status.Zakoczono)
+                        File.Delete(xmlFilePath);
 
                     if (remember)
                         _formularzeNadrzedneContainerElement.DestroyId().Apply(_formularzeNadrzedneContainerElement.Refresh);
@@ -256,6 +257,9 @@ namespace DostawcaDrukowProject.Entities
                     File.Move(xmlDestinationFilePath, PackageConfig.TemporaryDestinationFilePath);
                 }
             }
+
+            if (returnResult == Status.Zakoczono)
+                File.Delete(xmlFilePath);
             
             // The serialisable conversion's status takes priority: if it did not finish, the XML
             // conversion status is discarded and no package is loaded.

@@ -24,6 +24,13 @@ namespace BraneTor.Tests.Mechanizmy
             Assert.False(rowne);
 
             Assert.False(DrukProgramMechanizmy.CompareXmlFiles(niepodpisany, niepodpisany, out rowne).Success);
+
+            // A signature written with a namespace prefix is removed the same way.
+            byte[] podpisanyZPrefiksem = Encoding.UTF8.GetBytes("<?xml version=\"1.0\" encoding=\"UTF-8\"?><Deklaracja><Pole>1</Pole>" +
+                Podpis.Replace("<Signature xmlns=", "<ds:Signature xmlns:ds=").Replace("</Signature>", "</ds:Signature>") + "</Deklaracja>");
+            status = DrukProgramMechanizmy.CompareXmlFiles(niepodpisany, podpisanyZPrefiksem, out rowne);
+            Assert.True(status.Success, status.Message + status.Details);
+            Assert.True(rowne);
         }
     }
 }

@@ -107,15 +107,16 @@ namespace BraneTor.Okna.Konfiguracja
 
 		void AfterCleaning()
 		{
-			// When true, setting DialogResult closes the dialog and hands the flag to the caller;
-			// otherwise the dialog stays open with the ticks cleared.
+			// When true, the user is told the application will close, and setting DialogResult closes
+			// the dialog and hands the flag to the caller; otherwise the dialog stays open with the
+			// ticks cleared.
 			if (ApplicationNeedsToBeRestarted)
 			{
+				Information.Show("Aplikacja zostanie zamknięta, aby dokonane zmiany mogły zadziałać. Proszę uruchomić ją ponownie.", this);
 				DialogResult = true;
 			}
 			else
 			{
-				Information.Show("Aplikacja zostanie zamknięta, aby dokonane zmiany mogły zadziałać. Proszę uruchomić ją ponownie.", this);
 				ClearSelection();
 			}
 		}
