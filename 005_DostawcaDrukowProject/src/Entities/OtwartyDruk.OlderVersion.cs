@@ -221,6 +221,7 @@ namespace DostawcaDrukowProject.Entities
             {
                 try
                 {
+                    returnResult = Status.Blad;
                     await new PackageConversion(Entities.Konfiguracja.PackageConverterSettings,
                             WzoryDrukowUstawienia.KatalogWzorow.WzoryDrukowPath,
                             Entities.Konfiguracja.CalculationsContainerReader,
